@@ -1,0 +1,9 @@
+using FastBuf;
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so adding it to an object does nothing by itself.
+/// </summary>
+public class FBGameStory : MonoBehaviour
+{
+}

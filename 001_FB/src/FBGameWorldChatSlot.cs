@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members; all behaviour comes from ScrollableCell.
+/// </summary>
+public class FBGameWorldChatSlot : ScrollableCell 
+{
+
+}

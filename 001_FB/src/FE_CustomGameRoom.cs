@@ -1,0 +1,48 @@
+using UnityEngine;
+using LuaInterface;
+using FenvoVan;
+
+public class FE_CustomGameRoom : FEUIBehaviour
+{
+    FE_CustomGameRoomContext wcontext;
+	public LuaTarget target;
+    public override void OnDestroy()
+    {
+        base.OnDestroy();
+    }
+    /// <summary>
+    /// Base Open runs before the script's Open. If target is unassigned, the script call throws.
+    /// </summary>
+    public override void Open()
+    {
+        base.Open();
+        wcontext = context as FE_CustomGameRoomContext;
+        target.InvokeLuaMethod("Open");
+    }
+
+     public override void Reopen()
+    {
+        base.Reopen();
+        target.InvokeLuaMethod("Reopen");
+    }
+
+    public override void Close()
+    {
+        base.Close();
+    }
+
+    /// <summary>
+    /// The script functions are named PlayAni and StopAni, not after these methods.
+    /// </summary>
+    protected override void PlayOpenAni()
+    {
+        base.PlayOpenAni();
+        target.InvokeLuaMethod("PlayAni");
+    }
+
+    protected override void PlayStopAni()
+    {
+        base.PlayStopAni();
+        target.InvokeLuaMethod("StopAni");
+    }
+}

@@ -1,0 +1,19 @@
+using System.IO;
+using FBDebugLib;
+using FileStream = System.IO.FileStream;
+
+namespace PRIBETRO
+{
+    internal class AIGoalFactory
+    {
+        #region Create Goal
+        /// <summary>
+        /// Returns null for every goalName, so callers must handle a null goal.
+        /// </summary>
+        public static AIGoal Create(string goalName)
+        {
+            return null;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no state; it does nothing at runtime.
+/// </summary>
+public class ResultRecordRuneSlot : MonoBehaviour
+{
+
+	// Use this for initialization
+	void Start()
+	{
+
+	}
+
+	// Update is called once per frame
+	void Update()
+	{
+
+	}
+}

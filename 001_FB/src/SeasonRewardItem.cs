@@ -1,0 +1,53 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SeasonRewardItem : RewardItem
+{
+	public Transform iconTran;
+
+	public Text RewardCountLabel_Mesh;
+
+	public Text RewardCountLabel_Mesh2;
+
+	private int rewardType;
+
+	public Text desText;
+
+	public LongPressOrClickRewardTrigger seasonReward;
+
+	public void SetData(RewardData data, bool showName = false, Hashtable table = null)
+	{
+		base.SetData(data, showName, table);
+		// The trigger holds a reference to this item and its reward data, and both are reassigned
+		// on every SetData call.
+		seasonReward.item = this;
+		seasonReward.m_rewardData = data;
+		if (null != RewardCountLabel)
+		{
+			// The base count label stays hidden. The two text labels below show the amount
+			// instead, and both always get the same string.
+			RewardCountLabel.gameObject.SetActive(value: false);
+		}
+		if (null != RewardCountLabel_Mesh && null != RewardCountLabel_Mesh2)
+		{
+			Text text = RewardCountLabel_Mesh;
+			string text2 = string.Format("x {0:N0}", data.RewardValue.ToString());
+			RewardCountLabel_Mesh2.text = text2;
+			text.text = text2;
+		}
+		desText.text = GetRewardNameByType(data);
+		// The effect loads asynchronously. It is parented under iconTran, then scale and position
+		// are reset so it sits centred on the icon whatever transform the prefab was saved with.
+		AssetBundleLoader.LoadPrefab("assets/fblobby/res/effect/Result_Reward.prefab", delegate(Object[] objs)
+		{
+			if (objs != null && objs.Length > 0)
+			{
+				GameObject gameObject = Object.Instantiate(objs[0]) as GameObject;
+				gameObject.transform.SetParent(iconTran);
+				gameObject.transform.localScale = Vector3.one;
+				gameObject.transform.localPosition = Vector3.zero;
+			}
+		});
+	}
+}

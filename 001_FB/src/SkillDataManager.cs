@@ -1,0 +1,738 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Lazily created singleton. The lists are allocated before LoadAISkillData so the position
+/// dictionaries exist for that first parse.
+/// </summary>
+public class SkillDataManager
+{
+	public static SkillDataManager instance
+	{
+		get
+		{
+			if (SkillDataManager.instance_ == null)
+			{
+				SkillDataManager.instance_ = new SkillDataManager();
+				SkillDataManager.instance_.skillSlotOpenList = new List<SlotLevelData>();
+				SkillDataManager.instance_.fancySkillSlotOpenList = new List<SlotLevelData>();
+				SkillDataManager.instance_.skillSlotRentList = new List<SkillSlotRentData>();
+				SkillDataManager.instance_.fancySkillSlotRentList = new List<SkillSlotRentData>();
+				SkillDataManager.instance_.skillList = new List<SkillData>();
+				SkillDataManager.instance_.fancySkillList = new List<SkillData>();
+				SkillDataManager.instance_.playerSkillList = new List<PlayerSkillData>();
+				SkillDataManager.instance_.skillDataExList = new List<SkillDataEx>();
+				SkillDataManager.instance_.tempEquippedSkillDatas = new Dictionary<string, List<int>>();
+				SkillDataManager.instance_.tempEquippedFeverStyleDatas = new Dictionary<string, List<int>>();
+				// Fills the default position loadouts from the bundled CSVs at creation, before
+				// any server data arrives.
+				SkillDataManager.instance_.LoadAISkillData();
+			}
+			return SkillDataManager.instance_;
+		}
+	}
+
+	/// <summary>
+	/// True once the server JSON has filled at least one regular skill. The CSV parses never touch
+	/// skillList.
+	/// </summary>
+	public bool IfDataLoad()
+	{
+		return this.skillList.Count > 0;
+	}
+
+	/// <summary>
+	/// skillText is a JSON array whose elements may each carry a "detail" object. Each parse clears
+	/// its target list, so a later element with the same key replaces an earlier one rather than
+	/// appending.
+	/// </summary>
+	public void LoadSkillData(string skillText)
+	{
+		int length = skillText.Length;
+		string text = skillText.Substring(0, length / 2);
+		string text2 = skillText.Substring(length / 2);
+		UnityEngine.Debug.Log(text);
+		UnityEngine.Debug.Log(text2);
+		LitJson.JsonData jsonData = LitJson.JsonMapper.ToObject(skillText);
+		for (int i = 0; i < jsonData.Count; i++)
+		{
+			// Elements without "detail" are skipped, and so are keys missing from a detail. Lists
+			// for missing keys keep their previous contents.
+			LitJson.JsonData jsonData2 = jsonData[i];
+			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "detail"))
+			{
+				LitJson.JsonData jsonData3 = jsonData2["detail"];
+				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "skill_slots"))
+				{
+					LitJson.JsonData jsonData4 = jsonData3["skill_slots"];
+					this.ParseSkillSlotData(jsonData4, this.skillSlotOpenList);
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "skill"))
+				{
+					LitJson.JsonData jsonData5 = jsonData3["skill"];
+					this.ParseSkillData(jsonData5, this.skillList);
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "fancy_skill"))
+				{
+					LitJson.JsonData jsonData6 = jsonData3["fancy_skill"];
+					this.ParseSkillData(jsonData6, this.fancySkillList);
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "player_skill"))
+				{
+					LitJson.JsonData jsonData7 = jsonData3["player_skill"];
+					this.ParsePlayerStudySkillData(jsonData7);
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "skill_slot_rent_list"))
+				{
+					LitJson.JsonData jsonData8 = jsonData3["skill_slot_rent_list"];
+					this.ParseSkillSlotRentData(jsonData8, this.skillSlotRentList);
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "fancy_slot_rent_list"))
+				{
+					LitJson.JsonData jsonData9 = jsonData3["fancy_slot_rent_list"];
+					this.ParseSkillSlotRentData(jsonData9, this.fancySkillSlotRentList);
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "fever_skill"))
+				{
+					LitJson.JsonData jsonData10 = jsonData3["fever_skill"];
+					this.ParseFeverSkill(jsonData10, this.feverSkillDataList);
+				}
+			}
+		}
+		// The three bundled tables are read after the JSON on every call. Their parsers clear
+		// first, so calling this again replaces the data rather than duplicating it.
+		TextAsset textAsset = AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "skilltable.csv");
+		MemoryStream stream = new MemoryStream(textAsset.bytes);
+		stream.Seek(0L, SeekOrigin.Begin);
+		using (CsvFile.CsvFileReader csvFileReader = new CsvFile.CsvFileReader(stream, CsvFile.EmptyLineBehavior.NoColumns))
+		{
+			this.ParseSkillDataEx(csvFileReader);
+		}
+		TextAsset textAsset2 = AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_SkillSetting.csv");
+		MemoryStream stream2 = new MemoryStream(textAsset2.bytes);
+		stream2.Seek(0L, SeekOrigin.Begin);
+		using (CsvFile.CsvFileReader csvFileReader2 = new CsvFile.CsvFileReader(stream2, CsvFile.EmptyLineBehavior.NoColumns))
+		{
+			this.ParseTempEquippedSkills(csvFileReader2);
+		}
+		TextAsset textAsset3 = AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_FaverStyleSetting.csv");
+		MemoryStream stream3 = new MemoryStream(textAsset3.bytes);
+		stream3.Seek(0L, SeekOrigin.Begin);
+		using (CsvFile.CsvFileReader csvFileReader3 = new CsvFile.CsvFileReader(stream3, CsvFile.EmptyLineBehavior.NoColumns))
+		{
+			this.ParseTempEquippedFeverStyles(csvFileReader3);
+		}
+	}
+
+	/// <summary>
+	/// Loads only the two position-loadout tables. LoadSkillData reads the same files again, and
+	/// the clear-then-fill parsers make the repeat harmless.
+	/// </summary>
+	private void LoadAISkillData()
+	{
+		TextAsset textAsset = AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_SkillSetting.csv");
+		MemoryStream stream = new MemoryStream(textAsset.bytes);
+		stream.Seek(0L, SeekOrigin.Begin);
+		using (CsvFile.CsvFileReader csvFileReader = new CsvFile.CsvFileReader(stream, CsvFile.EmptyLineBehavior.NoColumns))
+		{
+			this.ParseTempEquippedSkills(csvFileReader);
+		}
+		TextAsset textAsset2 = AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_FaverStyleSetting.csv");
+		MemoryStream stream2 = new MemoryStream(textAsset2.bytes);
+		stream2.Seek(0L, SeekOrigin.Begin);
+		using (CsvFile.CsvFileReader csvFileReader2 = new CsvFile.CsvFileReader(stream2, CsvFile.EmptyLineBehavior.NoColumns))
+		{
+			this.ParseTempEquippedFeverStyles(csvFileReader2);
+		}
+	}
+
+	/// <summary>
+	/// Rebuilds the list from scratch. A null jsonData leaves it empty, and a missing key leaves
+	/// that field at its default.
+	/// </summary>
+	private void ParseSkillSlotData(LitJson.JsonData jsonData, List<SlotLevelData> list)
+	{
+		list.Clear();
+		if (jsonData != null)
+		{
+			for (int i = 0; i < jsonData.Count; i++)
+			{
+				LitJson.JsonData jsonData2 = jsonData[i];
+				SlotLevelData slotLevelData = new SlotLevelData();
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "pos"))
+				{
+					slotLevelData.pos = CommonFunc.ParseIntFromString(jsonData2, "pos");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "open_level"))
+				{
+					slotLevelData.openLevel = CommonFunc.ParseIntFromString(jsonData2, "open_level");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "skill_slot_rent_list"))
+				{
+					LitJson.JsonData jsonData3 = jsonData2["skill_slot_rent_list"];
+					slotLevelData.rendList.Clear();
+					for (int j = 0; j < jsonData3.Count; j++)
+					{
+						SkillSlotRentData skillSlotRentData = new SkillSlotRentData();
+						if (CommonFunc.CheckJsonDataHasKey(jsonData3[j], "day"))
+						{
+							skillSlotRentData.day = CommonFunc.ParseIntFromString(jsonData3[j], "day");
+						}
+						if (CommonFunc.CheckJsonDataHasKey(jsonData3[j], "cash"))
+						{
+							skillSlotRentData.cash = CommonFunc.ParseIntFromString(jsonData3[j], "cash");
+						}
+						if (CommonFunc.CheckJsonDataHasKey(jsonData3[j], "coin"))
+						{
+							skillSlotRentData.coin = CommonFunc.ParseIntFromString(jsonData3[j], "coin");
+						}
+						if (CommonFunc.CheckJsonDataHasKey(jsonData3[j], "diamond"))
+						{
+							// The JSON "diamond" value is stored in gamecoin.
+							skillSlotRentData.gamecoin = CommonFunc.ParseIntFromString(jsonData3[j], "diamond");
+						}
+						slotLevelData.rendList.Add(skillSlotRentData);
+					}
+				}
+				list.Add(slotLevelData);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Fever skills are matched later by id against CharacterData.burstID.
+	/// </summary>
+	private void ParseFeverSkill(LitJson.JsonData jsonData, List<FeverSkillData> list)
+	{
+		list.Clear();
+		if (jsonData != null)
+		{
+			for (int i = 0; i < jsonData.Count; i++)
+			{
+				LitJson.JsonData jsonData2 = jsonData[i];
+				FeverSkillData feverSkillData = new FeverSkillData();
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "id"))
+				{
+					feverSkillData.id = CommonFunc.ParseIntFromString(jsonData2, "id");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "name"))
+				{
+					feverSkillData.name = CommonFunc.ParseStringFromJsonData(jsonData2, "name");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "desc"))
+				{
+					feverSkillData.des = CommonFunc.ParseStringFromJsonData(jsonData2, "desc");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "icon"))
+				{
+					feverSkillData.icon = CommonFunc.ParseStringFromJsonData(jsonData2, "icon");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "skilltype"))
+				{
+					feverSkillData.skillType = CommonFunc.ParseIntFromString(jsonData2, "skilltype");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "ifopen"))
+				{
+					feverSkillData.isOpen = CommonFunc.ParseIntFromString(jsonData2, "ifopen");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "postype"))
+				{
+					feverSkillData.postype = CommonFunc.ParseIntFromString(jsonData2, "postype");
+				}
+				list.Add(feverSkillData);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Used for both regular and fancy skills. A missing key leaves that field at its default
+	/// value.
+	/// </summary>
+	private void ParseSkillData(LitJson.JsonData jsonData, List<SkillData> list)
+	{
+		list.Clear();
+		if (jsonData != null)
+		{
+			for (int i = 0; i < jsonData.Count; i++)
+			{
+				LitJson.JsonData jsonData2 = jsonData[i];
+				SkillData skillData = new SkillData();
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "id"))
+				{
+					skillData.id = CommonFunc.ParseIntFromString(jsonData2, "id");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "name"))
+				{
+					skillData.name = CommonFunc.ParseStringFromJsonData(jsonData2, "name");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "name_ch"))
+				{
+					skillData.name_ch = CommonFunc.ParseStringFromJsonData(jsonData2, "name_ch");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "name_ko"))
+				{
+					skillData.name_ko = CommonFunc.ParseStringFromJsonData(jsonData2, "name_ko");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "desc"))
+				{
+					skillData.desc = CommonFunc.ParseStringFromJsonData(jsonData2, "desc");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "desc_ch"))
+				{
+					skillData.desc_ch = CommonFunc.ParseStringFromJsonData(jsonData2, "desc_ch");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "desc_ko"))
+				{
+					skillData.desc_ko = CommonFunc.ParseStringFromJsonData(jsonData2, "desc_ko");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "icon"))
+				{
+					skillData.icon = CommonFunc.ParseIntFromString(jsonData2, "icon");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "skilltype"))
+				{
+					skillData.skillType = CommonFunc.ParseIntFromString(jsonData2, "skilltype");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "postype"))
+				{
+					skillData.postype = CommonFunc.ParseIntFromString(jsonData2, "postype");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "ifopen"))
+				{
+					skillData.ifopen = CommonFunc.ParseIntFromString(jsonData2, "ifopen");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "type"))
+				{
+					skillData.TYPE = CommonFunc.ParseIntFromString(jsonData2, "type");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "pre_skillID"))
+				{
+					// pre_skillID is kept as the raw string and is not split here.
+					skillData.preSkillIDs = CommonFunc.ParseStringFromJsonData(jsonData2, "pre_skillID");
+				}
+				list.Add(skillData);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Each hero entry always gets two non-null lists, even when "skills" or "fancy_skills" is
+	/// absent. Lookups can therefore iterate without null checks.
+	/// </summary>
+	private void ParsePlayerStudySkillData(LitJson.JsonData jsonData)
+	{
+		this.playerSkillList.Clear();
+		if (jsonData != null)
+		{
+			for (int i = 0; i < jsonData.Count; i++)
+			{
+				LitJson.JsonData jsonData2 = jsonData[i];
+				PlayerSkillData playerSkillData = new PlayerSkillData();
+				playerSkillData.studySkillList = new List<StudySkillData>();
+				playerSkillData.fancyStudySkillList = new List<StudySkillData>();
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "player_id"))
+				{
+					playerSkillData.playerID = CommonFunc.ParseIntFromString(jsonData2, "player_id");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "skills"))
+				{
+					LitJson.JsonData jsonData3 = jsonData2["skills"];
+					for (int j = 0; j < jsonData3.Count; j++)
+					{
+						LitJson.JsonData jsonData4 = jsonData3[j];
+						StudySkillData studySkillData = new StudySkillData();
+						if (CommonFunc.CheckJsonDataHasKey(jsonData4, "id"))
+						{
+							studySkillData.id = CommonFunc.ParseIntFromString(jsonData4, "id");
+						}
+						if (CommonFunc.CheckJsonDataHasKey(jsonData4, "need_player_level"))
+						{
+							studySkillData.needPlayerLevel = CommonFunc.ParseIntFromString(jsonData4, "need_player_level");
+						}
+						if (CommonFunc.CheckJsonDataHasKey(jsonData4, "needcoin"))
+						{
+							studySkillData.needCoin = CommonFunc.ParseIntFromString(jsonData4, "needcoin");
+						}
+						if (CommonFunc.CheckJsonDataHasKey(jsonData4, "needcash"))
+						{
+							studySkillData.needCash = CommonFunc.ParseIntFromString(jsonData4, "needcash");
+						}
+						if (CommonFunc.CheckJsonDataHasKey(jsonData4, "needdiamond"))
+						{
+							studySkillData.needGamecoin = CommonFunc.ParseIntFromString(jsonData4, "needdiamond");
+						}
+						if (CommonFunc.CheckJsonDataHasKey(jsonData4, "need_skill_point"))
+						{
+							studySkillData.needskillpoint = CommonFunc.ParseIntFromString(jsonData4, "need_skill_point");
+						}
+						playerSkillData.studySkillList.Add(studySkillData);
+					}
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "fancy_skills"))
+				{
+					LitJson.JsonData jsonData5 = jsonData2["fancy_skills"];
+					for (int k = 0; k < jsonData5.Count; k++)
+					{
+						LitJson.JsonData jsonData6 = jsonData5[k];
+						StudySkillData studySkillData2 = new StudySkillData();
+						if (CommonFunc.CheckJsonDataHasKey(jsonData6, "id"))
+						{
+							studySkillData2.id = CommonFunc.ParseIntFromString(jsonData6, "id");
+						}
+						if (CommonFunc.CheckJsonDataHasKey(jsonData6, "need_player_level"))
+						{
+							studySkillData2.needPlayerLevel = CommonFunc.ParseIntFromString(jsonData6, "need_player_level");
+						}
+						if (CommonFunc.CheckJsonDataHasKey(jsonData6, "needcoin"))
+						{
+							studySkillData2.needCoin = CommonFunc.ParseIntFromString(jsonData6, "needcoin");
+						}
+						if (CommonFunc.CheckJsonDataHasKey(jsonData6, "needcash"))
+						{
+							studySkillData2.needCash = CommonFunc.ParseIntFromString(jsonData6, "needcash");
+						}
+						if (CommonFunc.CheckJsonDataHasKey(jsonData6, "need_skill_point"))
+						{
+							studySkillData2.needskillpoint = CommonFunc.ParseIntFromString(jsonData6, "need_skill_point");
+						}
+						playerSkillData.fancyStudySkillList.Add(studySkillData2);
+					}
+				}
+				this.playerSkillList.Add(playerSkillData);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Only "day" and "cash" are read for these rent lists.
+	/// </summary>
+	private void ParseSkillSlotRentData(LitJson.JsonData jsonData, List<SkillSlotRentData> list)
+	{
+		list.Clear();
+		if (jsonData != null)
+		{
+			for (int i = 0; i < jsonData.Count; i++)
+			{
+				LitJson.JsonData jsonData2 = jsonData[i];
+				SkillSlotRentData skillSlotRentData = new SkillSlotRentData();
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "day"))
+				{
+					skillSlotRentData.day = CommonFunc.ParseIntFromString(jsonData2, "day");
+				}
+				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "cash"))
+				{
+					skillSlotRentData.cash = CommonFunc.ParseIntFromString(jsonData2, "cash");
+				}
+				list.Add(skillSlotRentData);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The first row is a header and is discarded. Columns 0 to 5 are id, icon id, Chinese name,
+	/// English name, animation and type. When an id repeats, the first row wins and later rows with
+	/// that id are ignored.
+	/// </summary>
+	public void ParseSkillDataEx(CsvFile.CsvFileReader reader)
+	{
+		this.skillDataExList.Clear();
+		List<string> list = new List<string>();
+		reader.ReadRow(list);
+		while (reader.ReadRow(list))
+		{
+			int num = SkillReviewDatas.string2int(list[0]);
+			// Linear search per row keeps the first occurrence of each id.
+			SkillDataEx skillDataEx = this.skillDataExList.Find((SkillDataEx x) => x.id == num);
+			if (skillDataEx == null)
+			{
+				skillDataEx = new SkillDataEx();
+				skillDataEx.id = num;
+				skillDataEx.icondId = SkillReviewDatas.string2int(list[1]);
+				skillDataEx.name_cn = list[2];
+				skillDataEx.name_en = list[3];
+				skillDataEx.animation = list[4];
+				skillDataEx.type = list[5];
+				this.skillDataExList.Add(skillDataEx);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The header row is skipped and column 0 is ignored. Columns 1 to 5 map to C, PF, SF, PG and
+	/// SG. Blank or "0" cells are skipped. Example: the row "x,12,0,,7,3" adds 12 to C, 7 to PG and
+	/// 3 to SG. Row order is kept inside each position list.
+	/// </summary>
+	public void ParseTempEquippedSkills(CsvFile.CsvFileReader reader)
+	{
+		this.tempEquippedSkillDatas.Clear();
+		List<string> list = new List<string>();
+		reader.ReadRow(list);
+		string[] array = new string[]
+		{
+			"C",
+			"PF",
+			"SF",
+			"PG",
+			"SG"
+		};
+		while (reader.ReadRow(list))
+		{
+			for (int i = 1; i < 6; i++)
+			{
+				if (list[i] != null && list[i] != string.Empty && list[i] != "0")
+				{
+					List<int> list2 = null;
+					// A position gets a key only once it has at least one non-empty id, so absent
+					// positions have no entry at all.
+					if (!this.tempEquippedSkillDatas.ContainsKey(array[i - 1]))
+					{
+						this.tempEquippedSkillDatas.Add(array[i - 1], new List<int>());
+					}
+					list2 = this.tempEquippedSkillDatas[array[i - 1]];
+					list2.Add(SkillReviewDatas.string2int(list[i]));
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Same column layout and skip rules as ParseTempEquippedSkills.
+	/// </summary>
+	public void ParseTempEquippedFeverStyles(CsvFile.CsvFileReader reader)
+	{
+		this.tempEquippedFeverStyleDatas.Clear();
+		List<string> list = new List<string>();
+		reader.ReadRow(list);
+		string[] array = new string[]
+		{
+			"C",
+			"PF",
+			"SF",
+			"PG",
+			"SG"
+		};
+		while (reader.ReadRow(list))
+		{
+			for (int i = 1; i < 6; i++)
+			{
+				if (list[i] != null && list[i] != string.Empty && list[i] != "0")
+				{
+					List<int> list2 = null;
+					if (!this.tempEquippedFeverStyleDatas.ContainsKey(array[i - 1]))
+					{
+						this.tempEquippedFeverStyleDatas.Add(array[i - 1], new List<int>());
+					}
+					list2 = this.tempEquippedFeverStyleDatas[array[i - 1]];
+					// Convert.ToInt32 throws FormatException on non-numeric text.
+					list2.Add(Convert.ToInt32(list[i]));
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Regular skills are searched first, so an id present in both lists returns the regular entry.
+	/// A fancy hit sets type to 2 on the shared entry before returning it.
+	/// </summary>
+	public SkillData GetSkillDataByID(int type, int id)
+	{
+		for (int i = 0; i < this.skillList.Count; i++)
+		{
+			if (id == this.skillList[i].id)
+			{
+				return this.skillList[i];
+			}
+		}
+		for (int j = 0; j < this.fancySkillList.Count; j++)
+		{
+			if (id == this.fancySkillList[j].id)
+			{
+				this.fancySkillList[j].type = 2;
+				return this.fancySkillList[j];
+			}
+		}
+		return null;
+	}
+
+	public SkillData GetSkillDataByID(int id)
+	{
+		return this.GetSkillDataByID(1, id);
+	}
+
+	/// <summary>
+	/// Same search order as GetSkillDataByID, but null entries are skipped and type is left
+	/// untouched.
+	/// </summary>
+	public SkillData GetSkillData(int id)
+	{
+		for (int i = 0; i < this.skillList.Count; i++)
+		{
+			if (this.skillList[i] != null && this.skillList[i].id == id)
+			{
+				return this.skillList[i];
+			}
+		}
+		for (int j = 0; j < this.fancySkillList.Count; j++)
+		{
+			if (this.fancySkillList[j] != null && this.fancySkillList[j].id == id)
+			{
+				return this.fancySkillList[j];
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Returns the stored list itself, regular skills only. Returns null when the hero is not
+	/// present.
+	/// </summary>
+	public List<StudySkillData> GetHeroStudySkillDataByID(int heroID)
+	{
+		for (int i = 0; i < this.playerSkillList.Count; i++)
+		{
+			if (heroID == this.playerSkillList[i].playerID)
+			{
+				return this.playerSkillList[i].studySkillList;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// data is only overwritten on a match. If the id is found in both lists, the fancy entry wins
+	/// because it is checked last. An unknown hero leaves data unchanged.
+	/// </summary>
+	public void GetHeroStudyData(int heroID, int skillID, ref StudySkillData data)
+	{
+		List<StudySkillData> list = new List<StudySkillData>();
+		List<StudySkillData> list2 = new List<StudySkillData>();
+		for (int i = 0; i < this.playerSkillList.Count; i++)
+		{
+			if (heroID == this.playerSkillList[i].playerID)
+			{
+				list = this.playerSkillList[i].studySkillList;
+				list2 = this.playerSkillList[i].fancyStudySkillList;
+				break;
+			}
+		}
+		for (int j = 0; j < list.Count; j++)
+		{
+			if (list[j].id == skillID)
+			{
+				data = list[j];
+				break;
+			}
+		}
+		for (int k = 0; k < list2.Count; k++)
+		{
+			if (list2[k].id == skillID)
+			{
+				data = list2[k];
+				break;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Always returns a new list, empty for an unknown hero. Fancy entries come before regular
+	/// ones, and only the first matching hero is used.
+	/// </summary>
+	public void GetHeroAllStudyDataByID(int heroID, out List<StudySkillData> list)
+	{
+		list = new List<StudySkillData>();
+		for (int i = 0; i < this.playerSkillList.Count; i++)
+		{
+			if (heroID == this.playerSkillList[i].playerID)
+			{
+				list.AddRange(this.playerSkillList[i].fancyStudySkillList);
+				list.AddRange(this.playerSkillList[i].studySkillList);
+				break;
+			}
+		}
+	}
+
+	public PlayerSkillData GetPlayerSkillDataByID(int heroID)
+	{
+		for (int i = 0; i < this.playerSkillList.Count; i++)
+		{
+			if (heroID == this.playerSkillList[i].playerID)
+			{
+				return this.playerSkillList[i];
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Returns null for null data or when no fever skill id equals burstID.
+	/// </summary>
+	public FeverSkillData GetFeverSkillByCharacter(CharacterData data)
+	{
+		for (int i = 0; i < this.feverSkillDataList.Count; i++)
+		{
+			if (data != null && this.feverSkillDataList[i].id == data.burstID)
+			{
+				return this.feverSkillDataList[i];
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Returns 0 for a regular skill, 1 for a fancy skill and -1 when not found. It also returns -1
+	/// whenever either list is empty, even if the other list holds the id. Regular is checked
+	/// first.
+	/// </summary>
+	public int CheckCommonOrFancySkillType(int skill)
+	{
+		if (this.skillList == null || (this.skillList != null && this.skillList.Count <= 0) || this.fancySkillList == null || (this.fancySkillList != null && this.fancySkillList.Count <= 0))
+		{
+			return -1;
+		}
+		int result = -1;
+		SkillData skillData = this.skillList.Find((SkillData one) => one.id == skill);
+		if (skillData != null)
+		{
+			result = 0;
+		}
+		else
+		{
+			SkillData skillData2 = this.fancySkillList.Find((SkillData one) => one.id == skill);
+			if (skillData2 != null)
+			{
+				result = 1;
+			}
+		}
+		return result;
+	}
+
+	public List<FeverSkillData> feverSkillDataList = new List<FeverSkillData>();
+
+	private static SkillDataManager instance_;
+
+	public List<SlotLevelData> skillSlotOpenList;
+
+	public List<SlotLevelData> fancySkillSlotOpenList;
+
+	public List<SkillSlotRentData> skillSlotRentList;
+
+	public List<SkillSlotRentData> fancySkillSlotRentList;
+
+	public List<SkillData> skillList;
+
+	public List<SkillData> fancySkillList;
+
+	public List<PlayerSkillData> playerSkillList;
+
+	public List<SkillDataEx> skillDataExList;
+
+	public Dictionary<string, List<int>> tempEquippedSkillDatas;
+
+	public Dictionary<string, List<int>> tempEquippedFeverStyleDatas;
+
+	public int skillSlotBuyCash;
+
+	public int fancySkillSlotBuyCash;
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class TrajectoryPoint
+{
+	
+	public Vector3 Position;
+	public Vector3 Velocity;
+	public float ReachTime;
+	public bool BouncedGround;
+	
+	public TrajectoryPoint ( Vector3 position, Vector3 velocity, float reachTime, bool bouncedGround )
+	{
+		Position = position;
+		Velocity = velocity;
+		ReachTime = reachTime;
+		BouncedGround = bouncedGround;
+	}
+	
+	/// <summary>
+	/// True only while ReachTime is later than the current Time.time.
+	/// </summary>
+	public bool IsPast
+	{
+		get { return Time.time - ReachTime < 0; }
+	}
+}

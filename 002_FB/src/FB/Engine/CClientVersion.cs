@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace FB.Engine
+{
+	public static class CClientVersion
+	{
+		public static string g_VersionInfo = "1723";
+	}
+}
