@@ -113,7 +113,7 @@ namespace FB
 			//Send Shoot request
 			if (GameModeHelper.singlePlay == true)
 			{
-				InstEvent.SearchCondition searchCondition = new BallAnimationSearch(correctBallPosition);
+				BallAnimationSearch searchCondition = new BallAnimationSearch(correctBallPosition);
 				float requestBallOutTime = animationInventory.ballOutTime;
                 SendShootRequest(true, new ShootRequest(BallBehaviour.Type.NEAR_SHOT, requestBallOutTime, islong, correctBallPosition, animationInventory.cancelTime), searchCondition);
 				

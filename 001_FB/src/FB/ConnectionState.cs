@@ -1,0 +1,5 @@
+namespace FB
+{
+    /// <summary>Where the client is when it (re)connects; sent in LoginReq.</summary>
+    public enum ConnectionState { None, Login, MatchStart, Loading, Playing }
+}

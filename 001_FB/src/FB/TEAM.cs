@@ -1,0 +1,4 @@
+namespace FB
+{
+    public enum TEAM { HOME = 0, AWAY = 1 }
+}

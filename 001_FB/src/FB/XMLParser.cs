@@ -1,0 +1,14 @@
+using System.Xml;
+
+namespace FB
+{
+    public static class XMLParser
+    {
+        public static XmlDocument loadXml(string text)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(text);
+            return doc;
+        }
+    }
+}
