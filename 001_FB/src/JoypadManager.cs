@@ -1,4 +1,4 @@
-using PRIBETRO;
+using FB;
 using UnityEngine;
 using Gamesir;
 using LuaInterface;
@@ -33,10 +33,10 @@ public class JoypadManager : MonoBehaviour {
         instance = go.AddComponent<JoypadManager>();
         // JoystickManager's Awake runs inside AddComponent, before the three delegates below are
         // assigned. A message arriving before the assignments finds null delegates and is dropped.
-        go.AddComponent<PRIBETRO.JoystickManager>();
-        PRIBETRO.JoystickManager.OnJoystickStateChange = instance.OnIOSStateChange;
-        PRIBETRO.JoystickManager.OnJoystickButtonOperation = instance.OnIOSButtonState;
-        PRIBETRO.JoystickManager.OnJoystickRockerOperation = instance.OnIOSJoystickEvent;
+        go.AddComponent<FB.JoystickManager>();
+        FB.JoystickManager.OnJoystickStateChange = instance.OnIOSStateChange;
+        FB.JoystickManager.OnJoystickButtonOperation = instance.OnIOSButtonState;
+        FB.JoystickManager.OnJoystickRockerOperation = instance.OnIOSJoystickEvent;
         // Clears the cached BLE state so that stale values cannot win the priority chain in the
         // getters.
         a = b = x = y = false;

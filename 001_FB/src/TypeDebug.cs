@@ -97,7 +97,7 @@ public static class TypeDebug
 		// Passes when lType is All, when lType contains every bit of type, or when lType is
 		// exactly Exception (then every type passes). Example: lType Skill|Sound passes Skill but
 		// not FSM.
-		if (PRIBETRO.Define.IN_TYPE_DEBUG && PRIBETRO.Define.OUT_TYPE_DEBUG && lType != LogType.None && (lType == LogType.All || (lType & type) == type || lType == LogType.Exception))
+		if (FB.Define.IN_TYPE_DEBUG && FB.Define.OUT_TYPE_DEBUG && lType != LogType.None && (lType == LogType.All || (lType & type) == type || lType == LogType.Exception))
 		{
 			string p = Tolog("log", type, Tostring(a));
 			Writeln(p);
@@ -107,7 +107,7 @@ public static class TypeDebug
 	[Conditional("ENABLE_TYPE_LOG")]
 	public static void log(LogType type, byte[] a)
 	{
-		if (PRIBETRO.Define.IN_TYPE_DEBUG && PRIBETRO.Define.OUT_TYPE_DEBUG && lType != LogType.None && (lType == LogType.All || (lType & type) == type || lType == LogType.Exception))
+		if (FB.Define.IN_TYPE_DEBUG && FB.Define.OUT_TYPE_DEBUG && lType != LogType.None && (lType == LogType.All || (lType & type) == type || lType == LogType.Exception))
 		{
 			string p = Tolog("log", type, Tostring(a));
 			Writeln(p);
@@ -117,7 +117,7 @@ public static class TypeDebug
 	[Conditional("ENABLE_TYPE_LOG")]
 	public static void dbgFormat(LogType type, string foramt, params object[] args)
 	{
-		if (PRIBETRO.Define.IN_TYPE_DEBUG && PRIBETRO.Define.OUT_TYPE_DEBUG && lType != LogType.None && (lType == LogType.All || (lType & type) == type || lType == LogType.Exception))
+		if (FB.Define.IN_TYPE_DEBUG && FB.Define.OUT_TYPE_DEBUG && lType != LogType.None && (lType == LogType.All || (lType & type) == type || lType == LogType.Exception))
 		{
 			string p = Tolog("dbgFormat", type, string.Format(foramt, args));
 			Writeln(p);
@@ -127,7 +127,7 @@ public static class TypeDebug
 	[Conditional("ENABLE_TYPE_LOG")]
 	public static void dbg(LogType type, params object[] a)
 	{
-		if (PRIBETRO.Define.IN_TYPE_DEBUG && PRIBETRO.Define.OUT_TYPE_DEBUG && lType != LogType.None && (lType == LogType.All || (lType & type) == type || lType == LogType.Exception))
+		if (FB.Define.IN_TYPE_DEBUG && FB.Define.OUT_TYPE_DEBUG && lType != LogType.None && (lType == LogType.All || (lType & type) == type || lType == LogType.Exception))
 		{
 			string p = Tolog("dbg", type, Tostring(a));
 			Writeln(p);
@@ -137,7 +137,7 @@ public static class TypeDebug
 	[Conditional("ENABLE_TYPE_LOG")]
 	public static void dbg(LogType type, byte[] a)
 	{
-		if (PRIBETRO.Define.IN_TYPE_DEBUG && PRIBETRO.Define.OUT_TYPE_DEBUG && lType != LogType.None && (lType == LogType.All || (lType & type) == type || lType == LogType.Exception))
+		if (FB.Define.IN_TYPE_DEBUG && FB.Define.OUT_TYPE_DEBUG && lType != LogType.None && (lType == LogType.All || (lType & type) == type || lType == LogType.Exception))
 		{
 			string p = Tolog("dbg", type, Tostring(a));
 			Writeln(p);
@@ -147,7 +147,7 @@ public static class TypeDebug
 	[Conditional("ENABLE_TYPE_LOG")]
 	public static void wrn(LogType type, params object[] a)
 	{
-		if (PRIBETRO.Define.IN_TYPE_DEBUG && PRIBETRO.Define.OUT_TYPE_DEBUG && lType != LogType.None && (lType == LogType.All || (lType & type) == type || lType == LogType.Exception))
+		if (FB.Define.IN_TYPE_DEBUG && FB.Define.OUT_TYPE_DEBUG && lType != LogType.None && (lType == LogType.All || (lType & type) == type || lType == LogType.Exception))
 		{
 			string p = Tolog("wrn", type, Tostring(a));
 			Writeln(p);
@@ -157,7 +157,7 @@ public static class TypeDebug
 	[Conditional("ENABLE_TYPE_LOG")]
 	public static void wrn(LogType type, byte[] a)
 	{
-		if (PRIBETRO.Define.IN_TYPE_DEBUG && PRIBETRO.Define.OUT_TYPE_DEBUG && lType != LogType.None && (lType == LogType.All || (lType & type) == type || lType == LogType.Exception))
+		if (FB.Define.IN_TYPE_DEBUG && FB.Define.OUT_TYPE_DEBUG && lType != LogType.None && (lType == LogType.All || (lType & type) == type || lType == LogType.Exception))
 		{
 			string p = Tolog("wrn", type, Tostring(a));
 			Writeln(p);
@@ -169,7 +169,7 @@ public static class TypeDebug
 		// Unlike the other filters, this has no None check and is not Conditional. Any type
 		// carrying the Exception bit is written whatever lType is, provided both Define flags are
 		// set.
-		if (PRIBETRO.Define.IN_TYPE_DEBUG && PRIBETRO.Define.OUT_TYPE_DEBUG && (lType == LogType.All || (lType & type) == type || (type & LogType.Exception) == LogType.Exception))
+		if (FB.Define.IN_TYPE_DEBUG && FB.Define.OUT_TYPE_DEBUG && (lType == LogType.All || (lType & type) == type || (type & LogType.Exception) == LogType.Exception))
 		{
 			string p = Tolog("err", type, Tostring(a));
 			Writeln(p);
@@ -179,7 +179,7 @@ public static class TypeDebug
 
 	public static void err(LogType type, byte[] a)
 	{
-		if (PRIBETRO.Define.IN_TYPE_DEBUG && PRIBETRO.Define.OUT_TYPE_DEBUG && (lType == LogType.All || (lType & type) == type || (type & LogType.Exception) == LogType.Exception))
+		if (FB.Define.IN_TYPE_DEBUG && FB.Define.OUT_TYPE_DEBUG && (lType == LogType.All || (lType & type) == type || (type & LogType.Exception) == LogType.Exception))
 		{
 			string p = Tolog("err", type, Tostring(a));
 			Writeln(p);

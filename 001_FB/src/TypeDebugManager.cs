@@ -6,7 +6,7 @@ using System.IO;
 using System.Text;
 
 /// <summary>
-/// Debug overlay singleton. It does nothing unless PRIBETRO.Define.IN_TYPE_DEBUG is set. Its log
+/// Debug overlay singleton. It does nothing unless FB.Define.IN_TYPE_DEBUG is set. Its log
 /// categories and on/off flag come from small key=value files under Application.temporaryCachePath.
 /// </summary>
 public class TypeDebugManager : MonoBehaviour
@@ -60,7 +60,7 @@ public class TypeDebugManager : MonoBehaviour
     {
         // With the flag off this returns before DontDestroyOnLoad and the duplicate check, so
         // neither of them runs.
-        if (!PRIBETRO.Define.IN_TYPE_DEBUG)
+        if (!FB.Define.IN_TYPE_DEBUG)
             return;        
 
         debugModFont.normal.textColor = Color.green;
@@ -85,7 +85,7 @@ public class TypeDebugManager : MonoBehaviour
 
     void OnEnable()
     {
-        if (!PRIBETRO.Define.IN_TYPE_DEBUG)
+        if (!FB.Define.IN_TYPE_DEBUG)
             return;
 
         // Settings are read before the handler is attached, so OUT_TYPE_DEBUG is decided before
@@ -96,7 +96,7 @@ public class TypeDebugManager : MonoBehaviour
 
     void OnDisable()
     {
-        if (!PRIBETRO.Define.IN_TYPE_DEBUG)
+        if (!FB.Define.IN_TYPE_DEBUG)
             return;
 
         Application.logMessageReceived -= HandleException;
@@ -212,11 +212,11 @@ public class TypeDebugManager : MonoBehaviour
 
         if (szOn == "On")
         {
-            PRIBETRO.Define.OUT_TYPE_DEBUG = true;
+            FB.Define.OUT_TYPE_DEBUG = true;
         }
         else
         {
-            PRIBETRO.Define.OUT_TYPE_DEBUG = false;
+            FB.Define.OUT_TYPE_DEBUG = false;
         }
     }
 
@@ -346,7 +346,7 @@ public class TypeDebugManager : MonoBehaviour
     {
         // Runs when both debug flags are on, or whenever Unity's logger is enabled regardless of
         // the flags, because && binds tighter than ||.
-        if (!(PRIBETRO.Define.IN_TYPE_DEBUG && PRIBETRO.Define.OUT_TYPE_DEBUG || Debug.logger.logEnabled))
+        if (!(FB.Define.IN_TYPE_DEBUG && FB.Define.OUT_TYPE_DEBUG || Debug.logger.logEnabled))
             return;
 
         // Warnings, asserts and plain logs are not collected.
@@ -365,7 +365,7 @@ public class TypeDebugManager : MonoBehaviour
     
     void OnGUI()
     {
-        if(!(PRIBETRO.Define.IN_TYPE_DEBUG && PRIBETRO.Define.OUT_TYPE_DEBUG || Debug.logger.logEnabled))
+        if(!(FB.Define.IN_TYPE_DEBUG && FB.Define.OUT_TYPE_DEBUG || Debug.logger.logEnabled))
             return;
                 
         // Uses the same gate as HandleException, so the overlay is visible exactly when errors are

@@ -1,11 +1,11 @@
-using PRIBETRO;
-using PRIBETRO.Lobby2Game;
+using FB;
+using FB.Lobby2Game;
 using behaviac;
 using UnityEngine;
 using System.Collections.Generic;
 using LuaInterface;
 
-namespace PRIBETRO
+namespace FB
 {
 /// <summary>
 /// Every method first checks two optional script functions. A Hook replaces the whole body and

@@ -4,7 +4,7 @@ using System.Text;
 using System.Xml.Serialization;
 using UnityEngine;
 
-namespace PRIBETRO
+namespace FB
 {
     [ExecuteInEditMode]
     public class AICore : MonoBehaviour

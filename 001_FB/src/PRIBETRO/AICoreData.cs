@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-namespace PRIBETRO{
+namespace FB{
 [Serializable]
 public class AICoreData
 {

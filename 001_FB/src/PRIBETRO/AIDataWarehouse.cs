@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
 
-namespace PRIBETRO{
+namespace FB{
     /// <summary>
     /// Lazy singleton. All XML tables are read once, in the constructor, on the first access to
     /// Instance.

@@ -1,7 +1,7 @@
 using FBDebugLib;
 using UnityEngine;
 
-namespace PRIBETRO
+namespace FB
 {
     public abstract class AIGoalEvaluator
     {

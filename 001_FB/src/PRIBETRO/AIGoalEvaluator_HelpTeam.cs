@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using LuaInterface;
 
-namespace PRIBETRO
+namespace FB
 {
 	/// <summary>
 	/// 도움(내가 마크하고 있지 않은 경우

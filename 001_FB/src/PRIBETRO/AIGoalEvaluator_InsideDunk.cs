@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using LuaInterface;
 
-namespace PRIBETRO
+namespace FB
 {
 	/// <summary>
     /// Dunk

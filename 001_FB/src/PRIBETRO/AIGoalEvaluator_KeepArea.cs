@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 using LuaInterface;
 
-namespace PRIBETRO
+namespace FB
 {
 	/// <summary>
 	/// 정해진 진형 장소에 있는 Character, CPU용

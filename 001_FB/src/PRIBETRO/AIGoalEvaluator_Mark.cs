@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 using LuaInterface;
 
-namespace PRIBETRO
+namespace FB
 {
 	/// <summary>
 	/// 붙기(Nomark와 겹칠 수 있다)

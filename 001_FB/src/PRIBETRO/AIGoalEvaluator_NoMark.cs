@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 using LuaInterface;
 
-namespace PRIBETRO
+namespace FB
 {
 	/// <summary>
     /// No Mark

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-namespace PRIBETRO
+namespace FB
 {
 	/// <summary>
 	/// Scores a screen for the ancestor goal's character. The score also sets screenType, so

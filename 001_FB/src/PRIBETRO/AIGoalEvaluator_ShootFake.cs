@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-namespace PRIBETRO
+namespace FB
 {
 	/// <summary>
 	/// Scores a shot fake. It is offered only to the ball owner who has not dribbled yet and has a

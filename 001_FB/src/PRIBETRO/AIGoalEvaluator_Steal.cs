@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-namespace PRIBETRO
+namespace FB
 {
 	/// <summary>
 	/// Scores a steal by predicting where the ball will be when the steal animation's hand reaches

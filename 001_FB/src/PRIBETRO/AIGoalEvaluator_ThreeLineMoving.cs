@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-namespace PRIBETRO
+namespace FB
 {
 	/// <summary>
 	/// Sends a PG or SG along a fixed arc of waypoints, built once per evaluator.

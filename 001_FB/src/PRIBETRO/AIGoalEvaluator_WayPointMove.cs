@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-namespace PRIBETRO
+namespace FB
 {
 	/// <summary>
 	/// Only CalculateDesirability is overridden here, so the score is left unscaled by this class.

@@ -2,7 +2,7 @@ using System.IO;
 using FBDebugLib;
 using FileStream = System.IO.FileStream;
 
-namespace PRIBETRO
+namespace FB
 {
     internal class AIGoalFactory
     {

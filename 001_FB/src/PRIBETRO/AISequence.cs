@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace PRIBETRO{
+namespace FB{
     /// <summary>
     /// One Evals row of aiseqevals.xml: the action weights for one game position within one game
     /// state. A weight the XML does not list stays 0.

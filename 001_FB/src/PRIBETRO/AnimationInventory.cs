@@ -5,7 +5,7 @@ using UnityEngine.Profiling;
 #endif
 using System.Linq;
 
-namespace PRIBETRO
+namespace FB
 {
     public class AnimationInventory
     {

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using LuaInterface;
 
-namespace PRIBETRO
+namespace FB
 {
 	public class BallAnimation : ScriptableObject
 	{

@@ -3,7 +3,7 @@ using System.Collections;
 using LuaInterface;
 using SLua;
 
-namespace PRIBETRO
+namespace FB
 {
     /// <summary>
     /// Block drill: the helper holds the ball, counts down SHOOT_TIME seconds and shoots, and the

@@ -2,7 +2,7 @@ using UnityEngine;
 using LuaInterface;
 using SLua;
 
-namespace PRIBETRO
+namespace FB
 {
     [Hotfix]
     public class BasicTrainingContrast : BasicTrainingBehaviour

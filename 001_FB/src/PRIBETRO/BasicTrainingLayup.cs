@@ -3,7 +3,7 @@ using UnityEngine;
 using LuaInterface;
 using SLua;
 
-namespace PRIBETRO
+namespace FB
 {
     [Hotfix]
     public class BasicTrainingLayup : BasicTrainingBehaviour

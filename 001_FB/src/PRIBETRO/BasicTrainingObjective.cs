@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-namespace PRIBETRO
+namespace FB
 {
     /// <summary>
     /// Only goalCount is edited in the Inspector; the other fields are hidden there.

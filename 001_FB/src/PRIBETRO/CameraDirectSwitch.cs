@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using LuaInterface;
 
-namespace PRIBETRO
+namespace FB
 {
     /// <summary>
     /// Cycles the match camera through the modes listed in sequences, in array order. Each type in

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Diagnostics;
 
-namespace PRIBETRO
+namespace FB
 {
 	public class DebugManager : UnityEngine.MonoBehaviour
 	{

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 
-namespace PRIBETRO
+namespace FB
 {
     // Script must use with UnityEngine.UI Text component
     [RequireComponent(typeof(Text))]

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System;
 using LuaInterface;
 
-namespace PRIBETRO
+namespace FB
 
 {
     /// <summary>
@@ -617,4 +617,4 @@ namespace PRIBETRO
             focusChar = false;
         }
     } // public class ArcadeCamera
-} // namespace PRIBETRO
+} // namespace FB

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
-using PRIBETRO;
-using PRIBETRO.Network;
+using FB;
+using FB.Network;
 
 
-namespace PRIBETRO
+namespace FB
 {
     public static class GameTime {
         public const float MATCH_DURATION = 180; // 3 min

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace PRIBETRO{
+namespace FB{
 /// <summary>
 /// Fades the tint from mainColor to transparent over duration, then back. This repeats while
 /// playing.

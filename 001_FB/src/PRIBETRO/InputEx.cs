@@ -2,7 +2,7 @@ using System;
 using LuaInterface;
 using UnityEngine;
 
-namespace PRIBETRO
+namespace FB
 {
 	public static class InputEx
 	{

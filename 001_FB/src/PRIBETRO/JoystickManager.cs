@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-namespace PRIBETRO
+namespace FB
 {
 	/// <summary>
 	/// Turns JSON messages from the native BLE layer into calls on the static delegates below. Each

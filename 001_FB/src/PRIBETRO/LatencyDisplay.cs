@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace PRIBETRO
+namespace FB
 {
 	/// <summary>
 	/// Holds inspector references only; no behaviour is defined in this class.

@@ -2,12 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using PRIBETRO.Network;
+using FB.Network;
 using ProtoBuf;
 using UnityEngine;
 using LuaInterface;
 
-namespace PRIBETRO
+namespace FB
 {
 	/// <summary>
 	/// Loopback messenger. Sent messages go into localPool and come back out through Receive or

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace PRIBETRO{
+namespace FB{
 	/// <summary>
 	/// images[0] shows the ones digit and each later image the next higher digit. Digits beyond the
 	/// last image are dropped. sprites is indexed by digit 0-9.

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-namespace PRIBETRO
+namespace FB
 {
     /// <summary>
     /// Singleton that picks a physics preset for each character behaviour and action type, and

@@ -7,7 +7,7 @@ using UnityEngine;
 using System.Xml;
 using LuaInterface;
 
-namespace PRIBETRO
+namespace FB
 {
     /// <summary>
     /// Captures timed samples into named streams while recording and feeds them back to subscribers

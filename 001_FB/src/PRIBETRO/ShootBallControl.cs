@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using LuaInterface;
 
-namespace PRIBETRO
+namespace FB
 {
     public class ShootBallControl : BallBehaviour
     {

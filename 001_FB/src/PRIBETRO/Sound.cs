@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace PRIBETRO{
+namespace FB{
     public static class Sound{
         static LuaInterface.LuaFunction m_Fix_PlayBGM_1 = null;
         public static void Play(string clip, bool allowedPlaywhileInPlaying = true){

@@ -6,7 +6,7 @@ using UnityEngine.Assertions;
 using System;
 using LuaInterface;
 
-namespace PRIBETRO {
+namespace FB {
 
 public class Stage : Singleton<Stage> {
 

@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 
-namespace PRIBETRO
+namespace FB
 {
     public class StandAnimEventHandler : UnityEngine.MonoBehaviour
     {
@@ -83,4 +83,4 @@ namespace PRIBETRO
 
         private static LuaInterface.LuaFunction m_Hook_StrechingNetEnd = null;
     } //end class StandAnimEventHandler
-} //end namespace PRIBETRO
+} //end namespace FB

@@ -9,14 +9,14 @@ using UnityEngine.SceneManagement;
 
 using Network;
 
-using PRIBETRO;
-using PRIBETRO.Network;
+using FB;
+using FB.Network;
 
 using ProtoBuf;
 
 using Newtonsoft.Json;
 
-namespace PRIBETRO
+namespace FB
 {
     public class TcpMessenger : MonoBehaviour, IMessenger
     {

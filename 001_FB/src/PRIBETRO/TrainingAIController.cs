@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using LuaInterface;
 
-namespace PRIBETRO
+namespace FB
 {
 	/// <summary>
 	/// Sets up the two computer-controlled helpers for a drill from the table row and drives their

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace PRIBETRO
+namespace FB
 {
     /// <summary>
     /// Owns the tutorial lessons found on fsm, one per CharacterBehaviour.ID, with at most one of
@@ -219,12 +219,12 @@ namespace PRIBETRO
         }
 
         /// <summary>
-        /// Strips every "PRIBETRO." from the name, so "PRIBETRO.Name" becomes "Name". The parse
+        /// Strips every "FB." from the name, so "FB.Name" becomes "Name". The parse
         /// ignores case and throws ArgumentException for an unknown name.
         /// </summary>
         public void UpdateGameBehaviour(string id)
         {
-            string idString = id.Replace("PRIBETRO.", string.Empty);
+            string idString = id.Replace("FB.", string.Empty);
             HostController.UpdateGameBehaviour((GameBehaviour.ID)Enum.Parse(typeof(GameBehaviour.ID), idString, true));
         }
 

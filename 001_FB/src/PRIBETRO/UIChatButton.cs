@@ -1,9 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
-using PRIBETRO;
+using FB;
 using LuaInterface;
 
-namespace PRIBETRO
+namespace FB
 {
 	/// <summary>
 	/// Quick chat button that expands into emotion buttons and locks itself for COOLDOWN_TIME

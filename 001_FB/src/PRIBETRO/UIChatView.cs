@@ -2,10 +2,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Collections;
-using PRIBETRO;
+using FB;
 using LuaInterface;
 
-namespace PRIBETRO
+namespace FB
 {
 	public class UIChatView : MonoBehaviour 
 	{
@@ -306,7 +306,7 @@ namespace PRIBETRO
 			}
 		}
 
-		public void AddItem(PRIBETRO.Chat chat)
+		public void AddItem(FB.Chat chat)
 		{
 			if (m_Hook_AddItem != null)
 			{

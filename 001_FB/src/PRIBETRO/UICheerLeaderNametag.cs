@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using LuaInterface;
 
-namespace PRIBETRO
+namespace FB
 {
 	/// <summary>
 	/// Name tag over a cheerleader showing a club icon and a name coloured home or away relative to

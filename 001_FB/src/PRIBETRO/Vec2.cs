@@ -1,4 +1,4 @@
-namespace PRIBETRO
+namespace FB
 {
     using System;
     using System.ComponentModel;
