@@ -2,7 +2,6 @@ using System;
 using LitJson;
 using ICSharpCode.SharpZipLib.GZip;
 using System.IO;
-using LuaHelper;
 using LuaInterface;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using FEData;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Debug = FBDebug;
 using C2TPro;
 
 /// <summary>

@@ -6,18 +6,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 
 /// <summary>
-/// Per-tab view state. The selected tab shows its CheckMark and Contents, and every other tab shows
-/// its BackGround instead. Null entries are skipped.
-/// </summary>
-[Serializable]
-public class TabData
-{
-    public GameObject CheckMark;
-    public GameObject BackGround;
-    public GameObject[] Contents;
-}
-
-/// <summary>
 /// Two-tab standings panel. Tab 0 lists stage 1 and tab 1 lists stage 0. Each list is fetched from
 /// the server only while it is empty.
 /// </summary>

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using PokeFrame;
 public class DoubleItemSlot : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
     public Image doubleItemIcon;
     public UnityEvent onclickUpEvent;

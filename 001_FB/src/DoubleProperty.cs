@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using LuaInterface;
-using PokeFrame;
 public class DoubleProperty : UnityEngine.MonoBehaviour {
     /// <summary>
     /// The numeric values name the slot icon files, so renumbering breaks icon loading.

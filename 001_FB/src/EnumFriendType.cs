@@ -1,5 +1,4 @@
 using UnityEngine;
-using SPacket;
 
 /// <summary>
 /// Implicit 0 to 2; GameFriend is what an unset field holds.

@@ -5,10 +5,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using LitJson;
-using Utils;
-using Protocol;
-using Socket;
-using TalkingData;
 
 /// <summary>
 /// Context for this screen: the prefab to instantiate and two further resource keys; the remaining

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Facebook.MiniJSON;
 using LuaFramework;
 
 using UnityEngine.SceneManagement;

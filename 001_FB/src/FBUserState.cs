@@ -1,5 +1,4 @@
 using UnityEngine;
-using SPacket;
 
 #region SDK登陆状态
 /// <summary>

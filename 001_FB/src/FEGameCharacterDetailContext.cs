@@ -1,4 +1,3 @@
-using com.solmeto.fetc.logic;
 public class FEGameCharacterDetailContext : UIContext
 {
     public int charID;

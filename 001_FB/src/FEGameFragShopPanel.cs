@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using LitJson;
 using UnityEngine.EventSystems;
-using UnityEngine.UI.Extensions;
 
 public class FEGameFragShopPanel : MonoBehaviour {
 

@@ -1,7 +1,6 @@
 using PureMVC.Interfaces;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 public class FEShopCharacterBuyPOPWinContext : WUIContext
 {
     public CHSocket.CallBackData action;

@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine.UI;
 using I2.Loc;
 using LitJson;
-using fish4init;
 
 #region Class object
 /// <summary>

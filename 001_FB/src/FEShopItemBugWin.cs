@@ -1,6 +1,5 @@
 using UnityEngine.EventSystems;
 using CHSocket;
-using Debugger;
 using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;

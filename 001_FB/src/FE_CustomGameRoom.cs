@@ -1,6 +1,5 @@
 using UnityEngine;
 using LuaInterface;
-using FenvoVan;
 
 public class FE_CustomGameRoom : FEUIBehaviour
 {

@@ -1,4 +1,3 @@
-using FE.Lobby;
 using Holoville.HOTween;
 
 public class FE_GameCoachContext : UIContext

@@ -2,7 +2,6 @@ using UnityEngine;
 using LuaInterface;
 using System.Collections;
 using System.Collections.Generic;
-using FE.Lobby;
 using UnityEngine.UI;
 using Holoville.HOTween;
 using I2.Loc;

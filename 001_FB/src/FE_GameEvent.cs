@@ -1,6 +1,5 @@
 using UnityEngine;
 using LitJson;
-using DashFire;
 
 
 public class FE_GameEvent : MonoBehaviour {

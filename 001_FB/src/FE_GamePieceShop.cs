@@ -1,7 +1,5 @@
 using System;
-using FastBuf;
 using LitJson;
-using MobilUI;
 using UnityEngine;
 using UnityEngine.UI;
 

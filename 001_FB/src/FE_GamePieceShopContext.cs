@@ -1,6 +1,4 @@
 using System;
-using FastBuf;
-using MobilUI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using LuaInterface;
 using LitJson;
 using UnityEngine.SceneManagement;
-using PokeFrame;
 using LuaFramework;
 
 /// <summary>

@@ -1,12 +1,9 @@
 using UnityEngine;
-using Extensions;
 using LuaInterface;
 using I2.Loc;
 using System;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using PokeFrame;
-using PokeFrame.UI;
 using LuaFramework;
 
 /// <summary>

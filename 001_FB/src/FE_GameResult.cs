@@ -5,8 +5,6 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using I2.Loc;
-using PathologicalGames;
-using PrilaTor;
 
 /// <summary>
 /// Result screen behaviour. The static instance is set in Awake and cleared in OnDestroy, so other

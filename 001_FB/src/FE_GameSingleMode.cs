@@ -1,5 +1,3 @@
-using FastBuf;
-using MobilUI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using PrilaTor;
 
 /// <summary>
 /// 故事模式结束面板

@@ -1,4 +1,3 @@
-using Framework;
 using LuaFramework;
 using Holoville.HOTween;
 using System.Collections;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Holoville.HOTween;
-using Framework;
 using LuaFramework;
 using LitJson;
 

@@ -1,4 +1,4 @@
-using Story;
+using static Story;
 using UnityEngine;
 
 //游戏3.0  训练模式

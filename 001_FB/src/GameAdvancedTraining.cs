@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using com.ixrinia.mrd.util;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using com.ixrinia.mrd.util;
 using System;
 using LitJson;
 

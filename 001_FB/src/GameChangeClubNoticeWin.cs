@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using FE.Lobby;
 using System;
 
 public class GameChangeClubNoticeWin : FEWINUIBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using FE.Lobby;
 using Holoville.HOTween;
 
 public class GameClub : FEUIBehaviour

@@ -1,4 +1,3 @@
-using FE.Lobby;
 
 public class GameClubContext : UIContext
 {

@@ -1,4 +1,3 @@
-using FE.Lobby;
 using UnityEngine;
 using Holoville.HOTween;
 

@@ -1,10 +1,4 @@
-using FastBuilder;
-using ICSharpCode.SharpZipLib.Zip;
 using LitJson;
-using OurTeam.Core;
-using OurTeam.Core.Schema;
-using OurTeam.Net;
-using SRF.UI.Layout;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

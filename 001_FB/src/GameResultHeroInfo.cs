@@ -2,12 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using SimpleJson;
-using com.google.zxing.common;
 using System;
 using LuaInterface;
 using I2.Loc;
-using DotA2.CommonProtocols;
 
 
 /// <summary>

@@ -4,7 +4,6 @@ using I2.Loc;
 using System;
 using System.Text;
 using UnityEngine.UI;
-using FEData;
 
 
 /// <summary>

@@ -1,4 +1,3 @@
-using PokeFrame.UI;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Debugger = LuaInterface.Debugger;
 using System.IO;
-using FBLobby2Game;
+using static FBLobby2Game;
 using System;
 using LuaFramework;
 /// <summary>

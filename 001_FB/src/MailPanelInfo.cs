@@ -3,8 +3,6 @@ using System.Collections;
 using UnityEngine.UI;
 using LitJson;
 using System.Collections.Generic;
-using Wenjuan;
-using Utils;
 
 /// <summary>
 /// Detail panel for the selected mail. It shows sender, title, body and rewards, and sends the

@@ -2,11 +2,8 @@ using UnityEngine;
 using LitJson;
 
 using System.Collections.Generic;
-using GameDataModel;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Wenjuan;
-using Utils;
 
 /// <summary>
 /// List cell for one mail. It shows the read and reward state icon and the coloured title and date,

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using LitJson;
 using I2.Loc;
-using WeldaNix.ClientClass;
 
 public class MyFriendRankSlot : MonoBehaviour, IPointerClickHandler
 {

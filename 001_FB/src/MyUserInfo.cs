@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
 using I2.Loc;
-using com.gc.mhlc;
-using FB_Message;
 using LuaInterface;
 
 public class MyUserInfo : FEWINUIBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataConfig;
 using System;
 using UnityEngine.UI;
 using I2.Loc;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataConfig;
 using UnityEngine.UI;
 
 

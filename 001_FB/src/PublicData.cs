@@ -4,8 +4,6 @@ using System;
 using Newtonsoft.Json;
 using System.Linq;
 using System.Text;
-using Debugger;
-using ArabicSupport;
 using FE;
 using LuaFramework;
 

@@ -1,10 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Com.Google.Protobuf;
-using Com.Google.Protobuf.Collections;
-using FTGBattle;
-using Google.Protobuf;
-using HeroBattle.Proto;
 using I2.Loc;
 using Newtonsoft.Json;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using FB;
 using System;
 using UnityEngine;
-using AssetBundleFramework;
 using UnityEngine.SceneManagement;
 using LuaInterface;
 using LuaFramework;

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using I2.Loc;
-using DG.Tweening;
 
 /// <summary> 查看别人的信息（在排行榜里） </summary>
 public class RankUserInfo : MonoBehaviour

@@ -1,5 +1,4 @@
 using LuaInterface;
-using PokeFrame.UI;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

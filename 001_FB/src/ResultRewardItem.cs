@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using TableConfig;
 
 public class ResultRewardItem : RewardItem{
 	public Transform iconTran;

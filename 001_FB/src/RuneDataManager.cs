@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using FBServerSocket;
 using LitJson;
-using PathologicalGames;
 
 /// <summary>
 /// 符文相关数据管理

@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using FBServerSocket;
 using LitJson;
-using PathologicalGames;
 
 /// <summary>
 /// 符文槽物体脚本

@@ -1,5 +1,3 @@
-using Com.Google.Protobuf.Collections;
-using HeroBattle.Proto;
 /// <summary>
 /// Every field stays zero until set. The constructor assigns nothing.
 /// </summary>

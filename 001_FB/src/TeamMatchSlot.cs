@@ -1,7 +1,5 @@
-using Framework;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 
 /// <summary>

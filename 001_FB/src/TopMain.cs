@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using I2.Loc;
-using proto;
 using LuaInterface;
 using LuaFramework;
 using Holoville.HOTween;
@@ -1641,28 +1640,4 @@ public class TopMain : View
 		}
 		Instance = null;
 	}
-}
-
-/// <summary>
-/// Order data read from the payment order reply. Fields whose keys were absent stay null, or 0 for
-/// numbers.
-/// </summary>
-public class Goood
-{
-    public class Info
-    {
-        public string id;
-        public float price;
-        public float fever_value;
-        public string name;
-    }
-    public string id;
-    public Info info;
-    public string mac_address;
-    public string udid;
-    public string os_name;
-    public string old_accountid;
-    public string param;
-    public string order_serial;
-    public string born;
 }

@@ -66,7 +66,7 @@ public class UGUIToolTip : MonoBehaviour
 				var resToolTip = AssetBundleLoader.LoadAsset<GameObject> ("assets/fblobby/res2/prefabs/UGUIToolTip.prefab");
 				var tipObj = GameObject.Instantiate (resToolTip);
 				_Instance = tipObj.GetComponent<UGUIToolTip> ();
-				var popAnchor = GameObject.Find ("EvraNix_Main/POP");
+				var popAnchor = GameObject.Find ("FBGame_Main/POP");
 				if (popAnchor != null) {
 					tipObj.transform.SetParent (popAnchor.transform);
 					tipObj.transform.localScale = Vector3.one;

@@ -2,16 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using I2.Loc;
 
-/// <summary>
-/// MetalPath maps each value to an icon. A value outside these three gets an empty path.
-/// </summary>
-public enum MetalType
-{
-    Coin = 1,
-    Cash = 2,
-    GameCoin = 3
-}
-
 public class UIPopWindow : MonoBehaviour {
 
     private static UIPopWindow _Instance;

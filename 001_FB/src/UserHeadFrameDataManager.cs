@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using pomeloMsg;
 using LuaInterface;
 using UnityEngine;
 using System.IO;

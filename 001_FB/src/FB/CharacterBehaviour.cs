@@ -5,6 +5,7 @@ using UnityEngine;
 using ProtoBuf;
 using System.ComponentModel;
 using System.Globalization;
+using Config;
 
 namespace FB {
 	[ProtoContract(Name="CharacterBehaviour")]

@@ -3,8 +3,7 @@ using LuaInterface;
 
 using System.Collections.Generic;
 using UnityEngine;
-using FB.Ramus;
-using FB.Log;
+using Config;
 namespace FB
 {
 	public class CharacterMove : CharacterBehaviour

@@ -1,5 +1,4 @@
 using LuaInterface;
-using RSG;
 using System;
 using System.Collections.Generic;
 using System.Linq;

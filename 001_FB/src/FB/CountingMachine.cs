@@ -2,10 +2,6 @@ namespace FB
 {
 	using UnityEngine;
 	using System.Collections.Generic;
-	using EasyMotion;
-	using iris.dk;
-	using FB.CharacterState;
-	using FB.Attr;
 
 	/// <summary>
 	/// Counting machine. 画面左下に表示されている、 ボールの受け渡し回数を数える処理.

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 using System.Runtime.InteropServices;
 using UnityEngine;
-using LuaHelper;
 using LuaInterface;
 namespace FB {
 	/// <summary>

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
-using MCU;
-using DG.Tweening;
+using static FB.MCU;
 
 namespace FB
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using protocol.character;
-using protocol.game;
 
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,5 @@
 using UnityEngine;
 using System;
-using GameDataEditor;
-using FB.Database;
-using FB.Camera;
-using FB.CharacterAnimEvent;
 using LuaInterface;
 
 namespace FB

@@ -2,10 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using FB.Database;
-using FB.Camera;
-using FB.CharacterAnimEvent;
 using LuaInterface;
+using Config;
 
 namespace FB
 {

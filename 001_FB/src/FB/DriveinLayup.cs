@@ -1,5 +1,4 @@
 using UnityEngine;
-using MentorBehaviour = FB.AbilityBook.MentorBehaviour;
 using System;
 using LuaInterface;
 

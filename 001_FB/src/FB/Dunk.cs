@@ -1,5 +1,5 @@
 using UnityEngine;
-using MCU;
+using static FB.MCU;
 
 namespace FB {
 	/// <summary>

@@ -1,10 +1,7 @@
 namespace FB {
 	using UnityEngine;
-	using Assets.Script.Module;
 	using System;
 	using Newtonsoft.Json;
-	using Assets.Script.Data;
-	using Assets.Script.Common;
 	using LuaInterface;
 
 	/// <summary>

@@ -1,8 +1,6 @@
 namespace FB {
 	using UnityEngine;
 	using Newtonsoft.Json;
-	using Assets.Script.Data;
-	using Assets.Script.Common;
 	using LuaInterface;
 
 	/// <summary>

@@ -1,10 +1,7 @@
 namespace FB {
 	using UnityEngine;
-	using Assets.Script.Module;
-	using Assets.Script.Common;
 	using System;
 	using Newtonsoft.Json;
-	using Assets.Script.Data;
 	using LuaInterface;
 
 	/// <summary>

@@ -1,6 +1,4 @@
 using UnityEngine;
-using BasicTypes;
-using BM;
 using LuaInterface;
 
 

@@ -1,10 +1,7 @@
 namespace FB {
 	using System.Collections.Generic;
 	using UnityEngine;
-	using Assets.Script.Common;
 	using Newtonsoft.Json;
-	using Assets.Script.Module;
-	using Assets.Script.Data;
 	using LuaInterface;
 	using System;
 

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
-using GameDataEditor;
 using LuaInterface;
 
 namespace FB

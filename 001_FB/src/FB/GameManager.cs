@@ -3,20 +3,10 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using FBGame;
-using Debugger;
 using UnityEngine.SceneManagement;
-using Assets.Scripts.ClientCommon;
-using Assets.Scripts.ClientCommon.Profiles;
-using Assets.Scripts.ClientCommon.Entities;
-using Protocols.FBProtocol;
 using LuaInterface;
 using System;
-using ClientCommon;
-using FootballGirl.Net.Protocol;
 using System.IO;
-using FootballGirl.Csv;
-using PublicGameData.Map;
 
 
 namespace FB

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 
 using LuaInterface;
 
-using FlatBuffers;
 
 using AnimEvent = FB.CharacterAnimation.Event;
 

@@ -2,7 +2,6 @@ using System;
 using System.Net.Sockets;
 using System.ComponentModel;
 using ProtoBuf;
-using ProtoBuf.Meta;
 
 namespace FB
 {

@@ -1,4 +1,3 @@
-using Mecanim;
 using UnityEngine;
 
 namespace FB

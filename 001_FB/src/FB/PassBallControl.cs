@@ -1,8 +1,6 @@
 namespace FB
 {
 	using UnityEngine;
-	using FB.CharacterState;
-	using FB.TransitionCondition;
 
 	/// <summary>
 	/// パスのときのボールのふるまい.

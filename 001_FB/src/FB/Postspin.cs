@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using LuaInterface;
+using Config;
 
 namespace FB	{
     /// <summary>

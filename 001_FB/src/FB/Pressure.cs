@@ -1,8 +1,4 @@
-using Fields2String;
-using Message;
-using Sound;
 using UnityEngine;
-using Random = Rand.Random;
 
 namespace FB
 {
@@ -41,7 +37,7 @@ namespace FB
         }
 		public override void ProcessMultiBehaviour ()
 		{
-            Sound.Sound.Play("crash", character);
+            Sound.Play("crash", character);
 			StartFallback(rim.position, false);
 		}
 
@@ -73,7 +69,7 @@ namespace FB
 		///单机模式fallback启动
 		public void SingleStartFallback (UnityEngine.Vector3 lookAt)
 		{
-			Sound.Sound.Play("crash", character);
+			Sound.Play("crash", character);
 			state.behaviour = charBehavID;
 			state.turn = gameManager.state.turn;
 			// Stored on the ground plane. Yaw is computed from the unflattened position.
@@ -104,7 +100,7 @@ namespace FB
 			// This local shadows the member and reads the transform directly, so every field below
 			// uses the same position.
 			Vector3 position = transform.position;
-            Sound.Sound.Play("crash", character);
+            Sound.Play("crash", character);
 			state.behaviour = ID.Fallback;
 			state.turn = gameManager.state.turn;
 			state.position = position.YZero();
@@ -165,7 +161,7 @@ namespace FB
             DisableInputForSeconds(1.5f);
 			Vector3 position = transform.position;
             gameManager.npcController.mcu.PlaySound(charBehavID.ToString(), MCU.Voice.Type.Null);
-            Sound.Sound.Play("crash", character);
+            Sound.Play("crash", character);
 			state.behaviour = ID.Falldown;
 			state.turn = gameManager.state.turn;
 			state.position = position.YZero();
@@ -192,7 +188,7 @@ namespace FB
 		public override void ProcessSingleBehaviour ()
 		{
             gameManager.npcController.mcu.PlaySound(charBehavID.ToString(), MCU.Voice.Type.Null);
-            Sound.Sound.Play("crash", character);
+            Sound.Play("crash", character);
 			state.behaviour = charBehavID;
 			state.turn = gameManager.state.turn;
 			state.position = position.YZero();
@@ -233,7 +229,7 @@ namespace FB
 		{
             gameManager.npcController.mcu.PlaySound(charBehavID.ToString(), MCU.Voice.Type.Null);
 			lookAt = _lookAt;
-            Sound.Sound.Play("crash", character);
+            Sound.Play("crash", character);
 			DropTheBall();
 			state.behaviour = charBehavID;
 			state.turn = gameManager.state.turn;
@@ -257,7 +253,7 @@ namespace FB
 			Vector3 position = transform.position;
             gameManager.npcController.mcu.PlaySound(charBehavID.ToString(), MCU.Voice.Type.Null);
 			lookAt = _lookAt;
-            Sound.Sound.Play("crash", character);
+            Sound.Play("crash", character);
 			DropTheBall();
 			state.behaviour = ID.Falldown;
 			state.turn = gameManager.state.turn;
@@ -290,7 +286,7 @@ namespace FB
             DisableInputForSeconds(1.5f);
 			Vector3 position = transform.position;
             gameManager.npcController.mcu.PlaySound(charBehavID.ToString(), MCU.Voice.Type.Null);
-            Sound.Sound.Play("crash", character);
+            Sound.Play("crash", character);
 			lookAt = _lookAt;
 			state.behaviour = ID.Falldown;
 			state.turn = gameManager.state.turn;
@@ -328,7 +324,7 @@ namespace FB
 		{
             gameManager.npcController.mcu.PlaySound(charBehavID.ToString(), MCU.Voice.Type.Null);
 			lookAt = _lookAt;
-            Sound.Sound.Play("crash", character);
+            Sound.Play("crash", character);
 			DropTheBall();
 			state.behaviour = charBehavID;
 			state.turn = gameManager.state.turn;
@@ -355,7 +351,7 @@ namespace FB
 			DisableInputForSeconds(1.5f);
 			Vector3 position = transform.position;
             gameManager.npcController.mcu.PlaySound(charBehavID.ToString(), MCU.Voice.Type.Null);
-            Sound.Sound.Play("crash", character);
+            Sound.Play("crash", character);
 			lookAt = _lookAt;
 			DropTheBall();
 			state.behaviour = ID.Falldown;
@@ -435,7 +431,7 @@ namespace FB
 		{
             // Reset before dispatching, because GetRootAnimScale looks up the clip by this field.
             anim = "falldown_air";
-            Sound.Sound.Play("crash", character);
+            Sound.Play("crash", character);
             gameManager.npcController.mcu.PlaySound("FallDown", MCU.Voice.Type.Null);
 			
 			if(GameModeHelper.singlePlay)

@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 using FB.RLState;
 using FB.RLFeature;
-using FB.NNKernel;
 using LuaInterface;
 
 namespace FB

@@ -1,4 +1,3 @@
-using Debugger;
 using LuaInterface;
 using System;
 using System.Collections;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
-using MCU;
-using Constant;
+using static FB.MCU;
 
 namespace FB
 {

@@ -188,7 +188,7 @@ namespace FB
 
 			Character.user.skill.fever.TrainingFeverConsumption();
 
-            ui.Initialize(characterList, FB.CharacterTable.Find_id(Character.user.modelIndex).characterid, (int)Character.user.skill.fever.id);
+            ui.Initialize(characterList, CharacterTable.Find_id(Character.user.modelIndex).characterid, (int)Character.user.skill.fever.id);
 
             UpdateTrainingState(State.Free);
 
@@ -219,7 +219,7 @@ namespace FB
 		public CharacterTable.Row GetCharTable(CharacterData data)
 		{
 			CharacterTable.Row temp = null;
-			var tempTable = FB.CharacterTable.FindAll_characterid(data.characterID);
+			var tempTable = CharacterTable.FindAll_characterid(data.characterID);
 			// Only the row with skin_index 1 is used. With no table or no such row, this returns
 			// null.
 			if (tempTable != null)

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using LuaInterface;
-using SceneLoading;
+using static SceneLoading;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 

@@ -2,7 +2,7 @@ namespace FB
 {
 	using UnityEngine;
 	using UnityEngine.UI;
-	using FBLobby2Game;
+	using static FBLobby2Game;
 	using LuaInterface;
 	using System.Collections;
 	using System;

@@ -3,7 +3,7 @@ namespace FB
 	using UnityEngine.UI;
 	using System;
 	using UnityEngine;
-	using FBLobby2Game;
+	using static FBLobby2Game;
 	using LuaInterface;
 
 	/// <summary>

@@ -1,7 +1,5 @@
 using UnityEngine;
-using FBLobby2Game;
 using System.Collections.Generic;
-using GameData;
 
 namespace FB
 {

@@ -1,8 +1,7 @@
 using UnityEngine;
 using System;
 using UnityEngine.UI;
-using GameData;
-using FBLobby2Game;
+using static FBLobby2Game;
 
 namespace FB
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using FBLobby2Game;
 using System.Collections.Generic;
 
 namespace FB

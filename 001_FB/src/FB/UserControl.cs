@@ -1,6 +1,4 @@
-using FBAIDataManager;
 using LitJson;
-using DALTETEC.Protocol.PVP_TEAM;
 using UnityEngine;
 
 namespace FB

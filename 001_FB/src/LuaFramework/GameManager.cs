@@ -5,7 +5,6 @@ using System.IO;
 using System.Collections;
 using LitJson;
 using System.Collections.Generic;
-using RensaRix;
 using FE;
 
 namespace LuaFramework {
@@ -517,16 +516,16 @@ namespace LuaFramework {
             if(initDone != null)
                 initDone();//回调至之前的方法
             //此处做预加载
-            UIContextMgr.PreLoad(new EvraNix_TitleContext());
+            UIContextMgr.PreLoad(new FBGame_TitleContext());
         }
 
         private void GetLuaScript()
         {
             string hack = "luanet.load_assembly('Assembly-CSharp');" +
-                            "local EvraNix_Main = luanet.import_type('EvraNix_Main');" +
+                            "local FBGame_Main = luanet.import_type('FBGame_Main');" +
                             "local FEPOPWindowUI = luanet.import_type('FEPOPWindowUI');" +
-                            "EvraNix_Main.m_Fix_Awake = function() " +
-                                "print('-----------------------------------------------------------------------------------------EvraNix_Main');" +
+                            "FBGame_Main.m_Fix_Awake = function() " +
+                                "print('-----------------------------------------------------------------------------------------FBGame_Main');" +
                                 "FEPOPWindowUI.instance:ShowOk('Hello',null,'');" +
                             "end " ;
             AppFacade.Instance.GetManager<LuaScriptMgr>("LuaScriptMgr").lua.DoString(hack);
@@ -606,7 +605,7 @@ namespace LuaFramework {
                     CharacterDataManager.instance.LoadData();
                     FEBackpackLocalData.LoadData();
                     HeroDataManager.instance.Load();
-                    EvraNixStoryDataLoader.LoadStoryMapData();
+                    FBGameStoryDataLoader.LoadStoryMapData();
                     FEGamePlayerAccessoryLocalData.LoadData();//战将信息-reocrds
                     PlayerAttributeDataMgr.instance.LoadPlayerAttribute();
                     CSVReadManager.instance.LoadData();
@@ -653,7 +652,7 @@ namespace LuaFramework {
             FEBackpackLocalData.ClearAll();
             DivisionDataManager.instance.ClearAll();
             FEFirstSelectGuide.ClearAll();
-            EvraNixQuestContext.Clear();
+            FBGameQuestContext.Clear();
         }
 
         void Update()

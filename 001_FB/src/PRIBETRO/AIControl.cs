@@ -1,5 +1,4 @@
 using FB;
-using FB.Lobby2Game;
 using behaviac;
 using UnityEngine;
 using System.Collections.Generic;

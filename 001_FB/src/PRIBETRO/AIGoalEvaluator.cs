@@ -1,4 +1,3 @@
-using FBDebugLib;
 using UnityEngine;
 
 namespace FB

@@ -1,5 +1,4 @@
 using System.IO;
-using FBDebugLib;
 using FileStream = System.IO.FileStream;
 
 namespace FB

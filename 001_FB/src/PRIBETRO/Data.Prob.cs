@@ -3,7 +3,6 @@ namespace FB
     using System;
     using System.ComponentModel;
 	using UnityEngine;
-	using Common;
 
     /// <summary>
     /// Protobuf record of per-action AI weights on tags 1 to 26, all required fixed 32-bit floats.

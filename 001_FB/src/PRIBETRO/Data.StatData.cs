@@ -3,7 +3,6 @@ namespace FB
     using System;
     using System.ComponentModel;
 	using UnityEngine;
-	using Common;
 
     /// <summary>
     /// Protobuf record of player stats on tags 1 to 14, all required fixed 32-bit floats. No units

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine.Assertions;
 using System;
 using LuaInterface;
 

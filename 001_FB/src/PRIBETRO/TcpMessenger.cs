@@ -7,7 +7,6 @@ using System.Net.Sockets;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-using Network;
 
 using FB;
 using FB.Network;

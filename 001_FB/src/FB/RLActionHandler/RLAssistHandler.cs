@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using LuaInterface;
 using UnityEngine;
-using FEVectorEx = FE.FEVectorEx;
 
 namespace FB.RLActionHandler
 {

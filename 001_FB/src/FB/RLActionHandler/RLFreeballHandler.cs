@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using System;
-using LuaHelper;
 using LuaInterface;
 
 // 处理自由球（无人控球）状态

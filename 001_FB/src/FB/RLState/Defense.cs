@@ -1,4 +1,3 @@
-using FB.NNKernel;
 using System;
 using UnityEngine;
 using LuaInterface;
