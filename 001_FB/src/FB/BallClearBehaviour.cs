@@ -1,0 +1,22 @@
+using System.Collections;
+
+namespace FB
+{
+    /// <summary>(Not named BallClear: that is the RL state.) The ball changed teams in play: the new attackers must take it out past the line before they can score.</summary>
+    public class BallClearBehaviour : GameBehaviour
+    {
+        public override ID gameBehavID { get { return ID.BallClear; } }
+
+        public override IEnumerator OnEnableCoroutine()
+        {
+            ShowTeamNotice("BallClear_Attack", "BallClear_Defence");
+            yield break;
+        }
+
+        void OnDisable()
+        {
+            notifies.Hide("BallClear_Attack");
+            notifies.Hide("BallClear_Defence");
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+using System.Collections;
+
+namespace FB
+{
+    /// <summary>
+    /// The MatchResult phase: control stops, in local play the analyzer's results go to the
+    /// lobby hand-off, the ending cinematic plays, and the client returns to the lobby.
+    /// </summary>
+    public class MatchEndResult : GameBehaviour
+    {
+        public const float RESULT_DELAY = 3.0f;
+
+        public override ID gameBehavID { get { return ID.MatchResult; } }
+
+        public override IEnumerator OnEnableCoroutine()
+        {
+            gameManager.ui.SetControlUI(false);
+            yield return new WaitForSeconds(RESULT_DELAY);
+            if (GameModeHelper.singlePlay)
+            {
+                gameManager.analyzer.FeedResultsToFBLobby(FBLobby2Game.Instance);
+            }
+            CinematicController cinematic = gameManager.cinematic;
+            yield return StartCoroutine(cinematic.SetEndCinema(IsUserWin()));
+            cinematic.SetupConfigurationForCinematic(true);
+            yield return new WaitForSeconds(cinematic.Play());
+            yield return StartCoroutine(ExitToLobbyCoroutine());
+        }
+
+        /// <summary>The user's team (the observed team for an observer) has more points.</summary>
+        public bool IsUserWin()
+        {
+            GameState state = gameManager.state;
+            int team = gameManager.m_bMyObserverMode ? Singleton<CharacterManager>.Instance.m_nMainObserverTeam : Character.user.team;
+            return state.scores.Count > 1 && state.scores[team] > state.scores[Character.OpponentTeam(team)];
+        }
+
+        public IEnumerator ExitToLobbyCoroutine()
+        {
+            FBLobby2Game.Instance.Save();
+            yield return null;
+            UIGame.OnQuitGame();
+        }
+    }
+}

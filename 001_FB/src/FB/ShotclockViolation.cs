@@ -1,0 +1,15 @@
+using System.Collections;
+
+namespace FB
+{
+    public class ShotclockViolation : GameBehaviour
+    {
+        public override ID gameBehavID { get { return ID.ShotclockViolation; } }
+
+        public override IEnumerator OnEnableCoroutine()
+        {
+            notifies.Show("ShotclockViolation", 2.0f);
+            yield break;
+        }
+    }
+}
