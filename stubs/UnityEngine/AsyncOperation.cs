@@ -1,0 +1,29 @@
+// Stand-in for the Unity engine: AsyncOperation, the handle of a load that finishes in a later frame.
+using System;
+
+namespace UnityEngine
+{
+	public class AsyncOperation : YieldInstruction
+	{
+		internal float m_Progress;
+		bool m_Done;
+		Action<AsyncOperation> m_Completed;
+
+		public bool isDone { get { return m_Done; } }
+		public float progress { get { return m_Done ? 1f : m_Progress; } }
+		public int priority { get; set; }
+		public bool allowSceneActivation { get; set; } = true;
+		public event Action<AsyncOperation> completed
+		{
+			add { if (m_Done) value(this); else m_Completed += value; }
+			remove { m_Completed -= value; }
+		}
+
+		internal void Complete()
+		{
+			if (m_Done) return;
+			m_Done = true;
+			if (m_Completed != null) m_Completed(this);
+		}
+	}
+}
