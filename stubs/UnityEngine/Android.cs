@@ -1,0 +1,37 @@
+// Stand-in for the Unity engine: the Java bridge of Android builds. No Android is here: no Java class is reached,
+// calls do nothing and answer the default value.
+using System;
+
+namespace UnityEngine
+{
+	public delegate void AndroidJavaRunnable();
+
+	public class AndroidJavaObject : IDisposable
+	{
+		readonly string m_ClassName;
+		public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; }
+		public void Call(string methodName, params object[] args) { }
+		public T Call<T>(string methodName, params object[] args) { return default(T); }
+		public void CallStatic(string methodName, params object[] args) { }
+		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+		public T Get<T>(string fieldName) { return default(T); }
+		public void Set<T>(string fieldName, T val) { }
+		public T GetStatic<T>(string fieldName) { return default(T); }
+		public void SetStatic<T>(string fieldName, T val) { }
+		public IntPtr GetRawObject() { return IntPtr.Zero; }
+		public IntPtr GetRawClass() { return IntPtr.Zero; }
+		public void Dispose() { }
+		public override string ToString() { return m_ClassName; }
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+
+	public class AndroidJavaProxy
+	{
+		public readonly string javaInterface;
+		public AndroidJavaProxy(string javaInterface) { this.javaInterface = javaInterface; }
+	}
+}

@@ -1,0 +1,94 @@
+// Stand-in for the Unity engine: AssetBundle. A bundle's file is read but not unpacked (the engine's format is not
+// known here): its assets are looked up as files by their asset path under the working directory (see Resources.cs),
+// else given as blank placeholders. A bundle file that is not there gives a blank bundle.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public class AssetBundleCreateRequest : AsyncOperation
+	{
+		internal AssetBundle m_Bundle;
+		public AssetBundle assetBundle { get { return m_Bundle; } }
+	}
+
+	public class AssetBundleRequest : AsyncOperation
+	{
+		internal Object[] m_Assets;
+		public Object asset { get { return m_Assets.Length > 0 ? m_Assets[0] : null; } }
+		public Object[] allAssets { get { return m_Assets; } }
+	}
+
+	public class AssetBundle : Object
+	{
+		static readonly List<AssetBundle> s_Loaded = new List<AssetBundle>();
+		readonly Dictionary<string, Object> m_Assets = new Dictionary<string, Object>();
+		internal byte[] m_Data;
+
+		public AssetBundle() { }
+
+		public Object mainAsset { get { return LoadAsset(name, typeof(GameObject)); } }
+		public bool isStreamedSceneAssetBundle { get { return false; } }
+
+		public static AssetBundle LoadFromFile(string path) { return LoadFromFile(path, 0u, 0ul); }
+		public static AssetBundle LoadFromFile(string path, uint crc) { return LoadFromFile(path, crc, 0ul); }
+		public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
+		{
+			AssetBundle b = new AssetBundle();
+			b.name = Path.GetFileNameWithoutExtension(path ?? "");
+			if (File.Exists(path)) b.m_Data = File.ReadAllBytes(path); else b.m_Placeholder = true;
+			s_Loaded.Add(b);
+			return b;
+		}
+		public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return LoadFromFileAsync(path, 0u); }
+		public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc) { return Done(LoadFromFile(path, crc)); }
+		public static AssetBundle LoadFromMemory(byte[] binary) { return LoadFromMemory(binary, 0u); }
+		public static AssetBundle LoadFromMemory(byte[] binary, uint crc)
+		{
+			AssetBundle b = new AssetBundle { m_Data = binary };
+			s_Loaded.Add(b);
+			return b;
+		}
+		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return Done(LoadFromMemory(binary)); }
+		static AssetBundleCreateRequest Done(AssetBundle b) { AssetBundleCreateRequest r = new AssetBundleCreateRequest { m_Bundle = b }; r.Complete(); return r; }
+		public static AssetBundle[] GetAllLoadedAssetBundles() { return s_Loaded.ToArray(); }
+		public static void UnloadAllAssetBundles(bool unloadAllObjects) { foreach (AssetBundle b in s_Loaded.ToArray()) b.Unload(unloadAllObjects); }
+
+		public bool Contains(string name) { return !string.IsNullOrEmpty(name); }
+		public string[] GetAllAssetNames() { return new string[0]; }
+		public string[] GetAllScenePaths() { return new string[0]; }
+
+		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
+		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
+		// The same object is given back for the same name and type while the bundle is loaded.
+		public Object LoadAsset(string name, Type type)
+		{
+			if (m_Destroyed) return null;
+			string key = type.FullName + ":" + name;
+			Object o;
+			if (!m_Assets.TryGetValue(key, out o)) m_Assets[key] = o = AssetFiles.Load(Directory.GetCurrentDirectory(), name, type);
+			return o;
+		}
+		public AssetBundleRequest LoadAssetAsync<T>(string name) { return LoadAssetAsync(name, typeof(T)); }
+		public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
+		public AssetBundleRequest LoadAssetAsync(string name, Type type)
+		{
+			AssetBundleRequest r = new AssetBundleRequest { m_Assets = new[] { LoadAsset(name, type) } };
+			r.Complete();
+			return r;
+		}
+		public Object[] LoadAllAssets() { return new List<Object>(m_Assets.Values).ToArray(); }
+		public T[] LoadAllAssets<T>() where T : Object { return new List<Object>(m_Assets.Values).FindAll(o => o is T).ConvertAll(o => (T)o).ToArray(); }
+		public Object[] LoadAllAssets(Type type) { return new List<Object>(m_Assets.Values).FindAll(o => type.IsInstanceOfType(o)).ToArray(); }
+		public AssetBundleRequest LoadAllAssetsAsync() { AssetBundleRequest r = new AssetBundleRequest { m_Assets = LoadAllAssets() }; r.Complete(); return r; }
+
+		public void Unload(bool unloadAllLoadedObjects)
+		{
+			if (unloadAllLoadedObjects) foreach (Object o in m_Assets.Values) DestroyImmediate(o);
+			m_Assets.Clear();
+			s_Loaded.Remove(this);
+			m_Destroyed = true;
+		}
+	}
+}

@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine: Caching, the asset bundle cache (bundles are read from disk as they are).
+namespace UnityEngine
+{
+	public static class Caching
+	{
+		public static bool ready { get { return true; } }
+		public static bool enabled { get; set; } = true;
+		public static bool ClearCache() { return true; }
+		public static bool CleanCache() { return true; }
+		public static bool IsVersionCached(string url, int version) { return false; }
+	}
+}
