@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+
+namespace FB
+{
+    /// <summary>
+    /// Channel numbers and the message id of each protobuf type. A type's id is the PacketID whose
+    /// name is the type name in capitals without underscores; the few ids that carry another
+    /// type are listed in shared.
+    /// </summary>
+    public static class Message
+    {
+        public static class Channel
+        {
+            const uint CLIENT_BIT = 0x10000000;
+            const uint SERVER_BIT = 0x20000000;
+            const uint CHARID_MASK = 0x0FFFFFFF;
+            const uint GAME_CLIENT_BASE = 1000;
+
+            public static uint peerID;
+            public static uint hostID;
+
+            /// <summary>
+            /// This peer's own channel (pings come back on it).
+            /// </summary>
+            public static uint THIS_GAME_CLIENT { get { return GAME_CLIENT_BASE + peerID; } }
+
+            public static uint CHARACTER_CLIENT(uint charID) { return CLIENT_BIT | charID; }
+            public static uint CHARACTER_SERVER(uint charID) { return SERVER_BIT | charID; }
+            public static bool IS_SERVER(uint channel) { return (channel & SERVER_BIT) != 0; }
+            public static uint CHARACTER_CLIENT_TO_CHARID(uint channel) { return channel & CHARID_MASK; }
+            public static uint CHARACTER_SERVER_TO_CHARID(uint channel) { return channel & CHARID_MASK; }
+        }
+
+        static readonly Dictionary<PacketID, Type> shared = new Dictionary<PacketID, Type>
+        {
+            { PacketID.ACTIONFAIL, typeof(CharacterState) },
+            { PacketID.CHARACTERSTATEBAK, typeof(CharacterState) },
+            { PacketID.ACTIONFAIL_PENDINGACTIONPACKET, typeof(PendingActionPacket) },
+            { PacketID.DEBUG_FEVERGAGEPACKET, typeof(FeverGagePacket) },
+        };
+        static readonly Dictionary<string, PacketID> ids = new Dictionary<string, PacketID>();
+        static readonly Dictionary<PacketID, Type> types = new Dictionary<PacketID, Type>(shared);
+
+        static string Key(string name)
+        {
+            return name.Replace("_", "").ToUpperInvariant();
+        }
+
+        static Message()
+        {
+            foreach (PacketID id in Enum.GetValues(typeof(PacketID)))
+                ids[Key(id.ToString())] = id;
+            foreach (Type type in typeof(Message).Assembly.GetTypes())
+            {
+                PacketID id;
+                if (type.Namespace == "FB" && !type.IsNested && typeof(ProtoBuf.IExtensible).IsAssignableFrom(type)
+                    && ids.TryGetValue(Key(type.Name), out id) && !types.ContainsKey(id))
+                    types[id] = type;
+            }
+        }
+
+        public static PacketID ToID<T>()
+        {
+            PacketID id;
+            return ids.TryGetValue(Key(typeof(T).Name), out id) ? id : PacketID.UNKNOWN;
+        }
+
+        public static Type ToType(PacketID id)
+        {
+            Type type;
+            return types.TryGetValue(id, out type) ? type : null;
+        }
+    }
+}
