@@ -526,7 +526,7 @@ namespace FB
             Character c = Get(packet.charID);
             if (c != null)
             {
-                c.Reset((Vector3)packet.position, packet.yaw);
+                c.Reset(new Vector3(packet.x, 0.0f, packet.z), packet.yaw);
             }
         }
 
