@@ -40,7 +40,7 @@ namespace UnityEngine
 		public static void LogError(object message, Object context) { Write(LogType.Error, message); }
 		public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
 		public static void LogErrorFormat(Object context, string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
-		public static void LogException(Exception exception) { Write(LogType.Exception, exception == null ? null : exception.GetType().Name + ": " + exception.Message, exception == null ? "" : exception.StackTrace); }
+		public static void LogException(Exception exception) { Write(LogType.Exception, exception, exception == null ? "" : exception.StackTrace); }
 		public static void LogException(Exception exception, Object context) { LogException(exception); }
 		public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
 		public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message); }

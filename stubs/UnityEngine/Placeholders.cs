@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: what scene and asset loading would have filled in. A serialized reference field
 // (public or [SerializeField], of an engine object type) left empty on a new script is filled with a blank placeholder;
-// a serialized array, list or string left null is made empty, as deserialization leaves them.
+// a serialized array, list or string left null is made empty, as deserialization leaves them. The placeholders made
+// for a script's fields get no placeholders of their own (a script may refer to its own kind).
 using System;
 using System.Collections;
 using System.Reflection;
@@ -14,7 +15,7 @@ namespace UnityEngine
 		internal static void Fill(Object o)
 		{
 			Type type = o.GetType();
-			if (type.Assembly == typeof(Object).Assembly || s_Depth > 2) return;
+			if (type.Assembly == typeof(Object).Assembly) return;
 			GameObject owner = o is Component ? ((Component)o).gameObject : null;
 			s_Depth++;
 			try
@@ -27,7 +28,7 @@ namespace UnityEngine
 					if (ft == typeof(string)) v = "";
 					else if (ft.IsArray) v = Array.CreateInstance(ft.GetElementType(), 0);
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>)) v = Activator.CreateInstance(ft);
-					else if (typeof(Object).IsAssignableFrom(ft) && !ft.IsAbstract && ft != typeof(Object)) v = Make(ft, f.Name, owner);
+					else if (typeof(Object).IsAssignableFrom(ft) && !ft.IsAbstract && ft != typeof(Object) && s_Depth == 1) v = Make(ft, f.Name, owner);
 					if (v != null) f.SetValue(o, v);
 				}
 			}
