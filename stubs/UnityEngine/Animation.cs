@@ -1,0 +1,259 @@
+// Stand-in for the Unity engine (animation): clips, curves and controllers keep their data; an Animator keeps its
+// parameters and the state last played, whose normalized time runs with Time.time. No pose is computed.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum AnimatorCullingMode { AlwaysAnimate, CullUpdateTransforms, CullCompletely }
+	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
+
+	public struct Keyframe
+	{
+		public Keyframe(float time, float value) : this(time, value, 0, 0) { }
+		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+		public float time { get; set; }
+		public float value { get; set; }
+		public float inTangent { get; set; }
+		public float outTangent { get; set; }
+	}
+
+	[Serializable]
+	public class AnimationCurve
+	{
+		readonly List<Keyframe> m_Keys = new List<Keyframe>();
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+		public Keyframe[] keys { get { return m_Keys.ToArray(); } set { m_Keys.Clear(); m_Keys.AddRange(value); m_Keys.Sort((a, b) => a.time.CompareTo(b.time)); } }
+		public int length { get { return m_Keys.Count; } }
+		public Keyframe this[int index] { get { return m_Keys[index]; } }
+
+		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+		{
+			float slope = timeEnd == timeStart ? 0 : (valueEnd - valueStart) / (timeEnd - timeStart);
+			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0, slope), new Keyframe(timeEnd, valueEnd, slope, 0));
+		}
+
+		// Adds a key with tangents along its neighbours; returns its index, or -1 when a key is already at that time.
+		public int AddKey(float time, float value)
+		{
+			int i = m_Keys.FindIndex(k => k.time >= time);
+			if (i >= 0 && m_Keys[i].time == time) return -1;
+			if (i < 0) i = m_Keys.Count;
+			m_Keys.Insert(i, new Keyframe(time, value));
+			float slope = 0;
+			if (i > 0 && i < m_Keys.Count - 1) slope = (m_Keys[i + 1].value - m_Keys[i - 1].value) / (m_Keys[i + 1].time - m_Keys[i - 1].time);
+			m_Keys[i] = new Keyframe(time, value, slope, slope);
+			return i;
+		}
+
+		// Hermite interpolation between the keys around time; clamped to the first and last key outside them.
+		public float Evaluate(float time)
+		{
+			int n = m_Keys.Count;
+			if (n == 0) return 0;
+			if (time <= m_Keys[0].time) return m_Keys[0].value;
+			if (time >= m_Keys[n - 1].time) return m_Keys[n - 1].value;
+			int i = 1;
+			while (m_Keys[i].time < time) i++;
+			Keyframe a = m_Keys[i - 1], b = m_Keys[i];
+			float dt = b.time - a.time;
+			if (float.IsInfinity(a.outTangent) || float.IsInfinity(b.inTangent)) return a.value;
+			float s = (time - a.time) / dt, s2 = s * s, s3 = s2 * s;
+			return (2 * s3 - 3 * s2 + 1) * a.value + (s3 - 2 * s2 + s) * dt * a.outTangent + (-2 * s3 + 3 * s2) * b.value + (s3 - s2) * dt * b.inTangent;
+		}
+	}
+
+	public class AnimationEvent
+	{
+		public string functionName { get; set; }
+		public float time { get; set; }
+		public int intParameter { get; set; }
+		public float floatParameter { get; set; }
+		public string stringParameter { get; set; }
+		public Object objectReferenceParameter { get; set; }
+	}
+
+	public class AnimationClip : Object
+	{
+		readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
+		public float length { get; set; } = 1f;
+		public float frameRate { get; set; } = 30f;
+		public WrapMode wrapMode { get; set; }
+		public bool legacy { get; set; }
+		public bool isLooping { get { return wrapMode == WrapMode.Loop; } }
+		public AnimationEvent[] events { get { return m_Events.ToArray(); } set { m_Events.Clear(); m_Events.AddRange(value); } }
+		public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); m_Events.Sort((a, b) => a.time.CompareTo(b.time)); }
+	}
+
+	public class Avatar : Object { }
+
+	public class RuntimeAnimatorController : Object
+	{
+		public virtual AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+	}
+
+	public class AnimatorOverrideController : RuntimeAnimatorController
+	{
+		readonly Dictionary<string, AnimationClip> m_Overrides = new Dictionary<string, AnimationClip>();
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+		public AnimationClip this[string name]
+		{
+			get { AnimationClip c; if (m_Overrides.TryGetValue(name, out c)) return c; return Array.Find(Base(), x => x != null && x.name == name); }
+			set { m_Overrides[name] = value; }
+		}
+		public AnimationClip this[AnimationClip clip] { get { return this[clip.name]; } set { this[clip.name] = value; } }
+		AnimationClip[] Base() { return runtimeAnimatorController != null ? runtimeAnimatorController.animationClips : new AnimationClip[0]; }
+		// The controller's clips with the overrides put in their place.
+		public override AnimationClip[] animationClips { get { return Array.ConvertAll(Base(), c => c != null && m_Overrides.ContainsKey(c.name) ? m_Overrides[c.name] : c); } }
+	}
+
+	public struct AnimatorStateInfo
+	{
+		internal int m_Hash;
+		public int fullPathHash { get { return m_Hash; } }
+		public int shortNameHash { get { return m_Hash; } }
+		public int nameHash { get { return m_Hash; } }
+		public float normalizedTime { get; internal set; }
+		public float length { get; internal set; }
+		public float speed { get; internal set; }
+		public bool loop { get; internal set; }
+		public bool IsName(string name) { return Animator.StringToHash(name) == m_Hash || Animator.StringToHash(name.Substring(name.LastIndexOf('.') + 1)) == m_Hash; }
+	}
+
+	public struct AnimatorClipInfo
+	{
+		public AnimationClip clip { get; internal set; }
+		public float weight { get; internal set; }
+	}
+
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<int, object> m_Params = new Dictionary<int, object>();
+		int m_State;
+		string m_StateName;
+		float m_StateStart, m_StateOffset;
+
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+		public Avatar avatar { get; set; }
+		public AnimatorCullingMode cullingMode { get; set; }
+		public bool applyRootMotion { get; set; }
+		public float speed { get; set; } = 1f;
+		public bool isInitialized { get { return runtimeAnimatorController != null; } }
+
+		// CRC-32 of the name, so equal names give equal hashes.
+		public static int StringToHash(string name)
+		{
+			uint crc = 0xFFFFFFFF;
+			foreach (byte b in System.Text.Encoding.UTF8.GetBytes(name))
+			{
+				crc ^= b;
+				for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
+			}
+			return (int)~crc;
+		}
+
+		T Get<T>(int id) { object v; return m_Params.TryGetValue(id, out v) && v is T ? (T)v : default(T); }
+		public void SetFloat(string name, float value) { m_Params[StringToHash(name)] = value; }
+		public void SetFloat(int id, float value) { m_Params[id] = value; }
+		public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(name, value); }
+		public float GetFloat(string name) { return Get<float>(StringToHash(name)); }
+		public float GetFloat(int id) { return Get<float>(id); }
+		public void SetBool(string name, bool value) { m_Params[StringToHash(name)] = value; }
+		public void SetBool(int id, bool value) { m_Params[id] = value; }
+		public bool GetBool(string name) { return Get<bool>(StringToHash(name)); }
+		public bool GetBool(int id) { return Get<bool>(id); }
+		public void SetInteger(string name, int value) { m_Params[StringToHash(name)] = value; }
+		public void SetInteger(int id, int value) { m_Params[id] = value; }
+		public int GetInteger(string name) { return Get<int>(StringToHash(name)); }
+		public void SetTrigger(string name) { m_Params[StringToHash(name)] = true; }
+		public void SetTrigger(int id) { m_Params[id] = true; }
+		public void ResetTrigger(string name) { m_Params.Remove(StringToHash(name)); }
+		public void ResetTrigger(int id) { m_Params.Remove(id); }
+
+		AnimationClip StateClip()
+		{
+			if (runtimeAnimatorController == null || m_StateName == null) return null;
+			return Array.Find(runtimeAnimatorController.animationClips, c => c != null && c.name == m_StateName);
+		}
+		void Enter(string stateName, int hash, float normalizedTime)
+		{
+			m_StateName = stateName; m_State = hash; m_StateStart = Time.time;
+			m_StateOffset = float.IsNegativeInfinity(normalizedTime) ? 0 : normalizedTime;
+		}
+		public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
+		public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
+		public void Play(string stateName, int layer, float normalizedTime) { Enter(stateName, StringToHash(stateName), normalizedTime); }
+		public void Play(int stateNameHash, int layer, float normalizedTime) { Enter(null, stateNameHash, normalizedTime); }
+		public void CrossFade(string stateName, float transitionDuration) { CrossFade(stateName, transitionDuration, -1, float.NegativeInfinity); }
+		public void CrossFade(string stateName, float transitionDuration, int layer) { CrossFade(stateName, transitionDuration, layer, float.NegativeInfinity); }
+		public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) { Enter(stateName, StringToHash(stateName), normalizedTime); }
+		public void CrossFadeInFixedTime(string stateName, float transitionDuration) { CrossFade(stateName, transitionDuration); }
+		public void CrossFadeInFixedTime(string stateName, float transitionDuration, int layer) { CrossFade(stateName, transitionDuration, layer); }
+		public void CrossFadeInFixedTime(string stateName, float transitionDuration, int layer, float fixedTime) { CrossFade(stateName, transitionDuration, layer); }
+		public bool IsInTransition(int layerIndex) { return false; }
+		public void Stop() { m_StateName = null; m_State = 0; }
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		{
+			AnimationClip clip = StateClip();
+			float length = clip != null && clip.length > 0 ? clip.length : 1f;
+			return new AnimatorStateInfo { m_Hash = m_State, length = length, speed = speed, loop = clip != null && clip.isLooping, normalizedTime = m_StateOffset + (Time.time - m_StateStart) * speed / length };
+		}
+		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+		public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
+		{
+			AnimationClip clip = StateClip();
+			return clip != null ? new[] { new AnimatorClipInfo { clip = clip, weight = 1 } } : new AnimatorClipInfo[0];
+		}
+		public AnimatorClipInfo[] GetNextAnimatorClipInfo(int layerIndex) { return new AnimatorClipInfo[0]; }
+	}
+
+	public class StateMachineBehaviour : ScriptableObject
+	{
+		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+		public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+	}
+
+	public class AnimationState
+	{
+		public AnimationClip clip { get; internal set; }
+		public string name { get; internal set; }
+		public float speed { get; set; } = 1f;
+		public float time { get; set; }
+		public float normalizedTime { get { return clip != null && clip.length > 0 ? time / clip.length : 0; } set { time = clip != null ? value * clip.length : 0; } }
+		public WrapMode wrapMode { get; set; }
+		public bool enabled { get; set; }
+		public float length { get { return clip != null ? clip.length : 0; } }
+	}
+
+	// Legacy Animation: keeps its clips and which one plays.
+	public class Animation : Behaviour, System.Collections.IEnumerable
+	{
+		readonly List<AnimationState> m_States = new List<AnimationState>();
+		AnimationState m_Playing;
+		public AnimationClip clip { get; set; }
+		public WrapMode wrapMode { get; set; }
+		public bool isPlaying { get { return m_Playing != null; } }
+		public AnimationState this[string name] { get { return m_States.Find(s => s.name == name); } }
+		public void AddClip(AnimationClip clip, string newName) { if (this[newName] == null) m_States.Add(new AnimationState { clip = clip, name = newName }); }
+		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
+		public int GetClipCount() { return m_States.Count; }
+		public bool Play() { return clip != null && Play(clip.name); }
+		public bool Play(string animation)
+		{
+			if (this[animation] == null && clip != null && clip.name == animation) AddClip(clip, animation);
+			m_Playing = this[animation];
+			if (m_Playing == null) return false;
+			m_Playing.time = 0; m_Playing.enabled = true;
+			return true;
+		}
+		public void CrossFade(string animation) { Play(animation); }
+		public void CrossFade(string animation, float fadeLength) { Play(animation); }
+		public bool IsPlaying(string name) { return m_Playing != null && m_Playing.name == name; }
+		public void Stop() { if (m_Playing != null) m_Playing.enabled = false; m_Playing = null; }
+		public void Stop(string name) { if (IsPlaying(name)) Stop(); }
+		public void Sample() { }
+		public System.Collections.IEnumerator GetEnumerator() { return m_States.GetEnumerator(); }
+	}
+}

@@ -1,0 +1,45 @@
+// Stand-in for the Unity engine (audio and particles): no sound is heard and no particle drawn; what plays, and for
+// how long by its clip or duration, is kept.
+namespace UnityEngine
+{
+	public class AudioSource : Behaviour
+	{
+		bool m_Playing;
+		float m_Start;
+		public AudioClip clip { get; set; }
+		public float volume { get; set; } = 1f;
+		public float pitch { get; set; } = 1f;
+		public bool mute { get; set; }
+		public bool loop { get; set; }
+		public bool playOnAwake { get; set; } = true;
+		public float time { get { return m_Playing ? Time.time - m_Start : 0; } }
+		public bool isPlaying { get { return m_Playing && clip != null && (loop || time < clip.length / Mathf.Max(Mathf.Abs(pitch), 0.01f)); } }
+		public void Play() { m_Playing = true; m_Start = Time.time; }
+		public void Stop() { m_Playing = false; }
+		public void Pause() { m_Playing = false; }
+		public void PlayOneShot(AudioClip clip) { }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+	}
+
+	public enum ParticleSystemSimulationSpace { Local, World, Custom }
+
+	public class ParticleSystem : Component
+	{
+		bool m_Playing;
+		float m_Start;
+		public Color startColor { get; set; } = Color.white;
+		public ParticleSystemSimulationSpace simulationSpace { get; set; }
+		public bool loop { get; set; } = true;
+		public float duration { get; set; } = 5f;
+		public float time { get { return m_Playing ? Time.time - m_Start : 0; } }
+		public bool isPlaying { get { return m_Playing && (loop || time < duration); } }
+		public bool isStopped { get { return !isPlaying; } }
+		public void Play() { Play(true); }
+		public void Play(bool withChildren) { foreach (ParticleSystem p in Family(withChildren)) { p.m_Playing = true; p.m_Start = Time.time; } }
+		public void Stop() { Stop(true); }
+		public void Stop(bool withChildren) { foreach (ParticleSystem p in Family(withChildren)) p.m_Playing = false; }
+		public void Pause() { Stop(true); }
+		public void Clear() { }
+		ParticleSystem[] Family(bool withChildren) { return withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this }; }
+	}
+}
