@@ -60,6 +60,7 @@ namespace UnityEngine
 		}
 	}
 
+	[RequireComponent(typeof(RectTransform))]
 	public class Canvas : Behaviour
 	{
 		public RenderMode renderMode { get; set; }

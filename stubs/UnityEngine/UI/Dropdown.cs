@@ -21,7 +21,7 @@ namespace UnityEngine.UI
 			public Text text { get; set; }
 			public Image image { get; set; }
 			public Toggle toggle { get; set; }
-			public RectTransform rectTransform { get { return GetComponent<RectTransform>(); } }
+			public RectTransform rectTransform { get { return transform as RectTransform; } }
 		}
 
 		public class DropdownEvent : UnityEvent<int> { }

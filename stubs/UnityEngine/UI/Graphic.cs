@@ -3,14 +3,15 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
+	[RequireComponent(typeof(RectTransform), typeof(CanvasRenderer))]
 	public abstract class Graphic : UIBehaviour
 	{
 		public virtual Color color { get; set; } = Color.white;
 		public virtual Material material { get; set; }
 		public bool raycastTarget { get; set; } = true;
 		public virtual Texture mainTexture { get { return null; } }
-		public RectTransform rectTransform { get { return GetComponent<RectTransform>(); } }
-		public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>(); } }
+		public RectTransform rectTransform { get { return transform as RectTransform; } }
+		public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>(); } }
 		public virtual void SetAllDirty() { }
 		public virtual void SetVerticesDirty() { }
 		public virtual void SetMaterialDirty() { }

@@ -40,6 +40,7 @@ namespace UnityEngine.UI
 		public void CalculateLayoutInputVertical() { }
 	}
 
+	[RequireComponent(typeof(RectTransform))]
 	public abstract class LayoutGroup : UIBehaviour, ILayoutElement
 	{
 		public RectOffset padding { get; set; } = new RectOffset();

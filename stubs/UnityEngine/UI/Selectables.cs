@@ -140,6 +140,7 @@ namespace UnityEngine.UI
 		public virtual void OnSubmit(BaseEventData eventData) { isFocused = false; onEndEdit.Invoke(m_Text); }
 	}
 
+	[RequireComponent(typeof(RectTransform))]
 	public class ScrollRect : UIBehaviour
 	{
 		public class ScrollRectEvent : UnityEvent<Vector2> { }
