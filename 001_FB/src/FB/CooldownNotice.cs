@@ -13,11 +13,12 @@ namespace FB
       get { return _charID; }
       set { _charID = value; }
     }
-    private readonly global::System.Collections.Generic.List<int> _endIndex = new global::System.Collections.Generic.List<int>();
+    private global::System.Collections.Generic.List<int> _endIndex = new global::System.Collections.Generic.List<int>();
     [global::ProtoBuf.ProtoMember(2, Name=@"endIndex", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public global::System.Collections.Generic.List<int> endIndex
     {
       get { return _endIndex; }
+      set { _endIndex = value; }
     }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

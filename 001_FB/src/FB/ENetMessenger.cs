@@ -368,10 +368,10 @@ public class ENetMessenger : MonoBehaviour, IMessenger
     {
         LoginReq loginReq = new LoginReq ();
 
-        var networkKey = FB.FBLobby2Game.Instance.networkKey;
+        var networkKey = FBLobby2Game.Instance.networkKey;
 
-        var reqMode = (FB.GameMode)FB.FBLobby2Game.Instance.gameMode;
-        var reqStage = (int)FB.FBLobby2Game.Instance.stage;
+        var reqMode = (FB.GameMode)FBLobby2Game.Instance.gameMode;
+        var reqStage = (int)FBLobby2Game.Instance.stage;
 
         loginReq.uid = UsersDataManager.instance.playUserData.uid;
         loginReq.id = PlayerPrefs.GetString("UserAccount");
@@ -399,10 +399,10 @@ public class ENetMessenger : MonoBehaviour, IMessenger
 
     public byte[] MakeRawLoginReq()
     {
-        var networkKey = FB.FBLobby2Game.Instance.networkKey;
+        var networkKey = FBLobby2Game.Instance.networkKey;
 
-        var mode = (FB.GameMode)FB.FBLobby2Game.Instance.gameMode;
-        var reqStage = (int)FB.FBLobby2Game.Instance.stage;
+        var mode = (FB.GameMode)FBLobby2Game.Instance.gameMode;
+        var reqStage = (int)FBLobby2Game.Instance.stage;
 
         // 매치 룸 정원 가져오기
         int maxPlayer = 0;
@@ -431,14 +431,14 @@ public class ENetMessenger : MonoBehaviour, IMessenger
         string data = "login ";
         data += UsersDataManager.instance.playUserData.uid;
 
-        var myMatchKey = FB.PublicMatchData.My_Match_Room_Key;  // 매칭룸의 matchKey
+        var myMatchKey = PublicMatchData.My_Match_Room_Key;  // 매칭룸의 matchKey
         var key = " " + myMatchKey;
         data += key;
 
         data += " " + networkKey;
 
-        if (FB.PublicMatchData.Watch_Mode) {
-            data += " " + FB.PublicMatchData.Watch_Param;
+        if (PublicMatchData.Watch_Mode) {
+            data += " " + PublicMatchData.Watch_Param;
         }
 
         var strEncode = Packet.StringToByte(data);

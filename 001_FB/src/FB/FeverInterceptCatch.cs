@@ -125,7 +125,7 @@ namespace FB
                 m_Fix_OnReceivedPendingBehaviourPacket.Call(new object[] { this, packet });
 
             // Any failure type drops the packet, so no fever is consumed and no effect plays.
-            if (packet.actionfailtype > PendingActionPacket.ActionFailType.None)
+            if (packet.actionfailtype > ActionFailType.None)
                 return;
 
             character.pendingBehaviourInTime.behaviour = packet.behaviour;
