@@ -1,0 +1,19 @@
+// Stand-in for the FreeNet socket library types that the game's FreeNet.IPeer names.
+namespace FreeNet
+{
+	/// <summary>A value handed on read-only.</summary>
+	public struct Const<T>
+	{
+		public readonly T Value;
+
+		public Const(T value)
+		{
+			Value = value;
+		}
+	}
+
+	/// <summary>A packet buffer passed to IPeer.send.</summary>
+	public class PacketBufferWrapper
+	{
+	}
+}
