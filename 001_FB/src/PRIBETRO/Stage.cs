@@ -2,11 +2,10 @@ using UnityEngine;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine.Assertions;
 using System;
 using LuaInterface;
 
-namespace PRIBETRO {
+namespace FB {
 
 public class Stage : Singleton<Stage> {
 
