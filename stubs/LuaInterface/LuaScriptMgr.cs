@@ -10,13 +10,13 @@ using KeraLua;
 public class LuaScriptMgr
 {
 	public static LuaScriptMgr Instance { get; private set; }
-	public LuaState lua;
+	public LuaInterface.LuaState lua;
 	LuaInterface.LuaFunction updateFunc, lateUpdateFunc, fixedUpdateFunc;
 
 	public LuaScriptMgr()
 	{
 		Instance = this;
-		lua = new LuaState();
+		lua = new LuaInterface.LuaState();
 		lua.lua.GetGlobal("package");
 		lua.lua.PushString(LuaFramework.Util.LuaPath("") + "?.lua;" + LuaFramework.Util.LuaPath("") + "?/init.lua");
 		lua.lua.SetField(-2, "path");
@@ -94,7 +94,7 @@ public class LuaScriptMgr
 
 	public void LuaGC()
 	{
-		lua.lua.GarbageCollector(LuaGC.Collect, 0);
+		lua.lua.GarbageCollector(KeraLua.LuaGC.Collect, 0);
 	}
 
 	public void PrepareSwitchSceneGC()
