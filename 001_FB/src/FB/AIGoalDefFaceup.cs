@@ -143,7 +143,7 @@ namespace FB {
                 }
 
                 Vector3 targetPos = targetCharacter.position;
-                Rim rim = Stage.Instance.rim;
+                Transform rim = Stage.Instance.rim;
                 // Both points are flattened to the floor, so rim height does not tilt the
                 // direction. The spot is 2 units from the attacker toward the rim. Example:
                 // attacker (0,0,0), rim (0,3,6) gives dir (0,0,1) and spot (0,0,2). Directly under
