@@ -9,7 +9,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		const BindingFlags k_Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-		static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
 		internal bool m_Started;
 		internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
 		internal readonly List<PlayerLoop.Invocation> m_Invokes = new List<PlayerLoop.Invocation>();
@@ -20,7 +20,7 @@ namespace UnityEngine
 		internal MethodInfo Method(string name, int args = 0)
 		{
 			Type type = GetType();
-			string key = type.AssemblyQualifiedName + ":" + name + ":" + args;
+			(Type, string, int) key = (type, name, args);
 			MethodInfo m;
 			if (s_Methods.TryGetValue(key, out m)) return m;
 			for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
