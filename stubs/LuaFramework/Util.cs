@@ -68,6 +68,7 @@ namespace LuaFramework
 		public static void ClearMemory()
 		{
 			GC.Collect();
+			Resources.UnloadUnusedAssets();
 			if (LuaScriptMgr.Instance != null)
 				LuaScriptMgr.Instance.LuaGC();
 		}
