@@ -1,11 +1,160 @@
-// The program's start: Unity is the host and is not here, so this does the host's part and no more.
+// The program's start: Unity is the host and is not here, so this does the host's part and no more. It serves the
+// patch folder (stubs/patch) on 127.0.0.1, registers the builders of the scenes the game loads, builds the launcher
+// scene's objects as the scene holds them, and runs frames until the game quits or --frames N is reached.
+// The screen is its Text objects: each change of an active Text is printed. A message box waits for the user
+// (y/n on the console); where the run is not interactive, its OK button is clicked and that is logged.
 using System;
+using System.Collections.Generic;
+using System.Reflection;
+using L10.Engine;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public static class Program
 {
+	public const int PATCH_PORT = 8731;
+	static readonly Dictionary<Text, string> s_Shown = new Dictionary<Text, string>();
+
 	public static int Main(string[] args)
 	{
-		Console.WriteLine("start: no scene is built yet");
+		int frames = int.MaxValue;
+		int i = Array.IndexOf(args, "--frames");
+		if (i >= 0)
+		{
+			frames = int.Parse(args[i + 1]);
+		}
+		using (new PatchServer("stubs/patch", PATCH_PORT))
+		{
+			RegisterScenes();
+			SceneManager.LoadScene("launcher");
+			for (int frame = 0; frame < frames && PlayerLoop.Tick(); frame++)
+			{
+				ShowScreen();
+				AnswerMessageBox();
+			}
+		}
 		return 0;
+	}
+
+	public static void RegisterScenes()
+	{
+		SceneManager.RegisterBuilder("launcher", BuildLauncher);
+		SceneManager.RegisterBuilder("title", BuildTitle);
+		SceneManager.RegisterBuilder("launch", BuildTitle);
+	}
+
+	static void BuildLauncher()
+	{
+		GameObject canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas));
+		GameObject root = Make("LaunchRoot", canvas);
+		root.SetActive(false);
+		CSplash splash = new GameObject("Splash").AddComponent<CSplash>();
+		splash.activeWhenDone = new GameObject[] { root };
+		splash.deactiveWhenDone = new GameObject[0];
+
+		CLaunchProgressBar bar = Make("ProgressBar", root).AddComponent<CLaunchProgressBar>();
+		Wire(bar, "m_Mask", Make("Mask", bar.gameObject).AddComponent<Image>());
+		Wire(bar, "m_ProgressText", MakeText("ProgressText", bar.gameObject));
+
+		CLaunchMessageBox box = Make("MessageBox", root).AddComponent<CLaunchMessageBox>();
+		box.gameObject.SetActive(false);
+		Wire(box, "m_MessageText", MakeText("MessageText", box.gameObject));
+		Wire(box, "m_TitleText", MakeText("TitleText", box.gameObject));
+		Wire(box, "m_OkButton", MakeButton("OkButton", box.gameObject));
+		Wire(box, "m_CancelButton", MakeButton("CancelButton", box.gameObject));
+
+		CLaunchPatchWnd wnd = Make("LaunchPatchWnd", root).AddComponent<CLaunchPatchWnd>();
+		wnd.gameObject.AddComponent<RectTransform>();
+		Wire(wnd, "m_PatchMessageText", MakeText("PatchMessage", wnd.gameObject));
+		Wire(wnd, "m_MessageBox", box);
+		Wire(wnd, "m_ProgressBar", bar);
+		Wire(wnd, "m_Root", root);
+		// The scene's string table; its keys are the English strings, so an empty English table shows them as they are.
+		wnd.languageInternal = new TextAsset("en\n");
+
+		CLaunchCtrl ctrl = root.AddComponent<CLaunchCtrl>();
+		foreach (string image in new string[] { "m_miveto", "m_dravoro", "m_dravoro_2", "m_alranex" })
+		{
+			Wire(ctrl, image, Make(image.Substring(2), root).AddComponent<RawImage>());
+		}
+		Wire(ctrl, "m_LaunchWnd", wnd);
+		Wire(ctrl, "m_LaunchProgressBar", bar);
+		Wire(ctrl, "m_logoImg", Make("Logo", root));
+	}
+
+	// The title scene: later parts add its objects here as they compile.
+	static void BuildTitle()
+	{
+		new GameObject("TitleRoot");
+		Debug.Log("start: title scene built");
+	}
+
+	static GameObject Make(string name, GameObject parent)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go;
+	}
+
+	static Text MakeText(string name, GameObject parent)
+	{
+		return Make(name, parent).AddComponent<Text>();
+	}
+
+	static CLaunchButton MakeButton(string name, GameObject parent)
+	{
+		GameObject go = Make(name, parent);
+		go.SetActive(false);
+		CLaunchButton button = go.AddComponent<CLaunchButton>();
+		Wire(button, "m_Text", MakeText("Text", go));
+		Wire(button, "m_Button", go.AddComponent<Button>());
+		go.SetActive(true);
+		return button;
+	}
+
+	// Sets a serialized field as the scene file would.
+	static void Wire(Component target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+	}
+
+	static object Field(object target, string field)
+	{
+		return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+	}
+
+	static void ShowScreen()
+	{
+		foreach (Text text in Object.FindObjectsOfType<Text>())
+		{
+			string shown;
+			if (text.gameObject.activeInHierarchy && !string.IsNullOrEmpty(text.text) && (!s_Shown.TryGetValue(text, out shown) || shown != text.text))
+			{
+				s_Shown[text] = text.text;
+				Console.WriteLine("screen: [" + text.name + "] " + text.text);
+			}
+		}
+	}
+
+	static void AnswerMessageBox()
+	{
+		CLaunchMessageBox box = Object.FindObjectOfType<CLaunchMessageBox>();
+		if (box == null || !box.gameObject.activeInHierarchy)
+		{
+			return;
+		}
+		bool ok = true;
+		if (Console.IsInputRedirected)
+		{
+			Console.WriteLine("start: not interactive, clicking OK of the message box");
+		}
+		else
+		{
+			Console.Write("start: message box: OK? [y/n] ");
+			ok = (Console.ReadLine() ?? "").Trim().ToLowerInvariant() != "n";
+		}
+		Button button = (Button)Field(Field(box, ok ? "m_OkButton" : "m_CancelButton"), "m_Button");
+		button.onClick.Invoke();
 	}
 }
