@@ -1,7 +1,6 @@
-using FBDebugLib;
 using UnityEngine;
 
-namespace PRIBETRO
+namespace FB
 {
     public abstract class AIGoalEvaluator
     {
