@@ -32,15 +32,15 @@ namespace FB
             public static uint CHARACTER_SERVER_TO_CHARID(uint channel) { return channel & CHARID_MASK; }
         }
 
-        static readonly Dictionary<PacketID, Type> shared = new Dictionary<PacketID, Type>
+        static readonly Dictionary<PacketID, string> shared = new Dictionary<PacketID, string>
         {
-            { PacketID.ACTIONFAIL, typeof(CharacterState) },
-            { PacketID.CHARACTERSTATEBAK, typeof(CharacterState) },
-            { PacketID.ACTIONFAIL_PENDINGACTIONPACKET, typeof(PendingActionPacket) },
-            { PacketID.DEBUG_FEVERGAGEPACKET, typeof(FeverGagePacket) },
+            { PacketID.ACTIONFAIL, "CharacterState" },
+            { PacketID.CHARACTERSTATEBAK, "CharacterState" },
+            { PacketID.ACTIONFAIL_PENDINGACTIONPACKET, "PendingActionPacket" },
+            { PacketID.DEBUG_FEVERGAGEPACKET, "FeverGagePacket" },
         };
         static readonly Dictionary<string, PacketID> ids = new Dictionary<string, PacketID>();
-        static readonly Dictionary<PacketID, Type> types = new Dictionary<PacketID, Type>(shared);
+        static readonly Dictionary<PacketID, Type> types = new Dictionary<PacketID, Type>();
 
         static string Key(string name)
         {
@@ -53,10 +53,14 @@ namespace FB
                 ids[Key(id.ToString())] = id;
             foreach (Type type in typeof(Message).Assembly.GetTypes())
             {
+                if (type.Namespace != "FB" || type.IsNested || !typeof(ProtoBuf.IExtensible).IsAssignableFrom(type))
+                    continue;
                 PacketID id;
-                if (type.Namespace == "FB" && !type.IsNested && typeof(ProtoBuf.IExtensible).IsAssignableFrom(type)
-                    && ids.TryGetValue(Key(type.Name), out id) && !types.ContainsKey(id))
+                if (ids.TryGetValue(Key(type.Name), out id))
                     types[id] = type;
+                foreach (KeyValuePair<PacketID, string> pair in shared)
+                    if (pair.Value == type.Name)
+                        types[pair.Key] = type;
             }
         }
 
