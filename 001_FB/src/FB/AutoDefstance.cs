@@ -456,7 +456,7 @@ namespace FB
                     this.state.targetVelocity = this.state.velocity;
                     this.state.mecanim = autoname;
                     this.state.charanim = (string)null;
-                    this.state.rootAnimScale = new float?();
+                    this.state.rootAnimScale = null;
                     this.state.forceAnimPlay = false;
                     this.state.lookTarget = targetCharID;
                     this.state.markTarget = targetCharID;

@@ -171,7 +171,7 @@ namespace FB
                 this.state.targetVelocity = (Vec3)Vector3.zero;
                 this.state.mecanim = "intercept";
                 this.state.charanim = (string)null;
-                this.state.rootAnimScale = new float?();
+                this.state.rootAnimScale = null;
                 this.state.lookTarget = 0U;
                 this.state.lookTargetPos = (Vec3)this.ballPosWorld;
                 this.state.targetPosition = (Vec3)this.GetMoveStopPosition();

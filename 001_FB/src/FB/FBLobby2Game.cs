@@ -97,6 +97,25 @@ public class FBLobby2Game
   [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"StatData")]
   public partial class StatData : global::ProtoBuf.IExtensible
   {
+    public StatData() {}
+    public StatData(float dunknLayup, float near, float middle, float threepoint, float steal, float block, float rebound, float power, float dribble, float pass, float jump, float run, float feverGauge, float feverRecovery)
+    {
+      this.dunknLayup = dunknLayup;
+      this.near = near;
+      this.middle = middle;
+      this.threepoint = threepoint;
+      this.steal = steal;
+      this.block = block;
+      this.rebound = rebound;
+      this.power = power;
+      this.dribble = dribble;
+      this.pass = pass;
+      this.jump = jump;
+      this.run = run;
+      this.feverGauge = feverGauge;
+      this.feverRecovery = feverRecovery;
+    }
+
     private float _dunknLayup;
     [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"dunknLayup", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
     public float dunknLayup

@@ -211,7 +211,7 @@ namespace FB
 
 			// A connectlevel of 2 puts the local user in observer mode. Nothing here sets the flag
 			// back to false.
-			CharacterInfo character = FBLobby2Game.Instance.characters.Find ((CharacterInfo x) => {
+			FBLobby2Game.CharacterInfo character = FBLobby2Game.Instance.characters.Find ((FBLobby2Game.CharacterInfo x) => {
 				return x.nickName == UsersDataManager.instance.playUserData.userName;
 			});
 			if (character != null) {
@@ -224,21 +224,21 @@ namespace FB
 			if (Singleton<GameManager>.Instance.m_bMyObserverMode) {
 				// The watched player's nickname becomes the main observer name. Below, it decides
 				// whose team is labelled as "my team".
-				CharacterInfo img_viewer = FBLobby2Game.Instance.characters.Find ((CharacterInfo x) => {
+				FBLobby2Game.CharacterInfo img_viewer = FBLobby2Game.Instance.characters.Find ((FBLobby2Game.CharacterInfo x) => {
 					return (long)x.uid == PublicMatchData.watch_uid;
 				});
 				Singleton<CharacterManager> .Instance.m_StrMainObserverName = img_viewer.nickName;
 			}
 
-			CharacterInfo c;
+			FBLobby2Game.CharacterInfo c;
             
 			// 如果是观战状态，那么需要让UI上面的昵称是观战昵称
 			if (Singleton<GameManager>.Instance.m_bMyObserverMode) {
-				c = FBLobby2Game.Instance.characters.Find ((CharacterInfo x) => {
+				c = FBLobby2Game.Instance.characters.Find ((FBLobby2Game.CharacterInfo x) => {
 					return x.nickName == Singleton<CharacterManager> .Instance.m_StrMainObserverName;
 				});
 			} else {
-				c = FBLobby2Game.Instance.characters.Find ((CharacterInfo x) => {
+				c = FBLobby2Game.Instance.characters.Find ((FBLobby2Game.CharacterInfo x) => {
 					return x.nickName == UsersDataManager.instance.playUserData.userName;
 				});
 			}

@@ -134,7 +134,7 @@ namespace FB
 		/// <summary>
 		/// ace is only ever switched on here, never off.
 		/// </summary>
-		public void SetData (CharacterInfo characterCreateCmd)
+		public void SetData (FBLobby2Game.CharacterInfo characterCreateCmd)
 		{
 			cmd = characterCreateCmd;
 
@@ -154,7 +154,7 @@ namespace FB
 			rankNum.gameObject.SetActive (false);
 			// Here team0 means "on the local user's team", found by uid, not team number 0. Rank
 			// icons are shown only for teammates in 3v3 rank mode.
-			bool team0 = FBLobby2Game.Instance.characters.Find ((CharacterInfo x) => {
+			bool team0 = FBLobby2Game.Instance.characters.Find ((FBLobby2Game.CharacterInfo x) => {
 				return x.uid == UsersDataManager.instance.playUserData.uid;
 			}).team == cmd.team;
 
@@ -280,9 +280,9 @@ namespace FB
 			targetTime = GameTime.local + DELAY_TIME;
 
 			if (loadingState != null) {
-				if (loadingState.type == FBLobby2Game.CharacterType.AI_ORIGINAL || 
-					loadingState.type == FBLobby2Game.CharacterType.AI_REMOTE ||
-					loadingState.type == FBLobby2Game.CharacterType.AI_TRAINING) {
+				if (loadingState.type == CharacterType.AI_ORIGINAL || 
+					loadingState.type == CharacterType.AI_REMOTE ||
+					loadingState.type == CharacterType.AI_TRAINING) {
 
 					// Once the fastest human reaches 80, AI slots head for 100 within 0–2 s. The
 					// default of 100 makes every mode except 3on3 do this.
