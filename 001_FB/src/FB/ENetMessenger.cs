@@ -431,14 +431,14 @@ public class ENetMessenger : MonoBehaviour, IMessenger
         string data = "login ";
         data += UsersDataManager.instance.playUserData.uid;
 
-        var myMatchKey = FB.PublicMatchData.My_Match_Room_Key;  // 매칭룸의 matchKey
+        var myMatchKey = PublicMatchData.My_Match_Room_Key;  // 매칭룸의 matchKey
         var key = " " + myMatchKey;
         data += key;
 
         data += " " + networkKey;
 
-        if (FB.PublicMatchData.Watch_Mode) {
-            data += " " + FB.PublicMatchData.Watch_Param;
+        if (PublicMatchData.Watch_Mode) {
+            data += " " + PublicMatchData.Watch_Param;
         }
 
         var strEncode = Packet.StringToByte(data);

@@ -1,0 +1,19 @@
+/// <summary>
+/// 普通类单例
+/// </summary>
+public class SingletonNoMono<T> where T : class, new()
+{
+    static T _instance;
+
+    public static T instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = new T();
+            }
+            return _instance;
+        }
+    }
+}
