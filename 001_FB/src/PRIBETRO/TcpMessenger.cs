@@ -7,16 +7,15 @@ using System.Net.Sockets;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-using Network;
 
-using PRIBETRO;
-using PRIBETRO.Network;
+using FB;
+using FB.Network;
 
 using ProtoBuf;
 
 using Newtonsoft.Json;
 
-namespace PRIBETRO
+namespace FB
 {
     public class TcpMessenger : MonoBehaviour, IMessenger
     {
