@@ -64,7 +64,7 @@ public class FE_GameMatchResult : MonoBehaviour
 				// passed on for skins, and -1 is passed for plain heroes.
 				if (id > PublicGameData.PLAYER_NUM)
 				{
-					FBSkinData SkinData = CharacterDataManager.instance.GetSkinDataByID (1000 + id);
+					SkinData SkinData = CharacterDataManager.instance.GetSkinDataByID (1000 + id);
 					id = SkinData.playerID;
 					data = CharacterDataManager.instance.GetCharacterDataByID (id);
 					matchCharacterSlot [1].SetData (data, FBLobby2Game.Instance.characters [0].nickName, (int)FBLobby2Game.Instance.characters [0].model, 0);
@@ -76,7 +76,7 @@ public class FE_GameMatchResult : MonoBehaviour
 				id = (int)FBLobby2Game.Instance.characters [1].model;
 				if (id > PublicGameData.PLAYER_NUM)
 				{
-					FBSkinData SkinData = CharacterDataManager.instance.GetSkinDataByID (1000 + id);
+					SkinData SkinData = CharacterDataManager.instance.GetSkinDataByID (1000 + id);
 					id = SkinData.playerID;
 					data = CharacterDataManager.instance.GetCharacterDataByID (id);
 					matchCharacterSlot [4].SetData (data, FBLobby2Game.Instance.characters [1].nickName, (int)FBLobby2Game.Instance.characters [1].model, 0);
@@ -96,7 +96,7 @@ public class FE_GameMatchResult : MonoBehaviour
 					int id_ = (int)FBLobby2Game.Instance.characters [i].model;
 					if(id_ > PublicGameData.PLAYER_NUM)
 					{
-						FBSkinData SkinData = CharacterDataManager.instance.GetSkinDataByID (1000 + id_);
+						SkinData SkinData = CharacterDataManager.instance.GetSkinDataByID (1000 + id_);
 						id_ = SkinData.playerID;
 						CharacterData tmpdata = CharacterDataManager.instance.GetCharacterDataByID (id_);
 						matchCharacterSlot [i].SetData (tmpdata, FBLobby2Game.Instance.characters [i].nickName, (int)FBLobby2Game.Instance.characters [i].model, (int)FBLobby2Game.Instance.characters [i].stage);

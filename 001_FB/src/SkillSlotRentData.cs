@@ -1,0 +1,8 @@
+public class SkillSlotRentData
+{
+    public int id;
+    public int day;
+    public int cash;
+    public int coin;
+    public int gamecoin;
+}
