@@ -368,10 +368,10 @@ public class ENetMessenger : MonoBehaviour, IMessenger
     {
         LoginReq loginReq = new LoginReq ();
 
-        var networkKey = FB.FBLobby2Game.Instance.networkKey;
+        var networkKey = FBLobby2Game.Instance.networkKey;
 
-        var reqMode = (FB.GameMode)FB.FBLobby2Game.Instance.gameMode;
-        var reqStage = (int)FB.FBLobby2Game.Instance.stage;
+        var reqMode = (FB.GameMode)FBLobby2Game.Instance.gameMode;
+        var reqStage = (int)FBLobby2Game.Instance.stage;
 
         loginReq.uid = UsersDataManager.instance.playUserData.uid;
         loginReq.id = PlayerPrefs.GetString("UserAccount");
@@ -399,10 +399,10 @@ public class ENetMessenger : MonoBehaviour, IMessenger
 
     public byte[] MakeRawLoginReq()
     {
-        var networkKey = FB.FBLobby2Game.Instance.networkKey;
+        var networkKey = FBLobby2Game.Instance.networkKey;
 
-        var mode = (FB.GameMode)FB.FBLobby2Game.Instance.gameMode;
-        var reqStage = (int)FB.FBLobby2Game.Instance.stage;
+        var mode = (FB.GameMode)FBLobby2Game.Instance.gameMode;
+        var reqStage = (int)FBLobby2Game.Instance.stage;
 
         // 매치 룸 정원 가져오기
         int maxPlayer = 0;
