@@ -127,6 +127,20 @@
 		}
 		#endregion
 
+		#region Coach
+		/// <summary>
+		/// Read from the coach table as an int; no value is named in the code.
+		/// </summary>
+		public enum CoachCategory
+		{
+			None = 0,
+		}
+		public enum CoachCondition
+		{
+			None = 0,
+		}
+		#endregion
+
 		#region Chat
 		#endregion
 		#region Skill
