@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using LitJson;
+using UnityEngine;
+using CHSocket;
+
+/// <summary>
+/// 在线匹配：向功能服发起/取消匹配，接收匹配推送；房间建好（CreateGameRoomSuccess）后记下比赛服并进入比赛。
+/// 登录与每次进大厅时Init，之后常驻。
+/// </summary>
+public class MatchManager : MonoBehaviour
+{
+    /// <summary>3v3准备面板的一位玩家（交给Lua显示）</summary>
+    public class ReadyUserInfo
+    {
+        public int uid;
+        public string name;
+        public int characterID;
+        public bool isReady;
+    }
+
+    static MatchManager s_Instance;
+    /// <summary>Init之前为null</summary>
+    public static MatchManager instance { get { return s_Instance; } }
+    public static bool IsEmpty() { return s_Instance == null; }
+
+    /// <summary>在大厅中（可以匹配）；进比赛或回标题时关掉</summary>
+    public static bool isActived;
+    public static bool IsMatching;
+    public static void SetIsActived(bool actived) { isActived = actived; }
+
+    /// <summary>匹配模式，同FE_MatchTimer的"GameModel"+模式</summary>
+    public uint matchGameMode;
+    public bool isMatchRobot;
+    public bool beKickPop;
+    public List<int> GetTeamFriendList = new List<int>();
+    bool m_Waiting;
+
+    public event Action CancelMatchEvent;
+    public event Action<PublicMatchData.MatchGameMode> GetMatchInfoEvent;
+    public event Action HasFriendDeleted;
+
+    static CHFuncSocket s_Socket;
+
+    /// <summary>建实例，并在（重新登录后新建的）功能服连接上登记匹配推送</summary>
+    public static void Init()
+    {
+        if (s_Instance == null)
+        {
+            GameObject go = new GameObject("MatchManager");
+            DontDestroyOnLoad(go);
+            s_Instance = go.AddComponent<MatchManager>();
+        }
+        CHFuncSocket socket = CHFuncSocket.instance;
+        if (s_Socket == socket) return;
+        s_Socket = socket;
+        socket.AddMatchSocketMsg(CHFuncSocket.MatchStatusKey.CancelMatch, null, s_Instance.OnMatchCanceled, null, null, true);
+        socket.AddMatchSocketMsg(CHFuncSocket.MatchStatusKey.InvalidMatch, null, s_Instance.OnMatchCanceled, null, null, true);
+        socket.AddMatchSocketMsg(CHFuncSocket.MatchStatusKey.WaitMatch, null, content => s_Instance.m_Waiting = true, null, null, true);
+        socket.AddMatchSocketMsg(CHFuncSocket.MatchStatusKey.BeRemovedTeam, null, content => s_Instance.beKickPop = true, null, null, true);
+        socket.AddMatchSocketMsg(CHFuncSocket.MatchStatusKey.CreateGameRoomSuccess, null, s_Instance.OnCreateGameRoomSuccess, null, null, true);
+    }
+
+    public void OnStart1v1() { StartMatch(1); }
+    public void OnStart2v2() { StartMatch(2); }
+    public void OnStart3v3() { StartMatch(3); }
+    public void OnStartRank() { StartMatch(4); }
+    public void OnStartSingle3v3() { StartMatch(5); }
+
+    void StartMatch(uint mode)
+    {
+        if (IsMatching) return;
+        matchGameMode = mode;
+        IsMatching = true;
+        m_Waiting = false;
+        CHFuncSocket.instance.Request(FuncNetTag.Matching, "{\"mode\":" + mode + ",\"teamId\":" + PublicGameData.teamId + "}", new CallBack());
+        if (GetMatchInfoEvent != null) GetMatchInfoEvent((PublicMatchData.MatchGameMode)mode);
+    }
+
+    public void CancelMatch()
+    {
+        if (IsMatching && !isMatchRobot)
+            CHFuncSocket.instance.Request(FuncNetTag.CancelMatch, "{\"mode\":" + matchGameMode + "}", new CallBack());
+        OnMatchCanceled(null);
+    }
+
+    void OnMatchCanceled(string content)
+    {
+        IsMatching = false;
+        m_Waiting = false;
+        if (CancelMatchEvent != null) CancelMatchEvent();
+    }
+
+    /// <summary>服务器排队中（WaitMatch），回到有顶栏的界面时继续显示匹配</summary>
+    public bool IsOnWaitingMatch() { return IsMatching && m_Waiting; }
+    public void OnContinueWaitingMatch()
+    {
+        if (GetMatchInfoEvent != null) GetMatchInfoEvent((PublicMatchData.MatchGameMode)matchGameMode);
+    }
+
+    /// <summary>充值到账后刷新顶栏的金币钻石</summary>
+    public void CheckPayStatus()
+    {
+        TopMain.NotifyTopMainUpdateCoinAndCash();
+    }
+
+    /// <summary>
+    /// 房间建好：[{"detail":{"guid","in_game_ip","in_game_port","in_game_protocol"}}]。
+    /// 记下比赛服（同FBGameThreeMatchReady），是本次匹配的房间则保存比赛数据进入比赛场景。
+    /// </summary>
+    void OnCreateGameRoomSuccess(string text)
+    {
+        JsonData data = JsonMapper.ToObject(text);
+        for (int i = 0; i < data.Count; i++)
+        {
+            if (!CommonFunc.CheckJsonDataHasKey(data[i], "detail")) continue;
+            JsonData detail = data[i]["detail"];
+            if (CommonFunc.CheckJsonDataHasKey(detail, "in_game_protocol"))
+                PublicGameData.InGameProtocol = CommonFunc.ParseStringFromJsonData(detail, "in_game_protocol");
+            if (CommonFunc.CheckJsonDataHasKey(detail, "in_game_ip"))
+                PlayerPrefs.SetString("NewGameServerIP", CommonFunc.ParseStringFromJsonData(detail, "in_game_ip"));
+            if (CommonFunc.CheckJsonDataHasKey(detail, "in_game_port"))
+                PlayerPrefs.SetInt("NewGameServerPort", CommonFunc.ParseIntFromString(detail, "in_game_port"));
+            string guid = CommonFunc.ParseStringFromJsonData(detail, "guid");
+            if (!string.IsNullOrEmpty(PublicMatchData.Match_Room_Guid) && guid != PublicMatchData.Match_Room_Guid) continue;
+            PublicMatchData.Match_Room_Guid = guid;
+            IsMatching = false;
+            FBLobby2Game.Instance.ip = PlayerPrefs.GetString("NewGameServerIP");
+            FBLobby2Game.Instance.port = (uint)PlayerPrefs.GetInt("NewGameServerPort");
+            FBLobby2Game.Instance.networkKey = guid;
+            Utile.LobbyGameDataSave();
+            return;
+        }
+    }
+
+    // 新手引导：与机器人"匹配"，直接进入选人（FE_GameThreeTrainingMode）
+    public void SetRobotMatchObjActiveTure() { matchGameMode = 5; }
+    public void Set3V3MultyRobotMatchObjActiveTure() { matchGameMode = 3; }
+    public void Guide_Set1V1RobotState() { PublicGameData.IsStrongestMode = false; CommonData.gameSelectPro = FBLobby2Game.SelectPro.None; }
+    public void AddRobotMatchReadyFun() { EnterRobotMatch(FBLobby2Game.GameMode.SINGLE_3ON3, GuideFightMode.GuideSingle3V3); }
+    public void AddRobot3V3MultyMatchReadyFun() { EnterRobotMatch(FBLobby2Game.GameMode.SINGLE_3ON3, GuideFightMode.GuideMulty3V3); }
+    public void AddRobot1V1SingleMatchReadyFun() { EnterRobotMatch(FBLobby2Game.GameMode.SINGLE_1ON1, GuideFightMode.GuideSingle1V1); }
+
+    void EnterRobotMatch(FBLobby2Game.GameMode gameMode, GuideFightMode guideMode)
+    {
+        FBLobby2Game.Instance.gameMode = gameMode;
+        CommonData.guideMode = guideMode;
+        UIContextMgr.Push(new FE_GameThreeTrainingModeContext());
+    }
+}
