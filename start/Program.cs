@@ -10,6 +10,7 @@ using L10.Engine;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 public static class Program
 {
@@ -28,8 +29,9 @@ public static class Program
 		{
 			RegisterScenes();
 			SceneManager.LoadScene("launcher");
-			for (int frame = 0; frame < frames && PlayerLoop.Tick(); frame++)
+			for (int frame = 0; frame < frames && !PlayerLoop.quitting; frame++)
 			{
+				PlayerLoop.Run(1);
 				ShowScreen();
 				AnswerMessageBox();
 			}
@@ -113,10 +115,17 @@ public static class Program
 		return button;
 	}
 
-	// Sets a serialized field as the scene file would.
+	// Sets a serialized field as the scene file would, dropping the blank placeholder the stand-in put there.
 	static void Wire(Component target, string field, object value)
 	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+		FieldInfo f = target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+		object old = f.GetValue(target);
+		GameObject placeholder = old is Component ? ((Component)old).gameObject : old as GameObject;
+		if (placeholder != null && placeholder.name == field && placeholder.transform.parent == target.transform)
+		{
+			Object.DestroyImmediate(placeholder);
+		}
+		f.SetValue(target, value);
 	}
 
 	static object Field(object target, string field)

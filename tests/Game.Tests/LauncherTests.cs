@@ -46,7 +46,7 @@ public class LauncherTests
 
         Program.RegisterScenes();
         SceneManager.LoadScene("launcher");
-        RunUntil(() => PatchMgr.Inst.Status == EnumPatchStatus.ConfirmDownloadPatch);
+        RunUntil(() => GameObject.Find("OkButton") != null);
         Assert.Equal(NEW.Length, PatchMgr.Inst.NeedDownloadSize);
         GameObject.Find("OkButton").GetComponent<Button>().onClick.Invoke();
         RunUntil(() => PatchMgr.Inst.Status == EnumPatchStatus.Done);
@@ -57,7 +57,7 @@ public class LauncherTests
         for (int frame = 0; !done(); frame++)
         {
             Assert.True(frame < 1000, "frame limit");
-            PlayerLoop.Tick();
+            PlayerLoop.Run(1);
         }
     }
 

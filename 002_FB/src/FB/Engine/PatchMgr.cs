@@ -120,6 +120,12 @@ namespace FB.Engine
                     m_BuildConfig[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
                 }
             }
+            // The package server of this build replaces the ones the patch window names.
+            if (GetBuildConfig("PACKAGE_URL") != string.Empty)
+            {
+                CLaunchPatchWnd.PUBLIC_NEW_VERSION_URL_TEMPLATE = GetBuildConfig("PACKAGE_URL") + "get_channel_package_url?channel={0}";
+                CLaunchPatchWnd.BACKUP_PUBLIC_NEW_VERSION_URL_TEMPLATE = CLaunchPatchWnd.PUBLIC_NEW_VERSION_URL_TEMPLATE;
+            }
         }
 
         public string GetBuildConfig(string key)
