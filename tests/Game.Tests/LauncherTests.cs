@@ -9,6 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 
 // The launcher scene as the start builds it, patching from a file:// patch folder written by each test.
+[Collection("Unity")]
 public class LauncherTests
 {
     const string KEPT = "kept file", NEW = "new file";
@@ -42,7 +43,7 @@ public class LauncherTests
         File.WriteAllText(Local("patchlist.json"), "[" + Entry("b.txt", KEPT, Md5(KEPT)) + "]");
         File.Delete(Local("a.txt"));
         Directory.CreateDirectory(Application.streamingAssetsPath);
-        File.WriteAllText(Path.Combine(Application.streamingAssetsPath, PatchMgr.BUILD_CONFIG_FILE), "PATCH_URL=file://" + server + "/\nCHANNEL=test\n");
+        File.WriteAllText(Path.Combine(Application.streamingAssetsPath, PatchMgr.BUILD_CONFIG_FILE), "OPEN_LOG=1\nPATCH_URL=file://" + server + "/\nCHANNEL=test\n");
 
         Program.RegisterScenes();
         SceneManager.LoadScene("launcher");
