@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: Random (seedable, on System.Random).
 namespace UnityEngine
 {
-	public static class Random
+	public sealed class Random
 	{
 		static System.Random s_Rand = new System.Random();
 

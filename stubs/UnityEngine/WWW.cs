@@ -87,6 +87,7 @@ namespace UnityEngine
 				return m_Bundle;
 			}
 		}
+		public Texture2D texture { get { Texture2D t = new Texture2D(); t.LoadImage(bytes); return t; } }
 		public override bool keepWaiting { get { return !m_Done; } }
 		public void Dispose() { }
 
