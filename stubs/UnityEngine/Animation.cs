@@ -6,7 +6,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum AnimatorCullingMode { AlwaysAnimate, CullUpdateTransforms, CullCompletely }
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
 
 	public struct Keyframe
 	{
@@ -65,22 +64,14 @@ namespace UnityEngine
 
 	public class AnimationEvent
 	{
-		public string functionName { get; set; }
 		public float time { get; set; }
-		public int intParameter { get; set; }
-		public float floatParameter { get; set; }
-		public string stringParameter { get; set; }
-		public Object objectReferenceParameter { get; set; }
 	}
 
 	public class AnimationClip : Object
 	{
 		readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
 		public float length { get; set; } = 1f;
-		public float frameRate { get; set; } = 30f;
-		public WrapMode wrapMode { get; set; }
-		public bool legacy { get; set; }
-		public bool isLooping { get { return wrapMode == WrapMode.Loop; } }
+		public bool isLooping { get; set; }
 		public AnimationEvent[] events { get { return m_Events.ToArray(); } set { m_Events.Clear(); m_Events.AddRange(value); } }
 		public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); m_Events.Sort((a, b) => a.time.CompareTo(b.time)); }
 	}
@@ -110,9 +101,7 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		internal int m_Hash;
-		public int fullPathHash { get { return m_Hash; } }
 		public int shortNameHash { get { return m_Hash; } }
-		public int nameHash { get { return m_Hash; } }
 		public float normalizedTime { get; internal set; }
 		public float length { get; internal set; }
 		public float speed { get; internal set; }
@@ -164,11 +153,8 @@ namespace UnityEngine
 		public bool GetBool(int id) { return Get<bool>(id); }
 		public void SetInteger(string name, int value) { m_Params[StringToHash(name)] = value; }
 		public void SetInteger(int id, int value) { m_Params[id] = value; }
-		public int GetInteger(string name) { return Get<int>(StringToHash(name)); }
 		public void SetTrigger(string name) { m_Params[StringToHash(name)] = true; }
 		public void SetTrigger(int id) { m_Params[id] = true; }
-		public void ResetTrigger(string name) { m_Params.Remove(StringToHash(name)); }
-		public void ResetTrigger(int id) { m_Params.Remove(id); }
 
 		AnimationClip StateClip()
 		{
@@ -211,49 +197,14 @@ namespace UnityEngine
 	public class StateMachineBehaviour : ScriptableObject
 	{
 		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-		public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 	}
 
-	public class AnimationState
+	// Legacy Animation: keeps its clip and when it was started.
+	public class Animation : Behaviour
 	{
-		public AnimationClip clip { get; internal set; }
-		public string name { get; internal set; }
-		public float speed { get; set; } = 1f;
-		public float time { get; set; }
-		public float normalizedTime { get { return clip != null && clip.length > 0 ? time / clip.length : 0; } set { time = clip != null ? value * clip.length : 0; } }
-		public WrapMode wrapMode { get; set; }
-		public bool enabled { get; set; }
-		public float length { get { return clip != null ? clip.length : 0; } }
-	}
-
-	// Legacy Animation: keeps its clips and which one plays.
-	public class Animation : Behaviour, System.Collections.IEnumerable
-	{
-		readonly List<AnimationState> m_States = new List<AnimationState>();
-		AnimationState m_Playing;
+		float m_Started = -1;
 		public AnimationClip clip { get; set; }
-		public WrapMode wrapMode { get; set; }
-		public bool isPlaying { get { return m_Playing != null; } }
-		public AnimationState this[string name] { get { return m_States.Find(s => s.name == name); } }
-		public void AddClip(AnimationClip clip, string newName) { if (this[newName] == null) m_States.Add(new AnimationState { clip = clip, name = newName }); }
-		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
-		public int GetClipCount() { return m_States.Count; }
-		public bool Play() { return clip != null && Play(clip.name); }
-		public bool Play(string animation)
-		{
-			if (this[animation] == null && clip != null && clip.name == animation) AddClip(clip, animation);
-			m_Playing = this[animation];
-			if (m_Playing == null) return false;
-			m_Playing.time = 0; m_Playing.enabled = true;
-			return true;
-		}
-		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-		public bool IsPlaying(string name) { return m_Playing != null && m_Playing.name == name; }
-		public void Stop() { if (m_Playing != null) m_Playing.enabled = false; m_Playing = null; }
-		public void Stop(string name) { if (IsPlaying(name)) Stop(); }
-		public void Sample() { }
-		public System.Collections.IEnumerator GetEnumerator() { return m_States.GetEnumerator(); }
+		public bool isPlaying { get { return m_Started >= 0 && clip != null && Time.time - m_Started < clip.length; } }
+		public bool Play() { m_Started = Time.time; return clip != null; }
 	}
 }

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum RenderTextureFormat { ARGB32, Depth, ARGBHalf, Shadowmap, RGB565, ARGB4444, ARGB1555, Default }
-	public enum AudioDataLoadState { Unloaded, Loading, Loaded, Failed }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
 	public class Texture : Object
 	{
@@ -85,7 +83,7 @@ namespace UnityEngine
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		T Get<T>(string name) { object v; return m_Props.TryGetValue(name, out v) && v is T ? (T)v : default(T); }
-		public bool HasProperty(string name) { return m_Props.ContainsKey(name); }
+		bool HasProperty(string name) { return m_Props.ContainsKey(name); }
 		public void SetFloat(string name, float value) { m_Props[name] = value; }
 		public float GetFloat(string name) { return Get<float>(name); }
 		public void SetInt(string name, int value) { m_Props[name] = (float)value; }
@@ -93,32 +91,23 @@ namespace UnityEngine
 		public void SetColor(string name, Color value) { m_Props[name] = value; }
 		public Color GetColor(string name) { return HasProperty(name) ? Get<Color>(name) : Color.white; }
 		public void SetTexture(string name, Texture value) { m_Props[name] = value; }
-		public Texture GetTexture(string name) { return Get<Texture>(name); }
+		Texture GetTexture(string name) { return Get<Texture>(name); }
 	}
 
 	public class Mesh : Object
 	{
 		public Vector3[] vertices { get; set; } = new Vector3[0];
 		public int[] triangles { get; set; } = new int[0];
-		public int vertexCount { get { return vertices.Length; } }
 		public Bounds bounds { get; set; }
 		public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; }
-		public void RecalculateBounds()
-		{
-			if (vertices.Length == 0) { bounds = new Bounds(); return; }
-			Bounds b = new Bounds(vertices[0], Vector3.zero);
-			foreach (Vector3 v in vertices) b.Encapsulate(v);
-			bounds = b;
-		}
 	}
 
 	public class AudioClip : Object
 	{
 		public float length { get; set; }
 		public bool preloadAudioData { get; set; } = true;
-		public AudioDataLoadState loadState { get; private set; }
-		public bool LoadAudioData() { loadState = AudioDataLoadState.Loaded; return true; }
-		public bool UnloadAudioData() { loadState = AudioDataLoadState.Unloaded; return true; }
+		public bool LoadAudioData() { return true; }
+		public bool UnloadAudioData() { return true; }
 	}
 
 	public class PhysicMaterial : Object { }

@@ -33,7 +33,6 @@ namespace UnityEngine
 		public float duration { get; set; } = 5f;
 		public float time { get { return m_Playing ? Time.time - m_Start : 0; } }
 		public bool isPlaying { get { return m_Playing && (loop || time < duration); } }
-		public bool isStopped { get { return !isPlaying; } }
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) { foreach (ParticleSystem p in Family(withChildren)) { p.m_Playing = true; p.m_Start = Time.time; } }
 		public void Stop() { Stop(true); }

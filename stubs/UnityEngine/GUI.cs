@@ -12,9 +12,7 @@ namespace UnityEngine
 	{
 		public GUIStyleState normal { get; set; } = new GUIStyleState();
 		public int fontSize { get; set; }
-		public FontStyle fontStyle { get; set; }
 		public TextAnchor alignment { get; set; }
-		public bool wordWrap { get; set; }
 	}
 
 	public class GUIContent

@@ -5,7 +5,6 @@ namespace UnityEngine
 	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
 	public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
 	public enum RenderingPath { UsePlayerSettings = -1, VertexLit, Forward, DeferredLighting, DeferredShading }
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum LightmapsMode { NonDirectional, CombinedDirectional }
 
@@ -26,9 +25,9 @@ namespace UnityEngine
 		public RenderingPath renderingPath { get; set; } = RenderingPath.UsePlayerSettings;
 		public DepthTextureMode depthTextureMode { get; set; }
 		public bool useOcclusionCulling { get; set; } = true;
-		public int pixelWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
-		public int pixelHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
-		public float aspect { get { return pixelHeight == 0 ? 1 : (float)pixelWidth / pixelHeight; } }
+		int pixelWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
+		int pixelHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
+		float aspect { get { return pixelHeight == 0 ? 1 : (float)pixelWidth / pixelHeight; } }
 		public void Render() { }
 
 		float HalfHeight(float z) { return orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); }
@@ -49,8 +48,7 @@ namespace UnityEngine
 			Vector3 v = WorldToViewportPoint(position);
 			return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
 		}
-		public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
-		public Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z); }
+		Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z); }
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			Vector3 v = ScreenToViewportPoint(position);
@@ -63,12 +61,8 @@ namespace UnityEngine
 	[RequireComponent(typeof(RectTransform))]
 	public class Canvas : Behaviour
 	{
-		public RenderMode renderMode { get; set; }
-		public Camera worldCamera { get; set; }
 		public bool overrideSorting { get; set; }
-		public int sortingOrder { get; set; }
 		public float scaleFactor { get; set; } = 1f;
-		public Canvas rootCanvas { get { Canvas root = this; for (Transform t = transform.parent; t != null; t = t.parent) { Canvas c = t.GetComponent<Canvas>(); if (c != null) root = c; } return root; } }
 	}
 
 	public class CanvasGroup : Behaviour
@@ -76,7 +70,6 @@ namespace UnityEngine
 		public float alpha { get; set; } = 1f;
 		public bool interactable { get; set; } = true;
 		public bool blocksRaycasts { get; set; } = true;
-		public bool ignoreParentGroups { get; set; }
 	}
 
 	public class Renderer : Component
@@ -84,11 +77,8 @@ namespace UnityEngine
 		Material[] m_Materials = new Material[1];
 		public bool enabled { get; set; } = true;
 		public Material material { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public Material[] materials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; } }
-		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-		public int sortingOrder { get; set; }
 		public int lightmapIndex { get; set; } = -1;
 		public Vector4 lightmapScaleOffset { get; set; }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
@@ -97,35 +87,29 @@ namespace UnityEngine
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer
 	{
-		public Mesh sharedMesh { get; set; }
 		public Transform[] bones { get; set; } = new Transform[0];
-		public Transform rootBone { get; set; }
 	}
 	public class LineRenderer : Renderer
 	{
 		Vector3[] m_Positions = new Vector3[0];
 		public bool useWorldSpace { get; set; } = true;
-		public int positionCount { get { return m_Positions.Length; } set { System.Array.Resize(ref m_Positions, value); } }
+
 		public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
 		public Vector3 GetPosition(int index) { return m_Positions[index]; }
 		public void SetPositions(Vector3[] positions) { m_Positions = (Vector3[])positions.Clone(); }
-		public void SetVertexCount(int count) { positionCount = count; }
-		public Color startColor { get; set; } = Color.white;
-		public Color endColor { get; set; } = Color.white;
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
+		public void SetVertexCount(int count) { System.Array.Resize(ref m_Positions, count); }
+		Color m_StartColor = Color.white, m_EndColor = Color.white;
+		public void SetColors(Color start, Color end) { m_StartColor = start; m_EndColor = end; }
 	}
 	public class TrailRenderer : Renderer
 	{
 		public float time { get; set; } = 5f;
-		public float startWidth { get; set; } = 1f;
-		public float endWidth { get; set; } = 1f;
 		public void Clear() { }
 	}
 
 	public class MeshFilter : Component
 	{
 		public Mesh mesh { get; set; }
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 
 	public class Skybox : Behaviour

@@ -16,23 +16,16 @@ namespace UnityEngine.EventSystems
 
 	public class BaseEventData
 	{
-		public BaseEventData(EventSystem eventSystem) { currentInputModule = eventSystem; }
-		public EventSystem currentInputModule { get; }
+		public BaseEventData(EventSystem eventSystem) { }
 		public bool used { get; private set; }
 		public void Use() { used = true; }
 	}
 
 	public class PointerEventData : BaseEventData
 	{
-		public enum InputButton { Left, Right, Middle }
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 		public Vector2 position { get; set; }
 		public Vector2 delta { get; set; }
-		public Vector2 pressPosition { get; set; }
-		public int pointerId { get; set; }
-		public InputButton button { get; set; }
-		public GameObject pointerPress { get; set; }
-		public GameObject pointerDrag { get; set; }
 		public Camera pressEventCamera { get; set; }
 		public RaycastResult pointerCurrentRaycast { get; set; }
 	}
@@ -48,8 +41,8 @@ namespace UnityEngine.EventSystems
 	{
 		public static EventSystem current { get; set; }
 		protected override void OnEnable() { current = this; }
-		public GameObject currentSelectedGameObject { get; private set; }
-		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+		GameObject m_Selected;
+		public void SetSelectedGameObject(GameObject selected) { m_Selected = selected; }
 		// Nothing is on screen to hit: the results hold only what the pointer was set to be over.
 		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
 		{
@@ -74,8 +67,6 @@ namespace UnityEngine.EventSystems
 	{
 		public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
 		public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } = (h, e) => h.OnPointerClick((PointerEventData)e);
-		public static EventFunction<IPointerDownHandler> pointerDownHandler { get; } = (h, e) => h.OnPointerDown((PointerEventData)e);
-		public static EventFunction<IPointerUpHandler> pointerUpHandler { get; } = (h, e) => h.OnPointerUp((PointerEventData)e);
 
 		// Calls the handler on every active component of the target that implements it.
 		public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler

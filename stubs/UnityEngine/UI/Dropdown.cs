@@ -28,8 +28,6 @@ namespace UnityEngine.UI
 		public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
 		public RectTransform template { get; set; }
 		public Text captionText { get; set; }
-		public Image captionImage { get; set; }
-		public Text itemText { get; set; }
 		public List<OptionData> options { get; set; } = new List<OptionData>();
 		int m_Value;
 		GameObject m_List, m_Blocker;
@@ -47,11 +45,10 @@ namespace UnityEngine.UI
 			}
 		}
 
-		public void RefreshShownValue()
+		void RefreshShownValue()
 		{
 			OptionData data = m_Value < options.Count ? options[m_Value] : null;
 			if (captionText != null) captionText.text = data != null ? data.text ?? "" : "";
-			if (captionImage != null) captionImage.sprite = data != null ? data.image : null;
 		}
 
 		public void AddOptions(List<OptionData> options) { this.options.AddRange(options); RefreshShownValue(); }

@@ -21,7 +21,6 @@ namespace UnityEngine.UI
 	{
 		public Color effectColor { get; set; } = new Color(0, 0, 0, 0.5f);
 		public Vector2 effectDistance { get; set; } = new Vector2(1, -1);
-		public bool useGraphicAlpha { get; set; } = true;
 
 		// Puts tinted copies of the vertices, one set an offset, behind the original ones.
 		protected void AddCopies(List<UIVertex> verts, params Vector2[] offsets)
@@ -34,7 +33,7 @@ namespace UnityEngine.UI
 					UIVertex v = src;
 					v.position += new Vector3(o.x, o.y, 0);
 					Color32 c = effectColor;
-					if (useGraphicAlpha) c.a = (byte)(c.a * src.color.a / 255);
+					c.a = (byte)(c.a * src.color.a / 255);
 					v.color = c;
 					verts.Add(v);
 				}

@@ -14,14 +14,10 @@ namespace UnityEngine.UI
 		public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>(); } }
 		public virtual void SetAllDirty() { }
 		public virtual void SetVerticesDirty() { }
-		public virtual void SetMaterialDirty() { }
 		protected virtual void OnPopulateMesh(VertexHelper vh) { vh.Clear(); }
 	}
 
-	public abstract class MaskableGraphic : Graphic
-	{
-		public bool maskable { get; set; } = true;
-	}
+	public abstract class MaskableGraphic : Graphic { }
 
 	public class Text : MaskableGraphic, ILayoutElement
 	{
@@ -29,9 +25,7 @@ namespace UnityEngine.UI
 		public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
 		public Font font { get; set; }
 		public int fontSize { get; set; } = 14;
-		public FontStyle fontStyle { get; set; }
 		public TextAnchor alignment { get; set; }
-		public bool supportRichText { get; set; } = true;
 		public void FontTextureChanged() { SetVerticesDirty(); }
 		// No glyphs are laid out: the preferred size grows with the text as a fixed-width font would.
 		public virtual float preferredWidth { get { return (text ?? "").Length * fontSize * 0.5f; } }
@@ -69,7 +63,6 @@ namespace UnityEngine.UI
 	public class RawImage : MaskableGraphic
 	{
 		public Texture texture { get; set; }
-		public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
 		public override Texture mainTexture { get { return texture; } }
 	}
 }

@@ -17,18 +17,8 @@ namespace UnityEngine.UI
 		int layoutPriority { get; }
 	}
 
-	public class RectOffset
-	{
-		public int left, right, top, bottom;
-		public RectOffset() { }
-		public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
-		public int horizontal { get { return left + right; } }
-		public int vertical { get { return top + bottom; } }
-	}
-
 	public class LayoutElement : UIBehaviour, ILayoutElement
 	{
-		public bool ignoreLayout { get; set; }
 		public float minWidth { get; set; } = -1;
 		public float preferredWidth { get; set; } = -1;
 		public float flexibleWidth { get; set; } = -1;
@@ -43,35 +33,23 @@ namespace UnityEngine.UI
 	[RequireComponent(typeof(RectTransform))]
 	public abstract class LayoutGroup : UIBehaviour, ILayoutElement
 	{
-		public RectOffset padding { get; set; } = new RectOffset();
-		public TextAnchor childAlignment { get; set; }
 		public virtual void CalculateLayoutInputHorizontal() { }
 		public virtual void CalculateLayoutInputVertical() { }
-		public virtual float minWidth { get { return padding.horizontal; } }
-		public virtual float preferredWidth { get { return padding.horizontal; } }
+		public virtual float minWidth { get { return 0; } }
+		public virtual float preferredWidth { get { return 0; } }
 		public virtual float flexibleWidth { get { return -1; } }
-		public virtual float minHeight { get { return padding.vertical; } }
-		public virtual float preferredHeight { get { return padding.vertical; } }
+		public virtual float minHeight { get { return 0; } }
+		public virtual float preferredHeight { get { return 0; } }
 		public virtual float flexibleHeight { get { return -1; } }
 		public virtual int layoutPriority { get { return 0; } }
 	}
 
-	public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-	{
-		public float spacing { get; set; }
-		public bool childForceExpandWidth { get; set; } = true;
-		public bool childForceExpandHeight { get; set; } = true;
-	}
-
-	public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-	public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+	public class HorizontalLayoutGroup : LayoutGroup { }
 
 	public class GridLayoutGroup : LayoutGroup
 	{
-		public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
 		public Vector2 cellSize { get; set; } = new Vector2(100, 100);
 		public Vector2 spacing { get; set; }
-		public Constraint constraint { get; set; }
 		public int constraintCount { get; set; } = 2;
 	}
 

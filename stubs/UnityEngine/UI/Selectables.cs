@@ -7,7 +7,6 @@ namespace UnityEngine.UI
 {
 	public struct SpriteState
 	{
-		public Sprite highlightedSprite { get; set; }
 		public Sprite pressedSprite { get; set; }
 		public Sprite disabledSprite { get; set; }
 	}
@@ -77,9 +76,7 @@ namespace UnityEngine.UI
 			foreach (Toggle t in m_Toggles.ToArray()) if (t != toggle && t.isOn) { bool keep = allowSwitchOff; allowSwitchOff = true; t.isOn = false; allowSwitchOff = keep; }
 		}
 		internal bool AnyOtherOn(Toggle toggle) { return m_Toggles.Exists(t => t != toggle && t.isOn); }
-		public bool AnyTogglesOn() { return m_Toggles.Exists(t => t.isOn); }
 		public IEnumerable<Toggle> ActiveToggles() { return m_Toggles.FindAll(t => t.isOn); }
-		public void SetAllTogglesOff() { bool keep = allowSwitchOff; allowSwitchOff = true; foreach (Toggle t in m_Toggles.ToArray()) t.isOn = false; allowSwitchOff = keep; }
 	}
 
 	public class Slider : Selectable
@@ -88,7 +85,6 @@ namespace UnityEngine.UI
 		public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 		public float minValue { get; set; }
 		public float maxValue { get; set; } = 1f;
-		public bool wholeNumbers { get; set; }
 		float m_Value;
 		public virtual float value
 		{
@@ -96,7 +92,6 @@ namespace UnityEngine.UI
 			set
 			{
 				float v = Mathf.Clamp(value, minValue, maxValue);
-				if (wholeNumbers) v = Mathf.Round(v);
 				if (v == m_Value) return;
 				m_Value = v;
 				onValueChanged.Invoke(v);
@@ -109,18 +104,12 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class InputField : Selectable, ISubmitHandler
+	public class InputField : Selectable
 	{
-		public class SubmitEvent : UnityEvent<string> { }
 		public class OnChangeEvent : UnityEvent<string> { }
-		public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
-		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
 		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
 		public Text textComponent { get; set; }
 		public Graphic placeholder { get; set; }
-		public int characterLimit { get; set; }
-		public ContentType contentType { get; set; }
-		public bool isFocused { get; private set; }
 		string m_Text = "";
 		public string text
 		{
@@ -128,16 +117,12 @@ namespace UnityEngine.UI
 			set
 			{
 				string v = value ?? "";
-				if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
 				if (v == m_Text) return;
 				m_Text = v;
 				if (textComponent != null) textComponent.text = v;
 				onValueChanged.Invoke(v);
 			}
 		}
-		public void ActivateInputField() { isFocused = true; }
-		public void DeactivateInputField() { isFocused = false; }
-		public virtual void OnSubmit(BaseEventData eventData) { isFocused = false; onEndEdit.Invoke(m_Text); }
 	}
 
 	[RequireComponent(typeof(RectTransform))]
@@ -147,8 +132,6 @@ namespace UnityEngine.UI
 		public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
 		public RectTransform content { get; set; }
 		public RectTransform viewport { get; set; }
-		public bool horizontal { get; set; } = true;
-		public bool vertical { get; set; } = true;
 		public Vector2 velocity { get; set; }
 		Vector2 m_Normalized = new Vector2(0, 1);
 		public Vector2 normalizedPosition
@@ -156,8 +139,6 @@ namespace UnityEngine.UI
 			get { return m_Normalized; }
 			set { if (value == m_Normalized) return; m_Normalized = value; onValueChanged.Invoke(value); }
 		}
-		public float horizontalNormalizedPosition { get { return m_Normalized.x; } set { normalizedPosition = new Vector2(value, m_Normalized.y); } }
 		public float verticalNormalizedPosition { get { return m_Normalized.y; } set { normalizedPosition = new Vector2(m_Normalized.x, value); } }
-		public void StopMovement() { velocity = Vector2.zero; }
 	}
 }
