@@ -7,22 +7,28 @@ using UnityEngine;
 
 namespace PureMVC.Interfaces
 {
-	public interface IMessage
-	{
-		string Name { get; }
-		object Body { get; set; }
-		string Type { get; set; }
-	}
-
 	public interface IView
 	{
 		void OnMessage(IMessage message);
 	}
 }
 
-namespace LuaFramework
+public interface IMessage
 {
-	public class Message : IMessage
+	string Name { get; }
+	object Body { get; set; }
+	string Type { get; set; }
+}
+
+public class AppFacade
+{
+	static AppFacade s_Instance;
+	public static bool IsQuitting;
+	readonly Dictionary<string, object> m_Managers = new Dictionary<string, object>();
+	readonly Dictionary<string, List<IView>> m_Views = new Dictionary<string, List<IView>>();
+	GameObject m_GameManager;
+
+	class Message : IMessage
 	{
 		public Message(string name, object body = null, string type = null)
 		{
@@ -35,15 +41,6 @@ namespace LuaFramework
 		public object Body { get; set; }
 		public string Type { get; set; }
 	}
-}
-
-public class AppFacade
-{
-	static AppFacade s_Instance;
-	public static bool IsQuitting;
-	readonly Dictionary<string, object> m_Managers = new Dictionary<string, object>();
-	readonly Dictionary<string, List<IView>> m_Views = new Dictionary<string, List<IView>>();
-	GameObject m_GameManager;
 
 	public static AppFacade Instance
 	{
@@ -112,7 +109,7 @@ public class AppFacade
 		List<IView> views;
 		if (!m_Views.TryGetValue(message, out views))
 			return;
-		IMessage note = new LuaFramework.Message(message, body);
+		IMessage note = new Message(message, body);
 		foreach (IView view in views.ToArray())
 			view.OnMessage(note);
 	}
