@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System;
 using I2.Loc;
 using LuaInterface;
+using SLua;
 
 public class MyUserInfo : FEWINUIBehaviour
 {
