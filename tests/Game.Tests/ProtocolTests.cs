@@ -63,4 +63,22 @@ public class ProtocolTests
         Assert.Equal(5u, Message.Channel.CHARACTER_SERVER_TO_CHARID(packet.channel));
         Assert.Equal(2u, ((LoginRes)packet.message).peerid);
     }
+
+    // The lobby saves the hand-off before it loads the game scene; the match reads it back.
+    [Fact]
+    public void LobbyHandOffSurvivesSaveAndLoad()
+    {
+        FBLobby2Game.Instance.gameMode = FBLobby2Game.GameMode.SINGLE_2ON2;
+        var info = new FBLobby2Game.CharacterInfo { nickName = "user", type = FBLobby2Game.CharacterType.AI_ORIGINAL, stat = new FBLobby2Game.StatData { near = 3f } };
+        info.skillinfos.Add(new FBLobby2Game.SkillDetailInfo { id = 9, level = 2 });
+        FBLobby2Game.Instance.characters.Add(info);
+        FBLobby2Game.Instance.Save();
+
+        var back = (FBLobby2Game)FBLobby2Game.Load(typeof(FBLobby2Game), FBLobby2Game.path);
+        Assert.Equal(FB.GameMode.SINGLE_2ON2, (FB.GameMode)back.gameMode);
+        var got = back.characters[back.characters.Count - 1];
+        Assert.Equal(FBLobby2Game.CharacterType.AI_ORIGINAL, got.type);
+        Assert.Equal(3f, got.stat.near);
+        Assert.Equal(9u, got.skillinfos[0].id);
+    }
 }
