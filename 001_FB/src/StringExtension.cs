@@ -1,10 +1,11 @@
 using System;
+using System.Globalization;
 using System.Linq;
 
-/// <summary>Parses table cells: a value, or a list such as "{1,2,3}", into enums or numbers.</summary>
+/// <summary>String helpers: formatting, title case, and parsing table cells (a value, or a list such as "{1,2,3}") into enums or numbers.</summary>
 public static class StringExtension
 {
-    public static T Convert<T>(string text)
+    public static T Convert<T>(this string text)
     {
         text = text.Trim();
         if (typeof(T).IsEnum)
@@ -12,6 +13,17 @@ public static class StringExtension
             return (T)Enum.Parse(typeof(T), text, true);
         }
         return (T)System.Convert.ChangeType(text, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    public static string Args(this string format, params object[] args)
+    {
+        return string.Format(format, args);
+    }
+
+    /// <summary>"BACK_dunk" becomes "Back_Dunk": each word capitalised, the rest lower case.</summary>
+    public static string ToTitleCase(this string text)
+    {
+        return CultureInfo.InvariantCulture.TextInfo.ToTitleCase(text.ToLowerInvariant());
     }
 
     public static T[] Split<T>(string text, char[] separators)

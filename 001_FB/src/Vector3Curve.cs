@@ -22,6 +22,13 @@ public class Vector3Curve
 		return new Vector3(x.Evaluate(time), y.Evaluate(time), z.Evaluate(time));
 	}
 	/// <summary>
+	/// Scales the sample time: time 1 at speed 2 samples the curves at 2.
+	/// </summary>
+	public Vector3 Evaluate(float time, float speed)
+	{
+		return Evaluate(time * speed);
+	}
+	/// <summary>
 	/// Returns the key index from the z curve.
 	/// </summary>
 	public int AddKey(float time, Vector3 value)

@@ -2,6 +2,6 @@ namespace FB
 {
     public static class ACTION_FAIL
     {
-        public const PendingActionPacket.ActionFailType NONE = PendingActionPacket.ActionFailType.None;
+        public const ActionFailType NONE = ActionFailType.None;
     }
 }

@@ -156,7 +156,7 @@ namespace FB
             string mecaniName = charBehavID.ToString();
 
             // lua custom begin
-            if (character.gamePosition == CharacterPosition.Position.SG)
+            if (character.gamePosition == Character.GamePosition.SG)
             {
                 mecaniName += LOW_POSTFIX;
             }

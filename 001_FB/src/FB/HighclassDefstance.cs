@@ -32,6 +32,46 @@ namespace FB
         }
 
         /// <summary>
+        /// Like Start and Update, these have a body only in script: without a hook the stance
+        /// cannot start, and processing does nothing.
+        /// </summary>
+        public override bool CanBehaviour()
+        {
+            if (m_Hook_CanBehaviour != null)
+            {
+                return System.Convert.ToBoolean(m_Hook_CanBehaviour.Call(this)[0]);
+            }
+            if (m_Fix_CanBehaviour != null)
+            {
+                m_Fix_CanBehaviour.Call(this);
+            }
+            return false;
+        }
+        public override void ProcessMultiBehaviour()
+        {
+            if (m_Hook_ProcessMultiBehaviour != null)
+            {
+                m_Hook_ProcessMultiBehaviour.Call(this);
+                return;
+            }
+            if (m_Fix_ProcessMultiBehaviour != null)
+            {
+                m_Fix_ProcessMultiBehaviour.Call(this);
+            }
+        }
+        public override void ProcessSingleBehaviour()
+        {
+            if (m_Hook_ProcessSingleBehaviour != null)
+            {
+                m_Hook_ProcessSingleBehaviour.Call(this);
+                return;
+            }
+            if (m_Fix_ProcessSingleBehaviour != null)
+            {
+                m_Fix_ProcessSingleBehaviour.Call(this);
+            }
+        }
+        /// <summary>
         /// A hook replaces the method. A fix runs in its place, and nothing else follows it.
         /// </summary>
         void Start()

@@ -3,27 +3,29 @@ using UnityEngine;
 namespace FB
 {
     /// <summary>
-    /// MonoBehaviour singleton: Instance finds the scene's object of type T, or creates one on a
-    /// new GameObject named after the type.
+    /// MonoBehaviour singleton: Instance is the scene's object of type T, found once and kept,
+    /// or null while the scene holds none (callers test it, e.g. GameManager loads the stage
+    /// scene only while Singleton&lt;Stage&gt;.Instance is null).
     /// </summary>
     public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
     {
-        private static T instance;
+        private static T _instance;
 
         public static T Instance
         {
             get
             {
-                if (instance == null)
+                if (_instance == null)
                 {
-                    instance = Object.FindObjectOfType<T>();
-                    if (instance == null)
-                    {
-                        instance = new GameObject(typeof(T).Name).AddComponent<T>();
-                    }
+                    _instance = Object.FindObjectOfType<T>();
                 }
-                return instance;
+                return _instance;
             }
+        }
+
+        public static T instance
+        {
+            get { return Instance; }
         }
     }
 }

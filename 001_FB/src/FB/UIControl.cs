@@ -57,10 +57,19 @@ namespace FB
             }
         }
 
+        /// <summary>The layout the composition screen saves (CompositionSystem.ConfigData), read here by its fields.</summary>
+        [System.Serializable]
+        class Layout
+        {
+            public Vector2[] buttonPosition;
+            public float[] buttonScale;
+        }
+
         /// <summary>Places each control where the saved layout has the button of the same index.</summary>
         public void ApplyButtonTransform()
         {
-            CompositionSystem.ConfigData data = CompositionSystem.GetConfigData();
+            string path = System.IO.Path.Combine(Application.persistentDataPath, "buttonPrefer");
+            Layout data = System.IO.File.Exists(path) ? JsonUtility.FromJson<Layout>(System.IO.File.ReadAllText(path)) : null;
             if (data == null || data.buttonPosition == null)
             {
                 return;

@@ -12,6 +12,11 @@ namespace FB
             return new Vector3(v.x, 0.0f, v.z);
         }
 
+        public static Vector3 Y_Zero(this Vector3 v)
+        {
+            return YZero(v);
+        }
+
         public static float Yaw(this Vector3 v)
         {
             return Mathf.Atan2(v.x, v.z) * Mathf.Rad2Deg;
@@ -38,6 +43,12 @@ namespace FB
             return Quaternion.Euler(0.0f, yaw, 0.0f) * local;
         }
 
+        /// <summary>The local vector turned by the yaw (the origin it is taken at does not matter).</summary>
+        public static Vector3 LocalToWorldVector(this Vector3 origin, float yaw, Vector3 local)
+        {
+            return LocalToWorldVector(yaw, local);
+        }
+
         public static Vector3 LocalToWorldPoint(this Vector3 origin, float yaw, Vector3 local)
         {
             return origin + LocalToWorldVector(yaw, local);
@@ -46,6 +57,12 @@ namespace FB
         public static Vector3 WorldToLocalPoint(this Vector3 origin, float yaw, Vector3 world)
         {
             return Quaternion.Euler(0.0f, -yaw, 0.0f) * (world - origin);
+        }
+
+        /// <summary>Angle from one direction to the other on the ground, clockwise seen from above, in [0, 360).</summary>
+        public static float Angle0to360(this Vector3 from, Vector3 to)
+        {
+            return (SignedAngle(from.YZero(), to.YZero(), Vector3.up) + 360.0f) % 360.0f;
         }
 
         /// <summary>True when point lies within radius of center and within angle/2 of the yaw.</summary>
@@ -69,6 +86,11 @@ namespace FB
             }
             float step = 360.0f / directions;
             return FromYaw(Mathf.Round(flat.Yaw() / step) * step) * flat.magnitude;
+        }
+    
+        public static Vector3 To8Dir(this Vector3 v)
+        {
+            return ToXZDir(v, 8);
         }
     }
 }
