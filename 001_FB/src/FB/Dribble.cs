@@ -999,13 +999,13 @@ namespace FB
             // packet.
             if (behaviour != CharacterBehaviour.ID.DribbleCollision && behaviour != CharacterBehaviour.ID.Stuck)
             {
-                // On AttackReady after a reset, the target is first bounded by the stage, on the
-                // side of the three-point line the dribbler stands on.
+                // On AttackReady after a reset, the target is first bounded by the stage using the
+                // three-point line checks.
                 if (Singleton<GameManager>.Instance.state.behaviour == GameBehaviour.ID.AttackReady && Singleton<GameManager>.Instance.m_bReset)
                 {
                     if (Singleton<Stage>.Instance)
                     {
-                        base.state.targetPosition = Singleton<Stage>.Instance.ZBoundStage(this.character, base.state.targetPosition, Singleton<Stage>.Instance.IsInsideThreePointLine(this.character.position), !Singleton<Stage>.Instance.IsInsideThreePointLine(this.character.position));
+                        base.state.targetPosition = Singleton<Stage>.Instance.ZBoundStage(this.character, base.state.targetPosition, base.positioner.IsInsideThreePointLine, base.positioner.IsOutsideThreePointLine);
                     }
                     this.SetDribbleMove();
                     this.character.RapidSendDribblePacket();
