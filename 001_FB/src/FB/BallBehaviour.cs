@@ -30,6 +30,8 @@ namespace FB {
       PASS = 4,
       [ProtoEnum(Name = "NONE", Value = 5)]
       NONE = 5, // 없음
+      /// <summary>The number of behaviours above (table rows compare their ids against it).</summary>
+      MAX = 6,
     }
 
     /// <summary>
@@ -86,6 +88,10 @@ namespace FB {
       PHANTOMSHOT = 22,
       [ProtoEnum(Name = "METEORJAM", Value = 23)]
       METEORJAM = 23,
+      [ProtoEnum(Name = "NORMAL", Value = 24)]
+      NORMAL = 24,
+      [ProtoEnum(Name = "SHOOT", Value = 25)]
+      SHOOT = 25,
     }
 
     [ProtoContract(Name = @"PassType")]

@@ -36,6 +36,13 @@ namespace FB
             }
         }
 
+        /// <summary>Character table ids (model) of the characters the code names.</summary>
+        public enum ID
+        {
+            Anthony = 11,
+            Westbrook = 18,
+        }
+
         public enum GamePosition
         {
             C,

@@ -206,6 +206,12 @@ namespace FB {
 			[ProtoEnum(Name="ReinforcedPass", Value=709)] ReinforcedPass = 709,
 			[ProtoEnum(Name="KillerPass", Value=710)] KillerPass = 710,
 			[ProtoEnum(Name="FeverPass", Value=711)] FeverPass = 711,
+			[ProtoEnum(Name="Player", Value=712)] Player = 712,
+			[ProtoEnum(Name="BounceAlleyoopDunk", Value=713)] BounceAlleyoopDunk = 713,
+			[ProtoEnum(Name="BounceAlleyoopDunkfast", Value=714)] BounceAlleyoopDunkfast = 714,
+			[ProtoEnum(Name="FlyAlleyoopDunk", Value=715)] FlyAlleyoopDunk = 715,
+			[ProtoEnum(Name="FeverRimshot", Value=716)] FeverRimshot = 716,
+			[ProtoEnum(Name="FeverSideHackRebounce", Value=717)] FeverSideHackRebounce = 717,
 		}
 
 		public virtual void OnReceivedPendingBehaviourPacket(PendingActionPacket packet)

@@ -637,6 +637,13 @@ namespace FB
         public void CopyFrom(CharacterState from) { Copy(from, this); }
         
         [ProtoBuf.ProtoContract(Name=@"ActionMode")]
+        /// <summary>Team numbers, as Character.team holds them.</summary>
+        public static class Team
+        {
+            public const int Home = 0;
+            public const int Away = 1;
+        }
+
         public enum ActionMode
         {
             
@@ -644,6 +651,9 @@ namespace FB
             /// ProtoEnum Value is what goes on the wire, so it must stay equal to the C# value, and
             /// existing numbers must not be reused.
             /// </summary>
+            [ProtoBuf.ProtoEnum(Name=@"None", Value=0)]
+            None = 0,
+
             [ProtoBuf.ProtoEnum(Name=@"Prepare", Value=1)]
             Prepare = 1,
             

@@ -13,11 +13,11 @@ namespace FB
         public enum Type
         {
             None,
-            Opening1On1,
-            Opening3On3,
+            Opening1on1,
+            Opening3on3,
             Ceremony,
-            GameEndWin,
-            GameEndLose,
+            Ending1on1Win,
+            Ending1on1Lose,
         }
         public static string PRE_FIX = "Cinematic";
         public static string POST_FIX = "_GAME";
@@ -37,7 +37,7 @@ namespace FB
             {
                 // Find returns null when no cutscene has this name, so reading Duration then
                 // throws.
-                return cutscenes.Find(x => x.name == Type.Opening1On1.ToString()).Duration;
+                return cutscenes.Find(x => x.name == Type.Opening1on1.ToString()).Duration;
             }
         }
 
@@ -45,7 +45,7 @@ namespace FB
         {
             get
             {
-                return cutscenes.Find(x => x.name == Type.Opening3On3.ToString()).Duration;
+                return cutscenes.Find(x => x.name == Type.Opening3on3.ToString()).Duration;
             }
         }
 

@@ -252,7 +252,7 @@ namespace FB
             }
             // The category must be chosen before animationInventory.name is read below. The
             // dribble hand picks the left or right clip.
-            base.animationInventory.SetCategory(base.charBehavID.ToString(), base.skill.GetFBBehaviour<Drivein>().bLeftDribble);
+            base.animationInventory.SetCategory(this.charBehavID.ToString(), base.skill.GetFBBehaviour<Drivein>().bLeftDribble);
             if (!GameModeHelper.singlePlay)
             {
                 CharacterAnimation animation = CharacterAnimation.Find(base.character.table.bodyShape, base.animationInventory.name);
@@ -265,7 +265,7 @@ namespace FB
                     base.DisableInputForSeconds(animation.clip.length - (GameTime.local - this.GetTime()));
                 }
             }
-            base.state.behaviour = base.charBehavID;
+            base.state.behaviour = this.charBehavID;
             base.state.turn = Singleton<GameManager>.Instance.state.turn;
             base.state.time = this.GetTime();
             base.state.position = VectorEx.YZero(this.position);
@@ -340,14 +340,14 @@ namespace FB
                 // One category, named after the behaviour ID ("Crossover"), holds the item
                 // "crossover". Level 5 and above registers it with a last argument of 2 instead of
                 // 1.
-                base.animationInventory.Initialize(base.character, base.charBehavID, AnimationInventory.StyleType.LeftAndRight, new string[] { base.charBehavID.ToString() });
+                base.animationInventory.Initialize(base.character, this.charBehavID, AnimationInventory.StyleType.LeftAndRight, new string[] { this.charBehavID.ToString() });
                 if (base.level < 5)
                 {
-                    base.animationInventory.AddItemToInventory(base.charBehavID.ToString(), base.charBehavID.ToString().ToLower(), 0, 1);
+                    base.animationInventory.AddItemToInventory(this.charBehavID.ToString(), this.charBehavID.ToString().ToLower(), 0, 1);
                 }
                 else
                 {
-                    base.animationInventory.AddItemToInventory(base.charBehavID.ToString(), base.charBehavID.ToString().ToLower(), 0, 2);
+                    base.animationInventory.AddItemToInventory(this.charBehavID.ToString(), this.charBehavID.ToString().ToLower(), 0, 2);
                 }
             }
         }

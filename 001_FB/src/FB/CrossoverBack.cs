@@ -176,7 +176,7 @@ namespace FB
             }
             // Reset before the new clip, so a collision_start from an earlier run does not count.
             this.passedStartEvent = false;
-            base.state.behaviour = base.charBehavID;
+            base.state.behaviour = this.charBehavID;
             base.state.turn = Singleton<GameManager>.Instance.state.turn;
             base.state.time = GameTime.local;
             base.state.position = VectorEx.YZero(this.position);
@@ -215,7 +215,7 @@ namespace FB
             this.SetAnimationInventory(false);
             // There is only one category, so it is set once here rather than on each start as
             // Crossover does.
-            base.animationInventory.SetCategory(base.charBehavID.ToString());
+            base.animationInventory.SetCategory(this.charBehavID.ToString());
             return base.Initialize();
         }
 
@@ -233,14 +233,14 @@ namespace FB
                 }
                 // Default style with no categories, holding the single item "crossover_back".
                 // Level 5 and above registers it with 2 instead of 1.
-                base.animationInventory.Initialize(base.character, base.charBehavID, AnimationInventory.StyleType.Default, new string[0]);
+                base.animationInventory.Initialize(base.character, this.charBehavID, AnimationInventory.StyleType.Default, new string[0]);
                 if (base.level < 5)
                 {
-                    base.animationInventory.AddItemToInventory(base.charBehavID.ToString(), "crossover_back", 0, 1);
+                    base.animationInventory.AddItemToInventory(this.charBehavID.ToString(), "crossover_back", 0, 1);
                 }
                 else
                 {
-                    base.animationInventory.AddItemToInventory(base.charBehavID.ToString(), "crossover_back", 0, 2);
+                    base.animationInventory.AddItemToInventory(this.charBehavID.ToString(), "crossover_back", 0, 2);
                 }
             }
         }

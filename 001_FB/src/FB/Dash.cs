@@ -156,7 +156,7 @@ namespace FB
             {
                 m_Fix_StartDash.Call(new object[] { this });
             }
-            base.state.behaviour = base.charBehavID;
+            base.state.behaviour = this.charBehavID;
             base.state.turn = Singleton<GameManager>.Instance.state.turn;
             base.state.time = GameTime.local;
             base.state.position = VectorEx.YZero(this.position);
@@ -198,9 +198,9 @@ namespace FB
                 {
                     base.animationInventory.Reset();
                 }
-                base.animationInventory.Initialize(base.character, base.charBehavID, AnimationInventory.StyleType.Default, new string[0]);
+                base.animationInventory.Initialize(base.character, this.charBehavID, AnimationInventory.StyleType.Default, new string[0]);
                 // A single item, the same at every level.
-                base.animationInventory.AddItemToInventory(base.charBehavID.ToString(), "fakepass_dash", 0, 1);
+                base.animationInventory.AddItemToInventory(this.charBehavID.ToString(), "fakepass_dash", 0, 1);
             }
         }
 

@@ -172,11 +172,13 @@ namespace FB
         OBEXPOSENOTICE = 355,
         [global::ProtoBuf.ProtoEnum(Name = @"OWNBALLNOTICE", Value = 356)]
         OWNBALLNOTICE = 356,
-        /// <summary>
-        /// This is the highest id so far, so a new message type would take 358 or another number
-        /// unused on both ends.
-        /// </summary>
         [global::ProtoBuf.ProtoEnum(Name = @"COOLDOWNNOTICE", Value = 357)]
-        COOLDOWNNOTICE = 357
+        COOLDOWNNOTICE = 357,
+        /// <summary>
+        /// Mentor messages, skipped like heartbeats by the packet log. This is the highest id so
+        /// far, so a new message type would take 359 or another number unused on both ends.
+        /// </summary>
+        [global::ProtoBuf.ProtoEnum(Name = @"MENTOR_MSG", Value = 358)]
+        MENTOR_MSG = 358
     }
 }

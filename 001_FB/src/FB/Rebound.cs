@@ -47,7 +47,8 @@ namespace FB
             left,
             right,
             back,
-            fail
+            fail,
+            selfish
         }
 
         public float stretch = 1.0f;

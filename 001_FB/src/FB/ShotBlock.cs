@@ -16,7 +16,8 @@ namespace FB
             Dunk,
             Layup,
             Middle,
-            Near
+            Near,
+            Strict
         }
 
         /// <summary>

@@ -50,8 +50,8 @@ namespace FB
 			GameManager.Instance.animationContainer.ResetCharacterAnimationWithNewBodyShapes(
 				new string[] {
 					CharacterTable.Find_id(mainPlayerModel).bodyShape,
-					CharacterTable.Find_characterid((int)Character.ID.Westbrook).bodyShape,
-					CharacterTable.Find_characterid((int)Character.ID.Anthony).bodyShape
+					CharacterTable.Find_id((int)Character.ID.Westbrook).bodyShape,
+					CharacterTable.Find_id((int)Character.ID.Anthony).bodyShape
 			});
 
 			helper[0] = CharacterManager.CreateAI((uint)Character.ID.Westbrook, "playername_11");
