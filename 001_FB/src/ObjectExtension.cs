@@ -3,12 +3,12 @@ using UnityEngine;
 /// <summary>Object helpers: Instantiate for callers outside a MonoBehaviour (a missing original gives null), the engine's null test (a destroyed object counts as null), and a transform's reset to its parent's origin.</summary>
 public static class ObjectExtension
 {
-    public static T Instantiate<T>(T original) where T : Object
+    public static T Instantiate<T>(this T original) where T : Object
     {
         return original == null ? null : Object.Instantiate<T>(original);
     }
 
-    public static Object Instantiate(Object original)
+    public static Object Instantiate(this Object original)
     {
         return original == null ? null : Object.Instantiate(original);
     }

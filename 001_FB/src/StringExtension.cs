@@ -26,7 +26,7 @@ public static class StringExtension
         return CultureInfo.InvariantCulture.TextInfo.ToTitleCase(text.ToLowerInvariant());
     }
 
-    public static T[] Split<T>(string text, char[] separators)
+    public static T[] Split<T>(this string text, params char[] separators)
     {
         if (string.IsNullOrEmpty(text))
         {

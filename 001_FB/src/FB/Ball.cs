@@ -1512,7 +1512,7 @@ if (GameManager.Instance != null && GameManager.Instance.gameObject.activeSelf)
         /// </summary>
         private ShootReq ShootReq = new ShootReq();
         private static LuaFunction m_Hook_SendShootRequest = null;
-        private static LuaFunction m_Fix_SendShootRequest = null;public void SendShootRequest(CharacterBehaviour.ID charBehavID, BallBehaviour.Type type, uint charID, float time, string animation, bool goalIn, float loseballTime, bool shootMarked, bool threePoint, Vector3 position, float cancelTime)
+        private static LuaFunction m_Fix_SendShootRequest = null;public void SendShootRequest(CharacterBehaviour.ID charBehavID, BallBehaviour.Type type, uint charID, float time, string animation, bool goalIn, float loseballTime, bool shootMarked, bool threePoint, Vector3 position, float cancelTime = 0f)
         {
             
             if (m_Hook_SendShootRequest != null)

@@ -1213,7 +1213,7 @@ namespace FB
         /// the default 2 s delay, a failure 1 s after a success is not counted. Unlike most methods
         /// here, this one has no script check.
         /// </summary>
-        public virtual void ProgressTask(bool isFailed, bool resetPosition = false)
+        public virtual void ProgressTask(bool isFailed = false, bool resetPosition = false)
         {
             if (progressCoroutine != null)
             {

@@ -481,6 +481,18 @@ namespace FB {
 			}
 		}
 
+		protected Stage stage {
+			get {
+				return Stage.Instance;
+			}
+		}
+
+		protected CharacterManager charManager {
+			get {
+				return CharacterManager.Instance;
+			}
+		}
+
 		//	character states
 		protected CharacterState prevState {
 			get {
@@ -1701,7 +1713,7 @@ namespace FB {
 			public Vector3 ballOutPosition;
 			public float cancelTime;
 
-			public ShootRequest ( BallBehaviour.Type type, float ballOutTime, bool isThreePoint, Vector3 ballOutPosition, float cancelTime ) {
+			public ShootRequest ( BallBehaviour.Type type, float ballOutTime, bool isThreePoint, Vector3 ballOutPosition, float cancelTime = 0f ) {
 				this.type = type;
 				this.ballOutTime = ballOutTime;
 				this.isThreePoint = isThreePoint;

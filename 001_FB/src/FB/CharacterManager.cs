@@ -277,7 +277,7 @@ namespace FB
         {
             foreach (Renderer renderer in character.GetComponentsInChildren<Renderer>(true))
             {
-                List<Material> materials = new List<Material>(renderer.sharedMaterials);
+                List<Material> materials = new List<Material>(renderer.materials);
                 if (add && !materials.Contains(material))
                 {
                     materials.Add(material);
@@ -286,7 +286,7 @@ namespace FB
                 {
                     materials.Remove(material);
                 }
-                renderer.sharedMaterials = materials.ToArray();
+                renderer.materials = materials.ToArray();
             }
         }
 
@@ -511,13 +511,17 @@ namespace FB
             }
         }
 
-        /// <summary>The server puts a character back where it has it (and the ball with it, if held).</summary>
+        /// <summary>The server puts the characters back where it has them (with SyncServerPos on).</summary>
         public void HandleS2CSyncCharPos(S2CSyncCharPos packet)
         {
-            Character c = Get(packet.CharID);
-            if (c != null && SyncServerPos)
+            for (int i = 0; SyncServerPos && i < packet.serverCharPos.Count; i++)
             {
-                c.Reset(new Vector3(packet.x, 0.0f, packet.z), packet.yaw);
+                ServerCharPos pos = packet.serverCharPos[i];
+                Character c = Get(pos.CharID);
+                if (c != null)
+                {
+                    c.Reset(new Vector3(pos.x, 0.0f, pos.z), pos.yaw);
+                }
             }
         }
 

@@ -266,7 +266,7 @@ namespace FB
             // than the existing one. NONE is never instantiated.
             if (!this.passives.ContainsKey(id))
             {
-                if (id != PassiveBehaviour.ID.NONE)
+                if (id != PassiveBehaviour.ID.None)
                 {
                     try
                     {

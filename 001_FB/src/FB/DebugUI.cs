@@ -325,6 +325,12 @@ namespace FB
         /// ignoreActiveInHierarchy lets a value be recorded while the overlay is hidden, so it can
         /// be seen when the overlay is turned on.
         /// </summary>
+        /// <summary>A line kept on the debug screen under the key "Watch".</summary>
+        public static void Watch(string message)
+        {
+            Text("Watch", message);
+        }
+
         public static void Text(string key, object val, bool ignoreActiveInHierarchy = false)
         {
             if (Instance)

@@ -279,7 +279,7 @@ namespace FB {
 				Logger.Trace("[몰아넣기 발생] 이전Shooting Start시간>> "+character.m_fStartShootingTime);
 				Logger.Trace("[몰아넣기 발생] 이전BallOutStart>> "+character.m_fBallOutTime);
 				Logger.Trace("[몰아넣기 발생] charBehavID>> "+ charBehavID);
-				Logger.Trace("[몰아넣기 발생]  팀>> "+ Character.user.team.data.number);
+				Logger.Trace("[몰아넣기 발생]  팀>> "+ Character.user.team);
 				Logger.Trace("[몰아넣기 발생]  위치>> "+character.transform.position);
 			}
 			character.m_fStartShootingTime = GameTime.local;

@@ -186,7 +186,7 @@ namespace FB
             // The hand is clamped to the stage before the three-point test. A shot is flagged as
             // three points only when the clamped hand is outside the line.
             hand = Singleton<Stage>.Instance.ZBoundStage(character, hand, false, false);
-            SendShootRequest(true, new ShootRequest(BallBehaviour.Type.FEVERWELCOMETOFEVERCITY, animationInventory.ballOutTime, !Singleton<Stage>.Instance.IsInsideThreePointLine(hand)), new BallAnimationSearch(hand));
+            SendShootRequest(true, new ShootRequest(BallBehaviour.Type.FEVERWELCOMETOFEVERCITY, animationInventory.ballOutTime, !Singleton<Stage>.Instance.IsInsideThreePointLine(hand), hand), new BallAnimationSearch(hand));
 
             state.behaviour = charBehavID;
             state.turn = Singleton<GameManager>.Instance.state.turn;

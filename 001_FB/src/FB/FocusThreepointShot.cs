@@ -90,7 +90,7 @@ namespace FB
             }
             // Ball ownership is checked here only in single play. In multiplayer the area test
             // alone decides.
-            if(this.GameModeHelper.singlePlay && (UnityEngine.Object)this.character != (UnityEngine.Object)this.ball.owner)
+            if(GameModeHelper.singlePlay && (UnityEngine.Object)this.character != (UnityEngine.Object)this.ball.owner)
                 return false;
             return this.IsWithinCorrectArea();
         }
@@ -148,7 +148,7 @@ namespace FB
             this.state.feverStyle = this.animationInventory.feverStyle;
             this.state.targetPosition = GetMoveStopPosition();
 
-            if (this.GameModeHelper.singlePlay)
+            if (GameModeHelper.singlePlay)
             {
                 Vector3 b = this.animationInventory.GetHandPositionInWorld();
                 // True when the player stands outside the three-point line, so the request is

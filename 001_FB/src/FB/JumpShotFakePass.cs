@@ -259,7 +259,7 @@ namespace FB
             Singleton<Ball>.Instance.InsertNextBallState(ballState);
             // In team control, the original user character on the server hands control to the
             // receiver once the pass is queued.
-            if (this.GameModeHelper.isTeamControl() && this.character.charType == CharacterType.USER_ORIGINAL && this.server)
+            if (GameModeHelper.isTeamControl() && this.character.charType == CharacterType.USER_ORIGINAL && this.server)
             {
                 Singleton<CharacterManager>.Instance.ChangeUserControlPlayerManual(this.character.charID, receiver.charID);
             }
@@ -383,7 +383,7 @@ namespace FB
                     {
                         // shootmarked is reused here to flag a nice pass in the sent state.
                         this.state.shootmarked = true;
-                        if (this.GameModeHelper.singlePlay)
+                        if (GameModeHelper.singlePlay)
                         {
                             // The nice-pass limits are filled only in single play. Otherwise the
                             // request carries false and zeros.
@@ -396,7 +396,7 @@ namespace FB
             this.state.charanim = passData.charAnim;
             this.state.targetPosition = base.GetMoveStopPosition();
             this.character.CharacterStop(this.character.transform.position);
-            if (this.GameModeHelper.singlePlay)
+            if (GameModeHelper.singlePlay)
             {
                 CharacterAnimation.Event e = base.AnimEvent(this.anim, "ball_out");
                 float time = base.GetTime() + e.time;

@@ -14,9 +14,7 @@ namespace FB
             {
                 return;
             }
-            line.positionCount = 2;
-            line.SetPosition(0, transform.position.YZero());
-            line.SetPosition(1, target.transform.position.YZero());
+            line.SetPositions(new Vector3[] { transform.position.YZero(), target.transform.position.YZero() });
         }
     }
 }

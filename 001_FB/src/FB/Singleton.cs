@@ -27,5 +27,13 @@ namespace FB
         {
             get { return Instance; }
         }
+
+        protected void OnDestroy()
+        {
+            if (_instance == this)
+            {
+                _instance = null;
+            }
+        }
     }
 }

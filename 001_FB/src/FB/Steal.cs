@@ -231,7 +231,7 @@ namespace FB
         }
 
         //movingForward, stealer position, stealer handpos, ball pos, ref ball velocity
-        public static bool Determine(Character character, bool movingForward, Vector3 root, Vector3 hand, Vector3 ballPos, ref Vector3 ballVelocity, float capsuleRadius, float stealedPower)
+        public static bool Determine(Character character, bool movingForward, Vector3 root, Vector3 hand, Vector3 ballPos, ref Vector3 ballVelocity, float capsuleRadius, float stealedPower = 5f)
         {
             Character receiver = Singleton<Ball>.Instance.owner;
 

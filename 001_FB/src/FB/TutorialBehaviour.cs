@@ -121,7 +121,7 @@ namespace FB {
             SetActiveBall(true);
             HostController.Instance.host.ResetBallPosition(position);
         }
-        public void SetBallPositionByRandom(int taskIndex)
+        public void SetBallPositionByRandom(int taskIndex = 0)
         {
             // Once the task is complete the ball is left where it is.
             if (isCompleteTask(taskIndex)) return;

@@ -14,7 +14,8 @@ namespace FB
         [System.Serializable]
         public class AudioClips
         {
-            public AudioClip buttonClick, exitButtonClick, popup, rewards, success, turnOver;
+            public AudioClip buttonClick, exitButtonClick, popup, success, turnOver;
+            public AudioClip[] rewards = new AudioClip[0];
             public AudioClip[] mcVoices = new AudioClip[0];
         }
 

@@ -10,13 +10,14 @@ namespace FB
 
         public CanvasGroup canvasGroup;
 
-        public void Initialize()
+        public bool Initialize()
         {
             if (canvasGroup == null)
             {
                 canvasGroup = GetComponent<CanvasGroup>() ?? gameObject.AddComponent<CanvasGroup>();
             }
             canvasGroup.alpha = 0f;
+            return true;
         }
 
         /// <summary>FadeIn brings the picture in from black, FadeOut takes it to black.</summary>

@@ -40,7 +40,7 @@ namespace FB
                     helperMode = HelperMode.DriveinReady;
                 }
 
-                if(helper.position.CloseEnough(helperPositions[helperIndex]))
+                if(AIControlUtil.CloseEnough(helper.position, helperPositions[helperIndex]))
                 {
                     helperMode = HelperMode.DriveinReady;
                     helper.Reset(helper.position, (Singleton<Stage>.Instance.rim.position - helper.position).Yaw());

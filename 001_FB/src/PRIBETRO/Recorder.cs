@@ -36,6 +36,7 @@ namespace FB
             Record,
             Stop,
             Play,
+            Standalone,
         }
 
         /// <summary>
