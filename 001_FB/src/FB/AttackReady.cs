@@ -9,7 +9,7 @@ namespace FB
 
         public override IEnumerator OnEnableCoroutine()
         {
-            ShowTeamNotice("Offense", "Defense");
+            Singleton<GameManager>.Instance.ui.commons.notifies.Show(Singleton<CharacterManager>.Instance.UserIsAttackTeam() ? "Offense" : "Defense");
             yield break;
         }
     }

@@ -9,14 +9,14 @@ namespace FB
 
         public override IEnumerator OnEnableCoroutine()
         {
-            ShowTeamNotice("BallClear_Attack", "BallClear_Defence");
+            Singleton<GameManager>.Instance.ui.commons.notifies.Show(Singleton<CharacterManager>.Instance.UserIsAttackTeam() ? "BallClear_Attack" : "BallClear_Defence");
             yield break;
         }
 
         void OnDisable()
         {
-            notifies.Hide("BallClear_Attack");
-            notifies.Hide("BallClear_Defence");
+            Singleton<GameManager>.Instance.ui.commons.notifies.Hide("BallClear_Attack");
+            Singleton<GameManager>.Instance.ui.commons.notifies.Hide("BallClear_Defence");
         }
     }
 }

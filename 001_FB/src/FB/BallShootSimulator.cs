@@ -35,7 +35,7 @@ namespace FB
 		/// <summary>
 		/// Any collision flags m_ballCollision. Only a Player contact swaps the material.
 		/// </summary>
-		private void OnCollisionEnter(Collision other) {
+		private void OnCollisionEnter(UnityEngine.Collision other) {
 			m_ballCollision = true;
 			if (other.transform.tag=="Player") {
 				collidr.material = Ring;

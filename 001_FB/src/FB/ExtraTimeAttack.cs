@@ -9,8 +9,8 @@ namespace FB
 
         public override IEnumerator OnEnableCoroutine()
         {
-            gameManager.ui.SetControlUI(false);
-            notifies.Show("ExtraTimeAttack", 3.0f);
+            Singleton<GameManager>.Instance.ui.SetControlUI(false);
+            Singleton<GameManager>.Instance.ui.commons.notifies.Show("ExtraTimeAttack", 3.0f);
             yield break;
         }
     }

@@ -28,10 +28,6 @@ namespace FB
 
         public abstract ID gameBehavID { get; }
 
-        protected GameManager gameManager { get { return Singleton<GameManager>.Instance; } }
-
-        protected UINotifyings notifies { get { return gameManager.ui.commons.notifies; } }
-
         public virtual IEnumerator Initialize()
         {
             yield break;
@@ -40,12 +36,6 @@ namespace FB
         public virtual IEnumerator OnEnableCoroutine()
         {
             yield break;
-        }
-
-        /// <summary>Shows the attack or the defence notice, as the user's team has the ball or not.</summary>
-        protected void ShowTeamNotice(string attack, string defence)
-        {
-            notifies.Show(Singleton<CharacterManager>.Instance.UserIsAttackTeam() ? attack : defence);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace FB
 
         public override IEnumerator OnEnableCoroutine()
         {
-            notifies.Show("GoalIn", 2.0f);
+            Singleton<GameManager>.Instance.ui.commons.notifies.Show("GoalIn", 2.0f);
             yield break;
         }
     }

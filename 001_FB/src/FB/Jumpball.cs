@@ -18,8 +18,8 @@ namespace FB
 
         public override IEnumerator OnEnableCoroutine()
         {
-            notifies.HideAll();
-            gameManager.ui.SetControlUI(true);
+            Singleton<GameManager>.Instance.ui.commons.notifies.HideAll();
+            Singleton<GameManager>.Instance.ui.SetControlUI(true);
             yield break;
         }
     }

@@ -15,13 +15,13 @@ namespace FB
 
         public override IEnumerator OnEnableCoroutine()
         {
-            gameManager.ui.SetControlUI(false);
+            Singleton<GameManager>.Instance.ui.SetControlUI(false);
             yield return new WaitForSeconds(RESULT_DELAY);
             if (GameModeHelper.singlePlay)
             {
-                gameManager.analyzer.FeedResultsToFBLobby(FBLobby2Game.Instance);
+                Singleton<GameManager>.Instance.analyzer.FeedResultsToFBLobby(FBLobby2Game.Instance);
             }
-            CinematicController cinematic = gameManager.cinematic;
+            CinematicController cinematic = Singleton<GameManager>.Instance.cinematic;
             yield return StartCoroutine(cinematic.SetEndCinema(IsUserWin()));
             cinematic.SetupConfigurationForCinematic(true);
             yield return new WaitForSeconds(cinematic.Play());
@@ -31,8 +31,8 @@ namespace FB
         /// <summary>The user's team (the observed team for an observer) has more points.</summary>
         public bool IsUserWin()
         {
-            GameState state = gameManager.state;
-            int team = gameManager.m_bMyObserverMode ? Singleton<CharacterManager>.Instance.m_nMainObserverTeam : Character.user.team;
+            GameState state = Singleton<GameManager>.Instance.state;
+            int team = Singleton<GameManager>.Instance.m_bMyObserverMode ? Singleton<CharacterManager>.Instance.m_nMainObserverTeam : Character.user.team;
             return state.scores.Count > 1 && state.scores[team] > state.scores[Character.OpponentTeam(team)];
         }
 

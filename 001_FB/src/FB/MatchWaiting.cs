@@ -9,8 +9,8 @@ namespace FB
 
         public override IEnumerator OnEnableCoroutine()
         {
-            gameManager.ui.SetControlUI(false);
-            notifies.HideAll();
+            Singleton<GameManager>.Instance.ui.SetControlUI(false);
+            Singleton<GameManager>.Instance.ui.commons.notifies.HideAll();
             yield break;
         }
     }

@@ -10,7 +10,7 @@ namespace FB
 
         public override IEnumerator OnEnableCoroutine()
         {
-            CinematicController cinematic = gameManager.cinematic;
+            CinematicController cinematic = Singleton<GameManager>.Instance.cinematic;
             yield return StartCoroutine(cinematic.SetOpeningCinema());
             cinematic.SetupConfigurationForCinematic(true);
             yield return new WaitForSeconds(cinematic.Play());

@@ -8,7 +8,7 @@ namespace FB
 
         public override IEnumerator OnEnableCoroutine()
         {
-            notifies.Show("ShotclockViolation", 2.0f);
+            Singleton<GameManager>.Instance.ui.commons.notifies.Show("ShotclockViolation", 2.0f);
             yield break;
         }
     }
