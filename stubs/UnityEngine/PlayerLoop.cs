@@ -39,7 +39,8 @@ namespace UnityEngine
 		}
 
 		// One frame: Start of new behaviours, FixedUpdate, Update, coroutines, Invoke, LateUpdate, end of frame, destroys.
-		public static void Tick()
+		// Answers whether the game goes on (Application.Quit not called).
+		public static bool Tick()
 		{
 			Time.Advance(Application.targetFrameRate > 0 ? 1f / Application.targetFrameRate : frameStep);
 			Action[] posted;
@@ -70,6 +71,7 @@ namespace UnityEngine
 				if (done) s_EndOfFrame.Remove(w);
 			}
 			Object.FlushDestroys();
+			return !s_Quit;
 		}
 
 		static void Guard(Action a) { try { a(); } catch (Exception e) { Debug.LogException(e); } }
