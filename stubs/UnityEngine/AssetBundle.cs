@@ -17,7 +17,6 @@ namespace UnityEngine
 	{
 		internal Object[] m_Assets;
 		public Object asset { get { return m_Assets.Length > 0 ? m_Assets[0] : null; } }
-		public Object[] allAssets { get { return m_Assets; } }
 	}
 
 	public class AssetBundle : Object
@@ -28,8 +27,6 @@ namespace UnityEngine
 
 		public AssetBundle() { }
 
-		public Object mainAsset { get { return LoadAsset(name, typeof(GameObject)); } }
-		public bool isStreamedSceneAssetBundle { get { return false; } }
 
 		public static AssetBundle LoadFromFile(string path) { return LoadFromFile(path, 0u, 0ul); }
 		public static AssetBundle LoadFromFile(string path, uint crc) { return LoadFromFile(path, crc, 0ul); }
@@ -50,14 +47,10 @@ namespace UnityEngine
 			s_Loaded.Add(b);
 			return b;
 		}
-		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return Done(LoadFromMemory(binary)); }
 		static AssetBundleCreateRequest Done(AssetBundle b) { AssetBundleCreateRequest r = new AssetBundleCreateRequest { m_Bundle = b }; r.Complete(); return r; }
-		public static AssetBundle[] GetAllLoadedAssetBundles() { return s_Loaded.ToArray(); }
 		public static void UnloadAllAssetBundles(bool unloadAllObjects) { foreach (AssetBundle b in s_Loaded.ToArray()) b.Unload(unloadAllObjects); }
 
 		public bool Contains(string name) { return !string.IsNullOrEmpty(name); }
-		public string[] GetAllAssetNames() { return new string[0]; }
-		public string[] GetAllScenePaths() { return new string[0]; }
 
 		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
 		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
@@ -81,7 +74,6 @@ namespace UnityEngine
 		public Object[] LoadAllAssets() { return new List<Object>(m_Assets.Values).ToArray(); }
 		public T[] LoadAllAssets<T>() where T : Object { return new List<Object>(m_Assets.Values).FindAll(o => o is T).ConvertAll(o => (T)o).ToArray(); }
 		public Object[] LoadAllAssets(Type type) { return new List<Object>(m_Assets.Values).FindAll(o => type.IsInstanceOfType(o)).ToArray(); }
-		public AssetBundleRequest LoadAllAssetsAsync() { AssetBundleRequest r = new AssetBundleRequest { m_Assets = LoadAllAssets() }; r.Complete(); return r; }
 
 		public void Unload(bool unloadAllLoadedObjects)
 		{

@@ -6,7 +6,5 @@ namespace UnityEngine
 		public static bool ready { get { return true; } }
 		public static bool enabled { get; set; } = true;
 		public static bool ClearCache() { return true; }
-		public static bool CleanCache() { return true; }
-		public static bool IsVersionCached(string url, int version) { return false; }
 	}
 }

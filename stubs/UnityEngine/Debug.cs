@@ -8,16 +8,12 @@ namespace UnityEngine
 	public class Logger
 	{
 		public bool logEnabled { get; set; } = true;
-		public LogType filterLogType { get; set; } = LogType.Log;
 	}
 
 	public static class Debug
 	{
 		static readonly Logger s_Logger = new Logger();
 		public static Logger logger { get { return s_Logger; } }
-		public static Logger unityLogger { get { return s_Logger; } }
-		public static bool isDebugBuild { get { return true; } }
-		public static bool developerConsoleVisible { get; set; }
 
 		internal static void Write(LogType type, object message, string stackTrace = "")
 		{
@@ -45,7 +41,6 @@ namespace UnityEngine
 		public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
 		public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message); }
 		public static void Assert(bool condition, string message) { if (!condition) Write(LogType.Assert, message); }
-		public static void AssertFormat(bool condition, string format, params object[] args) { if (!condition) Write(LogType.Assert, string.Format(format, args)); }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }

@@ -33,7 +33,6 @@ namespace UnityEngine
 		public Transform transform { get { return (Transform)m_Components[0]; } }
 		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
-		public bool isStatic { get; set; }
 		public string tag { get { return m_Tag; } set { m_Tag = value; } }
 		public bool CompareTag(string tag) { return m_Tag == tag; }
 		public SceneManagement.Scene scene { get { return new SceneManagement.Scene { m_Handle = m_InScene ? m_SceneHandle : 0 }; } }
@@ -206,7 +205,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { GameObject[] all = FindGameObjectsWithTag(tag); return all.Length > 0 ? all[0] : null; }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return s_Scene.FindAll(go => go.activeInHierarchy && go.m_Tag == tag).ToArray(); }
 

@@ -42,6 +42,5 @@ namespace UnityEngine
 			if (string.IsNullOrEmpty(json)) return null;
 			return JsonConvert.DeserializeObject(json, type, s_Settings);
 		}
-		public static void FromJsonOverwrite(string json, object objectToOverwrite) { JsonConvert.PopulateObject(json, objectToOverwrite, s_Settings); }
 	}
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
 		internal readonly List<PlayerLoop.Invocation> m_Invokes = new List<PlayerLoop.Invocation>();
 
-		public bool useGUILayout { get; set; }
 
 		// The method of this name a script declares (in its class or a base class), with 0 or 1 parameter.
 		internal MethodInfo Method(string name, int args = 0)

@@ -18,8 +18,6 @@ namespace UnityEngine
 		public string name { get { return GetName(); } set { SetName(value); } }
 		internal virtual string GetName() { return m_Name; }
 		internal virtual void SetName(string value) { m_Name = value; }
-		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() { return m_InstanceID; }
 		public override int GetHashCode() { return m_InstanceID; }
 		public override bool Equals(object other) { Object o = other as Object; return o == null ? other == null && m_Destroyed : ReferenceEquals(this, o); }
 		public override string ToString() { return m_Name + " (" + GetType().FullName + ")"; }
@@ -200,7 +198,6 @@ namespace UnityEngine
 			if (!(o is Component)) o.name = name ?? "";
 			return o;
 		}
-		public bool isPlaceholder { get { return m_Placeholder; } }
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object FindObjectOfType(Type type) { Object[] all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
@@ -218,7 +215,4 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 	}
-
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
 }

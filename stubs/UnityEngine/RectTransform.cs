@@ -55,22 +55,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void SetSizeWithCurrentAnchors(Axis axis, float size)
-		{
-			int i = (int)axis;
-			Vector2 s = m_SizeDelta;
-			s[i] = size - ParentRect.size[i] * (m_AnchorMax[i] - m_AnchorMin[i]);
-			m_SizeDelta = s;
-		}
-		public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-		{
-			int i = edge == Edge.Top || edge == Edge.Bottom ? 1 : 0;
-			bool end = edge == Edge.Top || edge == Edge.Right;
-			Vector2 a = m_AnchorMin; a[i] = end ? 1f : 0f; m_AnchorMin = a;
-			a = m_AnchorMax; a[i] = end ? 1f : 0f; m_AnchorMax = a;
-			Vector2 s = m_SizeDelta; s[i] = size; m_SizeDelta = s;
-			Vector2 p = m_AnchoredPosition; p[i] = end ? -inset - size * (1f - m_Pivot[i]) : inset + size * m_Pivot[i]; m_AnchoredPosition = p;
-		}
 		public void GetLocalCorners(Vector3[] fourCornersArray)
 		{
 			Rect r = rect;
@@ -84,6 +68,5 @@ namespace UnityEngine
 			GetLocalCorners(fourCornersArray);
 			for (int i = 0; i < 4; i++) fourCornersArray[i] = TransformPoint(fourCornersArray[i]);
 		}
-		public void ForceUpdateRectTransforms() { }
 	}
 }

@@ -73,12 +73,9 @@ namespace UnityEngine
 		public string url { get; private set; }
 		public bool isDone { get { return m_Done; } }
 		public float progress { get { return m_Done ? 1f : 0f; } }
-		public float uploadProgress { get { return m_Done ? 1f : 0f; } }
-		public int bytesDownloaded { get { return m_Done ? m_Bytes.Length : 0; } }
 		public string error { get { return m_Done ? m_Error : null; } }
 		public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
 		public string text { get { return m_Done ? Encoding.UTF8.GetString(m_Bytes) : ""; } }
-		public Dictionary<string, string> responseHeaders { get { return m_ResponseHeaders; } }
 		public AssetBundle assetBundle
 		{
 			get
@@ -93,7 +90,6 @@ namespace UnityEngine
 
 		public static string EscapeURL(string s) { return EscapeURL(s, Encoding.UTF8); }
 		public static string EscapeURL(string s, Encoding e) { return s == null ? null : WebUtility.UrlEncode(s); }
-		public static string UnEscapeURL(string s) { return s == null ? null : WebUtility.UrlDecode(s); }
 	}
 
 	public class WWWForm

@@ -8,7 +8,6 @@ namespace UnityEngine.Profiling
 		public static bool enabled { get; set; }
 		public static bool enableBinaryLog { get; set; }
 		public static string logFile { get; set; } = "";
-		public static long GetTotalAllocatedMemoryLong() { return GC.GetTotalMemory(false); }
 		public static uint GetTotalAllocatedMemory() { return (uint)Math.Min(uint.MaxValue, GC.GetTotalMemory(false)); }
 		public static uint GetTotalReservedMemory() { return (uint)Math.Min(uint.MaxValue, GC.GetGCMemoryInfo().HeapSizeBytes); }
 		public static uint GetTotalUnusedReservedMemory() { return GetTotalReservedMemory() - Math.Min(GetTotalReservedMemory(), GetTotalAllocatedMemory()); }

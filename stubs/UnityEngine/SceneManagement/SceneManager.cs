@@ -17,7 +17,6 @@ namespace UnityEngine.SceneManagement
 		public string path { get { return "Assets/Scenes/" + name + ".unity"; } }
 		public bool IsValid() { return m_Handle > 0; }
 		public int handle { get { return m_Handle; } }
-		public int rootCount { get { return GetRootGameObjects().Length; } }
 		public GameObject[] GetRootGameObjects()
 		{
 			int h = m_Handle;
@@ -52,18 +51,8 @@ namespace UnityEngine.SceneManagement
 		internal static bool CanLoad(string name) { return BuildIndex(name) >= 0; }
 		static string NameOf(int buildIndex) { return buildIndex >= 0 && buildIndex < s_Builders.Count ? s_Builders[buildIndex].Key : null; }
 
-		public static int sceneCount { get { return s_Loaded.Count; } }
 		public static int sceneCountInBuildSettings { get { return s_Builders.Count; } }
 		public static Scene GetActiveScene() { return new Scene { m_Handle = s_Active }; }
-		public static bool SetActiveScene(Scene scene)
-		{
-			if (!scene.isLoaded) return false;
-			Scene old = GetActiveScene();
-			s_Active = s_Current = scene.m_Handle;
-			if (activeSceneChanged != null) activeSceneChanged(old, scene);
-			return true;
-		}
-		public static Scene GetSceneAt(int index) { return new Scene { m_Handle = s_Loaded[index] }; }
 		public static Scene GetSceneByName(string name)
 		{
 			foreach (int h in s_Loaded) if (s_Names[h] == name) return new Scene { m_Handle = h };
@@ -124,12 +113,6 @@ namespace UnityEngine.SceneManagement
 			foreach (GameObject go in scene.GetRootGameObjects()) go.DestroyNow();
 			Unloaded(scene.m_Handle);
 			return true;
-		}
-		public static AsyncOperation UnloadSceneAsync(string sceneName)
-		{
-			AsyncOperation op = new AsyncOperation();
-			if (UnloadScene(sceneName)) op.Complete();
-			return op;
 		}
 	}
 }
