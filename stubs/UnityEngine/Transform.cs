@@ -119,6 +119,13 @@ namespace UnityEngine
 				if (part == "..") { t = t.m_Parent; if (t == null) return null; continue; }
 				Transform next = null;
 				foreach (Transform c in t.m_Children) if (c.name == part) { next = c; break; }
+				if (next == null && t.m_GameObject.m_Placeholder)
+				{
+					// A placeholder holds the children asked of it, as the missing prefab would have.
+					GameObject go = new GameObject(part, t.m_GameObject.m_InScene) { m_Placeholder = true };
+					go.transform.SetParent(t, false);
+					next = go.transform;
+				}
 				if (next == null) return null;
 				t = next;
 			}
