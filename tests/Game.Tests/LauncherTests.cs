@@ -9,6 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 
 // The launcher scene as the start builds it, patching from a file:// patch folder written by each test.
+[Collection("Unity")]
 public class LauncherTests
 {
     const string KEPT = "kept file", NEW = "new file";
@@ -42,11 +43,11 @@ public class LauncherTests
         File.WriteAllText(Local("patchlist.json"), "[" + Entry("b.txt", KEPT, Md5(KEPT)) + "]");
         File.Delete(Local("a.txt"));
         Directory.CreateDirectory(Application.streamingAssetsPath);
-        File.WriteAllText(Path.Combine(Application.streamingAssetsPath, PatchMgr.BUILD_CONFIG_FILE), "PATCH_URL=file://" + server + "/\nCHANNEL=test\n");
+        File.WriteAllText(Path.Combine(Application.streamingAssetsPath, PatchMgr.BUILD_CONFIG_FILE), "OPEN_LOG=1\nPATCH_URL=file://" + server + "/\nCHANNEL=test\n");
 
         Program.RegisterScenes();
         SceneManager.LoadScene("launcher");
-        RunUntil(() => PatchMgr.Inst.Status == EnumPatchStatus.ConfirmDownloadPatch);
+        RunUntil(() => GameObject.Find("OkButton") != null);
         Assert.Equal(NEW.Length, PatchMgr.Inst.NeedDownloadSize);
         GameObject.Find("OkButton").GetComponent<Button>().onClick.Invoke();
         RunUntil(() => PatchMgr.Inst.Status == EnumPatchStatus.Done);
@@ -57,7 +58,7 @@ public class LauncherTests
         for (int frame = 0; !done(); frame++)
         {
             Assert.True(frame < 1000, "frame limit");
-            PlayerLoop.Tick();
+            PlayerLoop.Run(1);
         }
     }
 
