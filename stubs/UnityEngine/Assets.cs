@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 	public enum RenderTextureFormat { ARGB32, Depth, ARGBHalf, Shadowmap, RGB565, ARGB4444, ARGB1555, Default }
 
 	public class Texture : Object
@@ -16,6 +17,11 @@ namespace UnityEngine
 	{
 		public Texture2D() : this(2, 2) { }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { this.format = format; }
+		public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
+		// Nothing is drawn, so there are no screen pixels to read.
+		public void ReadPixels(Rect source, int destX, int destY) { }
+		public void Apply() { }
 		byte[] m_Encoded;
 		// No image codec: the texture keeps the file it was loaded from and gives it back.
 		public bool LoadImage(byte[] data) { m_Encoded = data; return data != null && data.Length > 0; }

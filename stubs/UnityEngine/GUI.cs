@@ -66,6 +66,7 @@ namespace UnityEngine
 	public static class Graphics
 	{
 		public static void Blit(Texture source, RenderTexture dest) { }
+		public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer) { }
 	}
 
 	public static class RectTransformUtility

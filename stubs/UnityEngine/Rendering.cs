@@ -78,6 +78,8 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public Material material { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; } }
 		public Material[] materials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; } }
+		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
+		public int sortingOrder { get; set; }
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public int lightmapIndex { get; set; } = -1;
 		public Vector4 lightmapScaleOffset { get; set; }
@@ -87,6 +89,15 @@ namespace UnityEngine
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer
 	{
+		public Mesh sharedMesh { get; set; }
+		// No skinning: the pose is the mesh as it was imported.
+		public void BakeMesh(Mesh mesh)
+		{
+			mesh.Clear();
+			if (sharedMesh == null) return;
+			mesh.vertices = (Vector3[])sharedMesh.vertices.Clone();
+			mesh.triangles = (int[])sharedMesh.triangles.Clone();
+		}
 		public Transform[] bones { get; set; } = new Transform[0];
 	}
 	public class LineRenderer : Renderer
@@ -97,7 +108,8 @@ namespace UnityEngine
 		public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
 		public Vector3 GetPosition(int index) { return m_Positions[index]; }
 		public void SetPositions(Vector3[] positions) { m_Positions = (Vector3[])positions.Clone(); }
-		public void SetVertexCount(int count) { System.Array.Resize(ref m_Positions, count); }
+		public int positionCount { get { return m_Positions.Length; } set { System.Array.Resize(ref m_Positions, value); } }
+		public void SetVertexCount(int count) { positionCount = count; }
 		Color m_StartColor = Color.white, m_EndColor = Color.white;
 		public void SetColors(Color start, Color end) { m_StartColor = start; m_EndColor = end; }
 	}
