@@ -58,6 +58,7 @@ namespace Holoville.HOTween
 		internal LoopType loopType = LoopType.Restart;
 		internal bool autoKill = true;
 		internal string id = "";
+		internal bool paused;
 		internal TweenDelegate.TweenCallback onStart, onComplete, onPlay, onPause;
 		internal TweenDelegate.TweenCallbackWParms onUpdateWParms;
 		internal object[] onUpdateParms;
@@ -81,6 +82,9 @@ namespace Holoville.HOTween
 		public TweenParms Loops(int p_loops, LoopType p_loopType) { loops = p_loops; loopType = p_loopType; return this; }
 		public TweenParms AutoKill(bool p_active) { autoKill = p_active; return this; }
 		public TweenParms Id(string p_id) { id = p_id; return this; }
+		/// <summary>Creates the tween paused.</summary>
+		public TweenParms Pause() { paused = true; return this; }
+		public bool hasProps { get { return props.Count > 0; } }
 		public TweenParms OnStart(TweenDelegate.TweenCallback p_function) { onStart = p_function; return this; }
 		public TweenParms OnComplete(TweenDelegate.TweenCallback p_function) { onComplete = p_function; return this; }
 		public TweenParms OnPlay(TweenDelegate.TweenCallback p_function) { onPlay = p_function; return this; }
@@ -145,6 +149,7 @@ namespace Holoville.HOTween
 				if (prop.plugin != null) prop.plugin.Init(current, p.relative);
 				m_Props.Add(prop);
 			}
+			m_Paused = parms.paused;
 			if (isFrom) Apply(0f);
 		}
 
@@ -321,7 +326,7 @@ namespace Holoville.HOTween
 			EnsureRunner();
 			Tweener t = new Tweener(target, duration, parms, from);
 			s_Tweens.Add(t);
-			if (parms.onPlay != null) parms.onPlay();
+			if (parms.onPlay != null && !parms.paused) parms.onPlay();
 			return t;
 		}
 

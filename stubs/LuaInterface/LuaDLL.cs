@@ -41,21 +41,6 @@ namespace LuaInterface
 	{
 	}
 
-	/// <summary>A field exported to Lua through its getter and setter.</summary>
-	public struct LuaField
-	{
-		public string name;
-		public LuaCSFunction getter;
-		public LuaCSFunction setter;
-
-		public LuaField(string str, LuaCSFunction g, LuaCSFunction s)
-		{
-			name = str;
-			getter = g;
-			setter = s;
-		}
-	}
-
 	public class LuaScriptException : Exception
 	{
 		public LuaScriptException(string message) : base(message)
@@ -85,5 +70,20 @@ namespace LuaInterface
 		public static void lua_rawgeti(IntPtr L, int index, int n) { S(L).RawGetInteger(index, n); }
 		public static void lua_rawseti(IntPtr L, int index, int n) { S(L).RawSetInteger(index, n); }
 		public static int lua_pcall(IntPtr L, int nArgs, int nResults, int errfunc) { return (int)S(L).PCall(nArgs, nResults, errfunc); }
+	}
+}
+
+/// <summary>A field exported to Lua through its getter and setter.</summary>
+public struct LuaField
+{
+	public string name;
+	public LuaInterface.LuaCSFunction getter;
+	public LuaInterface.LuaCSFunction setter;
+
+	public LuaField(string str, LuaInterface.LuaCSFunction g, LuaInterface.LuaCSFunction s)
+	{
+		name = str;
+		getter = g;
+		setter = s;
 	}
 }

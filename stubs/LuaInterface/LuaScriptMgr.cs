@@ -114,12 +114,12 @@ public class LuaScriptMgr
 	static LuaInterface.ObjectTranslator T(IntPtr L) { return LuaInterface.ObjectTranslator.FromState(L); }
 
 	/// <summary>Builds the global table libName (dotted names nest) holding the methods and field accessors.</summary>
-	public static void RegisterLib<TMethod>(IntPtr L, string libName, Type t, TMethod[] regs, LuaInterface.LuaField[] fields, Type baseType)
+	public static void RegisterLib<TMethod>(IntPtr L, string libName, Type t, TMethod[] regs, LuaField[] fields, Type baseType)
 	{
 		RegisterLib(L, libName, regs);
 		Lua l = S(L);
 		PushLib(l, libName);
-		foreach (LuaInterface.LuaField f in fields)
+		foreach (LuaField f in fields)
 		{
 			if (f.getter != null) { l.PushCFunction(LuaInterface.ObjectTranslator.ToNative(f.getter)); l.SetField(-2, "get_" + f.name); }
 			if (f.setter != null) { l.PushCFunction(LuaInterface.ObjectTranslator.ToNative(f.setter)); l.SetField(-2, "set_" + f.name); }
@@ -161,6 +161,14 @@ public class LuaScriptMgr
 		int n = S(L).GetTop();
 		if (n != count)
 			LuaInterface.LuaDLL.luaL_error(L, string.Format("no overload takes '{0}' arguments", n));
+	}
+
+	public static bool CheckTypes(IntPtr L, int begin, Type type0, Type[] types)
+	{
+		Type[] all = new Type[types.Length + 1];
+		all[0] = type0;
+		types.CopyTo(all, 1);
+		return CheckTypes(L, begin, all);
 	}
 
 	public static bool CheckTypes(IntPtr L, int begin, params Type[] types)

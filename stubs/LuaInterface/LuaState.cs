@@ -174,6 +174,38 @@ namespace LuaInterface
 				throw interpreter.Error();
 			return interpreter.translator.PopValues(l, oldTop);
 		}
+
+		/// <summary>Starts a call in steps: pushes the error handler and the function; the
+		/// arguments are pushed next. Returns the stack top to give PCall, PopValues and EndPCall.</summary>
+		public int BeginPCall()
+		{
+			Lua l = interpreter.lua;
+			int oldTop = l.GetTop();
+			LuaScriptMgr.PushTraceBack(l.Handle);
+			push(l.Handle);
+			return oldTop;
+		}
+
+		public void PCall(int oldTop, int args)
+		{
+			if (interpreter.lua.PCall(args, -1, oldTop + 1) != LuaStatus.OK)
+			{
+				LuaScriptException e = interpreter.Error();
+				interpreter.lua.SetTop(oldTop);
+				throw e;
+			}
+		}
+
+		/// <summary>The results of the call, above the error handler.</summary>
+		public object[] PopValues(int oldTop)
+		{
+			return interpreter.translator.PopValues(interpreter.lua, oldTop + 1);
+		}
+
+		public void EndPCall(int oldTop)
+		{
+			interpreter.lua.SetTop(oldTop);
+		}
 	}
 
 	public class LuaTable : LuaBase
@@ -196,12 +228,31 @@ namespace LuaInterface
 			set { Set(index, value); }
 		}
 
-		object Get(object key)
+		/// <summary>The length of the array part (Lua's # operator, without metamethods).</summary>
+		public int Count
+		{
+			get
+			{
+				Lua l = interpreter.lua;
+				push(l.Handle);
+				int n = l.RawLen(-1);
+				l.Pop(1);
+				return n;
+			}
+		}
+
+		public object rawget(object key)
+		{
+			return Get(key, true);
+		}
+
+		object Get(object key, bool raw = false)
 		{
 			Lua l = interpreter.lua;
 			push(l.Handle);
 			interpreter.translator.Push(l, key);
-			l.GetTable(-2);
+			if (raw) l.RawGet(-2);
+			else l.GetTable(-2);
 			object o = interpreter.translator.GetObject(l, -1);
 			l.Pop(2);
 			return o;

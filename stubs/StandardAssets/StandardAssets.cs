@@ -35,7 +35,11 @@ public abstract class PivotBasedCameraRig : MonoBehaviour
 	public virtual void SetTarget(Transform newTransform)
 	{
 		m_Target = newTransform;
+		targetRigidbody = newTransform != null ? newTransform.GetComponent<Rigidbody>() : null;
 	}
+
+	/// <summary>The target's rigidbody, if it has one.</summary>
+	public Rigidbody targetRigidbody { get; private set; }
 
 	public Transform Target
 	{

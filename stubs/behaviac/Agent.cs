@@ -48,6 +48,12 @@ namespace behaviac
 			return false;
 		}
 
+		/// <summary>An inactive agent is not ticked.</summary>
+		public void SetActive(bool value)
+		{
+			enabled = value;
+		}
+
 		public void btsetcurrent(string relativePath)
 		{
 			m_Current = relativePath;
