@@ -440,11 +440,13 @@ namespace LuaInterface
 
 		const BindingFlags Instance = BindingFlags.Public | BindingFlags.Instance | BindingFlags.FlattenHierarchy;
 		const BindingFlags Static = BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy;
+		// A class's hotfix hooks (static LuaFunction m_Hook_X / m_Fix_X) are private, and scripts set them.
+		const BindingFlags StaticField = Static | BindingFlags.NonPublic;
 
 		/// <summary>Pushes a member's value, or a function calling the methods of that name.</summary>
 		int GetMember(Lua l, object target, Type t, string name, BindingFlags flags)
 		{
-			FieldInfo f = t.GetField(name, flags);
+			FieldInfo f = t.GetField(name, target == null ? StaticField : flags);
 			if (f != null) { Push(l, f.GetValue(target)); return 1; }
 			PropertyInfo p = t.GetProperty(name, flags);
 			if (p != null && p.GetIndexParameters().Length == 0) { Push(l, p.GetValue(target)); return 1; }
@@ -468,7 +470,7 @@ namespace LuaInterface
 		int SetMember(Lua l, object target, Type t, string name, BindingFlags flags)
 		{
 			bool ok;
-			FieldInfo f = t.GetField(name, flags);
+			FieldInfo f = t.GetField(name, target == null ? StaticField : flags);
 			PropertyInfo p = f == null ? t.GetProperty(name, flags) : null;
 			if (f == null && (p == null || !p.CanWrite))
 				return Fail(l, "no field or property '" + name + "' to set on " + t.FullName);
