@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
@@ -50,6 +51,16 @@ namespace FB.Network
                 while ((n = stream.Read(chunk, 0, chunk.Length)) > 0)
                     PushData(chunk, 0, n);
             }
+            catch (ObjectDisposedException)
+            {
+                return;
+            }
+            catch (IOException e) when (e.InnerException is SocketException se
+                && (se.SocketErrorCode == SocketError.OperationAborted || se.SocketErrorCode == SocketError.Interrupted))
+            {
+                // The messenger closed the socket itself (Close, reconnect): not a read failure.
+                return;
+            }
             catch (Exception)
             {
             }
@@ -67,30 +78,37 @@ namespace FB.Network
                 length += count;
                 totalBytes += count;
                 int start = 0;
-                while (length - start >= Packet.SIZE_LENGTH)
+                try
                 {
-                    int size = (buffer[start] << 8) | buffer[start + 1];
-                    if (length - start - Packet.SIZE_LENGTH < size)
-                        break;
-                    int body = start + Packet.SIZE_LENGTH;
-                    start = body + size;
-                    if (waitLoginAnswer)
+                    while (length - start >= Packet.SIZE_LENGTH)
                     {
-                        waitLoginAnswer = false;
-                        loginSuccess = Encoding.ASCII.GetString(buffer, body, size) == "loginsucc";
-                        if (!loginSuccess && onReadFail != null)
-                            onReadFail();
-                        continue;
+                        int size = (buffer[start] << 8) | buffer[start + 1];
+                        if (length - start - Packet.SIZE_LENGTH < size)
+                            break;
+                        int body = start + Packet.SIZE_LENGTH;
+                        start = body + size;
+                        if (waitLoginAnswer)
+                        {
+                            waitLoginAnswer = false;
+                            loginSuccess = Encoding.ASCII.GetString(buffer, body, size) == "loginsucc";
+                            if (!loginSuccess && onReadFail != null)
+                                onReadFail();
+                            continue;
+                        }
+                        Packet packet = Packet.Decode(buffer, body, size);
+                        if (packet == null)
+                            continue;
+                        packet.time = watch.ElapsedSeconds();
+                        queue.Add(packet);
+                        totalPackets++;
                     }
-                    Packet packet = Packet.Decode(buffer, body, size);
-                    if (packet == null)
-                        continue;
-                    packet.time = watch.ElapsedSeconds();
-                    queue.Add(packet);
-                    totalPackets++;
                 }
-                length -= start;
-                Buffer.BlockCopy(buffer, start, buffer, 0, length);
+                finally
+                {
+                    // A frame that fails to decode is consumed all the same; the next push goes on after it.
+                    length -= start;
+                    Buffer.BlockCopy(buffer, start, buffer, 0, length);
+                }
             }
         }
 
