@@ -12,6 +12,10 @@ using UnityEngine;
 /// </summary>
 public class FBLobby2Game
 {
+  /// <summary>
+  /// 0-15 are the values of FB.GameMode, which GameModeHelper casts this to and from; SINGLE,
+  /// SINGLE_NORMAL and MULTI_4ON4 are only compared against.
+  /// </summary>
   [global::ProtoBuf.ProtoContract(Name=@"GameMode")]
   public enum GameMode
   {
@@ -54,6 +58,9 @@ public class FBLobby2Game
     [global::ProtoBuf.ProtoEnum(Name=@"MULTI_4ON4", Value=18)]
     MULTI_4ON4 = 18
   }
+  /// <summary>
+  /// Same names and values as FB.CharacterType; the slot editor lists it from 1.
+  /// </summary>
   [global::ProtoBuf.ProtoContract(Name=@"CharacterType")]
   public enum CharacterType
   {
