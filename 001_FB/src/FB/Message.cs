@@ -4,9 +4,12 @@ using System.Collections.Generic;
 namespace FB
 {
     /// <summary>
-    /// Channel numbers and the message id of each protobuf type. A type's id is the PacketID whose
-    /// name is the type name in capitals without underscores; the few ids that carry another
-    /// type are listed in shared.
+    /// Channel numbers and the message id of each protobuf type. Fixed channels: 0 system, 10000
+    /// GameState, 10100 host inbox, 11000 ball requests, 11100 BallState, 20000 SkyCallBack; a
+    /// peer's own channel is 1000 + peerID; a character's channels carry its id in the low 28 bits
+    /// with bit 28 (client side) or bit 29 (server side) set. A type's id is the PacketID whose
+    /// name is the type name in capitals without underscores; the ids that carry another type are
+    /// listed in shared.
     /// </summary>
     public static class Message
     {
