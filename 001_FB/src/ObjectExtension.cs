@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <summary>Instantiate for callers outside a MonoBehaviour; a missing original gives null instead of an exception.</summary>
+/// <summary>Object helpers: Instantiate for callers outside a MonoBehaviour (a missing original gives null), the engine's null test (a destroyed object counts as null), and a transform's reset to its parent's origin.</summary>
 public static class ObjectExtension
 {
     public static T Instantiate<T>(T original) where T : Object
@@ -11,5 +11,18 @@ public static class ObjectExtension
     public static Object Instantiate(Object original)
     {
         return original == null ? null : Object.Instantiate(original);
+    }
+
+    public static bool IsNotNull(this Object obj)
+    {
+        return obj != null;
+    }
+
+    /// <summary>Puts the transform on its parent's origin: no offset, no turn, unit scale.</summary>
+    public static void Reset(this Transform transform)
+    {
+        transform.localPosition = Vector3.zero;
+        transform.localRotation = Quaternion.identity;
+        transform.localScale = Vector3.one;
     }
 }

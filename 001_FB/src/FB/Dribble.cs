@@ -1005,7 +1005,7 @@ namespace FB
                 {
                     if (Singleton<Stage>.Instance)
                     {
-                        base.state.targetPosition = Singleton<Stage>.Instance.ZBoundStage(this.character, base.state.targetPosition, new Stage.Delegate.BoolVector3_GameObject(base.positioner.IsInsideThreePointLine), new Stage.Delegate.BoolVector3_GameObject(base.positioner.IsOutsideThreePointLine));
+                        base.state.targetPosition = Singleton<Stage>.Instance.ZBoundStage(this.character, base.state.targetPosition, base.positioner.IsInsideThreePointLine, base.positioner.IsOutsideThreePointLine);
                     }
                     this.SetDribbleMove();
                     this.character.RapidSendDribblePacket();
