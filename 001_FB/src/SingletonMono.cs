@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// MonoBehaviour 单例：场景中没有时自动创建一个常驻物体挂载
+/// MonoBehaviour 单例：场景中没有时自动创建一个常驻物体挂载；销毁时调用 OnDispose
 /// </summary>
 public class SingletonMono<T> : MonoBehaviour where T : SingletonMono<T>
 {
@@ -22,6 +22,19 @@ public class SingletonMono<T> : MonoBehaviour where T : SingletonMono<T>
                 }
             }
             return _instance;
+        }
+    }
+
+    protected virtual void OnDispose()
+    {
+    }
+
+    protected virtual void OnDestroy()
+    {
+        OnDispose();
+        if (_instance == this)
+        {
+            _instance = null;
         }
     }
 }

@@ -1,7 +1,7 @@
 /// <summary>
 /// 普通类单例
 /// </summary>
-public class SingletonNoMono<T> where T : class, new()
+public class SingletonNoMono<T> where T : SingletonNoMono<T>, new()
 {
     static T _instance;
 
@@ -15,5 +15,9 @@ public class SingletonNoMono<T> where T : class, new()
             }
             return _instance;
         }
+    }
+
+    protected virtual void OnDestroy()
+    {
     }
 }
