@@ -110,19 +110,18 @@ public class LuaTarget : MonoBehaviour
     }
 
     /// <summary>
-    /// 读取栈顶的Lua值
+    /// 读取栈顶的Lua值（经临时全局变量转换为C#对象）
     /// </summary>
     public static object GetLuaValue(IntPtr L, out Descriptor[] descriptors)
     {
         descriptors = new Descriptor[0];
-        switch (LuaDLL.lua_type(L, -1))
-        {
-            case LuaTypes.LUA_TNUMBER: return LuaDLL.lua_tonumber(L, -1);
-            case LuaTypes.LUA_TSTRING: return LuaDLL.lua_tostring(L, -1);
-            case LuaTypes.LUA_TBOOLEAN: return LuaDLL.lua_toboolean(L, -1);
-            case LuaTypes.LUA_TTABLE: return ObjectTranslator.FromState(L).getTable(L, -1);
-        }
-        return null;
+        if (LuaScriptMgr.Instance == null || LuaScriptMgr.Instance.lua == null) return null;
+        LuaDLL.lua_pushvalue(L, -1);
+        LuaDLL.lua_setglobal(L, "_LuaTargetValue");
+        object value = LuaScriptMgr.Instance.lua["_LuaTargetValue"];
+        LuaDLL.lua_pushnil(L);
+        LuaDLL.lua_setglobal(L, "_LuaTargetValue");
+        return value;
     }
 
     void Awake()

@@ -12,5 +12,6 @@ public class MailData
     public long dt;
     public int read;
     public int hasReward;
+    public int received;
     public List<RewardData> receivedRewards = new List<RewardData>();
 }
