@@ -21,6 +21,6 @@ public class CenterView : MonoBehaviour
     public void GotoPage(int index)
     {
         ReInit();
-        scrollRect.horizontalNormalizedPosition = pageCount > 1 ? Mathf.Clamp01((float)index / (pageCount - 1)) : 0f;
+        scrollRect.normalizedPosition = new Vector2(pageCount > 1 ? Mathf.Clamp01((float)index / (pageCount - 1)) : 0f, scrollRect.verticalNormalizedPosition);
     }
 }

@@ -69,4 +69,6 @@ public class CharacterData
     public List<int> ornamentList = new List<int>();
     public Dictionary<int, PlayerTrainData> trainList = new Dictionary<int, PlayerTrainData>();
     public SortData sortData = new SortData();
+    /// <summary>剧情关卡中借用的球员</summary>
+    public bool InStory;
 }

@@ -19,7 +19,7 @@ public static class CommonData
     public static GuideFightMode guideMode = GuideFightMode.None;
     public static FBLobby2Game.SelectPro gameSelectPro = FBLobby2Game.SelectPro.None;
     /// <summary>出战时携带的徽章（符文）</summary>
-    public static List<uint> c_crestlist = new List<uint>();
+    public static List<FBLobby2Game.RuneDetailInfo> c_crestlist = new List<FBLobby2Game.RuneDetailInfo>();
 
     #region 剧情
     public static FBLobby2Game.StoryGameMode storyGameMode = FBLobby2Game.StoryGameMode.None;

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using Holoville.HOTween;
+using Holoville.HOTween.Core;
 using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
@@ -174,11 +175,14 @@ public static class CommonFunc
         ChangeAlpha(obj.transform, 1f);
     }
 
+    /// <summary>
+    /// "RRGGBB" 或 "RRGGBBAA"
+    /// </summary>
     public static Color HexToColor(string hex)
     {
-        Color c;
-        ColorUtility.TryParseHtmlString("#" + hex, out c);
-        return c;
+        uint v = Convert.ToUInt32(hex, 16);
+        if (hex.Length <= 6) v = (v << 8) | 0xFF;
+        return new Color32((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v);
     }
 
     /// <summary>
@@ -281,29 +285,38 @@ public static class CommonFunc
 
     #region Tween
     /// <summary>
-    /// 按ID重播编辑器里配置的HOTween动画。onComplete在第一个动画结束时调用，onStepComplete/onAllComplete在全部结束时调用；
-    /// owner被销毁后不再回调
+    /// 按ID重播编辑器里配置的HOTween动画；三个回调在这些动画全部播放完时依次调用，owner 被销毁后不再回调
     /// </summary>
     public static void HOTweenRestartById(string id, Action onComplete = null, Action onStepComplete = null, Action onAllComplete = null, MonoBehaviour owner = null)
     {
         HOTween.Restart(id);
         if (onComplete == null && onStepComplete == null && onAllComplete == null) return;
-        List<IHOTweenComponent> tweens = HOTween.GetTweensById(id, false);
-        int left = tweens.Count;
-        Action first = onComplete;
-        Action all = () =>
+        float duration = 0f;
+        foreach (Tweener t in HOTween.GetTweensById(id, false))
+        {
+            duration = Mathf.Max(duration, t.duration);
+        }
+        TweenDelegate.TweenCallback done = () =>
         {
             if (owner != null && !owner) return;
-            if (first != null) { Action f = first; first = null; f(); }
-            if (--left > 0) return;
+            if (onComplete != null) onComplete();
             if (onStepComplete != null) onStepComplete();
             if (onAllComplete != null) onAllComplete();
         };
-        if (left == 0) { left = 1; all(); return; }
-        foreach (IHOTweenComponent t in tweens)
+        if (duration <= 0f)
         {
-            ((ABSTweenComponent)t).ApplyCallback(CallbackType.OnComplete, () => all());
+            done();
+            return;
         }
+        HOTween.To(new TweenTimer(), duration, new TweenParms().Prop("time", duration).OnComplete(done));
+    }
+
+    /// <summary>
+    /// HOTween.To 的计时对象
+    /// </summary>
+    class TweenTimer
+    {
+        public float time { get; set; }
     }
 
     public static void HOTweenStopByID(string id)
@@ -345,7 +358,7 @@ public static class CommonFunc
     #region Share
     public static Texture2D CreateTexture2D(Rect rect)
     {
-        return new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
+        return new Texture2D((int)rect.width, (int)rect.height);
     }
 
     /// <summary>

@@ -584,7 +584,7 @@ public class FBGame_Title : FEUIBehaviour
 
     void GetLuaServerPush()
     {
-        HttpModule.instance.GetPush(ParseLuaServerInfoBefore, ParseLuaServerInfo, ParseLuaServerInfoAfter, null);
+        HttpModule.instance.GetPush(ParseLuaServerInfoBefore, null, ParseLuaServerInfo, ParseLuaServerInfoAfter);
     }
 
 

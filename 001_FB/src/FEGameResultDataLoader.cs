@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using enum_StoryGameMode = FBLobby2Game.StoryGameMode;
 
 /// <summary>
 /// Collects one match's per-player stats and result-screen reward data, filled either locally or

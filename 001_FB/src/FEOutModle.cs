@@ -31,6 +31,6 @@ public class FEOutModle : MonoBehaviour
     public void PlayAction()
     {
         if (ani == null || ani.runtimeAnimatorController == null || ani.runtimeAnimatorController.name.Contains("Stand")) return;
-        ani.Play(ani.GetCurrentAnimatorStateInfo(0).fullPathHash, 0, 0f);
+        ani.Play(ani.GetCurrentAnimatorStateInfo(0).shortNameHash, 0, 0f);
     }
 }

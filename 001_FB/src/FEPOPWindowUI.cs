@@ -66,7 +66,7 @@ public class FEPOPWindowUI :MonoBehaviour {
             return;
         }
     }
-    public void ShowOk(string msg, GameObject eventReceiver, string okMethodName, Action _okCall = null)
+    public void ShowOk(string msg, GameObject eventReceiver = null, string okMethodName = null, Action _okCall = null)
     {
 		// While a dialog is shown, further Show calls are dropped, not queued.
 		if(rootCamera.gameObject.activeSelf){

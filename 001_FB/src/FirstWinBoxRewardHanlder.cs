@@ -44,12 +44,16 @@ public class FirstWinBoxRewardHanlder : SingletonNoMono<FirstWinBoxRewardHanlder
 
     public void GetWinRewardInfo(Action callBack)
     {
-        HttpModule.instance.WinReward(UsersDataManager.instance.playUserData.sid, null, ParseWinRewardInfo, () => { if (callBack != null) callBack(); });
+        HttpModule.instance.CommonAccess("WinReward", string.Empty, null, (text) =>
+        {
+            ParseWinRewardInfo(text);
+            if (callBack != null) callBack();
+        });
     }
 
     public void CompleteFirstWinReward(int id, Action callBack)
     {
-        HttpModule.instance.getWinReward(UsersDataManager.instance.playUserData.sid, id, null, (text) =>
+        HttpModule.instance.CommonAccess("getWinReward", id, null, (text) =>
         {
             WinBox box = boxList.Find(x => x.Id == id);
             if (box != null)
@@ -58,7 +62,8 @@ public class FirstWinBoxRewardHanlder : SingletonNoMono<FirstWinBoxRewardHanlder
                 Utile.ShowReward(box.Rewards, I2.Loc.LocalizationManager.GetTranslation("TipInfo36"), null);
                 RewardData.GetRewardDataList(box.Rewards);
             }
-        }, () => { if (callBack != null) callBack(); });
+            if (callBack != null) callBack();
+        });
     }
 
     /// <summary>

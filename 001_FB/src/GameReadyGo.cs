@@ -18,6 +18,12 @@ public class GameReadyGo : MonoBehaviour
         Play(show, hideAfter, Vector3.zero);
     }
 
+    public void Reset()
+    {
+        gameObject.SetActive(false);
+        transform.localScale = Vector3.one;
+    }
+
     void Play(bool show, bool hideAfter, Vector3 from)
     {
         gameObject.SetActive(show);

@@ -12,6 +12,11 @@ public class PageView : MonoBehaviour
     bool isScale;
     int page;
 
+    public int currentPage
+    {
+        get { return page; }
+    }
+
     public void SetIsScale(bool scale)
     {
         isScale = scale;
@@ -39,11 +44,11 @@ public class PageView : MonoBehaviour
         GotoPage(page + 1);
     }
 
-    void GotoPage(int index)
+    public void GotoPage(int index, bool animate = false)
     {
         int count = content.childCount;
         page = Mathf.Clamp(index, 0, Mathf.Max(count - 1, 0));
-        scrollRect.horizontalNormalizedPosition = count > 1 ? (float)page / (count - 1) : 0f;
+        scrollRect.normalizedPosition = new Vector2(count > 1 ? (float)page / (count - 1) : 0f, scrollRect.verticalNormalizedPosition);
         for (int i = 0; i < count; i++)
         {
             content.GetChild(i).localScale = isScale && i != page ? Vector3.one * 0.8f : Vector3.one;

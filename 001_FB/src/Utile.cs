@@ -12,7 +12,7 @@ using UnityEngine.UI;
 public static class Utile
 {
     #region 打开界面
-    public static void OpenShop(FE_GameShop.ShopTab tab, int innerIndex)
+    public static void OpenShop(FE_GameShop.ShopTab tab, int innerIndex = 0)
     {
         UIContextMgr.Push(new FE_GameShopContext((int)tab, innerIndex));
     }
@@ -170,7 +170,7 @@ public static class Utile
         UsersDataManager.instance.ClearFriendRecentlyMsg();
         FEPOPWINMgr.Clear();
         CharacterView.ClearAll();
-        ObjectPool.Instance.DestroyAll();
+        LuaFramework.ObjectPool.Instance.DestroyAll();
 
         UISceneMgr.instance.LoadSceneWithBundlePath("assets/fblobby/scene/gameTempGoInGame", "gameTempGoInGame", LoadSceneMode.Single);
     }
@@ -305,7 +305,7 @@ public static class Utile
     {
         foreach (Renderer r in obj.GetComponentsInChildren<Renderer>(true))
         {
-            foreach (Material m in r.sharedMaterials)
+            foreach (Material m in r.materials)
             {
                 if (m != null && m.shader != null) m.shader = Shader.Find(m.shader.name);
             }
@@ -330,7 +330,7 @@ public static class Utile
     /// <summary>
     /// 按数据列表在 parent 下复制 prefab，并用 setData 填充（已有子物体会被复用）
     /// </summary>
-    public static void AddChild<T, S>(Transform parent, GameObject prefab, List<T> list, Action<T, S> setData) where S : Component
+    public static void AddChild<T, S>(this Transform parent, GameObject prefab, List<T> list, Action<T, S> setData) where S : Component
     {
         prefab.SetActive(false);
         int index = 0;
@@ -356,7 +356,7 @@ public static class Utile
         }
     }
 
-    public static void AddChild(Transform parent, GameObject prefab, List<RewardData> list, Action<RewardData, NewRewardItem> setData)
+    public static void AddChild(this Transform parent, GameObject prefab, List<RewardData> list, Action<RewardData, NewRewardItem> setData)
     {
         AddChild<RewardData, NewRewardItem>(parent, prefab, list, setData);
     }
@@ -364,7 +364,7 @@ public static class Utile
     /// <summary>
     /// 网格版：不传 setData 时向每个格子发送 SetData(数据)
     /// </summary>
-    public static void AddGridChild<T, S>(GridLayoutGroup grid, GameObject prefab, List<T> list, Action<T, S> setData = null, bool append = false,
+    public static void AddGridChild<T, S>(this GridLayoutGroup grid, GameObject prefab, List<T> list, Action<T, S> setData = null, bool append = false,
         Action<S> onCreate = null, Action onFinish = null, bool hidePrefab = true) where S : Component
     {
         if (!append)
@@ -386,6 +386,11 @@ public static class Utile
         }
         if (hidePrefab) prefab.SetActive(false);
         if (onFinish != null) onFinish();
+    }
+
+    public static void AddGridChild(this GridLayoutGroup grid, GameObject prefab, List<RewardData> list, Action<RewardData, MailInfoSlot> setData)
+    {
+        AddGridChild<RewardData, MailInfoSlot>(grid, prefab, list, setData);
     }
     #endregion
 }

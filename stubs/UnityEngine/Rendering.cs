@@ -80,6 +80,7 @@ namespace UnityEngine
 		public Material[] materials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; } }
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public int lightmapIndex { get; set; } = -1;
+		public int sortingOrder { get; set; }
 		public Vector4 lightmapScaleOffset { get; set; }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}

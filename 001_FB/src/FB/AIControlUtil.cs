@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using LuaInterface;
 using UnityEngine;
+using FE;
 
 namespace FB
 {

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using FB;
+using FE;
 
 namespace FB
 {
