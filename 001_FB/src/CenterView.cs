@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -7,20 +8,32 @@ using UnityEngine.UI;
 public class CenterView : MonoBehaviour
 {
     public ScrollRect scrollRect;
-    int pageCount;
 
-    public void ReInit()
+    int PageCount
     {
-        pageCount = 0;
-        foreach (Transform t in scrollRect.content)
+        get
         {
-            if (t.gameObject.activeSelf) pageCount++;
+            int count = 0;
+            foreach (Transform t in scrollRect.content)
+            {
+                if (t.gameObject.activeSelf) count++;
+            }
+            return count;
         }
+    }
+
+    /// <summary>
+    /// 页面增减后等一帧布局完成再回到第一页
+    /// </summary>
+    public IEnumerator ReInit()
+    {
+        yield return Yielders.EndOfFrame;
+        GotoPage(0);
     }
 
     public void GotoPage(int index)
     {
-        ReInit();
-        scrollRect.normalizedPosition = new Vector2(pageCount > 1 ? Mathf.Clamp01((float)index / (pageCount - 1)) : 0f, scrollRect.verticalNormalizedPosition);
+        int count = PageCount;
+        scrollRect.normalizedPosition = new Vector2(count > 1 ? Mathf.Clamp01((float)index / (count - 1)) : 0f, scrollRect.verticalNormalizedPosition);
     }
 }

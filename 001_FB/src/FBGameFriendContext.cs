@@ -4,8 +4,8 @@ public class FBGameFriendContext : UIContext
     /// The friend panel prefab is loaded from its bundle and parented under FBGame_Main/BP.
     /// </summary>
     public FBGameFriendContext() :base(29,
-        bundleAssetPath: "assets/fblobby/res/prefab/functionpanel/gameloadpreui/GameFriend.prefab",
-        parentObjPath: new string[] { "FBGame_Main/BP" })
+        "assets/fblobby/res/prefab/functionpanel/gameloadpreui/GameFriend.prefab",
+        new string[] { "FBGame_Main/BP" })
     {
     }
 }

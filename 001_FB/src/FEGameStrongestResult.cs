@@ -26,20 +26,20 @@ public class FE_GameStrongestResultContext : UIContext
     /// has to be repeated in the other.
     /// </summary>
     public FE_GameStrongestResultContext():base(
-		constDepth:14,
-		prefabPath:"assets/fblobby/res/prefab/functionpanel/gameresult/gameStrongestResult.prefab",
-		bundleNames:new string[]{"FE_GameResult/WIN"},
-		lifeTime:0.5f
+		14,
+		"assets/fblobby/res/prefab/functionpanel/gameresult/gameStrongestResult.prefab",
+		new string[]{"FE_GameResult/WIN"},
+		0.5f
 		){}
     
     /// <summary>
     /// 本局结果，主队数据
     /// </summary>
     public FE_GameStrongestResultContext(GameResultHeroSlot.GameResultHeroSlotData _homeData, GameResultHeroSlot.GameResultHeroSlotData _enemyData):base(
-		constDepth:14,
-		prefabPath:"assets/fblobby/res/prefab/functionpanel/gameresult/gameStrongestResult.prefab",
-		bundleNames:new string[]{"FE_GameResult/WIN"},
-		lifeTime:0.5f
+		14,
+		"assets/fblobby/res/prefab/functionpanel/gameresult/gameStrongestResult.prefab",
+		new string[]{"FE_GameResult/WIN"},
+		0.5f
 		){}
 }
 

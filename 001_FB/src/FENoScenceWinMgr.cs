@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using LuaFramework;
 
 /// <summary>
 /// Static registry of screens keyed by LoadPath. LoadedList records every path whose load has

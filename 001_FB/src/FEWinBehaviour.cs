@@ -5,5 +5,6 @@ public enum FEWinBehaviour
 {
 	None,
 	Open,
-	Close
+	Close,
+	Hide
 }

@@ -25,6 +25,11 @@ public class SingletonMono<T> : MonoBehaviour where T : SingletonMono<T>
         }
     }
 
+    public static bool IsCreated()
+    {
+        return _instance != null;
+    }
+
     protected virtual void OnDispose()
     {
     }
