@@ -67,7 +67,7 @@ public class CHFuncSocket : CHSocket.CHSocket
     protected override void OnReceive(string text)
     {
         JsonData frame = JsonMapper.ToObject(text);
-        IDictionary<string, JsonData> keys = frame;
+        IDictionary<string, JsonData> keys = (IDictionary<string, JsonData>)frame;
         int tag = keys.ContainsKey("tag") ? (int)frame["tag"] : 0;
         string content = keys.ContainsKey("data") ? frame["data"].ToJson() : "[]";
         CallBack cb;

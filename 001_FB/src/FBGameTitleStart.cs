@@ -37,7 +37,7 @@ public class FBGameTitleStart : MonoBehaviour
 
     public string ChannelServer
     {
-        get { return "203.0.113.10:8080"; }
+        get { return PlayerPrefs.GetString("ChannelServer", "127.0.0.1:8080"); }
     }
 
     void Awake()

@@ -624,11 +624,11 @@ public class FBGame_Title : FEUIBehaviour
             int enableActivity = PublicGameData.isOpenActivityCode == 1 ? 0 : 1;
             string devId = PlayerPrefs.GetString("DevId");
             Debug.Log("获得DevId: " + devId);
-            HttpModule.instance.SdkLogin(UsersDataManager.sdkUID, PublicGameData.CurrentVersion, enableActivity, Time.timeSinceLevelLoad,devId, null, null, null, OnFailLogin);
+            HttpModule.instance.SdkLogin(UsersDataManager.sdkUID, PublicGameData.CurrentVersion, enableActivity, Time.timeSinceLevelLoad,devId, null, OnSuccessSDKLogin, null, OnFailLogin);
         }
         else
         {
-            HttpModule.instance.GameLogin(logGameAccount, logGamePwd, PublicGameData.CurrentVersion, null, null, null, OnFailLogin);
+            HttpModule.instance.GameLogin(logGameAccount, logGamePwd, PublicGameData.CurrentVersion, null, OnSuccessLogin, null, OnFailLogin);
         }
     }
     #endregion

@@ -10,7 +10,7 @@ using System;
 
 public class CLaunchPatchWnd : MonoBehaviour
 {
-    public static string PUBLIC_NEW_VERSION_URL_TEMPLATE = "http://203.0.113.10:8080/get_channel_package_url?channel={0}";
+    public static string PUBLIC_NEW_VERSION_URL_TEMPLATE = "http://" + PlayerPrefs.GetString("ChannelServer", "127.0.0.1:8080") + "/get_channel_package_url?channel={0}";
     public static string BACKUP_PUBLIC_NEW_VERSION_URL_TEMPLATE = "http://update-backup.example:8888/get_channel_package_url?channel={0}";
 
     [SerializeField]
