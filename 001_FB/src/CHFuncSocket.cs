@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
@@ -67,11 +68,11 @@ public class CHFuncSocket : CHSocket.CHSocket
     protected override void OnReceive(string text)
     {
         JsonData frame = JsonMapper.ToObject(text);
-        IDictionary<string, JsonData> keys = (IDictionary<string, JsonData>)frame;
-        int tag = keys.ContainsKey("tag") ? (int)frame["tag"] : 0;
-        string content = keys.ContainsKey("data") ? frame["data"].ToJson() : "[]";
+        IDictionary keys = frame;
+        int tag = keys.Contains("tag") ? (int)frame["tag"] : 0;
+        string content = keys.Contains("data") ? frame["data"].ToJson() : "[]";
         CallBack cb;
-        int id = keys.ContainsKey("id") ? (int)frame["id"] : 0;
+        int id = keys.Contains("id") ? (int)frame["id"] : 0;
         if (id != 0 && m_Requests.TryGetValue(id, out cb))
         {
             m_Requests.Remove(id);

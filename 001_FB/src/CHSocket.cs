@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Text;
@@ -31,7 +32,7 @@ namespace CHSocket
                 try
                 {
                     JsonData data = JsonMapper.ToObject(content);
-                    if (data.IsArray && data.Count > 0 && data[0].IsObject && ((IDictionary<string, JsonData>)data[0]).ContainsKey("error"))
+                    if (data.IsArray && data.Count > 0 && data[0].IsObject && ((IDictionary)data[0]).Contains("error"))
                         error = data[0]["error"].ToString();
                 }
                 catch (Exception) { }

@@ -6,10 +6,8 @@ using LitJson;
 using UnityEngine;
 using Xunit;
 
-// Tests share the stand-in's one frame loop and the game's statics, so they run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 // The lobby's requests and pushes against servers the tests run on 127.0.0.1.
+[Collection("Unity")]
 public class FrontNetTests
 {
     public class Receiver : MonoBehaviour
@@ -81,8 +79,8 @@ public class FrontNetTests
         ctx.Response.OutputStream.Write(reply, 0, reply.Length);
         ctx.Response.Close();
         http.Stop();
-        RunUntil(() => receiver.text != null);
-        Assert.Contains("9101", receiver.text);
+        RunUntil(() => !string.IsNullOrEmpty(receiver.text));
+        Assert.True(receiver.text.Contains("9101"), receiver.text);
 
         NetworkStream server = ConnectFuncSocket();
         string ok = null, failed = null;
