@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
+using LuaFramework;
 
 /// <summary>
 /// 全局公共数据：渠道服、游戏服列表与当前服、登录后得到的端口、会话状态
@@ -52,6 +53,63 @@ public static partial class PublicGameData
     public static bool isLuaState;
     public static string FLAG_LOAD_FAILE = string.Empty;
     public static int teamId;
+
+    /// <summary>模型ID大于此值的是皮肤</summary>
+    public static int PLAYER_NUM = 200;
+    /// <summary>离线超过此秒数算不在线</summary>
+    public static long UserOffLineSeconds = 300;
+    public static long onlineSeconde = 300;
+    public static float FootShadowPos = 0.01f;
+
+    public static FBUserState fbUserState;
+    public static TimerInfo NowDtInfo = new TimerInfo("NowDt", null);
+
+    // 比赛模式
+    public static bool IsStrongestMode;
+    public static bool is3v3RankMode;
+    public static bool IsRankTeamMatch;
+    public static int RegularEnemyId;
+    public static float trainMatchTime;
+    public static DateTime matchRemainTime;
+    public static int random_chraracterModule;
+    public static int SkillCharacterID;
+    public static int firstGameRewardNum;
+
+    public static int isTransfer;
+    public class GuideRobot { public string name; }
+    /// <summary>新手引导比赛中的机器人（0、1为己方，2起为对手）</summary>
+    public static List<GuideRobot> guide_robots = new List<GuideRobot>();
+    public static List<GoodsData> goodsData = new List<GoodsData>();
+    public static bool canClickPayButton = true;
+    public static bool onPaySuccessStatus;
+    public static string payOrderSerialInfo = string.Empty;
+    public static bool isGetOffLineNum;
+
+    static float Aspect { get { return (float)Math.Max(Screen.width, Screen.height) / Math.Max(1, Math.Min(Screen.width, Screen.height)); } }
+    /// <summary>4:3屏（iPad）</summary>
+    public static bool IfPad { get { return Aspect < 1.4f; } }
+    /// <summary>16:10屏</summary>
+    public static bool IfHWPad { get { return Mathf.Abs(Aspect - 1.6f) < 0.02f; } }
+    /// <summary>5:3屏</summary>
+    public static bool IfHWPad2 { get { return Mathf.Abs(Aspect - 5f / 3f) < 0.02f; } }
+
+    /// <summary>随机球场（3、5、6号场）</summary>
+    public static int GetRandGameStage()
+    {
+        int[] stages = { 3, 5, 6 };
+        return stages[UnityEngine.Random.Range(0, stages.Length)];
+    }
+
+    /// <summary>注销或重新登录时清掉上一次会话的数据</summary>
+    public static void Clear()
+    {
+        teamId = 0;
+        isLoginSuccess = false;
+        goodsData.Clear();
+        ClearLobby();
+    }
+
+    static partial void ClearLobby();
 
     /// <summary>GET http://ChannelServer + path?k1=v1&amp;k2=v2，成功时把回复文本交给callBack</summary>
     public static IEnumerator GetFromChannelServer(string path, Action<string> callBack, string[] keyValues)
