@@ -26,8 +26,6 @@ namespace UnityEngine
 		// No image codec: the texture keeps the file it was loaded from and gives it back.
 		public bool LoadImage(byte[] data) { m_Encoded = data; return data != null && data.Length > 0; }
 		public byte[] EncodeToJPG() { return m_Encoded ?? new byte[0]; }
-		public void ReadPixels(Rect source, int destX, int destY) { }
-		public void Apply() { }
 	}
 
 	public class RenderTexture : Texture

@@ -82,7 +82,6 @@ namespace UnityEngine
 		public int sortingOrder { get; set; }
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public int lightmapIndex { get; set; } = -1;
-		public int sortingOrder { get; set; }
 		public Vector4 lightmapScaleOffset { get; set; }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
