@@ -28,20 +28,17 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 		public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isFocused { get { return true; } }
 		public static string version { get; set; } = "1.0.0";
 		public static string identifier { get; set; } = "com.game.client";
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static int targetFrameRate { get; set; } = -1;
 
 		public static event LogCallback logMessageReceived;
-		public static event LogCallback logMessageReceivedThreaded;
 		public static event Action quitting;
 
 		internal static void RaiseLog(string condition, string stackTrace, LogType type)
 		{
-			LogCallback l = logMessageReceived, t = logMessageReceivedThreaded;
-			if (t != null) t(condition, stackTrace, type);
+			LogCallback l = logMessageReceived;
 			if (l != null) l(condition, stackTrace, type);
 		}
 
@@ -56,6 +53,5 @@ namespace UnityEngine
 		public static void Quit(int exitCode) { Quit(); }
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
 		public static bool CanStreamedLevelBeLoaded(string levelName) { return SceneManagement.SceneManager.CanLoad(levelName); }
-		public static bool CanStreamedLevelBeLoaded(int levelIndex) { return levelIndex >= 0 && levelIndex < SceneManagement.SceneManager.sceneCountInBuildSettings; }
 	}
 }

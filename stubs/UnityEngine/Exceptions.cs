@@ -15,9 +15,4 @@ namespace UnityEngine
 		public UnassignedReferenceException(string message) : base(message) { }
 		public UnassignedReferenceException(string message, Exception innerException) : base(message, innerException) { }
 	}
-	public class MissingReferenceException : SystemException
-	{
-		public MissingReferenceException() { }
-		public MissingReferenceException(string message) : base(message) { }
-	}
 }

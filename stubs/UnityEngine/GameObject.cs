@@ -205,8 +205,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindGameObjectWithTag(string tag) { GameObject[] all = FindGameObjectsWithTag(tag); return all.Length > 0 ? all[0] : null; }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return s_Scene.FindAll(go => go.activeInHierarchy && go.m_Tag == tag).ToArray(); }
 
 		public static GameObject CreatePrimitive(PrimitiveType type)
 		{

@@ -13,7 +13,6 @@ namespace UnityEngine.SceneManagement
 
 		public string name { get { return SceneManager.s_Names.Count > m_Handle && m_Handle > 0 ? SceneManager.s_Names[m_Handle] : ""; } }
 		public bool isLoaded { get { return SceneManager.s_Loaded.Contains(m_Handle); } }
-		public int buildIndex { get { return SceneManager.BuildIndex(name); } }
 		public string path { get { return "Assets/Scenes/" + name + ".unity"; } }
 		public bool IsValid() { return m_Handle > 0; }
 		public int handle { get { return m_Handle; } }
@@ -37,10 +36,6 @@ namespace UnityEngine.SceneManagement
 		// The scene that objects made now belong to (the one being built, else the active one).
 		internal static int s_Current;
 
-		public static event Action<Scene, LoadSceneMode> sceneLoaded;
-		public static event Action<Scene> sceneUnloaded;
-		public static event Action<Scene, Scene> activeSceneChanged;
-
 		// Registers the builder of a scene: it makes the scene's objects when the scene loads. The order of registration gives the build index.
 		public static void RegisterBuilder(string name, Action build)
 		{
@@ -51,7 +46,6 @@ namespace UnityEngine.SceneManagement
 		internal static bool CanLoad(string name) { return BuildIndex(name) >= 0; }
 		static string NameOf(int buildIndex) { return buildIndex >= 0 && buildIndex < s_Builders.Count ? s_Builders[buildIndex].Key : null; }
 
-		public static int sceneCountInBuildSettings { get { return s_Builders.Count; } }
 		public static Scene GetActiveScene() { return new Scene { m_Handle = s_Active }; }
 		public static Scene GetSceneByName(string name)
 		{
@@ -93,17 +87,14 @@ namespace UnityEngine.SceneManagement
 			s_Loaded.Add(handle);
 			int before = s_Current;
 			s_Current = handle;
-			Scene scene = new Scene { m_Handle = handle };
 			try { s_Builders[BuildIndex(name)].Value(); }
 			catch (Exception e) { Debug.LogException(e); }
 			if (mode == LoadSceneMode.Single) { s_Active = handle; Time.LevelLoaded(); } else s_Current = before;
-			if (sceneLoaded != null) sceneLoaded(scene, mode);
 		}
 
 		static void Unloaded(int handle)
 		{
 			s_Loaded.Remove(handle);
-			if (sceneUnloaded != null) sceneUnloaded(new Scene { m_Handle = handle });
 		}
 
 		public static bool UnloadScene(string sceneName) { return UnloadScene(GetSceneByName(sceneName)); }
