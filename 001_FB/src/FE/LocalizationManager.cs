@@ -10,13 +10,13 @@ namespace FE
             switch (LocalUserData.language)
             {
                 case LocalUserData.Language.korean:
-                    LuaFramework.ResourceManager.Instance.language = Language.KOR;
+                    ResourceManager.Instance.language = Language.KOR;
                     break;
                 case LocalUserData.Language.english:
-                    LuaFramework.ResourceManager.Instance.language = Language.ENG;
+                    ResourceManager.Instance.language = Language.ENG;
                     break;
                 default:
-                    LuaFramework.ResourceManager.Instance.language = Language.CHN;
+                    ResourceManager.Instance.language = Language.CHN;
                     break;
             }
         }
