@@ -89,7 +89,7 @@ public class FEPOPWindowUI :MonoBehaviour {
 		             I2.Loc.LocalizationManager.GetTranslation("fe_popWindow_CancelBtn",true,0,true,false,null,null),titleName);
     }
 
-    public void ShowOkCancel(string msg, GameObject eventReceiver, string okMethodName, string cancelMethodName, Action _okCall = null, Action _cancelCall = null)
+    public void ShowOkCancel(string msg, GameObject eventReceiver, string okMethodName, string cancelMethodName = null, Action _okCall = null, Action _cancelCall = null)
     {
 		 ShowOkCancel(msg,eventReceiver,okMethodName,cancelMethodName,_okCall,_cancelCall,I2.Loc.LocalizationManager.GetTranslation("fe_popWindow_OKBtn",true,0,true,false,null,null),
 		                           I2.Loc.LocalizationManager.GetTranslation("fe_popWindow_CancelBtn",true,0,true,false,null,null),

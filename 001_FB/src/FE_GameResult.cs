@@ -545,7 +545,7 @@ public class FE_GameResult : FEUIBehaviour {
                 return FE_GameReplayMode.Mul_2V2;
             case FBLobby2Game.GameMode.MULTI_3ON3_AI0:
             case FBLobby2Game.GameMode.MULTI_3ON3_AI2:
-                return PublicMatchData.Match_Index_Rank == 0 ? FE_GameReplayMode.Mul_3V3_Normal : FE_GameReplayMode.Mul_3V3_Rank;
+                return PublicMatchData.Match_Index_Rank == 0 ? FE_GameReplayMode.Mul_3V3 : FE_GameReplayMode.Mul_3V3_Rank;
             case FBLobby2Game.GameMode.MULTI_3ON3_AI4:
                 return FE_GameReplayMode.Mul_3V3_AI;
         }

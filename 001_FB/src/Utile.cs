@@ -230,6 +230,29 @@ public static class Utile
         if (obj != null && obj.activeSelf) obj.SetActive(false);
     }
 
+    public static void SetActiveTrue(Component c)
+    {
+        if (c != null) SetActiveTrue(c.gameObject);
+    }
+
+    public static void SetActiveFalse(Component c)
+    {
+        if (c != null) SetActiveFalse(c.gameObject);
+    }
+
+    /// <summary>
+    /// 清除按钮的所有点击回调
+    /// </summary>
+    public static void ClearBtnAllListen(this Button btn)
+    {
+        btn.onClick.RemoveAllListeners();
+    }
+
+    public static void AddBtnFun(this Button btn, UnityEngine.Events.UnityAction fun)
+    {
+        btn.onClick.AddListener(fun);
+    }
+
     public static void ShowReward(List<RewardData> rewards, string title, Action callback, GetRewardType type = GetRewardType.Activity, StoryPartState state = StoryPartState.None)
     {
         FEPOPWINMgr.ShowPOPWin(new PopRewardsWindowWContext(title, rewards, type, state), callback);
