@@ -738,7 +738,7 @@ public class FEGameResultDataLoader
     {
         // Starting at -1 means any grade of 0 or more wins the first comparison. An empty list
         // makes _heroList[0] throw.
-        float score = -1;
+        double score = -1;
         int index = 0;
         for (int i = 0; i < _heroList.Count; i++)
         {

@@ -14,7 +14,7 @@ public class FEShopCharacterBuyPOPWinContext : WUIContext
     /// Each constructor fills only its own fields. The rest stay null, false or 0, so the window
     /// must check which source (item, skin_backpack_item or luaTable) is set.
     /// </summary>
-    public FEShopCharacterBuyPOPWinContext(int _type, ShopBaseInfo _item, CHSocket.CallBackData _SellSuccess, CHSocket.CallAfterFun _SuccessAfter) : base("assets/fblobby/res/prefab/popwin/popwini/ShopCharacterBuyWin.prefab", new string[] { "FBGame_Main/POP" })
+    public FEShopCharacterBuyPOPWinContext(int _type, ShopBaseInfo _item, CHSocket.CallBackData _SellSuccess, CHSocket.CallAfterFun _SuccessAfter = null) : base("assets/fblobby/res/prefab/popwin/popwini/ShopCharacterBuyWin.prefab", new string[] { "FBGame_Main/POP" })
     {
         this.type = _type;
         this.item = _item;

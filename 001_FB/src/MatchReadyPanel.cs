@@ -96,7 +96,7 @@ public class MatchReadyPanel : FEWINUIBehaviour
         // on it.
         if (GlobalConfigureManager.OPEN_VIBRATION)
         {
-            NativeUtility.instance.Vibrate((float)2);
+            NativeUtility.instance.Vibrate(2);
         }
         UnityEngine.SceneManagement.Scene currentScene = UnityEngine.SceneManagement.SceneManager.GetActiveScene();
 

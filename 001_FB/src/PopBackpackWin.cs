@@ -35,7 +35,7 @@ class PopBackpackWinWContext : WUIContext
         Cancel = _Cancel;
     }
 
-    public PopBackpackWinWContext(PopBackpackWin.PopBackpackWinType _type, string _msg, string _title,Action _Close) :
+    public PopBackpackWinWContext(PopBackpackWin.PopBackpackWinType _type, string _msg, string _title,Action _Close = null) :
         base("assets/fblobby/res/prefab/popwin/popwini/BackPopWin.prefab",new string[]{"FBGame_Main/POP"})
     {
         type = _type;

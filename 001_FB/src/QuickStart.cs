@@ -1184,7 +1184,7 @@ public class QuickStart : MonoBehaviour
 
         // A story match restores its own scene id; every other mode resets it to 0 for the next
         // lookup.
-        if (CommonData.storyGameMode != StoryGameMode.GAME_MODE_NODE)
+        if (CommonData.storyGameMode != FBLobby2Game.StoryGameMode.GAME_MODE_NODE)
         {
             CommonData.scenceID = CommonData.storyScenceID;
         }

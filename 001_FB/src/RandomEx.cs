@@ -64,7 +64,7 @@ public static class RandomEx {
 	/// </summary>
 	public static Vector3 Direction(){
 		float yaw = UnityEngine.Random.Range(0f, 360f);
-		return VectorEx.FromYaw( yaw );
+		return FB.VectorEx.FromYaw( yaw );
 	}
 
 	/// <summary>

@@ -42,7 +42,7 @@ public class AIControl : MonoBehaviour
             // The learned controller is used only in normal story mode for single-player modes. It
             // is also used in MULTI_3ON3_AI0 when this character's AI hardness is above zero;
             // every other case gets a behaviour-tree agent.
-            if (CommonData.storyGameMode == StoryGameMode.NORMAL &&
+            if (CommonData.storyGameMode == FBLobby2Game.StoryGameMode.NORMAL &&
                 (FBLobby2Game.Instance.gameMode == FBLobby2Game.GameMode.SINGLE_NORMAL || FBLobby2Game.Instance.gameMode == FBLobby2Game.GameMode.SINGLE_3ON3 ||
                 (FBLobby2Game.Instance.gameMode == FBLobby2Game.GameMode.MULTI_3ON3_AI0 && DeepLearningAIController.GetMultiplePlayerAIHardness(character) > 0)))
             {
