@@ -206,6 +206,12 @@ namespace FB {
 			[ProtoEnum(Name="ReinforcedPass", Value=709)] ReinforcedPass = 709,
 			[ProtoEnum(Name="KillerPass", Value=710)] KillerPass = 710,
 			[ProtoEnum(Name="FeverPass", Value=711)] FeverPass = 711,
+			[ProtoEnum(Name="Player", Value=712)] Player = 712,
+			[ProtoEnum(Name="BounceAlleyoopDunk", Value=713)] BounceAlleyoopDunk = 713,
+			[ProtoEnum(Name="BounceAlleyoopDunkfast", Value=714)] BounceAlleyoopDunkfast = 714,
+			[ProtoEnum(Name="FlyAlleyoopDunk", Value=715)] FlyAlleyoopDunk = 715,
+			[ProtoEnum(Name="FeverRimshot", Value=716)] FeverRimshot = 716,
+			[ProtoEnum(Name="FeverSideHackRebounce", Value=717)] FeverSideHackRebounce = 717,
 		}
 
 		public virtual void OnReceivedPendingBehaviourPacket(PendingActionPacket packet)
@@ -472,6 +478,18 @@ namespace FB {
 		protected Transform rim {
 			get {
 				return Stage.Instance.rim;
+			}
+		}
+
+		protected Stage stage {
+			get {
+				return Stage.Instance;
+			}
+		}
+
+		protected CharacterManager charManager {
+			get {
+				return CharacterManager.Instance;
 			}
 		}
 
@@ -1695,7 +1713,7 @@ namespace FB {
 			public Vector3 ballOutPosition;
 			public float cancelTime;
 
-			public ShootRequest ( BallBehaviour.Type type, float ballOutTime, bool isThreePoint, Vector3 ballOutPosition, float cancelTime ) {
+			public ShootRequest ( BallBehaviour.Type type, float ballOutTime, bool isThreePoint, Vector3 ballOutPosition, float cancelTime = 0f ) {
 				this.type = type;
 				this.ballOutTime = ballOutTime;
 				this.isThreePoint = isThreePoint;
