@@ -380,11 +380,6 @@ namespace Holoville.HOTween
 		public static int Play(string p_id) { return Each(t => t.id == p_id, t => t.Play()); }
 		public static int Pause(string p_id) { return Each(t => t.id == p_id, t => t.Pause()); }
 		public static int Complete(string p_id) { return Each(t => t.id == p_id, t => t.Complete()); }
-		public static List<IHOTweenComponent> GetTweensById(string p_id, bool p_includeNestedTweens)
-		{
-			return s_Tweens.FindAll(t => !t.killed && t.id == p_id).ConvertAll(t => (IHOTweenComponent)t);
-		}
-
 		public static int Kill() { return Each(t => true, t => t.Kill()); }
 		public static List<Tweener> GetTweensById(string p_id, bool p_includeNestedTweens) { List<Tweener> l = new List<Tweener>(); Each(t => t.id == p_id, l.Add); return l; }
 		public static int Kill(string p_id) { return Each(t => t.id == p_id, t => t.Kill()); }
