@@ -291,32 +291,25 @@ public static class CommonFunc
     {
         HOTween.Restart(id);
         if (onComplete == null && onStepComplete == null && onAllComplete == null) return;
-        float duration = 0f;
-        foreach (Tweener t in HOTween.GetTweensById(id, false))
-        {
-            duration = Mathf.Max(duration, t.duration);
-        }
+        List<IHOTweenComponent> tweens = HOTween.GetTweensById(id, false);
+        int left = tweens.Count;
         TweenDelegate.TweenCallback done = () =>
         {
-            if (owner != null && !owner) return;
+            if (--left > 0 || (owner != null && !owner)) return;
             if (onComplete != null) onComplete();
             if (onStepComplete != null) onStepComplete();
             if (onAllComplete != null) onAllComplete();
         };
-        if (duration <= 0f)
+        if (left == 0)
         {
+            left = 1;
             done();
             return;
         }
-        HOTween.To(new TweenTimer(), duration, new TweenParms().Prop("time", duration).OnComplete(done));
-    }
-
-    /// <summary>
-    /// HOTween.To 的计时对象
-    /// </summary>
-    class TweenTimer
-    {
-        public float time { get; set; }
+        foreach (IHOTweenComponent t in tweens)
+        {
+            ((ABSTweenComponent)t).ApplyCallback(CallbackType.OnComplete, done);
+        }
     }
 
     /// <summary>

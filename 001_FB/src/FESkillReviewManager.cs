@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using FB;
-using FE;
 
 /// <summary>
 /// Skill preview controller. Data arrives through SetData, and the move then replays in a loop run

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Holoville.HOTween;
 using LuaFramework;
 using I2.Loc;
-using ResourceManager = LuaFramework.ResourceManager;
 
 /// <summary>
 /// Persistent singleton that drives scene switches. After an async switch it destroys itself, and

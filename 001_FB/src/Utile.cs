@@ -170,7 +170,7 @@ public static class Utile
         UsersDataManager.instance.ClearFriendRecentlyMsg();
         FEPOPWINMgr.Clear();
         CharacterView.ClearAll();
-        LuaFramework.ObjectPool.Instance.DestroyAll();
+        ObjectPool.Instance.DestroyAll();
 
         UISceneMgr.instance.LoadSceneWithBundlePath("assets/fblobby/scene/gameTempGoInGame", "gameTempGoInGame", LoadSceneMode.Single);
     }

@@ -386,7 +386,6 @@ namespace Holoville.HOTween
 		}
 
 		public static int Kill() { return Each(t => true, t => t.Kill()); }
-		public static List<Tweener> GetTweensById(string p_id, bool p_includeNestedTweens) { List<Tweener> l = new List<Tweener>(); Each(t => t.id == p_id, l.Add); return l; }
 		public static int Kill(string p_id) { return Each(t => t.id == p_id, t => t.Kill()); }
 		public static int Kill(object p_target) { return Each(t => t.target == p_target, t => t.Kill()); }
 	}

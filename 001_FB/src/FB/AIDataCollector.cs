@@ -9,7 +9,6 @@ using System.Threading;
 using System.IO.Compression;
 using ICSharpCode.SharpZipLib.GZip;
 using Debug = UnityEngine.Debug;
-using FE;
 
 namespace FB
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using UnityEngine;
 using System;
 using LuaInterface;
-using FE;
 
 // 处理自由球（无人控球）状态
 namespace FB.RLActionHandler {
