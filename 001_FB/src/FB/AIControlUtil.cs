@@ -256,7 +256,7 @@ namespace FB
 				{
 					return false;
 				}
-				AnimationEvent animationEvent = ballAnimation.FindEventLast("RimCollision");
+				BallAnimation.Event animationEvent = ballAnimation.FindEventLast("RimCollision");
 				if (animationEvent == null)
 				{
 					return false;
@@ -266,7 +266,7 @@ namespace FB
 				{
 					return false;
 				}
-				AnimationEvent animationEvent2 = ballAnimation.FindEvent("GroundCollision");
+				BallAnimation.Event animationEvent2 = ballAnimation.FindEvent("GroundCollision");
 				float groundTime = ball.state.time + animationEvent2.time;
 				if (GameTime.local > groundTime - 0.8f)
 				{

@@ -1211,15 +1211,15 @@ switch (evt)
 
                     if (state.threePoint)//3점짜리일 경우
                     {
-                        GameManager.Instance.ui.plays.playHelper.Show(state.charID, UIPlayHelper.Category.Shoot, 101u);
+                        GameManager.Instance.ui.plays.playHelper.Show(state.charID, UIPlayHelper.Category.Shoot, 101);
                     }
                     else if (!state.marked)//2점짜리인 경우인데 mark플래그가 false인 경우
                     {
-                        GameManager.Instance.ui.plays.playHelper.Show(state.charID, UIPlayHelper.Category.Shoot, 300u);
+                        GameManager.Instance.ui.plays.playHelper.Show(state.charID, UIPlayHelper.Category.Shoot, 300);
                     }
                     else
                     {
-                        GameManager.Instance.ui.plays.playHelper.Show(state.charID, UIPlayHelper.Category.Shoot, 301u);
+                        GameManager.Instance.ui.plays.playHelper.Show(state.charID, UIPlayHelper.Category.Shoot, 301);
                     }
                     break;
                 case "Alleyoop":

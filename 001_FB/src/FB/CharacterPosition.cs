@@ -55,6 +55,12 @@ namespace FB
             transform.rotation = Quaternion.Euler(0.0f, yaw, 0.0f);
         }
 
+        /// <summary>Heads for the state's target at once, dropping the speed it had.</summary>
+        public void SetTarget()
+        {
+            velocity = Vector3.zero;
+        }
+
         public void OnCharacterStateChanged(CharacterState state)
         {
             if (state.velocity != null)
@@ -131,7 +137,7 @@ namespace FB
             realVelocity = (position - lastPosition) / dt;
             lastPosition = position;
 
-            float yaw = Mathf.MoveTowardsAngle(fCuryaw, state.yaw, YAW_SPEED * dt);
+            float yaw = fCuryaw + Mathf.Clamp(Mathf.DeltaAngle(fCuryaw, state.yaw), -YAW_SPEED * dt, YAW_SPEED * dt);
             yawVelocity = Mathf.DeltaAngle(fCuryaw, yaw) / dt;
             fCuryaw = yaw;
             transform.rotation = Quaternion.Euler(0.0f, fCuryaw, 0.0f);

@@ -21,7 +21,8 @@ namespace FB
             lastTime = Time.time;
             GameObject ghost = Instantiate<GameObject>(gameObject);
             Destroy(ghost.GetComponent<MotionGhost>());
-            ghost.transform.SetPositionAndRotation(transform.position, transform.rotation);
+            ghost.transform.position = transform.position;
+            ghost.transform.rotation = transform.rotation;
             Destroy(ghost, lifetime);
         }
     }

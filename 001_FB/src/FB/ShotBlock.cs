@@ -250,7 +250,7 @@ namespace FB
 
         public override bool Initialize()
         {
-            LuaFunction luaFunction = this.m_Hook_Initialize;
+            LuaFunction luaFunction = m_Hook_Initialize;
             bool result;
             if (luaFunction != null)
             {
@@ -261,7 +261,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_Initialize = this.m_Fix_Initialize;
+                LuaFunction fix_Initialize = m_Fix_Initialize;
                 if (fix_Initialize != null)
                 {
                     fix_Initialize.Call(new object[]
@@ -327,7 +327,7 @@ namespace FB
         /// </summary>
         protected virtual void SelectAnimation(Vector3 ballOutPosition, float radius, float yaw, float distance)
         {
-            LuaFunction luaFunction = this.m_Hook_SelectAnimation;
+            LuaFunction luaFunction = m_Hook_SelectAnimation;
             if (luaFunction != null)
             {
                 luaFunction.Call(new object[]
@@ -341,7 +341,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_SelectAnimation = this.m_Fix_SelectAnimation;
+                LuaFunction fix_SelectAnimation = m_Fix_SelectAnimation;
                 if (fix_SelectAnimation != null)
                 {
                     fix_SelectAnimation.Call(new object[]
@@ -451,7 +451,7 @@ namespace FB
         /// </summary>
         public override bool CanBehaviour()
         {
-            LuaFunction luaFunction = this.m_Hook_CanBehaviour;
+            LuaFunction luaFunction = m_Hook_CanBehaviour;
             bool result;
             if (luaFunction != null)
             {
@@ -462,7 +462,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_CanBehaviour = this.m_Fix_CanBehaviour;
+                LuaFunction fix_CanBehaviour = m_Fix_CanBehaviour;
                 if (fix_CanBehaviour != null)
                 {
                     fix_CanBehaviour.Call(new object[]
@@ -478,7 +478,7 @@ namespace FB
 
         public override void ProcessMultiBehaviour()
         {
-            LuaFunction luaFunction = this.m_Hook_ProcessMultiBehaviour;
+            LuaFunction luaFunction = m_Hook_ProcessMultiBehaviour;
             if (luaFunction != null)
             {
                 luaFunction.Call(new object[]
@@ -488,7 +488,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_ProcessMultiBehaviour = this.m_Fix_ProcessMultiBehaviour;
+                LuaFunction fix_ProcessMultiBehaviour = m_Fix_ProcessMultiBehaviour;
                 if (fix_ProcessMultiBehaviour != null)
                 {
                     fix_ProcessMultiBehaviour.Call(new object[]
@@ -502,7 +502,7 @@ namespace FB
 
         public override void ProcessSingleBehaviour()
         {
-            LuaFunction luaFunction = this.m_Hook_ProcessSingleBehaviour;
+            LuaFunction luaFunction = m_Hook_ProcessSingleBehaviour;
             if (luaFunction != null)
             {
                 luaFunction.Call(new object[]
@@ -512,7 +512,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_ProcessSingleBehaviour = this.m_Fix_ProcessSingleBehaviour;
+                LuaFunction fix_ProcessSingleBehaviour = m_Fix_ProcessSingleBehaviour;
                 if (fix_ProcessSingleBehaviour != null)
                 {
                     fix_ProcessSingleBehaviour.Call(new object[]
@@ -531,7 +531,7 @@ namespace FB
         /// </summary>
         private bool CanFeverRestored()
         {
-            LuaFunction luaFunction = this.m_Hook_CanFeverRestored;
+            LuaFunction luaFunction = m_Hook_CanFeverRestored;
             bool result;
             if (luaFunction != null)
             {
@@ -542,7 +542,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_CanFeverRestored = this.m_Fix_CanFeverRestored;
+                LuaFunction fix_CanFeverRestored = m_Fix_CanFeverRestored;
                 if (fix_CanFeverRestored != null)
                 {
                     fix_CanFeverRestored.Call(new object[]
@@ -576,7 +576,7 @@ namespace FB
         /// </summary>
         protected virtual void TranslateBlock()
         {
-            LuaFunction luaFunction = this.m_Hook_TranslateBlock;
+            LuaFunction luaFunction = m_Hook_TranslateBlock;
             if (luaFunction != null)
             {
                 luaFunction.Call(new object[]
@@ -586,7 +586,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_TranslateBlock = this.m_Fix_TranslateBlock;
+                LuaFunction fix_TranslateBlock = m_Fix_TranslateBlock;
                 if (fix_TranslateBlock != null)
                 {
                     fix_TranslateBlock.Call(new object[]
@@ -704,7 +704,7 @@ namespace FB
         /// </summary>
         protected float CalcShootTime()
         {
-            LuaFunction luaFunction = this.m_Hook_CalcShootTime;
+            LuaFunction luaFunction = m_Hook_CalcShootTime;
             float result;
             if (luaFunction != null)
             {
@@ -715,7 +715,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_CalcShootTime = this.m_Fix_CalcShootTime;
+                LuaFunction fix_CalcShootTime = m_Fix_CalcShootTime;
                 if (fix_CalcShootTime != null)
                 {
                     fix_CalcShootTime.Call(new object[]
@@ -790,7 +790,7 @@ namespace FB
         /// </summary>
         protected void JustJump()
         {
-            LuaFunction luaFunction = this.m_Hook_JustJump;
+            LuaFunction luaFunction = m_Hook_JustJump;
             if (luaFunction != null)
             {
                 luaFunction.Call(new object[]
@@ -800,7 +800,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_JustJump = this.m_Fix_JustJump;
+                LuaFunction fix_JustJump = m_Fix_JustJump;
                 if (fix_JustJump != null)
                 {
                     fix_JustJump.Call(new object[]
@@ -846,7 +846,7 @@ namespace FB
 
         public bool CanShotBlock()
         {
-            LuaFunction luaFunction = this.m_Hook_CanShotBlock;
+            LuaFunction luaFunction = m_Hook_CanShotBlock;
             bool result;
             if (luaFunction != null)
             {
@@ -857,7 +857,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_CanShotBlock = this.m_Fix_CanShotBlock;
+                LuaFunction fix_CanShotBlock = m_Fix_CanShotBlock;
                 if (fix_CanShotBlock != null)
                 {
                     fix_CanShotBlock.Call(new object[]
@@ -893,7 +893,7 @@ namespace FB
 
         public bool CanDunkBlock()
         {
-            LuaFunction luaFunction = this.m_Hook_CanDunkBlock;
+            LuaFunction luaFunction = m_Hook_CanDunkBlock;
             bool result;
             if (luaFunction != null)
             {
@@ -904,7 +904,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_CanDunkBlock = this.m_Fix_CanDunkBlock;
+                LuaFunction fix_CanDunkBlock = m_Fix_CanDunkBlock;
                 if (fix_CanDunkBlock != null)
                 {
                     fix_CanDunkBlock.Call(new object[]
@@ -1224,7 +1224,7 @@ namespace FB
         /// </summary>
         public override Vec3 GetRootAnimScale()
         {
-            LuaFunction luaFunction = this.m_Hook_GetRootAnimScale;
+            LuaFunction luaFunction = m_Hook_GetRootAnimScale;
             Vec3 result;
             if (luaFunction != null)
             {
@@ -1235,7 +1235,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_GetRootAnimScale = this.m_Fix_GetRootAnimScale;
+                LuaFunction fix_GetRootAnimScale = m_Fix_GetRootAnimScale;
                 if (fix_GetRootAnimScale != null)
                 {
                     fix_GetRootAnimScale.Call(new object[]
@@ -1297,7 +1297,7 @@ namespace FB
         /// </summary>
         protected virtual IEnumerator SendBlockedBallReq(float ballInTime, Vector3 hand, Vector3 velocity)
         {
-            LuaFunction luaFunction = this.m_Hook_SendBlockedBallReq;
+            LuaFunction luaFunction = m_Hook_SendBlockedBallReq;
             if (luaFunction != null)
             {
                 luaFunction.Call(new object[]
@@ -1309,7 +1309,7 @@ namespace FB
 				});
                 yield break;
             }
-            LuaFunction fix_SendBlockedBallReq = this.m_Fix_SendBlockedBallReq;
+            LuaFunction fix_SendBlockedBallReq = m_Fix_SendBlockedBallReq;
             if (fix_SendBlockedBallReq != null)
             {
                 fix_SendBlockedBallReq.Call(new object[]
@@ -1338,7 +1338,7 @@ namespace FB
 
         private void OnDisable()
         {
-            LuaFunction luaFunction = this.m_Hook_OnDisable;
+            LuaFunction luaFunction = m_Hook_OnDisable;
             if (luaFunction != null)
             {
                 luaFunction.Call(new object[]
@@ -1348,7 +1348,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_OnDisable = this.m_Fix_OnDisable;
+                LuaFunction fix_OnDisable = m_Fix_OnDisable;
                 if (fix_OnDisable != null)
                 {
                     fix_OnDisable.Call(new object[]
@@ -1375,7 +1375,7 @@ namespace FB
 
         public override void StartAction()
         {
-            LuaFunction luaFunction = this.m_Hook_StartAction;
+            LuaFunction luaFunction = m_Hook_StartAction;
             if (luaFunction != null)
             {
                 luaFunction.Call(new object[]
@@ -1385,7 +1385,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_StartAction = this.m_Fix_StartAction;
+                LuaFunction fix_StartAction = m_Fix_StartAction;
                 if (fix_StartAction != null)
                 {
                     fix_StartAction.Call(new object[]
@@ -1404,7 +1404,7 @@ namespace FB
 
         public override void OnCircleInputChanged(bool _shootInput)
         {
-            LuaFunction luaFunction = this.m_Hook_OnCircleInputChanged;
+            LuaFunction luaFunction = m_Hook_OnCircleInputChanged;
             if (luaFunction != null)
             {
                 luaFunction.Call(new object[]
@@ -1415,7 +1415,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_OnCircleInputChanged = this.m_Fix_OnCircleInputChanged;
+                LuaFunction fix_OnCircleInputChanged = m_Fix_OnCircleInputChanged;
                 if (fix_OnCircleInputChanged != null)
                 {
                     fix_OnCircleInputChanged.Call(new object[]
@@ -1436,7 +1436,7 @@ namespace FB
 
         public override void OnAnimEvent(string evt)
         {
-            LuaFunction luaFunction = this.m_Hook_OnAnimEvent;
+            LuaFunction luaFunction = m_Hook_OnAnimEvent;
             if (luaFunction != null)
             {
                 luaFunction.Call(new object[]
@@ -1447,7 +1447,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_OnAnimEvent = this.m_Fix_OnAnimEvent;
+                LuaFunction fix_OnAnimEvent = m_Fix_OnAnimEvent;
                 if (fix_OnAnimEvent != null)
                 {
                     fix_OnAnimEvent.Call(new object[]
@@ -1473,7 +1473,7 @@ namespace FB
 
         public override void OnAnimEnd(string animEnd)
         {
-            LuaFunction luaFunction = this.m_Hook_OnAnimEnd;
+            LuaFunction luaFunction = m_Hook_OnAnimEnd;
             if (luaFunction != null)
             {
                 luaFunction.Call(new object[]
@@ -1484,7 +1484,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_OnAnimEnd = this.m_Fix_OnAnimEnd;
+                LuaFunction fix_OnAnimEnd = m_Fix_OnAnimEnd;
                 if (fix_OnAnimEnd != null)
                 {
                     fix_OnAnimEnd.Call(new object[]
@@ -1520,7 +1520,7 @@ namespace FB
         /// </summary>
         private IEnumerator FalldownCoroutine(float seconds, Character victim)
         {
-            LuaFunction luaFunction = this.m_Hook_FalldownCoroutine;
+            LuaFunction luaFunction = m_Hook_FalldownCoroutine;
             if (luaFunction != null)
             {
                 luaFunction.Call(new object[]
@@ -1531,7 +1531,7 @@ namespace FB
 				});
                 yield break;
             }
-            LuaFunction fix_FalldownCoroutine = this.m_Fix_FalldownCoroutine;
+            LuaFunction fix_FalldownCoroutine = m_Fix_FalldownCoroutine;
             if (fix_FalldownCoroutine != null)
             {
                 fix_FalldownCoroutine.Call(new object[]
@@ -1628,7 +1628,7 @@ namespace FB
         /// </summary>
         protected Vector3 GetForceToAdd(out BallAnimation ballAnimation, float yaw)
         {
-            LuaFunction luaFunction = this.m_Hook_GetForceToAdd;
+            LuaFunction luaFunction = m_Hook_GetForceToAdd;
             Vector3 result;
             if (luaFunction != null)
             {
@@ -1643,7 +1643,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_GetForceToAdd = this.m_Fix_GetForceToAdd;
+                LuaFunction fix_GetForceToAdd = m_Fix_GetForceToAdd;
                 if (fix_GetForceToAdd != null)
                 {
                     fix_GetForceToAdd.Call(new object[]
@@ -1670,7 +1670,7 @@ namespace FB
 
         protected virtual float GetAreaRadius(ShotBlock.Mode mode)
         {
-            LuaFunction luaFunction = this.m_Hook_GetAreaRadius;
+            LuaFunction luaFunction = m_Hook_GetAreaRadius;
             float result;
             if (luaFunction != null)
             {
@@ -1682,7 +1682,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_GetAreaRadius = this.m_Fix_GetAreaRadius;
+                LuaFunction fix_GetAreaRadius = m_Fix_GetAreaRadius;
                 if (fix_GetAreaRadius != null)
                 {
                     fix_GetAreaRadius.Call(new object[]
@@ -1711,7 +1711,7 @@ namespace FB
         /// </summary>
         protected float GetBallOutYaw(Vector3 direction, ShotBlock.Mode mode)
         {
-            LuaFunction luaFunction = this.m_Hook_GetBallOutYaw;
+            LuaFunction luaFunction = m_Hook_GetBallOutYaw;
             float result;
             if (luaFunction != null)
             {
@@ -1724,7 +1724,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_GetBallOutYaw = this.m_Fix_GetBallOutYaw;
+                LuaFunction fix_GetBallOutYaw = m_Fix_GetBallOutYaw;
                 if (fix_GetBallOutYaw != null)
                 {
                     fix_GetBallOutYaw.Call(new object[]
@@ -1755,7 +1755,7 @@ namespace FB
         /// </summary>
         protected float GetAvailableTime(float ballOutTime, ShotBlock.Mode mode)
         {
-            LuaFunction luaFunction = this.m_Hook_GetAvailableTime;
+            LuaFunction luaFunction = m_Hook_GetAvailableTime;
             float result;
             if (luaFunction != null)
             {
@@ -1768,7 +1768,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_GetAvailableTime = this.m_Fix_GetAvailableTime;
+                LuaFunction fix_GetAvailableTime = m_Fix_GetAvailableTime;
                 if (fix_GetAvailableTime != null)
                 {
                     fix_GetAvailableTime.Call(new object[]
@@ -1805,7 +1805,7 @@ namespace FB
         /// </summary>
         protected virtual float GetUnavailableTime(float ballOutTime, ShotBlock.Mode mode)
         {
-            LuaFunction luaFunction = this.m_Hook_GetUnavailableTime;
+            LuaFunction luaFunction = m_Hook_GetUnavailableTime;
             float result;
             if (luaFunction != null)
             {
@@ -1818,7 +1818,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_GetUnavailableTime = this.m_Fix_GetUnavailableTime;
+                LuaFunction fix_GetUnavailableTime = m_Fix_GetUnavailableTime;
                 if (fix_GetUnavailableTime != null)
                 {
                     fix_GetUnavailableTime.Call(new object[]
@@ -1933,7 +1933,7 @@ namespace FB
         /// </summary>
         protected virtual bool CanBlockOnTime(float blockTime, float shotTime, ShotBlock.Mode mode)
         {
-            LuaFunction luaFunction = this.m_Hook_CanBlockOnTime;
+            LuaFunction luaFunction = m_Hook_CanBlockOnTime;
             bool result;
             if (luaFunction != null)
             {
@@ -1947,7 +1947,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_CanBlockOnTime = this.m_Fix_CanBlockOnTime;
+                LuaFunction fix_CanBlockOnTime = m_Fix_CanBlockOnTime;
                 if (fix_CanBlockOnTime != null)
                 {
                     fix_CanBlockOnTime.Call(new object[]
@@ -2085,7 +2085,7 @@ namespace FB
         /// </summary>
         protected float GetShootTime()
         {
-            LuaFunction luaFunction = this.m_Hook_GetShootTime;
+            LuaFunction luaFunction = m_Hook_GetShootTime;
             float result;
             if (luaFunction != null)
             {
@@ -2096,7 +2096,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_GetShootTime = this.m_Fix_GetShootTime;
+                LuaFunction fix_GetShootTime = m_Fix_GetShootTime;
                 if (fix_GetShootTime != null)
                 {
                     fix_GetShootTime.Call(new object[]
@@ -2134,7 +2134,7 @@ namespace FB
         /// </summary>
         protected BallState GetShootBallState()
         {
-            LuaFunction luaFunction = this.m_Hook_GetShootBallState;
+            LuaFunction luaFunction = m_Hook_GetShootBallState;
             BallState result;
             if (luaFunction != null)
             {
@@ -2145,7 +2145,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_GetShootBallState = this.m_Fix_GetShootBallState;
+                LuaFunction fix_GetShootBallState = m_Fix_GetShootBallState;
                 if (fix_GetShootBallState != null)
                 {
                     fix_GetShootBallState.Call(new object[]
@@ -2194,7 +2194,7 @@ namespace FB
         /// </summary>
         public bool CanDunkBlockAI()
         {
-            LuaFunction luaFunction = this.m_Hook_CanDunkBlockAI;
+            LuaFunction luaFunction = m_Hook_CanDunkBlockAI;
             bool result;
             if (luaFunction != null)
             {
@@ -2205,7 +2205,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_CanDunkBlockAI = this.m_Fix_CanDunkBlockAI;
+                LuaFunction fix_CanDunkBlockAI = m_Fix_CanDunkBlockAI;
                 if (fix_CanDunkBlockAI != null)
                 {
                     fix_CanDunkBlockAI.Call(new object[]
@@ -2252,7 +2252,7 @@ namespace FB
 
         public bool CanShotBlockAI()
         {
-            LuaFunction luaFunction = this.m_Hook_CanShotBlockAI;
+            LuaFunction luaFunction = m_Hook_CanShotBlockAI;
             bool result;
             if (luaFunction != null)
             {
@@ -2263,7 +2263,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_CanShotBlockAI = this.m_Fix_CanShotBlockAI;
+                LuaFunction fix_CanShotBlockAI = m_Fix_CanShotBlockAI;
                 if (fix_CanShotBlockAI != null)
                 {
                     fix_CanShotBlockAI.Call(new object[]
@@ -2313,7 +2313,7 @@ namespace FB
         /// </summary>
         public bool StrongCanShotBlockAI()
         {
-            LuaFunction luaFunction = this.m_Hook_StrongCanShotBlockAI;
+            LuaFunction luaFunction = m_Hook_StrongCanShotBlockAI;
             bool result;
             if (luaFunction != null)
             {
@@ -2324,7 +2324,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_StrongCanShotBlockAI = this.m_Fix_StrongCanShotBlockAI;
+                LuaFunction fix_StrongCanShotBlockAI = m_Fix_StrongCanShotBlockAI;
                 if (fix_StrongCanShotBlockAI != null)
                 {
                     fix_StrongCanShotBlockAI.Call(new object[]
@@ -2444,7 +2444,7 @@ namespace FB
         /// </summary>
         private IEnumerator DebugUIWaitForSeconds(string key, float seconds, Vector3 position, float radius, float angle, float yaw)
         {
-            LuaFunction luaFunction = this.m_Hook_DebugUIWaitForSeconds;
+            LuaFunction luaFunction = m_Hook_DebugUIWaitForSeconds;
             if (luaFunction != null)
             {
                 luaFunction.Call(new object[]
@@ -2460,7 +2460,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_DebugUIWaitForSeconds = this.m_Fix_DebugUIWaitForSeconds;
+                LuaFunction fix_DebugUIWaitForSeconds = m_Fix_DebugUIWaitForSeconds;
                 if (fix_DebugUIWaitForSeconds != null)
                 {
                     fix_DebugUIWaitForSeconds.Call(new object[]
@@ -2488,7 +2488,7 @@ namespace FB
 
         public virtual float DunkunavailableTime(float blockEnableEndTime)
         {
-            LuaFunction luaFunction = this.m_Hook_DunkunavailableTime;
+            LuaFunction luaFunction = m_Hook_DunkunavailableTime;
             float result;
             if (luaFunction != null)
             {
@@ -2500,7 +2500,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_DunkunavailableTime = this.m_Fix_DunkunavailableTime;
+                LuaFunction fix_DunkunavailableTime = m_Fix_DunkunavailableTime;
                 if (fix_DunkunavailableTime != null)
                 {
                     fix_DunkunavailableTime.Call(new object[]
@@ -2518,7 +2518,7 @@ namespace FB
 
         public virtual float jumpShotunavailableTime(float blockEnableEndTime)
         {
-            LuaFunction luaFunction = this.m_Hook_jumpShotunavailableTime;
+            LuaFunction luaFunction = m_Hook_jumpShotunavailableTime;
             float result;
             if (luaFunction != null)
             {
@@ -2530,7 +2530,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_jumpShotunavailableTime = this.m_Fix_jumpShotunavailableTime;
+                LuaFunction fix_jumpShotunavailableTime = m_Fix_jumpShotunavailableTime;
                 if (fix_jumpShotunavailableTime != null)
                 {
                     fix_jumpShotunavailableTime.Call(new object[]
@@ -2552,7 +2552,7 @@ namespace FB
 
         public virtual float DunkGetAreaRadius()
         {
-            LuaFunction luaFunction = this.m_Hook_DunkGetAreaRadius;
+            LuaFunction luaFunction = m_Hook_DunkGetAreaRadius;
             float result;
             if (luaFunction != null)
             {
@@ -2563,7 +2563,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_DunkGetAreaRadius = this.m_Fix_DunkGetAreaRadius;
+                LuaFunction fix_DunkGetAreaRadius = m_Fix_DunkGetAreaRadius;
                 if (fix_DunkGetAreaRadius != null)
                 {
                     fix_DunkGetAreaRadius.Call(new object[]
@@ -2580,7 +2580,7 @@ namespace FB
 
         public virtual float jumpShotGetAreaRadius()
         {
-            LuaFunction luaFunction = this.m_Hook_jumpShotGetAreaRadius;
+            LuaFunction luaFunction = m_Hook_jumpShotGetAreaRadius;
             float result;
             if (luaFunction != null)
             {
@@ -2591,7 +2591,7 @@ namespace FB
             }
             else
             {
-                LuaFunction fix_jumpShotGetAreaRadius = this.m_Fix_jumpShotGetAreaRadius;
+                LuaFunction fix_jumpShotGetAreaRadius = m_Fix_jumpShotGetAreaRadius;
                 if (fix_jumpShotGetAreaRadius != null)
                 {
                     fix_jumpShotGetAreaRadius.Call(new object[]

@@ -452,17 +452,17 @@ namespace FB
 
 				BallAnimation ba = BallAnimation.Find(BallBehaviour.Type.LAYUP, character.stat.level, position, dice, percent);
 				// Example: release at 12.0 with a loose-ball time of 1.3 gives timeBasket 13.3.
-				ball.SendShootRequest(behaviour: charBehavID, 
-					type: BallBehaviour.Type.LAYUP,
-					charID: charID, 
-					time: ballOutTime, 
-					anim: ba.name, 
-					basket: dice, 
-					timeBasket: ballOutTime + ba.GetLooseBallTime(), 
-					marked: stat.shootMarked, 
-					needSteal: false, 
-					position: worldBallPos, 
-					blockBallTime: 0);
+				ball.SendShootRequest(charBehavID, 
+					BallBehaviour.Type.LAYUP,
+					charID, 
+					ballOutTime, 
+					ba.name, 
+					dice, 
+					ballOutTime + ba.GetLooseBallTime(), 
+					stat.shootMarked, 
+					false, 
+					worldBallPos, 
+					0);
 
                 if (GameModeHelper.isTraining)
                     Singleton<GameManager>.Instance.trainingManager.OnCharacterStateChanged(ID.TipIn);

@@ -215,17 +215,17 @@ namespace FB
                 // Dunk
                 BallAnimation ba2 = BallAnimation.Find(BallBehaviour.Type.DUNK, character.stat.level, rim.position, dice, percent);
                 float ballServerShootOutTime = (GameTime.local + animationInventory.ballOutTime);
-                ball.SendShootRequest(behaviour: charBehavID,
-                    type: BallBehaviour.Type.DUNK,
-                    charID: charID,
-                    time: ballServerShootOutTime,
-                    anim: ba2.name,
-                    basket: ba2.goalIn,
-                    timeBasket: ballServerShootOutTime + ba2.GetLooseBallTime(),
-                    marked: stat.shootMarked,
-                    needSteal: false,
-                    position: rim.position,
-                    blockBallTime: 0);
+                ball.SendShootRequest(charBehavID,
+                    BallBehaviour.Type.DUNK,
+                    charID,
+                    ballServerShootOutTime,
+                    ba2.name,
+                    ba2.goalIn,
+                    ballServerShootOutTime + ba2.GetLooseBallTime(),
+                    stat.shootMarked,
+                    false,
+                    rim.position,
+                    0);
 
 				if (GameModeHelper.isTraining)
 				{

@@ -4,6 +4,11 @@ namespace FB
 {
     public static class XMLParser
     {
+        public static XmlDocument loadXml(UnityEngine.TextAsset asset)
+        {
+            return loadXml(asset.text);
+        }
+
         public static XmlDocument loadXml(string text)
         {
             XmlDocument doc = new XmlDocument();
