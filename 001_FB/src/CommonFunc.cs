@@ -291,25 +291,32 @@ public static class CommonFunc
     {
         HOTween.Restart(id);
         if (onComplete == null && onStepComplete == null && onAllComplete == null) return;
-        List<IHOTweenComponent> tweens = HOTween.GetTweensById(id, false);
-        int left = tweens.Count;
+        float duration = 0f;
+        foreach (Tweener t in HOTween.GetTweensById(id, false))
+        {
+            duration = Mathf.Max(duration, t.duration);
+        }
         TweenDelegate.TweenCallback done = () =>
         {
-            if (--left > 0 || (owner != null && !owner)) return;
+            if (owner != null && !owner) return;
             if (onComplete != null) onComplete();
             if (onStepComplete != null) onStepComplete();
             if (onAllComplete != null) onAllComplete();
         };
-        if (left == 0)
+        if (duration <= 0f)
         {
-            left = 1;
             done();
             return;
         }
-        foreach (IHOTweenComponent t in tweens)
-        {
-            ((ABSTweenComponent)t).ApplyCallback(CallbackType.OnComplete, done);
-        }
+        HOTween.To(new TweenTimer(), duration, new TweenParms().Prop("time", duration).OnComplete(done));
+    }
+
+    /// <summary>
+    /// HOTween.To 的计时对象
+    /// </summary>
+    class TweenTimer
+    {
+        public float time { get; set; }
     }
 
     /// <summary>

@@ -47,6 +47,12 @@ public class NativeUtility : MonoBehaviour {
 		/// intensity 3 短振動
 	/// </summary>
 	/// <param name="intensity">Intensity.</param>
+	/// <summary>Vibration strengths the game asks for (Tap is the lightest).</summary>
+	public static class InputDeviceManager
+	{
+		public enum VibrateType { Tap }
+	}
+
 	public virtual void Vibrate(int intensity){
 	}
 }

@@ -171,6 +171,7 @@ namespace UnityEngine
 		public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
 		public void Play(string stateName, int layer, float normalizedTime) { Enter(stateName, StringToHash(stateName), normalizedTime); }
 		public void Play(int stateNameHash, int layer, float normalizedTime) { Enter(null, stateNameHash, normalizedTime); }
+		public void Play(int stateNameHash) { Play(stateNameHash, -1, float.NegativeInfinity); }
 		public void CrossFade(string stateName, float transitionDuration) { CrossFade(stateName, transitionDuration, -1, float.NegativeInfinity); }
 		public void CrossFade(string stateName, float transitionDuration, int layer) { CrossFade(stateName, transitionDuration, layer, float.NegativeInfinity); }
 		public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) { Enter(stateName, StringToHash(stateName), normalizedTime); }

@@ -3284,7 +3284,7 @@ namespace FB
         /// </summary>
         private bool IsCharacterInDriveinCD()
         {
-            float driveinCooltime = Character.user.stat.GetModifiedPenetrationCoolTime ();
+            float driveinCooltime = Character.user.stat.GetModifiedPenetrationCoolTime (MentorBehaviour.ID.DriveinCoolTime);
             return (GameTime.local - m_lastDriveinTime) < driveinCooltime;
         }
 

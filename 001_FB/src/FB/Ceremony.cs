@@ -81,7 +81,7 @@ namespace FB
 
             if (GameModeHelper.isNotMainMode)
             {
-                character.input.SetControlEnable(stick: true, triangle: true, passcut: true, shoot: true, circle: true, fast: true);
+                character.input.SetControlEnable(true, true, true, true, true, true);
                 // set arcade target camera to original placement
                 ArcadeTargetInfo.cameraMovement.Reset();
             }
@@ -183,7 +183,7 @@ namespace FB
                 return;
             }
 
-            character.input.SetControlEnable(stick: false, triangle: false, passcut: false, shoot: false, circle: false, fast: false);
+            character.input.SetControlEnable(false, false, false, false, false, false);
 
             state.behaviour = charBehavID;
             state.turn = Singleton<GameManager>.Instance.state.turn;

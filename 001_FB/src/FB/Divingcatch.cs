@@ -42,9 +42,9 @@ namespace FB
                 // Characters below level 5 register the animation with a category count of 1, and
                 // those at 5 or higher with 2.
                 if (level < 5)
-                    animationInventory.AddItemToInventory(charBehavID.ToString(), "divingcatch", needTime: 0, needCategoryCount: 1);
+                    animationInventory.AddItemToInventory(charBehavID.ToString(), "divingcatch");
                 else
-                    animationInventory.AddItemToInventory(charBehavID.ToString(), "divingcatch", needTime: 0, needCategoryCount: 2);
+                    animationInventory.AddItemToInventory(charBehavID.ToString(), "divingcatch", 0, 2);
             }
         }
 

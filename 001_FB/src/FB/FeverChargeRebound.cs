@@ -465,7 +465,8 @@ namespace FB
 
             List<Character> markingCharacter
                 = character.stat.GetMarkingCharacters(ballPos.YZero(),
-                                                      Singleton<Stage>.Instance.rim.position.YZero());
+                                                      Singleton<Stage>.Instance.rim.position.YZero(),
+                                                      360.0f, 3.5f);
             if (markingCharacter.Count >= 2)
             {
                 // The sort is by ascending GamePosition enum value, so the marker used below is

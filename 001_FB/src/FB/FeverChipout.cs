@@ -227,7 +227,7 @@ namespace FB {
 				
 				if (checkAll == true)
 				{
-					BallAnimation chipOutAnimation	= BallAnimation.Find(BallBehaviour.Type.FEVERCHIPOUT, character.stat.level, position);
+					BallAnimation chipOutAnimation	= BallAnimation.Find(BallBehaviour.Type.FEVERCHIPOUT, character.stat.level, position, false, 0f);
 					
 					// The prediction is repeated because ballposition was converted to local space
 					// above.

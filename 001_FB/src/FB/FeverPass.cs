@@ -254,7 +254,7 @@ namespace FB
 				float time = GetTime() + hold.time;
 				Vector3 ballStartPosition = VectorEx.LocalToWorldPoint(position, yaw, hold.ballPositionAnimSpace);
 
-				ball.SendPassBallRequest(charID, receiver.charID, ballStartPosition, time, FindBallAnimation(), BallBehaviour.PassType.CHEST, false, charBehavID,
+				ball.SendPassBallRequest(charID, receiver.charID, ballStartPosition, time, FindBallAnimation(distance), BallBehaviour.PassType.CHEST, false, charBehavID,
 					isChestPass, receiverAngle, distance);
 
 				NotifyStateChanged(false);

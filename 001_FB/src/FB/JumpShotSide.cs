@@ -67,7 +67,7 @@ namespace FB
             state.feverStyle = 0;
             state.shootmarked = stat.shootMarked;
             state.ballPos = onBallPos;
-            state.shootfutureposition = AnimationInventory.GetWorldPosWithScale(myPosition, ev.rootPosition, yaw);
+            state.shootfutureposition = AnimationInventory.GetWorldPosWithScale(myPosition, ev.rootPosition, yaw, Vector3.one);
             state.mecanim = anim;
             state.charanim = anim;
             #endregion

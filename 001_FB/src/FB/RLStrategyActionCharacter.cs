@@ -301,7 +301,8 @@ namespace FB
 		public enum AttackCommandType
 		{
 			PASS,
-			SCREEN
+			SCREEN,
+			AREA
 		}
 	}
 }

@@ -530,7 +530,7 @@ namespace FB
 
             // This is true only when prevState exists and neither the current nor the previous
             // ball state is Idle.
-            bool isPrevBallStateIdle = (Singleton<Ball>.Instance.prevState == null) ? false : (Singleton<Ball>.Instance.state.behaviour == Ball.State.ID.Idle || Singleton<Ball>.Instance.prevState.behaviour == Ball.State.ID.Idle) ? false : true;
+            bool isPrevBallStateIdle = (Singleton<Ball>.Instance.prevState == null) ? false : (Singleton<Ball>.Instance.state.behaviour == BallBehaviour.ID.NONE || Singleton<Ball>.Instance.prevState.behaviour == BallBehaviour.ID.NONE) ? false : true;
 
             // The shot clock is hidden outside Playing, BallClear and ExtraTimeAttack, or when the
             // ball is or just was Idle.

@@ -15,8 +15,8 @@ namespace FB
             base.OnEnable();
             SetBallPositionRandomly(0);
             user.stat.statuesEffect.Set(CharacterStatuesEffect.DefaultMode.Winner);
-            // The backboard and hoop are hidden and only the in-game collider stays active.
-            Singleton<Stage>.Instance.SetActiveStageObjects(backboard: false, hoop: false, inGameCollider: true);
+            // Only the in-game colliders (rim and backboard) are turned on.
+            Singleton<Stage>.Instance.SetActiveColliders(true);
         }
     }
 }

@@ -15,9 +15,8 @@ namespace FB
             base.OnEnable();
             user.stat.statuesEffect.Set(CharacterStatuesEffect.DefaultMode.Winner);
             SetBallPositionRandomly(0);
-            // The backboard and hoop are hidden and only the in-game collider stays active for the
-            // layup.
-            Singleton<Stage>.Instance.SetActiveStageObjects(backboard: false, hoop: false, inGameCollider: true);
+            // Only the in-game colliders (rim and backboard) are turned on for the layup.
+            Singleton<Stage>.Instance.SetActiveColliders(true);
         }
     }
 }

@@ -1604,6 +1604,18 @@ public class Stage : Singleton<Stage> {
     /// 스테이지 오브젝트 인덱스로 활성화
     /// </summary>
     /// <param name="index"></param>
+    /// <summary>Stage objects by their index in zone_obj.</summary>
+    public enum ActiveObject
+    {
+        /// <summary>The dunk zone, where an alley-oop is finished.</summary>
+        AlleyoopDunk = 8,
+    }
+
+    public void SetActiveStageObjects(ActiveObject obj, float duration, bool isOverride = false, bool value = true)
+    {
+        SetActiveStageObjects((int)obj, duration, isOverride, value);
+    }
+
     public void SetActiveStageObjects(int index, bool value = true)
     {
         if(zone_obj == null){ return; }
