@@ -1,9 +1,10 @@
 // Stand-in for uLua's LuaScriptMgr: owns the game's LuaState (scripts read from LuaFramework.Util.LuaPath),
-// calls the scripts' Update/LateUpdate/FixedUpdate, and gives the generated *Wrap.cs files their static
+// registers the generated *Wrap classes, calls the scripts' Update/LateUpdate/FixedUpdate, and gives the generated *Wrap.cs files their static
 // helpers for reading arguments from and pushing results to the Lua stack.
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using KeraLua;
 
@@ -21,6 +22,20 @@ public class LuaScriptMgr
 		lua.lua.PushString(LuaFramework.Util.LuaPath("") + "?.lua;" + LuaFramework.Util.LuaPath("") + "?/init.lua");
 		lua.lua.SetField(-2, "path");
 		lua.lua.Pop(1);
+		Bind();
+	}
+
+	/// <summary>Registers the generated *Wrap classes (each has a static Register(IntPtr L)), as uLua's
+	/// generated binder does.</summary>
+	void Bind()
+	{
+		foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies().Where(x => !x.IsDynamic))
+			foreach (Type t in a.GetExportedTypes())
+			{
+				MethodInfo register = t.Name.EndsWith("Wrap") ? t.GetMethod("Register", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(IntPtr) }, null) : null;
+				if (register != null)
+					register.Invoke(null, new object[] { lua.L });
+			}
 	}
 
 	/// <summary>Picks up the scripts' global Update, LateUpdate and FixedUpdate functions.</summary>
