@@ -1,6 +1,6 @@
 // Stand-in for uLua's LuaScriptMgr: owns the game's LuaState (scripts read from LuaFramework.Util.LuaPath),
-// registers the generated *Wrap classes, calls the scripts' Update/LateUpdate/FixedUpdate, and gives the generated *Wrap.cs files their static
-// helpers for reading arguments from and pushing results to the Lua stack.
+// registers the generated *Wrap classes, calls the scripts' Update/LateUpdate/FixedUpdate, and gives the
+// wraps their static helpers for reading arguments from and pushing results to the Lua stack.
 using System;
 using System.Collections;
 using System.IO;
