@@ -1,5 +1,6 @@
 // Stand-in for the native device/push SDK bridges (PushSdk, SDKUtility) that the game asks for device facts
-// for its logs: answered from this machine (network interfaces, OS, SystemInfo's device id).
+// for its logs: answered from this machine (network interfaces, OS, machine id).
+using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
@@ -51,6 +52,6 @@ public static class SDKUtility
 
 	public static string GetUdid()
 	{
-		return SystemInfo.deviceUniqueIdentifier;
+		return File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : System.Environment.MachineName;
 	}
 }

@@ -34,18 +34,6 @@ namespace Holoville.HOTween
 	[Flags]
 	public enum Axis { None = 0, X = 2, Y = 4, Z = 8, W = 16 }
 
-	public enum CallbackType { OnStart, OnUpdate, OnComplete, OnPlay, OnPause }
-
-	public interface IHOTweenComponent
-	{
-	}
-
-	public abstract class ABSTweenComponent : IHOTweenComponent
-	{
-		/// <summary>Sets (replaces) one of this tween's callbacks.</summary>
-		public abstract void ApplyCallback(CallbackType p_callbackType, TweenDelegate.TweenCallback p_callback);
-	}
-
 	public class TweenEvent
 	{
 		public Tweener tween;
@@ -110,7 +98,7 @@ namespace Holoville.HOTween
 		}
 	}
 
-	public class Tweener : ABSTweenComponent
+	public class Tweener
 	{
 		class Prop
 		{
@@ -308,18 +296,6 @@ namespace Holoville.HOTween
 		{
 			killed = true;
 		}
-
-		public override void ApplyCallback(CallbackType p_callbackType, TweenDelegate.TweenCallback p_callback)
-		{
-			switch (p_callbackType)
-			{
-				case CallbackType.OnStart: m_OnStart = p_callback; break;
-				case CallbackType.OnComplete: m_OnComplete = p_callback; break;
-				case CallbackType.OnPlay: m_OnPlay = p_callback; break;
-				case CallbackType.OnPause: m_OnPause = p_callback; break;
-				case CallbackType.OnUpdate: m_OnUpdate = e => p_callback(); break;
-			}
-		}
 	}
 
 	public static class HOTween
@@ -380,11 +356,6 @@ namespace Holoville.HOTween
 		public static int Play(string p_id) { return Each(t => t.id == p_id, t => t.Play()); }
 		public static int Pause(string p_id) { return Each(t => t.id == p_id, t => t.Pause()); }
 		public static int Complete(string p_id) { return Each(t => t.id == p_id, t => t.Complete()); }
-		public static List<IHOTweenComponent> GetTweensById(string p_id, bool p_includeNestedTweens)
-		{
-			return s_Tweens.FindAll(t => !t.killed && t.id == p_id).ConvertAll(t => (IHOTweenComponent)t);
-		}
-
 		public static int Kill() { return Each(t => true, t => t.Kill()); }
 		public static List<Tweener> GetTweensById(string p_id, bool p_includeNestedTweens) { List<Tweener> l = new List<Tweener>(); Each(t => t.id == p_id, l.Add); return l; }
 		public static int Kill(string p_id) { return Each(t => t.id == p_id, t => t.Kill()); }
