@@ -47,10 +47,12 @@ public class AppFacade
 		get { return s_Instance ?? (s_Instance = new AppFacade()); }
 	}
 
-	/// <summary>Starts the framework: the "GameManager" object that holds the managers, and the Lua state.</summary>
+	/// <summary>Starts the framework: the "GameManager" object that holds the managers, its timer (which
+	/// the game looks up there), and the Lua state.</summary>
 	public void StartUp()
 	{
 		AppGameManager();
+		GetManager<LuaFramework.TimerManager>("TimerManager");
 		GetManager<LuaScriptMgr>("LuaScriptMgr");
 	}
 

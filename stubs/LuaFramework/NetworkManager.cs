@@ -91,14 +91,15 @@ namespace LuaFramework
 			SendMessage(message, success, fail);
 		}
 
+		/// <summary>Going back into the socket session after a pause: there is no session here.</summary>
 		public void GetBackinto(string message)
 		{
-			CallMethod("OnBackinto", message);
+			Debug.LogWarning("NetworkManager: no socket session to get back into: " + message);
 		}
 
 		public void GetBackinfoAfter()
 		{
-			CallMethod("OnBackinfoAfter");
+			Debug.LogWarning("NetworkManager: no socket session to get back into");
 		}
 	}
 
