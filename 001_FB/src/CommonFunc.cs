@@ -291,32 +291,37 @@ public static class CommonFunc
     {
         HOTween.Restart(id);
         if (onComplete == null && onStepComplete == null && onAllComplete == null) return;
-        float duration = 0f;
-        foreach (Tweener t in HOTween.GetTweensById(id, false))
-        {
-            duration = Mathf.Max(duration, t.duration);
-        }
+        List<IHOTweenComponent> tweens = HOTween.GetTweensById(id, false);
+        int left = tweens.Count;
         TweenDelegate.TweenCallback done = () =>
         {
-            if (owner != null && !owner) return;
+            if (--left > 0 || (owner != null && !owner)) return;
             if (onComplete != null) onComplete();
             if (onStepComplete != null) onStepComplete();
             if (onAllComplete != null) onAllComplete();
         };
-        if (duration <= 0f)
+        if (left == 0)
         {
+            left = 1;
             done();
             return;
         }
-        HOTween.To(new TweenTimer(), duration, new TweenParms().Prop("time", duration).OnComplete(done));
+        foreach (IHOTweenComponent t in tweens)
+        {
+            ((ABSTweenComponent)t).ApplyCallback(CallbackType.OnComplete, done);
+        }
     }
 
     /// <summary>
-    /// HOTween.To 的计时对象
+    /// 只重播某个 HOTweenComponent 生成的、ID 为 id 的动画（owner 被销毁后不再播放）
     /// </summary>
-    class TweenTimer
+    public static void HOTweenRestartById(MonoBehaviour owner, List<Tweener> tweeners, string id)
     {
-        public float time { get; set; }
+        if (owner == null || !owner || tweeners == null) return;
+        foreach (Tweener t in tweeners)
+        {
+            if (t.id == id) t.Restart();
+        }
     }
 
     public static void HOTweenStopByID(string id)
