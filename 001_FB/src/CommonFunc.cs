@@ -291,37 +291,32 @@ public static class CommonFunc
     {
         HOTween.Restart(id);
         if (onComplete == null && onStepComplete == null && onAllComplete == null) return;
-        List<IHOTweenComponent> tweens = HOTween.GetTweensById(id, false);
-        int left = tweens.Count;
+        float duration = 0f;
+        foreach (Tweener t in HOTween.GetTweensById(id, false))
+        {
+            duration = Mathf.Max(duration, t.duration);
+        }
         TweenDelegate.TweenCallback done = () =>
         {
-            if (--left > 0 || (owner != null && !owner)) return;
+            if (owner != null && !owner) return;
             if (onComplete != null) onComplete();
             if (onStepComplete != null) onStepComplete();
             if (onAllComplete != null) onAllComplete();
         };
-        if (left == 0)
+        if (duration <= 0f)
         {
-            left = 1;
             done();
             return;
         }
-        foreach (IHOTweenComponent t in tweens)
-        {
-            ((ABSTweenComponent)t).ApplyCallback(CallbackType.OnComplete, done);
-        }
+        HOTween.To(new TweenTimer(), duration, new TweenParms().Prop("time", duration).OnComplete(done));
     }
 
     /// <summary>
-    /// 只重播某个 HOTweenComponent 生成的、ID 为 id 的动画（owner 被销毁后不再播放）
+    /// HOTween.To 的计时对象
     /// </summary>
-    public static void HOTweenRestartById(MonoBehaviour owner, List<Tweener> tweeners, string id)
+    class TweenTimer
     {
-        if (owner == null || !owner || tweeners == null) return;
-        foreach (Tweener t in tweeners)
-        {
-            if (t.id == id) t.Restart();
-        }
+        public float time { get; set; }
     }
 
     public static void HOTweenStopByID(string id)

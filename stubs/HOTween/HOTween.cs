@@ -115,8 +115,6 @@ namespace Holoville.HOTween
 		float m_Time;
 		int m_CompletedLoops;
 		bool m_Started, m_Paused, m_Reversed;
-		TweenDelegate.TweenCallback m_OnStart, m_OnComplete, m_OnPlay, m_OnPause;
-		TweenDelegate.TweenCallbackWParms m_OnUpdate;
 
 		public float duration { get; private set; }
 		public float elapsed { get; private set; }
@@ -152,11 +150,6 @@ namespace Holoville.HOTween
 				m_Props.Add(prop);
 			}
 			m_Paused = parms.paused;
-			m_OnStart = parms.onStart;
-			m_OnComplete = parms.onComplete;
-			m_OnPlay = parms.onPlay;
-			m_OnPause = parms.onPause;
-			m_OnUpdate = parms.onUpdateWParms;
 			if (isFrom) Apply(0f);
 		}
 
@@ -220,7 +213,7 @@ namespace Holoville.HOTween
 			if (!m_Started)
 			{
 				m_Started = true;
-				if (m_OnStart != null) m_OnStart();
+				if (m_Parms.onStart != null) m_Parms.onStart();
 			}
 			float loopTime = m_Time - m_Parms.delay;
 			if (duration <= 0f) loopTime = 0f;
@@ -239,11 +232,11 @@ namespace Holoville.HOTween
 			if (yoyo) t = 1f - t;
 			elapsed = Mathf.Clamp(loopTime - m_CompletedLoops * duration, 0f, duration);
 			Apply(t);
-			if (m_OnUpdate != null) m_OnUpdate(new TweenEvent { tween = this, parms = m_Parms.onUpdateParms });
+			if (m_Parms.onUpdateWParms != null) m_Parms.onUpdateWParms(new TweenEvent { tween = this, parms = m_Parms.onUpdateParms });
 			if (done)
 			{
 				isComplete = true;
-				if (m_OnComplete != null && !m_Reversed) m_OnComplete();
+				if (m_Parms.onComplete != null && !m_Reversed) m_Parms.onComplete();
 				if (m_Parms.autoKill) killed = true;
 			}
 		}
@@ -251,13 +244,13 @@ namespace Holoville.HOTween
 		public void Play()
 		{
 			m_Paused = false;
-			if (m_OnPlay != null) m_OnPlay();
+			if (m_Parms.onPlay != null) m_Parms.onPlay();
 		}
 
 		public void Pause()
 		{
 			m_Paused = true;
-			if (m_OnPause != null) m_OnPause();
+			if (m_Parms.onPause != null) m_Parms.onPause();
 		}
 
 		public void Restart()
@@ -357,6 +350,7 @@ namespace Holoville.HOTween
 		public static int Pause(string p_id) { return Each(t => t.id == p_id, t => t.Pause()); }
 		public static int Complete(string p_id) { return Each(t => t.id == p_id, t => t.Complete()); }
 		public static int Kill() { return Each(t => true, t => t.Kill()); }
+		public static List<Tweener> GetTweensById(string p_id, bool p_includeNestedTweens) { List<Tweener> l = new List<Tweener>(); Each(t => t.id == p_id, l.Add); return l; }
 		public static int Kill(string p_id) { return Each(t => t.id == p_id, t => t.Kill()); }
 		public static int Kill(object p_target) { return Each(t => t.target == p_target, t => t.Kill()); }
 	}
