@@ -319,6 +319,18 @@ public static class CommonFunc
         public float time { get; set; }
     }
 
+    /// <summary>
+    /// 只重播某个 HOTweenComponent 生成的、ID 为 id 的动画（owner 被销毁后不再播放）
+    /// </summary>
+    public static void HOTweenRestartById(MonoBehaviour owner, List<Tweener> tweeners, string id)
+    {
+        if (owner == null || !owner || tweeners == null) return;
+        foreach (Tweener t in tweeners)
+        {
+            if (t.id == id) t.Restart();
+        }
+    }
+
     public static void HOTweenStopByID(string id)
     {
         HOTween.Kill(id);
