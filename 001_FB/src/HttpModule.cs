@@ -107,7 +107,7 @@ public class HttpModule : MonoBehaviour
     // 球员、技能、符文、背包
     public void GetPlayers(object sid, GameObject obj, CallBackData success, CallAfterFun after = null, CallBackData fail = null) { Send(FuncNetTag.GetPlayers, new { sid }, On(obj, success, after, fail)); }
     public void BuyPlayer(object sid, object buyType, object characterID, GameObject obj, CallBackData success, CallAfterFun after) { Send(FuncNetTag.BuyPlayer, new { sid, buyType, characterID }, On(obj, success, after)); }
-    public void MarkPlayer(object sid, object playerID, GameObject obj, CallBackData success) { Send(FuncNetTag.MarkPlayer, new { sid, playerID }, On(obj, success)); }
+    public void MarkPlayer(object sid, object playerID, GameObject obj, CallBackData success, CallAfterFun after = null, CallBackData fail = null) { Send(FuncNetTag.MarkPlayer, new { sid, playerID }, On(obj, success, after, fail)); }
     public void ChangePlaySkin(object sid, object playerID, object skinID, GameObject obj, CallBackData success, CallAfterFun after) { Send(FuncNetTag.ChangePlayerSkin, new { sid, playerID, skinID }, On(obj, success, after)); }
     public void GetPlayerGameInfo(object sid, object playerID, GameObject obj, CallBackData success) { Send(FuncNetTag.GetPlayerGameInfo, new { sid, playerID }, On(obj, success)); }
     public void GetOpponentSkill(object enemyId, object player1, object player2, object player3, GameObject obj, CallBackData success) { Send(FuncNetTag.GetOpponentSkill, new { enemyId, player1, player2, player3 }, On(obj, success)); }

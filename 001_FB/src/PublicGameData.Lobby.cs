@@ -27,6 +27,12 @@ public static partial class PublicGameData
         return bpdataList == null ? null : bpdataList.Find(x => x.id == id);
     }
 
+    /// <summary>某球员的一件饰品（饰品表）</summary>
+    public static PlayerAccessoryData GetPlayerAccessoryDataByID(int characterID, int accessoryID)
+    {
+        return FEGamePlayerAccessoryLocalData.accessoryList.Find(x => x.Character_id == characterID && x.id == accessoryID);
+    }
+
     static partial void ClearLobby()
     {
         noticeList.Clear();
