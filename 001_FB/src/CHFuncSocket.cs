@@ -84,6 +84,16 @@ public class CHFuncSocket : CHSocket.CHSocket
             foreach (CallBack c in m_Multi[tag].ToArray()) c.Reply(content);
     }
 
+    /// <summary>断线（非主动关闭）</summary>
+    public event System.Action Disconnected;
+
+    protected override void OnDisconnect()
+    {
+        foreach (CallBack cb in new List<CallBack>(m_Requests.Values)) cb.Reply(null, "disconnected");
+        m_Requests.Clear();
+        if (Disconnected != null) Disconnected();
+    }
+
     public void CloseAndDestory()
     {
         Close();

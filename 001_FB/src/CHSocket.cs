@@ -93,6 +93,8 @@ namespace CHSocket
                 {
                     if (client == m_Client) Debug.LogWarning(name + " " + ip + ":" + port + " " + e.Message);
                 }
+                // 不是自己关的：交给主线程处理断线
+                if (client == m_Client) lock (m_Inbox) m_Inbox.Enqueue(null);
             }) { IsBackground = true }.Start();
         }
 
@@ -123,6 +125,7 @@ namespace CHSocket
         }
 
         protected virtual void OnReceive(string text) { }
+        protected virtual void OnDisconnect() { }
 
         protected virtual void Update()
         {
@@ -134,6 +137,7 @@ namespace CHSocket
                     if (m_Inbox.Count == 0) return;
                     text = m_Inbox.Dequeue();
                 }
+                if (text == null) { Close(); OnDisconnect(); continue; }
                 try { OnReceive(text); }
                 catch (Exception e) { Debug.LogError(name + " receive: " + e); }
             }

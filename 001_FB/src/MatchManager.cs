@@ -59,6 +59,7 @@ public class MatchManager : MonoBehaviour
         socket.AddMatchSocketMsg(CHFuncSocket.MatchStatusKey.WaitMatch, null, content => s_Instance.m_Waiting = true, null, null, true);
         socket.AddMatchSocketMsg(CHFuncSocket.MatchStatusKey.BeRemovedTeam, null, content => s_Instance.beKickPop = true, null, null, true);
         socket.AddMatchSocketMsg(CHFuncSocket.MatchStatusKey.CreateGameRoomSuccess, null, s_Instance.OnCreateGameRoomSuccess, null, null, true);
+        socket.Disconnected += s_Instance.OnDisconnected;
     }
 
     public void OnStart1v1() { StartMatch(1); }
@@ -89,6 +90,15 @@ public class MatchManager : MonoBehaviour
         IsMatching = false;
         m_Waiting = false;
         if (CancelMatchEvent != null) CancelMatchEvent();
+    }
+
+    /// <summary>功能服断线：匹配已失效，隐藏匹配计时器，不再发取消</summary>
+    void OnDisconnected()
+    {
+        IsMatching = false;
+        m_Waiting = false;
+        foreach (TopMain top in PublicGameData.TopMainList)
+            if (top != null) top.HideMatchTimerWhenDisconnect();
     }
 
     /// <summary>服务器排队中（WaitMatch），回到有顶栏的界面时继续显示匹配</summary>
