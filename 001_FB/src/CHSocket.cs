@@ -69,6 +69,7 @@ namespace CHSocket
             Close();
             m_Open = true;
             TcpClient client = m_Client = new TcpClient();
+            string label = name + " " + ip + ":" + port;
             new Thread(() =>
             {
                 try
@@ -91,7 +92,7 @@ namespace CHSocket
                 }
                 catch (Exception e)
                 {
-                    if (client == m_Client) Debug.LogWarning(name + " " + ip + ":" + port + " " + e.Message);
+                    if (client == m_Client) Debug.LogWarning(label + " " + e.Message);
                 }
                 // 不是自己关的：交给主线程处理断线
                 if (client == m_Client) lock (m_Inbox) m_Inbox.Enqueue(null);
