@@ -175,6 +175,11 @@ namespace LuaInterface
 			return interpreter.translator.PopValues(l, oldTop);
 		}
 
+		public object[] Call<T1>(T1 a1) { return Call(new object[] { a1 }); }
+		public object[] Call<T1, T2>(T1 a1, T2 a2) { return Call(new object[] { a1, a2 }); }
+		public object[] Call<T1, T2, T3>(T1 a1, T2 a2, T3 a3) { return Call(new object[] { a1, a2, a3 }); }
+		public object[] Call<T1, T2, T3, T4>(T1 a1, T2 a2, T3 a3, T4 a4) { return Call(new object[] { a1, a2, a3, a4 }); }
+
 		/// <summary>Starts a call in steps: pushes the error handler and the function; the
 		/// arguments are pushed next. Returns the stack top to give PCall, PopValues and EndPCall.</summary>
 		public int BeginPCall()
