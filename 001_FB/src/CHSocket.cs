@@ -69,6 +69,7 @@ namespace CHSocket
             Close();
             m_Open = true;
             TcpClient client = m_Client = new TcpClient();
+            string label = name + " " + ip + ":" + port;
             new Thread(() =>
             {
                 try
@@ -91,8 +92,10 @@ namespace CHSocket
                 }
                 catch (Exception e)
                 {
-                    if (client == m_Client) Debug.LogWarning(name + " " + ip + ":" + port + " " + e.Message);
+                    if (client == m_Client) Debug.LogWarning(label + " " + e.Message);
                 }
+                // 不是自己关的：交给主线程处理断线
+                if (client == m_Client) lock (m_Inbox) m_Inbox.Enqueue(null);
             }) { IsBackground = true }.Start();
         }
 
@@ -123,6 +126,7 @@ namespace CHSocket
         }
 
         protected virtual void OnReceive(string text) { }
+        protected virtual void OnDisconnect() { }
 
         protected virtual void Update()
         {
@@ -134,6 +138,7 @@ namespace CHSocket
                     if (m_Inbox.Count == 0) return;
                     text = m_Inbox.Dequeue();
                 }
+                if (text == null) { Close(); OnDisconnect(); continue; }
                 try { OnReceive(text); }
                 catch (Exception e) { Debug.LogError(name + " receive: " + e); }
             }
