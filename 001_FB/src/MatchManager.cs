@@ -27,7 +27,7 @@ public class MatchManager : MonoBehaviour
     /// <summary>在大厅中（可以匹配）；进比赛或回标题时关掉</summary>
     public static bool isActived;
     public static bool IsMatching;
-    public static void SetIsActived(bool actived) { isActived = actived; }
+    public static void SetIsActived(bool isActived) { MatchManager.isActived = isActived; }
 
     /// <summary>匹配模式，同FE_MatchTimer的"GameModel"+模式</summary>
     public uint matchGameMode;
