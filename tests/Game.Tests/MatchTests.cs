@@ -16,8 +16,6 @@ public class MatchTests
         // The tables the ball reads (no skill cancels, a global row of defaults).
         GlobalTable.Load("header\n" + new string(',', 69));
         SkillCommonTable.Load("header\n");
-        FBLobby2Game.Instance.gameMode = FBLobby2Game.GameMode.SINGLE_1ON1;
-        FBLobby2Game.Instance.replay = false;
         GameManager gameManager = new GameObject("GameManager").AddComponent<GameManager>();
         gameManager.state.behaviour = GameBehaviour.ID.Playing;
         new GameObject("CharacterManager").AddComponent<CharacterManager>();
