@@ -37,13 +37,14 @@ namespace FB
             {
                 yield break;
             }
-            host = new Host(true);
             // The loopback drops sends to channels nobody subscribed, so wait for the client.
             while (!MessengerManager.Instance.IsLocal || !Messenger.IsConnected()
                 || !((LocalMessenger)MessengerManager.Instance.current).subscribes.Contains(Message.Channel.THIS_GAME_CLIENT))
             {
                 yield return null;
             }
+            // Host.Start's first step creates the ball server, which Update needs.
+            host = new Host(true);
             StartCoroutine(host.Start((GameMode)FBLobby2Game.Instance.gameMode));
             Messenger.Send<CharacterInfos>(Message.Channel.THIS_GAME_CLIENT, BuildCharacterInfos(FBLobby2Game.Instance));
         }
