@@ -44,6 +44,7 @@ public static class Program
 		SceneManager.RegisterBuilder("launcher", BuildLauncher);
 		SceneManager.RegisterBuilder("title", BuildTitle);
 		SceneManager.RegisterBuilder("launch", BuildTitle);
+		SceneManager.RegisterBuilder("gameTempGoInGame", () => new GameObject("FBInGameTempJump").AddComponent<FBInGameTempJump>());
 	}
 
 	static void BuildLauncher()
@@ -88,7 +89,8 @@ public static class Program
 	// The title scene: later parts add its objects here as they compile.
 	static void BuildTitle()
 	{
-		new GameObject("TitleRoot");
+		Make("WIN", new GameObject("Client"));
+		new GameObject("FBGameTitleStart").AddComponent<FBGameTitleStart>();
 		Debug.Log("start: title scene built");
 	}
 
