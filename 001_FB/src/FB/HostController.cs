@@ -61,7 +61,7 @@ namespace FB
         /// One CharacterInfo a lobby character, in-match ids from 1 in lobby order; the first is
         /// the user's. Fields are copied by name (stats, AI probabilities, skills and runes too).
         /// </summary>
-        public static CharacterInfos BuildCharacterInfos(FBLobby2Game lobby)
+        static CharacterInfos BuildCharacterInfos(FBLobby2Game lobby)
         {
             CharacterInfos infos = new CharacterInfos();
             for (int i = 0; i < lobby.characters.Count; i++)

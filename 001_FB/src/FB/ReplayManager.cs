@@ -7,8 +7,8 @@ using System.Runtime.Serialization.Formatters.Binary;
 namespace FB
 {
     /// <summary>
-    /// Records the match's game, ball and character states into a ReplayFile and saves it as
-    /// persistentDataPath/Replays/&lt;name&gt;.FB; plays such a file back by feeding the states to
+    /// Records the match's game, ball and character states into a ReplayFile; plays a saved one
+    /// (persistentDataPath/Replays/&lt;name&gt;.FB) back by feeding the states to
     /// GameManager, Ball and the characters as the replay clock passes them. Highlight moments
     /// (goals, blocks, steals, ...) are kept as sections for the highlight reel.
     /// </summary>
@@ -88,15 +88,6 @@ namespace FB
                 file = (ReplayFile)new BinaryFormatter().Deserialize(stream);
             }
             return true;
-        }
-
-        public void SaveReplay(string name)
-        {
-            Directory.CreateDirectory(Path.GetDirectoryName(ReplayPath(name)));
-            using (FileStream stream = File.Create(ReplayPath(name)))
-            {
-                new BinaryFormatter().Serialize(stream, file);
-            }
         }
 
         ReplayFile.CharacterEntry GetEntry(Character character)

@@ -2,16 +2,11 @@ using UnityEngine;
 
 namespace FB
 {
-    /// <summary>The in-match chat phrase list: opened and closed by its expand button.</summary>
+    /// <summary>The in-match chat phrase list and the button that expands it; OffChatList closes it.</summary>
     public class UIChatListControl : MonoBehaviour
     {
         public GameObject ExpandButton;
         public GameObject list;
-
-        public void OnChatList()
-        {
-            list.SetActive(true);
-        }
 
         public void OffChatList()
         {
