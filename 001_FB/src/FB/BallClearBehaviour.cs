@@ -2,7 +2,7 @@ using System.Collections;
 
 namespace FB
 {
-    /// <summary>(Not named BallClear: that is the RL state.) The ball changed teams in play: the new attackers must take it out past the line before they can score.</summary>
+    /// <summary>(Not named BallClear: that is the RL state.) The ball changed teams in play: the new attackers must take it out past the line before they can score (Playing then clears the notice).</summary>
     public class BallClearBehaviour : GameBehaviour
     {
         public override ID gameBehavID { get { return ID.BallClear; } }
@@ -11,12 +11,6 @@ namespace FB
         {
             Singleton<GameManager>.Instance.ui.commons.notifies.Show(Singleton<CharacterManager>.Instance.UserIsAttackTeam() ? "BallClear_Attack" : "BallClear_Defence");
             yield break;
-        }
-
-        void OnDisable()
-        {
-            Singleton<GameManager>.Instance.ui.commons.notifies.Hide("BallClear_Attack");
-            Singleton<GameManager>.Instance.ui.commons.notifies.Hide("BallClear_Defence");
         }
     }
 }
