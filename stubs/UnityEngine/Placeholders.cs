@@ -28,6 +28,8 @@ namespace UnityEngine
 					if (ft == typeof(string)) v = "";
 					else if (ft.IsArray) v = Array.CreateInstance(ft.GetElementType(), 0);
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>)) v = Activator.CreateInstance(ft);
+					// Serialized plain classes (events, curves, [Serializable] data) exist once the scene is loaded.
+					else if (ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && (ft.IsSerializable || typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(ft)) && ft.GetConstructor(Type.EmptyTypes) != null) v = Activator.CreateInstance(ft);
 					else if (typeof(Object).IsAssignableFrom(ft) && !ft.IsAbstract && ft != typeof(Object) && s_Depth == 1) v = Make(ft, f.Name, owner);
 					if (v != null) f.SetValue(o, v);
 				}
