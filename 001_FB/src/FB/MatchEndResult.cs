@@ -38,6 +38,11 @@ namespace FB
 
         public IEnumerator ExitToLobbyCoroutine()
         {
+            // The recorded match is kept for the result screen's save button (FE_GameResult.OnSaveReplay).
+            if (ReplayManager.mode == ReplayManager.Mode.Recording)
+            {
+                FBLobby2Game.Instance.replayFileName = Singleton<ReplayManager>.Instance.SaveReplay(System.DateTime.Now.ToString("yyyyMMddHHmmss"));
+            }
             FBLobby2Game.Instance.Save();
             yield return null;
             UIGame.OnQuitGame();

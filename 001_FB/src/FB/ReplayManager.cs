@@ -7,8 +7,8 @@ using System.Runtime.Serialization.Formatters.Binary;
 namespace FB
 {
     /// <summary>
-    /// Records the match's game, ball and character states into a ReplayFile; plays a saved one
-    /// (persistentDataPath/Replays/&lt;name&gt;.FB) back by feeding the states to
+    /// Records the match's game, ball and character states into a ReplayFile and saves it as
+    /// persistentDataPath/Replays/&lt;name&gt;.FB; plays such a file back by feeding the states to
     /// GameManager, Ball and the characters as the replay clock passes them. Highlight moments
     /// (goals, blocks, steals, ...) are kept as sections for the highlight reel.
     /// </summary>
@@ -72,7 +72,7 @@ namespace FB
             {
                 startTime = file.gameStates[0].time;
                 endTime = file.gameStates[file.gameStates.Count - 1].time;
-                Seek(startTime);
+                Seek(mode == Mode.HighlightReplaying && file.highlightSections.Count > 0 ? file.highlightSections[0].startTime : startTime);
             }
         }
 
@@ -88,6 +88,24 @@ namespace FB
                 file = (ReplayFile)new BinaryFormatter().Deserialize(stream);
             }
             return true;
+        }
+
+        /// <summary>Writes the recording, with each highlight section's slice of the states, and returns its path.</summary>
+        public string SaveReplay(string name)
+        {
+            foreach (HighlightData.Section s in file.highlightSections)
+            {
+                file.gameStatesSections.Add(file.gameStates.FindAll(x => x.time >= s.startTime && x.time <= s.endTime));
+                file.ballStatesSections.Add(file.ballStates.FindAll(x => x.time >= s.startTime && x.time <= s.endTime));
+                file.charEntryList.ForEach(e => e.statesSections.Add(e.states.FindAll(x => x.time >= s.startTime && x.time <= s.endTime)));
+            }
+            string path = ReplayPath(name);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            using (FileStream stream = File.Create(path))
+            {
+                new BinaryFormatter().Serialize(stream, file);
+            }
+            return path;
         }
 
         ReplayFile.CharacterEntry GetEntry(Character character)
