@@ -1,4 +1,7 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -11,8 +14,9 @@ public class FrontEndTests
     {
         for (int frame = 0; !done(); frame++)
         {
-            Assert.True(frame < 500, "frame limit");
+            Assert.True(frame < 2000, "frame limit");
             PlayerLoop.Tick();
+            System.Threading.Thread.Sleep(5);
         }
     }
 
@@ -28,6 +32,39 @@ public class FrontEndTests
         GameObject root = GameObject.Find(name) ?? new GameObject(name);
         new GameObject(child).transform.SetParent(root.transform, false);
         return root;
+    }
+
+    // The title scene asks the channel server on this machine for the login servers and feature tags, then
+    // starts the framework and pushes the title panel.
+    [Fact]
+    public void TitleReadsTheServerListAndOpensTheTitlePanel()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        HttpListener http = new HttpListener();
+        http.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        http.Start();
+        http.BeginGetContext(ar =>
+        {
+            HttpListenerContext ctx = http.EndGetContext(ar);
+            byte[] reply = Encoding.UTF8.GetBytes("{\"game_server_list\":[{\"id\":\"7\",\"name\":\"S7\",\"out_game_ip\":\"127.0.0.1\",\"http_port\":\"8090\",\"status\":\"1\",\"recommend\":\"1\"}],"
+                + "\"funcList\":[{\"tag\":\"1200\"}],\"notice\":\"hello\",\"selfip\":\"127.0.0.1\",\"openSDK\":\"0\"}");
+            ctx.Response.OutputStream.Write(reply, 0, reply.Length);
+            ctx.Response.Close();
+        }, null);
+        PlayerPrefs.SetString("ChannelServer", "127.0.0.1:" + port);
+        SceneManager.LoadScene("title");
+        RunUntil(() => UIContextMgr.GetCurrentUIContext() is FBGame_TitleContext);
+        http.Stop();
+        PlayerPrefs.DeleteKey("ChannelServer");
+        GameServerData server = PublicGameData.GetGameServerByServerID(7);
+        Assert.Equal("S7", server.name);
+        Assert.Equal(8090, server.http_port);
+        Assert.True(server.recemmend);
+        Assert.True(CommonData.FindFunTag(FunTag.Function_Watch));
+        Assert.Equal("127.0.0.1", ((FBGame_TitleContext)UIContextMgr.GetCurrentUIContext()).bsi.self_ip);
     }
 
     // Full screens open on top of each other under their roots and Pop returns to the one below.
