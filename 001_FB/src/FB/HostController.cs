@@ -37,13 +37,14 @@ namespace FB
             {
                 yield break;
             }
-            host = new Host(true);
             // The loopback drops sends to channels nobody subscribed, so wait for the client.
             while (!MessengerManager.Instance.IsLocal || !Messenger.IsConnected()
                 || !((LocalMessenger)MessengerManager.Instance.current).subscribes.Contains(Message.Channel.THIS_GAME_CLIENT))
             {
                 yield return null;
             }
+            // Host.Start's first step creates the ball server, which Update needs.
+            host = new Host(true);
             StartCoroutine(host.Start((GameMode)FBLobby2Game.Instance.gameMode));
             Messenger.Send<CharacterInfos>(Message.Channel.THIS_GAME_CLIENT, BuildCharacterInfos(FBLobby2Game.Instance));
         }
@@ -60,7 +61,7 @@ namespace FB
         /// One CharacterInfo a lobby character, in-match ids from 1 in lobby order; the first is
         /// the user's. Fields are copied by name (stats, AI probabilities, skills and runes too).
         /// </summary>
-        public static CharacterInfos BuildCharacterInfos(FBLobby2Game lobby)
+        static CharacterInfos BuildCharacterInfos(FBLobby2Game lobby)
         {
             CharacterInfos infos = new CharacterInfos();
             for (int i = 0; i < lobby.characters.Count; i++)
