@@ -1,6 +1,7 @@
 // The program's start: Unity is the host and is not here, so this does the host's part and no more. It serves the
 // patch folder (stubs/patch) on 127.0.0.1, registers the builders of the scenes the game loads, builds the launcher
 // scene's objects as the scene holds them, and runs frames until the game quits or --frames N is reached.
+// --tap NAME taps the button NAME once it is on screen, as the user would.
 // The screen is its Text objects: each change of an active Text is printed. A message box waits for the user
 // (y/n on the console); where the run is not interactive, its OK button is clicked and that is logged.
 using System;
@@ -12,7 +13,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
-public static class Program
+public static partial class Program
 {
 	public const int PATCH_PORT = 8731;
 	static readonly Dictionary<Text, string> s_Shown = new Dictionary<Text, string>();
@@ -25,6 +26,8 @@ public static class Program
 		{
 			frames = int.Parse(args[i + 1]);
 		}
+		i = Array.IndexOf(args, "--tap");
+		string tap = i >= 0 ? args[i + 1] : null;
 		using (new PatchServer("stubs/patch", PATCH_PORT))
 		{
 			RegisterScenes();
@@ -34,6 +37,10 @@ public static class Program
 				PlayerLoop.Run(1);
 				ShowScreen();
 				AnswerMessageBox();
+				if (tap != null && Tap(tap))
+				{
+					tap = null;
+				}
 			}
 		}
 		return 0;
@@ -42,9 +49,7 @@ public static class Program
 	public static void RegisterScenes()
 	{
 		SceneManager.RegisterBuilder("launcher", BuildLauncher);
-		SceneManager.RegisterBuilder("title", BuildTitle);
-		SceneManager.RegisterBuilder("launch", BuildTitle);
-		SceneManager.RegisterBuilder("gameTempGoInGame", () => new GameObject("FBInGameTempJump").AddComponent<FBInGameTempJump>());
+		RegisterTitleScenes();
 	}
 
 	static void BuildLauncher()
@@ -84,14 +89,6 @@ public static class Program
 		Wire(ctrl, "m_LaunchWnd", wnd);
 		Wire(ctrl, "m_LaunchProgressBar", bar);
 		Wire(ctrl, "m_logoImg", Make("Logo", root));
-	}
-
-	// The title scene: later parts add its objects here as they compile.
-	static void BuildTitle()
-	{
-		Make("WIN", new GameObject("Client"));
-		new GameObject("FBGameTitleStart").AddComponent<FBGameTitleStart>();
-		Debug.Log("start: title scene built");
 	}
 
 	static GameObject Make(string name, GameObject parent)

@@ -111,7 +111,7 @@ public static partial class PublicGameData
 
     static partial void ClearLobby();
 
-    /// <summary>GET http://ChannelServer + path?k1=v1&amp;k2=v2，成功时把回复文本交给callBack</summary>
+    /// <summary>GET http://ChannelServer + path?k1=v1&amp;k2=v2，把回复文本交给callBack（失败时交null，由callBack的解析报错）</summary>
     public static IEnumerator GetFromChannelServer(string path, Action<string> callBack, string[] keyValues)
     {
         StringBuilder url = new StringBuilder("http://").Append(ChannelServer).Append(path);
@@ -121,8 +121,8 @@ public static partial class PublicGameData
         yield return www;
         if (!string.IsNullOrEmpty(www.error))
             Debug.LogError("GetFromChannelServer " + url + " : " + www.error);
-        else if (callBack != null)
-            callBack(www.text);
+        if (callBack != null)
+            callBack(string.IsNullOrEmpty(www.error) ? www.text : null);
     }
 
     public static GameServerData GetGameServerByServerID(int id)

@@ -68,7 +68,7 @@ namespace UnityEngine.EventSystems
 		public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
 		public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } = (h, e) => h.OnPointerClick((PointerEventData)e);
 
-		// Calls the handler on every active component of the target that implements it.
+		// Calls the handler on every active component of the target that implements it; a handler's exception is logged.
 		public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
 		{
 			bool handled = false;
@@ -76,7 +76,9 @@ namespace UnityEngine.EventSystems
 			foreach (Component c in target.GetComponents<Component>())
 			{
 				Behaviour b = c as Behaviour;
-				if (c is T && (b == null || b.isActiveAndEnabled)) { functor((T)(object)c, eventData); handled = true; }
+				if (!(c is T) || b != null && !b.isActiveAndEnabled) continue;
+				try { functor((T)(object)c, eventData); } catch (System.Exception e) { Debug.LogException(e); }
+				handled = true;
 			}
 			return handled;
 		}

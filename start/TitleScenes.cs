@@ -1,0 +1,65 @@
+// The scenes of the title and the lobby, made as their scene files would hold them: the title (FBGameTitleStart with
+// its serialized fields, and the UI root Client/WIN that the title panel hangs under), the jump scenes that go back
+// to the title or on into a match, and the lobby (FEGameMainUIStart and the roots its screens hang under).
+using System;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static partial class Program
+{
+	static void RegisterTitleScenes()
+	{
+		SceneManager.RegisterBuilder("title", BuildTitle);
+		SceneManager.RegisterBuilder("launch", BuildTitle);
+		SceneManager.RegisterBuilder("GameTempGoTitle", () => new GameObject("FBTempJumpTitle").AddComponent<FBTempJumpTitle>());
+		SceneManager.RegisterBuilder("gameTempGoInGame", () => new GameObject("FBInGameTempJump").AddComponent<FBInGameTempJump>());
+		SceneManager.RegisterBuilder("gameMain", BuildMain);
+	}
+
+	static void BuildTitle()
+	{
+		GameObject win = Make("WIN", new GameObject("Client"));
+		GameObject go = new GameObject("FBGameTitleStart");
+		go.SetActive(false);
+		FBGameTitleStart start = go.AddComponent<FBGameTitleStart>();
+		Wire(start, "loadView", Make("LoadView", win).AddComponent<LoadView>());
+		Wire(start, "txt_ver", MakeText("Version", win));
+		GameTitlePopWin popWin = Make("PopWin", win).AddComponent<GameTitlePopWin>();
+		Wire(popWin, "msgLabel", MakeText("Message", popWin.gameObject));
+		Wire(start, "popWin", popWin);
+		// The offline AI match button: its click is set in the scene to FBGameTitleStart.OnClickAIEnter.
+		Button ai = Make("AITraining", win).AddComponent<Button>();
+		ai.onClick.AddListener(start.OnClickAIEnter);
+		Wire(start, "aiTrainingObj", ai.gameObject);
+		go.SetActive(true);
+		Debug.Log("start: title scene built");
+	}
+
+	static void BuildMain()
+	{
+		Make("WIN", new GameObject("Client"));
+		GameObject main = new GameObject("FBGame_Main");
+		foreach (string root in new string[] { "BP", "POP", "POP2", "TOP" })
+		{
+			Make(root, main);
+		}
+		new GameObject("FEGameMainUIStart").AddComponent<FEGameMainUIStart>();
+		Debug.Log("start: lobby scene built");
+	}
+
+	// A button on screen, tapped by the user: --tap NAME taps the active button of that name once it is shown.
+	static bool Tap(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		Button button = go != null ? go.GetComponent<Button>() : null;
+		if (button == null || !button.IsInteractable())
+		{
+			return false;
+		}
+		Console.WriteLine("start: tapping " + name);
+		ExecuteEvents.Execute(go, null, ExecuteEvents.pointerClickHandler);
+		return true;
+	}
+}
