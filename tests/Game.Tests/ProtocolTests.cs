@@ -6,6 +6,7 @@ using FB;
 using FB.Network;
 using Xunit;
 
+[Collection("Unity")]
 public class ProtocolTests
 {
     static T Wait<T>(System.Func<T> read) where T : class
@@ -68,15 +69,15 @@ public class ProtocolTests
     [Fact]
     public void LobbyHandOffSurvivesSaveAndLoad()
     {
-        FBLobby2Game.Instance.gameMode = FBLobby2Game.GameMode.SINGLE_2ON2;
+        var lobby = new FBLobby2Game { gameMode = FBLobby2Game.GameMode.SINGLE_2ON2 };
         var info = new FBLobby2Game.CharacterInfo { nickName = "user", type = FBLobby2Game.CharacterType.AI_ORIGINAL, stat = new FBLobby2Game.StatData { near = 3f } };
         info.skillinfos.Add(new FBLobby2Game.SkillDetailInfo { id = 9, level = 2 });
-        FBLobby2Game.Instance.characters.Add(info);
-        FBLobby2Game.Instance.Save();
+        lobby.characters.Add(info);
+        lobby.Save();
 
         var back = (FBLobby2Game)FBLobby2Game.Load(typeof(FBLobby2Game), FBLobby2Game.path);
         Assert.Equal(FB.GameMode.SINGLE_2ON2, (FB.GameMode)back.gameMode);
-        var got = back.characters[back.characters.Count - 1];
+        var got = Assert.Single(back.characters);
         Assert.Equal(FBLobby2Game.CharacterType.AI_ORIGINAL, got.type);
         Assert.Equal(3f, got.stat.near);
         Assert.Equal(9u, got.skillinfos[0].id);
