@@ -44,6 +44,7 @@ public static class Program
 		SceneManager.RegisterBuilder("launcher", BuildLauncher);
 		SceneManager.RegisterBuilder("title", BuildTitle);
 		SceneManager.RegisterBuilder("launch", BuildTitle);
+		SceneManager.RegisterBuilder("Game", GameScene.Build);
 		SceneManager.RegisterBuilder("gameTempGoInGame", () => new GameObject("FBInGameTempJump").AddComponent<FBInGameTempJump>());
 	}
 

@@ -47,6 +47,8 @@ namespace FB
 
         public void Initialize(CharacterInfos infos)
         {
+            // GameManager.Initialize left the characters' root inactive until they are made.
+            gameObject.SetActive(true);
             for (int i = 0; i < infos.charInfos.Count; i++)
             {
                 CreateCharacter(infos.charInfos[i]);

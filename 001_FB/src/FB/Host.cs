@@ -21,6 +21,7 @@ namespace FB
         public void OnGameStartCmd(CharacterInfos infos)
         {
             characterInfos = infos;
+            state.participants = infos.charInfos;
         }
 
         public void OnResoureLoaded()
