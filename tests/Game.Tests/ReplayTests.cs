@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using FB;
 using UnityEngine;
@@ -19,7 +20,8 @@ public class ReplayTests
             replay.OnGameStateChanged(new GameState { time = i, behaviour = GameBehaviour.ID.Playing });
             replay.OnBallStateChanged(new BallState { time = i + 0.5f });
         }
-        new GameObject("Result").AddComponent<MatchEndResult>().ExitToLobbyCoroutine().MoveNext();
+        MatchEndResult end = new GameObject("Result").AddComponent<MatchEndResult>();
+        end.ExitToLobbyCoroutine().MoveNext();
 
         string path = FBLobby2Game.Instance.replayFileName;
         Assert.True(File.Exists(path));
@@ -33,5 +35,38 @@ public class ReplayTests
         Assert.Equal(new float[] { 0.5f, 1.5f, 2.5f }, replay.file.ballStates.ConvertAll(s => s.time));
         ReplayManager.mode = ReplayManager.Mode.None;
         File.Delete(path);
+        Object.Destroy(replay.gameObject);
+        Object.Destroy(end.gameObject);
+    }
+
+    // D1's demo: the inputs recorded while the user plays come back, in order, to the feeds that
+    // TrainingManager.PlayRecord subscribes before it sets the recorder to Play.
+    [Fact]
+    public void RecorderPlaysRecordedInputsBack()
+    {
+        Recorder recorder = new GameObject("Recorder").AddComponent<Recorder>();
+        recorder.mode = Recorder.Mode.Record;
+        for (int i = 0; i < 3; i++)
+        {
+            PlayerLoop.Tick();
+            recorder.Record("Move", new Vec3(i, 0, 1), true);
+        }
+        recorder.Record("Cross", true);
+        recorder.mode = Recorder.Mode.Stop;
+
+        List<float> moves = new List<float>();
+        bool cross = false;
+        recorder.Subscribe_v("Move", v => moves.Add(v.x));
+        recorder.Subscribe_b("Cross", b => cross = b);
+        recorder.mode = Recorder.Mode.Play;
+        PlayerLoop.Tick();
+        Assert.Equal(new float[] { 0 }, moves);
+        for (int i = 0; i < 3; i++)
+        {
+            PlayerLoop.Tick();
+        }
+        Assert.Equal(new float[] { 0, 1, 2 }, moves);
+        Assert.True(cross);
+        Object.Destroy(recorder.gameObject);
     }
 }
