@@ -74,7 +74,7 @@ public static class GameScene
 
 	// The scene's UI and controllers nest deeper than the stand-in's one level of placeholders: a script's script
 	// fields (and its [Serializable] groups of them) left empty are given their own object, as the scene file holds them.
-	static void Fill(object part, GameObject owner, HashSet<object> seen, int depth)
+	public static void Fill(object part, GameObject owner, HashSet<object> seen, int depth)
 	{
 		if (depth > 5 || !seen.Add(part))
 		{

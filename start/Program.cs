@@ -51,6 +51,7 @@ public static partial class Program
 		SceneManager.RegisterBuilder("launcher", BuildLauncher);
 		RegisterTitleScenes();
 		SceneManager.RegisterBuilder("Game", GameScene.Build);
+		TrainingScenes.Register();
 	}
 
 	static void BuildLauncher()
