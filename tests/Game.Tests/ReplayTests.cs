@@ -13,13 +13,18 @@ public class ReplayTests
     public void RecordedMatchIsSavedAtMatchEndAndLoadsBack()
     {
         ReplayManager replay = new GameObject("ReplayManager").AddComponent<ReplayManager>();
+        CharacterManager characters = new GameObject("CharacterManager").AddComponent<CharacterManager>();
         FBLobby2Game.Instance.replay = false;
         replay.SetReplayConfigurationBy(ReplayManager.Mode.Recording);
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 6; i++)
         {
             replay.OnGameStateChanged(new GameState { time = i, behaviour = GameBehaviour.ID.Playing });
             replay.OnBallStateChanged(new BallState { time = i + 0.5f });
         }
+        // A block at 4 s: its highlight runs from 2 s before to 1 s after.
+        replay.highlightConfig.startOffset_blocknRebound = 2;
+        replay.highlightConfig.endOffset_blocknRebound = 1;
+        replay.AddHighlightMomentData(ReplayManager.HighlightSectionType.Block, new CharacterState { time = 4 }, new BallState { time = 4 }, 0);
         MatchEndResult end = new GameObject("Result").AddComponent<MatchEndResult>();
         end.ExitToLobbyCoroutine().MoveNext();
 
@@ -29,14 +34,20 @@ public class ReplayTests
 
         replay.file = new ReplayFile();
         Assert.True(replay.LoadReplay(Path.GetFileNameWithoutExtension(path)));
-        replay.SetReplayConfigurationBy(ReplayManager.Mode.Replaying);
-        Assert.Equal(new float[] { 0, 1, 2 }, replay.file.gameStates.ConvertAll(s => s.time));
+        Assert.Equal(new float[] { 0, 1, 2, 3, 4, 5 }, replay.file.gameStates.ConvertAll(s => s.time));
         Assert.Equal(GameBehaviour.ID.Playing, replay.file.gameStates[2].behaviour);
-        Assert.Equal(new float[] { 0.5f, 1.5f, 2.5f }, replay.file.ballStates.ConvertAll(s => s.time));
+        Assert.Equal(new float[] { 0.5f, 1.5f, 2.5f, 3.5f, 4.5f, 5.5f }, replay.file.ballStates.ConvertAll(s => s.time));
+
+        // The highlight reel plays only the section's states, from its start.
+        replay.SetReplayConfigurationBy(ReplayManager.Mode.HighlightReplaying);
+        Assert.Equal(2f, GameTime.local);
+        Assert.Equal(new float[] { 2, 3, 4, 5 }, replay.file.GetGameStates().ConvertAll(s => s.time));
+        Assert.Equal(new float[] { 2.5f, 3.5f, 4.5f }, replay.file.GetBallStates().ConvertAll(s => s.time));
         ReplayManager.mode = ReplayManager.Mode.None;
         File.Delete(path);
         Object.Destroy(replay.gameObject);
         Object.Destroy(end.gameObject);
+        Object.Destroy(characters.gameObject);
     }
 
     // D1's demo: the inputs recorded while the user plays come back, in order, to the feeds that
