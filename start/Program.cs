@@ -44,6 +44,7 @@ public static class Program
 		SceneManager.RegisterBuilder("launcher", BuildLauncher);
 		SceneManager.RegisterBuilder("title", BuildTitle);
 		SceneManager.RegisterBuilder("launch", BuildTitle);
+		SceneManager.RegisterBuilder("gameMain", BuildLobby);
 		SceneManager.RegisterBuilder("gameTempGoInGame", () => new GameObject("FBInGameTempJump").AddComponent<FBInGameTempJump>());
 	}
 
@@ -92,6 +93,18 @@ public static class Program
 		Make("WIN", new GameObject("Client"));
 		new GameObject("FBGameTitleStart").AddComponent<FBGameTitleStart>();
 		Debug.Log("start: title scene built");
+	}
+
+	// The lobby scene: the FBGame_Main canvas with its layers, the floating tips, and the lobby's start.
+	static void BuildLobby()
+	{
+		GameObject main = new GameObject("FBGame_Main");
+		foreach (string layer in new string[] { "BP", "TOP", "POP", "POP2" })
+		{
+			Make(layer, main);
+		}
+		new GameObject("EffectPool").AddComponent<FloatingEffectPool>();
+		new GameObject("FEGameMainUIStart").AddComponent<FEGameMainUIStart>();
 	}
 
 	static GameObject Make(string name, GameObject parent)

@@ -27,13 +27,6 @@ public class FrontEndTests
         Program.RegisterScenes();
     }
 
-    static GameObject Root(string name, string child)
-    {
-        GameObject root = GameObject.Find(name) ?? new GameObject(name);
-        new GameObject(child).transform.SetParent(root.transform, false);
-        return root;
-    }
-
     // The title scene asks the channel server on this machine for the login servers and feature tags, then
     // starts the framework and pushes the title panel.
     [Fact]
@@ -67,14 +60,15 @@ public class FrontEndTests
         Assert.Equal("127.0.0.1", ((FBGame_TitleContext)UIContextMgr.GetCurrentUIContext()).bsi.self_ip);
     }
 
-    // Full screens open on top of each other under their roots and Pop returns to the one below.
+    // After login the screen stack is cleared and the lobby scene starts the lobby's services and opens the
+    // main panel; full screens open on top of it and Pop returns to the one below.
     [Fact]
-    public void UIContextMgrPushesAndPopsScreens()
+    public void LobbyOpensTheMainPanelAndScreensStackOnIt()
     {
-        Root("Client", "WIN");
-        Root("FBGame_Main", "BP");
-        UIContextMgr.Push(new FBGame_MainContext());
+        UIContextMgr.Clear();
+        SceneManager.LoadScene("gameMain");
         RunUntil(() => UIContextMgr.GetCurrentUIContext() is FBGame_MainContext);
+        Assert.NotNull(FEGameMainUIStart.Instance);
         UIContextMgr.Push(new FBGameMailContext());
         RunUntil(() => UIContextMgr.GetCurrentUIContext() is FBGameMailContext);
         UIContextMgr.Pop();
