@@ -109,11 +109,17 @@ public static class Utile
             charater.type = c == 0 ? FBLobby2Game.CharacterType.USER_ORIGINAL : FBLobby2Game.CharacterType.AI_ORIGINAL;
             charater.uid = (uint)UsersDataManager.instance.playUserData.uid;
             charater.team = 0;
-            QuickStart.LoadProperties(CharacterDataManager.instance.GetCharacterPositionByID(myself_list[c].playerID), ref charater, myself_list[c].playerID, heroLevel,
+            HeroDataManager.LoadProperties(CharacterDataManager.instance.GetCharacterPositionByID(myself_list[c].playerID), ref charater, myself_list[c].playerID, heroLevel,
                 gamePlayerData != null ? gamePlayerData.equipSkills : null, gamePlayerData != null ? gamePlayerData.equipFancySkills : null, c != 0, 1);
             for (int i = 0; i < CommonData.c_crestlist.Count; i++)
             {
                 charater.runes.Add(CommonData.c_crestlist[i]);
+            }
+            // 玩家自己穿的非初始皮肤有属性加成
+            if (c == 0 && myself_list[0].skinIndex != 1 && myself_list[0].skinAddAttributeList != null && myself_list[0].skinAddAttributeList.Count > 0)
+            {
+                int index = myself_list[0].attr >= 1 && myself_list[0].attr <= myself_list[0].skinAddAttributeList.Count ? myself_list[0].attr - 1 : 0;
+                HeroDataManager.AddSkinProperty(ref charater, myself_list[0].skinAddAttributeList[index]);
             }
             FBLobby2Game.Instance.characters.Add(charater);
         }
@@ -141,7 +147,7 @@ public static class Utile
             charater.nickName = aiself_list[c].skinName;
             charater.type = FBLobby2Game.CharacterType.AI_ORIGINAL;
             charater.team = 1;
-            QuickStart.LoadProperties(gameCharacterData.position, ref charater, aiself_list[c].playerID, equip != null ? equip.level : config.level,
+            HeroDataManager.LoadProperties(gameCharacterData.position, ref charater, aiself_list[c].playerID, equip != null ? equip.level : config.level,
                 equip != null ? equip.equipSkills : null, equip != null ? equip.equipFancySkills : null, true, 1);
             FBLobby2Game.Instance.characters.Add(charater);
         }

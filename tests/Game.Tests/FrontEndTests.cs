@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The lobby's own pieces as the screens call them: screen stack, ranking reply parsing, hand-over into a match.
+// The front end as the program reaches it: the title, the lobby and its screen stack, a ranking reply, the hand-over into a match.
 [Collection("Unity")]
 public class FrontEndTests
 {
