@@ -1,6 +1,6 @@
 public class FE_GameAnnounceContext : WUIContext
 {
-    public FE_GameAnnounceContext() : base("assets/fblobby/res/prefab/popwin/popwini/GameAnnounce.prefab", new string[] { "FBGame_Title/POP" })
+    public FE_GameAnnounceContext() : base("assets/fblobby/res/prefab/popwin/popwini/GameAnnounce.prefab", new string[] { "Client/WIN" })
     {
     }
 }
