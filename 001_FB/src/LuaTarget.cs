@@ -86,7 +86,7 @@ public class LuaTarget : MonoBehaviour
 
     public static string GetLuaPath(string fileName)
     {
-        return Path.Combine(Application.streamingAssetsPath, LuaFolder, fileName.Replace(Dot, Separator) + DotLua);
+        return LuaFramework.Util.LuaPath(fileName.Replace(Dot, Separator) + DotLua);
     }
 
     public static byte[] GetLuaContentFromAssetBundle(string fileName)

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -58,6 +60,34 @@ public class FrontEndTests
         Assert.True(server.recemmend);
         Assert.True(CommonData.FindFunTag(FunTag.Function_Watch));
         Assert.Equal("127.0.0.1", ((FBGame_TitleContext)UIContextMgr.GetCurrentUIContext()).bsi.self_ip);
+    }
+
+    // A Lua-driven list: each cell's data goes to the cell's Lua table through its LuaTarget; a screen
+    // without a script still builds its cells.
+    [Fact]
+    public void ListCellsReachTheirLuaTable()
+    {
+        Directory.CreateDirectory(LuaFramework.Util.LuaPath(""));
+        File.WriteAllText(LuaFramework.Util.LuaPath("TestSlot.lua"),
+            "local t = {}\nfunction t.OnUpdateUI(self, slot) self.updated = (self.updated or 0) + 1 end\nreturn t");
+        ScrollableAreaController list = new GameObject("List").AddComponent<ScrollableAreaController>();
+        list.gameObject.AddComponent<UnityEngine.UI.ScrollRect>().content = new GameObject("Content").AddComponent<RectTransform>();
+        GameObject cell = new GameObject("Cell");
+        LuaCommonSlot slot = cell.AddComponent<LuaCommonSlot>();
+        slot.luaTarget = cell.AddComponent<LuaTarget>();
+        slot.luaTarget.luaFileName = "TestSlot";
+        list.cellPrefab = slot;
+        list.InitializeWithData(new List<string> { "a" });
+        LuaCommonSlot shown = list.GetContent().GetComponentInChildren<LuaCommonSlot>();
+        Assert.Equal("a", shown.luaTable);
+        Assert.Equal(1.0, Convert.ToDouble(shown.luaTarget.luaTable["updated"]));
+
+        slot.luaTarget.luaFileName = "NoSuchScreen";
+        list.InitializeWithData(new List<string> { "b" });
+        PlayerLoop.Tick();
+        shown = list.GetContent().GetComponentInChildren<LuaCommonSlot>();
+        Assert.Equal("b", shown.luaTable);
+        Assert.Null(shown.luaTarget.luaTable);
     }
 
     // After login the screen stack is cleared and the lobby scene starts the lobby's services and opens the
