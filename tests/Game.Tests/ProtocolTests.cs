@@ -4,47 +4,80 @@ using System.Net.Sockets;
 using System.Threading;
 using FB;
 using FB.Network;
+using UnityEngine;
 using Xunit;
 
 [Collection("Unity")]
 public class ProtocolTests
 {
-    static T Wait<T>(System.Func<T> read) where T : class
+    static byte[] ReadFrame(NetworkStream s)
     {
-        for (int i = 0; i < 500; i++)
+        byte[] data = new byte[2];
+        for (int got = 0, size = -1; ; )
         {
-            T t = read();
-            if (t != null) return t;
-            Thread.Sleep(10);
+            got += s.Read(data, got, data.Length - got);
+            if (got < data.Length) continue;
+            if (size >= 0) return data;
+            size = (data[0] << 8) | data[1];
+            data = new byte[size];
+            got = 0;
         }
-        return null;
     }
 
-    // The TcpMessenger login sequence over a real socket: "loginsucc" (size-prefixed like the raw
-    // login line), then SkyCallBack on channel 20000 and LoginRes on channel 0, read back by PacketReader's thread.
+    // TcpMessenger against a server on 127.0.0.1: the raw login line, "loginsucc", SkyCallBack on
+    // 20000, LoginReq answered by LoginRes, then a packet sent once connected; every step framed
+    // by Packet and read back by PacketReader's thread.
     [Fact]
-    public void TcpFramingCarriesTheLogin()
+    public void TcpMessengerLogsInAndFramesPackets()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
-        var client = new TcpClient();
-        client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
-        var server = listener.AcceptTcpClient();
+        PlayerPrefs.SetString("NewGameServerIP", "127.0.0.1");
+        PlayerPrefs.SetInt("NewGameServerPort", ((IPEndPoint)listener.LocalEndpoint).Port);
+        FBLobby2Game.GameMode mode = FBLobby2Game.Instance.gameMode;
+        uint peerID = Message.Channel.peerID, userCharID = Character.userCharID;
+        FBLobby2Game.Instance.gameMode = FBLobby2Game.GameMode.MULTI_1ON1;
+        GameObject gameManager = Singleton<GameManager>.Instance == null ? new GameObject("GameManager", typeof(GameManager)) : null;
+        string login = null;
+        Packet req = null, sent = null;
+        var server = new Thread(() =>
+        {
+            NetworkStream s = listener.AcceptTcpClient().GetStream();
+            login = System.Text.Encoding.ASCII.GetString(ReadFrame(s));
+            var writer = new PacketWriter(s);
+            writer.RawWrite(new byte[] { 0, 9, (byte)'l', (byte)'o', (byte)'g', (byte)'i', (byte)'n', (byte)'s', (byte)'u', (byte)'c', (byte)'c' });
+            writer.Write(PacketID.SKYCALLBACK, 20000, new SkyCallBack { skycallback = true });
+            byte[] frame = ReadFrame(s);
+            req = Packet.Decode(frame, 0, frame.Length);
+            writer.Write(PacketID.LOGINRES, 0, new LoginRes { result = LoginRes.ID.SUCCESS, peerid = 3, charid = 12 });
+            frame = ReadFrame(s);
+            sent = Packet.Decode(frame, 0, frame.Length);
+        });
+        server.Start();
 
-        var reader = new PacketReader(client.GetStream(), new ThreadSafeStopwatch(), () => { });
-        var serverWriter = new PacketWriter(server.GetStream());
-        serverWriter.RawWrite(new byte[] { 0, 9 });
-        serverWriter.RawWrite(Packet.StringToByte("loginsucc"));
-        serverWriter.Write(PacketID.SKYCALLBACK, 20000, new SkyCallBack { skycallback = true });
-        serverWriter.Write(PacketID.LOGINRES, 0, new LoginRes { result = LoginRes.ID.SUCCESS_GAME_RESUME, peerid = 7, charid = 300 });
+        var messenger = new GameObject("TcpMessenger").AddComponent<TcpMessenger>();
+        for (int i = 0; i < 500 && !messenger.IsConnected(); i++) { PlayerLoop.Tick(); Thread.Sleep(5); }
+        bool connected = messenger.IsConnected();
+        uint loggedPeerID = Message.Channel.peerID;
+        if (connected)
+            messenger.Send(Message.Channel.THIS_GAME_CLIENT, new LogOut { clientId = 3, reason = 2 });
+        bool answered = server.Join(5000);
+        FBLobby2Game.Instance.gameMode = mode;
+        Message.Channel.peerID = peerID;
+        Character.userCharID = userCharID;
+        UnityEngine.Object.Destroy(messenger.gameObject);
+        if (gameManager != null) UnityEngine.Object.Destroy(gameManager);
+        PlayerLoop.Tick();
+        listener.Stop();
 
-        Assert.True(Wait(() => PacketReader.loginSuccess ? "" : null) != null);
-        Assert.Null(reader.Read<SkyCallBack>(0, PacketID.SKYCALLBACK));
-        Assert.True(Wait(() => reader.Read<SkyCallBack>(20000, PacketID.SKYCALLBACK)).skycallback);
-        LoginRes res = Wait(() => reader.Read<LoginRes>(0, PacketID.LOGINRES));
-        Assert.Equal(LoginRes.ID.SUCCESS_GAME_RESUME, res.result);
-        Assert.Equal(300u, res.charid);
-        client.Close(); server.Close(); listener.Stop();
+        Assert.True(connected, messenger.statusLog);
+        Assert.StartsWith("login ", login);
+        Assert.Equal(PacketID.LOGINREQ, (PacketID)req.messageID);
+        Assert.Equal(FB.GameMode.MULTI_1ON1, ((LoginReq)req.message).gameMode);
+        Assert.Equal(3u, loggedPeerID);
+        Assert.True(answered);
+        Assert.Equal(1003u, sent.channel);
+        Assert.Equal(2u, ((LogOut)sent.message).reason);
     }
 
     // ENetMessenger pushes each datagram into the reader; a frame split over two pushes still
