@@ -298,7 +298,7 @@ public class ENetMessenger : MonoBehaviour, IMessenger
     }
 
     public void SendRaw(byte[] bytes) {
-        connection.Send(bytes, 0);
+        connection.Send(bytes, (byte)0);
     }
 
     public void Send (PacketID packetID, uint channel, IExtensible message)
@@ -307,7 +307,7 @@ public class ENetMessenger : MonoBehaviour, IMessenger
         if (bytes == null || bytes.Length == 0) {
             return;
         }
-        connection.Send(bytes, 0);
+        connection.Send(bytes, (byte)0);
     }
 
     /// <summary>
