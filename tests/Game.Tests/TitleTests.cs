@@ -25,6 +25,8 @@ public class TitleTests : IDisposable
     public void Dispose()
     {
         PlayerPrefs.DeleteKey("ChannelServer");
+        UIContextMgr.Clear();
+        Program.RegisterScenes();
     }
 
     static void RunUntil(Func<bool> done)
