@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: what scene and asset loading would have filled in. A serialized reference field
 // (public or [SerializeField], of an engine object type) left empty on a new script is filled with a blank placeholder;
-// a serialized array, list or string left null is made empty, as deserialization leaves them. The placeholders made
-// for a script's fields get no placeholders of their own (a script may refer to its own kind).
+// a serialized array, list or string left null is made empty, as deserialization leaves them. The scripts made as
+// placeholders for a script's fields get engine placeholders only, no scripts (a script may refer to its own kind).
 using System;
 using System.Collections;
 using System.Reflection;
@@ -30,7 +30,7 @@ namespace UnityEngine
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>)) v = Activator.CreateInstance(ft);
 					// Serialized plain classes (events, curves, [Serializable] data) exist once the scene is loaded.
 					else if (ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && (ft.IsSerializable || typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(ft)) && ft.GetConstructor(Type.EmptyTypes) != null) v = Activator.CreateInstance(ft);
-					else if (typeof(Object).IsAssignableFrom(ft) && !ft.IsAbstract && ft != typeof(Object) && s_Depth == 1) v = Make(ft, f.Name, owner);
+					else if (typeof(Object).IsAssignableFrom(ft) && !ft.IsAbstract && ft != typeof(Object) && (s_Depth == 1 || ft.Assembly == typeof(Object).Assembly)) v = Make(ft, f.Name, owner);
 					if (v != null) f.SetValue(o, v);
 				}
 			}
