@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class FE_PingDisplay : FE.Singleton<FE_PingDisplay>
+public class FE_PingDisplay : FB.Singleton<FE_PingDisplay>
 {
     public List<Image> images; // Assign in inspector
     public bool isMessenger = false;
