@@ -27,9 +27,13 @@ public static class GameScene
 		{
 			parts.Add(Make(part.Name, scene).AddComponent(part));
 		}
-		// The ball holds its controls, one a BallBehaviour.ID, and the referee's counting machine.
+		// The sound manager holds the match commentary (MCU) and its audio source.
+		GameObject sound = parts.Find(p => p is SoundManager).gameObject;
+		sound.AddComponent<AudioSource>();
+		sound.AddComponent<MCU>();
+		// The ball holds its controls, one a BallBehaviour.ID, the referee's counting machine and its effects.
 		foreach (Type control in new[] { typeof(PhysicsBallControl), typeof(CharacterBallControl), typeof(PassBallControl), typeof(ShootBallControl),
-			typeof(ManualBallControl), typeof(CountingMachine) })
+			typeof(ManualBallControl), typeof(CountingMachine), typeof(BallEffectController) })
 		{
 			parts[parts.Count - 1].gameObject.AddComponent(control);
 		}
@@ -37,6 +41,25 @@ public static class GameScene
 		foreach (Component part in parts)
 		{
 			Fill(part, part.gameObject, seen, 0);
+		}
+		// The character prefab: a Character whose fsm object holds one of each action (CharacterBehaviour) by its ID.
+		CharacterManager characters = scene.GetComponentInChildren<CharacterManager>(true);
+		Object.DestroyImmediate(characters.characterPrefab);
+		characters.characterPrefab = (GameObject)Object.CreatePlaceholder(typeof(GameObject), "Character");
+		Character character = characters.characterPrefab.AddComponent<Character>();
+		HashSet<CharacterBehaviour.ID> actions = new HashSet<CharacterBehaviour.ID>();
+		foreach (Type action in typeof(CharacterBehaviour).Assembly.GetTypes())
+		{
+			if (action.IsSubclassOf(typeof(CharacterBehaviour)) && !action.IsAbstract)
+			{
+				// Disabled until the character switches to it.
+				CharacterBehaviour behaviour = (CharacterBehaviour)character.fsm.AddComponent(action);
+				behaviour.enabled = false;
+				if (!actions.Add(behaviour.charBehavID))
+				{
+					Object.DestroyImmediate(behaviour);
+				}
+			}
 		}
 		// What the scene's templates hold inside: the rows the UI clones read two texts each.
 		foreach (UIPresentCondition condition in scene.GetComponentsInChildren<UIPresentCondition>(true))
@@ -55,6 +78,18 @@ public static class GameScene
 		}
 		scene.SetActive(true);
 		Debug.Log("start: game scene built");
+	}
+
+	// The match's cinematic scene (CinematicController loads it additively): one cutscene a CinematicScene.Type, of
+	// the timeline's own default length; its tracks and characters are assets that are not here.
+	public static void BuildCinematic()
+	{
+		GameObject scene = new GameObject("CinematicScene");
+		foreach (CinematicScene.Type type in Enum.GetValues(typeof(CinematicScene.Type)))
+		{
+			Make(type.ToString(), scene).AddComponent<CinemaDirector.Cutscene>();
+		}
+		scene.AddComponent<CinematicScene>().PackCinematics("Stage003");
 	}
 
 	static GameObject Make(string name, GameObject parent)
@@ -86,8 +121,15 @@ public static class GameScene
 			{
 				Type ft = f.FieldType;
 				object value = f.GetValue(part);
-				if (!(f.IsPublic ? !f.IsNotSerialized : f.IsDefined(typeof(SerializeField), false)) || ft.IsAbstract || ft == typeof(Component))
+				// (Fields of a character's parts point at the characters the match makes, never at a scene object.)
+				if (!(f.IsPublic ? !f.IsNotSerialized : f.IsDefined(typeof(SerializeField), false)) || ft.IsAbstract || ft == typeof(Component)
+					|| ft == typeof(Character) || ft == typeof(CharacterSkill) || typeof(CharacterBehaviour).IsAssignableFrom(ft))
 				{
+					if (value is Component && ((Component)value).GetComponent<Character>() != null)
+					{
+						Object.DestroyImmediate(((Component)value).gameObject);
+						f.SetValue(part, null);
+					}
 					continue;
 				}
 				if (ft.IsClass && ft.IsSerializable && ft.Assembly == t.Assembly && !typeof(Object).IsAssignableFrom(ft))
@@ -108,7 +150,9 @@ public static class GameScene
 				}
 				if (value == null)
 				{
-					GameObject go = Make(f.Name, owner);
+					// A placeholder in the scene: it adds a component asked of it, as the stand-in's placeholders do.
+					GameObject go = (GameObject)Object.Instantiate(Object.CreatePlaceholder(typeof(GameObject), f.Name), owner.transform);
+					go.name = f.Name;
 					f.SetValue(part, value = ft == typeof(GameObject) ? (object)go : ft == typeof(Transform) ? go.transform : go.GetComponent(ft) ?? go.AddComponent(ft));
 				}
 				if (value is MonoBehaviour && ft.Assembly == t.Assembly)

@@ -45,6 +45,7 @@ public static class Program
 		SceneManager.RegisterBuilder("title", BuildTitle);
 		SceneManager.RegisterBuilder("launch", BuildTitle);
 		SceneManager.RegisterBuilder("Game", GameScene.Build);
+		SceneManager.RegisterBuilder("CinematicStage003_GAME", GameScene.BuildCinematic);
 		SceneManager.RegisterBuilder("gameTempGoInGame", () => new GameObject("FBInGameTempJump").AddComponent<FBInGameTempJump>());
 	}
 

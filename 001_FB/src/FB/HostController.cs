@@ -46,6 +46,11 @@ namespace FB
             // Host.Start's first step creates the ball server, which Update needs.
             host = new Host(true);
             StartCoroutine(host.Start((GameMode)FBLobby2Game.Instance.gameMode));
+            // The characters are made once the client has loaded (their effects use the match's GameEffect).
+            while (!Singleton<GameManager>.Instance.isLoaded)
+            {
+                yield return null;
+            }
             Messenger.Send<CharacterInfos>(Message.Channel.THIS_GAME_CLIENT, BuildCharacterInfos(FBLobby2Game.Instance));
         }
 
