@@ -37,6 +37,7 @@ public static partial class Program
 		Debug.Log("start: title scene built");
 	}
 
+	// The lobby: the FBGame_Main canvas with its layers, the floating tips, and the lobby's start.
 	static void BuildMain()
 	{
 		Make("WIN", new GameObject("Client"));
@@ -45,6 +46,7 @@ public static partial class Program
 		{
 			Make(root, main);
 		}
+		new GameObject("EffectPool").AddComponent<FloatingEffectPool>();
 		new GameObject("FEGameMainUIStart").AddComponent<FEGameMainUIStart>();
 		Debug.Log("start: lobby scene built");
 	}

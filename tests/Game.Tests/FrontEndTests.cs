@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -6,7 +8,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The lobby's own pieces as the screens call them: screen stack, ranking reply parsing, hand-over into a match.
+// The front end as the program reaches it: the title, the lobby and its screen stack, a ranking reply, the hand-over into a match.
 [Collection("Unity")]
 public class FrontEndTests
 {
@@ -25,13 +27,6 @@ public class FrontEndTests
     {
         AppFacade.Instance.StartUp();
         Program.RegisterScenes();
-    }
-
-    static GameObject Root(string name, string child)
-    {
-        GameObject root = GameObject.Find(name) ?? new GameObject(name);
-        new GameObject(child).transform.SetParent(root.transform, false);
-        return root;
     }
 
     // The title scene asks the channel server on this machine for the login servers and feature tags, then
@@ -67,14 +62,43 @@ public class FrontEndTests
         Assert.Equal("127.0.0.1", ((FBGame_TitleContext)UIContextMgr.GetCurrentUIContext()).bsi.self_ip);
     }
 
-    // Full screens open on top of each other under their roots and Pop returns to the one below.
+    // A Lua-driven list: each cell's data goes to the cell's Lua table through its LuaTarget; a screen
+    // without a script still builds its cells.
     [Fact]
-    public void UIContextMgrPushesAndPopsScreens()
+    public void ListCellsReachTheirLuaTable()
     {
-        Root("Client", "WIN");
-        Root("FBGame_Main", "BP");
-        UIContextMgr.Push(new FBGame_MainContext());
+        Directory.CreateDirectory(LuaFramework.Util.LuaPath(""));
+        File.WriteAllText(LuaFramework.Util.LuaPath("TestSlot.lua"),
+            "local t = {}\nfunction t.OnUpdateUI(self, slot) self.updated = (self.updated or 0) + 1 end\nreturn t");
+        ScrollableAreaController list = new GameObject("List").AddComponent<ScrollableAreaController>();
+        list.gameObject.AddComponent<UnityEngine.UI.ScrollRect>().content = new GameObject("Content").AddComponent<RectTransform>();
+        GameObject cell = new GameObject("Cell");
+        LuaCommonSlot slot = cell.AddComponent<LuaCommonSlot>();
+        slot.luaTarget = cell.AddComponent<LuaTarget>();
+        slot.luaTarget.luaFileName = "TestSlot";
+        list.cellPrefab = slot;
+        list.InitializeWithData(new List<string> { "a" });
+        LuaCommonSlot shown = list.GetContent().GetComponentInChildren<LuaCommonSlot>();
+        Assert.Equal("a", shown.luaTable);
+        Assert.Equal(1.0, Convert.ToDouble(shown.luaTarget.luaTable["updated"]));
+
+        slot.luaTarget.luaFileName = "NoSuchScreen";
+        list.InitializeWithData(new List<string> { "b" });
+        PlayerLoop.Tick();
+        shown = list.GetContent().GetComponentInChildren<LuaCommonSlot>();
+        Assert.Equal("b", shown.luaTable);
+        Assert.Null(shown.luaTarget.luaTable);
+    }
+
+    // After login the screen stack is cleared and the lobby scene starts the lobby's services and opens the
+    // main panel; full screens open on top of it and Pop returns to the one below.
+    [Fact]
+    public void LobbyOpensTheMainPanelAndScreensStackOnIt()
+    {
+        UIContextMgr.Clear();
+        SceneManager.LoadScene("gameMain");
         RunUntil(() => UIContextMgr.GetCurrentUIContext() is FBGame_MainContext);
+        Assert.NotNull(FEGameMainUIStart.Instance);
         UIContextMgr.Push(new FBGameMailContext());
         RunUntil(() => UIContextMgr.GetCurrentUIContext() is FBGameMailContext);
         UIContextMgr.Pop();
