@@ -76,6 +76,16 @@ public static class GameScene
 		{
 			board.gaugeGradation = new[] { Color.white };
 		}
+		// The camera switch drives the match camera under it, over its sequence of camera kinds.
+		foreach (CameraDirectSwitch cameras in scene.GetComponentsInChildren<CameraDirectSwitch>(true))
+		{
+			Object.DestroyImmediate(cameras.mainCamera.gameObject);
+			GameObject camera = Make("MainCamera", cameras.gameObject);
+			cameras.mainCamera = camera.AddComponent<Camera>();
+			camera.AddComponent<ArcadeCamera>();
+			camera.AddComponent<CameraMovement>();
+			cameras.sequences = new[] { CameraDirectSwitch.CameraDirectTypes.Default };
+		}
 		scene.SetActive(true);
 		Debug.Log("start: game scene built");
 	}

@@ -6,6 +6,7 @@ using FB;
 using FB.Network;
 using Xunit;
 
+[Collection("Unity")]
 public class ProtocolTests
 {
     static T Wait<T>(System.Func<T> read) where T : class
