@@ -1,9 +1,14 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The lobby's own pieces as the screens call them: screen stack, ranking reply parsing, hand-over into a match.
+// The front end as the program reaches it: the title, the lobby and its screen stack, a ranking reply, the hand-over into a match.
 [Collection("Unity")]
 public class FrontEndTests
 {
@@ -11,8 +16,9 @@ public class FrontEndTests
     {
         for (int frame = 0; !done(); frame++)
         {
-            Assert.True(frame < 500, "frame limit");
+            Assert.True(frame < 2000, "frame limit");
             PlayerLoop.Tick();
+            System.Threading.Thread.Sleep(5);
         }
     }
 
@@ -23,21 +29,76 @@ public class FrontEndTests
         Program.RegisterScenes();
     }
 
-    static GameObject Root(string name, string child)
+    // The title scene asks the channel server on this machine for the login servers and feature tags, then
+    // starts the framework and pushes the title panel.
+    [Fact]
+    public void TitleReadsTheServerListAndOpensTheTitlePanel()
     {
-        GameObject root = GameObject.Find(name) ?? new GameObject(name);
-        new GameObject(child).transform.SetParent(root.transform, false);
-        return root;
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        HttpListener http = new HttpListener();
+        http.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        http.Start();
+        http.BeginGetContext(ar =>
+        {
+            HttpListenerContext ctx = http.EndGetContext(ar);
+            byte[] reply = Encoding.UTF8.GetBytes("{\"game_server_list\":[{\"id\":\"7\",\"name\":\"S7\",\"out_game_ip\":\"127.0.0.1\",\"http_port\":\"8090\",\"status\":\"1\",\"recommend\":\"1\"}],"
+                + "\"funcList\":[{\"tag\":\"1200\"}],\"notice\":\"hello\",\"selfip\":\"127.0.0.1\",\"openSDK\":\"0\"}");
+            ctx.Response.OutputStream.Write(reply, 0, reply.Length);
+            ctx.Response.Close();
+        }, null);
+        PlayerPrefs.SetString("ChannelServer", "127.0.0.1:" + port);
+        SceneManager.LoadScene("title");
+        RunUntil(() => UIContextMgr.GetCurrentUIContext() is FBGame_TitleContext);
+        http.Stop();
+        PlayerPrefs.DeleteKey("ChannelServer");
+        GameServerData server = PublicGameData.GetGameServerByServerID(7);
+        Assert.Equal("S7", server.name);
+        Assert.Equal(8090, server.http_port);
+        Assert.True(server.recemmend);
+        Assert.True(CommonData.FindFunTag(FunTag.Function_Watch));
+        Assert.Equal("127.0.0.1", ((FBGame_TitleContext)UIContextMgr.GetCurrentUIContext()).bsi.self_ip);
     }
 
-    // Full screens open on top of each other under their roots and Pop returns to the one below.
+    // A Lua-driven list: each cell's data goes to the cell's Lua table through its LuaTarget; a screen
+    // without a script still builds its cells.
     [Fact]
-    public void UIContextMgrPushesAndPopsScreens()
+    public void ListCellsReachTheirLuaTable()
     {
-        Root("Client", "WIN");
-        Root("FBGame_Main", "BP");
-        UIContextMgr.Push(new FBGame_MainContext());
+        Directory.CreateDirectory(LuaFramework.Util.LuaPath(""));
+        File.WriteAllText(LuaFramework.Util.LuaPath("TestSlot.lua"),
+            "local t = {}\nfunction t.OnUpdateUI(self, slot) self.updated = (self.updated or 0) + 1 end\nreturn t");
+        ScrollableAreaController list = new GameObject("List").AddComponent<ScrollableAreaController>();
+        list.gameObject.AddComponent<UnityEngine.UI.ScrollRect>().content = new GameObject("Content").AddComponent<RectTransform>();
+        GameObject cell = new GameObject("Cell");
+        LuaCommonSlot slot = cell.AddComponent<LuaCommonSlot>();
+        slot.luaTarget = cell.AddComponent<LuaTarget>();
+        slot.luaTarget.luaFileName = "TestSlot";
+        list.cellPrefab = slot;
+        list.InitializeWithData(new List<string> { "a" });
+        LuaCommonSlot shown = list.GetContent().GetComponentInChildren<LuaCommonSlot>();
+        Assert.Equal("a", shown.luaTable);
+        Assert.Equal(1.0, Convert.ToDouble(shown.luaTarget.luaTable["updated"]));
+
+        slot.luaTarget.luaFileName = "NoSuchScreen";
+        list.InitializeWithData(new List<string> { "b" });
+        PlayerLoop.Tick();
+        shown = list.GetContent().GetComponentInChildren<LuaCommonSlot>();
+        Assert.Equal("b", shown.luaTable);
+        Assert.Null(shown.luaTarget.luaTable);
+    }
+
+    // After login the screen stack is cleared and the lobby scene starts the lobby's services and opens the
+    // main panel; full screens open on top of it and Pop returns to the one below.
+    [Fact]
+    public void LobbyOpensTheMainPanelAndScreensStackOnIt()
+    {
+        UIContextMgr.Clear();
+        SceneManager.LoadScene("gameMain");
         RunUntil(() => UIContextMgr.GetCurrentUIContext() is FBGame_MainContext);
+        Assert.NotNull(FEGameMainUIStart.Instance);
         UIContextMgr.Push(new FBGameMailContext());
         RunUntil(() => UIContextMgr.GetCurrentUIContext() is FBGameMailContext);
         UIContextMgr.Pop();

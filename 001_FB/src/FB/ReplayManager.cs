@@ -72,7 +72,7 @@ namespace FB
             {
                 startTime = file.gameStates[0].time;
                 endTime = file.gameStates[file.gameStates.Count - 1].time;
-                Seek(startTime);
+                Seek(mode == Mode.HighlightReplaying && file.highlightSections.Count > 0 ? file.highlightSections[0].startTime : startTime);
             }
         }
 
@@ -90,13 +90,22 @@ namespace FB
             return true;
         }
 
-        public void SaveReplay(string name)
+        /// <summary>Writes the recording, with each highlight section's slice of the states, and returns its path.</summary>
+        public string SaveReplay(string name)
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(ReplayPath(name)));
-            using (FileStream stream = File.Create(ReplayPath(name)))
+            foreach (HighlightData.Section s in file.highlightSections)
+            {
+                file.gameStatesSections.Add(file.gameStates.FindAll(x => x.time >= s.startTime && x.time <= s.endTime));
+                file.ballStatesSections.Add(file.ballStates.FindAll(x => x.time >= s.startTime && x.time <= s.endTime));
+                file.charEntryList.ForEach(e => e.statesSections.Add(e.states.FindAll(x => x.time >= s.startTime && x.time <= s.endTime)));
+            }
+            string path = ReplayPath(name);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            using (FileStream stream = File.Create(path))
             {
                 new BinaryFormatter().Serialize(stream, file);
             }
+            return path;
         }
 
         ReplayFile.CharacterEntry GetEntry(Character character)
