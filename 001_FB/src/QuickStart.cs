@@ -834,7 +834,7 @@ public class QuickStart : MonoBehaviour
         LobbyGameDataSave();
     }
 
-    static void LobbyGameDataSave(uint _stageID = 0)
+    internal static void LobbyGameDataSave(uint _stageID = 0)
     {
         // A stage id of 0 means "pick a random stage", so 0 can never be requested as a real
         // stage.

@@ -162,23 +162,7 @@ public static class Utile
     /// </summary>
     public static void LobbyGameDataSave(uint _stageID = 0)
     {
-        FBLobby2Game.Instance.stage = (_stageID == 0) ? (uint)PublicGameData.GetRandGameStage() : _stageID;
-        FBLobby2Game.Instance.replay = false;
-        FBLobby2Game.Instance.Save();
-
-        MatchManager.SetIsActived(false);
-
-        SingletonMono<AudioManager>.Instance.OnDestroyMgr();
-        Localization.Destroy();
-        LoadingUI.Instance.DestroySelf();
-        LuaFramework.PoolManager poolMgr = AppFacade.Instance.GetManager<LuaFramework.PoolManager>("PoolManager");
-        poolMgr.Clear();
-        UsersDataManager.instance.ClearFriendRecentlyMsg();
-        FEPOPWINMgr.Clear();
-        CharacterView.ClearAll();
-        ObjectPool.Instance.DestroyAll();
-
-        UISceneMgr.instance.LoadSceneWithBundlePath("assets/fblobby/scene/gameTempGoInGame", "gameTempGoInGame", LoadSceneMode.Single);
+        QuickStart.LobbyGameDataSave(_stageID);
     }
     #endregion
 
