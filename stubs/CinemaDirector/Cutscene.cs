@@ -16,11 +16,6 @@ namespace CinemaDirector
 			set { duration = value; }
 		}
 
-		public float RunningTime
-		{
-			get { return m_RunningTime; }
-		}
-
 		public void Play()
 		{
 			m_Playing = true;

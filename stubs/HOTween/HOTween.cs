@@ -119,7 +119,6 @@ namespace Holoville.HOTween
 		public float duration { get; private set; }
 		public float elapsed { get; private set; }
 		public bool isComplete { get; private set; }
-		public bool isPaused { get { return m_Paused; } }
 		public string id { get { return m_Parms.id; } }
 		public object target { get { return m_Target; } }
 		internal bool killed;

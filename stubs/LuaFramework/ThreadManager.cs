@@ -19,13 +19,11 @@ namespace LuaFramework
 	{
 		public string evName;
 		public object evParam;
-		public object extParam;
 
-		public NotiData(string name, object param, object extParam = null)
+		public NotiData(string name, object param)
 		{
 			evName = name;
 			evParam = param;
-			this.extParam = extParam;
 		}
 	}
 

@@ -1,14 +1,11 @@
-// Stand-in for the platform SDK plugin (the native side the game's Sdk class calls): plain, it keeps the
-// callback module it is given and logs the analytics events it is sent; it sends no callbacks of its own.
+// Stand-in for the platform SDK plugin (the native side the game's Sdk class calls): plain, it logs the
+// analytics events it is sent; it sends no callbacks of its own.
 using UnityEngine;
 
 public static class SdkPlugin
 {
-    public static string CallbackModule { get; private set; }
-
     public static void SetCallbackModule(string moduleName)
     {
-        CallbackModule = moduleName;
     }
 
     public static void AnalyticsTrack(string json)

@@ -101,7 +101,6 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		internal int m_Hash;
-		public int fullPathHash { get { return m_Hash; } }
 		public int shortNameHash { get { return m_Hash; } }
 		public float normalizedTime { get; internal set; }
 		public float length { get; internal set; }

@@ -27,7 +27,6 @@ namespace UnityEngine
 	{
 		public static string deviceModel { get { return "PC"; } }
 		public static string deviceName { get { return Environment.MachineName; } }
-		public static string deviceUniqueIdentifier { get { return Environment.MachineName.GetHashCode().ToString("x8"); } }
 		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 		public static string processorType { get { return System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture.ToString(); } }
 		public static int processorCount { get { return Environment.ProcessorCount; } }

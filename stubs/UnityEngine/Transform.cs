@@ -20,10 +20,9 @@ namespace UnityEngine
 		internal virtual Vector3 GetLocalPosition() { return m_LocalPosition; }
 		internal virtual void SetLocalPosition(Vector3 v) { m_LocalPosition = v; }
 
-		public bool hasChanged { get; set; }
-		public Vector3 localPosition { get { return GetLocalPosition(); } set { SetLocalPosition(value); hasChanged = true; } }
-		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; hasChanged = true; } }
-		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; hasChanged = true; } }
+		public Vector3 localPosition { get { return GetLocalPosition(); } set { SetLocalPosition(value); } }
+		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
+		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 		public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 position
 		{

@@ -70,7 +70,7 @@ namespace UnityEngine.SceneManagement
 			}
 			AsyncOperation op = new AsyncOperation();
 			op.m_Progress = 0.9f;
-			PlayerLoop.EndOfFrame(() => { if (op.allowSceneActivation) { Load(sceneName, mode); op.Complete(); return true; } return false; });
+			PlayerLoop.EndOfFrame(() => { Load(sceneName, mode); op.Complete(); return true; });
 			return op;
 		}
 

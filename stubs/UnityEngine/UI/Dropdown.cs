@@ -97,7 +97,6 @@ namespace UnityEngine.UI
 		protected virtual GameObject CreateDropdownList(GameObject template) { return Instantiate(template); }
 		protected virtual void DestroyDropdownList(GameObject dropdownList) { Destroy(dropdownList); }
 		protected virtual DropdownItem CreateItem(DropdownItem itemTemplate) { return Instantiate(itemTemplate); }
-		protected virtual void DestroyItem(DropdownItem item) { }
 		protected virtual GameObject CreateBlocker(Canvas rootCanvas) { GameObject blocker = new GameObject("Blocker"); blocker.transform.SetParent(transform, false); return blocker; }
 		protected virtual void DestroyBlocker(GameObject blocker) { Destroy(blocker); }
 

@@ -139,7 +139,6 @@ namespace UnityEngine.UI
 			get { return m_Normalized; }
 			set { if (value == m_Normalized) return; m_Normalized = value; onValueChanged.Invoke(value); }
 		}
-		public float horizontalNormalizedPosition { get { return m_Normalized.x; } set { normalizedPosition = new Vector2(value, m_Normalized.y); } }
 		public float verticalNormalizedPosition { get { return m_Normalized.y; } set { normalizedPosition = new Vector2(m_Normalized.x, value); } }
 	}
 }
