@@ -4,8 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-	public enum RenderTextureFormat { ARGB32, Depth, ARGBHalf, Shadowmap, RGB565, ARGB4444, ARGB1555, Default }
+	public enum TextureFormat { ARGB4444 = 2, RGBA32 = 4, ARGB32 = 5 }
+	public enum RenderTextureFormat { ARGB32, Depth, ARGB4444, Default }
 
 	public class Texture : Object
 	{

@@ -205,6 +205,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

@@ -2,7 +2,7 @@
 // Raycasts and point tests are answered by plain geometry against the colliders that exist.
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { Force = 0, Impulse = 1, Acceleration = 5 }
 	public enum ForceMode2D { Force, Impulse }
 
 	public struct RaycastHit

@@ -2,11 +2,11 @@
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-	public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
-	public enum RenderingPath { UsePlayerSettings = -1, VertexLit, Forward, DeferredLighting, DeferredShading }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum LightmapsMode { NonDirectional, CombinedDirectional }
+	public enum CameraClearFlags { Skybox = 1, Color = 2, Depth = 3, Nothing = 4 }
+	public enum DepthTextureMode { None = 0, Depth = 1 }
+	public enum RenderingPath { UsePlayerSettings = -1, Forward }
+	public enum TextAnchor { MiddleCenter }
+	public enum LightmapsMode { NonDirectional }
 
 	public class Camera : Behaviour
 	{

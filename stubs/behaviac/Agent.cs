@@ -19,8 +19,7 @@ namespace behaviac
 		{
 			EFF_xml = 1,
 			EFF_bson = 2,
-			EFF_cs = 4,
-			EFF_default = EFF_xml | EFF_bson | EFF_cs
+			EFF_cs = 4
 		}
 
 		static Workspace s_Instance;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Rendering): the blend factors the game names.
 namespace UnityEngine.Rendering
 {
-	public enum BlendMode { Zero, One, DstColor, SrcColor, OneMinusDstColor, SrcAlpha, OneMinusSrcColor, DstAlpha, OneMinusDstAlpha, SrcAlphaSaturate, OneMinusSrcAlpha }
+	public enum BlendMode { Zero, One, SrcAlpha, OneMinusSrcAlpha }
 }

@@ -41,7 +41,7 @@ namespace UnityEngine.UI
 
 	public class Image : MaskableGraphic, ILayoutElement
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
+		public enum Type { Filled }
 		public Sprite sprite { get; set; }
 		public Sprite overrideSprite { get { return m_Override ?? sprite; } set { m_Override = value; } }
 		Sprite m_Override;

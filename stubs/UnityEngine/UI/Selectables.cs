@@ -13,7 +13,7 @@ namespace UnityEngine.UI
 
 	public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
 	{
-		public enum Transition { None, ColorTint, SpriteSwap, Animation }
+		public enum Transition { None, Animation }
 		public bool interactable { get; set; } = true;
 		public Transition transition { get; set; }
 		public SpriteState spriteState { get; set; }
