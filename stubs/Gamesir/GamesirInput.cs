@@ -9,14 +9,13 @@ namespace Gamesir
 		public const string BTN_L1 = "BTN_L1", BTN_L2 = "BTN_L2", BTN_R1 = "BTN_R1", BTN_R2 = "BTN_R2";
 
 		static GamesirInput s_Instance;
-		bool m_HiddenConnectIcon;
 
 		public static GamesirInput Instance()
 		{
 			return s_Instance ?? (s_Instance = new GamesirInput());
 		}
 
-		public void setHiddenConnectIcon(bool hidden) { m_HiddenConnectIcon = hidden; }
+		public void setHiddenConnectIcon(bool hidden) { }
 		public void onStart() { }
 		public void OnRefreshKeys() { }
 		/// <summary>0 while no pad is connected.</summary>

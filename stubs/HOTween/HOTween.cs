@@ -111,7 +111,6 @@ namespace Holoville.HOTween
 		readonly List<Prop> m_Props = new List<Prop>();
 		readonly TweenParms m_Parms;
 		readonly object m_Target;
-		readonly bool m_From;
 		float m_Time;
 		int m_CompletedLoops;
 		bool m_Started, m_Paused, m_Reversed;
@@ -128,7 +127,6 @@ namespace Holoville.HOTween
 			m_Target = target;
 			this.duration = duration;
 			m_Parms = parms;
-			m_From = isFrom;
 			Type t = target.GetType();
 			foreach (TweenParms.PropData p in parms.props)
 			{

@@ -23,10 +23,8 @@ namespace UnityEngine
 	{
 		static readonly List<AssetBundle> s_Loaded = new List<AssetBundle>();
 		readonly Dictionary<string, Object> m_Assets = new Dictionary<string, Object>();
-		internal byte[] m_Data;
 
 		public AssetBundle() { }
-
 
 		public static AssetBundle LoadFromFile(string path) { return LoadFromFile(path, 0u, 0ul); }
 		public static AssetBundle LoadFromFile(string path, uint crc) { return LoadFromFile(path, crc, 0ul); }
@@ -34,7 +32,7 @@ namespace UnityEngine
 		{
 			AssetBundle b = new AssetBundle();
 			b.name = Path.GetFileNameWithoutExtension(path ?? "");
-			if (File.Exists(path)) b.m_Data = File.ReadAllBytes(path); else b.m_Placeholder = true;
+			if (!File.Exists(path)) b.m_Placeholder = true;
 			s_Loaded.Add(b);
 			return b;
 		}
@@ -43,7 +41,7 @@ namespace UnityEngine
 		public static AssetBundle LoadFromMemory(byte[] binary) { return LoadFromMemory(binary, 0u); }
 		public static AssetBundle LoadFromMemory(byte[] binary, uint crc)
 		{
-			AssetBundle b = new AssetBundle { m_Data = binary };
+			AssetBundle b = new AssetBundle();
 			s_Loaded.Add(b);
 			return b;
 		}

@@ -27,16 +27,14 @@ namespace UnityEngine
 		public bool hasMoved { get { return false; } }
 		public bool cull { get; set; }
 		public Texture texture { get; private set; }
-		Texture m_AlphaTexture;
 		public Mesh mesh { get; private set; }
-		Rect m_ClipRect;
 
 		static void Resize(List<Material> list, int count) { while (list.Count < count) list.Add(null); if (list.Count > count) list.RemoveRange(count, list.Count - count); }
 		public void SetColor(Color color) { m_Color = color; }
 		public Color GetColor() { return m_Color; }
 		public float GetAlpha() { return m_Color.a; }
 		public void SetAlpha(float alpha) { m_Color.a = alpha; }
-		public void EnableRectClipping(Rect rect) { hasRectClipping = true; m_ClipRect = rect; }
+		public void EnableRectClipping(Rect rect) { hasRectClipping = true; }
 		public void DisableRectClipping() { hasRectClipping = false; }
 		public void SetMaterial(Material material, int index) { if (materialCount <= index) materialCount = index + 1; m_Materials[index] = material; }
 		public void SetMaterial(Material material, Texture texture) { materialCount = System.Math.Max(materialCount, 1); m_Materials[0] = material; this.texture = texture; }
@@ -45,7 +43,7 @@ namespace UnityEngine
 		public void SetPopMaterial(Material material, int index) { if (popMaterialCount <= index) popMaterialCount = index + 1; m_PopMaterials[index] = material; }
 		public Material GetPopMaterial(int index) { return index >= 0 && index < m_PopMaterials.Count ? m_PopMaterials[index] : null; }
 		public void SetTexture(Texture texture) { this.texture = texture; }
-		public void SetAlphaTexture(Texture texture) { m_AlphaTexture = texture; }
+		public void SetAlphaTexture(Texture texture) { }
 		public void SetMesh(Mesh mesh) { this.mesh = mesh; }
 		public void Clear() { mesh = null; texture = null; m_Materials.Clear(); m_PopMaterials.Clear(); }
 

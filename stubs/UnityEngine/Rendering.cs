@@ -109,8 +109,7 @@ namespace UnityEngine
 		public void SetPositions(Vector3[] positions) { m_Positions = (Vector3[])positions.Clone(); }
 		public int positionCount { get { return m_Positions.Length; } set { System.Array.Resize(ref m_Positions, value); } }
 		public void SetVertexCount(int count) { positionCount = count; }
-		Color m_StartColor = Color.white, m_EndColor = Color.white;
-		public void SetColors(Color start, Color end) { m_StartColor = start; m_EndColor = end; }
+		public void SetColors(Color start, Color end) { }
 	}
 	public class TrailRenderer : Renderer
 	{

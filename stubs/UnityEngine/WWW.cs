@@ -16,7 +16,6 @@ namespace UnityEngine
 		volatile bool m_Done;
 		byte[] m_Bytes = new byte[0];
 		string m_Error;
-		Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
 		AssetBundle m_Bundle;
 
 		public WWW(string url) : this(url, null, null) { }
@@ -53,11 +52,6 @@ namespace UnityEngine
 					using (HttpResponseMessage resp = await s_Http.SendAsync(req))
 					{
 						m_Bytes = await resp.Content.ReadAsByteArrayAsync();
-						Dictionary<string, string> rh = new Dictionary<string, string>();
-						rh["STATUS"] = "HTTP/1.1 " + (int)resp.StatusCode + " " + resp.ReasonPhrase;
-						foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-						foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Content.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-						m_ResponseHeaders = rh;
 						if (!resp.IsSuccessStatusCode) m_Error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
 					}
 				}

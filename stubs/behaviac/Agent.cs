@@ -35,8 +35,6 @@ namespace behaviac
 
 	public class Agent : MonoBehaviour
 	{
-		string m_Current;
-
 		public bool btload(string relativePath)
 		{
 			string path = Path.Combine(Workspace.Instance.FilePath ?? "", relativePath + ".xml");
@@ -55,7 +53,6 @@ namespace behaviac
 
 		public void btsetcurrent(string relativePath)
 		{
-			m_Current = relativePath;
 		}
 
 		/// <summary>Ticks the current tree; without a loaded tree the status is BT_INVALID.</summary>

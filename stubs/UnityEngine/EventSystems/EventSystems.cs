@@ -41,8 +41,7 @@ namespace UnityEngine.EventSystems
 	{
 		public static EventSystem current { get; set; }
 		protected override void OnEnable() { current = this; }
-		GameObject m_Selected;
-		public void SetSelectedGameObject(GameObject selected) { m_Selected = selected; }
+		public void SetSelectedGameObject(GameObject selected) { }
 		// Nothing is on screen to hit: the results hold only what the pointer was set to be over.
 		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
 		{
