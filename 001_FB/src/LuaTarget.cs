@@ -24,8 +24,6 @@ public class LuaTarget : MonoBehaviour
 
     public class Descriptor
     {
-        public string name;
-        public Type type;
     }
 
     #region 宏定义

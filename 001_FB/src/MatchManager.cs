@@ -13,10 +13,6 @@ public class MatchManager : MonoBehaviour
     /// <summary>3v3准备面板的一位玩家（交给Lua显示）</summary>
     public class ReadyUserInfo
     {
-        public int uid;
-        public string name;
-        public int characterID;
-        public bool isReady;
     }
 
     static MatchManager s_Instance;

@@ -19,5 +19,4 @@ public class SkillData
     /// <summary>1 普通技能，2 花式技能</summary>
     public int type;
     public string preSkillIDs;
-    public int characterID;
 }

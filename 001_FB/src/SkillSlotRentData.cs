@@ -1,6 +1,5 @@
 public class SkillSlotRentData
 {
-    public int id;
     public int day;
     public int cash;
     public int coin;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public class SlotLevelData
 {
-    public int id;
     public int pos;
     public int openLevel;
     public List<SkillSlotRentData> rendList = new List<SkillSlotRentData>();

@@ -4,8 +4,6 @@
 public class StudySkillData
 {
     public int id;
-    public string name;
-    public int burstID;
     public bool isFeverSkill;
     public int needPlayerLevel;
     public int needCoin;

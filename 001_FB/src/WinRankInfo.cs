@@ -3,7 +3,4 @@
 /// </summary>
 public class WinRankInfo
 {
-    public int uid;
-    public string name;
-    public int winNum;
 }

@@ -14,7 +14,6 @@ public enum EnumLauncherStatus
 public enum EnumLauncherResult
 {
     Succeeded,
-    Failed,
 }
 
 namespace FB.Engine
