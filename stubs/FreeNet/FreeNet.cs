@@ -6,10 +6,6 @@ namespace FreeNet
 	{
 		public readonly T Value;
 
-		public Const(T value)
-		{
-			Value = value;
-		}
 	}
 
 	/// <summary>A packet buffer passed to IPeer.send.</summary>

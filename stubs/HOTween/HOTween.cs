@@ -342,14 +342,12 @@ namespace Holoville.HOTween
 		public static int Restart(string p_id) { return Each(t => t.id == p_id, t => t.Restart()); }
 		public static int Restart(object p_target) { return Each(t => t.target == p_target || (p_target is GameObject && t.target is Component && ((Component)t.target).gameObject == (GameObject)p_target), t => t.Restart()); }
 		public static int Reverse() { return Each(t => true, t => t.Reverse()); }
-		public static int Play() { return Each(t => true, t => t.Play()); }
 		public static int Play(string p_id) { return Each(t => t.id == p_id, t => t.Play()); }
 		public static int Pause(string p_id) { return Each(t => t.id == p_id, t => t.Pause()); }
 		public static int Complete(string p_id) { return Each(t => t.id == p_id, t => t.Complete()); }
 		public static int Kill() { return Each(t => true, t => t.Kill()); }
 		public static List<Tweener> GetTweensById(string p_id, bool p_includeNestedTweens) { List<Tweener> l = new List<Tweener>(); Each(t => t.id == p_id, l.Add); return l; }
 		public static int Kill(string p_id) { return Each(t => t.id == p_id, t => t.Kill()); }
-		public static int Kill(object p_target) { return Each(t => t.target == p_target, t => t.Kill()); }
 	}
 
 	/// <summary>Tweens made in the inspector of the HOTween visual editor; none are made without its data.</summary>

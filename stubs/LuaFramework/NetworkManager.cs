@@ -16,11 +16,6 @@ namespace LuaFramework
 		{
 		}
 
-		public ByteBuffer(byte[] data)
-		{
-			m_Stream.Write(data, 0, data.Length);
-			m_Stream.Position = 0;
-		}
 
 		public byte[] ToBytes()
 		{

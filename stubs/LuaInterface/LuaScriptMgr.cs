@@ -73,10 +73,6 @@ public class LuaScriptMgr
 		return lua.DoFile(path);
 	}
 
-	public object[] DoString(string chunk)
-	{
-		return lua.DoString(chunk);
-	}
 
 	public LuaInterface.LuaFunction GetLuaFunction(string name)
 	{

@@ -227,11 +227,6 @@ namespace LuaInterface
 			set { Set(field, value); }
 		}
 
-		public object this[int index]
-		{
-			get { return Get(index); }
-			set { Set(index, value); }
-		}
 
 		/// <summary>The length of the array part (Lua's # operator, without metamethods).</summary>
 		public int Count

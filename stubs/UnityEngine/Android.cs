@@ -17,7 +17,6 @@ namespace UnityEngine
 		public T Get<T>(string fieldName) { return default(T); }
 		public void Set<T>(string fieldName, T val) { }
 		public T GetStatic<T>(string fieldName) { return default(T); }
-		public void SetStatic<T>(string fieldName, T val) { }
 		public void Dispose() { }
 		public override string ToString() { return m_ClassName; }
 	}

@@ -92,7 +92,6 @@ namespace UnityEngine
 			get { AnimationClip c; if (m_Overrides.TryGetValue(name, out c)) return c; return Array.Find(Base(), x => x != null && x.name == name); }
 			set { m_Overrides[name] = value; }
 		}
-		public AnimationClip this[AnimationClip clip] { get { return this[clip.name]; } set { this[clip.name] = value; } }
 		AnimationClip[] Base() { return runtimeAnimatorController != null ? runtimeAnimatorController.animationClips : new AnimationClip[0]; }
 		// The controller's clips with the overrides put in their place.
 		public override AnimationClip[] animationClips { get { return Array.ConvertAll(Base(), c => c != null && m_Overrides.ContainsKey(c.name) ? m_Overrides[c.name] : c); } }
@@ -143,18 +142,12 @@ namespace UnityEngine
 
 		T Get<T>(int id) { object v; return m_Params.TryGetValue(id, out v) && v is T ? (T)v : default(T); }
 		public void SetFloat(string name, float value) { m_Params[StringToHash(name)] = value; }
-		public void SetFloat(int id, float value) { m_Params[id] = value; }
 		public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(name, value); }
 		public float GetFloat(string name) { return Get<float>(StringToHash(name)); }
-		public float GetFloat(int id) { return Get<float>(id); }
 		public void SetBool(string name, bool value) { m_Params[StringToHash(name)] = value; }
-		public void SetBool(int id, bool value) { m_Params[id] = value; }
 		public bool GetBool(string name) { return Get<bool>(StringToHash(name)); }
-		public bool GetBool(int id) { return Get<bool>(id); }
 		public void SetInteger(string name, int value) { m_Params[StringToHash(name)] = value; }
-		public void SetInteger(int id, int value) { m_Params[id] = value; }
 		public void SetTrigger(string name) { m_Params[StringToHash(name)] = true; }
-		public void SetTrigger(int id) { m_Params[id] = true; }
 
 		AnimationClip StateClip()
 		{

@@ -10,7 +10,6 @@ namespace UnityEngine
 	public class AssetBundleCreateRequest : AsyncOperation
 	{
 		internal AssetBundle m_Bundle;
-		public AssetBundle assetBundle { get { return m_Bundle; } }
 	}
 
 	public class AssetBundleRequest : AsyncOperation
@@ -36,7 +35,6 @@ namespace UnityEngine
 			s_Loaded.Add(b);
 			return b;
 		}
-		public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return LoadFromFileAsync(path, 0u); }
 		public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc) { return Done(LoadFromFile(path, crc)); }
 		public static AssetBundle LoadFromMemory(byte[] binary) { return LoadFromMemory(binary, 0u); }
 		public static AssetBundle LoadFromMemory(byte[] binary, uint crc)
@@ -46,12 +44,10 @@ namespace UnityEngine
 			return b;
 		}
 		static AssetBundleCreateRequest Done(AssetBundle b) { AssetBundleCreateRequest r = new AssetBundleCreateRequest { m_Bundle = b }; r.Complete(); return r; }
-		public static void UnloadAllAssetBundles(bool unloadAllObjects) { foreach (AssetBundle b in s_Loaded.ToArray()) b.Unload(unloadAllObjects); }
 
 		public bool Contains(string name) { return !string.IsNullOrEmpty(name); }
 
 		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
-		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
 		// The same object is given back for the same name and type while the bundle is loaded.
 		public Object LoadAsset(string name, Type type)
 		{
@@ -69,9 +65,7 @@ namespace UnityEngine
 			r.Complete();
 			return r;
 		}
-		public Object[] LoadAllAssets() { return new List<Object>(m_Assets.Values).ToArray(); }
 		public T[] LoadAllAssets<T>() where T : Object { return new List<Object>(m_Assets.Values).FindAll(o => o is T).ConvertAll(o => (T)o).ToArray(); }
-		public Object[] LoadAllAssets(Type type) { return new List<Object>(m_Assets.Values).FindAll(o => type.IsInstanceOfType(o)).ToArray(); }
 
 		public void Unload(bool unloadAllLoadedObjects)
 		{

@@ -17,7 +17,6 @@ namespace UnityEngine
 	{
 		public Texture2D() : this(2, 2) { }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { this.format = format; }
 		public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
 		// Nothing is drawn, so there are no screen pixels to read.
 		public void ReadPixels(Rect source, int destX, int destY) { }
@@ -35,13 +34,10 @@ namespace UnityEngine
 		public int depth { get; set; }
 		public int antiAliasing { get; set; } = 1;
 		public RenderTextureFormat format { get; set; }
-		public bool IsCreated() { return m_Created; }
 		public bool Create() { return m_Created = true; }
 		public void Release() { m_Created = false; }
 		bool m_Created;
-		public static RenderTexture active { get; set; }
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) { return new RenderTexture(width, height, depthBuffer, format); }
-		public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return GetTemporary(width, height, depthBuffer, RenderTextureFormat.Default); }
 		public static void ReleaseTemporary(RenderTexture temp) { if (temp != null) temp.Release(); }
 	}
 
@@ -60,7 +56,6 @@ namespace UnityEngine
 	public class Font : Object
 	{
 		public static event Action<Font> textureRebuilt;
-		public Material material { get; set; }
 	}
 
 	public class Shader : Object
@@ -91,9 +86,7 @@ namespace UnityEngine
 		T Get<T>(string name) { object v; return m_Props.TryGetValue(name, out v) && v is T ? (T)v : default(T); }
 		bool HasProperty(string name) { return m_Props.ContainsKey(name); }
 		public void SetFloat(string name, float value) { m_Props[name] = value; }
-		public float GetFloat(string name) { return Get<float>(name); }
 		public void SetInt(string name, int value) { m_Props[name] = (float)value; }
-		public int GetInt(string name) { return (int)Get<float>(name); }
 		public void SetColor(string name, Color value) { m_Props[name] = value; }
 		public Color GetColor(string name) { return HasProperty(name) ? Get<Color>(name) : Color.white; }
 		public void SetTexture(string name, Texture value) { m_Props[name] = value; }

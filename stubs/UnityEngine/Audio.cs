@@ -18,7 +18,6 @@ namespace UnityEngine
 		public void Stop() { m_Playing = false; }
 		public void Pause() { m_Playing = false; }
 		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
 	public enum ParticleSystemSimulationSpace { Local, World, Custom }
@@ -37,7 +36,6 @@ namespace UnityEngine
 		public void Play(bool withChildren) { foreach (ParticleSystem p in Family(withChildren)) { p.m_Playing = true; p.m_Start = Time.time; } }
 		public void Stop() { Stop(true); }
 		public void Stop(bool withChildren) { foreach (ParticleSystem p in Family(withChildren)) p.m_Playing = false; }
-		public void Pause() { Stop(true); }
 		public void Clear() { }
 		ParticleSystem[] Family(bool withChildren) { return withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this }; }
 	}

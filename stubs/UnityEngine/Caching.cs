@@ -5,6 +5,5 @@ namespace UnityEngine
 	{
 		public static bool ready { get { return true; } }
 		public static bool enabled { get; set; } = true;
-		public static bool ClearCache() { return true; }
 	}
 }

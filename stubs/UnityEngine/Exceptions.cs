@@ -7,12 +7,9 @@ namespace UnityEngine
 	{
 		public UnityException() : base("A Unity Runtime error occurred!") { }
 		public UnityException(string message) : base(message) { }
-		public UnityException(string message, Exception innerException) : base(message, innerException) { }
 	}
 	public class UnassignedReferenceException : SystemException
 	{
 		public UnassignedReferenceException() { }
-		public UnassignedReferenceException(string message) : base(message) { }
-		public UnassignedReferenceException(string message, Exception innerException) : base(message, innerException) { }
 	}
 }

@@ -5,21 +5,18 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Color textColor { get; set; } = Color.black;
-		public Texture2D background { get; set; }
 	}
 
 	public class GUIStyle
 	{
 		public GUIStyleState normal { get; set; } = new GUIStyleState();
 		public int fontSize { get; set; }
-		public TextAnchor alignment { get; set; }
 	}
 
 	public class GUIContent
 	{
 		public static GUIContent none { get; } = new GUIContent();
 		public GUIContent() { }
-		public GUIContent(string text) { this.text = text; }
 		public string text { get; set; } = "";
 	}
 

@@ -28,7 +28,6 @@ namespace UnityEngine
 		// Work done after the frame's destroys (a scene load); kept for the next frame while it answers false.
 		internal static void EndOfFrame(Func<bool> work) { s_EndOfFrame.Add(work); }
 		// Work from another thread (a finished download, a log line) runs in the next frame on the loop's thread.
-		public static void Post(Action a) { lock (s_MainThread) s_MainThread.Add(a); }
 
 		static bool Live(MonoBehaviour b) { return !b.m_Destroyed && b.m_Enabled && b.m_GameObject.activeInHierarchy; }
 

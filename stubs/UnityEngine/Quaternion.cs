@@ -37,8 +37,6 @@ namespace UnityEngine
 
 		static float Wrap(float a) { a %= 360f; return a < 0f ? a + 360f : a + 0f; }
 
-		public Quaternion normalized { get { return Normalize(this); } }
-		public void Normalize() { this = Normalize(this); }
 		public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
 
 		public static Quaternion Normalize(Quaternion q)

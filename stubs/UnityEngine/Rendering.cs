@@ -62,7 +62,6 @@ namespace UnityEngine
 	public class Canvas : Behaviour
 	{
 		public bool overrideSorting { get; set; }
-		public float scaleFactor { get; set; } = 1f;
 	}
 
 	public class CanvasGroup : Behaviour
@@ -79,7 +78,6 @@ namespace UnityEngine
 		public Material material { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; } }
 		public Material[] materials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; } }
 		public int sortingOrder { get; set; }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public int lightmapIndex { get; set; } = -1;
 		public Vector4 lightmapScaleOffset { get; set; }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
@@ -97,7 +95,6 @@ namespace UnityEngine
 			mesh.vertices = (Vector3[])sharedMesh.vertices.Clone();
 			mesh.triangles = (int[])sharedMesh.triangles.Clone();
 		}
-		public Transform[] bones { get; set; } = new Transform[0];
 	}
 	public class LineRenderer : Renderer
 	{
@@ -105,7 +102,6 @@ namespace UnityEngine
 		public bool useWorldSpace { get; set; } = true;
 
 		public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-		public Vector3 GetPosition(int index) { return m_Positions[index]; }
 		public void SetPositions(Vector3[] positions) { m_Positions = (Vector3[])positions.Clone(); }
 		public int positionCount { get { return m_Positions.Length; } set { System.Array.Resize(ref m_Positions, value); } }
 		public void SetVertexCount(int count) { positionCount = count; }

@@ -82,8 +82,6 @@ namespace UnityEngine
 					list.Add(Load(Path.Combine(path ?? "", Path.GetFileName(f)), systemTypeInstance));
 			return list.ToArray();
 		}
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-		public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
 		public static ResourceRequest LoadAsync(string path, Type type)
 		{
 			ResourceRequest r = new ResourceRequest { m_Asset = Load(path, type) };

@@ -28,7 +28,6 @@ namespace UnityEngine
 		}
 
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
-		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
 
 		async Task Fetch(string url, byte[] postData, Dictionary<string, string> headers)
 		{

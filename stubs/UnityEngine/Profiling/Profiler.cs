@@ -12,7 +12,6 @@ namespace UnityEngine.Profiling
 		public static uint GetTotalReservedMemory() { return (uint)Math.Min(uint.MaxValue, GC.GetGCMemoryInfo().HeapSizeBytes); }
 		public static uint GetTotalUnusedReservedMemory() { return GetTotalReservedMemory() - Math.Min(GetTotalReservedMemory(), GetTotalAllocatedMemory()); }
 		public static void BeginSample(string name) { }
-		public static void BeginSample(string name, Object targetObject) { }
 		public static void EndSample() { }
 	}
 }

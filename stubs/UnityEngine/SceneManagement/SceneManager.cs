@@ -14,8 +14,6 @@ namespace UnityEngine.SceneManagement
 		public string name { get { return SceneManager.s_Names.Count > m_Handle && m_Handle > 0 ? SceneManager.s_Names[m_Handle] : ""; } }
 		public bool isLoaded { get { return SceneManager.s_Loaded.Contains(m_Handle); } }
 		public string path { get { return "Assets/Scenes/" + name + ".unity"; } }
-		public bool IsValid() { return m_Handle > 0; }
-		public int handle { get { return m_Handle; } }
 		public GameObject[] GetRootGameObjects()
 		{
 			int h = m_Handle;
@@ -54,12 +52,8 @@ namespace UnityEngine.SceneManagement
 		}
 
 		public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-		public static void LoadScene(int sceneBuildIndex) { LoadScene(NameOf(sceneBuildIndex), LoadSceneMode.Single); }
-		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { LoadScene(NameOf(sceneBuildIndex), mode); }
 		public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadSceneAsync(sceneName, mode); }
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(NameOf(sceneBuildIndex), LoadSceneMode.Single); }
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) { return LoadSceneAsync(NameOf(sceneBuildIndex), mode); }
 		// The load happens at the end of the frame, as in the engine (at once when no frame loop runs yet: see PlayerLoop).
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
 		{

@@ -21,7 +21,6 @@ namespace UnityEngine.UI
 			public Text text { get; set; }
 			public Image image { get; set; }
 			public Toggle toggle { get; set; }
-			public RectTransform rectTransform { get { return transform as RectTransform; } }
 		}
 
 		public class DropdownEvent : UnityEvent<int> { }
@@ -51,7 +50,6 @@ namespace UnityEngine.UI
 			if (captionText != null) captionText.text = data != null ? data.text ?? "" : "";
 		}
 
-		public void AddOptions(List<OptionData> options) { this.options.AddRange(options); RefreshShownValue(); }
 		public void AddOptions(List<string> options) { foreach (string s in options) this.options.Add(new OptionData(s)); RefreshShownValue(); }
 		public void AddOptions(List<Sprite> options) { foreach (Sprite s in options) this.options.Add(new OptionData(s)); RefreshShownValue(); }
 		public void ClearOptions() { options.Clear(); m_Value = 0; RefreshShownValue(); }

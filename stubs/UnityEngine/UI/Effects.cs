@@ -12,7 +12,6 @@ namespace UnityEngine.UI
 
 	public abstract class BaseMeshEffect : UIBehaviour, IMeshModifier
 	{
-		protected Graphic graphic { get { return GetComponent<Graphic>(); } }
 		public virtual void ModifyMesh(Mesh mesh) { }
 		public abstract void ModifyMesh(VertexHelper vh);
 	}

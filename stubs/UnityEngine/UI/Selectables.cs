@@ -15,12 +15,10 @@ namespace UnityEngine.UI
 	{
 		public enum Transition { None, Animation }
 		public bool interactable { get; set; } = true;
-		public Transition transition { get; set; }
 		public SpriteState spriteState { get; set; }
 		public Graphic targetGraphic { get; set; }
 		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
 		public virtual bool IsInteractable() { return interactable; }
-		public virtual void Select() { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject); }
 		public virtual void OnPointerDown(PointerEventData eventData) { }
 		public virtual void OnPointerUp(PointerEventData eventData) { }
 		public virtual void OnPointerEnter(PointerEventData eventData) { }
@@ -97,11 +95,6 @@ namespace UnityEngine.UI
 				onValueChanged.Invoke(v);
 			}
 		}
-		public float normalizedValue
-		{
-			get { return Mathf.Approximately(minValue, maxValue) ? 0 : Mathf.InverseLerp(minValue, maxValue, value); }
-			set { this.value = Mathf.Lerp(minValue, maxValue, value); }
-		}
 	}
 
 	public class InputField : Selectable
@@ -109,7 +102,6 @@ namespace UnityEngine.UI
 		public class OnChangeEvent : UnityEvent<string> { }
 		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
 		public Text textComponent { get; set; }
-		public Graphic placeholder { get; set; }
 		string m_Text = "";
 		public string text
 		{
@@ -131,7 +123,6 @@ namespace UnityEngine.UI
 		public class ScrollRectEvent : UnityEvent<Vector2> { }
 		public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
 		public RectTransform content { get; set; }
-		public RectTransform viewport { get; set; }
 		public Vector2 velocity { get; set; }
 		Vector2 m_Normalized = new Vector2(0, 1);
 		public Vector2 normalizedPosition
