@@ -4,8 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { ARGB4444 = 2, RGBA32 = 4, ARGB32 = 5 }
-	public enum RenderTextureFormat { ARGB32, Depth, ARGB4444, Default }
+	public enum TextureFormat { RGBA32 = 4 }
+	public enum RenderTextureFormat { ARGB32, Default }
 
 	public class Texture : Object
 	{

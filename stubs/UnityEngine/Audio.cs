@@ -20,7 +20,7 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip clip) { }
 	}
 
-	public enum ParticleSystemSimulationSpace { Local, World, Custom }
+	public enum ParticleSystemSimulationSpace { Local, Custom }
 
 	public class ParticleSystem : Component
 	{

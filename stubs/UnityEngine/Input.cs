@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: Input of a machine with no input device: nothing is ever pressed or touched.
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Ended, Canceled }
+	public enum TouchPhase { Began, Ended, Canceled }
 
 	public struct Touch
 	{

@@ -2,8 +2,8 @@
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2, Depth = 3, Nothing = 4 }
-	public enum DepthTextureMode { None = 0, Depth = 1 }
+	public enum CameraClearFlags { Skybox = 1, Color = 2, Nothing = 4 }
+	public enum DepthTextureMode { None = 0 }
 	public enum RenderingPath { UsePlayerSettings = -1, Forward }
 	public enum TextAnchor { MiddleCenter }
 	public enum LightmapsMode { NonDirectional }

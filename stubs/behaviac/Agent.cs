@@ -17,9 +17,7 @@ namespace behaviac
 	{
 		public enum EFileFormat
 		{
-			EFF_xml = 1,
-			EFF_bson = 2,
-			EFF_cs = 4
+			EFF_xml = 1
 		}
 
 		static Workspace s_Instance;

@@ -32,7 +32,6 @@ namespace UnityEngine.EventSystems
 	{
 		public GameObject gameObject;
 		public float distance;
-		public int depth;
 	}
 
 	public class EventSystem : UIBehaviour
@@ -81,7 +80,7 @@ namespace UnityEngine.EventSystems
 		}
 	}
 
-	public enum EventTriggerType { PointerDown, PointerUp, PointerClick, Scroll, Select, Deselect, Move, Cancel }
+	public enum EventTriggerType { PointerDown, PointerUp, PointerClick, Move }
 
 	public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler
 	{

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Rendering): the blend factors the game names.
 namespace UnityEngine.Rendering
 {
-	public enum BlendMode { Zero, One, SrcAlpha, OneMinusSrcAlpha }
+	public enum BlendMode { SrcAlpha, OneMinusSrcAlpha }
 }

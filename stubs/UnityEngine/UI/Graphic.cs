@@ -41,11 +41,9 @@ namespace UnityEngine.UI
 
 	public class Image : MaskableGraphic, ILayoutElement
 	{
-		public enum Type { Filled }
 		public Sprite sprite { get; set; }
 		public Sprite overrideSprite { get { return m_Override ?? sprite; } set { m_Override = value; } }
 		Sprite m_Override;
-		public Type type { get; set; }
 		public float fillAmount { get { return m_Fill; } set { m_Fill = Mathf.Clamp01(value); } }
 		float m_Fill = 1f;
 		public override Texture mainTexture { get { return overrideSprite != null ? overrideSprite.texture : null; } }
