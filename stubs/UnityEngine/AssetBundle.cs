@@ -35,7 +35,6 @@ namespace UnityEngine
 			s_Loaded.Add(b);
 			return b;
 		}
-		public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc) { return Done(LoadFromFile(path, crc)); }
 		public static AssetBundle LoadFromMemory(byte[] binary) { return LoadFromMemory(binary, 0u); }
 		public static AssetBundle LoadFromMemory(byte[] binary, uint crc)
 		{

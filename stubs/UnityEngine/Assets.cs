@@ -17,7 +17,6 @@ namespace UnityEngine
 	{
 		public Texture2D() : this(2, 2) { }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
 		// Nothing is drawn, so there are no screen pixels to read.
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }

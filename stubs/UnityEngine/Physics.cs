@@ -3,7 +3,7 @@
 namespace UnityEngine
 {
 	public enum ForceMode { Force = 0, Impulse = 1, Acceleration = 5 }
-	public enum ForceMode2D { Force, Impulse }
+	public enum ForceMode2D { Impulse }
 
 	public struct RaycastHit
 	{

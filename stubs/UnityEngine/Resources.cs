@@ -82,12 +82,6 @@ namespace UnityEngine
 					list.Add(Load(Path.Combine(path ?? "", Path.GetFileName(f)), systemTypeInstance));
 			return list.ToArray();
 		}
-		public static ResourceRequest LoadAsync(string path, Type type)
-		{
-			ResourceRequest r = new ResourceRequest { m_Asset = Load(path, type) };
-			r.Complete();
-			return r;
-		}
 		public static void UnloadAsset(Object assetToUnload)
 		{
 			foreach (KeyValuePair<string, Object> kv in new List<KeyValuePair<string, Object>>(s_Loaded))

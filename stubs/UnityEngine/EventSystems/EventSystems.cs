@@ -38,7 +38,6 @@ namespace UnityEngine.EventSystems
 	{
 		public static EventSystem current { get; set; }
 		protected override void OnEnable() { current = this; }
-		public void SetSelectedGameObject(GameObject selected) { }
 		// Nothing is on screen to hit: the results hold only what the pointer was set to be over.
 		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
 		{
