@@ -26,7 +26,6 @@ namespace UnityEngine
 		public AssetBundle() { }
 
 		public static AssetBundle LoadFromFile(string path) { return LoadFromFile(path, 0u, 0ul); }
-		public static AssetBundle LoadFromFile(string path, uint crc) { return LoadFromFile(path, crc, 0ul); }
 		public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
 		{
 			AssetBundle b = new AssetBundle();

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { RGBA32 = 4 }
 	public enum RenderTextureFormat { ARGB32, Default }
 
 	public class Texture : Object

@@ -7,12 +7,6 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public class ResourceRequest : AsyncOperation
-	{
-		internal Object m_Asset;
-		public Object asset { get { return m_Asset; } }
-	}
-
 	internal static class AssetFiles
 	{
 		static readonly string[] s_Extensions = { "", ".txt", ".bytes", ".json", ".csv", ".xml", ".lua", ".tsv" };
