@@ -11,7 +11,6 @@ namespace CsvFile
 	{
 		NoColumns,
 		EmptyColumn,
-		Ignore,
 		EndOfFile
 	}
 

@@ -1,11 +1,9 @@
 // Stand-in for the FreeNet socket library types that the game's FreeNet.IPeer names.
 namespace FreeNet
 {
-	/// <summary>A value handed on read-only.</summary>
+	/// <summary>The read-only wrapper type that IPeer names; no code here reads a value from it.</summary>
 	public struct Const<T>
 	{
-		public readonly T Value;
-
 	}
 
 	/// <summary>A packet buffer passed to IPeer.send.</summary>

@@ -32,7 +32,7 @@ namespace Holoville.HOTween
 	public enum PathType { Linear, Curved }
 
 	[Flags]
-	public enum Axis { None = 0, X = 2, Y = 4, Z = 8, W = 16 }
+	public enum Axis { X = 2, Y = 4, Z = 8, W = 16 }
 
 	public class TweenEvent
 	{
@@ -344,7 +344,6 @@ namespace Holoville.HOTween
 		public static int Reverse() { return Each(t => true, t => t.Reverse()); }
 		public static int Play(string p_id) { return Each(t => t.id == p_id, t => t.Play()); }
 		public static int Pause(string p_id) { return Each(t => t.id == p_id, t => t.Pause()); }
-		public static int Complete(string p_id) { return Each(t => t.id == p_id, t => t.Complete()); }
 		public static int Kill() { return Each(t => true, t => t.Kill()); }
 		public static List<Tweener> GetTweensById(string p_id, bool p_includeNestedTweens) { List<Tweener> l = new List<Tweener>(); Each(t => t.id == p_id, l.Add); return l; }
 		public static int Kill(string p_id) { return Each(t => t.id == p_id, t => t.Kill()); }

@@ -40,9 +40,4 @@ public abstract class PivotBasedCameraRig : MonoBehaviour
 
 	/// <summary>The target's rigidbody, if it has one.</summary>
 	public Rigidbody targetRigidbody { get; private set; }
-
-	public Transform Target
-	{
-		get { return m_Target; }
-	}
 }
