@@ -15,7 +15,6 @@ namespace UnityEngine
 		public void CallStatic(string methodName, params object[] args) { }
 		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
 		public T Get<T>(string fieldName) { return default(T); }
-		public void Set<T>(string fieldName, T val) { }
 		public T GetStatic<T>(string fieldName) { return default(T); }
 		public void Dispose() { }
 		public override string ToString() { return m_ClassName; }

@@ -35,7 +35,6 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public string tag { get { return m_Tag; } set { m_Tag = value; } }
 		public bool CompareTag(string tag) { return m_Tag == tag; }
-		public SceneManagement.Scene scene { get { return new SceneManagement.Scene { m_Handle = m_InScene ? m_SceneHandle : 0 }; } }
 		public bool activeSelf { get { return m_ActiveSelf; } }
 		public bool activeInHierarchy { get { return m_InScene && !m_Destroyed && m_ActiveSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 

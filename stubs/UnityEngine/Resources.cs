@@ -55,7 +55,6 @@ namespace UnityEngine
 		static string Root { get { return Path.Combine(Directory.GetCurrentDirectory(), "Resources"); } }
 
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		// The same asset is given back for the same path and type, as long as it is not unloaded.
 		public static Object Load(string path, Type systemTypeInstance)
 		{
@@ -65,7 +64,6 @@ namespace UnityEngine
 			return o;
 		}
 		public static T[] LoadAll<T>(string path) where T : Object { return Array.ConvertAll(LoadAll(path, typeof(T)), o => (T)o); }
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 		// Every real file in the folder, for text assets; no blank assets are made up for a whole folder.
 		public static Object[] LoadAll(string path, Type systemTypeInstance)
 		{

@@ -17,7 +17,6 @@ namespace UnityEngine.EventSystems
 	public class BaseEventData
 	{
 		public bool used { get; private set; }
-		public void Use() { used = true; }
 	}
 
 	public class PointerEventData : BaseEventData
