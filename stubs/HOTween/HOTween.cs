@@ -32,7 +32,7 @@ namespace Holoville.HOTween
 	public enum PathType { Linear, Curved }
 
 	[Flags]
-	public enum Axis { None = 0, X = 2, Y = 4, Z = 8, W = 16 }
+	public enum Axis { X = 2, Y = 4, Z = 8, W = 16 }
 
 	public class TweenEvent
 	{
@@ -111,7 +111,6 @@ namespace Holoville.HOTween
 		readonly List<Prop> m_Props = new List<Prop>();
 		readonly TweenParms m_Parms;
 		readonly object m_Target;
-		readonly bool m_From;
 		float m_Time;
 		int m_CompletedLoops;
 		bool m_Started, m_Paused, m_Reversed;
@@ -119,7 +118,6 @@ namespace Holoville.HOTween
 		public float duration { get; private set; }
 		public float elapsed { get; private set; }
 		public bool isComplete { get; private set; }
-		public bool isPaused { get { return m_Paused; } }
 		public string id { get { return m_Parms.id; } }
 		public object target { get { return m_Target; } }
 		internal bool killed;
@@ -129,7 +127,6 @@ namespace Holoville.HOTween
 			m_Target = target;
 			this.duration = duration;
 			m_Parms = parms;
-			m_From = isFrom;
 			Type t = target.GetType();
 			foreach (TweenParms.PropData p in parms.props)
 			{
@@ -345,14 +342,11 @@ namespace Holoville.HOTween
 		public static int Restart(string p_id) { return Each(t => t.id == p_id, t => t.Restart()); }
 		public static int Restart(object p_target) { return Each(t => t.target == p_target || (p_target is GameObject && t.target is Component && ((Component)t.target).gameObject == (GameObject)p_target), t => t.Restart()); }
 		public static int Reverse() { return Each(t => true, t => t.Reverse()); }
-		public static int Play() { return Each(t => true, t => t.Play()); }
 		public static int Play(string p_id) { return Each(t => t.id == p_id, t => t.Play()); }
 		public static int Pause(string p_id) { return Each(t => t.id == p_id, t => t.Pause()); }
-		public static int Complete(string p_id) { return Each(t => t.id == p_id, t => t.Complete()); }
 		public static int Kill() { return Each(t => true, t => t.Kill()); }
 		public static List<Tweener> GetTweensById(string p_id, bool p_includeNestedTweens) { List<Tweener> l = new List<Tweener>(); Each(t => t.id == p_id, l.Add); return l; }
 		public static int Kill(string p_id) { return Each(t => t.id == p_id, t => t.Kill()); }
-		public static int Kill(object p_target) { return Each(t => t.target == p_target, t => t.Kill()); }
 	}
 
 	/// <summary>Tweens made in the inspector of the HOTween visual editor; none are made without its data.</summary>

@@ -10,7 +10,6 @@ namespace UnityEngine
 	public class AssetBundleCreateRequest : AsyncOperation
 	{
 		internal AssetBundle m_Bundle;
-		public AssetBundle assetBundle { get { return m_Bundle; } }
 	}
 
 	public class AssetBundleRequest : AsyncOperation
@@ -23,37 +22,30 @@ namespace UnityEngine
 	{
 		static readonly List<AssetBundle> s_Loaded = new List<AssetBundle>();
 		readonly Dictionary<string, Object> m_Assets = new Dictionary<string, Object>();
-		internal byte[] m_Data;
 
 		public AssetBundle() { }
 
-
 		public static AssetBundle LoadFromFile(string path) { return LoadFromFile(path, 0u, 0ul); }
-		public static AssetBundle LoadFromFile(string path, uint crc) { return LoadFromFile(path, crc, 0ul); }
 		public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
 		{
 			AssetBundle b = new AssetBundle();
 			b.name = Path.GetFileNameWithoutExtension(path ?? "");
-			if (File.Exists(path)) b.m_Data = File.ReadAllBytes(path); else b.m_Placeholder = true;
+			if (!File.Exists(path)) b.m_Placeholder = true;
 			s_Loaded.Add(b);
 			return b;
 		}
-		public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return LoadFromFileAsync(path, 0u); }
-		public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc) { return Done(LoadFromFile(path, crc)); }
 		public static AssetBundle LoadFromMemory(byte[] binary) { return LoadFromMemory(binary, 0u); }
 		public static AssetBundle LoadFromMemory(byte[] binary, uint crc)
 		{
-			AssetBundle b = new AssetBundle { m_Data = binary };
+			AssetBundle b = new AssetBundle();
 			s_Loaded.Add(b);
 			return b;
 		}
 		static AssetBundleCreateRequest Done(AssetBundle b) { AssetBundleCreateRequest r = new AssetBundleCreateRequest { m_Bundle = b }; r.Complete(); return r; }
-		public static void UnloadAllAssetBundles(bool unloadAllObjects) { foreach (AssetBundle b in s_Loaded.ToArray()) b.Unload(unloadAllObjects); }
 
 		public bool Contains(string name) { return !string.IsNullOrEmpty(name); }
 
 		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
-		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
 		// The same object is given back for the same name and type while the bundle is loaded.
 		public Object LoadAsset(string name, Type type)
 		{
@@ -71,9 +63,7 @@ namespace UnityEngine
 			r.Complete();
 			return r;
 		}
-		public Object[] LoadAllAssets() { return new List<Object>(m_Assets.Values).ToArray(); }
 		public T[] LoadAllAssets<T>() where T : Object { return new List<Object>(m_Assets.Values).FindAll(o => o is T).ConvertAll(o => (T)o).ToArray(); }
-		public Object[] LoadAllAssets(Type type) { return new List<Object>(m_Assets.Values).FindAll(o => type.IsInstanceOfType(o)).ToArray(); }
 
 		public void Unload(bool unloadAllLoadedObjects)
 		{

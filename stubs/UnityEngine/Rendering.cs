@@ -2,11 +2,11 @@
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-	public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
-	public enum RenderingPath { UsePlayerSettings = -1, VertexLit, Forward, DeferredLighting, DeferredShading }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum LightmapsMode { NonDirectional, CombinedDirectional }
+	public enum CameraClearFlags { Skybox = 1, Color = 2, Nothing = 4 }
+	public enum DepthTextureMode { None = 0 }
+	public enum RenderingPath { UsePlayerSettings = -1, Forward }
+	public enum TextAnchor { MiddleCenter }
+	public enum LightmapsMode { NonDirectional }
 
 	public class Camera : Behaviour
 	{
@@ -62,7 +62,6 @@ namespace UnityEngine
 	public class Canvas : Behaviour
 	{
 		public bool overrideSorting { get; set; }
-		public float scaleFactor { get; set; } = 1f;
 	}
 
 	public class CanvasGroup : Behaviour
@@ -78,12 +77,9 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public Material material { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; } }
 		public Material[] materials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; } }
-		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
 		public int sortingOrder { get; set; }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public int lightmapIndex { get; set; } = -1;
 		public Vector4 lightmapScaleOffset { get; set; }
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -98,7 +94,6 @@ namespace UnityEngine
 			mesh.vertices = (Vector3[])sharedMesh.vertices.Clone();
 			mesh.triangles = (int[])sharedMesh.triangles.Clone();
 		}
-		public Transform[] bones { get; set; } = new Transform[0];
 	}
 	public class LineRenderer : Renderer
 	{
@@ -106,12 +101,10 @@ namespace UnityEngine
 		public bool useWorldSpace { get; set; } = true;
 
 		public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-		public Vector3 GetPosition(int index) { return m_Positions[index]; }
 		public void SetPositions(Vector3[] positions) { m_Positions = (Vector3[])positions.Clone(); }
 		public int positionCount { get { return m_Positions.Length; } set { System.Array.Resize(ref m_Positions, value); } }
 		public void SetVertexCount(int count) { positionCount = count; }
-		Color m_StartColor = Color.white, m_EndColor = Color.white;
-		public void SetColors(Color start, Color end) { m_StartColor = start; m_EndColor = end; }
+		public void SetColors(Color start, Color end) { }
 	}
 	public class TrailRenderer : Renderer
 	{

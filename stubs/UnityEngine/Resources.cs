@@ -7,12 +7,6 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public class ResourceRequest : AsyncOperation
-	{
-		internal Object m_Asset;
-		public Object asset { get { return m_Asset; } }
-	}
-
 	internal static class AssetFiles
 	{
 		static readonly string[] s_Extensions = { "", ".txt", ".bytes", ".json", ".csv", ".xml", ".lua", ".tsv" };
@@ -61,7 +55,6 @@ namespace UnityEngine
 		static string Root { get { return Path.Combine(Directory.GetCurrentDirectory(), "Resources"); } }
 
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		// The same asset is given back for the same path and type, as long as it is not unloaded.
 		public static Object Load(string path, Type systemTypeInstance)
 		{
@@ -71,7 +64,6 @@ namespace UnityEngine
 			return o;
 		}
 		public static T[] LoadAll<T>(string path) where T : Object { return Array.ConvertAll(LoadAll(path, typeof(T)), o => (T)o); }
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 		// Every real file in the folder, for text assets; no blank assets are made up for a whole folder.
 		public static Object[] LoadAll(string path, Type systemTypeInstance)
 		{
@@ -81,14 +73,6 @@ namespace UnityEngine
 				foreach (string f in Directory.GetFiles(dir))
 					list.Add(Load(Path.Combine(path ?? "", Path.GetFileName(f)), systemTypeInstance));
 			return list.ToArray();
-		}
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-		public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-		public static ResourceRequest LoadAsync(string path, Type type)
-		{
-			ResourceRequest r = new ResourceRequest { m_Asset = Load(path, type) };
-			r.Complete();
-			return r;
 		}
 		public static void UnloadAsset(Object assetToUnload)
 		{

@@ -16,7 +16,6 @@ namespace UnityEngine
 		volatile bool m_Done;
 		byte[] m_Bytes = new byte[0];
 		string m_Error;
-		Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
 		AssetBundle m_Bundle;
 
 		public WWW(string url) : this(url, null, null) { }
@@ -29,7 +28,6 @@ namespace UnityEngine
 		}
 
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
-		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
 
 		async Task Fetch(string url, byte[] postData, Dictionary<string, string> headers)
 		{
@@ -53,11 +51,6 @@ namespace UnityEngine
 					using (HttpResponseMessage resp = await s_Http.SendAsync(req))
 					{
 						m_Bytes = await resp.Content.ReadAsByteArrayAsync();
-						Dictionary<string, string> rh = new Dictionary<string, string>();
-						rh["STATUS"] = "HTTP/1.1 " + (int)resp.StatusCode + " " + resp.ReasonPhrase;
-						foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-						foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Content.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-						m_ResponseHeaders = rh;
 						if (!resp.IsSuccessStatusCode) m_Error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
 					}
 				}
@@ -98,10 +91,6 @@ namespace UnityEngine
 		readonly List<string[]> m_Files = new List<string[]>();
 		readonly string m_Boundary = "----UnityForm" + Guid.NewGuid().ToString("N");
 
-		public void AddField(string fieldName, string value) { AddField(fieldName, value, Encoding.UTF8); }
-		public void AddField(string fieldName, string value, Encoding e) { m_Fields.Add(new KeyValuePair<string, byte[]>(fieldName, e.GetBytes(value ?? ""))); m_Files.Add(null); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public void AddBinaryData(string fieldName, byte[] contents) { AddBinaryData(fieldName, contents, "file.dat", "application/octet-stream"); }
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName) { AddBinaryData(fieldName, contents, fileName, "application/octet-stream"); }
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
 		{

@@ -17,10 +17,7 @@ namespace behaviac
 	{
 		public enum EFileFormat
 		{
-			EFF_xml = 1,
-			EFF_bson = 2,
-			EFF_cs = 4,
-			EFF_default = EFF_xml | EFF_bson | EFF_cs
+			EFF_xml = 1
 		}
 
 		static Workspace s_Instance;
@@ -36,8 +33,6 @@ namespace behaviac
 
 	public class Agent : MonoBehaviour
 	{
-		string m_Current;
-
 		public bool btload(string relativePath)
 		{
 			string path = Path.Combine(Workspace.Instance.FilePath ?? "", relativePath + ".xml");
@@ -56,7 +51,6 @@ namespace behaviac
 
 		public void btsetcurrent(string relativePath)
 		{
-			m_Current = relativePath;
 		}
 
 		/// <summary>Ticks the current tree; without a loaded tree the status is BT_INVALID.</summary>

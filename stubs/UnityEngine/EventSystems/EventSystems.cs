@@ -16,14 +16,11 @@ namespace UnityEngine.EventSystems
 
 	public class BaseEventData
 	{
-		public BaseEventData(EventSystem eventSystem) { }
 		public bool used { get; private set; }
-		public void Use() { used = true; }
 	}
 
 	public class PointerEventData : BaseEventData
 	{
-		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 		public Vector2 position { get; set; }
 		public Vector2 delta { get; set; }
 		public Camera pressEventCamera { get; set; }
@@ -34,15 +31,12 @@ namespace UnityEngine.EventSystems
 	{
 		public GameObject gameObject;
 		public float distance;
-		public int depth;
 	}
 
 	public class EventSystem : UIBehaviour
 	{
 		public static EventSystem current { get; set; }
 		protected override void OnEnable() { current = this; }
-		GameObject m_Selected;
-		public void SetSelectedGameObject(GameObject selected) { m_Selected = selected; }
 		// Nothing is on screen to hit: the results hold only what the pointer was set to be over.
 		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
 		{
@@ -84,7 +78,7 @@ namespace UnityEngine.EventSystems
 		}
 	}
 
-	public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel }
+	public enum EventTriggerType { PointerDown, PointerUp, PointerClick, Move }
 
 	public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler
 	{
