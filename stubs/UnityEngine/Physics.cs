@@ -30,7 +30,6 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 		public PhysicMaterial material { get; set; }
-		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{

@@ -16,7 +16,6 @@ namespace UnityEngine.EventSystems
 
 	public class BaseEventData
 	{
-		public bool used { get; private set; }
 	}
 
 	public class PointerEventData : BaseEventData
