@@ -35,8 +35,6 @@ namespace UnityEngine.UI
 		public virtual float flexibleWidth { get { return -1; } }
 		public virtual float flexibleHeight { get { return -1; } }
 		public virtual int layoutPriority { get { return 0; } }
-		public virtual void CalculateLayoutInputHorizontal() { }
-		public virtual void CalculateLayoutInputVertical() { }
 	}
 
 	public class Image : MaskableGraphic, ILayoutElement
@@ -54,8 +52,6 @@ namespace UnityEngine.UI
 		public virtual float flexibleWidth { get { return -1; } }
 		public virtual float flexibleHeight { get { return -1; } }
 		public virtual int layoutPriority { get { return 0; } }
-		public virtual void CalculateLayoutInputHorizontal() { }
-		public virtual void CalculateLayoutInputVertical() { }
 	}
 
 	public class RawImage : MaskableGraphic

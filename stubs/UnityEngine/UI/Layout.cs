@@ -6,8 +6,6 @@ namespace UnityEngine.UI
 {
 	public interface ILayoutElement
 	{
-		void CalculateLayoutInputHorizontal();
-		void CalculateLayoutInputVertical();
 		float minWidth { get; }
 		float preferredWidth { get; }
 		float flexibleWidth { get; }
@@ -26,15 +24,11 @@ namespace UnityEngine.UI
 		public float preferredHeight { get; set; } = -1;
 		public float flexibleHeight { get; set; } = -1;
 		public int layoutPriority { get; set; } = 1;
-		public void CalculateLayoutInputHorizontal() { }
-		public void CalculateLayoutInputVertical() { }
 	}
 
 	[RequireComponent(typeof(RectTransform))]
 	public abstract class LayoutGroup : UIBehaviour, ILayoutElement
 	{
-		public virtual void CalculateLayoutInputHorizontal() { }
-		public virtual void CalculateLayoutInputVertical() { }
 		public virtual float minWidth { get { return 0; } }
 		public virtual float preferredWidth { get { return 0; } }
 		public virtual float flexibleWidth { get { return -1; } }
