@@ -10,7 +10,13 @@ using Object = UnityEngine.Object;
 
 public static class GameScene
 {
-	public static void Build()
+	public static void Register()
+	{
+		UnityEngine.SceneManagement.SceneManager.RegisterBuilder("Game", Build);
+		UnityEngine.SceneManagement.SceneManager.RegisterBuilder("CinematicStage003_GAME", BuildCinematic);
+	}
+
+	static void Build()
 	{
 		GameObject scene = new GameObject("Game");
 		scene.SetActive(false);
@@ -82,7 +88,9 @@ public static class GameScene
 			Object.DestroyImmediate(cameras.mainCamera.gameObject);
 			GameObject camera = Make("MainCamera", cameras.gameObject);
 			cameras.mainCamera = camera.AddComponent<Camera>();
-			camera.AddComponent<ArcadeCamera>();
+			ArcadeCamera arcade = camera.AddComponent<ArcadeCamera>();
+			Object.DestroyImmediate(arcade.m_cameraDirectSwith.gameObject);
+			arcade.m_cameraDirectSwith = cameras;
 			camera.AddComponent<CameraMovement>();
 			cameras.sequences = new[] { CameraDirectSwitch.CameraDirectTypes.Default };
 		}
@@ -92,7 +100,7 @@ public static class GameScene
 
 	// The match's cinematic scene (CinematicController loads it additively): one cutscene a CinematicScene.Type, of
 	// the timeline's own default length; its tracks and characters are assets that are not here.
-	public static void BuildCinematic()
+	static void BuildCinematic()
 	{
 		GameObject scene = new GameObject("CinematicScene");
 		foreach (CinematicScene.Type type in Enum.GetValues(typeof(CinematicScene.Type)))

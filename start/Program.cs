@@ -50,8 +50,7 @@ public static partial class Program
 	{
 		SceneManager.RegisterBuilder("launcher", BuildLauncher);
 		RegisterTitleScenes();
-		SceneManager.RegisterBuilder("Game", GameScene.Build);
-		SceneManager.RegisterBuilder("CinematicStage003_GAME", GameScene.BuildCinematic);
+		GameScene.Register();
 	}
 
 	static void BuildLauncher()
