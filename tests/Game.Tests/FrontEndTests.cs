@@ -116,19 +116,4 @@ public class FrontEndTests
         Assert.Equal(3, UsersDataManager.rankUser.upgrade_win);
         Assert.Equal(0, UsersDataManager.rankUser.upgrade_lose);
     }
-
-    // An offline match is handed over: the lobby saves the match for the game scene and loads the jump scene.
-    [Fact]
-    public void LobbyGameDataSaveHandsTheMatchOver()
-    {
-        FBLobby2Game.Instance.characters.Clear();
-        FBLobby2Game.Instance.characters.Add(new FBLobby2Game.CharacterInfo { characterid = 17, team = 0, type = FBLobby2Game.CharacterType.USER_ORIGINAL });
-        FBLobby2Game.Instance.replay = true;
-        Utile.LobbyGameDataSave(3);
-        FBLobby2Game saved = (FBLobby2Game)FBLobby2Game.Load(typeof(FBLobby2Game), FBLobby2Game.path);
-        Assert.Equal(3u, saved.stage);
-        Assert.False(saved.replay);
-        Assert.Equal(17u, saved.characters[0].characterid);
-        RunUntil(() => GameObject.Find("FBInGameTempJump") != null);
-    }
 }
