@@ -1,12 +1,14 @@
 // The program's start: Unity is the host and is not here, so this does the host's part and no more. It serves the
 // patch folder (stubs/patch) on 127.0.0.1, registers the builders of the scenes the game loads, builds the launcher
 // scene's objects as the scene holds them, and runs frames until the game quits or --frames N is reached.
-// --tap NAME taps the button NAME once it is on screen, as the user would.
+// The game servers' stand-ins (stubs/GameServer, ports in its servers.txt, --server KEY=VALUE overrides one) run
+// beside it; the client's settings point at them. The user's input: --tap, --call, --type (Input.cs).
 // The screen is its Text objects: each change of an active Text is printed. A message box waits for the user
 // (y/n on the console); where the run is not interactive, its OK button is clicked and that is logged.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using LocalServers;
 using L10.Engine;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -26,10 +28,20 @@ public static partial class Program
 		{
 			frames = int.Parse(args[i + 1]);
 		}
-		i = Array.IndexOf(args, "--tap");
-		string tap = i >= 0 ? args[i + 1] : null;
-		using (new PatchServer("stubs/patch", PATCH_PORT))
+		List<Func<bool>> input = ReadInput(args);
+		ServerSettings settings = new ServerSettings("stubs/GameServer/servers.txt");
+		for (i = 0; i + 1 < args.Length; i++)
 		{
+			if (args[i] == "--server")
+			{
+				settings.Set(args[i + 1]);
+			}
+		}
+		using (new PatchServer("stubs/patch", PATCH_PORT))
+		using (GameServers servers = new GameServers(settings))
+		{
+			PlayerPrefs.SetString("ChannelServer", "127.0.0.1:" + servers.channelPort);
+			PlayerPrefs.SetString("SauthUrl", servers.signIn.Url);
 			RegisterScenes();
 			SceneManager.LoadScene("launcher");
 			for (int frame = 0; frame < frames && !PlayerLoop.quitting; frame++)
@@ -37,10 +49,7 @@ public static partial class Program
 				PlayerLoop.Run(1);
 				ShowScreen();
 				AnswerMessageBox();
-				if (tap != null && Tap(tap))
-				{
-					tap = null;
-				}
+				DoInput(input);
 			}
 		}
 		return 0;

@@ -3,7 +3,6 @@
 // to the title or on into a match, and the lobby (FEGameMainUIStart and the roots its screens hang under).
 using System;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -49,19 +48,5 @@ public static partial class Program
 		new GameObject("EffectPool").AddComponent<FloatingEffectPool>();
 		new GameObject("FEGameMainUIStart").AddComponent<FEGameMainUIStart>();
 		Debug.Log("start: lobby scene built");
-	}
-
-	// A button on screen, tapped by the user: --tap NAME taps the active button of that name once it is shown.
-	static bool Tap(string name)
-	{
-		GameObject go = GameObject.Find(name);
-		Button button = go != null ? go.GetComponent<Button>() : null;
-		if (button == null || !button.IsInteractable())
-		{
-			return false;
-		}
-		Console.WriteLine("start: tapping " + name);
-		ExecuteEvents.Execute(go, null, ExecuteEvents.pointerClickHandler);
-		return true;
 	}
 }

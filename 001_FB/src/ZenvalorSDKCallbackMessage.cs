@@ -133,7 +133,7 @@ public class ZenvalorSDKCallbackMessage : View {
         // Comparing the two later separates a first login, a relogin to the same account and an
         // account switch.
         string oldSdkUID = UsersDataManager.sdkUID;
-        string postUrl = "https://sauth.example/lh01/gb/sauth";
+        string postUrl = PlayerPrefs.GetString("SauthUrl", "http://127.0.0.1:8096/lh01/gb/sauth");
         string sauthJson = ZenvalorSDK.getPropStr("SAUTH_JSON");
         Debug.Log("unity +++++++++++++++++   sauthJson length= " + (sauthJson == null ? 0 : sauthJson.Length));
 

@@ -98,8 +98,17 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in m_Components) if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
-			if (m_Placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
+			if (m_Placeholder && typeof(Component).IsAssignableFrom(type)) return PrefabScript(type) == null ? null : AddComponent(PrefabScript(type));
 			return null;
+		}
+		// A placeholder prefab holds the script of its own name (FBGame_Title.prefab: FBGame_Title) where the asked type is
+		// a base of it; null where the asked type is abstract and no such script exists.
+		Type PrefabScript(Type type)
+		{
+			string script = name.Replace("(Clone)", "").Trim();
+			Type named = type.Assembly.GetType(script);
+			if (named != null && type.IsAssignableFrom(named) && !named.IsAbstract) return named;
+			return type.IsAbstract ? null : type;
 		}
 		public T[] GetComponents<T>() { return Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c); }
 		public Component[] GetComponents(Type type)

@@ -23,6 +23,25 @@ public static class ZenvalorSDK
 		s_Props[key] = value.ToString();
 	}
 
+	// The sessions this SDK issued (sdkuid → session, account id), which the sign-in validation accepts.
+	static readonly Dictionary<string, KeyValuePair<string, int>> s_Sessions = new Dictionary<string, KeyValuePair<string, int>>();
+
+	/// <summary>Signs the user in: a new session for the sdkuid, kept in SAUTH_JSON as the SDK hands it to the game</summary>
+	public static string Login(string sdkuid)
+	{
+		string session = System.Guid.NewGuid().ToString("N");
+		lock (s_Sessions) s_Sessions[sdkuid] = new KeyValuePair<string, int>(session, s_Sessions.Count + 1);
+		setPropStr("SAUTH_JSON", "{\"sdkuid\":\"" + sdkuid + "\",\"sessionid\":\"" + session + "\",\"deviceid\":\"" + System.Environment.MachineName + "\"}");
+		return session;
+	}
+
+	/// <summary>The account id of a session this SDK issued to the sdkuid; 0 for any other</summary>
+	public static int Issued(string sdkuid, string session)
+	{
+		KeyValuePair<string, int> s;
+		lock (s_Sessions) return sdkuid != null && s_Sessions.TryGetValue(sdkuid, out s) && s.Key == session ? s.Value : 0;
+	}
+
 	/// <summary>The distribution channel, the "CHANNEL" property; empty when none is set.</summary>
 	public static string getChannel()
 	{

@@ -1,0 +1,59 @@
+// Stand-in for the game servers' configuration: the key=value lines of stubs/GameServer/servers.txt, with
+// overrides (the start's --server KEY=VALUE). Ports of 0 are replaced by free ports when a server starts.
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+
+namespace LocalServers;
+
+public class ServerSettings
+{
+	readonly Dictionary<string, string> m_Values = new Dictionary<string, string>();
+
+	public ServerSettings(string file)
+	{
+		foreach (string line in File.ReadAllLines(file))
+		{
+			Set(line);
+		}
+	}
+
+	/// <summary>A KEY=VALUE line; comments (#) and blank lines are skipped.</summary>
+	public void Set(string line)
+	{
+		int eq = line.IndexOf('=');
+		if (line.StartsWith("#") || eq < 0)
+		{
+			return;
+		}
+		m_Values[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
+	}
+
+	public string this[string key]
+	{
+		get { string v; return m_Values.TryGetValue(key, out v) ? v : string.Empty; }
+		set { m_Values[key] = value; }
+	}
+
+	public int Int(string key)
+	{
+		int v;
+		int.TryParse(this[key], out v);
+		return v;
+	}
+
+	/// <summary>The port, or a free one when the setting is 0</summary>
+	public static int Port(int port)
+	{
+		if (port != 0)
+		{
+			return port;
+		}
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return port;
+	}
+}
