@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: AssetBundle. A bundle's file is read but not unpacked (the engine's format is not
 // known here): its assets are looked up as files by their asset path under the working directory (see Resources.cs),
-// else given as blank placeholders. A bundle file that is not there gives a blank bundle.
+// else given as blank placeholders. A bundle file that is not there gives a blank bundle. A bundle named after a folder
+// (its asset path from "assets/" on, plus ".bd") holds the text files of that folder under the working directory.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,6 +23,7 @@ namespace UnityEngine
 	{
 		static readonly List<AssetBundle> s_Loaded = new List<AssetBundle>();
 		readonly Dictionary<string, Object> m_Assets = new Dictionary<string, Object>();
+		string m_Folder;
 
 		public AssetBundle() { }
 
@@ -31,6 +33,12 @@ namespace UnityEngine
 			AssetBundle b = new AssetBundle();
 			b.name = Path.GetFileNameWithoutExtension(path ?? "");
 			if (!File.Exists(path)) b.m_Placeholder = true;
+			string[] parts = Path.ChangeExtension(path ?? "", null).Replace('\\', '/').Split('/');
+			for (int i = 0; i < parts.Length && b.m_Folder == null; i++)
+			{
+				string dir = parts[i].ToLower() == "assets" ? AssetFiles.Resolve(Directory.GetCurrentDirectory(), string.Join("/", parts, i, parts.Length - i)) : null;
+				if (dir != null && Directory.Exists(dir)) b.m_Folder = dir;
+			}
 			s_Loaded.Add(b);
 			return b;
 		}
@@ -63,7 +71,12 @@ namespace UnityEngine
 			r.Complete();
 			return r;
 		}
-		public T[] LoadAllAssets<T>() where T : Object { return new List<Object>(m_Assets.Values).FindAll(o => o is T).ConvertAll(o => (T)o).ToArray(); }
+		public T[] LoadAllAssets<T>() where T : Object
+		{
+			if (m_Folder != null && (typeof(T) == typeof(Object) || typeof(T) == typeof(TextAsset)))
+				foreach (string f in Directory.GetFiles(m_Folder)) LoadAsset(f, typeof(T));
+			return new List<Object>(m_Assets.Values).FindAll(o => o is T).ConvertAll(o => (T)o).ToArray();
+		}
 
 		public void Unload(bool unloadAllLoadedObjects)
 		{

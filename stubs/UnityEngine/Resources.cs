@@ -22,7 +22,7 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		static string Resolve(string dir, string path)
+		internal static string Resolve(string dir, string path)
 		{
 			foreach (string part in path.Replace('\\', '/').Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
 			{
