@@ -3,5 +3,5 @@
 /// </summary>
 public static class AssetBundlePath
 {
-    public const string textFilesRelativePath = "assets/lorvivel/text/text/";
+    public const string textFilesRelativePath = "assets/fblobby/text/text/";
 }

@@ -42,7 +42,7 @@ public class LuaTarget : MonoBehaviour
     public const string LuaFolder = "Lua";
     public const string LuaJITFolder = "LuaJIT";
     public const string AssetBundleName = "lua";
-    public const string AssetBundlePath = "assets/lorvivel/lua";
+    public const string AssetBundlePath = "assets/fblobby/lua";
     public const string AfterFix = "";
     public const string DotLua = ".lua";
     public const string DotBD = ".bd";
