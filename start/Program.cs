@@ -59,6 +59,7 @@ public static partial class Program
 	{
 		SceneManager.RegisterBuilder("launcher", BuildLauncher);
 		RegisterTitleScenes();
+		RegisterPrefabs();
 		GameScene.Register();
 		TrainingScenes.Register();
 	}

@@ -98,6 +98,7 @@ public partial class GameServer : IDisposable
 		m_Func.Start();
 		new Thread(ServeFunc) { IsBackground = true }.Start();
 		chat = new ChatServer(this.chatPort);
+		Seed();
 	}
 
 	/// <summary>The sessions of the logged-in accounts on the func socket</summary>

@@ -12,6 +12,31 @@ public partial class GameServer
 	readonly HashSet<string> m_Codes = new HashSet<string>();
 	readonly Dictionary<Session, Account> m_WaitingCode = new Dictionary<Session, Account>();
 
+	/// <summary>A first login's account: no name yet, the starting money and heroes (STARTER_HEROES, rows of the hero table)</summary>
+	Account Create(string account, string pwd, string sdkUid)
+	{
+		Account a = state.Create(account, pwd, sdkUid);
+		foreach (string hero in servers.settings["STARTER_HEROES"].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+		{
+			a.heroes.Add(int.Parse(hero));
+		}
+		return a;
+	}
+
+	/// <summary>The accounts of the setting SERVERn_ACCOUNTS: login/password/name/level;… (login sdk:UID for an SDK account)</summary>
+	void Seed()
+	{
+		foreach (string entry in servers.settings["SERVER" + id + "_ACCOUNTS"].Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+		{
+			string[] f = entry.Trim().Split('/');
+			bool sdk = f[0].StartsWith("sdk:");
+			Account a = Create(sdk ? null : f[0], sdk ? null : f[1], sdk ? f[0].Substring(4) : null);
+			a.name = f[2];
+			a.level = int.Parse(f[3]);
+			a.activated = true;
+		}
+	}
+
 	bool OpenActive
 	{
 		get { return servers.settings.Int("OPEN_ACTIVE") == 1; }
@@ -39,7 +64,7 @@ public partial class GameServer
 		{
 			throw new Refused("account_empty");
 		}
-		Account a = state.accounts.Find(x => x.account == name && x.sdkUid == null) ?? state.Create(name, pwd, null);
+		Account a = state.accounts.Find(x => x.account == name && x.sdkUid == null) ?? Create(name, pwd, null);
 		if (a.pwd != pwd)
 		{
 			throw new Refused("wrong_password");
@@ -56,7 +81,7 @@ public partial class GameServer
 		{
 			throw new Refused("session_failed");
 		}
-		Account a = state.accounts.Find(x => x.sdkUid == sdkUid) ?? state.Create(null, null, sdkUid);
+		Account a = state.accounts.Find(x => x.sdkUid == sdkUid) ?? Create(null, null, sdkUid);
 		return SdkReply(Enter(session, a, OpenActive && (int)args["enableActivity"] == 0));
 	}
 
@@ -110,7 +135,9 @@ public partial class GameServer
 	object SetUserName(Session session, JObject args)
 	{
 		Account a = Me(session, args);
-		string name = ((string)args["name"] ?? "").Trim();
+		// The Lua sends it through HttpModule.CommonAccess("SetUserName", name): {"param":name}
+		JToken given = args["name"] ?? (args["param"] is JObject ? args["param"]["name"] : args["param"]);
+		string name = ((string)given ?? "").Trim();
 		if (name == "")
 		{
 			throw new Refused("name_empty");

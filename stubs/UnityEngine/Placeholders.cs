@@ -22,7 +22,8 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in Object.SerializedFields(type))
 				{
-					if (f.GetValue(o) != null) continue;
+					// A field hidden from the inspector is set by code only: the prefab leaves it empty.
+					if (f.GetValue(o) != null || f.IsDefined(typeof(HideInInspector), true)) continue;
 					Type ft = f.FieldType;
 					object v = null;
 					if (ft == typeof(string)) v = "";

@@ -1,0 +1,180 @@
+// Stand-in game server, the matching area: a search joins the queue of its mode (or the caller's team does); once the
+// mode's players are there a room is made on the match server (settings MATCH_PORT, MATCH_PROTOCOL) and each player
+// gets CreateGameRoomSuccess. Team invites go to the invited player as a push; a player who accepts joins the team.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace LocalServers;
+
+/// <summary>A room made for a match: the match server stand-in reads it by its guid</summary>
+public class Room
+{
+	public string guid;
+	public int mode;
+	public List<int> uids = new List<int>();
+}
+
+public partial class GameServer
+{
+	readonly Dictionary<int, List<Account>> m_Queues = new Dictionary<int, List<Account>>();
+	readonly Dictionary<int, List<Account>> m_Teams = new Dictionary<int, List<Account>>();
+	int m_NextTeam = 1;
+
+	/// <summary>Rooms made, for the match server stand-in</summary>
+	public static event Action<Room> RoomMade;
+
+	/// <summary>Players a match of the mode takes (PublicMatchData.MatchGameMode: 1 1v1, 2 2v2, 3 3v3, 4 ranked 3v3, 5 3v3 against AI)</summary>
+	static int Players(int mode)
+	{
+		switch (mode)
+		{
+			case 1: return 2;
+			case 2: return 4;
+			case 5: return 1;
+			default: return 6;
+		}
+	}
+
+	[Tag(1000)]
+	object Matching(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		int mode = (int?)args["mode"] ?? 1, teamId = (int?)args["teamId"] ?? 0;
+		List<Account> queue;
+		if (!m_Queues.TryGetValue(mode, out queue))
+		{
+			m_Queues[mode] = queue = new List<Account>();
+		}
+		List<Account> team;
+		foreach (Account p in teamId != 0 && m_Teams.TryGetValue(teamId, out team) ? team : new List<Account> { a })
+		{
+			if (!queue.Contains(p))
+			{
+				queue.Add(p);
+				Push(p, 1000, new { mode, count = queue.Count });
+			}
+		}
+		while (queue.Count >= Players(mode))
+		{
+			Room room = new Room { guid = Guid.NewGuid().ToString("N"), mode = mode };
+			foreach (Account p in queue.Take(Players(mode)).ToList())
+			{
+				queue.Remove(p);
+				room.uids.Add(p.uid);
+			}
+			Console.WriteLine("game server " + id + ": room " + room.guid + " mode " + mode + " for uids " + string.Join(",", room.uids));
+			if (RoomMade != null)
+			{
+				RoomMade(room);
+			}
+			foreach (int uid in room.uids)
+			{
+				Push(state.Find(uid), 1043, new { guid = room.guid, in_game_ip = "127.0.0.1", in_game_port = servers.settings.Int("MATCH_PORT"), in_game_protocol = servers.settings["MATCH_PROTOCOL"], mode });
+			}
+		}
+		return new { mode, count = queue.Count };
+	}
+
+	[Tag(1018)]
+	object CancelMatch(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		LeaveQueue(a);
+		return new { mode = (int?)args["mode"] ?? 0 };
+	}
+
+	void LeaveQueue(Account a)
+	{
+		foreach (List<Account> queue in m_Queues.Values)
+		{
+			queue.Remove(a);
+		}
+	}
+
+	/// <summary>FriendInvite: the invited friend (fuid) gets FriendInvitePop; the caller's team is made if it has none</summary>
+	[Tag(1022)]
+	object FriendInvite(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		Account friend = state.Find((int?)args["fuid"] ?? 0);
+		if (friend == null || SessionOf(friend) == null)
+		{
+			throw new Refused("friend_offline");
+		}
+		int teamId = (int?)args["teamId"] ?? 0;
+		if (!m_Teams.ContainsKey(teamId))
+		{
+			teamId = m_NextTeam++;
+			m_Teams[teamId] = new List<Account> { a };
+		}
+		Push(friend, 1020, new { uid = a.uid, name = a.name, level = a.level, teamId, type = (int?)args["type"] ?? 0 });
+		return new { teamId };
+	}
+
+	/// <summary>ReplyInvite: accepting joins the team (every member gets the team list); refusing tells the inviter</summary>
+	[Tag(1032)]
+	object ReplyInvite(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		int teamId = (int?)args["teamId"] ?? 0;
+		List<Account> team;
+		if (!m_Teams.TryGetValue(teamId, out team))
+		{
+			throw new Refused("team_not_exist");
+		}
+		if ((int?)args["reply"] != 1)
+		{
+			Push(team[0], 1032, new { uid = a.uid, name = a.name, reply = 0 });
+			return new { teamId, reply = 0 };
+		}
+		if (!team.Contains(a))
+		{
+			team.Add(a);
+		}
+		object list = new { teamId, members = team.Select((m, pos) => new { uid = m.uid, name = m.name, level = m.level, pos }) };
+		foreach (Account m in team)
+		{
+			Push(m, 1023, list);
+		}
+		return list;
+	}
+
+	/// <summary>TeamCancel: the caller leaves the team; the others get the new list</summary>
+	[Tag(1025)]
+	object TeamCancel(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		LeaveTeam(a);
+		return new { teamId = (int?)args["teamId"] ?? 0 };
+	}
+
+	void LeaveTeam(Account a)
+	{
+		foreach (KeyValuePair<int, List<Account>> team in m_Teams.ToList())
+		{
+			if (team.Value.Remove(a))
+			{
+				foreach (Account m in team.Value)
+				{
+					Push(m, 1023, new { teamId = team.Key, members = team.Value.Select((x, pos) => new { uid = x.uid, name = x.name, level = x.level, pos }) });
+				}
+				if (team.Value.Count == 0)
+				{
+					m_Teams.Remove(team.Key);
+				}
+			}
+		}
+	}
+
+	[Left]
+	void LeftMatching(Session session)
+	{
+		if (session.account != null)
+		{
+			LeaveQueue(session.account);
+			LeaveTeam(session.account);
+		}
+	}
+}
