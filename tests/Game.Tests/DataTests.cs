@@ -44,6 +44,17 @@ public class DataTests
         Assert.Equal(79.5f, HeroDataManager.instance.GetLevelHeroAttributeDictionary(HeroDataManager.HeroType.PF)[30].dunk);
     }
 
+    // The match AI's data: the default core data (a folder's bundle), each hero's attribute row and the goals' sub-goals.
+    [Fact]
+    public void AIManagerReadsTheCoreDataAndEachHerosRow()
+    {
+        FB.AIManager ai = new GameObject("AIManager").AddComponent<FB.AIManager>();
+        Assert.Equal(20f, ai.GetAICoreData(17, 1).aiEvaluatorDesc[(int)FB.AICoreData.AIEvaluator.ThreePtsShoot].prob);
+        Assert.Equal(70f, ai.GetAICoreData(14, 1).aiEvaluatorDesc[(int)FB.AICoreData.AIEvaluator.ThreePtsShoot].prob);
+        Assert.Equal(2, ai.GetAISubGoal(typeof(FB.AIGoal).Assembly.GetType("FB.AIGoalMark")).Count);
+        Object.DestroyImmediate(ai.gameObject);
+    }
+
     // A cell that does not parse: the row keeps what was read before it, the rest stays at its default.
     [Fact]
     public void MalformedMvpCellKeepsTheRowWithDefaults()
