@@ -50,6 +50,7 @@ public static partial class Program
 	{
 		SceneManager.RegisterBuilder("launcher", BuildLauncher);
 		RegisterTitleScenes();
+		RegisterPanels();
 		GameScene.Register();
 		TrainingScenes.Register();
 	}

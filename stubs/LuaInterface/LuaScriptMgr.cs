@@ -13,6 +13,7 @@ public class LuaScriptMgr
 	public static LuaScriptMgr Instance { get; private set; }
 	public LuaInterface.LuaState lua;
 	LuaInterface.LuaFunction updateFunc, lateUpdateFunc, fixedUpdateFunc;
+	readonly System.Collections.Generic.HashSet<string> missing = new System.Collections.Generic.HashSet<string>();
 
 	public LuaScriptMgr()
 	{
@@ -84,10 +85,12 @@ public class LuaScriptMgr
 		return lua.GetTable(name);
 	}
 
-	/// <summary>Calls a Lua function by its dotted name; null when the scripts do not define it.</summary>
+	/// <summary>Calls a Lua function by its dotted name; null when the scripts do not define it (reported once).</summary>
 	public object[] CallLuaFunction(string name, params object[] args)
 	{
 		LuaInterface.LuaFunction func = GetLuaFunction(name);
+		if (func == null && missing.Add(name))
+			UnityEngine.Debug.Log("Lua: no function " + name + " in the scripts");
 		return func == null ? null : func.Call(args);
 	}
 

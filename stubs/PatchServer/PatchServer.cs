@@ -1,6 +1,10 @@
 // Stand-in for the patch server, which is not here: serves the files of a folder (stubs/patch) over HTTP on 127.0.0.1.
+// A channel's patchlist.json, when the folder has none, lists the files under <channel>/files/ (name, size, md5).
 using System;
 using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using System.Net;
 using System.Threading;
 
@@ -25,9 +29,10 @@ public class PatchServer : IDisposable
 			try { context = m_Listener.GetContext(); }
 			catch (Exception) { return; }
 			string path = Path.GetFullPath(m_Root + Uri.UnescapeDataString(context.Request.Url.AbsolutePath).TrimStart('/'));
-			if (path.StartsWith(m_Root) && File.Exists(path))
+			string files = Path.Combine(Path.GetDirectoryName(path), "files");
+			if (path.StartsWith(m_Root) && (File.Exists(path) || (Path.GetFileName(path) == "patchlist.json" && Directory.Exists(files))))
 			{
-				byte[] bytes = File.ReadAllBytes(path);
+				byte[] bytes = File.Exists(path) ? File.ReadAllBytes(path) : PatchList(files);
 				context.Response.ContentLength64 = bytes.Length;
 				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
 			}
@@ -37,6 +42,16 @@ public class PatchServer : IDisposable
 			}
 			context.Response.Close();
 		}
+	}
+
+	static byte[] PatchList(string files)
+	{
+		return Encoding.UTF8.GetBytes("[" + string.Join(",", Directory.GetFiles(files, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal).Select(f =>
+		{
+			byte[] bytes = File.ReadAllBytes(f);
+			return string.Format("{{\"filename\":\"{0}\",\"filesize\":{1},\"checksum1\":\"{2}\"}}", Path.GetRelativePath(files, f).Replace('\\', '/'), bytes.Length,
+				Convert.ToHexString(MD5.HashData(bytes)).ToLowerInvariant());
+		})) + "]");
 	}
 
 	public void Dispose()

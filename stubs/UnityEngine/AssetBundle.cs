@@ -43,6 +43,10 @@ namespace UnityEngine
 		}
 		static AssetBundleCreateRequest Done(AssetBundle b) { AssetBundleCreateRequest r = new AssetBundleCreateRequest { m_Bundle = b }; r.Complete(); return r; }
 
+		// The start registers what a prefab holds: build gets the blank prefab (not in the scene) and adds the prefab's
+		// components to it.
+		public static void RegisterBuilder(string assetPath, Action<GameObject> build) { AssetFiles.s_Builders[assetPath] = build; }
+
 		public bool Contains(string name) { return !string.IsNullOrEmpty(name); }
 
 		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }

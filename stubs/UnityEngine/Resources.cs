@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Resources and the lookup of assets. An asset is a real file when one is found at its
 // path under the working directory (Resources.Load looks in the folder Resources), letter case aside, with or without
-// a text extension; a TextAsset then holds the file's bytes. Any other asset is a blank placeholder of the asked type.
+// a text extension; a TextAsset then holds the file's bytes. A prefab whose content the start registered
+// (AssetBundle.RegisterBuilder) is built by it; any other asset is a blank placeholder of the asked type.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,6 +11,7 @@ namespace UnityEngine
 	internal static class AssetFiles
 	{
 		static readonly string[] s_Extensions = { "", ".txt", ".bytes", ".json", ".csv", ".xml", ".lua", ".tsv" };
+		internal static readonly Dictionary<string, Action<GameObject>> s_Builders = new Dictionary<string, Action<GameObject>>(StringComparer.OrdinalIgnoreCase);
 
 		// The file at this path under root, matching each part of the path without regard to letter case.
 		internal static string Find(string root, string path)
@@ -45,7 +47,10 @@ namespace UnityEngine
 			string file = Find(root, path);
 			string name = Path.GetFileNameWithoutExtension(path ?? "");
 			if (file != null && (type == typeof(Object) || type == typeof(TextAsset))) return new TextAsset(File.ReadAllBytes(file), name);
-			return Object.CreatePlaceholder(type == typeof(Object) ? typeof(GameObject) : type, name);
+			Object o = Object.CreatePlaceholder(type == typeof(Object) ? typeof(GameObject) : type, name);
+			Action<GameObject> build;
+			if (o is GameObject && path != null && s_Builders.TryGetValue(path, out build)) build((GameObject)o);
+			return o;
 		}
 	}
 

@@ -30,7 +30,7 @@ public class FrontEndTests
     }
 
     // The title scene asks the channel server on this machine for the login servers and feature tags, then
-    // starts the framework and pushes the title panel.
+    // starts the framework and pushes the title panel, whose Lua Open shows the chosen server and the account fields.
     [Fact]
     public void TitleReadsTheServerListAndOpensTheTitlePanel()
     {
@@ -50,8 +50,12 @@ public class FrontEndTests
             ctx.Response.Close();
         }, null);
         PlayerPrefs.SetString("ChannelServer", "127.0.0.1:" + port);
+        // A title panel that earlier tests preloaded went with their scene without ever opening; it is not kept as loaded.
+        FENoScenceWinMgr.LoadedList.Clear();
         SceneManager.LoadScene("title");
         RunUntil(() => UIContextMgr.GetCurrentUIContext() is FBGame_TitleContext);
+        RunUntil(() => FBGame_Title.instance != null && FBGame_Title.instance.currentServer.text == "S7");
+        Assert.True(FBGame_Title.instance.oldLoginObj.activeSelf);
         http.Stop();
         PlayerPrefs.DeleteKey("ChannelServer");
         GameServerData server = PublicGameData.GetGameServerByServerID(7);

@@ -1,0 +1,38 @@
+// The panels' prefabs, as their files would hold them: the panel's script on the root, and the LuaTarget its
+// LuaTarget fields point at, bound to the panel's Lua table lua/View/<prefab name>.lua (the name UIContext.name gives).
+// A panel that is not listed here loads as a blank prefab.
+using System.Reflection;
+using UnityEngine;
+
+public static partial class Program
+{
+	const string PANELS = "assets/fblobby/res/prefab/functionpanel/";
+
+	static void RegisterPanels()
+	{
+		Panel<FBGame_Title>(PANELS + "fbgame_title/FBGame_Title.prefab");
+		Panel<FBGame_Main>(PANELS + "fbgame_main/FBGame_Main.prefab");
+		Panel<FE_GameShop>(PANELS + "gameloadpreui/fe_gameshop.prefab");
+		Panel<FBGameQuest>(PANELS + "gamesecondui/FBGame_Quest.prefab");
+		Panel<FE_CustomGameMain>(PANELS + "customgame/customgamemain.prefab");
+		Panel<FE_GameResult>(PANELS + "gameresult/GameResult.prefab");
+	}
+
+	static void Panel<T>(string path) where T : MonoBehaviour
+	{
+		AssetBundle.RegisterBuilder(path, prefab =>
+		{
+			prefab.AddComponent<RectTransform>();
+			LuaTarget lua = prefab.AddComponent<LuaTarget>();
+			lua.luaFileName = "View." + System.IO.Path.GetFileNameWithoutExtension(path);
+			T panel = prefab.AddComponent<T>();
+			foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
+			{
+				if (f.FieldType == typeof(LuaTarget))
+				{
+					Wire(panel, f.Name, lua);
+				}
+			}
+		});
+	}
+}

@@ -1,0 +1,39 @@
+-- Logic/Game.lua: run once by LuaFramework.GameManager (DoFile) when the game's resources are in.
+-- Layout of the scripts (under Util.LuaPath):
+--   Logic/<Module>.lua  a module: defines the global table <Module> (Game, EventManager, UIContextGlobal, ...).
+--                       A module is loaded the first time its name is read, so the C# calls to "Module.Func"
+--                       find it; a name with no file stays nil (the call is reported missing).
+--   View/<prefab>.lua   a panel's table: returned to the LuaTarget of the panel's prefab (UIContext.name), which
+--                       calls its Open/Reopen/Close/UIAwake with the table as self (self.gameObject is the panel).
+luanet.load_assembly('Assembly-CSharp')
+
+setmetatable(_G, { __index = function(t, name)
+	if type(name) == 'string' and package.searchpath('Logic.' .. name, package.path) then
+		require('Logic.' .. name)
+		return rawget(t, name)
+	end
+end })
+
+local types = {}
+-- A C# class of the game by its full name.
+function import(name)
+	types[name] = types[name] or luanet.import_type(name)
+	return types[name]
+end
+
+Game = {}
+
+-- The panel's C# script on the panel a Lua table belongs to.
+function Game.Panel(self, className)
+	return self.gameObject:GetComponent(import(className))
+end
+
+-- Delivers an event from C# to the listeners the scripts registered (EventManager.AddListener).
+function Game.EventSendMessage(name, ...)
+	EventManager.SendMessage(name, ...)
+end
+
+-- A message from the chat socket (channel "ChatChannel"): handed to the chat window's listeners.
+function Game.SocketGetMessage(channel, message)
+	EventManager.SendMessage(channel, message)
+end

@@ -1,0 +1,31 @@
+-- View/FBGame_Main.lua: the lobby's main panel (FBGame_Main). UIAwake hides or greys the features the server
+-- switched off and listens for the red dots the C# sends (hidden until then); Open shows the player (name and level) and asks the
+-- server for the lobby's news and the friend list.
+local FBGame_Main = {}
+
+function FBGame_Main:UIAwake()
+	local main = Game.Panel(self, 'FBGame_Main')
+	self.main = main
+	main:FunSwitch()
+	main.obj_questMark:SetActive(false)
+	self.onQuestMark = function(count) main.obj_questMark:SetActive(count > 0) end
+	self.onAchievementMark = function(count) self.achievementMark = count > 0 end
+	EventManager.AddListener('DailyTask_Mark', self.onQuestMark)
+	EventManager.AddListener('Achievement_Mark', self.onAchievementMark)
+end
+
+function FBGame_Main:Open()
+	local main = self.main
+	local user = import('UsersDataManager').instance.playUserData
+	main.myUserInfo.userName.text = user.userName
+	main.myUserInfo.userLevel.text = tostring(math.tointeger(user.level))
+	main:UpdateNewInfo()
+	main:GetGameMainInfo(nil)
+	main:GetFriendList()
+end
+
+function FBGame_Main:Reopen()
+	self:Open()
+end
+
+return FBGame_Main
