@@ -1,6 +1,7 @@
 // The panels' prefabs, as their files would hold them: the panel's script on the root, and the LuaTarget its
 // LuaTarget fields point at, bound to the panel's Lua table lua/View/<prefab name>.lua (the name UIContext.name gives).
-// A panel that is not listed here loads as a blank prefab.
+// A list (ScrollableAreaController) of the panel gets a blank cell, the kind of cell the prefab held not being in
+// the sources. A panel that is not listed here loads as a blank prefab.
 using System.Reflection;
 using UnityEngine;
 
@@ -31,6 +32,13 @@ public static partial class Program
 				if (f.FieldType == typeof(LuaTarget))
 				{
 					Wire(panel, f.Name, lua);
+				}
+			}
+			foreach (ScrollableAreaController list in prefab.GetComponentsInChildren<ScrollableAreaController>(true))
+			{
+				if (list.cellPrefab == null)
+				{
+					list.cellPrefab = list.transform.Find("Cell").gameObject.AddComponent<ScrollableCell>();
 				}
 			}
 		});

@@ -424,7 +424,7 @@ namespace LuaInterface
 			MethodInfo invoke = t.GetMethod("Invoke");
 			var ps = invoke.GetParameters().Select(p => System.Linq.Expressions.Expression.Parameter(p.ParameterType, p.Name)).ToArray();
 			var args = System.Linq.Expressions.Expression.NewArrayInit(typeof(object), ps.Select(p => System.Linq.Expressions.Expression.Convert(p, typeof(object))));
-			System.Linq.Expressions.Expression call = System.Linq.Expressions.Expression.Call(System.Linq.Expressions.Expression.Constant(f), typeof(LuaFunction).GetMethod("Call"), args);
+			System.Linq.Expressions.Expression call = System.Linq.Expressions.Expression.Call(System.Linq.Expressions.Expression.Constant(f), typeof(LuaFunction).GetMethod("Call", new[] { typeof(object[]) }), args);
 			if (invoke.ReturnType != typeof(void))
 				call = System.Linq.Expressions.Expression.Convert(System.Linq.Expressions.Expression.ArrayIndex(call, System.Linq.Expressions.Expression.Constant(0)), invoke.ReturnType);
 			return System.Linq.Expressions.Expression.Lambda(t, call, ps).Compile();
@@ -583,7 +583,10 @@ namespace LuaInterface
 				}
 				catch (TargetInvocationException e)
 				{
-					return Fail(l, e.InnerException.ToString());
+					// Reported, and the script goes on with no result: a Lua error raised here would unwind through
+					// the managed frames of this call, which the runtime does not survive.
+					UnityEngine.Debug.LogError("Lua call of " + t.FullName + "." + name + ": " + e.InnerException);
+					return 0;
 				}
 				if (m.ReturnType == typeof(void)) return 0;
 				tr.Push(l, result);

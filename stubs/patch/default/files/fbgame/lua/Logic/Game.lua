@@ -37,3 +37,13 @@ end
 function Game.SocketGetMessage(channel, message)
 	EventManager.SendMessage(channel, message)
 end
+
+-- Sets the text of the Text at path under a panel (the list items of the panel's prefab).
+function Game.SetText(self, path, text)
+	self.gameObject.transform:Find(path).gameObject:GetComponent(import('UnityEngine.UI.Text')).text = text
+end
+
+-- The session id of the player's login, which the lobby's requests carry.
+function Game.Sid()
+	return import('UsersDataManager').instance.playUserData.sid
+end

@@ -1,0 +1,41 @@
+-- View/FBGame_Quest.lua: the quests panel (FBGame_Quest). Open asks the server for the quests (GetQuestInfo) and
+-- lists them: daily ones (type 1) under DailyList, weekly ones (type 2) under WeeklyList, each with its name and
+-- progress; the lists are kept in PublicGameData (questDataList, DayDataList, WeekDataList).
+-- Reply: [{"detail":{"quest_list":[{"id","name","des","type","schedul","cond_value","complete","getreward","point"}],
+--          "active_point":n}}]
+local FBGame_Quest = {}
+
+local function ShowQuests(self, text)
+	local detail = Json.detail(text)
+	if detail == nil then return end
+	local PublicGameData, QuestData = import('PublicGameData'), import('QuestData')
+	import('FBGameQuestContext').Clear()
+	local shown = { 0, 0 }
+	for _, q in ipairs(detail.quest_list or {}) do
+		local data = QuestData()
+		data.questID, data.name, data.desc, data.questType = q.id, q.name or '', q.des or '', q.type or 1
+		data.schedul, data.cond_value, data.complete, data.getreward, data.point = q.schedul or 0, q.cond_value or 0, q.complete or 0, q.getreward or 0, q.point or 0
+		PublicGameData.questDataList:Add(data)
+		local weekly = data.questType == 2
+		local list = weekly and 'WeeklyList' or 'DailyList'
+		if weekly then PublicGameData.WeekDataList:Add(data) else PublicGameData.DayDataList:Add(data) end
+		local n = shown[weekly and 2 or 1] + 1
+		shown[weekly and 2 or 1] = n
+		local item = list .. '/Quest' .. n .. '/'
+		Game.SetText(self, item .. 'Name', data.name)
+		Game.SetText(self, item .. 'Progress', string.format('%d/%d', data.schedul, data.cond_value))
+	end
+	if detail.active_point then
+		Game.SetText(self, 'ActivePoint', tostring(math.tointeger(detail.active_point) or detail.active_point))
+	end
+end
+
+function FBGame_Quest:Open()
+	import('HttpModule').instance:CommonAccess('GetQuestInfo', nil, self.gameObject, function(text) ShowQuests(self, text) end)
+end
+
+function FBGame_Quest:Reopen()
+	self:Open()
+end
+
+return FBGame_Quest
