@@ -3,7 +3,8 @@
 //   --call Class.Method    taps a handler a panel's prefab binds: calls Method of the active Class component
 //   --type NAME=TEXT       types TEXT into the input field NAME: text set (its value-changed event fires), then end-edit
 // The panels' prefabs are not here; what they bind (an input field's change to its panel's handler) is set here,
-// on each panel once it shows (Bind).
+// on each panel once it shows (Bind): the title's input fields, its login button, its activation-code box and its
+// server list (the server select panel with its list row and area tab templates).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -47,11 +48,20 @@ public static partial class Program
 		}
 	}
 
-	// A button on screen, tapped by the user: --tap NAME taps the active button of that name once it is shown.
+	// A button on screen, tapped by the user: --tap NAME taps the active button of that name (or that shows the text
+	// NAME) once it is shown.
 	static bool Tap(string name)
 	{
 		GameObject go = GameObject.Find(name);
 		Button button = go != null ? go.GetComponent<Button>() : null;
+		foreach (Text text in Object.FindObjectsOfType<Text>())
+		{
+			if (button == null && text.text == name && text.gameObject.activeInHierarchy && text.GetComponentInParent<Button>() != null)
+			{
+				button = text.GetComponentInParent<Button>();
+				go = button.gameObject;
+			}
+		}
 		if (button == null || !button.IsInteractable())
 		{
 			return false;
@@ -101,7 +111,53 @@ public static partial class Program
 				title.logGameAccountInput.onValueChanged.AddListener(text => title.OnLogAccountInputValueChange(true));
 				title.logGamePwdInput.onValueChanged.AddListener(text => title.OnLogPwdInputValueChange(true));
 				title.loginBtn1.onClick.AddListener(title.EnterGame);
+				title.activitionCode.title = title;
+				BuildServerSelect(title.serverPanel);
 			}
 		}
+	}
+
+	// The title's server select panel: the list (a row a server: status, icon, name, recommended mark, frame, the
+	// role's level) and the area tabs, with the recommended and recent tabs.
+	static void BuildServerSelect(GameObject panel)
+	{
+		bool shown = panel.activeSelf;
+		panel.SetActive(false);
+		FE_UIServerSelect select = panel.AddComponent<FE_UIServerSelect>();
+		GameObject row = Make("ServerRow", panel);
+		row.SetActive(false);
+		row.AddComponent<Button>();
+		Make("StatusImg", row).AddComponent<Image>();
+		Make("Image", row).AddComponent<Image>();
+		MakeText("NameLabel", row);
+		Make("Recommend", row);
+		Make("BG", row).AddComponent<Image>();
+		MakeText("num", Make("Level", row));
+		Wire(select, "itemOriginal", row);
+		Wire(select, "itemRoot", Make("ServerList", panel).transform);
+		GameObject area = Make("AreaTab", panel);
+		area.SetActive(false);
+		area.AddComponent<Button>();
+		ServerAreaSlot slot = area.AddComponent<ServerAreaSlot>();
+		Wire(slot, "label", MakeText("Label", area));
+		Wire(slot, "BackGround", Make("BackGround", area));
+		Wire(slot, "CheckMark", Make("CheckMark", area));
+		Wire(select, "serverArea", area);
+		Wire(select, "serverRoot", Make("AreaList", panel).transform);
+		foreach (string tab in new string[] { "pushServerTab", "loginServerTab" })
+		{
+			GameObject go = Make(tab, panel);
+			go.AddComponent<Button>();
+			TabData data = new TabData { tab = go, BackGround = Make("BackGround", go), CheckMark = Make("CheckMark", go) };
+			if (tab == "pushServerTab")
+			{
+				select.pushServerTab = data;
+			}
+			else
+			{
+				select.loginServerTab = data;
+			}
+		}
+		panel.SetActive(shown);
 	}
 }

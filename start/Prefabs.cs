@@ -1,6 +1,6 @@
 // The prefabs of the login and lobby path, as their files would hold them (AssetBundle.RegisterBuilder): the scene
-// manager with its loading screen (inactive until a load; its three layouts) and the loading screen's two background images; the lobby's
-// top bar with its three ping bars and its battery icons.
+// manager with its loading screen (inactive until a load: its three layouts and two background images); the lobby's
+// top bar with its three ping bars and battery icons.
 using UnityEngine;
 using UnityEngine.UI;
 

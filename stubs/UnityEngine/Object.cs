@@ -19,7 +19,7 @@ namespace UnityEngine
 		internal virtual string GetName() { return m_Name; }
 		internal virtual void SetName(string value) { m_Name = value; }
 		public override int GetHashCode() { return m_InstanceID; }
-		public override bool Equals(object other) { Object o = other as Object; return o == null ? other == null && m_Destroyed : ReferenceEquals(this, o); }
+		public override bool Equals(object other) { return ReferenceEquals(this, other) || other == null && m_Destroyed; }
 		public override string ToString() { return m_Name + " (" + GetType().FullName + ")"; }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed; }
