@@ -20,7 +20,7 @@ public class MatchRunTests
         }
         AppFacade.Instance.StartUp();
         Program.RegisterScenes();
-        // No characters: their tables and models are assets that are not in the sources.
+        // No characters: their models are assets that are not in the sources.
         FBLobby2Game.Instance.gameMode = FBLobby2Game.GameMode.SINGLE_1ON1;
         FBLobby2Game.Instance.replay = false;
         FBLobby2Game.Instance.characters.Clear();

@@ -55,7 +55,7 @@ public class TitleTests : IDisposable
     {
         bool asked = false;
         SceneManager.RegisterBuilder("Game", () => asked = true);
-        // The two rows of the character table, which does not ship.
+        // The two rows of the hidden CharacterData table, which does not ship.
         CharacterDataManager.characterList.Add(new CharacterData { characterID = 17, height = 201, position = "PF" });
         CharacterDataManager.characterList.Add(new CharacterData { characterID = 14, height = 190, position = "SG" });
         SceneManager.LoadScene("title");
