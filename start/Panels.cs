@@ -17,6 +17,7 @@ public static partial class Program
 		Panel<FBGameQuest>(PANELS + "gamesecondui/FBGame_Quest.prefab");
 		Panel<FE_CustomGameMain>(PANELS + "customgame/customgamemain.prefab");
 		Panel<FE_GameResult>(PANELS + "gameresult/GameResult.prefab");
+		Panel<FBGameChatWindow>(FBGameChatWindowConsts.loadPath);
 	}
 
 	static void Panel<T>(string path) where T : MonoBehaviour

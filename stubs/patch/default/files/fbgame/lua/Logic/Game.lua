@@ -33,9 +33,35 @@ function Game.EventSendMessage(name, ...)
 	EventManager.SendMessage(name, ...)
 end
 
--- A message from the chat socket (channel "ChatChannel"): handed to the chat window's listeners.
+-- A message from the chat socket (channel "ChatChannel"): kept for the chat window (the last 50) and handed to the
+-- listeners of the channel (the open chat window, the lobby's chat line) as the line to show, "name: text".
+Game.chatLines = {}
+
 function Game.SocketGetMessage(channel, message)
-	EventManager.SendMessage(channel, message)
+	local ok, chat = pcall(Json.decode, message)
+	local line = message
+	if ok and type(chat) == 'table' and chat.msg then
+		line = chat.name and (chat.name .. ': ' .. chat.msg) or chat.msg
+	end
+	if channel == 'ChatChannel' then
+		table.insert(Game.chatLines, line)
+		if #Game.chatLines > 50 then table.remove(Game.chatLines, 1) end
+	end
+	EventManager.SendMessage(channel, line)
+end
+
+-- The lobby's music: the three lobby tracks in turn, each played once (AudioManager asks for the next when one ends).
+Game.lobbyTrack = 0
+
+function Game.PlayLobbySound()
+	Game.lobbyTrack = Game.lobbyTrack % 3 + 1
+	import('AudioManager').Instance:PlayLobbyBGMClip('Lobby_BG' .. Game.lobbyTrack)
+end
+
+-- Whether a tutorial is due when a lobby scene is loaded: the guide is on and the player has not finished it (guide
+-- step 1000 is the end of the beginners' guide).
+function Game.FindTutorial()
+	return import('PublicGameData').isGuide and not import('UsersDataManager').GuideIDList:Contains(1000)
 end
 
 -- Sets the text of the Text at path under a panel (the list items of the panel's prefab).

@@ -1,6 +1,7 @@
 -- View/FBGame_Main.lua: the lobby's main panel (FBGame_Main). UIAwake hides or greys the features the server
 -- switched off and listens for the red dots the C# sends (hidden until then); Open shows the player (name and level) and asks the
--- server for the lobby's news and the friend list.
+-- server for the lobby's news and the friend list. The chat line shows the last chat message; tapping it opens the
+-- chat window.
 local FBGame_Main = {}
 
 function FBGame_Main:UIAwake()
@@ -12,6 +13,13 @@ function FBGame_Main:UIAwake()
 	self.onAchievementMark = function(count) self.achievementMark = count > 0 end
 	EventManager.AddListener('DailyTask_Mark', self.onQuestMark)
 	EventManager.AddListener('Achievement_Mark', self.onAchievementMark)
+	self.onChat = function(line) main.chatText.text = line end
+	EventManager.AddListener('ChatChannel', self.onChat)
+	local chat = main:Find('BottomUIPanel/MoveUI/ChatInfo').gameObject
+	chat:GetComponent(import('UnityEngine.UI.Button'))
+	self.luaTarget:AddClick(chat, function()
+		import('FEPOPWINMgr').ShowPOPWin(import('FBGameChatWindowContext')(self), nil)
+	end)
 end
 
 function FBGame_Main:Open()
