@@ -60,6 +60,7 @@ public static partial class Program
 		SceneManager.RegisterBuilder("launcher", BuildLauncher);
 		RegisterTitleScenes();
 		RegisterPanels();
+		RegisterPrefabs();
 		GameScene.Register();
 		TrainingScenes.Register();
 	}
