@@ -18,6 +18,7 @@ public static partial class Program
 		Panel<FE_CustomGameMain>(PANELS + "customgame/customgamemain.prefab");
 		Panel<FE_GameResult>(PANELS + "gameresult/GameResult.prefab");
 		Panel<FBGameChatWindow>(FBGameChatWindowConsts.loadPath);
+		Panel<FEWINUIBehaviour>("assets/fblobby/res/prefab/popwin/popwini/SetUserName.prefab");
 	}
 
 	static void Panel<T>(string path) where T : MonoBehaviour

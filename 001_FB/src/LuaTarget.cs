@@ -131,6 +131,14 @@ public class LuaTarget : MonoBehaviour
     }
 
     /// <summary>
+    /// 表中有 Start 时随物体启动调用（只有Lua的界面由此开始）
+    /// </summary>
+    void Start()
+    {
+        InvokeLuaMethod(methodNames[(int)MethodType.Start]);
+    }
+
+    /// <summary>
     /// 执行脚本，取得返回的表（只执行一次）
     /// </summary>
     public void ManualInitLua()
