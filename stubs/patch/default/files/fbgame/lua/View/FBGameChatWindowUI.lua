@@ -16,4 +16,8 @@ function FBGameChatWindowUI:Open()
 	end
 end
 
+function FBGameChatWindowUI:OnDestroy()
+	EventManager.RemoveListener('ChatChannel', self.onChat)
+end
+
 return FBGameChatWindowUI

@@ -36,4 +36,10 @@ function FBGame_Main:Reopen()
 	self:Open()
 end
 
+function FBGame_Main:OnDestroy()
+	EventManager.RemoveListener('DailyTask_Mark', self.onQuestMark)
+	EventManager.RemoveListener('Achievement_Mark', self.onAchievementMark)
+	EventManager.RemoveListener('ChatChannel', self.onChat)
+end
+
 return FBGame_Main

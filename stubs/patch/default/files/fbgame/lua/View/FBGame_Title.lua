@@ -1,6 +1,6 @@
 -- View/FBGame_Title.lua: the title panel (FBGame_Title). Open shows the login way the channel server chose
 -- (account fields, or the platform sign-in), the chosen game server and the saved account; it listens for the
--- sign-in events the SDK callbacks send.
+-- sign-in events the SDK callbacks send, until the panel is destroyed.
 local FBGame_Title = {}
 
 function FBGame_Title:Open(bsi)
@@ -20,6 +20,11 @@ function FBGame_Title:Open(bsi)
 		EventManager.AddListener('FBGameTitle_RefreshSDKLogin', self.onSdkLogin)
 		EventManager.AddListener('FBGameTitle_GetServerUserInfo', self.onServerUserInfo)
 	end
+end
+
+function FBGame_Title:OnDestroy()
+	EventManager.RemoveListener('FBGameTitle_RefreshSDKLogin', self.onSdkLogin)
+	EventManager.RemoveListener('FBGameTitle_GetServerUserInfo', self.onServerUserInfo)
 end
 
 return FBGame_Title
