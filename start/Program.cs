@@ -59,8 +59,8 @@ public static partial class Program
 	{
 		SceneManager.RegisterBuilder("launcher", BuildLauncher);
 		RegisterTitleScenes();
-		RegisterPrefabs();
 		RegisterPanels();
+		RegisterPrefabs();
 		GameScene.Register();
 		TrainingScenes.Register();
 	}
