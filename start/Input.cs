@@ -2,6 +2,7 @@
 //   --tap NAME             taps the button NAME (an active, interactable Button of that name)
 //   --call Class.Method    taps a handler a panel's prefab binds: calls Method of the active Class component
 //   --type NAME=TEXT       types TEXT into the input field NAME: text set (its value-changed event fires), then end-edit
+//   --wait N               waits N frames (the user looks at the screen while its replies come in)
 // The panels' prefabs are not here; what they bind (an input field's change to its panel's handler) is set here,
 // on each panel once it shows (Bind).
 using System;
@@ -28,6 +29,10 @@ public static partial class Program
 					break;
 				case "--call":
 					actions.Add(() => Call(value));
+					break;
+				case "--wait":
+					int frames = int.Parse(value);
+					actions.Add(() => --frames <= 0);
 					break;
 				case "--type":
 					actions.Add(() => Type(value.Substring(0, value.IndexOf('=')), value.Substring(value.IndexOf('=') + 1)));

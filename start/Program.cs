@@ -61,6 +61,7 @@ public static partial class Program
 		RegisterTitleScenes();
 		RegisterPrefabs();
 		RegisterPanels();
+		RegisterHeroScenes();
 		GameScene.Register();
 		TrainingScenes.Register();
 	}

@@ -130,6 +130,11 @@ public class LuaTarget : MonoBehaviour
         }
     }
 
+    void Start()
+    {
+        InvokeLuaMethod(MethodType.Start.ToString());
+    }
+
     /// <summary>
     /// 执行脚本，取得返回的表（只执行一次）
     /// </summary>

@@ -1,6 +1,7 @@
 -- View/FBGame_Main.lua: the lobby's main panel (FBGame_Main). UIAwake hides or greys the features the server
 -- switched off and listens for the red dots the C# sends (hidden until then); Open shows the player (name and level) and asks the
--- server for the lobby's news and the friend list.
+-- server for the lobby's news, the friend list and the heroes owned (UsersDataManager.playerList, which the hero
+-- screens read).
 local FBGame_Main = {}
 
 function FBGame_Main:UIAwake()
@@ -22,6 +23,7 @@ function FBGame_Main:Open()
 	main:UpdateNewInfo()
 	main:GetGameMainInfo(nil)
 	main:GetFriendList()
+	import('HttpModule').instance:GetPlayers(Game.Sid(), nil, function(text) import('UsersDataManager').instance:GetCharacterInfo(text) end)
 end
 
 function FBGame_Main:Reopen()

@@ -1,0 +1,46 @@
+// The lobby's hero and growth screens as their prefabs and scenes would hold them: each panel's script with the
+// LuaTarget of its Lua table (Panels.cs), and the sub-scenes the lobby loads for them (UISceneMgr.LoadSceneAsync):
+// gameCharacterSelect (FBGame_CharacterManager and its hero grid), gameHeroManager and gamePlayerSkillManager (their
+// Lua tables on a LuaTarget, View/<scene>.lua).
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static partial class Program
+{
+	const string POPWIN = "assets/fblobby/res/prefab/popwin/";
+
+	static void RegisterHeroScenes()
+	{
+		Panel<FE_GameMyCharacters>(PANELS + "gameloadpreui/FBGame_MyCharacter.prefab");
+		Panel<FE_GameCoach>(PANELS + "gamesecondui/GameCoach.prefab");
+		Panel<GameCrest>(PANELS + "gameloadpreui/GameCrest.prefab");
+		Panel<GameAdvancedTraining>(PANELS + "gamesecondui/GameAdvancedTraining.prefab");
+		Panel<MyPlayerInfo>(POPWIN + "popwiniii/MyPlayerInfo.prefab");
+		Panel<ChangeNameWin>(POPWIN + "popwini/ChangeNameWin.prefab");
+		SceneManager.RegisterBuilder("gameCharacterSelect", BuildCharacterSelect);
+		SceneManager.RegisterBuilder("gameHeroManager", () => LuaScene("gameHeroManager"));
+		SceneManager.RegisterBuilder("gamePlayerSkillManager", () => LuaScene("gamePlayerSkillManager"));
+	}
+
+	static void BuildCharacterSelect()
+	{
+		GameObject go = new GameObject("FBGame_CharacterManager");
+		go.SetActive(false);
+		FBGame_CharacterManager manager = go.AddComponent<FBGame_CharacterManager>();
+		Wire(manager, "uiGrid", Make("HeroGrid", go).AddComponent<GridLayoutGroup>());
+		manager.uiGrid.gameObject.AddComponent<RectTransform>();
+		go.SetActive(true);
+		Debug.Log("start: gameCharacterSelect scene built");
+	}
+
+	// A scene whose logic is its Lua table: a LuaTarget on the scene's root runs View/<scene>.lua.
+	static void LuaScene(string scene)
+	{
+		GameObject go = new GameObject(scene);
+		go.SetActive(false);
+		go.AddComponent<LuaTarget>().luaFileName = "View." + scene;
+		go.SetActive(true);
+		Debug.Log("start: " + scene + " scene built");
+	}
+}
