@@ -61,6 +61,7 @@ public static partial class Program
 		RegisterTitleScenes();
 		RegisterPanels();
 		RegisterPrefabs();
+		RegisterHeroScenes();
 		GameScene.Register();
 		TrainingScenes.Register();
 	}
