@@ -1,7 +1,8 @@
 // The user's input, as the start takes it: a sequence of actions, each done once its target is on screen, in order.
 //   --tap NAME             taps the button NAME (an active, interactable Button of that name)
-//   --call Class.Method    taps a handler a panel's prefab binds: calls Method of the active Class component
+//   --call Class.Method    taps a handler a panel's prefab binds: calls Method of the active Class component (the newest)
 //   --type NAME=TEXT       types TEXT into the input field NAME: text set (its value-changed event fires), then end-edit
+//   --wait N               waits N frames (the user reads the screen before the next action)
 // The panels' prefabs are not here; what they bind (an input field's change to its panel's handler) is set here,
 // on each panel once it shows (Bind).
 using System;
@@ -28,6 +29,10 @@ public static partial class Program
 					break;
 				case "--call":
 					actions.Add(() => Call(value));
+					break;
+				case "--wait":
+					int frames = int.Parse(value);
+					actions.Add(() => --frames <= 0);
 					break;
 				case "--type":
 					actions.Add(() => Type(value.Substring(0, value.IndexOf('=')), value.Substring(value.IndexOf('=') + 1)));
@@ -65,7 +70,9 @@ public static partial class Program
 	{
 		int dot = handler.LastIndexOf('.');
 		System.Type type = typeof(FBGame_Title).Assembly.GetType(handler.Substring(0, dot));
-		MonoBehaviour target = type == null ? null : Object.FindObjectOfType(type) as MonoBehaviour;
+		// The newest one: the screen on top.
+		Object[] all = type == null ? new Object[0] : Object.FindObjectsOfType(type);
+		MonoBehaviour target = all.Length == 0 ? null : all[all.Length - 1] as MonoBehaviour;
 		if (target == null || !target.isActiveAndEnabled)
 		{
 			return false;

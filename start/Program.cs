@@ -60,6 +60,7 @@ public static partial class Program
 		SceneManager.RegisterBuilder("launcher", BuildLauncher);
 		RegisterTitleScenes();
 		RegisterPrefabs();
+		RegisterLobbyScenes();
 		GameScene.Register();
 		TrainingScenes.Register();
 	}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LocalServers;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// The lobby's screens as a user reaches them: the start's login (bob of the seeded accounts) against the game server
+// stand-ins, then the taps of the start's input (Program.ReadInput), then what the screen shows or the server holds.
+[Collection("Unity")]
+public class LobbyScreensTests : IDisposable
+{
+    readonly GameServers m_Servers;
+
+    public LobbyScreensTests()
+    {
+        AppFacade.Instance.StartUp();
+        Program.RegisterScenes();
+        m_Servers = new GameServers(new ServerSettings("servers.txt"));
+        PlayerPrefs.SetString("ChannelServer", "127.0.0.1:" + m_Servers.channelPort);
+    }
+
+    public void Dispose()
+    {
+        m_Servers.Dispose();
+        PlayerPrefs.DeleteKey("ChannelServer");
+        UIContextMgr.Clear();
+    }
+
+    // Logs in from the title and does the actions in order; then runs until done.
+    static void Run(Func<bool> done, params string[] input)
+    {
+        string[] login = { "--type", "logGameAccountInput=bob", "--type", "logGamePwdInput=pw2", "--tap", "loginBtn1" };
+        List<Func<bool>> actions = Program.ReadInput(login.Concat(input).ToArray());
+        SceneManager.LoadScene("title");
+        for (int frame = 0; actions.Count > 0 || !done(); frame++)
+        {
+            Assert.True(frame < 3000, "frame limit; actions left: " + actions.Count);
+            PlayerLoop.Tick();
+            Program.DoInput(actions);
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    static string Shown(string name)
+    {
+        Text text = UnityEngine.Object.FindObjectsOfType<Text>().LastOrDefault(t => t.name == name);
+        return text == null ? "" : text.text;
+    }
+
+    // H2: the lobby's division standings: the friends' (only bobby has none), then the whole ladder, Seven above Bobby.
+    [Fact]
+    public void DivisionStandingsListTheLadder()
+    {
+        Run(() => Shown("totalRankLevel").EndsWith(":2"), "--call", "FBGame_Main.ShowRank", "--wait", "60", "--call", "DivisionRank.ClickTanb3");
+        Assert.EndsWith(":1", Shown("friendRankLabel"));
+        DivisionRank rank = UnityEngine.Object.FindObjectsOfType<DivisionRank>().Last();
+        Assert.Equal(new[] { "Seven", "Bobby" }, rank.uiGrid.GetComponentsInChildren<DivisionRankSlot>().Select(s => s.playerName.text));
+    }
+}
