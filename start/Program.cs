@@ -62,6 +62,7 @@ public static partial class Program
 		RegisterPanels();
 		RegisterPrefabs();
 		RegisterHeroScenes();
+		RegisterLobbyScenes();
 		GameScene.Register();
 		TrainingScenes.Register();
 	}

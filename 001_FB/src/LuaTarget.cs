@@ -130,11 +130,6 @@ public class LuaTarget : MonoBehaviour
         }
     }
 
-    void Start()
-    {
-        InvokeLuaMethod(MethodType.Start.ToString());
-    }
-
     /// <summary>
     /// 表中有 Start/OnDestroy 时随物体启动、销毁调用（只有Lua的界面由此开始；销毁时表注销它的监听）
     /// </summary>
