@@ -118,6 +118,9 @@ public static partial class Program
 				title.logGameAccountInput.onValueChanged.AddListener(text => title.OnLogAccountInputValueChange(true));
 				title.logGamePwdInput.onValueChanged.AddListener(text => title.OnLogPwdInputValueChange(true));
 				title.loginBtn1.onClick.AddListener(title.EnterGame);
+				// Bound by the prefab before the title fills the fields with the saved account: that fill is taken in
+				title.OnLogAccountInputValueChange(true);
+				title.OnLogPwdInputValueChange(true);
 				title.activitionCode.title = title;
 				BuildServerSelect(title.serverPanel);
 			}

@@ -21,7 +21,7 @@ public static partial class Program
 		Panel<FEWINUIBehaviour>("assets/fblobby/res/prefab/popwin/popwini/SetUserName.prefab");
 	}
 
-	static void Panel<T>(string path) where T : MonoBehaviour
+	static void Panel<T>(string path, System.Action<T> fill = null) where T : MonoBehaviour
 	{
 		AssetBundle.RegisterBuilder(path, prefab =>
 		{
@@ -35,6 +35,10 @@ public static partial class Program
 				{
 					Wire(panel, f.Name, lua);
 				}
+			}
+			if (fill != null)
+			{
+				fill(panel);
 			}
 			foreach (ScrollableAreaController list in prefab.GetComponentsInChildren<ScrollableAreaController>(true))
 			{

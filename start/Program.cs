@@ -63,6 +63,7 @@ public static partial class Program
 		RegisterPrefabs();
 		RegisterHeroScenes();
 		RegisterLobbyScenes();
+		RegisterShopScenes();
 		GameScene.Register();
 		TrainingScenes.Register();
 	}

@@ -10,7 +10,7 @@ using Xunit;
 // The lobby's screens as a user reaches them: the start's login (bob of the seeded accounts) against the game server
 // stand-ins, then the taps of the start's input (Program.ReadInput), then what the screen shows or the server holds.
 [Collection("Unity")]
-public class LobbyScreensTests : IDisposable
+public partial class LobbyScreensTests : IDisposable
 {
     readonly GameServers m_Servers;
 

@@ -1,0 +1,16 @@
+-- View/ShopItemSlot.lua: a cell of the shop's goods lists (LuaCommonSlot; its data a ShopBaseInfo of the shop's
+-- pages): the goods' name and price, in cash or coin. A tap on it opens the buy window (FEShopItemBugWin), which sends
+-- the purchase; its reply goes to ShopGlobal.GetReward.
+local ShopItemSlot = {}
+
+function ShopItemSlot:OnUpdateUI(cell)
+	local info = cell.luaTable
+	Game.SetText(self, 'Name', info.name)
+	Game.SetText(self, 'Price', info.sell_cash > 0 and string.format('%d cash', info.sell_cash) or string.format('%d coin', info.sell_coin))
+end
+
+function ShopItemSlot:OnClick(cell)
+	import('FEPOPWINMgr').ShowPOPWin(import('FEShopItemBugWinContext')(cell.luaTable, function(text) import('FE_GameShopContext').GetReward(text) end, nil), nil)
+end
+
+return ShopItemSlot
