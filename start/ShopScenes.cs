@@ -25,6 +25,21 @@ public static partial class Program
 			}
 			Cell<FEShopGoood>(shop.scrollarea_recharge, "Goods");
 		});
+		// The backpack: the item list (FEBackpackItem cells), the shown item's name and text, the Use button.
+		Panel<FEBackpack>(PANELS + "gameloadpreui/backpack.prefab", backpack =>
+		{
+			List<FEBackpackItem>(backpack.gameObject, "ItemList");
+			backpack.itemInfo.backpack = backpack;
+			Make("Use", backpack.gameObject).AddComponent<Button>();
+		});
+		// The mail: the mail list (MailSlot cells) and the chosen mail's panel, its attachments listed under its grid.
+		Panel<FBGameMail>(PANELS + "gameloadpreui/GameMail.prefab", mail =>
+		{
+			mail.mailController = List<MailSlot>(mail.gameObject, "MailList");
+			GameObject slot = Make("InfoSlot", mail.mailPanelInfo.gameObject);
+			slot.SetActive(false);
+			mail.mailPanelInfo.infoSlot = slot.AddComponent<MailInfoSlot>();
+		});
 		Prefab<FEShopItemBugWin>(PREFABS + "popwin/popwini/ShopItemBuyWin.prefab", win => { });
 		Prefab<PopBackpackWin>(PREFABS + "popwin/popwini/BackPopWin.prefab", win => { });
 		Prefab<FBGameFriend>(PREFABS + "functionpanel/gameloadpreui/GameFriend.prefab", friend =>
@@ -47,25 +62,28 @@ public static partial class Program
 	/// content the cells go under</summary>
 	static C Cell<C>(ScrollableAreaController list, string name) where C : ScrollableCell
 	{
-		list.ScrollRect.content = Make("Content", list.gameObject).AddComponent<RectTransform>();
+		ScrollRect rect = list.GetComponent<ScrollRect>() ?? list.gameObject.AddComponent<ScrollRect>();
+		rect.content = Make("Content", list.gameObject).AddComponent<RectTransform>();
 		GameObject cell = Make(name, list.gameObject);
 		cell.SetActive(false);
 		cell.AddComponent<Button>();
 		C c = cell.AddComponent<C>();
+		foreach (System.Reflection.FieldInfo f in typeof(C).GetFields())
+		{
+			if (f.FieldType == typeof(Text))
+			{
+				Wire(c, f.Name, MakeText(f.Name, cell));
+			}
+		}
 		list.cellPrefab = c;
 		return c;
 	}
 
-	/// <summary>A scroll list under parent: its ScrollRect's content and the cell template, a C cell (inactive)</summary>
+	/// <summary>A scroll list under parent, with its cell template: a C cell named Cell</summary>
 	static ScrollableAreaController List<C>(GameObject parent, string name) where C : ScrollableCell
 	{
-		GameObject go = Make(name, parent);
-		ScrollRect rect = go.AddComponent<ScrollRect>();
-		rect.content = Make("Content", go).AddComponent<RectTransform>();
-		ScrollableAreaController list = go.AddComponent<ScrollableAreaController>();
-		GameObject cell = Make("Cell", go);
-		cell.SetActive(false);
-		list.cellPrefab = cell.AddComponent<C>();
+		ScrollableAreaController list = Make(name, parent).AddComponent<ScrollableAreaController>();
+		Cell<C>(list, "Cell");
 		return list;
 	}
 }

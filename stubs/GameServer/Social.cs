@@ -264,7 +264,7 @@ public partial class GameServer
 	{
 		Mail m = MailOf(Me(session, args), args);
 		m.read = true;
-		return new { mail_id = m.id };
+		return new { err_code = 0, err_msg = "", mail_id = m.id };
 	}
 
 	/// <summary>TakeMail: the mail's attachment (money by reward type) goes to the account, once</summary>

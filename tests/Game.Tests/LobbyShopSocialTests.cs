@@ -38,4 +38,43 @@ public partial class LobbyScreensTests
             Assert.Equal("Bobby", (string)Ask(s, 2073, new JObject())["apply_list"][0]["name"]);
         }
     }
+
+    // F1, F2: the tools tab lists the goods; a cash price above the cash held is stopped by the buy window (no
+    // request); two Exp Books bought for coins are in the server's backpack
+    [Fact]
+    public void ShopGoodsBoughtGoToTheBackpack()
+    {
+        int books = 0;
+        Run(() => Account("Bobby").items.TryGetValue(1001, out books),
+            "--call", "FBGame_Main.EnterShop", "--wait", "60", "--call", "FE_GameShop.ClickTanb3", "--wait", "30",
+            "--tap", "Training Book", "--wait", "15", "--call", "FEShopItemBugWin.OnClickBuy", "--wait", "15",
+            "--call", "PopBackpackWin.OnclickClose", "--call", "FEShopItemBugWin.OnCloseWin", "--wait", "15",
+            "--tap", "Exp Book", "--wait", "15", "--call", "FEShopItemBugWin.OnClickRightAdd", "--call", "FEShopItemBugWin.OnClickBuy");
+        Assert.False(Account("Bobby").items.ContainsKey(1002));
+        Assert.Equal(2, books);
+        Assert.Equal(4600, Account("Bobby").coin);
+    }
+
+    // F5: the top bar's recharge opens the recharge goods; buying asks for an order, which stays unpaid (no cash),
+    // and a second tap meanwhile is held back by the code
+    [Fact]
+    public void RechargeOrderStaysUnpaid()
+    {
+        Run(() => Shown("template(Clone)") == "PAY_ORDER_WAITING",
+            "--call", "TopMain.OnClickRecharge", "--wait", "60", "--call", "FEShopGoood.OnClickBuy", "--wait", "30", "--call", "FEShopGoood.OnClickBuy");
+        Assert.Equal(1, Account("Bobby").orders);
+        Assert.Equal(100, Account("Bobby").cash);
+    }
+
+    // G6: the mail lists the welcome mail; its coins are taken once; a mail is deleted
+    [Fact]
+    public void MailAttachmentIsTakenAndMailDeleted()
+    {
+        Run(() => Account("Bobby").mail.Count == 1,
+            "--call", "FBGame_Main.OnOpenMail", "--wait", "60", "--tap", "<color=#bdfeff>Welcome</color>", "--wait", "20",
+            "--call", "MailPanelInfo.OnReceiveMail", "--wait", "30", "--tap", "<color=#bdfeff>Season notice</color>", "--wait", "20",
+            "--call", "MailPanelInfo.OnDelete");
+        Assert.Equal(5500, Account("Bobby").coin);
+        Assert.Equal("Welcome", Account("Bobby").mail[0].title);
+    }
 }
