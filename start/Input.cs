@@ -111,6 +111,7 @@ public static partial class Program
 	// What the panels' prefabs bind, set on each panel once.
 	static void Bind()
 	{
+		BindShopScenes();
 		foreach (FBGame_Title title in Object.FindObjectsOfType<FBGame_Title>())
 		{
 			if (s_Bound.Add(title))

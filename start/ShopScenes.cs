@@ -3,6 +3,7 @@
 // the input fields of the screens on show). Fields not set here are the blank placeholders a script's fields get.
 using UnityEngine;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 public static partial class Program
 {
@@ -40,12 +41,33 @@ public static partial class Program
 			slot.SetActive(false);
 			mail.mailPanelInfo.infoSlot = slot.AddComponent<MailInfoSlot>();
 		});
+		// The settings window: its gift code button shows the gift code box (GiftCodeActivity: the code field, OK).
+		Prefab<FEUIBehaviour>(PREFABS + "functionpanel/gamesecondui/SettingWindow.prefab", setting =>
+		{
+			Make("GiftCodeBtn", setting.gameObject).AddComponent<Button>();
+			GameObject box = Make("GiftCode", setting.gameObject);
+			box.SetActive(false);
+			box.AddComponent<GiftCodeActivity>();
+		});
+		Panel<MyUserInfo>(PREFABS + "popwin/popwiniii/MyUserInfoPanel.prefab");
 		Prefab<FEShopItemBugWin>(PREFABS + "popwin/popwini/ShopItemBuyWin.prefab", win => { });
 		Prefab<PopBackpackWin>(PREFABS + "popwin/popwini/BackPopWin.prefab", win => { });
 		Prefab<FBGameFriend>(PREFABS + "functionpanel/gameloadpreui/GameFriend.prefab", friend =>
 		{
 			friend.dataController = List<FriendSlot>(friend.gameObject, "FriendList");
 		});
+	}
+
+	// What these prefabs bind, on each panel once it shows (Input.cs Bind)
+	static void BindShopScenes()
+	{
+		foreach (Button button in Object.FindObjectsOfType<Button>())
+		{
+			if (button.name == "GiftCodeBtn" && s_Bound.Add(button))
+			{
+				button.onClick.AddListener(button.transform.parent.GetComponentInChildren<GiftCodeActivity>(true).ShowGiftCode);
+			}
+		}
 	}
 
 	/// <summary>A prefab holding the script T on its root; fill sets what the prefab file sets on it</summary>

@@ -46,6 +46,7 @@ public static partial class Program
 			Make(root, main);
 		}
 		new GameObject("EffectPool").AddComponent<FloatingEffectPool>();
+		new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 		new GameObject("FEGameMainUIStart").AddComponent<FEGameMainUIStart>();
 		Debug.Log("start: lobby scene built");
 	}

@@ -1,6 +1,8 @@
+using System.IO;
 using System.Net.Sockets;
 using LocalServers;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 using Xunit;
 
 // The lobby's shop, item and social screens (jobs F1-F7, G1-G8), reached as LobbyScreensTests reaches the others.
@@ -76,5 +78,29 @@ public partial class LobbyScreensTests
             "--call", "MailPanelInfo.OnDelete");
         Assert.Equal(5500, Account("Bobby").coin);
         Assert.Equal("Welcome", Account("Bobby").mail[0].title);
+    }
+
+    // F7: the settings' gift code box: an empty code is refused by the box; two codes give their coins and cash
+    [Fact]
+    public void GiftCodesGiveTheirRewards()
+    {
+        Run(() => Account("Bobby").giftCodes.Count == 2,
+            "--call", "FBGame_Main.OnShowSetting", "--wait", "30", "--tap", "GiftCodeBtn", "--wait", "15", "--call", "GiftCodeActivity.OnInputCode",
+            "--wait", "15", "--type", "GiftCodeInput=welcome", "--call", "GiftCodeActivity.OnInputCode", "--wait", "30",
+            "--type", "GiftCodeInput=FRIENDS", "--call", "GiftCodeActivity.OnInputCode");
+        Assert.Equal("InputError1", Shown("msgLabel"));
+        Assert.Equal(6000, Account("Bobby").coin);
+        Assert.Equal(150, Account("Bobby").cash);
+    }
+
+    // G7, G8: the top bar's avatar opens the profile card (name and id; its level bar reads the hidden exp table);
+    // sharing saves the card's shot and opens the share window
+    [Fact]
+    public void ProfileCardIsSharedAsAShot()
+    {
+        string shot = Application.persistentDataPath + "/Shot4Share.jpg";
+        File.Delete(shot);
+        Run(() => File.Exists(shot) && Shown("txt_userName") == "Bobby", "--call", "TopMain.OnOpenUserInfo", "--wait", "60", "--call", "MyUserInfo.OnShare");
+        Assert.Equal("(ID:10001)", Shown("userId"));
     }
 }
