@@ -52,9 +52,20 @@ public static partial class Program
 		Panel<MyUserInfo>(PREFABS + "popwin/popwiniii/MyUserInfoPanel.prefab");
 		Prefab<FEShopItemBugWin>(PREFABS + "popwin/popwini/ShopItemBuyWin.prefab", win => { });
 		Prefab<PopBackpackWin>(PREFABS + "popwin/popwini/BackPopWin.prefab", win => { });
+		// The friends: the list's cells (Lua FriendCell: name and level; a tap opens the player's profile card, the
+		// letter button the letter form), and the letter form (SendPaper: title, content, send).
 		Prefab<FBGameFriend>(PREFABS + "functionpanel/gameloadpreui/GameFriend.prefab", friend =>
 		{
-			friend.dataController = List<FriendSlot>(friend.gameObject, "FriendList");
+			friend.dataController = List<LuaCommonSlot>(friend.gameObject, "FriendList");
+			LuaCommonSlot cell = (LuaCommonSlot)friend.dataController.cellPrefab;
+			cell.luaTarget = cell.gameObject.AddComponent<LuaTarget>();
+			cell.luaTarget.luaFileName = "View.FriendCell";
+			MakeText("Name", cell.gameObject);
+			MakeText("Level", cell.gameObject);
+			Make("MailBtn", cell.gameObject).AddComponent<Button>();
+			GameObject paper = Make("SendPaper", friend.gameObject);
+			paper.SetActive(false);
+			paper.AddComponent<SendPaper>();
 		});
 	}
 
@@ -66,6 +77,10 @@ public static partial class Program
 			if (button.name == "GiftCodeBtn" && s_Bound.Add(button))
 			{
 				button.onClick.AddListener(button.transform.parent.GetComponentInChildren<GiftCodeActivity>(true).ShowGiftCode);
+			}
+			if (button.name == "MailBtn" && s_Bound.Add(button))
+			{
+				button.onClick.AddListener(button.transform.parent.GetComponent<LuaCommonSlot>().OnButtonPress);
 			}
 		}
 	}

@@ -103,4 +103,17 @@ public partial class LobbyScreensTests
         Run(() => File.Exists(shot) && Shown("txt_userName") == "Bobby", "--call", "TopMain.OnOpenUserInfo", "--wait", "60", "--call", "MyUserInfo.OnShare");
         Assert.Equal("(ID:10001)", Shown("userId"));
     }
+
+    // G2, G3: a suggested player's cell opens their profile card; its letter button opens the letter form, which sends
+    // nothing without a title, then the letter arrives on the other account
+    [Fact]
+    public void PlayerCardAndLetterFromTheFriendList()
+    {
+        Run(() => Account("Seven").papers.Count > 0,
+            "--call", "FBGame_Main.EnterFriend", "--wait", "30", "--call", "FBGameFriend.ClickTab3", "--wait", "40", "--tap", "Seven", "--wait", "60",
+            "--tap", "MailBtn", "--wait", "15", "--call", "SendPaper.OnSendPaper", "--wait", "10",
+            "--type", "titleInput=Hello", "--type", "contentInput=Good game", "--call", "SendPaper.OnSendPaper");
+        Assert.Equal("(ID:10002)", Shown("userId"));
+        Assert.Equal(new[] { "Hello" }, Account("Seven").papers.ConvertAll(p => p.title));
+    }
 }
