@@ -14,6 +14,10 @@ public static class GameScene
 	{
 		UnityEngine.SceneManagement.SceneManager.RegisterBuilder("Game", Build);
 		UnityEngine.SceneManagement.SceneManager.RegisterBuilder("CinematicStage003_GAME", BuildCinematic);
+		for (int i = 0; i <= 6; i++)
+		{
+			UnityEngine.SceneManagement.SceneManager.RegisterBuilder("Stage00" + i, BuildStage);
+		}
 	}
 
 	static void Build()
@@ -27,9 +31,9 @@ public static class GameScene
 		{
 			Make(phase.Name, manager).AddComponent(phase);
 		}
-		List<Component> parts = new List<Component> { manager.AddComponent<GameManager>() };
+		List<Component> parts = new List<Component> { manager.AddComponent<CheerLeaderManager>(), manager.AddComponent<GameManager>() };
 		foreach (Type part in new[] { typeof(HostController), typeof(CharacterManager), typeof(ReplayManager), typeof(AIManager),
-			typeof(CameraManager), typeof(SoundManager), typeof(Ball) })
+			typeof(CameraManager), typeof(SoundManager), typeof(UIInMatchIndicator), typeof(Ball) })
 		{
 			parts.Add(Make(part.Name, scene).AddComponent(part));
 		}
@@ -38,7 +42,7 @@ public static class GameScene
 		sound.AddComponent<AudioSource>();
 		sound.AddComponent<MCU>();
 		// The ball holds its controls, one a BallBehaviour.ID, the referee's counting machine and its effects.
-		foreach (Type control in new[] { typeof(PhysicsBallControl), typeof(CharacterBallControl), typeof(PassBallControl), typeof(ShootBallControl),
+		foreach (Type control in new[] { typeof(Rigidbody), typeof(SphereCollider), typeof(PigeonCoopToolkit.Effects.Trails.SmoothTrail), typeof(PhysicsBallControl), typeof(CharacterBallControl), typeof(PassBallControl), typeof(ShootBallControl),
 			typeof(ManualBallControl), typeof(CountingMachine), typeof(BallEffectController) })
 		{
 			parts[parts.Count - 1].gameObject.AddComponent(control);
@@ -53,6 +57,9 @@ public static class GameScene
 		Object.DestroyImmediate(characters.characterPrefab);
 		characters.characterPrefab = (GameObject)Object.CreatePlaceholder(typeof(GameObject), "Character");
 		Character character = characters.characterPrefab.AddComponent<Character>();
+		// Its voice and effects sound from two sources (CharacterSound).
+		characters.characterPrefab.AddComponent<AudioSource>();
+		characters.characterPrefab.AddComponent<AudioSource>();
 		HashSet<CharacterBehaviour.ID> actions = new HashSet<CharacterBehaviour.ID>();
 		foreach (Type action in typeof(CharacterBehaviour).Assembly.GetTypes())
 		{
@@ -66,6 +73,23 @@ public static class GameScene
 					Object.DestroyImmediate(behaviour);
 				}
 			}
+		}
+		// The mark under each character: its look a UICharacterMark.Mode, and the sectors drawn by their mesh renderers.
+		Object.DestroyImmediate(characters.characterMarkPrefab);
+		characters.characterMarkPrefab = (GameObject)Object.CreatePlaceholder(typeof(GameObject), "CharacterMark");
+		UICharacterMark mark = characters.characterMarkPrefab.AddComponent<UICharacterMark>();
+		mark.markData = new UICharacterMark.MarkData[Enum.GetValues(typeof(UICharacterMark.Mode)).Length];
+		for (int i = 0; i < mark.markData.Length; i++)
+		{
+			mark.markData[i] = new UICharacterMark.MarkData { name = ((UICharacterMark.Mode)i).ToString(), color = Color.white, scale = Vector2.one };
+		}
+		foreach (string part in new[] { "new_mark_sector120", "new_mark_sector180", "circleRender", "arcRenderer", "mark_Cicle" })
+		{
+			GameObject go = Make(part, characters.characterMarkPrefab);
+			MeshRenderer renderer = go.AddComponent<MeshRenderer>();
+			renderer.material = new Material(Shader.Find("Standard"));
+			FieldInfo f = typeof(UICharacterMark).GetField(part);
+			f.SetValue(mark, f.FieldType == typeof(GameObject) ? (object)go : renderer);
 		}
 		// What the scene's templates hold inside: the rows the UI clones read two texts each.
 		foreach (UIPresentCondition condition in scene.GetComponentsInChildren<UIPresentCondition>(true))
@@ -108,6 +132,50 @@ public static class GameScene
 			Make(type.ToString(), scene).AddComponent<CinemaDirector.Cutscene>();
 		}
 		scene.AddComponent<CinematicScene>().PackCinematics("Stage003");
+	}
+
+	// The stage scene (StageNNN, loaded additively by GameManager.SetStage): the half court in the metres the code
+	// measures (the rim over (0, 12), as BallAnimation.shootArcCenter; the baseline at z 13.5), the areas the stage
+	// table sizes around their objects, and the three-point line as the wall the code casts rays against: an arc of
+	// 6.75 m around the rim that goes straight to the baseline from z 9.375 (Stage.meshRectMinZ).
+	static void BuildStage()
+	{
+		GameObject root = new GameObject("Stage");
+		root.SetActive(false);
+		Stage stage = root.AddComponent<Stage>();
+		stage.stage = Make("Court", root);
+		stage.rim = Make("Rim", root).transform;
+		stage.rim.position = new Vector3(0f, 3.05f, 12f);
+		stage.characterMovableArea = Make("CharacterMovableArea", root).AddComponent<BoxCollider>();
+		stage.characterMovableArea.transform.position = new Vector3(0f, 0f, 6.5f);
+		stage.ballRestrictedArea = Make("BallRestrictedArea", root).AddComponent<BoxCollider>();
+		stage.ballRestrictedArea.transform.position = new Vector3(0f, 0f, 6.5f);
+		stage.ballRestrictedArea.size = new Vector3(15f, 20f, 14f);
+		stage.ThreePointCollideMesh = Make("ThreePointLine", root).AddComponent<MeshCollider>();
+		List<Vector3> line = new List<Vector3>();
+		float side = Mathf.Sqrt(6.75f * 6.75f - (12f - 9.375f) * (12f - 9.375f));
+		line.Add(new Vector3(-side, 0f, 13.5f));
+		for (int i = 0; i <= 16; i++)
+		{
+			float a = Mathf.Lerp(Mathf.Atan2(9.375f - 12f, -side), Mathf.Atan2(9.375f - 12f, side), i / 16f);
+			line.Add(new Vector3(Mathf.Cos(a) * 6.75f, 0f, 12f + Mathf.Sin(a) * 6.75f));
+		}
+		line.Add(new Vector3(side, 0f, 13.5f));
+		List<Vector3> vertices = new List<Vector3>();
+		List<int> triangles = new List<int>();
+		foreach (Vector3 p in line)
+		{
+			vertices.Add(p + Vector3.down);
+			vertices.Add(p + Vector3.up);
+		}
+		for (int i = 0; i + 3 < vertices.Count; i += 2)
+		{
+			triangles.AddRange(new[] { i, i + 1, i + 2, i + 1, i + 3, i + 2 });
+		}
+		stage.ThreePointCollideMesh.sharedMesh = new Mesh { vertices = vertices.ToArray(), triangles = triangles.ToArray() };
+		Fill(stage, root, new HashSet<object>(), 0);
+		root.SetActive(true);
+		Debug.Log("start: stage scene built");
 	}
 
 	static GameObject Make(string name, GameObject parent)

@@ -28,16 +28,33 @@ public static partial class Program
 		}
 		i = Array.IndexOf(args, "--tap");
 		string tap = i >= 0 ? args[i + 1] : null;
-		using (new PatchServer("stubs/patch", PATCH_PORT))
+		// --scene NAME opens that scene first, as a development build's first scene (e.g. DummyLobby); --pick PATH=VALUE
+		// (repeatable) picks an option or types a text in it, in order, before the tap.
+		i = Array.IndexOf(args, "--scene");
+		string first = i >= 0 ? args[i + 1] : "launcher";
+		List<string> picks = new List<string>();
+		for (i = 0; i < args.Length - 1; i++)
+		{
+			if (args[i] == "--pick")
+			{
+				picks.Add(args[i + 1]);
+			}
+		}
+		// The patch server is the launcher's: a development build's first scene does not patch.
+		using (first == "launcher" ? new PatchServer("stubs/patch", PATCH_PORT) : null)
 		{
 			RegisterScenes();
-			SceneManager.LoadScene("launcher");
+			SceneManager.LoadScene(first);
 			for (int frame = 0; frame < frames && !PlayerLoop.quitting; frame++)
 			{
 				PlayerLoop.Run(1);
 				ShowScreen();
 				AnswerMessageBox();
-				if (tap != null && Tap(tap))
+				while (picks.Count > 0 && DummyLobbyScene.Pick(picks[0]))
+				{
+					picks.RemoveAt(0);
+				}
+				if (picks.Count == 0 && tap != null && Tap(tap))
 				{
 					tap = null;
 				}
@@ -51,6 +68,7 @@ public static partial class Program
 		SceneManager.RegisterBuilder("launcher", BuildLauncher);
 		RegisterTitleScenes();
 		GameScene.Register();
+		DummyLobbyScene.Register();
 		TrainingScenes.Register();
 	}
 

@@ -55,6 +55,8 @@ namespace UnityEngine
 	{
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
+		// The box in world space (axis-aligned, of the scaled size).
+		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); } }
 		internal override bool Cast(Ray ray, out float distance, out Vector3 normal)
 		{
 			float scale;
@@ -105,6 +107,19 @@ namespace UnityEngine
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh { get; set; }
+		// The world-space box around the mesh's vertices.
+		public override Bounds bounds
+		{
+			get
+			{
+				if (sharedMesh == null || sharedMesh.vertices.Length == 0) return base.bounds;
+				Vector3 min = transform.TransformPoint(sharedMesh.vertices[0]), max = min;
+				foreach (Vector3 v in sharedMesh.vertices) { Vector3 w = transform.TransformPoint(v); min = Vector3.Min(min, w); max = Vector3.Max(max, w); }
+				Bounds b = new Bounds();
+				b.SetMinMax(min, max);
+				return b;
+			}
+		}
 		// Nearest triangle of the mesh that the ray meets from either side.
 		internal override bool Cast(Ray ray, out float distance, out Vector3 normal)
 		{

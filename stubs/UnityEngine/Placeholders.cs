@@ -26,7 +26,8 @@ namespace UnityEngine
 					Type ft = f.FieldType;
 					object v = null;
 					if (ft == typeof(string)) v = "";
-					else if (ft.IsArray) v = Array.CreateInstance(ft.GetElementType(), 0);
+					// (Unity does not serialize arrays of more than one dimension.)
+					else if (ft.IsArray) v = ft.GetArrayRank() == 1 ? Array.CreateInstance(ft.GetElementType(), 0) : null;
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>)) v = Activator.CreateInstance(ft);
 					// Serialized plain classes (events, curves, [Serializable] data) exist once the scene is loaded.
 					else if (ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && (ft.IsSerializable || typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(ft)) && ft.GetConstructor(Type.EmptyTypes) != null) v = Activator.CreateInstance(ft);

@@ -1,16 +1,18 @@
 using System.Collections.Generic;
+using System.IO;
 using FB;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The match scene run as the program runs it: the lobby's hand-off, the Game scene's objects, GameManager's load, the
-// in-process host behind the loopback messenger, and its GameStates applied by the client's PacketHandler.
+// A9 and A2 as the program runs them: the debug lobby's picks (mode, slot models, match time) and its start button
+// load the Game scene; GameManager's load, the characters made from CharacterTable rows, the in-process host behind
+// the loopback messenger, and its GameStates applied by the client's PacketHandler.
 [Collection("Unity")]
 public class MatchRunTests
 {
     [Fact]
-    public void LocalMatchAdvancesThroughItsPhases()
+    public void DebugLobbyStartsALocalMatchWithItsCharacters()
     {
         PlayerLoop.realTime = false;
         // A match an earlier test made by hand is gone by now in the program (its scene was left).
@@ -18,26 +20,46 @@ public class MatchRunTests
         {
             Object.DestroyImmediate(old.gameObject);
         }
-        AppFacade.Instance.StartUp();
-        Program.RegisterScenes();
-        // No characters: their tables and models are assets that are not in the sources.
-        FBLobby2Game.Instance.gameMode = FBLobby2Game.GameMode.SINGLE_1ON1;
-        FBLobby2Game.Instance.replay = false;
+        // The debug lobby lists the models by id from 0: two rows of the character table.
+        const string header = "id,characterid,skin_index,name,fbx,bodyShape,positionStr,statID,height,skinID,iconID,ifHasBall,hand,prefab,animator,standback_animator,skinName,titleType,qulity,getType,price_list,limit_seconds,isskin,attrs,default_attrs,attrs_price,effect,showup,skin_rank,audio,convert_frag2,frag_num2,InGameScale\n";
+        CharacterTable.Load(header + "0,17,1,Charles,ch_17,MD,PF,PF,206,1,17,0,0,ch_17,MD_controller,MD_standback,,0,3,1,,0,0,,,,,,,,,,1\n"
+            + "1,14,1,Victor,ch_14,MD,SG,SG,196,1,14,0,0,ch_14,MD_controller,MD_standback,,0,3,1,,0,0,,,,,,,,,,1\n");
         FBLobby2Game.Instance.characters.Clear();
-        SceneManager.LoadScene("Game");
+        FBLobby2Game.Instance.gameMode = FBLobby2Game.GameMode.SINGLE_1ON1;
+        Program.RegisterScenes();
+        SceneManager.LoadScene("DummyLobby");
         PlayerLoop.Tick();
+        PlayerLoop.Tick();
+        foreach (string pick in new[] { "gameModeDropdown=SINGLE_3ON3", "gameModeDropdown=SINGLE_1ON1", "slotRoot/0/modelDropdown=1", "gameTimeInput=90" })
+        {
+            Assert.True(DummyLobbyScene.Pick(pick), pick);
+        }
+        GameObject.Find("Start").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 
         var seen = new List<GameBehaviour.ID>();
         for (int frame = 0; frame < 2400 && !seen.Contains(GameBehaviour.ID.Jumpball); frame++)
         {
             PlayerLoop.Tick();
-            GameManager game = GameObject.Find("Game").GetComponentInChildren<GameManager>();
-            if ((seen.Count == 0 || seen[seen.Count - 1] != game.state.behaviour))
+            GameManager game = Singleton<GameManager>.Instance;
+            if (seen.Count == 0 || seen[seen.Count - 1] != game.state.behaviour)
             {
                 seen.Add(game.state.behaviour);
             }
         }
         Assert.Equal(new[] { GameBehaviour.ID.MatchWaiting, GameBehaviour.ID.Opening, GameBehaviour.ID.Jumpball }, seen);
-        Assert.True(GameObject.Find("Game").GetComponentInChildren<GameManager>().isLoaded);
+        Assert.True(Singleton<GameManager>.Instance.isLoaded);
+        Assert.Equal(90f, Singleton<GameManager>.Instance.state.matchRemainTime);
+        // The user's Victor (slot 0, home) against the AI's Charles (slot 1, away), made from the rows.
+        List<Character> made = Singleton<CharacterManager>.Instance.GetAll();
+        Assert.Equal(new[] { "Victor", "Charles" }, made.ConvertAll(c => c.table.name));
+        Assert.Equal(new uint[] { 0, 1 }, FBLobby2Game.Instance.characters.ConvertAll(c => c.team));
+        Assert.Equal(new[] { 0, 1 }, made.ConvertAll(c => c.team));
+        Assert.Equal(made[0].charID, Character.userCharID);
+
+        GameTime.matchDuration = 180f;
+        if (File.Exists(CharacterTable.PATH))
+        {
+            CharacterTable.Load(File.ReadAllText(CharacterTable.PATH));
+        }
     }
 }

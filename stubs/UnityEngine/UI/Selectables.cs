@@ -100,7 +100,10 @@ namespace UnityEngine.UI
 	public class InputField : Selectable
 	{
 		public class OnChangeEvent : UnityEvent<string> { }
+		public class SubmitEvent : UnityEvent<string> { }
 		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+		// Fired when the user ends editing (the field loses focus or Enter is pressed), not when code sets the text.
+		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
 		public Text textComponent { get; set; }
 		string m_Text = "";
 		public string text
