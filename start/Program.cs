@@ -1,12 +1,14 @@
 // The program's start: Unity is the host and is not here, so this does the host's part and no more. It serves the
 // patch folder (stubs/patch) on 127.0.0.1, registers the builders of the scenes the game loads, builds the launcher
 // scene's objects as the scene holds them, and runs frames until the game quits or --frames N is reached.
-// --tap NAME taps the button NAME once it is on screen, as the user would.
+// The game servers' stand-ins (stubs/GameServer, ports in its servers.txt, --server KEY=VALUE overrides one) run
+// beside it; the client's settings point at them. The user's input: --tap, --call, --type (Input.cs).
 // The screen is its Text objects: each change of an active Text is printed. A message box waits for the user
 // (y/n on the console); where the run is not interactive, its OK button is clicked and that is logged.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using LocalServers;
 using L10.Engine;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -26,23 +28,24 @@ public static partial class Program
 		{
 			frames = int.Parse(args[i + 1]);
 		}
-		i = Array.IndexOf(args, "--tap");
-		string tap = i >= 0 ? args[i + 1] : null;
-		// --scene NAME opens that scene first, as a development build's first scene (e.g. DummyLobby); --pick PATH=VALUE
-		// (repeatable) picks an option or types a text in it, in order, before the tap.
+		List<Func<bool>> input = ReadInput(args);
+		// --scene NAME opens that scene first, as a development build's first scene would (e.g. DummyLobby).
 		i = Array.IndexOf(args, "--scene");
 		string first = i >= 0 ? args[i + 1] : "launcher";
-		List<string> picks = new List<string>();
-		for (i = 0; i < args.Length - 1; i++)
+		ServerSettings settings = new ServerSettings("stubs/GameServer/servers.txt");
+		for (i = 0; i + 1 < args.Length; i++)
 		{
-			if (args[i] == "--pick")
+			if (args[i] == "--server")
 			{
-				picks.Add(args[i + 1]);
+				settings.Set(args[i + 1]);
 			}
 		}
 		// The patch server is the launcher's: a development build's first scene does not patch.
 		using (first == "launcher" ? new PatchServer("stubs/patch", PATCH_PORT) : null)
+		using (GameServers servers = new GameServers(settings))
 		{
+			PlayerPrefs.SetString("ChannelServer", "127.0.0.1:" + servers.channelPort);
+			PlayerPrefs.SetString("SauthUrl", servers.signIn.Url);
 			RegisterScenes();
 			SceneManager.LoadScene(first);
 			for (int frame = 0; frame < frames && !PlayerLoop.quitting; frame++)
@@ -50,14 +53,7 @@ public static partial class Program
 				PlayerLoop.Run(1);
 				ShowScreen();
 				AnswerMessageBox();
-				while (picks.Count > 0 && DummyLobbyScene.Pick(picks[0]))
-				{
-					picks.RemoveAt(0);
-				}
-				if (picks.Count == 0 && tap != null && Tap(tap))
-				{
-					tap = null;
-				}
+				DoInput(input);
 			}
 		}
 		return 0;

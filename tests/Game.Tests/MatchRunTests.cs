@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using FB;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -20,10 +19,6 @@ public class MatchRunTests
         {
             Object.DestroyImmediate(old.gameObject);
         }
-        // The debug lobby lists the models by id from 0: two rows of the character table.
-        const string header = "id,characterid,skin_index,name,fbx,bodyShape,positionStr,statID,height,skinID,iconID,ifHasBall,hand,prefab,animator,standback_animator,skinName,titleType,qulity,getType,price_list,limit_seconds,isskin,attrs,default_attrs,attrs_price,effect,showup,skin_rank,audio,convert_frag2,frag_num2,InGameScale\n";
-        CharacterTable.Load(header + "0,17,1,Charles,ch_17,MD,PF,PF,206,1,17,0,0,ch_17,MD_controller,MD_standback,,0,3,1,,0,0,,,,,,,,,,1\n"
-            + "1,14,1,Victor,ch_14,MD,SG,SG,196,1,14,0,0,ch_14,MD_controller,MD_standback,,0,3,1,,0,0,,,,,,,,,,1\n");
         FBLobby2Game.Instance.characters.Clear();
         FBLobby2Game.Instance.gameMode = FBLobby2Game.GameMode.SINGLE_1ON1;
         Program.RegisterScenes();
@@ -49,7 +44,7 @@ public class MatchRunTests
         Assert.Equal(new[] { GameBehaviour.ID.MatchWaiting, GameBehaviour.ID.Opening, GameBehaviour.ID.Jumpball }, seen);
         Assert.True(Singleton<GameManager>.Instance.isLoaded);
         Assert.Equal(90f, Singleton<GameManager>.Instance.state.matchRemainTime);
-        // The user's Victor (slot 0, home) against the AI's Charles (slot 1, away), made from the rows.
+        // The user's Victor (slot 0, home) against the AI's Charles (slot 1, away), made from the shipped rows 1 and 0.
         List<Character> made = Singleton<CharacterManager>.Instance.GetAll();
         Assert.Equal(new[] { "Victor", "Charles" }, made.ConvertAll(c => c.table.name));
         Assert.Equal(new uint[] { 0, 1 }, FBLobby2Game.Instance.characters.ConvertAll(c => c.team));
@@ -57,9 +52,5 @@ public class MatchRunTests
         Assert.Equal(made[0].charID, Character.userCharID);
 
         GameTime.matchDuration = 180f;
-        if (File.Exists(CharacterTable.PATH))
-        {
-            CharacterTable.Load(File.ReadAllText(CharacterTable.PATH));
-        }
     }
 }
