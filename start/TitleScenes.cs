@@ -15,6 +15,8 @@ public static partial class Program
 		SceneManager.RegisterBuilder("GameTempGoTitle", () => new GameObject("FBTempJumpTitle").AddComponent<FBTempJumpTitle>());
 		SceneManager.RegisterBuilder("gameTempGoInGame", () => new GameObject("FBInGameTempJump").AddComponent<FBInGameTempJump>());
 		SceneManager.RegisterBuilder("gameMain", BuildMain);
+		// Back from a match (UIGame.OnQuitGame): the jump scene's script is not in the sources; the lobby is built in its place.
+		SceneManager.RegisterBuilder("gameTempGoMain", BuildMain);
 	}
 
 	static void BuildTitle()

@@ -10,8 +10,8 @@ using Xunit;
 [Collection("Unity")]
 public class MatchRunTests
 {
-    [Fact]
-    public void DebugLobbyStartsALocalMatchWithItsCharacters()
+    // The user's picks in the debug lobby: a 1-on-1 of the models 1 (user) and 0 (AI), the match time; then its start.
+    static void StartFromDebugLobby(int seconds)
     {
         PlayerLoop.realTime = false;
         // A match an earlier test made by hand is gone by now in the program (its scene was left).
@@ -25,11 +25,86 @@ public class MatchRunTests
         SceneManager.LoadScene("DummyLobby");
         PlayerLoop.Tick();
         PlayerLoop.Tick();
-        foreach (string pick in new[] { "gameModeDropdown=SINGLE_3ON3", "gameModeDropdown=SINGLE_1ON1", "slotRoot/0/modelDropdown=1", "gameTimeInput=90" })
+        foreach (string pick in new[] { "gameModeDropdown=SINGLE_3ON3", "gameModeDropdown=SINGLE_1ON1", "slotRoot/0/modelDropdown=1", "gameTimeInput=" + seconds })
         {
             Assert.True(DummyLobbyScene.Pick(pick), pick);
         }
         GameObject.Find("Start").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+
+    }
+
+    static GameManager Game { get { return Singleton<GameManager>.Instance; } }
+
+    // Runs frames until the host's state is the phase (at most the frames given).
+    static void RunUntil(GameBehaviour.ID phase, int frames)
+    {
+        for (int frame = 0; frame < frames && (Game == null || Game.state.behaviour != phase); frame++)
+        {
+            PlayerLoop.Tick();
+        }
+        Assert.True(phase == Game.state.behaviour, phase + " awaited; " + Game.state.behaviour + ", " + Game.state.matchRemainTime + " s left, shot clock " + Game.state.attackRemainTime);
+    }
+
+    // The ball's recorded jump-ball flight: the ball animations are assets that are not in the sources.
+    static void SupplyJumpballAnimation()
+    {
+        BallAnimation jumpball = (BallAnimation)ScriptableObject.CreateInstance(typeof(BallAnimation));
+        jumpball.name = "jumpball";
+        jumpball.type = BallBehaviour.Type.JUMPBALL;
+        jumpball.posCurve.AddKey(0f, new Vector3(0f, 2f, 8f));
+        jumpball.posCurve.AddKey(0.6f, new Vector3(0f, 4.5f, 8f));
+        jumpball.posCurve.AddKey(1.2f, new Vector3(0f, 1f, 8f));
+        Game.animationContainer.ballAnims["jumpball"] = jumpball;
+    }
+
+    // A4: nobody takes the ball for 20 seconds: the referee calls the shot clock and the ball goes over to the other
+    // team; a three by the user's Victor counts when it lands; the clock runs out, the match ends with the host's
+    // score, MatchEndResult hands the result to the lobby and the client goes back to the lobby.
+    [Fact]
+    public void LocalMatchRunsToItsEndOnTheReferee()
+    {
+        StartFromDebugLobby(100);
+        RunUntil(GameBehaviour.ID.Opening, 600);
+        SupplyJumpballAnimation();
+        RunUntil(GameBehaviour.ID.Playing, 3000);
+        Assert.Equal(-1, Game.state.attackTeam);
+        RunUntil(GameBehaviour.ID.ShotclockViolation, 1300);
+        RunUntil(GameBehaviour.ID.AttackReady, 400);
+        Assert.Equal(0, Game.state.attackTeam);
+        RunUntil(GameBehaviour.ID.Playing, 400);
+        RunUntil(GameBehaviour.ID.ShotclockViolation, 1300);
+        RunUntil(GameBehaviour.ID.AttackReady, 400);
+        Assert.Equal(1, Game.state.attackTeam);
+        RunUntil(GameBehaviour.ID.Playing, 400);
+
+        // The user's Victor steals the ball: his team must clear it; outside the line his client tells the host.
+        Singleton<Ball>.Instance.SendOwnBallRequest(Character.userCharID, GameTime.local, CharacterBehaviour.ID.Pickup);
+        RunUntil(GameBehaviour.ID.BallClear, 60);
+        Assert.Equal(0, Game.state.attackTeam);
+        Character.user.transform.position = new Vector3(0f, 0f, 3f);
+        RunUntil(GameBehaviour.ID.Playing, 60);
+        // He makes a three, as his Ball sends it.
+        float t = GameTime.local;
+        Singleton<Ball>.Instance.SendShootRequest(CharacterBehaviour.ID.JumpShotQuick, BallBehaviour.Type.SHOOT, Character.userCharID, t, "jumpball", true, t + 1f, false, true, Character.user.transform.position);
+        RunUntil(GameBehaviour.ID.GoalIn, 120);
+        Assert.Equal(new List<int> { 3, 0 }, Game.state.scores);
+
+        RunUntil(GameBehaviour.ID.MatchResult, 6000);
+        Assert.Equal(new List<int> { 3, 0 }, Game.state.scores);
+        Assert.True(GameObject.Find("Game").GetComponentInChildren<MatchEndResult>().IsUserWin());
+        for (int frame = 0; frame < 4000 && GameObject.Find("Game") != null; frame++)
+        {
+            PlayerLoop.Tick();
+        }
+        Assert.Null(GameObject.Find("Game"));
+        Assert.NotNull(Object.FindObjectOfType<FEGameMainUIStart>());
+        GameTime.matchDuration = 180f;
+    }
+
+    [Fact]
+    public void DebugLobbyStartsALocalMatchWithItsCharacters()
+    {
+        StartFromDebugLobby(90);
 
         var seen = new List<GameBehaviour.ID>();
         for (int frame = 0; frame < 2400 && !seen.Contains(GameBehaviour.ID.Jumpball); frame++)

@@ -12,5 +12,17 @@ namespace FB
             Singleton<GameManager>.Instance.ui.commons.notifies.Show(Singleton<CharacterManager>.Instance.UserIsAttackTeam() ? "BallClear_Attack" : "BallClear_Defence");
             yield break;
         }
+
+        /// <summary>The client that simulates the ball's owner tells the host once the owner holds it outside the three-point line (the host reads BallClearReq on 10100 and goes on to Playing).</summary>
+        void Update()
+        {
+            Character owner = Singleton<Ball>.Instance.owner;
+            if (owner != null && owner.server && owner.team == Singleton<GameManager>.Instance.state.attackTeam
+                && Singleton<Stage>.Instance.IsInsideThreePointZone(owner.transform.position))
+            {
+                Messenger.Send<BallClearReq>(10100u, new BallClearReq { charID = owner.charID });
+                enabled = false;
+            }
+        }
     }
 }
