@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using FB;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -99,6 +100,15 @@ public class MatchRunTests
         Assert.Null(GameObject.Find("Game"));
         Assert.NotNull(Object.FindObjectOfType<FEGameMainUIStart>());
         GameTime.matchDuration = 180f;
+
+        // L4, L5: the match was recorded and saved; the debug lobby lists it.
+        string saved = FBLobby2Game.Instance.replayFileName;
+        Assert.True(File.Exists(saved), saved);
+        SceneManager.LoadScene("DummyLobby");
+        PlayerLoop.Tick();
+        PlayerLoop.Tick();
+        Assert.Contains(Path.GetFileNameWithoutExtension(saved), System.Array.ConvertAll(Object.FindObjectsOfType<UIReplayFile>(), r => r.text));
+        File.Delete(saved);
     }
 
     [Fact]
