@@ -63,6 +63,8 @@ public static partial class Program
 	{
 		SceneManager.RegisterBuilder("launcher", BuildLauncher);
 		RegisterTitleScenes();
+		RegisterPanels();
+		RegisterPrefabs();
 		GameScene.Register();
 		DummyLobbyScene.Register();
 		TrainingScenes.Register();

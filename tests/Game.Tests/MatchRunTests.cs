@@ -11,7 +11,7 @@ using Xunit;
 [Collection("Unity")]
 public class MatchRunTests
 {
-    // The user's picks in the debug lobby: a 1-on-1 of the models 1 (user) and 0 (AI), the match time; then its start.
+    // The user's picks in the debug lobby: a 1-on-1 of the models 2 (user) and 0 (AI), the match time; then its start.
     static void StartFromDebugLobby(int seconds)
     {
         PlayerLoop.realTime = false;
@@ -26,7 +26,7 @@ public class MatchRunTests
         SceneManager.LoadScene("DummyLobby");
         PlayerLoop.Tick();
         PlayerLoop.Tick();
-        foreach (string pick in new[] { "gameModeDropdown=SINGLE_3ON3", "gameModeDropdown=SINGLE_1ON1", "slotRoot/0/modelDropdown=1", "gameTimeInput=" + seconds })
+        foreach (string pick in new[] { "gameModeDropdown=SINGLE_3ON3", "gameModeDropdown=SINGLE_1ON1", "slotRoot/0/modelDropdown=2", "gameTimeInput=" + seconds })
         {
             Assert.True(DummyLobbyScene.Pick(pick), pick);
         }
@@ -109,6 +109,10 @@ public class MatchRunTests
         PlayerLoop.Tick();
         Assert.Contains(Path.GetFileNameWithoutExtension(saved), System.Array.ConvertAll(Object.FindObjectsOfType<UIReplayFile>(), r => r.text));
         File.Delete(saved);
+        // The lobby's screens are left as a jump scene leaves them, for the tests that open the lobby afresh.
+        FENoScenceWinMgr.LoadedList.Clear();
+        FEPOPWINMgr.winLoadedList.Clear();
+        UIContextMgr.Clear();
     }
 
     [Fact]
@@ -129,9 +133,9 @@ public class MatchRunTests
         Assert.Equal(new[] { GameBehaviour.ID.MatchWaiting, GameBehaviour.ID.Opening, GameBehaviour.ID.Jumpball }, seen);
         Assert.True(Singleton<GameManager>.Instance.isLoaded);
         Assert.Equal(90f, Singleton<GameManager>.Instance.state.matchRemainTime);
-        // The user's Victor (slot 0, home) against the AI's Charles (slot 1, away), made from the shipped rows 1 and 0.
+        // The user's Victor (slot 0, home) against the AI's Anthony (slot 1, away), made from the shipped rows 2 and 0.
         List<Character> made = Singleton<CharacterManager>.Instance.GetAll();
-        Assert.Equal(new[] { "Victor", "Charles" }, made.ConvertAll(c => c.table.name));
+        Assert.Equal(new[] { "Victor", "Anthony" }, made.ConvertAll(c => c.table.name));
         Assert.Equal(new uint[] { 0, 1 }, FBLobby2Game.Instance.characters.ConvertAll(c => c.team));
         Assert.Equal(new[] { 0, 1 }, made.ConvertAll(c => c.team));
         Assert.Equal(made[0].charID, Character.userCharID);
