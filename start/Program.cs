@@ -2,7 +2,8 @@
 // patch folder (stubs/patch) on 127.0.0.1, registers the builders of the scenes the game loads, builds the launcher
 // scene's objects as the scene holds them, and runs frames until the game quits or --frames N is reached.
 // The game servers' stand-ins (stubs/GameServer, ports in its servers.txt, --server KEY=VALUE overrides one) run
-// beside it; the client's settings point at them. The user's input: --tap, --call, --type (Input.cs).
+// beside it; the client's settings point at them. The user's input: --tap, --call, --type, --pick (Input.cs).
+// --scene NAME opens that scene first, as a development build's first scene would (e.g. DummyLobby, the debug lobby).
 // The screen is its Text objects: each change of an active Text is printed. A message box waits for the user
 // (y/n on the console); where the run is not interactive, its OK button is clicked and that is logged.
 using System;
