@@ -100,8 +100,8 @@ namespace UnityEngine.UI
 	public class InputField : Selectable
 	{
 		public class OnChangeEvent : UnityEvent<string> { }
-		public class SubmitEvent : UnityEvent<string> { }
 		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+		public class SubmitEvent : UnityEvent<string> { }
 		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
 		public Text textComponent { get; set; }
 		string m_Text = "";
