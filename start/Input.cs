@@ -3,6 +3,8 @@
 //   --call Class.Method    taps a handler a panel's prefab binds: calls Method of the active Class component (the newest)
 //   --type NAME=TEXT       types TEXT into the input field NAME: text set (its value-changed event fires), then end-edit
 //   --wait N               waits N frames (the user reads the screen before the next action)
+//   --pick PATH=OPTION     picks OPTION (its text, or its index) in the dropdown at PATH (a number in the path is the
+//                          n-th child, e.g. slotRoot/0/modelDropdown for the first of the rows a screen clones)
 // The panels' prefabs are not here; what they bind (an input field's change to its panel's handler) is set here,
 // on each panel once it shows (Bind): the title's input fields, its login button, its activation-code box and its
 // server list (the server select panel with its list row and area tab templates).
@@ -34,6 +36,9 @@ public static partial class Program
 				case "--wait":
 					int frames = int.Parse(value);
 					actions.Add(() => --frames <= 0);
+					break;
+				case "--pick":
+					actions.Add(() => DummyLobbyScene.Pick(value));
 					break;
 				case "--type":
 					actions.Add(() => Type(value.Substring(0, value.IndexOf('=')), value.Substring(value.IndexOf('=') + 1)));
