@@ -106,6 +106,8 @@ public static partial class Program
 			return false;
 		}
 		Console.WriteLine("start: typing \"" + text + "\" into " + name);
+		// As a keyboard does: what the field holds (a saved account, say) is cleared first, then the text typed.
+		field.text = "";
 		field.text = text;
 		field.onEndEdit.Invoke(text);
 		return true;
