@@ -82,3 +82,8 @@ function Json.detail(text)
 	local reply = Json.decode(text)
 	return reply[1] and reply[1].detail
 end
+
+-- A string as a JSON string literal.
+function Json.quote(s)
+	return '"' .. s:gsub('[%c"\\]', function(c) return string.format('\\u%04x', c:byte()) end) .. '"'
+end
