@@ -4,7 +4,8 @@
 --                       A module is loaded the first time its name is read, so the C# calls to "Module.Func"
 --                       find it; a name with no file stays nil (the call is reported missing).
 --   View/<prefab>.lua   a panel's table: returned to the LuaTarget of the panel's prefab (UIContext.name), which
---                       calls its Open/Reopen/Close/UIAwake with the table as self (self.gameObject is the panel).
+--                       calls its Open/Reopen/Close/UIAwake (from the panel's C#) and Start/OnDestroy with the
+--                       table as self (self.gameObject is the panel, self.luaTarget its LuaTarget).
 luanet.load_assembly('Assembly-CSharp')
 
 setmetatable(_G, { __index = function(t, name)
