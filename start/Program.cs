@@ -61,6 +61,8 @@ public static partial class Program
 		RegisterTitleScenes();
 		RegisterPanels();
 		RegisterPrefabs();
+		RegisterHeroScenes();
+		RegisterLobbyScenes();
 		GameScene.Register();
 		TrainingScenes.Register();
 	}
