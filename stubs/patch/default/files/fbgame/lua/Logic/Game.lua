@@ -75,16 +75,16 @@ function Game.Sid()
 	return import('UsersDataManager').instance.playUserData.sid
 end
 
--- Crests (badges) as rewards: the scripts' crest table did not come with the sources, so a crest's name and text are
--- its I2 terms crestname_<id> and crestdes_<id> (the term itself when absent), its icon the reward icon of that id.
+-- Crests (badges) as rewards: a crest's name and text are its I2 terms rune_name_<id> and rune_des_<id> (the crests'
+-- terms, as the crest screen shows them; the term itself when absent), its icon the rune icon of that id.
 function Game.GetCrestLuaName(id)
-	return import('I2.Loc.LocalizationManager').GetTranslation('crestname_' .. math.tointeger(id))
+	return import('I2.Loc.LocalizationManager').GetTranslation('rune_name_' .. math.tointeger(id))
 end
 
 function Game.GetCrestLuaDes(id)
-	return import('I2.Loc.LocalizationManager').GetTranslation('crestdes_' .. math.tointeger(id))
+	return import('I2.Loc.LocalizationManager').GetTranslation('rune_des_' .. math.tointeger(id))
 end
 
 function Game.GetCrestIconPath(id)
-	return 'assets/fblobby/res/unpackedimages/rewardicon/Crest_' .. math.tointeger(id) .. '.png'
+	return 'assets/fblobby/res2/images/runeicon/' .. math.tointeger(id) .. '.png'
 end
