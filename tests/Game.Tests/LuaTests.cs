@@ -29,7 +29,7 @@ public class LuaTests
     {
         AppFacade.Instance.StartUp();
         Program.RegisterScenes();
-        AppFacade.Instance.GetManager<LuaFramework.GameManager>("GameManager").OnResourceInited();
+        LuaScriptMgr.Instance.DoFile("Logic/Game");
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
