@@ -2,6 +2,9 @@
 //   --tap NAME             taps the button NAME (an active, interactable Button of that name)
 //   --call Class.Method    taps a handler a panel's prefab binds: calls Method of the active Class component
 //   --type NAME=TEXT       types TEXT into the input field NAME: text set (its value-changed event fires), then end-edit
+//   --sdk-login UID        signs in as UID in the platform SDK's own screen: the SDK issues a session and calls back
+//                          OnLoginDone (code 0) to the game's SDK callback object
+//   --sdk-logout           logs out in the SDK's user centre: the SDK calls back onLogoutDone (code 0)
 // The panels' prefabs are not here; what they bind (an input field's change to its panel's handler) is set here,
 // on each panel once it shows (Bind): the title's input fields, its login button, its activation-code box and its
 // server list (the server select panel with its list row and area tab templates).
@@ -19,9 +22,9 @@ public static partial class Program
 	public static List<Func<bool>> ReadInput(string[] args)
 	{
 		List<Func<bool>> actions = new List<Func<bool>>();
-		for (int i = 0; i + 1 < args.Length; i++)
+		for (int i = 0; i < args.Length; i++)
 		{
-			string value = args[i + 1];
+			string value = i + 1 < args.Length ? args[i + 1] : null;
 			switch (args[i])
 			{
 				case "--tap":
@@ -29,6 +32,12 @@ public static partial class Program
 					break;
 				case "--call":
 					actions.Add(() => Call(value));
+					break;
+				case "--sdk-login":
+					actions.Add(() => SdkLogin(value));
+					break;
+				case "--sdk-logout":
+					actions.Add(() => SdkCallback("onLogoutDone", FBGame_Main.instance != null));
 					break;
 				case "--type":
 					actions.Add(() => Type(value.Substring(0, value.IndexOf('=')), value.Substring(value.IndexOf('=') + 1)));
@@ -99,6 +108,30 @@ public static partial class Program
 		return true;
 	}
 
+	static bool SdkLogin(string uid)
+	{
+		if (FBGame_Title.instance == null || Object.FindObjectOfType<ZenvalorSDKCallbackMessage>() == null)
+		{
+			return false;
+		}
+		Console.WriteLine("start: signing in to the SDK as " + uid);
+		ZenvalorSDK.Login(uid);
+		return SdkCallback("OnLoginDone", true);
+	}
+
+	// The SDK's callback to the game's callback object, once the screen it is made on shows.
+	static bool SdkCallback(string type, bool shown)
+	{
+		ZenvalorSDKCallbackMessage callback = Object.FindObjectOfType<ZenvalorSDKCallbackMessage>();
+		if (callback == null || !shown)
+		{
+			return false;
+		}
+		Console.WriteLine("start: the SDK calls back " + type);
+		callback.OnSdkMsgCallback("{\"callbackType\":\"" + type + "\",\"code\":0,\"data\":\"\"}");
+		return true;
+	}
+
 	static readonly HashSet<Object> s_Bound = new HashSet<Object>();
 
 	// What the panels' prefabs bind, set on each panel once.
@@ -112,6 +145,7 @@ public static partial class Program
 				title.logGamePwdInput.onValueChanged.AddListener(text => title.OnLogPwdInputValueChange(true));
 				title.loginBtn1.onClick.AddListener(title.EnterGame);
 				title.activitionCode.title = title;
+				title.activitionCode.gameObject.SetActive(false);
 				BuildServerSelect(title.serverPanel);
 			}
 		}

@@ -5,6 +5,7 @@ using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 public static partial class Program
 {
@@ -32,6 +33,13 @@ public static partial class Program
 		Button ai = Make("AITraining", win).AddComponent<Button>();
 		ai.onClick.AddListener(start.OnClickAIEnter);
 		Wire(start, "aiTrainingObj", ai.gameObject);
+		// The platform SDK's callbacks arrive on this object; it lives on across scenes.
+		if (Object.FindObjectOfType<ZenvalorSDKCallbackMessage>() == null)
+		{
+			GameObject sdk = new GameObject("ZenvalorSDKCallbackMessage");
+			sdk.AddComponent<ZenvalorSDKCallbackMessage>();
+			Object.DontDestroyOnLoad(sdk);
+		}
 		go.SetActive(true);
 		Debug.Log("start: title scene built");
 	}

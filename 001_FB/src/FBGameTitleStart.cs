@@ -437,6 +437,7 @@ public class FBGameTitleStart : MonoBehaviour
         yield return Yielders.EndOfFrame;
         //Yield to wait for the assetbundle in memory is destroy
         yield return Yielders.EndOfFrame;
+        RepairUpdateSuccess();
     }
 
     void RepairUpdateSuccess()

@@ -1,5 +1,5 @@
 // Stand-in game server, the login area: func port, pushed Lua, account and SDK login (a first login makes the account,
-// with no name yet), activation codes while the channel's openactive is on, the name, logout, the role per server.
+// with no name yet), activation codes for SDK logins while the channel's openactive is on, the name, logout, the role per server.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
@@ -8,9 +8,8 @@ namespace LocalServers;
 
 public partial class GameServer
 {
-	// Activation codes not used yet (setting ACTIVATION_CODES); the session an account login was refused a code on
+	// Activation codes not used yet (setting ACTIVATION_CODES)
 	readonly HashSet<string> m_Codes = new HashSet<string>();
-	readonly Dictionary<Session, Account> m_WaitingCode = new Dictionary<Session, Account>();
 
 	/// <summary>A first login's account: no name yet, the starting money and heroes (STARTER_HEROES, rows of the hero table)</summary>
 	Account Create(string account, string pwd, string sdkUid)
@@ -69,7 +68,7 @@ public partial class GameServer
 		{
 			throw new Refused("wrong_password");
 		}
-		return Enter(session, a, OpenActive).User();
+		return Enter(session, a, false).User();
 	}
 
 	/// <summary>SDK login by the SDK's user id; enableActivity 0 asks the activation code check</summary>
@@ -95,7 +94,6 @@ public partial class GameServer
 	{
 		if (needCode && !a.activated)
 		{
-			m_WaitingCode[session] = a;
 			throw new Refused("need_activity_code");
 		}
 		a.sid = Guid.NewGuid().ToString("N");
@@ -104,13 +102,13 @@ public partial class GameServer
 		return a;
 	}
 
-	/// <summary>An unused code activates the account (by sdkUID, or the one this session was refused for) and logs it in</summary>
+	/// <summary>An unused code activates the SDK user's account and logs it in</summary>
 	[Tag(2013)]
 	object CheckActivityCode(Session session, JObject args)
 	{
 		string sdkUid = (string)args["sdkUID"], code = (string)args["code"];
 		Account a = string.IsNullOrEmpty(sdkUid) ? null : state.accounts.Find(x => x.sdkUid == sdkUid);
-		if (a == null && !m_WaitingCode.TryGetValue(session, out a))
+		if (a == null)
 		{
 			throw new Refused("session_failed");
 		}
@@ -126,7 +124,6 @@ public partial class GameServer
 			throw new Refused("activity_code_error");
 		}
 		a.activated = true;
-		m_WaitingCode.Remove(session);
 		return SdkReply(Enter(session, a, false));
 	}
 
@@ -171,6 +168,7 @@ public partial class GameServer
 		lock (state)
 		{
 			Account a = state.accounts.Find(x => x.sdkUid == sdkUid && sdkUid != null);
+			Console.WriteLine("game server " + id + ": GetUserInfo " + sdkUid + (a == null ? ": no role" : ": " + a.name + " level " + a.level));
 			if (a == null)
 			{
 				return new JArray(new JObject { ["error"] = "no_role" });
