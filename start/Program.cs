@@ -59,7 +59,10 @@ public static partial class Program
 	{
 		SceneManager.RegisterBuilder("launcher", BuildLauncher);
 		RegisterTitleScenes();
+		RegisterPanels();
 		RegisterPrefabs();
+		RegisterHeroScenes();
+		RegisterLobbyScenes();
 		GameScene.Register();
 		TrainingScenes.Register();
 	}

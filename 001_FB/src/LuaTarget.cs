@@ -42,7 +42,7 @@ public class LuaTarget : MonoBehaviour
     public const string LuaFolder = "Lua";
     public const string LuaJITFolder = "LuaJIT";
     public const string AssetBundleName = "lua";
-    public const string AssetBundlePath = "assets/lorvivel/lua";
+    public const string AssetBundlePath = "assets/fblobby/lua";
     public const string AfterFix = "";
     public const string DotLua = ".lua";
     public const string DotBD = ".bd";
@@ -128,6 +128,14 @@ public class LuaTarget : MonoBehaviour
         {
             ManualInitLua();
         }
+    }
+
+    /// <summary>
+    /// 表中有 Start/OnDestroy 时随物体启动、销毁调用（只有Lua的界面由此开始；销毁时表注销它的监听）
+    /// </summary>
+    void Start()
+    {
+        InvokeLuaMethod(methodNames[(int)MethodType.Start]);
     }
 
     /// <summary>
@@ -251,6 +259,10 @@ public class LuaTarget : MonoBehaviour
 
     void OnDestroy()
     {
+        if (luaSuccess && LuaScriptMgr.Instance != null)
+        {
+            InvokeLuaMethod(methodNames[(int)MethodType.OnDestroy]);
+        }
         if (luaSuccess)
         {
             LuaTargetReleaseQueue.PushTable(luaTable);
