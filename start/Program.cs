@@ -68,6 +68,7 @@ public static partial class Program
 		RegisterPrefabs();
 		RegisterHeroScenes();
 		RegisterLobbyScenes();
+		RegisterShopScenes();
 		GameScene.Register();
 		DummyLobbyScene.Register();
 		TrainingScenes.Register();
