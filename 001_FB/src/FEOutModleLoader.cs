@@ -11,20 +11,23 @@ public class FEOutModleLoader
     public FEOutModleLoader()
     {
         PublicDataManager.modleeffects.Clear();
-        TextAsset text;
-        if (!PublicDataManager.LocalTableData.TryGetValue(TableName, out text) || text == null)
+        AssetBundleLoader.LoadTextAsset("text", "assets/fblobby/text/tables/" + TableName + ".txt", (objs) =>
         {
-            Debug.Log("FEOutModleLoader: no table " + TableName);
-            return;
-        }
-        JsonData rows = JsonMapper.ToObject(text.text);
-        for (int i = 0; i < rows.Count; i++)
-        {
-            OutEffectData d = new OutEffectData();
-            d.prefab = CommonFunc.ParseStringFromJsonData(rows[i], "prefab");
-            d.bone_name = CommonFunc.ParseStringFromJsonData(rows[i], "bone_name");
-            d.effect_path = CommonFunc.ParseStringFromJsonData(rows[i], "effect_path");
-            PublicDataManager.modleeffects[d.prefab] = d;
-        }
+            TextAsset text = objs[0] as TextAsset;
+            if (text == null)
+            {
+                Debug.Log("FEOutModleLoader: no table " + TableName);
+                return;
+            }
+            JsonData rows = JsonMapper.ToObject(text.text);
+            for (int i = 0; i < rows.Count; i++)
+            {
+                OutEffectData d = new OutEffectData();
+                d.prefab = CommonFunc.ParseStringFromJsonData(rows[i], "prefab");
+                d.bone_name = CommonFunc.ParseStringFromJsonData(rows[i], "bone_name");
+                d.effect_path = CommonFunc.ParseStringFromJsonData(rows[i], "effect_path");
+                PublicDataManager.modleeffects[d.prefab] = d;
+            }
+        });
     }
 }

@@ -570,7 +570,7 @@ namespace LuaFramework {
         /// </summary>
         void LoadPreText()
         {
-            AssetBundleLoader.LoadTextAssetAll("assets/lorvivel/text/text", (objs) =>
+            AssetBundleLoader.LoadTextAssetAll("assets/fblobby/text/text", (objs) =>
             {
                 if (objs.Length > 0)
                 {
@@ -591,7 +591,7 @@ namespace LuaFramework {
             });
 
 
-            AssetBundleLoader.LoadTextAssetAll("assets/lorvivel/text/tables", (objs) =>
+            AssetBundleLoader.LoadTextAssetAll("assets/fblobby/text/tables", (objs) =>
             {
                 if (objs.Length > 0)
                 {
@@ -618,7 +618,7 @@ namespace LuaFramework {
             FE.LocalizationManager.BuildLanguageTableData();
 
             string path = null;
-            path = "assets/lorvivel/text/text";
+            path = "assets/fblobby/text/text";
             PublicDataManager.AllEmojiIDs.Clear();
             AssetBundleLoader.LoadTextAssetAll(path, (objs => {
                 if (objs.Length > 0)

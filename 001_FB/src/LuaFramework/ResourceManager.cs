@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using FE;
@@ -122,9 +123,18 @@ public class ResourceManager : Manager
         Deliver(new UnityEngine.Object[] { LoadAsset<TextAsset>(abName, path) }, func, null);
     }
 
+    /// <summary>
+    /// The folder's text assets arrive a frame later, from a coroutine, as the template's bundle loads do.
+    /// </summary>
     public void LoadTextAssetAll(string abName, Action<UnityEngine.Object[]> func)
     {
-        Deliver(LoadAllAsset<TextAsset>(abName), func, null);
+        StartCoroutine(OnLoadAsset(LoadAllAsset<TextAsset>(abName), func));
+    }
+
+    private IEnumerator OnLoadAsset(UnityEngine.Object[] objs, Action<UnityEngine.Object[]> func)
+    {
+        yield return null;
+        Deliver(objs, func, null);
     }
 
     /// <summary>
