@@ -150,6 +150,9 @@ public static partial class Program
 			{
 				title.logGameAccountInput.onValueChanged.AddListener(text => title.OnLogAccountInputValueChange(true));
 				title.logGamePwdInput.onValueChanged.AddListener(text => title.OnLogPwdInputValueChange(true));
+				// The panel's Open may have filled them (the saved account) before this frame: the binding hears it.
+				title.logGameAccountInput.onValueChanged.Invoke(title.logGameAccountInput.text);
+				title.logGamePwdInput.onValueChanged.Invoke(title.logGamePwdInput.text);
 				title.loginBtn1.onClick.AddListener(title.EnterGame);
 				title.activitionCode.title = title;
 				title.activitionCode.gameObject.SetActive(false);

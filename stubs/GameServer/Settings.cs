@@ -43,6 +43,17 @@ public class ServerSettings
 		return v;
 	}
 
+	/// <summary>Free ports for every server (a test beside a running start)</summary>
+	public ServerSettings AnyPorts()
+	{
+		foreach (string key in new[] { "CHANNEL_PORT", "SAUTH_PORT" })
+		{
+			this[key] = "0";
+		}
+		this["SERVER1_PORTS"] = this["SERVER2_PORTS"] = "0,0,0";
+		return this;
+	}
+
 	/// <summary>The port, or a free one when the setting is 0</summary>
 	public static int Port(int port)
 	{

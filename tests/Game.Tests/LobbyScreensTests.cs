@@ -18,7 +18,7 @@ public class LobbyScreensTests : IDisposable
     {
         AppFacade.Instance.StartUp();
         Program.RegisterScenes();
-        m_Servers = new GameServers(new ServerSettings("servers.txt"));
+        m_Servers = new GameServers(new ServerSettings("servers.txt").AnyPorts());
         PlayerPrefs.SetString("ChannelServer", "127.0.0.1:" + m_Servers.channelPort);
     }
 

@@ -62,5 +62,7 @@ public class LuaTests
         PublicGameData.gameServerDataList.RemoveAll(s => s.id == 99);
         PublicGameData.selectServerID = 0;
         UIContextMgr.Clear();
+        // The title panel preloaded by OnResourceInited went with the scene, as the lobby's ReturnToTitle leaves it.
+        FENoScenceWinMgr.LoadedList.Clear();
     }
 }
