@@ -157,6 +157,9 @@ public static partial class Program
 			{
 				title.logGameAccountInput.onValueChanged.AddListener(text => title.OnLogAccountInputValueChange(true));
 				title.logGamePwdInput.onValueChanged.AddListener(text => title.OnLogPwdInputValueChange(true));
+				// The panel's Open may have filled them (the saved account) before this frame: the binding hears it.
+				title.logGameAccountInput.onValueChanged.Invoke(title.logGameAccountInput.text);
+				title.logGamePwdInput.onValueChanged.Invoke(title.logGamePwdInput.text);
 				title.loginBtn1.onClick.AddListener(title.EnterGame);
 				// Bound by the prefab before the title fills the fields with the saved account: that fill is taken in
 				title.OnLogAccountInputValueChange(true);
