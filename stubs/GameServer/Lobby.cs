@@ -56,7 +56,7 @@ public partial class GameServer
 		{
 			nowdt = ServerState.Now(),
 			player_list = a.heroes.Select(h => new { id = h, level = 1, exp = 0, end_time = 0, skin = a.worn.GetValueOrDefault(h, h), skill_slots = new object[0], fancy_slots = new object[0] }),
-			skin_list = new object[0],
+			skin_list = a.skins.Select(s => new { id = s, end_dt = 0 }),
 			mark_list = a.marked.Select(h => new { id = h }),
 		};
 	}

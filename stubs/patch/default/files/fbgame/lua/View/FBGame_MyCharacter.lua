@@ -2,6 +2,8 @@
 -- (GetPlayers, read by UsersDataManager.GetCharacterInfo), lists them under Owned (name and level), selects the
 -- first one (FE_GameMyCharacters.charID and CurrentSkinID, its worn skin) and has the C# fill the All tab, which
 -- lists the heroes' table rows (CharacterDataManager.characterList).
+-- Skins lists the owned heroes' skins (the first skin has the hero's id, the skins bought are in
+-- UsersDataManager.skinList); a tap on one has the hero wear it (HttpModule.ChangePlaySkin).
 -- The panel's buttons open the hero's accessories (OnEnterAccessory → "PlayerAccessory_ShowInfo") and its training
 -- (OnEnterCharacterTrain → "OpenTrain"): both are shown here, under Accessory and Train.
 local FBGame_MyCharacter = {}
@@ -41,6 +43,30 @@ local function OpenTrain(self, charID)
 	end)
 end
 
+local function ShowSkins(self)
+	local users = import('UsersDataManager').instance
+	local n = 0
+	for i = 0, users.playerList.Count - 1 do
+		local hero = users.playerList[i]
+		local id = math.tointeger(hero.characterID)
+		local skins = { id }
+		for j = 0, users.skinList.Count - 1 do
+			if users.skinList[j] // 100 == id then table.insert(skins, math.tointeger(users.skinList[j])) end
+		end
+		for _, skin in ipairs(skins) do
+			n = n + 1
+			local item = 'Skins/Skin' .. n
+			Game.SetText(self, item .. '/Name', string.format('%s %d%s', Tr('playername_' .. id), skin, hero.skin == skin and ' (worn)' or ''))
+			self.luaTarget:RegisterClick(self.gameObject.transform:Find(item).gameObject, function()
+				import('HttpModule').instance:ChangePlaySkin(Game.Sid(), id, skin, nil, function(text)
+					hero.skin = Json.detail(text).skin
+					ShowSkins(self)
+				end, nil)
+			end)
+		end
+	end
+end
+
 function FBGame_MyCharacter:Open()
 	local panel = Game.Panel(self, 'FE_GameMyCharacters')
 	local users = import('UsersDataManager').instance
@@ -61,6 +87,7 @@ function FBGame_MyCharacter:Open()
 				MyCharacters.CurrentSkinID = hero.skin
 			end
 		end
+		ShowSkins(self)
 		panel:OnClickHeroAll()
 	end)
 end

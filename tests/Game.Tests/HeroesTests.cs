@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using LocalServers;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// The hero and growth screens as a user reaches them: log in on the title against the game server stand-ins, open the
+// screen from the lobby, act in it (the start's input: --call, --tap, --type) and read the screen and the server.
+[Collection("Unity")]
+public class HeroesTests : IDisposable
+{
+    static GameServers s_Servers;
+
+    public HeroesTests()
+    {
+        AppFacade.Instance.StartUp();
+        Program.RegisterScenes();
+        if (s_Servers == null)
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[] { "CHANNEL_PORT=0", "SERVER1_PORTS=0,0,0", "SERVER2_PORTS=0,0,0", "SAUTH_PORT=0", "STARTER_HEROES=11,14,17",
+                "SERVER1_ACCOUNTS=hero/pw/Hero/5" });
+            s_Servers = new GameServers(new ServerSettings(file));
+        }
+    }
+
+    // The login's func socket goes with the test.
+    public void Dispose()
+    {
+        CHFuncSocket.instance.CloseAndDestory();
+        PlayerPrefs.DeleteKey("ChannelServer");
+    }
+
+    static Account Hero
+    {
+        get { return s_Servers.Server(1).state.accounts.Find(a => a.account == "hero"); }
+    }
+
+    // Runs frames doing the user's actions in order, until they are done and the screen shows what is awaited.
+    static void Run(Func<bool> done, params string[] input)
+    {
+        List<Func<bool>> actions = Program.ReadInput(input);
+        for (int frame = 0; actions.Count > 0 || !done(); frame++)
+        {
+            Assert.True(frame < 3000, "frame limit");
+            PlayerLoop.Tick();
+            Program.DoInput(actions);
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    static string Shown(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        Text text = go != null ? go.GetComponentInChildren<Text>() : null;
+        return text != null && text.gameObject.activeInHierarchy ? text.text : null;
+    }
+
+    // The title's account login; the lobby then has the heroes owned.
+    static void EnterLobby()
+    {
+        FENoScenceWinMgr.LoadedList.Clear();
+        UIContextMgr.Clear();
+        PlayerPrefs.SetString("ChannelServer", "127.0.0.1:" + s_Servers.channelPort);
+        PlayerPrefs.DeleteKey("UserInputAccount");
+        PlayerPrefs.DeleteKey("UserPwd");
+        UsersDataManager.instance.playerList.Clear();
+        SceneManager.LoadScene("title");
+        Run(() => FBGame_Main.instance != null && UsersDataManager.instance.playerList.Count == 3,
+            "--wait", "10", "--type", "logGameAccountInput=hero", "--type", "logGamePwdInput=pw", "--tap", "loginBtn1");
+    }
+
+    // D1, D3, D7, D8: my heroes lists the heroes owned (the All tab stops on the hidden CharacterData rows); a skin
+    // tapped is worn, an ornament tapped is put on the hero's skin, the training shows the hero's level and books and
+    // stops on the hidden TrainingBook rows.
+    [Fact]
+    public void MyHeroesWearsASkinPutsOnAnOrnamentAndOpensTraining()
+    {
+        EnterLobby();
+        Run(() => Shown("Skin3") != null, "--call", "FBGame_Main.EnterMyPlayer");
+        Assert.Equal("Charles  Lv.1", Shown("Hero3"));
+        Assert.Equal("Charles 1702", Shown("Skin4"));
+        Run(() => Shown("Skin4") == "Charles 1702 (worn)", "--tap", "Skin4");
+        Assert.Equal(1702, Hero.worn[17]);
+        Run(() => Shown("Ornament1") == "1: on", "--call", "FE_GameMyCharacters.OnEnterAccessory", "--wait", "10", "--tap", "Ornament1");
+        Assert.Equal(11, Hero.ornaments[1]);
+        Run(() => Shown("Book2") != null, "--call", "FE_GameMyCharacters.OnEnterCharacterTrain");
+        Assert.Equal("Lv.1  0/100", Shown("Level"));
+        Assert.Empty(Config.TrainingBook.configs);
+    }
+
+    // E4: coaches are bought for coins until the coins run short (the server refuses, the coins stay), and one is put
+    // on the page.
+    [Fact]
+    public void CoachesAreBoughtUntilTheCoinsRunShortAndOneGoesOnThePage()
+    {
+        EnterLobby();
+        Run(() => Shown("Coach3") != null, "--call", "FBGame_Main.OnEnterCoach", "--wait", "10", "--tap", "BuyCoach", "--wait", "10", "--tap", "BuyCoach");
+        Run(() => true, "--wait", "10", "--tap", "BuyCoach", "--wait", "20");
+        Assert.Equal(3, Hero.coaches.Count);
+        Assert.Equal("1000", Shown("Coin"));
+        Run(() => Shown("Coach2") == "Coach 2 (on the page)", "--tap", "Coach2");
+        Assert.Equal(2, Hero.coachOn);
+    }
+
+    // E3: a crest tapped goes in its page's slot; the page's new name is refused empty (the window's own tip), then kept.
+    [Fact]
+    public void CrestsGoInTheirSlotAndThePageIsRenamed()
+    {
+        EnterLobby();
+        Run(() => Shown("Crest1") == "Shooter Emblem (slot 1)", "--call", "FBGame_Main.OnEnterGameCrest", "--wait", "10", "--tap", "Crest1");
+        Assert.Equal(1, Hero.runes[0].pos);
+        Run(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<Text>(), t => t.text == "请输入徽章页名字"), "--tap", "Rename", "--call", "ChangeNameWin.OnClickOK");
+        Run(() => Shown("PageName") == "Shooters", "--wait", "10", "--tap", "Rename", "--type", "inputField=Shooters", "--call", "ChangeNameWin.OnClickOK");
+        Assert.Equal("Shooters", Hero.runePageName);
+    }
+}
