@@ -17,9 +17,11 @@ public static partial class Program
 		Panel<FBGameQuest>(PANELS + "gamesecondui/FBGame_Quest.prefab");
 		Panel<FE_CustomGameMain>(PANELS + "customgame/customgamemain.prefab");
 		Panel<FE_GameResult>(PANELS + "gameresult/GameResult.prefab");
+		Panel<FBGameChatWindow>(FBGameChatWindowConsts.loadPath);
+		Panel<FEWINUIBehaviour>("assets/fblobby/res/prefab/popwin/popwini/SetUserName.prefab");
 	}
 
-	static void Panel<T>(string path) where T : MonoBehaviour
+	static void Panel<T>(string path, System.Action<T> fill = null) where T : MonoBehaviour
 	{
 		AssetBundle.RegisterBuilder(path, prefab =>
 		{
@@ -33,6 +35,10 @@ public static partial class Program
 				{
 					Wire(panel, f.Name, lua);
 				}
+			}
+			if (fill != null)
+			{
+				fill(panel);
 			}
 			foreach (ScrollableAreaController list in prefab.GetComponentsInChildren<ScrollableAreaController>(true))
 			{
