@@ -54,20 +54,68 @@ public partial class GameServer
 		return new { playerid = hero, mark = set ? 1 : 0 };
 	}
 
-	/// <summary>ChangePlayerSkin: the hero wears its first skin (id = hero id) or a skin the account owns (hero id * 100 + n)</summary>
+	/// <summary>ChangePlayerSkin: the hero wears one of its skins (rows of character.csv): its first, or one the account owns</summary>
 	[Tag(2066)]
 	object ChangePlayerSkin(Session session, JObject args)
 	{
 		string[] p = Params(args, "playerID", "skinID");
 		int hero = Int(p[0]), skin = Int(p[1]);
 		Account a = Owner(session, args, hero);
-		if (skin != hero && !(skin / 100 == hero && a.skins.Contains(skin)))
+		if (skin != FirstSkin(hero) && !(SkinsOf(hero).ContainsValue(skin) && OwnedSkins(a).Contains(skin)))
 		{
 			throw new Refused("skin_not_own");
 		}
 		a.worn[hero] = skin;
 		Console.WriteLine("game server " + id + ": uid " + a.uid + " hero " + hero + " wears skin " + skin);
 		return new { playerid = hero, skin };
+	}
+
+	// The skins of each hero (characterid → skinID by skin_index) from the hero table the data ships
+	static Dictionary<int, SortedList<int, int>> s_Skins;
+
+	static SortedList<int, int> SkinsOf(int hero)
+	{
+		if (s_Skins == null)
+		{
+			s_Skins = new Dictionary<int, SortedList<int, int>>();
+			string[] lines = System.IO.File.ReadAllLines("assets/fbshare/res/tables/character.csv");
+			string[] head = lines[0].Split(',');
+			int h = Array.IndexOf(head, "characterid"), index = Array.IndexOf(head, "skin_index"), skin = Array.IndexOf(head, "skinID");
+			foreach (string line in lines.Skip(1))
+			{
+				string[] f = line.Split(',');
+				if (!s_Skins.ContainsKey(Int(f[h])))
+				{
+					s_Skins[Int(f[h])] = new SortedList<int, int>();
+				}
+				s_Skins[Int(f[h])][Int(f[index])] = Int(f[skin]);
+			}
+		}
+		SortedList<int, int> list;
+		return s_Skins.TryGetValue(hero, out list) ? list : new SortedList<int, int>();
+	}
+
+	static int FirstSkin(int hero)
+	{
+		SortedList<int, int> skins = SkinsOf(hero);
+		return skins.Count > 0 ? skins.Values[0] : 0;
+	}
+
+	/// <summary>The skin the hero wears: its first until another is put on</summary>
+	public static int Worn(Account a, int hero)
+	{
+		int skin;
+		return a.worn.TryGetValue(hero, out skin) ? skin : FirstSkin(hero);
+	}
+
+	/// <summary>The skins bought, with the setting STARTER_SKINS a new account has</summary>
+	public List<int> OwnedSkins(Account a)
+	{
+		if (a.skins == null)
+		{
+			a.skins = servers.settings["STARTER_SKINS"].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(Int).ToList();
+		}
+		return a.skins;
 	}
 
 	/// <summary>GetEvaluationInfo: the players' reviews of a hero, most praised first</summary>
@@ -221,11 +269,11 @@ public partial class ServerState
 public partial class Account
 {
 	public int initRole;
-	/// <summary>Skins bought (hero id * 100 + n) and the skin each hero wears</summary>
-	public List<int> skins = new List<int> { 1702 };
+	/// <summary>Skins bought (null until the server first reads them) and the skin each hero wears</summary>
+	public List<int> skins;
 	public Dictionary<int, int> worn = new Dictionary<int, int>();
 	/// <summary>Ornaments held (ch_player_accessory ids) and the skin each is on (0: none)</summary>
-	public Dictionary<int, int> ornaments = new Dictionary<int, int> { [1] = 0, [2] = 0 };
+	public Dictionary<int, int> ornaments = new Dictionary<int, int> { [1] = 0 };
 	/// <summary>Training books held and each hero's training exp</summary>
 	public Dictionary<int, int> books = new Dictionary<int, int> { [301] = 2, [302] = 1 };
 	public Dictionary<int, int> trainExp = new Dictionary<int, int>();

@@ -55,8 +55,8 @@ public partial class GameServer
 		return new
 		{
 			nowdt = ServerState.Now(),
-			player_list = a.heroes.Select(h => new { id = h, level = 1, exp = 0, end_time = 0, skin = a.worn.GetValueOrDefault(h, h), skill_slots = new object[0], fancy_slots = new object[0] }),
-			skin_list = a.skins.Select(s => new { id = s, end_dt = 0 }),
+			player_list = a.heroes.Select(h => new { id = h, level = 1, exp = 0, end_time = 0, skin = Worn(a, h), skill_slots = new object[0], fancy_slots = new object[0] }),
+			skin_list = OwnedSkins(a).Select(s => new { id = s, end_dt = 0 }),
 			mark_list = a.marked.Select(h => new { id = h }),
 		};
 	}

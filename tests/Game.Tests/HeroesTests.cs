@@ -21,7 +21,7 @@ public class HeroesTests : IDisposable
         if (s_Servers == null)
         {
             string file = Path.GetTempFileName();
-            File.WriteAllLines(file, new[] { "CHANNEL_PORT=0", "SERVER1_PORTS=0,0,0", "SERVER2_PORTS=0,0,0", "SAUTH_PORT=0", "STARTER_HEROES=11,14,17",
+            File.WriteAllLines(file, new[] { "CHANNEL_PORT=0", "SERVER1_PORTS=0,0,0", "SERVER2_PORTS=0,0,0", "SAUTH_PORT=0", "STARTER_HEROES=11,14,17", "STARTER_SKINS=102008",
                 "SERVER1_ACCOUNTS=hero/pw/Hero/5" });
             s_Servers = new GameServers(new ServerSettings(file));
         }
@@ -74,22 +74,34 @@ public class HeroesTests : IDisposable
     }
 
     // D1, D3, D7, D8: my heroes lists the heroes owned (the All tab stops on the hidden CharacterData rows); a skin
-    // tapped is worn, an ornament tapped is put on the hero's skin, the training shows the hero's level and books and
-    // stops on the hidden TrainingBook rows.
+    // bought is refused on another hero and worn by its own, an ornament tapped goes on the worn skin, the training
+    // shows the hero's level and books and stops on the hidden TrainingBook rows.
     [Fact]
     public void MyHeroesWearsASkinPutsOnAnOrnamentAndOpensTraining()
     {
         EnterLobby();
-        Run(() => Shown("Skin3") != null, "--call", "FBGame_Main.EnterMyPlayer");
+        Run(() => Shown("Skin1") == "102008", "--call", "FBGame_Main.EnterMyPlayer");
         Assert.Equal("Charles  Lv.1", Shown("Hero3"));
-        Assert.Equal("Charles 1702", Shown("Skin4"));
-        Run(() => Shown("Skin4") == "Charles 1702 (worn)", "--tap", "Skin4");
-        Assert.Equal(1702, Hero.worn[17]);
+        Run(() => true, "--tap", "Skin1", "--wait", "20");
+        Assert.False(Hero.worn.ContainsKey(11));
+        Run(() => Shown("Selected") == "Charles  102008", "--tap", "Hero3", "--tap", "Skin1");
+        Assert.Equal(102008, Hero.worn[17]);
         Run(() => Shown("Ornament1") == "1: on", "--call", "FE_GameMyCharacters.OnEnterAccessory", "--wait", "10", "--tap", "Ornament1");
-        Assert.Equal(11, Hero.ornaments[1]);
+        Assert.Equal(102008, Hero.ornaments[1]);
         Run(() => Shown("Book2") != null, "--call", "FE_GameMyCharacters.OnEnterCharacterTrain");
         Assert.Equal("Lv.1  0/100", Shown("Level"));
         Assert.Empty(Config.TrainingBook.configs);
+    }
+
+    // D4: the hero's story shows with its reviews; an empty review is refused, a written one is listed and praised once.
+    [Fact]
+    public void HeroInfoShowsTheStoryAndTakesAReview()
+    {
+        EnterLobby();
+        Run(() => Shown("backgroundLabel") != null, "--call", "FBGame_Main.EnterMyPlayer", "--tap", "Hero3", "--tap", "Info");
+        Assert.Equal("A power forward who lives on the glass.", Shown("backgroundLabel"));
+        Run(() => Shown("Review1") == "Hero: Strong (1)", "--tap", "Send", "--wait", "10", "--type", "ReviewInput=Strong", "--tap", "Send", "--wait", "10", "--tap", "Review1");
+        Assert.Single(s_Servers.Server(1).state.reviews);
     }
 
     // E4: coaches are bought for coins until the coins run short (the server refuses, the coins stay), and one is put

@@ -1,9 +1,10 @@
 -- View/FBGame_MyCharacter.lua: my heroes (FE_GameMyCharacters). Open asks the server for the heroes owned
--- (GetPlayers, read by UsersDataManager.GetCharacterInfo), lists them under Owned (name and level), selects the
--- first one (FE_GameMyCharacters.charID and CurrentSkinID, its worn skin) and has the C# fill the All tab, which
--- lists the heroes' table rows (CharacterDataManager.characterList).
--- Skins lists the owned heroes' skins (the first skin has the hero's id, the skins bought are in
--- UsersDataManager.skinList); a tap on one has the hero wear it (HttpModule.ChangePlaySkin).
+-- (GetPlayers, read by UsersDataManager.GetCharacterInfo), lists them under Owned (name and level; a tap selects
+-- one: FE_GameMyCharacters.charID and CurrentSkinID, the skin it wears), selects the first, and has the C# fill the
+-- All tab, which lists the heroes' table rows (CharacterDataManager.characterList).
+-- Skins lists the skins bought (UsersDataManager.skinList); a tap on one has the selected hero wear it
+-- (HttpModule.ChangePlaySkin; the server refuses a skin of another hero).
+-- Info opens the selected hero's story and reviews (MyPlayerInfoContext).
 -- The panel's buttons open the hero's accessories (OnEnterAccessory → "PlayerAccessory_ShowInfo") and its training
 -- (OnEnterCharacterTrain → "OpenTrain"): both are shown here, under Accessory and Train.
 local FBGame_MyCharacter = {}
@@ -43,27 +44,29 @@ local function OpenTrain(self, charID)
 	end)
 end
 
+-- The selected hero (a tap on its row): FE_GameMyCharacters.charID and CurrentSkinID (the skin it wears).
+local function Select(self, hero)
+	local MyCharacters = import('FE_GameMyCharacters')
+	MyCharacters.charID = hero.characterID
+	MyCharacters.CurrentSkinID = hero.skin
+	self.hero = hero
+	Game.SetText(self, 'Selected', string.format('%s  %d', Tr('playername_' .. math.tointeger(hero.characterID)), math.tointeger(hero.skin)))
+end
+
+-- The skins owned (UsersDataManager.skinList); a tap has the selected hero wear one.
 local function ShowSkins(self)
 	local users = import('UsersDataManager').instance
-	local n = 0
-	for i = 0, users.playerList.Count - 1 do
-		local hero = users.playerList[i]
-		local id = math.tointeger(hero.characterID)
-		local skins = { id }
-		for j = 0, users.skinList.Count - 1 do
-			if users.skinList[j] // 100 == id then table.insert(skins, math.tointeger(users.skinList[j])) end
-		end
-		for _, skin in ipairs(skins) do
-			n = n + 1
-			local item = 'Skins/Skin' .. n
-			Game.SetText(self, item .. '/Name', string.format('%s %d%s', Tr('playername_' .. id), skin, hero.skin == skin and ' (worn)' or ''))
-			self.luaTarget:RegisterClick(self.gameObject.transform:Find(item).gameObject, function()
-				import('HttpModule').instance:ChangePlaySkin(Game.Sid(), id, skin, nil, function(text)
-					hero.skin = Json.detail(text).skin
-					ShowSkins(self)
-				end, nil)
-			end)
-		end
+	for j = 0, users.skinList.Count - 1 do
+		local skin = math.tointeger(users.skinList[j])
+		local item = 'Skins/Skin' .. (j + 1)
+		Game.SetText(self, item .. '/Name', tostring(skin))
+		self.luaTarget:RegisterClick(self.gameObject.transform:Find(item).gameObject, function()
+			local hero = self.hero
+			import('HttpModule').instance:ChangePlaySkin(Game.Sid(), math.tointeger(hero.characterID), skin, nil, function(text)
+				hero.skin = Json.detail(text).skin
+				Select(self, hero)
+			end, nil)
+		end)
 	end
 end
 
@@ -78,16 +81,17 @@ function FBGame_MyCharacter:Open()
 	end
 	import('HttpModule').instance:GetPlayers(Game.Sid(), nil, function(text)
 		users:GetCharacterInfo(text)
-		local MyCharacters = import('FE_GameMyCharacters')
 		for i = 0, users.playerList.Count - 1 do
 			local hero = users.playerList[i]
-			Game.SetText(self, 'Owned/Hero' .. (i + 1), string.format('%s  Lv.%d', Tr('playername_' .. math.tointeger(hero.characterID)), hero.level))
-			if i == 0 then
-				MyCharacters.charID = hero.characterID
-				MyCharacters.CurrentSkinID = hero.skin
-			end
+			local item = 'Owned/Hero' .. (i + 1)
+			Game.SetText(self, item, string.format('%s  Lv.%d', Tr('playername_' .. math.tointeger(hero.characterID)), hero.level))
+			self.luaTarget:RegisterClick(self.gameObject.transform:Find(item).gameObject, function() Select(self, hero) end)
+			if i == 0 then Select(self, hero) end
 		end
 		ShowSkins(self)
+		self.luaTarget:RegisterClick(self.gameObject.transform:Find('Info').gameObject, function()
+			import('FEPOPWINMgr').ShowPOPWin(import('MyPlayerInfoContext')(import('FE_GameMyCharacters').charID, nil), nil)
+		end)
 		panel:OnClickHeroAll()
 	end)
 end
