@@ -22,7 +22,25 @@ public partial class GameServer
 	object SkillInfo(Account a, int hero)
 	{
 		HeroSkills s = a.Skills(hero);
-		return new { playerid = hero, coin = a.coin, slots = s.slots, skill_list = s.learned.Select(k => new { id = k, equip = s.equipped.Contains(k) ? 1 : 0 }) };
+		return new
+		{
+			playerid = hero, coin = a.coin, slots = s.slots, skill_list = s.learned.Select(k => new { id = k, equip = s.equipped.Contains(k) ? 1 : 0 }),
+			study_list = Learnable().Where(k => !s.learned.Contains(k)),
+		};
+	}
+
+	// The skills a hero can learn: the common skills (type 1) of the skill table the data ships
+	static List<int> s_Learnable;
+
+	static List<int> Learnable()
+	{
+		if (s_Learnable == null)
+		{
+			string[] lines = System.IO.File.ReadAllLines("assets/fbshare/res/tables/skilltable.csv");
+			int type = Array.IndexOf(lines[0].Split(','), "type");
+			s_Learnable = lines.Skip(1).Select(l => l.Split(',')).Where(f => f[type].Trim() == "1").Select(f => Int(f[0])).ToList();
+		}
+		return s_Learnable;
 	}
 
 	/// <summary>LearnSkill "hero|skill": costs SKILL_PRICE coins</summary>
