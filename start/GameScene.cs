@@ -98,6 +98,17 @@ public static class GameScene
 			condition.labels = new[] { "score", "rebound", "steal", "threepoints", "block", "loose", "points", "assist" };
 			Texts(condition.item, 2);
 		}
+		// The loading screen's six character slots (two rows of three), which an online match fills.
+		foreach (UILoading loading in scene.GetComponentsInChildren<UILoading>(true))
+		{
+			loading.loadingCharacterSlot = new UILoadingCharacterSlot[6];
+			for (int i = 0; i < 6; i++)
+			{
+				GameObject slot = Make("CharacterSlot" + i, loading.gameObject);
+				loading.loadingCharacterSlot[i] = slot.AddComponent<UILoadingCharacterSlot>();
+				Fill(loading.loadingCharacterSlot[i], slot, seen, 0);
+			}
+		}
 		foreach (UIChatView chat in scene.GetComponentsInChildren<UIChatView>(true))
 		{
 			Texts(chat.chatViewListThread, 2);

@@ -29,6 +29,12 @@ public static partial class Program
 		{
 			frames = int.Parse(args[i + 1]);
 		}
+		// --match-server PORT: this process is the match server (MatchServer.cs).
+		i = Array.IndexOf(args, "--match-server");
+		if (i >= 0)
+		{
+			return MatchServer.Run(int.Parse(args[i + 1]), frames);
+		}
 		List<Func<bool>> input = ReadInput(args);
 		// --scene NAME opens that scene first, as a development build's first scene would (e.g. DummyLobby).
 		i = Array.IndexOf(args, "--scene");
