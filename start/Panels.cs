@@ -12,7 +12,7 @@ public static partial class Program
 	static void RegisterPanels()
 	{
 		Panel<FBGame_Title>(PANELS + "fbgame_title/FBGame_Title.prefab");
-		Panel<FBGame_Main>(PANELS + "fbgame_main/FBGame_Main.prefab");
+		Panel<FBGame_Main>(PANELS + "gameloadpreui/GameMain.prefab");
 		Panel<FE_GameShop>(PANELS + "gameloadpreui/fe_gameshop.prefab");
 		Panel<FBGameQuest>(PANELS + "gamesecondui/FBGame_Quest.prefab");
 		Panel<FE_CustomGameMain>(PANELS + "customgame/customgamemain.prefab");

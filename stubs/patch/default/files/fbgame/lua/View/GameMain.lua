@@ -1,4 +1,4 @@
--- View/FBGame_Main.lua: the lobby's main panel (FBGame_Main). UIAwake hides or greys the features the server
+-- View/GameMain.lua: the lobby's main panel (FBGame_Main). UIAwake hides or greys the features the server
 -- switched off and listens for the red dots the C# sends (hidden until then); Open shows the player (name and level) and asks the
 -- server for the lobby's news, the friend list and the heroes owned (UsersDataManager.playerList, which the hero
 -- screens read). The chat line shows the last chat message; tapping it opens the chat window.
