@@ -2,7 +2,12 @@
 //   --tap NAME             taps the button NAME (an active, interactable Button of that name)
 //   --call Class.Method    taps a handler a panel's prefab binds: calls Method of the active Class component (the newest)
 //   --type NAME=TEXT       types TEXT into the input field NAME: text set (its value-changed event fires), then end-edit
+//   --sdk-login UID        signs in as UID in the platform SDK's own screen: the SDK issues a session and calls back
+//                          OnLoginDone (code 0) to the game's SDK callback object
+//   --sdk-logout           logs out in the SDK's user centre: the SDK calls back onLogoutDone (code 0)
 //   --wait N               waits N frames (the user reads the screen before the next action)
+//   --pick PATH=OPTION     picks OPTION (its text, or its index) in the dropdown at PATH (a number in the path is the
+//                          n-th child, e.g. slotRoot/0/modelDropdown for the first of the rows a screen clones)
 // The panels' prefabs are not here; what they bind (an input field's change to its panel's handler) is set here,
 // on each panel once it shows (Bind): the title's input fields, its login button, its activation-code box and its
 // server list (the server select panel with its list row and area tab templates).
@@ -20,9 +25,9 @@ public static partial class Program
 	public static List<Func<bool>> ReadInput(string[] args)
 	{
 		List<Func<bool>> actions = new List<Func<bool>>();
-		for (int i = 0; i + 1 < args.Length; i++)
+		for (int i = 0; i < args.Length; i++)
 		{
-			string value = args[i + 1];
+			string value = i + 1 < args.Length ? args[i + 1] : null;
 			switch (args[i])
 			{
 				case "--tap":
@@ -31,9 +36,18 @@ public static partial class Program
 				case "--call":
 					actions.Add(() => Call(value));
 					break;
+				case "--sdk-login":
+					actions.Add(() => SdkLogin(value));
+					break;
+				case "--sdk-logout":
+					actions.Add(() => SdkCallback("onLogoutDone", FBGame_Main.instance != null));
+					break;
 				case "--wait":
 					int frames = int.Parse(value);
 					actions.Add(() => --frames <= 0);
+					break;
+				case "--pick":
+					actions.Add(() => DummyLobbyScene.Pick(value));
 					break;
 				case "--type":
 					actions.Add(() => Type(value.Substring(0, value.IndexOf('=')), value.Substring(value.IndexOf('=') + 1)));
@@ -101,8 +115,34 @@ public static partial class Program
 			return false;
 		}
 		Console.WriteLine("start: typing \"" + text + "\" into " + name);
+		// As a keyboard does: what the field holds (a saved account, say) is cleared first, then the text typed.
+		field.text = "";
 		field.text = text;
 		field.onEndEdit.Invoke(text);
+		return true;
+	}
+
+	static bool SdkLogin(string uid)
+	{
+		if (FBGame_Title.instance == null || Object.FindObjectOfType<ZenvalorSDKCallbackMessage>() == null)
+		{
+			return false;
+		}
+		Console.WriteLine("start: signing in to the SDK as " + uid);
+		ZenvalorSDK.Login(uid);
+		return SdkCallback("OnLoginDone", true);
+	}
+
+	// The SDK's callback to the game's callback object, once the screen it is made on shows.
+	static bool SdkCallback(string type, bool shown)
+	{
+		ZenvalorSDKCallbackMessage callback = Object.FindObjectOfType<ZenvalorSDKCallbackMessage>();
+		if (callback == null || !shown)
+		{
+			return false;
+		}
+		Console.WriteLine("start: the SDK calls back " + type);
+		callback.OnSdkMsgCallback("{\"callbackType\":\"" + type + "\",\"code\":0,\"data\":\"\"}");
 		return true;
 	}
 
@@ -118,11 +158,15 @@ public static partial class Program
 			{
 				title.logGameAccountInput.onValueChanged.AddListener(text => title.OnLogAccountInputValueChange(true));
 				title.logGamePwdInput.onValueChanged.AddListener(text => title.OnLogPwdInputValueChange(true));
+				// The panel's Open may have filled them (the saved account) before this frame: the binding hears it.
+				title.logGameAccountInput.onValueChanged.Invoke(title.logGameAccountInput.text);
+				title.logGamePwdInput.onValueChanged.Invoke(title.logGamePwdInput.text);
 				title.loginBtn1.onClick.AddListener(title.EnterGame);
 				// Bound by the prefab before the title fills the fields with the saved account: that fill is taken in
 				title.OnLogAccountInputValueChange(true);
 				title.OnLogPwdInputValueChange(true);
 				title.activitionCode.title = title;
+				title.activitionCode.gameObject.SetActive(false);
 				BuildServerSelect(title.serverPanel);
 			}
 		}

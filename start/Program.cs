@@ -2,7 +2,8 @@
 // patch folder (stubs/patch) on 127.0.0.1, registers the builders of the scenes the game loads, builds the launcher
 // scene's objects as the scene holds them, and runs frames until the game quits or --frames N is reached.
 // The game servers' stand-ins (stubs/GameServer, ports in its servers.txt, --server KEY=VALUE overrides one) run
-// beside it; the client's settings point at them. The user's input: --tap, --call, --type (Input.cs).
+// beside it; the client's settings point at them. The user's input: --tap, --call, --type, --pick (Input.cs).
+// --scene NAME opens that scene first, as a development build's first scene would (e.g. DummyLobby, the debug lobby).
 // The screen is its Text objects: each change of an active Text is printed. A message box waits for the user
 // (y/n on the console); where the run is not interactive, its OK button is clicked and that is logged.
 using System;
@@ -28,7 +29,16 @@ public static partial class Program
 		{
 			frames = int.Parse(args[i + 1]);
 		}
+		// --match-server PORT: this process is the match server (MatchServer.cs).
+		i = Array.IndexOf(args, "--match-server");
+		if (i >= 0)
+		{
+			return MatchServer.Run(int.Parse(args[i + 1]), frames);
+		}
 		List<Func<bool>> input = ReadInput(args);
+		// --scene NAME opens that scene first, as a development build's first scene would (e.g. DummyLobby).
+		i = Array.IndexOf(args, "--scene");
+		string first = i >= 0 ? args[i + 1] : "launcher";
 		ServerSettings settings = new ServerSettings("stubs/GameServer/servers.txt");
 		for (i = 0; i + 1 < args.Length; i++)
 		{
@@ -37,13 +47,14 @@ public static partial class Program
 				settings.Set(args[i + 1]);
 			}
 		}
-		using (new PatchServer("stubs/patch", PATCH_PORT))
+		// The patch server is the launcher's: a development build's first scene does not patch.
+		using (first == "launcher" ? new PatchServer("stubs/patch", PATCH_PORT) : null)
 		using (GameServers servers = new GameServers(settings))
 		{
 			PlayerPrefs.SetString("ChannelServer", "127.0.0.1:" + servers.channelPort);
 			PlayerPrefs.SetString("SauthUrl", servers.signIn.Url);
 			RegisterScenes();
-			SceneManager.LoadScene("launcher");
+			SceneManager.LoadScene(first);
 			for (int frame = 0; frame < frames && !PlayerLoop.quitting; frame++)
 			{
 				PlayerLoop.Run(1);
@@ -65,6 +76,7 @@ public static partial class Program
 		RegisterLobbyScenes();
 		RegisterShopScenes();
 		GameScene.Register();
+		DummyLobbyScene.Register();
 		TrainingScenes.Register();
 	}
 

@@ -5,6 +5,7 @@ using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 public static partial class Program
 {
@@ -15,6 +16,8 @@ public static partial class Program
 		SceneManager.RegisterBuilder("GameTempGoTitle", () => new GameObject("FBTempJumpTitle").AddComponent<FBTempJumpTitle>());
 		SceneManager.RegisterBuilder("gameTempGoInGame", () => new GameObject("FBInGameTempJump").AddComponent<FBInGameTempJump>());
 		SceneManager.RegisterBuilder("gameMain", BuildMain);
+		// Back from a match (UIGame.OnQuitGame): the jump scene's script is not in the sources; the lobby is built in its place.
+		SceneManager.RegisterBuilder("gameTempGoMain", BuildMain);
 	}
 
 	static void BuildTitle()
@@ -32,6 +35,13 @@ public static partial class Program
 		Button ai = Make("AITraining", win).AddComponent<Button>();
 		ai.onClick.AddListener(start.OnClickAIEnter);
 		Wire(start, "aiTrainingObj", ai.gameObject);
+		// The platform SDK's callbacks arrive on this object; it lives on across scenes.
+		if (Object.FindObjectOfType<ZenvalorSDKCallbackMessage>() == null)
+		{
+			GameObject sdk = new GameObject("ZenvalorSDKCallbackMessage");
+			sdk.AddComponent<ZenvalorSDKCallbackMessage>();
+			Object.DontDestroyOnLoad(sdk);
+		}
 		go.SetActive(true);
 		Debug.Log("start: title scene built");
 	}

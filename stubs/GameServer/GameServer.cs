@@ -148,6 +148,7 @@ public partial class GameServer : IDisposable
 			Console.WriteLine("game server " + id + ": no handler for request " + code);
 			return new JArray(new JObject { ["error"] = "not_served" });
 		}
+		Console.WriteLine("game server " + id + ": " + m.Name + (session.account != null ? " from uid " + session.account.uid : ""));
 		try
 		{
 			lock (state)

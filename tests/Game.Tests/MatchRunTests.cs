@@ -1,16 +1,18 @@
 using System.Collections.Generic;
+using System.IO;
 using FB;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The match scene run as the program runs it: the lobby's hand-off, the Game scene's objects, GameManager's load, the
-// in-process host behind the loopback messenger, and its GameStates applied by the client's PacketHandler.
+// A9 and A2 as the program runs them: the debug lobby's picks (mode, slot models, match time) and its start button
+// load the Game scene; GameManager's load, the characters made from CharacterTable rows, the in-process host behind
+// the loopback messenger, and its GameStates applied by the client's PacketHandler.
 [Collection("Unity")]
 public class MatchRunTests
 {
-    [Fact]
-    public void LocalMatchAdvancesThroughItsPhases()
+    // The user's picks in the debug lobby: a 1-on-1 of the models 2 (user) and 0 (AI), the match time; then its start.
+    static void StartFromDebugLobby(int seconds)
     {
         PlayerLoop.realTime = false;
         // A match an earlier test made by hand is gone by now in the program (its scene was left).
@@ -18,26 +20,126 @@ public class MatchRunTests
         {
             Object.DestroyImmediate(old.gameObject);
         }
-        AppFacade.Instance.StartUp();
-        Program.RegisterScenes();
-        // No characters: their models are assets that are not in the sources.
-        FBLobby2Game.Instance.gameMode = FBLobby2Game.GameMode.SINGLE_1ON1;
-        FBLobby2Game.Instance.replay = false;
         FBLobby2Game.Instance.characters.Clear();
-        SceneManager.LoadScene("Game");
+        FBLobby2Game.Instance.gameMode = FBLobby2Game.GameMode.SINGLE_1ON1;
+        Program.RegisterScenes();
+        SceneManager.LoadScene("DummyLobby");
         PlayerLoop.Tick();
+        PlayerLoop.Tick();
+        foreach (string pick in new[] { "gameModeDropdown=SINGLE_3ON3", "gameModeDropdown=SINGLE_1ON1", "slotRoot/0/modelDropdown=2", "gameTimeInput=" + seconds })
+        {
+            Assert.True(DummyLobbyScene.Pick(pick), pick);
+        }
+        GameObject.Find("Start").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+
+    }
+
+    static GameManager Game { get { return Singleton<GameManager>.Instance; } }
+
+    // Runs frames until the host's state is the phase (at most the frames given).
+    static void RunUntil(GameBehaviour.ID phase, int frames)
+    {
+        for (int frame = 0; frame < frames && (Game == null || Game.state.behaviour != phase); frame++)
+        {
+            PlayerLoop.Tick();
+        }
+        Assert.True(phase == Game.state.behaviour, phase + " awaited; " + Game.state.behaviour + ", " + Game.state.matchRemainTime + " s left, shot clock " + Game.state.attackRemainTime);
+    }
+
+    // The ball's recorded jump-ball flight: the ball animations are assets that are not in the sources.
+    static void SupplyJumpballAnimation()
+    {
+        BallAnimation jumpball = (BallAnimation)ScriptableObject.CreateInstance(typeof(BallAnimation));
+        jumpball.name = "jumpball";
+        jumpball.type = BallBehaviour.Type.JUMPBALL;
+        jumpball.posCurve.AddKey(0f, new Vector3(0f, 2f, 8f));
+        jumpball.posCurve.AddKey(0.6f, new Vector3(0f, 4.5f, 8f));
+        jumpball.posCurve.AddKey(1.2f, new Vector3(0f, 1f, 8f));
+        Game.animationContainer.ballAnims["jumpball"] = jumpball;
+    }
+
+    // A4: nobody takes the ball for 20 seconds: the referee calls the shot clock and the ball goes over to the other
+    // team; a three by the user's Victor counts when it lands; the clock runs out, the match ends with the host's
+    // score, MatchEndResult hands the result to the lobby and the client goes back to the lobby.
+    [Fact]
+    public void LocalMatchRunsToItsEndOnTheReferee()
+    {
+        StartFromDebugLobby(100);
+        RunUntil(GameBehaviour.ID.Opening, 600);
+        SupplyJumpballAnimation();
+        RunUntil(GameBehaviour.ID.Playing, 3000);
+        Assert.Equal(-1, Game.state.attackTeam);
+        RunUntil(GameBehaviour.ID.ShotclockViolation, 1300);
+        RunUntil(GameBehaviour.ID.AttackReady, 400);
+        Assert.Equal(0, Game.state.attackTeam);
+        RunUntil(GameBehaviour.ID.Playing, 400);
+        RunUntil(GameBehaviour.ID.ShotclockViolation, 1300);
+        RunUntil(GameBehaviour.ID.AttackReady, 400);
+        Assert.Equal(1, Game.state.attackTeam);
+        RunUntil(GameBehaviour.ID.Playing, 400);
+
+        // The user's Victor steals the ball: his team must clear it; outside the line his client tells the host.
+        Singleton<Ball>.Instance.SendOwnBallRequest(Character.userCharID, GameTime.local, CharacterBehaviour.ID.Pickup);
+        RunUntil(GameBehaviour.ID.BallClear, 60);
+        Assert.Equal(0, Game.state.attackTeam);
+        Character.user.transform.position = new Vector3(0f, 0f, 3f);
+        RunUntil(GameBehaviour.ID.Playing, 60);
+        // He makes a three, as his Ball sends it.
+        float t = GameTime.local;
+        Singleton<Ball>.Instance.SendShootRequest(CharacterBehaviour.ID.JumpShotQuick, BallBehaviour.Type.SHOOT, Character.userCharID, t, "jumpball", true, t + 1f, false, true, Character.user.transform.position);
+        RunUntil(GameBehaviour.ID.GoalIn, 120);
+        Assert.Equal(new List<int> { 3, 0 }, Game.state.scores);
+
+        RunUntil(GameBehaviour.ID.MatchResult, 6000);
+        Assert.Equal(new List<int> { 3, 0 }, Game.state.scores);
+        Assert.True(GameObject.Find("Game").GetComponentInChildren<MatchEndResult>().IsUserWin());
+        for (int frame = 0; frame < 4000 && GameObject.Find("Game") != null; frame++)
+        {
+            PlayerLoop.Tick();
+        }
+        Assert.Null(GameObject.Find("Game"));
+        Assert.NotNull(Object.FindObjectOfType<FEGameMainUIStart>());
+        GameTime.matchDuration = 180f;
+
+        // L4, L5: the match was recorded and saved; the debug lobby lists it.
+        string saved = FBLobby2Game.Instance.replayFileName;
+        Assert.True(File.Exists(saved), saved);
+        SceneManager.LoadScene("DummyLobby");
+        PlayerLoop.Tick();
+        PlayerLoop.Tick();
+        Assert.Contains(Path.GetFileNameWithoutExtension(saved), System.Array.ConvertAll(Object.FindObjectsOfType<UIReplayFile>(), r => r.text));
+        File.Delete(saved);
+        // The lobby's screens are left as a jump scene leaves them, for the tests that open the lobby afresh.
+        FENoScenceWinMgr.LoadedList.Clear();
+        FEPOPWINMgr.winLoadedList.Clear();
+        UIContextMgr.Clear();
+    }
+
+    [Fact]
+    public void DebugLobbyStartsALocalMatchWithItsCharacters()
+    {
+        StartFromDebugLobby(90);
 
         var seen = new List<GameBehaviour.ID>();
         for (int frame = 0; frame < 2400 && !seen.Contains(GameBehaviour.ID.Jumpball); frame++)
         {
             PlayerLoop.Tick();
-            GameManager game = GameObject.Find("Game").GetComponentInChildren<GameManager>();
-            if ((seen.Count == 0 || seen[seen.Count - 1] != game.state.behaviour))
+            GameManager game = Singleton<GameManager>.Instance;
+            if (seen.Count == 0 || seen[seen.Count - 1] != game.state.behaviour)
             {
                 seen.Add(game.state.behaviour);
             }
         }
         Assert.Equal(new[] { GameBehaviour.ID.MatchWaiting, GameBehaviour.ID.Opening, GameBehaviour.ID.Jumpball }, seen);
-        Assert.True(GameObject.Find("Game").GetComponentInChildren<GameManager>().isLoaded);
+        Assert.True(Singleton<GameManager>.Instance.isLoaded);
+        Assert.Equal(90f, Singleton<GameManager>.Instance.state.matchRemainTime);
+        // The user's Victor (slot 0, home) against the AI's Anthony (slot 1, away), made from the shipped rows 2 and 0.
+        List<Character> made = Singleton<CharacterManager>.Instance.GetAll();
+        Assert.Equal(new[] { "Victor", "Anthony" }, made.ConvertAll(c => c.table.name));
+        Assert.Equal(new uint[] { 0, 1 }, FBLobby2Game.Instance.characters.ConvertAll(c => c.team));
+        Assert.Equal(new[] { 0, 1 }, made.ConvertAll(c => c.team));
+        Assert.Equal(made[0].charID, Character.userCharID);
+
+        GameTime.matchDuration = 180f;
     }
 }

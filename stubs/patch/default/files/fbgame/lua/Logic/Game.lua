@@ -4,7 +4,8 @@
 --                       A module is loaded the first time its name is read, so the C# calls to "Module.Func"
 --                       find it; a name with no file stays nil (the call is reported missing).
 --   View/<prefab>.lua   a panel's table: returned to the LuaTarget of the panel's prefab (UIContext.name), which
---                       calls its Open/Reopen/Close/UIAwake with the table as self (self.gameObject is the panel).
+--                       calls its Open/Reopen/Close/UIAwake (from the panel's C#) and Start/OnDestroy with the
+--                       table as self (self.gameObject is the panel, self.luaTarget its LuaTarget).
 luanet.load_assembly('Assembly-CSharp')
 
 setmetatable(_G, { __index = function(t, name)
@@ -72,4 +73,18 @@ end
 -- The session id of the player's login, which the lobby's requests carry.
 function Game.Sid()
 	return import('UsersDataManager').instance.playUserData.sid
+end
+
+-- Crests (badges) as rewards: a crest's name and text are its I2 terms rune_name_<id> and rune_des_<id> (the crests'
+-- terms, as the crest screen shows them; the term itself when absent), its icon the rune icon of that id.
+function Game.GetCrestLuaName(id)
+	return import('I2.Loc.LocalizationManager').GetTranslation('rune_name_' .. math.tointeger(id))
+end
+
+function Game.GetCrestLuaDes(id)
+	return import('I2.Loc.LocalizationManager').GetTranslation('rune_des_' .. math.tointeger(id))
+end
+
+function Game.GetCrestIconPath(id)
+	return 'assets/fblobby/res2/images/runeicon/' .. math.tointeger(id) .. '.png'
 end

@@ -1,5 +1,5 @@
--- Logic/GameHttpMgr.lua: requests the C# leaves to the scripts. GetAccountInfo(uid): a player's profile
--- (GameUserInfoTool.GetUserDetailInfo, GetUserAccountInfo), then the profile card (MyUserInfo) with it.
+-- Logic/GameHttpMgr.lua: the scripts' requests that the C# asks for. GetAccountInfo (the top bar's and the lobby's
+-- "show player" taps) asks the server for a player's profile (GetUserAccountInfo) and shows it in the profile pop-up.
 GameHttpMgr = {}
 
 function GameHttpMgr.GetAccountInfo(uid)
