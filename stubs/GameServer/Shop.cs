@@ -131,7 +131,7 @@ public partial class GameServer
 	}
 
 	/// <summary>What a reward gives the account: money, a hero, a skin, fragments, or an item in the backpack</summary>
-	static void Give(Account a, int type, int key, int value)
+	void Give(Account a, int type, int key, int value)
 	{
 		int item;
 		switch (type)
@@ -139,7 +139,7 @@ public partial class GameServer
 			case 1: a.coin += value; break;
 			case 6: a.cash += value; break;
 			case 2: if (!a.heroes.Contains(key)) a.heroes.Add(key); break;
-			case 3: if (!a.skins.Contains(key)) a.skins.Add(key); break;
+			case 3: if (!OwnedSkins(a).Contains(key)) OwnedSkins(a).Add(key); break;
 			case 19: a.heroFrag += value; break;
 			case 20: a.skinFrag += value; break;
 			case 26: a.exp += value; break;
@@ -176,12 +176,12 @@ public partial class GameServer
 		Account a = Me(session, args);
 		int skin = (int?)args["skinID"] ?? 0;
 		Goods g = s_Goods.FirstOrDefault(x => x.page == 3 && x.key == skin) ?? throw new Refused("skin_not_in_shop");
-		if (a.skins.Contains(skin))
+		if (OwnedSkins(a).Contains(skin))
 		{
 			throw new Refused("skin_owned");
 		}
 		Pay(a, g.coin, g.cash);
-		a.skins.Add(skin);
+		OwnedSkins(a).Add(skin);
 		Console.WriteLine("game server " + id + ": uid " + a.uid + " bought skin " + skin);
 		return new { skinid = skin, coin = a.coin, cash = a.cash };
 	}
@@ -225,7 +225,7 @@ public partial class GameServer
 		Account a = Me(session, args);
 		int skin = (int?)args["skinID"] ?? 0;
 		int[] f = s_SkinFrag.FirstOrDefault(x => x[0] == skin) ?? throw new Refused("skin_not_in_shop");
-		if (a.skins.Contains(skin))
+		if (OwnedSkins(a).Contains(skin))
 		{
 			throw new Refused("skin_owned");
 		}
@@ -234,7 +234,7 @@ public partial class GameServer
 			throw new Refused("frag_not_enough");
 		}
 		a.skinFrag -= f[1];
-		a.skins.Add(skin);
+		OwnedSkins(a).Add(skin);
 		Console.WriteLine("game server " + id + ": uid " + a.uid + " exchanged " + f[1] + " fragments for skin " + skin);
 		return new { player_frag = a.heroFrag, skin_frag = a.skinFrag, rewards = new[] { new { type = 3, key = skin, value = 1, param = 0 } } };
 	}
