@@ -25,6 +25,7 @@ public static partial class Program
 				MakeText("Price", list.cellPrefab.gameObject);
 			}
 			Cell<FEShopGoood>(shop.scrollarea_recharge, "Goods");
+			shop.sortTabs.obj_tab = new TabData[0];
 		});
 		// The backpack: the item list (FEBackpackItem cells), the shown item's name and text, the Use button.
 		Panel<FEBackpack>(PANELS + "gameloadpreui/backpack.prefab", backpack =>
@@ -49,6 +50,7 @@ public static partial class Program
 			box.SetActive(false);
 			box.AddComponent<GiftCodeActivity>();
 		});
+		Panel<FEShopCharacterDetail>(PANELS + "gamesecondui/ShopCharacterDetail.prefab");
 		Panel<MyUserInfo>(PREFABS + "popwin/popwiniii/MyUserInfoPanel.prefab");
 		Prefab<FEShopItemBugWin>(PREFABS + "popwin/popwini/ShopItemBuyWin.prefab", win => { });
 		Prefab<PopBackpackWin>(PREFABS + "popwin/popwini/BackPopWin.prefab", win => { });

@@ -116,4 +116,15 @@ public partial class LobbyScreensTests
         Assert.Equal("(ID:10002)", Shown("userId"));
         Assert.Equal(new[] { "Hello" }, Account("Seven").papers.ConvertAll(p => p.title));
     }
+
+    // G4: the lobby's chat line opens the chat window; a line goes round the chat server
+    // to the lobby's chat line; a second one at once is held back by the window's wait
+    [Fact]
+    public void ChatLineGoesRoundTheChatServer()
+    {
+        Run(() => Shown("txt_chat_lefttime") == "5",
+            "--wait", "30", "--tap", "ChatInfo", "--wait", "30", "--tap", "SendButton", "--wait", "10", "--type", "chatInput=Anyone for a 3v3?",
+            "--tap", "SendButton", "--wait", "10", "--type", "chatInput=hello again", "--tap", "SendButton");
+        Assert.Equal("Bobby: Anyone for a 3v3?", Shown("chatText"));
+    }
 }
