@@ -51,6 +51,22 @@ public static partial class Program
 			box.AddComponent<GiftCodeActivity>();
 		});
 		Panel<FEShopCharacterDetail>(PANELS + "gamesecondui/ShopCharacterDetail.prefab");
+		// The club: its name and members, three slots of clubs to join, the new club's name, create and leave buttons.
+		Panel<GameClub>(PANELS + "gameloadpreui/GameClubNew.prefab", club =>
+		{
+			MakeText("ClubName", club.gameObject);
+			MakeText("ClubMembers", club.gameObject);
+			GameObject list = Make("ClubList", club.gameObject);
+			for (int i = 1; i <= 3; i++)
+			{
+				GameObject slot = Make("Club" + i, list);
+				slot.AddComponent<Button>();
+				MakeText("Name", slot);
+			}
+			Make("ClubNameInput", club.gameObject).AddComponent<InputField>();
+			Make("CreateBtn", club.gameObject).AddComponent<Button>();
+			Make("ExitBtn", club.gameObject).AddComponent<Button>();
+		});
 		Panel<MyUserInfo>(PREFABS + "popwin/popwiniii/MyUserInfoPanel.prefab");
 		Prefab<FEShopItemBugWin>(PREFABS + "popwin/popwini/ShopItemBuyWin.prefab", win => { });
 		Prefab<PopBackpackWin>(PREFABS + "popwin/popwini/BackPopWin.prefab", win => { });

@@ -127,4 +127,16 @@ public partial class LobbyScreensTests
             "--tap", "SendButton", "--wait", "10", "--type", "chatInput=hello again", "--tap", "SendButton");
         Assert.Equal("Bobby: Anyone for a 3v3?", Shown("chatText"));
     }
+
+    // G5: the club screen: an empty club name gets the input error; a club made, left (and closed), then Seven's
+    // club joined
+    [Fact]
+    public void ClubIsMadeLeftAndJoined()
+    {
+        Run(() => Shown("ClubMembers") == "Seven, Bobby",
+            "--call", "FBGame_Main.EnterGameClub", "--wait", "40", "--tap", "CreateBtn", "--wait", "15", "--type", "ClubNameInput=Dunkers",
+            "--tap", "CreateBtn", "--wait", "30", "--tap", "ExitBtn", "--wait", "30", "--tap", "Night Owls");
+        Assert.Equal("InputError1", Shown("msgLabel"));
+        Assert.Equal(new[] { "Night Owls" }, m_Servers.list[0].state.clubs.ConvertAll(c => c.name));
+    }
 }
