@@ -22,7 +22,7 @@ public class HeroesTests : IDisposable
         {
             string file = Path.GetTempFileName();
             File.WriteAllLines(file, new[] { "CHANNEL_PORT=0", "SERVER1_PORTS=0,0,0", "SERVER2_PORTS=0,0,0", "SAUTH_PORT=0", "STARTER_HEROES=11,14,17", "STARTER_SKINS=102008",
-                "SERVER1_ACCOUNTS=hero/pw/Hero/5" });
+                "SERVER1_ACCOUNTS=hero/pw/Hero/5;coach/pw/Coach/5;skill/pw/Skill/5;crest/pw/Crest/5" });
             s_Servers = new GameServers(new ServerSettings(file));
         }
     }
@@ -34,9 +34,9 @@ public class HeroesTests : IDisposable
         PlayerPrefs.DeleteKey("ChannelServer");
     }
 
-    static Account Hero
+    static Account Account(string login)
     {
-        get { return s_Servers.Server(1).state.accounts.Find(a => a.account == "hero"); }
+        return s_Servers.Server(1).state.accounts.Find(a => a.account == login);
     }
 
     // Runs frames doing the user's actions in order, until they are done and the screen shows what is awaited.
@@ -60,7 +60,7 @@ public class HeroesTests : IDisposable
     }
 
     // The title's account login; the lobby then has the heroes owned.
-    static void EnterLobby()
+    static void EnterLobby(string login)
     {
         FENoScenceWinMgr.LoadedList.Clear();
         UIContextMgr.Clear();
@@ -70,7 +70,7 @@ public class HeroesTests : IDisposable
         UsersDataManager.instance.playerList.Clear();
         SceneManager.LoadScene("title");
         Run(() => FBGame_Main.instance != null && UsersDataManager.instance.playerList.Count == 3,
-            "--wait", "10", "--type", "logGameAccountInput=hero", "--type", "logGamePwdInput=pw", "--tap", "loginBtn1");
+            "--wait", "10", "--type", "logGameAccountInput=" + login, "--type", "logGamePwdInput=pw", "--tap", "loginBtn1");
     }
 
     // D1, D3, D7, D8: my heroes lists the heroes owned (the All tab stops on the hidden CharacterData rows); a skin
@@ -79,15 +79,15 @@ public class HeroesTests : IDisposable
     [Fact]
     public void MyHeroesWearsASkinPutsOnAnOrnamentAndOpensTraining()
     {
-        EnterLobby();
+        EnterLobby("hero");
         Run(() => Shown("Skin1") == "102008", "--call", "FBGame_Main.EnterMyPlayer");
         Assert.Equal("Charles  Lv.1", Shown("Hero3"));
         Run(() => true, "--tap", "Skin1", "--wait", "20");
-        Assert.False(Hero.worn.ContainsKey(11));
+        Assert.False(Account("hero").worn.ContainsKey(11));
         Run(() => Shown("Selected") == "Charles  102008", "--tap", "Hero3", "--tap", "Skin1");
-        Assert.Equal(102008, Hero.worn[17]);
+        Assert.Equal(102008, Account("hero").worn[17]);
         Run(() => Shown("Ornament1") == "1: on", "--call", "FE_GameMyCharacters.OnEnterAccessory", "--wait", "10", "--tap", "Ornament1");
-        Assert.Equal(102008, Hero.ornaments[1]);
+        Assert.Equal(102008, Account("hero").ornaments[1]);
         Run(() => Shown("Book2") != null, "--call", "FE_GameMyCharacters.OnEnterCharacterTrain");
         Assert.Equal("Lv.1  0/100", Shown("Level"));
         Assert.Empty(Config.TrainingBook.configs);
@@ -97,11 +97,41 @@ public class HeroesTests : IDisposable
     [Fact]
     public void HeroInfoShowsTheStoryAndTakesAReview()
     {
-        EnterLobby();
+        EnterLobby("hero");
         Run(() => Shown("backgroundLabel") != null, "--call", "FBGame_Main.EnterMyPlayer", "--tap", "Hero3", "--tap", "Info");
         Assert.Equal("A power forward who lives on the glass.", Shown("backgroundLabel"));
         Run(() => Shown("Review1") == "Hero: Strong (1)", "--tap", "Send", "--wait", "10", "--type", "ReviewInput=Strong", "--tap", "Send", "--wait", "10", "--tap", "Review1");
         Assert.Single(s_Servers.Server(1).state.reviews);
+    }
+
+    // D10: the hero-manager scene lists the heroes owned with their level and worn skin.
+    [Fact]
+    public void HeroManagerSceneListsTheHeroesOwned()
+    {
+        EnterLobby("hero");
+        Run(() => Shown("Hero3") == "Charles  Lv.1  " + GameServer.Worn(Account("hero"), 17), "--call", "FBGame_Main.EnterMyPlayer", "--wait", "10", "--call", "FE_GameMyCharacters.OnEnterMap");
+    }
+
+    // E1: the skill manager learns skills for coins and equips them until the hero's slots are full.
+    [Fact]
+    public void SkillManagerLearnsAndEquipsUntilTheSlotsAreFull()
+    {
+        EnterLobby("skill");
+        Run(() => Shown("Equip3") != null, "--call", "FBGame_Main.EnterSkillManager", "--tap", "Hero3", "--wait", "10",
+            "--tap", "Learn1", "--wait", "10", "--tap", "Learn1", "--wait", "10", "--tap", "Learn1");
+        Run(() => true, "--tap", "Equip1", "--wait", "10", "--tap", "Equip2", "--wait", "10", "--tap", "Equip3", "--wait", "20");
+        Assert.Equal(3500, Account("skill").coin);
+        Assert.Equal(2, Account("skill").Skills(17).equipped.Count);
+    }
+
+    // E5: the lobby's train button opens the advanced-training track with its three sections, none finished.
+    [Fact]
+    public void TrainButtonShowsTheThreeTrainingSections()
+    {
+        EnterLobby("skill");
+        Run(() => UnityEngine.Object.FindObjectsOfType<AdvanceTrainningSlot>().Length == 3 && Array.TrueForAll(UnityEngine.Object.FindObjectsOfType<AdvanceTrainningSlot>(), slot => slot.data != null), "--tap", "trainbtn");
+        Assert.Equal(3, UsersDataManager.advancelist.Count);
+        Assert.False(UsersDataManager.advancelist[0].IsFinished);
     }
 
     // E4: coaches are bought for coins until the coins run short (the server refuses, the coins stay), and one is put
@@ -109,24 +139,24 @@ public class HeroesTests : IDisposable
     [Fact]
     public void CoachesAreBoughtUntilTheCoinsRunShortAndOneGoesOnThePage()
     {
-        EnterLobby();
+        EnterLobby("coach");
         Run(() => Shown("Coach3") != null, "--call", "FBGame_Main.OnEnterCoach", "--wait", "10", "--tap", "BuyCoach", "--wait", "10", "--tap", "BuyCoach");
         Run(() => true, "--wait", "10", "--tap", "BuyCoach", "--wait", "20");
-        Assert.Equal(3, Hero.coaches.Count);
+        Assert.Equal(3, Account("coach").coaches.Count);
         Assert.Equal("1000", Shown("Coin"));
         Run(() => Shown("Coach2") == "Coach 2 (on the page)", "--tap", "Coach2");
-        Assert.Equal(2, Hero.coachOn);
+        Assert.Equal(2, Account("coach").coachOn);
     }
 
     // E3: a crest tapped goes in its page's slot; the page's new name is refused empty (the window's own tip), then kept.
     [Fact]
     public void CrestsGoInTheirSlotAndThePageIsRenamed()
     {
-        EnterLobby();
+        EnterLobby("crest");
         Run(() => Shown("Crest1") == "Shooter Emblem (slot 1)", "--call", "FBGame_Main.OnEnterGameCrest", "--wait", "10", "--tap", "Crest1");
-        Assert.Equal(1, Hero.runes[0].pos);
+        Assert.Equal(1, Account("crest").runes[0].pos);
         Run(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<Text>(), t => t.text == "请输入徽章页名字"), "--tap", "Rename", "--call", "ChangeNameWin.OnClickOK");
         Run(() => Shown("PageName") == "Shooters", "--wait", "10", "--tap", "Rename", "--type", "inputField=Shooters", "--call", "ChangeNameWin.OnClickOK");
-        Assert.Equal("Shooters", Hero.runePageName);
+        Assert.Equal("Shooters", Account("crest").runePageName);
     }
 }

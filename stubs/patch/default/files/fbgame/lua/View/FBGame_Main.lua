@@ -1,7 +1,8 @@
 -- View/FBGame_Main.lua: the lobby's main panel (FBGame_Main). UIAwake hides or greys the features the server
 -- switched off and listens for the red dots the C# sends (hidden until then); Open shows the player (name and level) and asks the
 -- server for the lobby's news, the friend list and the heroes owned (UsersDataManager.playerList, which the hero
--- screens read). The chat line shows the last chat message; tapping it opens the chat window.
+-- screens read). The chat line shows the last chat message; tapping it opens the chat window. The train button
+-- opens the beginner's advanced-training track.
 local FBGame_Main = {}
 
 function FBGame_Main:UIAwake()
@@ -19,6 +20,10 @@ function FBGame_Main:UIAwake()
 	chat:GetComponent(import('UnityEngine.UI.Button'))
 	self.luaTarget:AddClick(chat, function()
 		import('FEPOPWINMgr').ShowPOPWin(import('FBGameChatWindowContext')(self), nil)
+	end)
+	main.trainbtn:GetComponent(import('UnityEngine.UI.Button'))
+	self.luaTarget:AddClick(main.trainbtn, function()
+		import('UIContextMgr').Push(import('GameAdvancedTrainingContext')(), nil, nil)
 	end)
 end
 
