@@ -129,6 +129,7 @@ public partial class GameServer
 		}
 		a.runes.Where(x => x.type == r.type && x.pos == pos).ToList().ForEach(x => x.pos = 0);
 		r.pos = pos;
+		Console.WriteLine("game server " + id + ": uid " + a.uid + " put rune " + r.dataid + " in slot " + pos + " of page " + r.type);
 		return Runes(a);
 	}
 
