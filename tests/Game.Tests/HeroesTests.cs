@@ -73,8 +73,8 @@ public class HeroesTests : IDisposable
             "--wait", "10", "--type", "logGameAccountInput=" + login, "--type", "logGamePwdInput=pw", "--tap", "loginBtn1");
     }
 
-    // D1, D3, D7, D8: my heroes lists the heroes owned (the All tab stops on the hidden CharacterData rows); a skin
-    // bought is refused on another hero and worn by its own, an ornament tapped goes on the worn skin, the training
+    // D1, D2, D3, D7, D8: my heroes lists the heroes owned (the All tab stops on the hidden CharacterData rows); a hero
+    // is marked as often used; a skin bought is refused on another hero and worn by its own, an ornament tapped goes on the worn skin, the training
     // shows the hero's level and books and stops on the hidden TrainingBook rows.
     [Fact]
     public void MyHeroesWearsASkinPutsOnAnOrnamentAndOpensTraining()
@@ -84,7 +84,9 @@ public class HeroesTests : IDisposable
         Assert.Equal("Charles  Lv.1", Shown("Hero3"));
         Run(() => true, "--tap", "Skin1", "--wait", "20");
         Assert.False(Account("hero").worn.ContainsKey(11));
-        Run(() => Shown("Selected") == "Charles  102008", "--tap", "Hero3", "--tap", "Skin1");
+        Run(() => Shown("Marked") == "Charles: marked", "--tap", "Hero3", "--tap", "Mark");
+        Assert.Contains(17, Account("hero").marked);
+        Run(() => Shown("Selected") == "Charles  102008", "--tap", "Skin1");
         Assert.Equal(102008, Account("hero").worn[17]);
         Run(() => Shown("Ornament1") == "1: on", "--call", "FE_GameMyCharacters.OnEnterAccessory", "--wait", "10", "--tap", "Ornament1");
         Assert.Equal(102008, Account("hero").ornaments[1]);

@@ -4,7 +4,8 @@
 -- All tab, which lists the heroes' table rows (CharacterDataManager.characterList).
 -- Skins lists the skins bought (UsersDataManager.skinList); a tap on one has the selected hero wear it
 -- (HttpModule.ChangePlaySkin; the server refuses a skin of another hero).
--- Info opens the selected hero's story and reviews (MyPlayerInfoContext).
+-- Info opens the selected hero's story and reviews (MyPlayerInfoContext); Mark marks the selected hero as often
+-- used, or unmarks it (MarkPlayer, then UsersDataManager.ParseMarkPlayerInfo and the C#'s list, UpdateSwipe).
 -- The panel's buttons open the hero's accessories (OnEnterAccessory → "PlayerAccessory_ShowInfo") and its training
 -- (OnEnterCharacterTrain → "OpenTrain"): both are shown here, under Accessory and Train.
 local FBGame_MyCharacter = {}
@@ -91,6 +92,15 @@ function FBGame_MyCharacter:Open()
 		ShowSkins(self)
 		self.luaTarget:RegisterClick(self.gameObject.transform:Find('Info').gameObject, function()
 			import('FEPOPWINMgr').ShowPOPWin(import('MyPlayerInfoContext')(import('FE_GameMyCharacters').charID, nil), nil)
+		end)
+		self.luaTarget:RegisterClick(self.gameObject.transform:Find('Mark').gameObject, function()
+			local id = math.tointeger(self.hero.characterID)
+			local set = not users.oftenUseList:Contains(id)
+			import('HttpModule').instance:MarkPlayer(Game.Sid(), id, nil, function(reply)
+				users:ParseMarkPlayerInfo(reply, set)
+				Game.SetText(self, 'Marked', string.format('%s: %s', Tr('playername_' .. id), set and 'marked' or 'not marked'))
+				panel:UpdateSwipe(false)
+			end, nil, nil)
 		end)
 		panel:OnClickHeroAll()
 	end)
