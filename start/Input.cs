@@ -146,7 +146,8 @@ public static partial class Program
 	{
 		foreach (FBGame_Title title in Object.FindObjectsOfType<FBGame_Title>())
 		{
-			if (s_Bound.Add(title))
+			// Once the panel is open (its server info given)
+			if (title.ReturnBaseServerInfo() != null && s_Bound.Add(title))
 			{
 				title.logGameAccountInput.onValueChanged.AddListener(text => title.OnLogAccountInputValueChange(true));
 				title.logGamePwdInput.onValueChanged.AddListener(text => title.OnLogPwdInputValueChange(true));

@@ -1,5 +1,6 @@
 // Stand-in game server, the lobby shell's area: the lobby's start (match status reset), main info and red dots, the
-// top bar, the heroes owned, skills learned, the in-game guide rewards, the friend list and the heroes' battle info.
+// top bar, the heroes owned, skills learned, the in-game guide rewards, the friend list, the heroes' battle info and the
+// win boxes (first win, then 3 and 5 wins) with their coin.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -100,11 +101,36 @@ public partial class GameServer
 		Account a = Me(session, args);
 		return new { player_list = a.heroes.Select(h => new { id = h, skill = new object[0], fancy_skill = new object[0], skill_slots = 2 }) };
 	}
+
+	static readonly int[] s_WinBoxes = { 1, 3, 5 };
+
+	/// <summary>WinReward: the win boxes, how many wins each needs and has, and whether it was taken</summary>
+	[Tag(2029)]
+	object WinReward(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		return new { list = s_WinBoxes.Select((win, i) => new { id = i + 1, type = i == 0 ? 1 : 0, win, cur = Math.Min(a.wins, win), status = a.boxesTaken.Contains(i + 1) ? 1 : 0, rewards = new[] { new { type = 1, key = 0, value = 100 * win, param = 0 } } }) };
+	}
+
+	/// <summary>getWinReward: a box whose wins are reached gives its coin once</summary>
+	[Tag(2030)]
+	object GetWinReward(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		int box = (int?)args["param"] ?? 0;
+		if (box < 1 || box > s_WinBoxes.Length || a.wins < s_WinBoxes[box - 1] || !a.boxesTaken.Add(box))
+		{
+			throw new Refused("reward_not_ready");
+		}
+		a.coin += 100 * s_WinBoxes[box - 1];
+		return new { id = box, coin = a.coin };
+	}
 }
 
 public partial class Account
 {
-	public int heroesSeen, maxStage;
+	public int heroesSeen, maxStage, wins;
+	public HashSet<int> boxesTaken = new HashSet<int>();
 	public List<int> marked = new List<int>();
 	public List<int> friendApplies = new List<int>();
 	public HashSet<int> guideTaken = new HashSet<int>();

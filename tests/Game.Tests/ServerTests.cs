@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LocalServers;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// The title's login jobs and the lobby shell through the title scene as the start builds it, against the game server
+// stand-ins on free ports, driven by the start's user input (Program.ReadInput): each test is a start command's input.
+[Collection("Unity")]
+public class ServerTests : IDisposable
+{
+    GameServers m_Servers;
+
+    public ServerTests()
+    {
+        AppFacade.Instance.StartUp();
+        Program.RegisterScenes();
+        PlayerPrefs.DeleteKey("UserInputAccount");
+        PlayerPrefs.DeleteKey("UserPwd");
+    }
+
+    public void Dispose()
+    {
+        m_Servers.Dispose();
+        PlayerPrefs.DeleteKey("ChannelServer");
+        UIContextMgr.Clear();
+        FENoScenceWinMgr.LoadedList.Clear();
+        FEPOPWINMgr.winLoadedList.Clear();
+        if (CHFuncSocket.IsCreate())
+        {
+            CHFuncSocket.instance.CloseAndDestory();
+        }
+    }
+
+    // The start with these server settings (--server KEY=VALUE), from the title, doing the actions in order until done.
+    void Run(string[] settings, Func<bool> done, params string[] input)
+    {
+        ServerSettings s = new ServerSettings("servers.txt").AnyPorts();
+        foreach (string line in settings)
+        {
+            s.Set(line);
+        }
+        m_Servers = new GameServers(s);
+        PlayerPrefs.SetString("ChannelServer", "127.0.0.1:" + m_Servers.channelPort);
+        PlayerPrefs.SetString("SauthUrl", m_Servers.signIn.Url);
+        List<Func<bool>> actions = Program.ReadInput(input);
+        SceneManager.LoadScene("title");
+        for (int frame = 0; !(done() & actions.Count == 0); frame++)
+        {
+            Assert.True(frame < 3000, "frame limit; actions left: " + actions.Count);
+            PlayerLoop.Tick();
+            Program.DoInput(actions);
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    static string Shown(string name)
+    {
+        Text text = UnityEngine.Object.FindObjectsOfType<Text>().LastOrDefault(t => t.name == name && t.gameObject.activeInHierarchy);
+        return text == null ? "" : text.text;
+    }
+
+    static string[] Texts(string name)
+    {
+        return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.name == name && t.gameObject.activeInHierarchy).Select(t => t.text).ToArray();
+    }
+
+    static readonly string[] Bob = { "--type", "logGameAccountInput=bob", "--type", "logGamePwdInput=pw2", "--tap", "loginBtn1" };
+
+    // B1: the hidden server is left out of the list where this machine is not on its white list.
+    [Fact]
+    public void HiddenServerIsLeftOutOfTheList()
+    {
+        Run(new[] { "HIDE_WHITE_IP=10.9.9.9" }, () => Texts("NameLabel").Length > 0, "--call", "FBGame_Title.ShowServerSelectPanel", "--tap", "TitleZone");
+        Assert.Equal(new[] { "Server 1" }, Texts("NameLabel"));
+    }
+
+    // B3: the white-listed hidden server shows; tapping it makes it the current server.
+    [Fact]
+    public void SecondServerIsPicked()
+    {
+        Run(new string[0], () => Shown("currentServer") == "Server 2", "--call", "FBGame_Title.ShowServerSelectPanel", "--tap", "TitleZone", "--tap", "Server 2");
+        Assert.Equal(2, PublicGameData.currentServer.id);
+    }
+
+    // B6 and C1: account and password log in; the lobby's top bar shows the account's name, level, coin and cash.
+    [Fact]
+    public void AccountLoginReachesTheLobbyTopBar()
+    {
+        Run(new string[0], () => Shown("UserNameLabel") == "Bobby", Bob);
+        Assert.Equal("12", Shown("level1"));
+        Assert.Equal("5,000", Shown("CoinValueLabel"));
+        Assert.Equal("100", Shown("CashValueLabel"));
+    }
+
+    // B6: an empty account and password are refused by the title itself.
+    [Fact]
+    public void EmptyAccountShowsTheTitlesMessage()
+    {
+        Run(new string[0], () => Shown("msgLabel") != "", "--tap", "loginBtn1");
+        Assert.Equal(I2.Loc.LocalizationManager.GetTranslation("GAMERESINFO2"), Shown("msgLabel"));
+    }
+
+    // B7 and B4: the SDK's session passes the sign-in check; each server's role shows its level; the SDK login enters.
+    [Fact]
+    public void SdkLoginShowsTheRolesAndEnters()
+    {
+        HashSet<string> levels = new HashSet<string>();
+        Run(new[] { "OPEN_SDK=1" }, () => { levels.UnionWith(Texts("num")); return Shown("UserNameLabel") == "Seven"; }, "--sdk-login", "user7", "--call", "FBGame_Title.GetGameServerUserInfo", "--call", "FBGame_Title.ShowServerSelectPanel", "--tap", "TitleZone", "--wait", "100",
+            "--call", "FBGame_Title.ShowServerSelectPanel", "--tap", "TitleZone", "--call", "FBGame_Title.NewEnterGame");
+        Assert.Equal("user7", ZenvalorSDK.getPropStr("UIN"));
+        Assert.Contains("20", levels);
+        Assert.Contains("3", levels);
+    }
+
+    // B8: a new SDK user needs an activation code; an unused code activates the account and logs it in (no name yet).
+    [Fact]
+    public void ActivationCodeLetsANewSdkUserIn()
+    {
+        Run(new[] { "OPEN_SDK=1", "OPEN_ACTIVE=1" }, () => GameObject.Find("NameInput") != null, "--sdk-login", "user9", "--call", "FBGame_Title.NewEnterGame",
+            "--type", "inputField=FB-0003", "--call", "GameActivationCode.OnClickOk", "--call", "FEPOPWindowUI.onPressOk");
+        Assert.True(m_Servers.Server(1).state.accounts.Single(a => a.sdkUid == "user9").activated);
+    }
+
+    // B9: a first login opens the name pop-up; the name typed there names the account and the lobby opens.
+    [Fact]
+    public void FirstLoginNamesTheAccountAndEntersTheLobby()
+    {
+        Run(new string[0], () => Shown("UserNameLabel") == "Alice", "--type", "logGameAccountInput=alice", "--type", "logGamePwdInput=pw1",
+            "--tap", "loginBtn1", "--type", "NameInput=Alice", "--tap", "OkButton");
+        Assert.Equal("Alice", m_Servers.Server(1).state.accounts.Single(a => a.account == "alice").name);
+    }
+
+    // B10: repair tears the title down, reloads the resources and pushes the title panel again.
+    [Fact]
+    public void RepairReloadsAndShowsTheTitleAgain()
+    {
+        PublicGameData.isRepair = false;
+        Run(new string[0], () => PublicGameData.isRepair && UIContextMgr.GetCurrentUIContext() is FBGame_TitleContext && FBGame_Title.instance != null,
+            "--call", "FBGame_Title.OnClickRepair", "--call", "FEPOPWindowUI.onPressOk");
+    }
+
+    // B12: the SDK's logout in the lobby logs the account out on the server and goes back to the title.
+    [Fact]
+    public void LogoutReturnsToTheTitle()
+    {
+        Run(new string[0], () => SceneManager.GetActiveScene().name == "title" && FBGame_Title.instance != null, Bob.Concat(new[] { "--sdk-logout" }).ToArray());
+        Assert.Null(m_Servers.Server(1).state.accounts.Single(a => a.account == "bob").sid);
+    }
+
+    // C6: with the multiplayer feature tag off, quick match only shows the tip TipInfo44.
+    [Fact]
+    public void FeatureTagOffShowsTheTip()
+    {
+        Run(new[] { "FUNC_OFF=4200" }, () => UnityEngine.Object.FindObjectsOfType<Text>().Any(t => t.text == "TipInfo44"),
+            Bob.Concat(new[] { "--call", "FBGame_Main.EntergameRookieMode" }).ToArray());
+        Assert.False(MatchManager.IsMatching);
+    }
+
+    // C7 and matching: the lobby's settings window opens; a search against AI (mode 5) gets its room on the match
+    // server the settings name.
+    [Fact]
+    public void MatchingGetsTheRoomOnTheMatchServer()
+    {
+        Room room = null;
+        Action<Room> made = r => room = r;
+        GameServer.RoomMade += made;
+        Run(new[] { "MATCH_PORT=7123" }, () => room != null && FBLobby2Game.Instance.networkKey == room.guid,
+            Bob.Concat(new[] { "--call", "FBGame_Main.OnShowSetting", "--call", "MatchManager.OnStartSingle3v3" }).ToArray());
+        GameServer.RoomMade -= made;
+        Assert.IsType<SettingWindowUIContext>(UIContextMgr.GetCurrentUIContext());
+        Assert.Equal(7123, PlayerPrefs.GetInt("NewGameServerPort"));
+        Assert.Equal("ENET", PublicGameData.InGameProtocol);
+    }
+}
