@@ -27,7 +27,7 @@ public partial class GameServer
 		return new
 		{
 			player_new = a.heroes.Count > a.heroesSeen ? 1 : 0,
-			quest_complete = a.quests.Count(q => q.Value < 0) > 0 ? 1 : 0,
+			quest_complete = a.quests.Count(q => q.Value == Account.DONE),
 			friend_invitation = a.friendApplies.Count > 0 ? 1 : 0,
 			level_new = 0, login_new = 0, active_new = 0, win_new = 0, feedback_new = 0, question_new = 0, timelimited_new = 0,
 			maxStage = a.maxStage, total_pay = 0, total_cost = 0,

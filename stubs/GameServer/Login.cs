@@ -98,6 +98,10 @@ public partial class GameServer
 		}
 		a.sid = Guid.NewGuid().ToString("N");
 		session.account = a;
+		if (!a.quests.ContainsKey(Account.LOGIN_QUEST))
+		{
+			a.quests[Account.LOGIN_QUEST] = Account.DONE;
+		}
 		Console.WriteLine("game server " + id + ": " + (a.sdkUid ?? a.account) + " logged in as uid " + a.uid + (a.name == "" ? " (no name yet)" : " (" + a.name + ")"));
 		return a;
 	}
