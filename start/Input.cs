@@ -6,6 +6,8 @@
 //                          OnLoginDone (code 0) to the game's SDK callback object
 //   --sdk-logout           logs out in the SDK's user centre: the SDK calls back onLogoutDone (code 0)
 //   --wait N               waits N frames (the user reads the screen before the next action)
+//   --pick PATH=OPTION     picks OPTION (its text, or its index) in the dropdown at PATH (a number in the path is the
+//                          n-th child, e.g. slotRoot/0/modelDropdown for the first of the rows a screen clones)
 // The panels' prefabs are not here; what they bind (an input field's change to its panel's handler) is set here,
 // on each panel once it shows (Bind): the title's input fields, its login button, its activation-code box and its
 // server list (the server select panel with its list row and area tab templates).
@@ -43,6 +45,9 @@ public static partial class Program
 				case "--wait":
 					int frames = int.Parse(value);
 					actions.Add(() => --frames <= 0);
+					break;
+				case "--pick":
+					actions.Add(() => DummyLobbyScene.Pick(value));
 					break;
 				case "--type":
 					actions.Add(() => Type(value.Substring(0, value.IndexOf('=')), value.Substring(value.IndexOf('=') + 1)));
@@ -110,6 +115,8 @@ public static partial class Program
 			return false;
 		}
 		Console.WriteLine("start: typing \"" + text + "\" into " + name);
+		// As a keyboard does: what the field holds (a saved account, say) is cleared first, then the text typed.
+		field.text = "";
 		field.text = text;
 		field.onEndEdit.Invoke(text);
 		return true;
@@ -155,6 +162,9 @@ public static partial class Program
 				title.logGameAccountInput.onValueChanged.Invoke(title.logGameAccountInput.text);
 				title.logGamePwdInput.onValueChanged.Invoke(title.logGamePwdInput.text);
 				title.loginBtn1.onClick.AddListener(title.EnterGame);
+				// Bound by the prefab before the title fills the fields with the saved account: that fill is taken in
+				title.OnLogAccountInputValueChange(true);
+				title.OnLogPwdInputValueChange(true);
 				title.activitionCode.title = title;
 				title.activitionCode.gameObject.SetActive(false);
 				BuildServerSelect(title.serverPanel);
