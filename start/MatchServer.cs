@@ -9,6 +9,7 @@
 // logged in here as the room's observer: the Host's GameStates and BallStates go out through it like any peer's.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -57,10 +58,17 @@ public class MatchServer
 	{
 		PlayerLoop.realTime = true;
 		Program.RegisterScenes();
+		// The framework's managers (resources, Lua) and the scripts' game module, as the title starts them.
+		AppFacade.Instance.StartUp();
+		LuaScriptMgr.Instance.Start();
+		LuaScriptMgr.Instance.DoFile("Logic/Game");
 		MatchServer server = new MatchServer(port);
-		PlayerPrefs.SetString("NewGameServerIP", "127.0.0.1");
-		PlayerPrefs.SetInt("NewGameServerPort", port);
-		PlayerPrefs.SetString("UserAccount", "match-server");
+		// The referee's client connects here. (PlayerPrefs.txt is the user's too: written only when it differs.)
+		if (PlayerPrefs.GetString("NewGameServerIP") != "127.0.0.1" || PlayerPrefs.GetInt("NewGameServerPort") != port)
+		{
+			PlayerPrefs.SetString("NewGameServerIP", "127.0.0.1");
+			PlayerPrefs.SetInt("NewGameServerPort", port);
+		}
 		PublicGameData.InGameProtocol = "TCP";
 		for (int frame = 0; frame < frames && !PlayerLoop.quitting; frame++)
 		{
@@ -68,6 +76,23 @@ public class MatchServer
 			server.Pump();
 		}
 		return 0;
+	}
+
+	// The start runs the match server beside the other servers, as a process of this program; its lines that
+	// say what the server does are shown.
+	public static Process Launch(int port)
+	{
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + typeof(MatchServer).Assembly.Location + "\" --match-server " + port) { RedirectStandardOutput = true };
+		Process process = Process.Start(info);
+		process.OutputDataReceived += (s, e) =>
+		{
+			if (e.Data != null && e.Data.StartsWith("match server:"))
+			{
+				Console.WriteLine(e.Data);
+			}
+		};
+		process.BeginOutputReadLine();
+		return process;
 	}
 
 	void Accept()
@@ -240,7 +265,9 @@ public class MatchServer
 	void Login(Peer peer, LoginReq req)
 	{
 		peer.login = req;
-		peer.observer = req.id == "match-server";
+		// The referee's own client is this process's TcpMessenger.
+		TcpMessenger own = MessengerManager.Instance.current as TcpMessenger;
+		peer.observer = own != null && own.tcp != null && own.tcp.Client.LocalEndPoint.Equals(peer.tcp.Client.RemoteEndPoint);
 		peer.peerID = m_NextPeer++;
 		m_Peers.Add(peer);
 		if (!peer.observer)

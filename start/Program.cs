@@ -8,6 +8,7 @@
 // (y/n on the console); where the run is not interactive, its OK button is clicked and that is logged.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Reflection;
 using LocalServers;
 using L10.Engine;
@@ -53,6 +54,10 @@ public static partial class Program
 		{
 			PlayerPrefs.SetString("ChannelServer", "127.0.0.1:" + servers.channelPort);
 			PlayerPrefs.SetString("SauthUrl", servers.signIn.Url);
+			PlayerPrefs.SetString("NewGameServerIP", "127.0.0.1");
+			PlayerPrefs.SetInt("NewGameServerPort", settings.Int("MATCH_PORT"));
+			// The match server (MATCH_PROTOCOL TCP) runs as a process of this program and ends with it.
+			Process match = settings["MATCH_PROTOCOL"] == "TCP" ? MatchServer.Launch(settings.Int("MATCH_PORT")) : null;
 			RegisterScenes();
 			SceneManager.LoadScene(first);
 			for (int frame = 0; frame < frames && !PlayerLoop.quitting; frame++)
@@ -61,6 +66,10 @@ public static partial class Program
 				ShowScreen();
 				AnswerMessageBox();
 				DoInput(input);
+			}
+			if (match != null)
+			{
+				match.Kill();
 			}
 		}
 		return 0;

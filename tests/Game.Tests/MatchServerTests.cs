@@ -92,6 +92,7 @@ public class MatchServerTests
             finally
             {
                 server.Kill();
+                File.WriteAllText("/tmp/srvtest.log", log);
                 MessengerManager.Instance.mode = MessengerManager.Mode.NONE;
             }
         }
