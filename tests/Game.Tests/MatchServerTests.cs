@@ -41,7 +41,6 @@ public class MatchServerTests
                 }
                 // The lobby's room (as CreateGameRoomSuccess and Utile.LobbyGameDataSave leave it).
                 PlayerLoop.realTime = false;
-                Application.logMessageReceived += (c, st, t) => { if (t == LogType.Exception) Console.WriteLine("DBG " + st.Split((char)10)[0]); };
                 foreach (GameManager old in UnityEngine.Object.FindObjectsOfType<GameManager>())
                 {
                     UnityEngine.Object.DestroyImmediate(old.gameObject);
@@ -92,7 +91,6 @@ public class MatchServerTests
             finally
             {
                 server.Kill();
-                File.WriteAllText("/tmp/srvtest.log", log);
                 MessengerManager.Instance.mode = MessengerManager.Mode.NONE;
             }
         }
