@@ -60,16 +60,22 @@ public static partial class Program
 			Process match = settings["MATCH_PROTOCOL"] == "TCP" ? MatchServer.Launch(settings.Int("MATCH_PORT")) : null;
 			RegisterScenes();
 			SceneManager.LoadScene(first);
-			for (int frame = 0; frame < frames && !PlayerLoop.quitting; frame++)
+			try
 			{
-				PlayerLoop.Run(1);
-				ShowScreen();
-				AnswerMessageBox();
-				DoInput(input);
+				for (int frame = 0; frame < frames && !PlayerLoop.quitting; frame++)
+				{
+					PlayerLoop.Run(1);
+					ShowScreen();
+					AnswerMessageBox();
+					DoInput(input);
+				}
 			}
-			if (match != null)
+			finally
 			{
-				match.Kill();
+				if (match != null)
+				{
+					match.Kill();
+				}
 			}
 		}
 		return 0;
