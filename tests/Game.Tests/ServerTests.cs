@@ -173,6 +173,6 @@ public class ServerTests : IDisposable
         GameServer.RoomMade -= made;
         Assert.IsType<SettingWindowUIContext>(UIContextMgr.GetCurrentUIContext());
         Assert.Equal(7123, PlayerPrefs.GetInt("NewGameServerPort"));
-        Assert.Equal("ENET", PublicGameData.InGameProtocol);
+        Assert.Equal("TCP", PublicGameData.InGameProtocol);
     }
 }
