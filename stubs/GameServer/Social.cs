@@ -238,7 +238,7 @@ public partial class GameServer
 		return new { id = (int)args["id"] };
 	}
 
-	/// <summary>GetMailInfo: the caller's mail; a new account finds a welcome mail with coins in it</summary>
+	/// <summary>GetMailInfo: the caller's mail; the season's notice comes with the first look</summary>
 	[Tag(2044)]
 	object GetMailInfo(Session session, JObject args)
 	{
@@ -246,8 +246,7 @@ public partial class GameServer
 		if (!a.welcomed)
 		{
 			a.welcomed = true;
-			a.mail.Add(new Mail { id = ++state.lastMail, title = "Welcome", content = "Welcome to the courts. Here are some coins.", items = { [1] = 500 } });
-			a.mail.Add(new Mail { id = ++state.lastMail, title = "Season notice", content = "The season has started." });
+			a.mail.Add(new Mail { id = a.mail.Select(m => m.id).DefaultIfEmpty().Max() + 1, title = "Season notice", content = "The season has started." });
 		}
 		return new
 		{
@@ -316,5 +315,5 @@ public partial class Account
 
 public partial class ServerState
 {
-	public int lastPaper, lastMail;
+	public int lastPaper;
 }
