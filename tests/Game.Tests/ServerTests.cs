@@ -25,6 +25,7 @@ public class ServerTests : IDisposable
     public void Dispose()
     {
         m_Servers.Dispose();
+        Program.RegisterScenes();
         PlayerPrefs.DeleteKey("ChannelServer");
         UIContextMgr.Clear();
         FENoScenceWinMgr.LoadedList.Clear();
@@ -161,18 +162,17 @@ public class ServerTests : IDisposable
     }
 
     // C7 and matching: the lobby's settings window opens; a search against AI (mode 5) gets its room on the match
-    // server the settings name.
+    // server the settings name, and the lobby hands over into the match (the jump scene; the match is the match tests').
     [Fact]
     public void MatchingGetsTheRoomOnTheMatchServer()
     {
-        Room room = null;
-        Action<Room> made = r => room = r;
-        GameServer.RoomMade += made;
-        Run(new[] { "MATCH_PORT=7123" }, () => room != null && FBLobby2Game.Instance.networkKey == room.guid,
-            Bob.Concat(new[] { "--call", "FBGame_Main.OnShowSetting", "--call", "MatchManager.OnStartSingle3v3" }).ToArray());
-        GameServer.RoomMade -= made;
-        Assert.IsType<SettingWindowUIContext>(UIContextMgr.GetCurrentUIContext());
+        bool handed = false, settings = false;
+        SceneManager.RegisterBuilder("gameTempGoInGame", () => handed = true);
+        Run(new[] { "MATCH_PORT=7123" }, () => (settings |= UIContextMgr.GetCurrentUIContext() is SettingWindowUIContext) & handed, Bob.Concat(new[] { "--call", "FBGame_Main.OnShowSetting", "--call", "MatchManager.OnStartSingle3v3" }).ToArray());
+        Assert.True(settings);
         Assert.Equal(7123, PlayerPrefs.GetInt("NewGameServerPort"));
         Assert.Equal("ENET", PublicGameData.InGameProtocol);
+        Assert.Equal(PublicMatchData.Match_Room_Guid, FBLobby2Game.Instance.networkKey);
+        PublicMatchData.Match_Room_Guid = string.Empty;
     }
 }
