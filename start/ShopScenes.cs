@@ -3,6 +3,7 @@
 // the input fields of the screens on show). Fields not set here are the blank placeholders a script's fields get.
 using UnityEngine;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 public static partial class Program
 {
@@ -25,12 +26,63 @@ public static partial class Program
 			}
 			Cell<FEShopGoood>(shop.scrollarea_recharge, "Goods");
 		});
+		// The backpack: the item list (FEBackpackItem cells), the shown item's name and text, the Use button.
+		Panel<FEBackpack>(PANELS + "gameloadpreui/backpack.prefab", backpack =>
+		{
+			List<FEBackpackItem>(backpack.gameObject, "ItemList");
+			backpack.itemInfo.backpack = backpack;
+			Make("Use", backpack.gameObject).AddComponent<Button>();
+		});
+		// The mail: the mail list (MailSlot cells) and the chosen mail's panel, its attachments listed under its grid.
+		Panel<FBGameMail>(PANELS + "gameloadpreui/GameMail.prefab", mail =>
+		{
+			mail.mailController = List<MailSlot>(mail.gameObject, "MailList");
+			GameObject slot = Make("InfoSlot", mail.mailPanelInfo.gameObject);
+			slot.SetActive(false);
+			mail.mailPanelInfo.infoSlot = slot.AddComponent<MailInfoSlot>();
+		});
+		// The settings window: its gift code button shows the gift code box (GiftCodeActivity: the code field, OK).
+		Prefab<FEUIBehaviour>(PREFABS + "functionpanel/gamesecondui/SettingWindow.prefab", setting =>
+		{
+			Make("GiftCodeBtn", setting.gameObject).AddComponent<Button>();
+			GameObject box = Make("GiftCode", setting.gameObject);
+			box.SetActive(false);
+			box.AddComponent<GiftCodeActivity>();
+		});
+		Panel<MyUserInfo>(PREFABS + "popwin/popwiniii/MyUserInfoPanel.prefab");
 		Prefab<FEShopItemBugWin>(PREFABS + "popwin/popwini/ShopItemBuyWin.prefab", win => { });
 		Prefab<PopBackpackWin>(PREFABS + "popwin/popwini/BackPopWin.prefab", win => { });
+		// The friends: the list's cells (Lua FriendCell: name and level; a tap opens the player's profile card, the
+		// letter button the letter form), and the letter form (SendPaper: title, content, send).
 		Prefab<FBGameFriend>(PREFABS + "functionpanel/gameloadpreui/GameFriend.prefab", friend =>
 		{
-			friend.dataController = List<FriendSlot>(friend.gameObject, "FriendList");
+			friend.dataController = List<LuaCommonSlot>(friend.gameObject, "FriendList");
+			LuaCommonSlot cell = (LuaCommonSlot)friend.dataController.cellPrefab;
+			cell.luaTarget = cell.gameObject.AddComponent<LuaTarget>();
+			cell.luaTarget.luaFileName = "View.FriendCell";
+			MakeText("Name", cell.gameObject);
+			MakeText("Level", cell.gameObject);
+			Make("MailBtn", cell.gameObject).AddComponent<Button>();
+			GameObject paper = Make("SendPaper", friend.gameObject);
+			paper.SetActive(false);
+			paper.AddComponent<SendPaper>();
 		});
+	}
+
+	// What these prefabs bind, on each panel once it shows (Input.cs Bind)
+	static void BindShopScenes()
+	{
+		foreach (Button button in Object.FindObjectsOfType<Button>())
+		{
+			if (button.name == "GiftCodeBtn" && s_Bound.Add(button))
+			{
+				button.onClick.AddListener(button.transform.parent.GetComponentInChildren<GiftCodeActivity>(true).ShowGiftCode);
+			}
+			if (button.name == "MailBtn" && s_Bound.Add(button))
+			{
+				button.onClick.AddListener(button.transform.parent.GetComponent<LuaCommonSlot>().OnButtonPress);
+			}
+		}
 	}
 
 	/// <summary>A prefab holding the script T on its root; fill sets what the prefab file sets on it</summary>
@@ -47,25 +99,28 @@ public static partial class Program
 	/// content the cells go under</summary>
 	static C Cell<C>(ScrollableAreaController list, string name) where C : ScrollableCell
 	{
-		list.ScrollRect.content = Make("Content", list.gameObject).AddComponent<RectTransform>();
+		ScrollRect rect = list.GetComponent<ScrollRect>() ?? list.gameObject.AddComponent<ScrollRect>();
+		rect.content = Make("Content", list.gameObject).AddComponent<RectTransform>();
 		GameObject cell = Make(name, list.gameObject);
 		cell.SetActive(false);
 		cell.AddComponent<Button>();
 		C c = cell.AddComponent<C>();
+		foreach (System.Reflection.FieldInfo f in typeof(C).GetFields())
+		{
+			if (f.FieldType == typeof(Text))
+			{
+				Wire(c, f.Name, MakeText(f.Name, cell));
+			}
+		}
 		list.cellPrefab = c;
 		return c;
 	}
 
-	/// <summary>A scroll list under parent: its ScrollRect's content and the cell template, a C cell (inactive)</summary>
+	/// <summary>A scroll list under parent, with its cell template: a C cell named Cell</summary>
 	static ScrollableAreaController List<C>(GameObject parent, string name) where C : ScrollableCell
 	{
-		GameObject go = Make(name, parent);
-		ScrollRect rect = go.AddComponent<ScrollRect>();
-		rect.content = Make("Content", go).AddComponent<RectTransform>();
-		ScrollableAreaController list = go.AddComponent<ScrollableAreaController>();
-		GameObject cell = Make("Cell", go);
-		cell.SetActive(false);
-		list.cellPrefab = cell.AddComponent<C>();
+		ScrollableAreaController list = Make(name, parent).AddComponent<ScrollableAreaController>();
+		Cell<C>(list, "Cell");
 		return list;
 	}
 }

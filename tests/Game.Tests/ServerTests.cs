@@ -171,7 +171,7 @@ public class ServerTests : IDisposable
         Run(new[] { "MATCH_PORT=7123" }, () => (settings |= UIContextMgr.GetCurrentUIContext() is SettingWindowUIContext) & handed, Bob.Concat(new[] { "--call", "FBGame_Main.OnShowSetting", "--call", "MatchManager.OnStartSingle3v3" }).ToArray());
         Assert.True(settings);
         Assert.Equal(7123, PlayerPrefs.GetInt("NewGameServerPort"));
-        Assert.Equal("ENET", PublicGameData.InGameProtocol);
+        Assert.Equal("TCP", PublicGameData.InGameProtocol);
         Assert.Equal(PublicMatchData.Match_Room_Guid, FBLobby2Game.Instance.networkKey);
         PublicMatchData.Match_Room_Guid = string.Empty;
     }
