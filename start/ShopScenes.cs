@@ -25,6 +25,7 @@ public static partial class Program
 				MakeText("Price", list.cellPrefab.gameObject);
 			}
 			Cell<FEShopGoood>(shop.scrollarea_recharge, "Goods");
+			shop.sortTabs.obj_tab = new TabData[0];
 		});
 		// The backpack: the item list (FEBackpackItem cells), the shown item's name and text, the Use button.
 		Panel<FEBackpack>(PANELS + "gameloadpreui/backpack.prefab", backpack =>
@@ -48,6 +49,23 @@ public static partial class Program
 			GameObject box = Make("GiftCode", setting.gameObject);
 			box.SetActive(false);
 			box.AddComponent<GiftCodeActivity>();
+		});
+		Panel<FEShopCharacterDetail>(PANELS + "gamesecondui/ShopCharacterDetail.prefab");
+		// The club: its name and members, three slots of clubs to join, the new club's name, create and leave buttons.
+		Panel<GameClub>(PANELS + "gameloadpreui/GameClubNew.prefab", club =>
+		{
+			MakeText("ClubName", club.gameObject);
+			MakeText("ClubMembers", club.gameObject);
+			GameObject list = Make("ClubList", club.gameObject);
+			for (int i = 1; i <= 3; i++)
+			{
+				GameObject slot = Make("Club" + i, list);
+				slot.AddComponent<Button>();
+				MakeText("Name", slot);
+			}
+			Make("ClubNameInput", club.gameObject).AddComponent<InputField>();
+			Make("CreateBtn", club.gameObject).AddComponent<Button>();
+			Make("ExitBtn", club.gameObject).AddComponent<Button>();
 		});
 		Panel<MyUserInfo>(PREFABS + "popwin/popwiniii/MyUserInfoPanel.prefab");
 		Prefab<FEShopItemBugWin>(PREFABS + "popwin/popwini/ShopItemBuyWin.prefab", win => { });
