@@ -1,5 +1,5 @@
 -- View/SetUserName.lua: the pop-up of a new account's first name (SetUserName.prefab, no C# of its own). Start binds
--- its OK button; OK sends the name typed in NameInput (SetUserName over the func socket, which login opened) and,
+-- its OK button; OK sends the name typed in NameInput (SetUserName through HttpModule: the func socket, or HTTP where a failed login closed it) and,
 -- once the server takes it, goes on into the lobby as the title's login does.
 local SetUserName = {}
 
@@ -11,15 +11,12 @@ function SetUserName:Start()
 end
 
 function SetUserName:Submit(name)
-	local callBack = import('CHSocket.CallBack')()
-	callBack.success = function(text)
+	import('HttpModule').instance:CommonAccess('SetUserName', name, self.gameObject, function(text)
 		import('UsersDataManager').instance.playUserData.userName = name
 		import('FEPOPWINMgr').ClosePOPWIN(import('SetUserNameContext')(), nil)
 		import('UIContextMgr').Clear()
 		import('UISceneMgr').instance:LoadSceneAsync('gameMain', import('SceneLoading').LoadingType.ProgressBar, nil, nil, nil)
-	end
-	local args = '{"name":"' .. name:gsub('[\\"]', '\\%0') .. '"}'
-	import('CHFuncSocket').instance:Request(import('FuncNetTag').SetUserName, args, callBack)
+	end)
 end
 
 return SetUserName
