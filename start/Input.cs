@@ -1,7 +1,7 @@
 // The user's input, as the start takes it: a sequence of actions, each done once its target is on screen, in order.
 //   --tap NAME             taps the button NAME (an active, interactable Button of that name)
 //   --call Class.Method    taps a handler a panel's prefab binds: calls Method of the active Class component (the newest)
-//   --type NAME=TEXT       types TEXT into the input field NAME: text set (its value-changed event fires), then end-edit
+//   --type NAME=TEXT       types TEXT into the input field NAME: cleared, text set (its value-changed event fires), then end-edit
 //   --wait N               waits N frames (the user reads the screen before the next action)
 // The panels' prefabs are not here; what they bind (an input field's change to its panel's handler) is set here,
 // on each panel once it shows (Bind).
@@ -91,6 +91,8 @@ public static partial class Program
 			return false;
 		}
 		Console.WriteLine("start: typing \"" + text + "\" into " + name);
+		// The user clears the field, then types.
+		field.text = string.Empty;
 		field.text = text;
 		field.onEndEdit.Invoke(text);
 		return true;

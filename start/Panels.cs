@@ -19,20 +19,15 @@ public static partial class Program
 		Panel<FE_GameResult>(PANELS + "gameresult/GameResult.prefab");
 	}
 
-	static void Panel<T>(string path) where T : MonoBehaviour
+	static void Panel<T>(string path, System.Action<T> wire = null) where T : MonoBehaviour
 	{
 		AssetBundle.RegisterBuilder(path, prefab =>
 		{
 			prefab.AddComponent<RectTransform>();
-			LuaTarget lua = prefab.AddComponent<LuaTarget>();
-			lua.luaFileName = "View." + System.IO.Path.GetFileNameWithoutExtension(path);
-			T panel = prefab.AddComponent<T>();
-			foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
+			T panel = LuaScript<T>(prefab, System.IO.Path.GetFileNameWithoutExtension(path));
+			if (wire != null)
 			{
-				if (f.FieldType == typeof(LuaTarget))
-				{
-					Wire(panel, f.Name, lua);
-				}
+				wire(panel);
 			}
 			foreach (ScrollableAreaController list in prefab.GetComponentsInChildren<ScrollableAreaController>(true))
 			{
@@ -42,5 +37,21 @@ public static partial class Program
 				}
 			}
 		});
+	}
+
+	// The script T on go, with the LuaTarget its LuaTarget fields point at, bound to lua/View/<view>.lua.
+	static T LuaScript<T>(GameObject go, string view) where T : MonoBehaviour
+	{
+		LuaTarget lua = go.AddComponent<LuaTarget>();
+		lua.luaFileName = "View." + view;
+		T script = go.AddComponent<T>();
+		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
+		{
+			if (f.FieldType == typeof(LuaTarget))
+			{
+				Wire(script, f.Name, lua);
+			}
+		}
+		return script;
 	}
 }

@@ -22,9 +22,11 @@ public static class Utile
         UIContextMgr.Push(new FBGameStoryMapContext());
     }
 
+    /// <summary>天梯：先取玩家的排位信息（UsersDataManager.OnSuccessGetRankUser），再打开界面</summary>
     public static void OpenLadder(Action callback = null)
     {
-        UIContextMgr.Push(new FE_GameLadderTournamentMainContext(), null, callback);
+        HttpModule.instance.GetRankGameUserInfo(UsersDataManager.instance.playUserData.sid, null, UsersDataManager.OnSuccessGetRankUser,
+            () => UIContextMgr.Push(new FE_GameLadderTournamentMainContext(), null, callback));
     }
 
     public static void OpenRookie()

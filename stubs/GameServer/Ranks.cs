@@ -1,5 +1,6 @@
 // Stand-in game server, the rankings and the ladder: each account's match record (games, wins and MVPs by position,
-// ladder stage, stars and score, streaks; setting SERVERn_RECORDS: name:position/games/wins/mvp/stage/star/score;…),
+// ladder stage, stars and score, streaks, wins of the day; setting SERVERn_RECORDS:
+// name:position/games/wins/mvp/stage/star/score/wins of the day;…),
 // the leaderboards sorted from all accounts' records, the division standings (friends, my stage, everyone), the
 // ladder's own record, recent ranked games and past seasons.
 using System;
@@ -13,7 +14,7 @@ public class Record
 {
 	public readonly Dictionary<string, int[]> byPosition = new Dictionary<string, int[]>();
 	/// <summary>Ladder stage (0: not placed; a smaller stage is the higher division), its stars and score</summary>
-	public int stage, star, score, stayWin, maxStayWin, totalWin, totalLose;
+	public int stage, star, score, stayWin, maxStayWin, totalWin, totalLose, winsToday;
 	public List<JObject> rankGames = new List<JObject>();
 	public List<JObject> seasons = new List<JObject>();
 
@@ -58,6 +59,7 @@ public partial class GameServer
 			a.record.stage = v[3];
 			a.record.star = v[4];
 			a.record.score = v[5];
+			a.record.winsToday = v[6];
 			a.record.totalWin = v[1];
 			a.record.totalLose = v[0] - v[1];
 		}
@@ -159,7 +161,7 @@ public partial class GameServer
 		return new JObject { ["part_list"] = Standings(Named().Where(a => (int)args["stage"] != 0 || RecordOf(a).stage == stage)) };
 	}
 
-	/// <summary>The ladder record of the player in the current season (a month)</summary>
+	/// <summary>The ladder record of the player in the current season (a month; its start and end in ms)</summary>
 	[Tag(2099)]
 	object GetRankGameUserInfo(Session session, JObject args)
 	{
@@ -171,7 +173,7 @@ public partial class GameServer
 			["stage"] = r.stage, ["score"] = r.score, ["star"] = r.star, ["upgrade_status"] = 0, ["upgrade_win"] = 0, ["upgrade_lose"] = 0,
 			["total"] = r.totalWin + r.totalLose, ["total_win"] = r.totalWin, ["total_lose"] = r.totalLose, ["stay_win"] = r.stayWin,
 			["max_stay_win"] = r.maxStayWin, ["partid"] = r.stage, ["last_rank"] = 0, ["season_id"] = now.Year * 100 + now.Month,
-			["start_dt"] = new DateTimeOffset(start).ToUnixTimeSeconds(), ["end_dt"] = new DateTimeOffset(start.AddMonths(1)).ToUnixTimeSeconds(),
+			["start_dt"] = new DateTimeOffset(start).ToUnixTimeMilliseconds(), ["end_dt"] = new DateTimeOffset(start.AddMonths(1)).ToUnixTimeMilliseconds(),
 		};
 	}
 
