@@ -12,22 +12,33 @@ public static partial class Program
 	static void RegisterPanels()
 	{
 		Panel<FBGame_Title>(PANELS + "fbgame_title/FBGame_Title.prefab");
-		Panel<FBGame_Main>(PANELS + "fbgame_main/FBGame_Main.prefab");
+		Panel<FBGame_Main>(PANELS + "gameloadpreui/GameMain.prefab");
 		Panel<FE_GameShop>(PANELS + "gameloadpreui/fe_gameshop.prefab");
 		Panel<FBGameQuest>(PANELS + "gamesecondui/FBGame_Quest.prefab");
 		Panel<FE_CustomGameMain>(PANELS + "customgame/customgamemain.prefab");
 		Panel<FE_GameResult>(PANELS + "gameresult/GameResult.prefab");
+		Panel<FBGameChatWindow>(FBGameChatWindowConsts.loadPath);
+		Panel<FEWINUIBehaviour>("assets/fblobby/res/prefab/popwin/popwini/SetUserName.prefab");
 	}
 
-	static void Panel<T>(string path, System.Action<T> wire = null) where T : MonoBehaviour
+	static void Panel<T>(string path, System.Action<T> fill = null) where T : MonoBehaviour
 	{
 		AssetBundle.RegisterBuilder(path, prefab =>
 		{
 			prefab.AddComponent<RectTransform>();
-			T panel = LuaScript<T>(prefab, System.IO.Path.GetFileNameWithoutExtension(path));
-			if (wire != null)
+			LuaTarget lua = prefab.AddComponent<LuaTarget>();
+			lua.luaFileName = "View." + System.IO.Path.GetFileNameWithoutExtension(path);
+			T panel = prefab.AddComponent<T>();
+			foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
 			{
-				wire(panel);
+				if (f.FieldType == typeof(LuaTarget))
+				{
+					Wire(panel, f.Name, lua);
+				}
+			}
+			if (fill != null)
+			{
+				fill(panel);
 			}
 			foreach (ScrollableAreaController list in prefab.GetComponentsInChildren<ScrollableAreaController>(true))
 			{
@@ -37,21 +48,5 @@ public static partial class Program
 				}
 			}
 		});
-	}
-
-	// The script T on go, with the LuaTarget its LuaTarget fields point at, bound to lua/View/<view>.lua.
-	static T LuaScript<T>(GameObject go, string view) where T : MonoBehaviour
-	{
-		LuaTarget lua = go.AddComponent<LuaTarget>();
-		lua.luaFileName = "View." + view;
-		T script = go.AddComponent<T>();
-		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
-		{
-			if (f.FieldType == typeof(LuaTarget))
-			{
-				Wire(script, f.Name, lua);
-			}
-		}
-		return script;
 	}
 }

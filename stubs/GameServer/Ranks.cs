@@ -1,6 +1,5 @@
 // Stand-in game server, the rankings and the ladder: each account's match record (games, wins and MVPs by position,
-// ladder stage, stars and score, streaks, wins of the day; setting SERVERn_RECORDS:
-// name:position/games/wins/mvp/stage/star/score/wins of the day;…),
+// ladder stage, stars and score, streaks; setting SERVERn_RECORDS: name:position/games/wins/mvp/stage/star/score;…),
 // the leaderboards sorted from all accounts' records, the division standings (friends, my stage, everyone), the
 // ladder's own record, recent ranked games and past seasons.
 using System;
@@ -14,7 +13,7 @@ public class Record
 {
 	public readonly Dictionary<string, int[]> byPosition = new Dictionary<string, int[]>();
 	/// <summary>Ladder stage (0: not placed; a smaller stage is the higher division), its stars and score</summary>
-	public int stage, star, score, stayWin, maxStayWin, totalWin, totalLose, winsToday;
+	public int stage, star, score, stayWin, maxStayWin, totalWin, totalLose;
 	public List<JObject> rankGames = new List<JObject>();
 	public List<JObject> seasons = new List<JObject>();
 
@@ -59,7 +58,6 @@ public partial class GameServer
 			a.record.stage = v[3];
 			a.record.star = v[4];
 			a.record.score = v[5];
-			a.record.winsToday = v[6];
 			a.record.totalWin = v[1];
 			a.record.totalLose = v[0] - v[1];
 		}

@@ -105,8 +105,8 @@ namespace UnityEngine
 		// a base of it; null where the asked type is abstract and no such script exists.
 		Type PrefabScript(Type type)
 		{
-			string script = name.Replace("(Clone)", "").Trim();
-			Type named = type.Assembly.GetType(script);
+			string script = (name ?? "").Replace("(Clone)", "").Trim();
+			Type named = script.Length == 0 ? null : type.Assembly.GetType(script);
 			if (named != null && type.IsAssignableFrom(named) && !named.IsAbstract) return named;
 			return type.IsAbstract ? null : type;
 		}

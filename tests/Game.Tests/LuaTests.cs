@@ -29,7 +29,7 @@ public class LuaTests
     {
         AppFacade.Instance.StartUp();
         Program.RegisterScenes();
-        AppFacade.Instance.GetManager<LuaFramework.GameManager>("GameManager").OnResourceInited();
+        LuaScriptMgr.Instance.DoFile("Logic/Game");
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -62,5 +62,7 @@ public class LuaTests
         PublicGameData.gameServerDataList.RemoveAll(s => s.id == 99);
         PublicGameData.selectServerID = 0;
         UIContextMgr.Clear();
+        // The title panel preloaded by OnResourceInited went with the scene, as the lobby's ReturnToTitle leaves it.
+        FENoScenceWinMgr.LoadedList.Clear();
     }
 }
