@@ -87,4 +87,14 @@ public partial class LobbyScreensTests : IDisposable
         Assert.Equal("8", Shown("winLabel"));
         Assert.Equal("4", Shown("loseLabel"));
     }
+
+    // I1: the daily tasks button opens the quests: the two daily and the weekly quest with the player's progress.
+    [Fact]
+    public void QuestsListTheDailyAndWeeklyQuests()
+    {
+        Run(() => Shown("ActivePoint") == "0", "--call", "FBGame_Main.OnEnterDailyTasks");
+        Assert.Equal(new[] { "Play 3 matches", "Win a match", "Win 10 matches this week" },
+            UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.name == "Name" && t.text != "").Select(t => t.text));
+        Assert.Equal("0/10", Shown("Progress"));
+    }
 }
