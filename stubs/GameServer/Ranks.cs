@@ -159,7 +159,7 @@ public partial class GameServer
 		return new JObject { ["part_list"] = Standings(Named().Where(a => (int)args["stage"] != 0 || RecordOf(a).stage == stage)) };
 	}
 
-	/// <summary>The ladder record of the player in the current season (a month)</summary>
+	/// <summary>The ladder record of the player in the current season (a month; its start and end in ms)</summary>
 	[Tag(2099)]
 	object GetRankGameUserInfo(Session session, JObject args)
 	{
@@ -171,7 +171,7 @@ public partial class GameServer
 			["stage"] = r.stage, ["score"] = r.score, ["star"] = r.star, ["upgrade_status"] = 0, ["upgrade_win"] = 0, ["upgrade_lose"] = 0,
 			["total"] = r.totalWin + r.totalLose, ["total_win"] = r.totalWin, ["total_lose"] = r.totalLose, ["stay_win"] = r.stayWin,
 			["max_stay_win"] = r.maxStayWin, ["partid"] = r.stage, ["last_rank"] = 0, ["season_id"] = now.Year * 100 + now.Month,
-			["start_dt"] = new DateTimeOffset(start).ToUnixTimeSeconds(), ["end_dt"] = new DateTimeOffset(start.AddMonths(1)).ToUnixTimeSeconds(),
+			["start_dt"] = new DateTimeOffset(start).ToUnixTimeMilliseconds(), ["end_dt"] = new DateTimeOffset(start.AddMonths(1)).ToUnixTimeMilliseconds(),
 		};
 	}
 

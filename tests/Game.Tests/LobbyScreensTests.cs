@@ -59,4 +59,42 @@ public partial class LobbyScreensTests : IDisposable
         DivisionRank rank = UnityEngine.Object.FindObjectsOfType<DivisionRank>().Last();
         Assert.Equal(new[] { "Seven", "Bobby" }, rank.uiGrid.GetComponentsInChildren<DivisionRankSlot>().Select(s => s.playerName.text));
     }
+
+    // H1: the leaderboards open on the MVP list; the wins tab lists the players by wins; the C position only Seven.
+    [Fact]
+    public void LeaderboardsListThePlayersByTheChosenTabAndPosition()
+    {
+        Run(() => Rows<RankPanelSlot>().Count() == 1, "--call", "FBGame_Main.ShowRanking", "--call", "RankPanel.OnClickRankTab3",
+            "--wait", "30", "--call", "RankPanel.OnClickProfessionTab2");
+        Assert.Equal("Seven", Rows<RankPanelSlot>().Single().userName.text);
+        Assert.Equal("21", Rows<RankPanelSlot>().Single().winNum.text);
+        Assert.Equal("0", Shown("myWinNum"));
+    }
+
+    static IEnumerable<T> Rows<T>() where T : ScrollableCell
+    {
+        return UnityEngine.Object.FindObjectsOfType<T>().Where(r => r.transform.parent.name == "Content");
+    }
+
+    // J8: the ladder hub opens with the player's season record; starting a ranked search asks the activity schedule
+    // (not in the scripts) whether the ladder is open, and says when it opens.
+    [Fact]
+    public void LadderHubShowsTheSeasonRecord()
+    {
+        Run(() => Shown("msgLabel") == "ActivityOpenTime", "--call", "FBGame_Main.OnEnterGameLadderTournament", "--wait", "30",
+            "--call", "FE_GameLadderTournamentMain.OnSingleStartRank");
+        Assert.Equal("12", Shown("totalLabel"));
+        Assert.Equal("8", Shown("winLabel"));
+        Assert.Equal("4", Shown("loseLabel"));
+    }
+
+    // I1: the daily tasks button opens the quests: the two daily and the weekly quest with the player's progress.
+    [Fact]
+    public void QuestsListTheDailyAndWeeklyQuests()
+    {
+        Run(() => Shown("ActivePoint") == "0", "--call", "FBGame_Main.OnEnterDailyTasks");
+        Assert.Equal(new[] { "Play 3 matches", "Win a match", "Win 10 matches this week" },
+            UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.name == "Name" && t.text != "").Select(t => t.text));
+        Assert.Equal("0/10", Shown("Progress"));
+    }
 }
