@@ -43,10 +43,11 @@ public partial class ServerState
 	public readonly List<Account> accounts = new List<Account>();
 	int m_NextUid = 10001;
 
-	/// <summary>A new account, as a first login makes it: no name yet, the starting money</summary>
+	/// <summary>A new account, as a first login makes it: no name yet, the starting money, a welcome mail with coin</summary>
 	public Account Create(string account, string pwd, string sdkUid)
 	{
 		Account a = new Account { uid = m_NextUid++, account = account, pwd = pwd, sdkUid = sdkUid, coin = 5000, cash = 100, createDt = Now() };
+		a.mail.Add(new Mail { id = 1, title = "Welcome", content = "Welcome to the league.", items = { { 1, 500 } } });
 		accounts.Add(a);
 		return a;
 	}
