@@ -230,28 +230,6 @@ public partial class GameServer
 		return GetPlayerTrainingInfo(session, new JObject { ["param"] = hero.ToString(), ["sid"] = args["sid"] });
 	}
 
-	/// <summary>SelectInitRole: the new player's starting hero, picked once</summary>
-	[Tag(2179)]
-	object SelectInitRole(Session session, JObject args)
-	{
-		Account a = Me(session, args);
-		int hero = Int(Params(args, "playerid")[0]);
-		if (a.initRole != 0)
-		{
-			throw new Refused("role_selected");
-		}
-		if (!servers.settings["STARTER_HEROES"].Split(',').Contains(hero.ToString()))
-		{
-			throw new Refused("player_not_exist");
-		}
-		a.initRole = hero;
-		if (!a.heroes.Contains(hero))
-		{
-			a.heroes.Add(hero);
-		}
-		Console.WriteLine("game server " + id + ": uid " + a.uid + " picked starting hero " + hero);
-		return new { playerid = hero, player_list = a.heroes.Select(h => new { id = h }) };
-	}
 }
 
 public class Review
@@ -268,7 +246,6 @@ public partial class ServerState
 
 public partial class Account
 {
-	public int initRole;
 	/// <summary>Skins bought (null until the server first reads them) and the skin each hero wears</summary>
 	public List<int> skins;
 	public Dictionary<int, int> worn = new Dictionary<int, int>();

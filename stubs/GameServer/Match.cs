@@ -1,6 +1,6 @@
 // Stand-in game server, the matching area: a search joins the queue of its mode (or the caller's team does); once the
 // mode's players are there a room is made on the match server (settings MATCH_PORT, MATCH_PROTOCOL) and each player
-// gets CreateGameRoomSuccess. Team invites go to the invited player as a push; a player who accepts joins the team.
+// gets CreateGameRoomSuccess. Team invites go to the invited player as a push.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -111,34 +111,6 @@ public partial class GameServer
 		}
 		Push(friend, 1020, new { uid = a.uid, name = a.name, level = a.level, teamId, type = (int?)args["type"] ?? 0 });
 		return new { teamId };
-	}
-
-	/// <summary>ReplyInvite: accepting joins the team (every member gets the team list); refusing tells the inviter</summary>
-	[Tag(1032)]
-	object ReplyInvite(Session session, JObject args)
-	{
-		Account a = Me(session, args);
-		int teamId = (int?)args["teamId"] ?? 0;
-		List<Account> team;
-		if (!m_Teams.TryGetValue(teamId, out team))
-		{
-			throw new Refused("team_not_exist");
-		}
-		if ((int?)args["reply"] != 1)
-		{
-			Push(team[0], 1032, new { uid = a.uid, name = a.name, reply = 0 });
-			return new { teamId, reply = 0 };
-		}
-		if (!team.Contains(a))
-		{
-			team.Add(a);
-		}
-		object list = new { teamId, members = team.Select((m, pos) => new { uid = m.uid, name = m.name, level = m.level, pos }) };
-		foreach (Account m in team)
-		{
-			Push(m, 1023, list);
-		}
-		return list;
 	}
 
 	/// <summary>TeamCancel: the caller leaves the team; the others get the new list</summary>

@@ -169,23 +169,6 @@ public partial class GameServer
 		return new { playerid = hero, coin = a.coin, cash = a.cash };
 	}
 
-	/// <summary>BuyPlayerSkin: a skin of the shop's skin page</summary>
-	[Tag(2064)]
-	object BuyPlayerSkin(Session session, JObject args)
-	{
-		Account a = Me(session, args);
-		int skin = (int?)args["skinID"] ?? 0;
-		Goods g = s_Goods.FirstOrDefault(x => x.page == 3 && x.key == skin) ?? throw new Refused("skin_not_in_shop");
-		if (OwnedSkins(a).Contains(skin))
-		{
-			throw new Refused("skin_owned");
-		}
-		Pay(a, g.coin, g.cash);
-		OwnedSkins(a).Add(skin);
-		Console.WriteLine("game server " + id + ": uid " + a.uid + " bought skin " + skin);
-		return new { skinid = skin, coin = a.coin, cash = a.cash };
-	}
-
 	/// <summary>GetFragShopInfo: the fragments held and the heroes and skins they buy</summary>
 	[Tag(2203)]
 	object GetFragShopInfo(Session session, JObject args)
@@ -265,22 +248,6 @@ public partial class GameServer
 		Give(a, (int)reward["type"], (int)reward["key"], (int)reward["value"]);
 		Console.WriteLine("game server " + id + ": uid " + a.uid + " used " + num + " x item " + item);
 		return new { item_list = a.items.Where(i => i.Value > 0).Select(i => new { id = i.Key, num = i.Value }), rewards = new[] { reward }, coin = a.coin, token_money = a.tokenMoney };
-	}
-
-	/// <summary>SellBagItem: num of an item are sold for coin</summary>
-	[Tag(2189)]
-	object SellBagItem(Session session, JObject args)
-	{
-		Account a = Me(session, args);
-		int item = (int?)args["id"] ?? 0, num = (int?)args["num"] ?? 1, price;
-		if (!s_ItemSell.TryGetValue(item, out price))
-		{
-			throw new Refused("item_cannot_sell");
-		}
-		Take(a, item, num);
-		a.coin += price * num;
-		Console.WriteLine("game server " + id + ": uid " + a.uid + " sold " + num + " x item " + item + " for " + price * num + " coin");
-		return new { item_list = a.items.Where(i => i.Value > 0).Select(i => new { id = i.Key, num = i.Value }), coin = a.coin, token_money = a.tokenMoney };
 	}
 
 	static void Take(Account a, int item, int num)

@@ -86,22 +86,6 @@ public partial class GameServer
 		return new { push_list = state.accounts.Where(f => f != a && f.name != "" && !a.friends.Contains(f.uid)).OrderBy(f => Math.Abs(f.level - a.level)).Take(10).Select(Brief) };
 	}
 
-	[Tag(2077)]
-	object DeleteFriend(Session session, JObject args)
-	{
-		Account a = Me(session, args);
-		foreach (int uid in Uids(args["param"] ?? args["fuid"]))
-		{
-			a.friends.Remove(uid);
-			Account f = state.Find(uid);
-			if (f != null)
-			{
-				f.friends.Remove(a.uid);
-			}
-		}
-		return new { friend_num = a.friends.Count };
-	}
-
 	/// <summary>SearchUser: named players whose name holds the text (or whose uid it is)</summary>
 	[Tag(2078)]
 	object SearchUser(Session session, JObject args)
@@ -206,26 +190,6 @@ public partial class GameServer
 		return new { id = state.lastPaper };
 	}
 
-	/// <summary>GetPaperInfo: the caller's letters</summary>
-	[Tag(2049)]
-	object GetPaperInfo(Session session, JObject args)
-	{
-		Account a = Me(session, args);
-		return new
-		{
-			paper_list = a.papers.Select(p => new { id = p.id, uid = p.from, name = state.Find(p.from)?.name, iconid = state.Find(p.from)?.icon ?? 1, title = p.title, content = p.content, ifread = p.read ? 1 : 0 }),
-		};
-	}
-
-	[Tag(2050)]
-	object ReadPaper(Session session, JObject args)
-	{
-		Account a = Me(session, args);
-		Paper p = a.papers.Find(x => x.id == ((int?)args["id"] ?? 0)) ?? throw new Refused("paper_not_found");
-		p.read = true;
-		return new { id = p.id };
-	}
-
 	[Tag(2051)]
 	object DelPaper(Session session, JObject args)
 	{
@@ -304,7 +268,6 @@ public class Paper
 {
 	public int id, from;
 	public string title, content;
-	public bool read;
 }
 
 public partial class Account

@@ -34,13 +34,8 @@ public class FrontEndTests
     [Fact]
     public void TitleReadsTheServerListAndOpensTheTitlePanel()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        HttpListener http = new HttpListener();
-        http.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        http.Start();
+        int port;
+        HttpListener http = FrontNetTests.Listen(out port);
         http.BeginGetContext(ar =>
         {
             HttpListenerContext ctx = http.EndGetContext(ar);

@@ -43,6 +43,19 @@ public class FrontNetTests
         s.Write(body, 0, body.Length);
     }
 
+    // An HTTP server on a free port of this machine.
+    internal static HttpListener Listen(out int port)
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        HttpListener http = new HttpListener();
+        http.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        http.Start();
+        return http;
+    }
+
     static NetworkStream ConnectFuncSocket()
     {
         TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
@@ -59,13 +72,8 @@ public class FrontNetTests
     [Fact]
     public void RequestCarriesItsCodeAndTheReplyReachesTheNamedHandler()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        HttpListener http = new HttpListener();
-        http.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        http.Start();
+        int port;
+        HttpListener http = FrontNetTests.Listen(out port);
         PublicGameData.gameServerDataList.Clear();
         PublicGameData.gameServerDataList.Add(new GameServerData { id = 1, name = "local", out_game_ip = "127.0.0.1", http_port = port });
         PublicGameData.selectServerID = 1;

@@ -30,13 +30,8 @@ public class LuaTests
         AppFacade.Instance.StartUp();
         Program.RegisterScenes();
         LuaScriptMgr.Instance.DoFile("Logic/Game");
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        HttpListener http = new HttpListener();
-        http.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        http.Start();
+        int port;
+        HttpListener http = FrontNetTests.Listen(out port);
         new Thread(() =>
         {
             while (http.IsListening)
