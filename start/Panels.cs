@@ -16,7 +16,25 @@ public static partial class Program
 		Panel<FE_GameShop>(PANELS + "gameloadpreui/fe_gameshop.prefab");
 		Panel<FBGameQuest>(PANELS + "gamesecondui/FBGame_Quest.prefab");
 		Panel<FE_CustomGameMain>(PANELS + "customgame/customgamemain.prefab");
-		Panel<FE_GameResult>(PANELS + "gameresult/GameResult.prefab");
+		Panel<FE_GameResult>(PANELS + "gameresult/GameResult.prefab", result =>
+		{
+			// The normal result's two pages: the score and the players (with the count-down text its Awake finds, six player cards), then
+			// the user's exp and rewards.
+			NormalGameResult normal = Make("normalResult", result.gameObject).AddComponent<NormalGameResult>();
+			GameObject baseInfo = Make("ResultBaseInfo", normal.gameObject);
+			Make("Text", Make("ResultPanel", baseInfo));
+			GameResultBaseInfo info = baseInfo.AddComponent<GameResultBaseInfo>();
+			info.GameResultHeroSlots = new GameResultHeroSlot[6];
+			for (int i = 0; i < 6; i++)
+			{
+				info.GameResultHeroSlots[i] = Make("HeroSlot" + i, baseInfo).AddComponent<GameResultHeroSlot>();
+			}
+			Wire(normal, "ResultBaseInfo", info);
+			Wire(normal, "ResultHeroInfo", Make("ResultHeroInfo", normal.gameObject).AddComponent<GameResultHeroInfo>());
+			Wire(result, "normalResult", normal);
+		});
+		// The replay library (C#): its list's row, whose detail button opens the saved result.
+		Prefab<FE_GameReplay>(PANELS + "gamesecondui/GameReplay.prefab", replay => Cell<FE_GameReplaySlot>(replay.scrollController, "ReplaySlot"));
 		Panel<FBGameChatWindow>(FBGameChatWindowConsts.loadPath);
 		Panel<FEWINUIBehaviour>("assets/fblobby/res/prefab/popwin/popwini/SetUserName.prefab");
 	}

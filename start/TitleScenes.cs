@@ -16,8 +16,15 @@ public static partial class Program
 		SceneManager.RegisterBuilder("GameTempGoTitle", () => new GameObject("FBTempJumpTitle").AddComponent<FBTempJumpTitle>());
 		SceneManager.RegisterBuilder("gameTempGoInGame", () => new GameObject("FBInGameTempJump").AddComponent<FBInGameTempJump>());
 		SceneManager.RegisterBuilder("gameMain", BuildMain);
-		// Back from a match (UIGame.OnQuitGame): the jump scene's script is not in the sources; the lobby is built in its place.
-		SceneManager.RegisterBuilder("gameTempGoMain", BuildMain);
+		// Back from a match (UIGame.OnQuitGame, or through the result: UISceneMgr's "gameResult"): the jump scene's script
+		// is not in the sources; the screens loaded before are forgotten, as the title's jump (FBTempJumpTitle) does, and
+		// the lobby is built in its place.
+		SceneManager.RegisterBuilder("gameTempGoMain", () =>
+		{
+			FENoScenceWinMgr.LoadedList.Clear();
+			FEPOPWINMgr.winLoadedList.Clear();
+			BuildMain();
+		});
 	}
 
 	static void BuildTitle()

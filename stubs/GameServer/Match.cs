@@ -1,6 +1,7 @@
 // Stand-in game server, the matching area: a search joins the queue of its mode (or the caller's team does); once the
 // mode's players are there a room is made on the match server (settings MATCH_PORT, MATCH_PROTOCOL) and each player
-// gets CreateGameRoomSuccess. Team invites go to the invited player as a push.
+// gets CreateGameRoomSuccess. Team invites go to the invited player as a push. A match played (BattleEnd) pays its
+// coin and exp and raises the quests it counts for.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -75,6 +76,28 @@ public partial class GameServer
 			}
 		}
 		return new { mode, count = queue.Count };
+	}
+
+	/// <summary>BattleEnd: the caller's match is over (result 1: won): coin and exp by the result, the quests' progress</summary>
+	[Tag(2103)]
+	object BattleEnd(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		bool won = (int?)args["result"] == 1;
+		int addCoin = won ? 200 : 100, addExp = won ? 60 : 30;
+		a.coin += addCoin;
+		a.exp += addExp;
+		foreach (int quest in won ? new[] { 101, 102, 201 } : new[] { 101 })
+		{
+			int done;
+			a.quests.TryGetValue(quest, out done);
+			if (done != Account.DONE)
+			{
+				a.quests[quest] = done + 1;
+			}
+		}
+		Console.WriteLine("game server " + id + ": uid " + a.uid + (won ? " won" : " lost") + " a match (mode " + args["gameMode"] + "): +" + addCoin + " coin, +" + addExp + " exp");
+		return new { level = a.level, exp = a.exp, user_add_exp = addExp, add_coin = addCoin };
 	}
 
 	[Tag(1018)]

@@ -30,7 +30,7 @@ public partial class LobbyScreensTests : IDisposable
     }
 
     // Logs in from the title and does the actions in order; then runs until done.
-    static void Run(Func<bool> done, params string[] input)
+    internal static void Run(Func<bool> done, params string[] input)
     {
         string[] login = { "--type", "logGameAccountInput=bob", "--type", "logGamePwdInput=pw2", "--tap", "loginBtn1" };
         List<Func<bool>> actions = Program.ReadInput(login.Concat(input).ToArray());

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using FB;
+using LocalServers;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -15,11 +16,7 @@ public class MatchRunTests
     static void StartFromDebugLobby(int seconds)
     {
         PlayerLoop.realTime = false;
-        // A match an earlier test made by hand is gone by now in the program (its scene was left).
-        foreach (GameManager old in Object.FindObjectsOfType<GameManager>())
-        {
-            Object.DestroyImmediate(old.gameObject);
-        }
+        LeaveOldMatches();
         FBLobby2Game.Instance.characters.Clear();
         FBLobby2Game.Instance.gameMode = FBLobby2Game.GameMode.SINGLE_1ON1;
         Program.RegisterScenes();
@@ -32,6 +29,15 @@ public class MatchRunTests
         }
         GameObject.Find("Start").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 
+    }
+
+    // A match an earlier test made by hand is gone by now in the program (its scene was left).
+    static void LeaveOldMatches()
+    {
+        foreach (GameManager old in Object.FindObjectsOfType<GameManager>())
+        {
+            Object.DestroyImmediate(old.gameObject);
+        }
     }
 
     static GameManager Game { get { return Singleton<GameManager>.Instance; } }
@@ -60,10 +66,21 @@ public class MatchRunTests
 
     // A4: nobody takes the ball for 20 seconds: the referee calls the shot clock and the ball goes over to the other
     // team; a three by the user's Victor counts when it lands; the clock runs out, the match ends with the host's
-    // score, MatchEndResult hands the result to the lobby and the client goes back to the lobby.
+    // score, MatchEndResult hands the result to the lobby and the client goes back to the lobby under the result screen.
     [Fact]
     public void LocalMatchRunsToItsEndOnTheReferee()
     {
+        // Bob logs in first (the game server stand-in pays the match's end), on a lobby not opened before.
+        LeaveOldMatches();
+        FENoScenceWinMgr.LoadedList.Clear();
+        FEPOPWINMgr.winLoadedList.Clear();
+        UIContextMgr.Clear();
+        AppFacade.Instance.StartUp();
+        Program.RegisterScenes();
+        using GameServers servers = new GameServers(new ServerSettings("servers.txt").AnyPorts());
+        PlayerPrefs.SetString("ChannelServer", "127.0.0.1:" + servers.channelPort);
+        PublicGameData.selectServerID = 0;
+        LobbyScreensTests.Run(() => FEGameMainUIStart.Instance != null);
         StartFromDebugLobby(100);
         RunUntil(GameBehaviour.ID.Opening, 600);
         SupplyJumpballAnimation();
@@ -101,7 +118,38 @@ public class MatchRunTests
         Assert.NotNull(Object.FindObjectOfType<FEGameMainUIStart>());
         GameTime.matchDuration = 180f;
 
-        // L4, L5: the match was recorded and saved; the debug lobby lists it.
+        // L1: the lobby comes up under the result: the score from the match, the win's coin and exp from the server's
+        // BattleEnd reply (the hero page that shows them stops at the hidden exp table).
+        FEGameResultDataLoader loader = null;
+        for (int frame = 0; frame < 600 && (loader == null || loader.addCoin == 0); frame++)
+        {
+            PlayerLoop.Tick();
+            System.Threading.Thread.Sleep(5);
+            loader = FE_GameResult.instance == null ? null : FE_GameResult.instance.ResultDataLoader;
+        }
+        GameResultBaseInfo info = FE_GameResult.instance.normalResult.ResultBaseInfo;
+        Assert.Equal(new[] { "0", "3", "0", "0" }, new[] { info.HomeScore1.text, info.HomeScore2.text, info.AwayScore1.text, info.AwayScore2.text });
+        Assert.Equal(200, loader.addCoin);
+        Assert.Equal(60, loader.userAddExp);
+        Assert.Equal(REWARDTYPE.COIN, loader.resultRewardList[0].RewardType);
+
+        // L4, L5: the result's save button lists the replay; back in the lobby, the replay library's detail rebuilds the
+        // result from the saved entry.
+        List<System.Func<bool>> taps = Program.ReadInput(new[] { "--call", "FE_GameResult.OnSaveReplay", "--call", "FE_GameResult.OnExitGame",
+            "--call", "FBGame_Main.EnterGameReplay", "--wait", "10", "--call", "FE_GameReplaySlot.OnClickDetailBtn", "--wait", "10" });
+        for (int frame = 0; frame < 600 && taps.Count > 0; frame++)
+        {
+            PlayerLoop.Tick();
+            Program.DoInput(taps);
+        }
+        Assert.Empty(taps);
+        Assert.NotSame(loader, FE_GameResult.instance.ResultDataLoader);
+        Assert.Equal("3", FE_GameResult.instance.normalResult.ResultBaseInfo.HomeScore2.text);
+        Assert.True(FE_GameResult.instance.normalResult.ResultBaseInfo.obj_backBtn.activeSelf);
+        PlayerPrefs.DeleteKey("ReplaysList");
+        PlayerPrefs.DeleteKey("ChannelServer");
+
+        // The saved match is the debug lobby's too.
         string saved = FBLobby2Game.Instance.replayFileName;
         Assert.True(File.Exists(saved), saved);
         SceneManager.LoadScene("DummyLobby");

@@ -20,6 +20,10 @@ namespace FB
             if (GameModeHelper.singlePlay)
             {
                 Singleton<GameManager>.Instance.analyzer.FeedResultsToFBLobby(FBLobby2Game.Instance);
+                // The result screen reads the score from the hand-off (FEGameResultDataLoader.GetResultFromLocal): the user's team first.
+                GameState state = Singleton<GameManager>.Instance.state;
+                FBLobby2Game.Instance.homeScore = (uint)state.scores[Character.user.team];
+                FBLobby2Game.Instance.awayScore = (uint)state.scores[Character.user.opponentTeam];
             }
             CinematicController cinematic = Singleton<GameManager>.Instance.cinematic;
             yield return StartCoroutine(cinematic.SetEndCinema(IsUserWin()));
@@ -45,7 +49,17 @@ namespace FB
             }
             FBLobby2Game.Instance.Save();
             yield return null;
-            UIGame.OnQuitGame();
+            if (GameModeHelper.singlePlay)
+            {
+                // A finished single match goes to the lobby through its result (UISceneMgr loads gameTempGoMain behind it).
+                Singleton<SoundManager>.Instance.Uninitialize();
+                Singleton<GameManager>.Instance.onQuitGame = true;
+                UISceneMgr.instance.LoadSceneAsync("gameResult");
+            }
+            else
+            {
+                UIGame.OnQuitGame();
+            }
         }
     }
 }
