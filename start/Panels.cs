@@ -18,8 +18,8 @@ public static partial class Program
 		Panel<FE_CustomGameMain>(PANELS + "customgame/customgamemain.prefab");
 		Panel<FE_GameResult>(PANELS + "gameresult/GameResult.prefab", result =>
 		{
-			// The normal result's two pages: the score and the players (with the count-down text its Awake finds, six player cards), then
-			// the user's exp and rewards.
+			// The normal result's two pages: the score and the six player cards (with the count-down text its Awake
+			// finds), then the user's exp and rewards.
 			NormalGameResult normal = Make("normalResult", result.gameObject).AddComponent<NormalGameResult>();
 			GameObject baseInfo = Make("ResultBaseInfo", normal.gameObject);
 			Make("Text", Make("ResultPanel", baseInfo));
