@@ -7,6 +7,7 @@ using System.Reflection;
 using FB;
 using UnityEngine;
 using Object = UnityEngine.Object;
+using ControlID = FB.UIControl.ControlID;
 
 public static class GameScene
 {
@@ -116,6 +117,27 @@ public static class GameScene
 		foreach (UIScoreboard board in scene.GetComponentsInChildren<UIScoreboard>(true))
 		{
 			board.gaugeGradation = new[] { Color.white };
+		}
+		// The on-screen controls' objects (UIControl, in ControlID order): the joystick, the four action buttons, fever (the
+		// fever button) and control change, each where the layout editor's scene has it (ControlScenes); their scripts and
+		// art are the GameUI prefab's, not here. A saved layout moves them (UIControl.Awake).
+		foreach (UIControl control in scene.GetComponentsInChildren<UIControl>(true))
+		{
+			Vector2[] places = { new Vector2(-440f, -160f), new Vector2(540f, -260f), new Vector2(400f, -260f), new Vector2(540f, -120f),
+				new Vector2(400f, -120f), new Vector2(260f, -260f), new Vector2(540f, 20f) };
+			control.controls = new UIControl.Control[places.Length];
+			for (int i = 0; i < places.Length; i++)
+			{
+				ControlID id = (ControlID)i;
+				GameObject go = id == ControlID.Fever ? control.feverButton.gameObject : new GameObject(id.ToString());
+				// (Off while its transform is swapped: out of the scene for that moment, it would wake.)
+				go.SetActive(false);
+				go.AddComponent<RectTransform>();
+				go.transform.SetParent(control.transform, false);
+				go.SetActive(true);
+				((RectTransform)go.transform).anchoredPosition = places[i];
+				control.controls[i] = new UIControl.Control { id = id, controlObject = go };
+			}
 		}
 		// The camera switch drives the match camera under it, over its sequence of camera kinds.
 		foreach (CameraDirectSwitch cameras in scene.GetComponentsInChildren<CameraDirectSwitch>(true))

@@ -6,6 +6,8 @@
 //                          OnLoginDone (code 0) to the game's SDK callback object
 //   --sdk-logout           logs out in the SDK's user centre: the SDK calls back onLogoutDone (code 0)
 //   --wait N               waits N frames (the user reads the screen before the next action)
+//   --drag NAME=X,Y        drags the on-screen control NAME by X,Y screen points: pressed at its centre, moved, released
+//                          (a slider's value is set with --type NAME=VALUE)
 //   --pick PATH=OPTION     picks OPTION (its text, or its index) in the dropdown at PATH (a number in the path is the
 //                          n-th child, e.g. slotRoot/0/modelDropdown for the first of the rows a screen clones)
 // The panels' prefabs are not here; what they bind (an input field's change to its panel's handler) is set here,
@@ -48,6 +50,9 @@ public static partial class Program
 					break;
 				case "--pick":
 					actions.Add(() => DummyLobbyScene.Pick(value));
+					break;
+				case "--drag":
+					actions.Add(() => Drag(value.Substring(0, value.IndexOf('=')), value.Substring(value.IndexOf('=') + 1)));
 					break;
 				case "--type":
 					actions.Add(() => Type(value.Substring(0, value.IndexOf('=')), value.Substring(value.IndexOf('=') + 1)));
@@ -110,6 +115,13 @@ public static partial class Program
 	{
 		GameObject go = GameObject.Find(name);
 		InputField field = go != null ? go.GetComponent<InputField>() : null;
+		Slider slider = go != null && field == null ? go.GetComponent<Slider>() : null;
+		if (slider != null && slider.IsInteractable())
+		{
+			Console.WriteLine("start: sliding " + name + " to " + text);
+			slider.value = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+			return true;
+		}
 		if (field == null || !field.IsInteractable())
 		{
 			return false;
@@ -119,6 +131,29 @@ public static partial class Program
 		field.text = "";
 		field.text = text;
 		field.onEndEdit.Invoke(text);
+		return true;
+	}
+
+	// A finger on the control NAME (one with a drag handler), moved by "X,Y" screen points and lifted.
+	static bool Drag(string name, string by)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go == null || go.GetComponent<IDragHandler>() == null)
+		{
+			return false;
+		}
+		Console.WriteLine("start: dragging " + name + " by " + by);
+		string[] xy = by.Split(',');
+		Vector3[] corners = new Vector3[4];
+		((RectTransform)go.transform).GetWorldCorners(corners);
+		Vector2 from = (corners[0] + corners[2]) * 0.5f;
+		PointerEventData data = new PointerEventData { position = from };
+		ExecuteEvents.Execute(go, data, ExecuteEvents.pointerDownHandler);
+		ExecuteEvents.Execute(go, data, ExecuteEvents.beginDragHandler);
+		data.position = from + new Vector2(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture));
+		ExecuteEvents.Execute(go, data, ExecuteEvents.dragHandler);
+		ExecuteEvents.Execute(go, data, ExecuteEvents.endDragHandler);
+		ExecuteEvents.Execute(go, data, ExecuteEvents.pointerUpHandler);
 		return true;
 	}
 

@@ -93,6 +93,7 @@ public static partial class Program
 		GameScene.Register();
 		DummyLobbyScene.Register();
 		TrainingScenes.Register();
+		ControlScenes.Register();
 	}
 
 	static void BuildLauncher()

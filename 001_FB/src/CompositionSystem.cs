@@ -229,6 +229,7 @@ public class CompositionSystem : MonoBehaviour
     void LoadConfig()
     {
         ConfigData data = GetConfigData();
+        ApplyConfig(data);
     }
 
     /// <summary>
