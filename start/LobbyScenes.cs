@@ -1,6 +1,6 @@
-// The lobby's screens of the rankings and the ladder, as their prefabs would hold them: the screen's script on the
-// root (with its Lua table, see Panels.cs), what the screen's code reads of its children, a list's row with its Lua
-// table.
+// The lobby's screens of the rankings and the ladder, and the invalid-match notice, as their prefabs would hold them:
+// the screen's script on the root (with its Lua table, see Panels.cs), what the screen's code reads of its children, a
+// list's row with its Lua table.
 using UnityEngine;
 
 public static partial class Program
@@ -13,6 +13,7 @@ public static partial class Program
 			row.luatarget = row.gameObject.AddComponent<LuaTarget>();
 			row.luatarget.luaFileName = "View.RankPanelSlot";
 		});
+		Prefab<MatchInvalidMatch>("assets/fblobby/res/prefab/popwin/popwinii/InvalidMatch.prefab", invalid => { });
 		Panel<FE_GameLadderTournamentMain>(PANELS + "gameloadpreui/FE_GameLadderTournamentMain.prefab");
 		Prefab<DivisionRank>("assets/fblobby/res/prefab/popwin/popwinii/DivisionRankPanel.prefab", rank =>
 		{

@@ -51,7 +51,7 @@ public class MatchManager : MonoBehaviour
         if (s_Socket == socket) return;
         s_Socket = socket;
         socket.AddMatchSocketMsg(CHFuncSocket.MatchStatusKey.CancelMatch, null, s_Instance.OnMatchCanceled, null, null, true);
-        socket.AddMatchSocketMsg(CHFuncSocket.MatchStatusKey.InvalidMatch, null, s_Instance.OnMatchCanceled, null, null, true);
+        socket.AddMatchSocketMsg(CHFuncSocket.MatchStatusKey.InvalidMatch, null, s_Instance.OnInvalidMatch, null, null, true);
         socket.AddMatchSocketMsg(CHFuncSocket.MatchStatusKey.WaitMatch, null, content => s_Instance.m_Waiting = true, null, null, true);
         socket.AddMatchSocketMsg(CHFuncSocket.MatchStatusKey.BeRemovedTeam, null, content => s_Instance.beKickPop = true, null, null, true);
         socket.AddMatchSocketMsg(CHFuncSocket.MatchStatusKey.CreateGameRoomSuccess, null, s_Instance.OnCreateGameRoomSuccess, null, null, true);
@@ -86,6 +86,13 @@ public class MatchManager : MonoBehaviour
         IsMatching = false;
         m_Waiting = false;
         if (CancelMatchEvent != null) CancelMatchEvent();
+    }
+
+    /// <summary>匹配失效（InvalidMatch）：[{"detail":{"mode","content"}}]，结束匹配并弹出失效说明</summary>
+    void OnInvalidMatch(string text)
+    {
+        OnMatchCanceled(text);
+        FEPOPWINMgr.ShowPOPWin(new MatchInvalidMatchContext(CommonFunc.ParseStringFromJsonData(JsonMapper.ToObject(text)[0]["detail"], "content")));
     }
 
     /// <summary>功能服断线：匹配已失效，隐藏匹配计时器，不再发取消</summary>

@@ -1,9 +1,11 @@
 // Stand-in game server, the matching area: a search joins the queue of its mode (or the caller's team does); once the
 // mode's players are there a room is made on the match server (settings MATCH_PORT, MATCH_PROTOCOL) and each player
-// gets CreateGameRoomSuccess. Team invites go to the invited player as a push.
+// gets CreateGameRoomSuccess; a search that finds no match within MATCH_WAIT seconds is dropped with InvalidMatch. Team
+// invites go to the invited player as a push.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Newtonsoft.Json.Linq;
 
 namespace LocalServers;
@@ -20,6 +22,7 @@ public partial class GameServer
 {
 	readonly Dictionary<int, List<Account>> m_Queues = new Dictionary<int, List<Account>>();
 	readonly Dictionary<int, List<Account>> m_Teams = new Dictionary<int, List<Account>>();
+	readonly Dictionary<Account, Timer> m_Waits = new Dictionary<Account, Timer>();
 	int m_NextTeam = 1;
 
 	/// <summary>Rooms made, for the match server stand-in</summary>
@@ -54,6 +57,7 @@ public partial class GameServer
 			{
 				queue.Add(p);
 				Push(p, 1000, new { mode, count = queue.Count });
+				Wait(p, mode);
 			}
 		}
 		while (queue.Count >= Players(mode))
@@ -75,6 +79,33 @@ public partial class GameServer
 			}
 		}
 		return new { mode, count = queue.Count };
+	}
+
+	/// <summary>The search of p ends after MATCH_WAIT seconds (0: never) if p is still in the queue of the mode then</summary>
+	void Wait(Account p, int mode)
+	{
+		int seconds = servers.settings.Int("MATCH_WAIT");
+		if (seconds <= 0)
+		{
+			return;
+		}
+		Timer timer = null;
+		timer = new Timer(_ =>
+		{
+			lock (state)
+			{
+				Timer last;
+				if (!m_Waits.TryGetValue(p, out last) || last != timer || !m_Queues[mode].Remove(p))
+				{
+					return;
+				}
+				m_Waits.Remove(p);
+				Console.WriteLine("game server " + id + ": uid " + p.uid + " found no match of mode " + mode + " in " + seconds + " s");
+				Push(p, 1038, new { mode, content = "Not enough players for this match within " + seconds + " seconds. Please try again." });
+			}
+		}, null, Timeout.Infinite, Timeout.Infinite);
+		m_Waits[p] = timer;
+		timer.Change(seconds * 1000, Timeout.Infinite);
 	}
 
 	[Tag(1018)]

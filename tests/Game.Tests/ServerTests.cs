@@ -20,6 +20,7 @@ public class ServerTests : IDisposable
         Program.RegisterScenes();
         PlayerPrefs.DeleteKey("UserInputAccount");
         PlayerPrefs.DeleteKey("UserPwd");
+        PublicGameData.selectServerID = 0;
     }
 
     public void Dispose()
@@ -174,5 +175,17 @@ public class ServerTests : IDisposable
         Assert.Equal("TCP", PublicGameData.InGameProtocol);
         Assert.Equal(PublicMatchData.Match_Room_Guid, FBLobby2Game.Instance.networkKey);
         PublicMatchData.Match_Room_Guid = string.Empty;
+    }
+
+    // J6: a 1v1 search that finds no other player within the server's wait (MATCH_WAIT) is dropped with InvalidMatch:
+    // the search ends and the lobby shows the invalid-match notice with the server's reason until its close button.
+    [Fact]
+    public void SearchWithoutPlayersEndsWithTheInvalidMatchNotice()
+    {
+        string reason = null;
+        Run(new[] { "MATCH_WAIT=1" }, () => (reason = reason ?? (Shown("txt_content") != "" ? Shown("txt_content") : null)) != null && !MatchInvalidMatch.instance.gameObject.activeSelf,
+            Bob.Concat(new[] { "--call", "FBGame_Main.EntergameRookieMode", "--call", "MatchManager.OnStart1v1", "--call", "MatchInvalidMatch.OnClickClosePanel" }).ToArray());
+        Assert.StartsWith("Not enough players", reason);
+        Assert.False(MatchManager.IsMatching);
     }
 }
