@@ -19,7 +19,7 @@ public class CHFuncSocket : CHSocket.CHSocket
         GameReady1v1 = 1008, GameReady3v3 = 1009, GameReadyRank = 1010, GameReady3v3ai = 1011,
         SelectPlayerTimeOut = 1014, CancelMatch = 1018, GetFriendOnlineStatus = 1019, FriendInvitePop = 1020,
         GetGuildMemberStatus = 1026, ExchangeApply = 1027, CancelExchangePos = 1028, CheckPlayersNum = 1030,
-        GetPlayerSkills = 1031, FriendStatusChange = 1034, ContinuteTeamMatch = 1037, InvalidMatch = 1038,
+        GetPlayerSkills = 1031, FourMatchingReady = 1033, FriendStatusChange = 1034, ContinuteTeamMatch = 1037, InvalidMatch = 1038,
         BeRemovedTeam = 1039, WaitTeamMemberReply = 1041, CreateGameRoomSuccess = 1043, GoodBattleNotice = 1044,
         // 不在FuncNetTag中，取1045（1045-1094未用）
         RefuseContinueMatch = 1045,

@@ -5,7 +5,8 @@ using UnityEngine;
 using CHSocket;
 
 /// <summary>
-/// 在线匹配：向功能服发起/取消匹配，接收匹配推送；房间建好（CreateGameRoomSuccess）后记下比赛服并进入比赛。
+/// 在线匹配：向功能服发起/取消匹配，接收匹配推送；匹配成功弹出确认框（MatchReadyPanel），全员确认后进入选人（FBGameThreeMatchReady），
+/// 房间建好（CreateGameRoomSuccess，选人界面记下比赛服）后进入比赛。
 /// 登录与每次进大厅时Init，之后常驻。
 /// </summary>
 public class MatchManager : MonoBehaviour
@@ -13,6 +14,11 @@ public class MatchManager : MonoBehaviour
     /// <summary>3v3准备面板的一位玩家（交给Lua显示）</summary>
     public class ReadyUserInfo
     {
+        public int uid;
+        public string name;
+        public int level;
+        public int icon;
+        public int index;
     }
 
     static MatchManager s_Instance;
@@ -55,6 +61,10 @@ public class MatchManager : MonoBehaviour
         socket.AddMatchSocketMsg(CHFuncSocket.MatchStatusKey.WaitMatch, null, content => s_Instance.m_Waiting = true, null, null, true);
         socket.AddMatchSocketMsg(CHFuncSocket.MatchStatusKey.BeRemovedTeam, null, content => s_Instance.beKickPop = true, null, null, true);
         socket.AddMatchSocketMsg(CHFuncSocket.MatchStatusKey.CreateGameRoomSuccess, null, s_Instance.OnCreateGameRoomSuccess, null, null, true);
+        foreach (CHFuncSocket.MatchStatusKey key in new[] { CHFuncSocket.MatchStatusKey.MatchingReady, CHFuncSocket.MatchStatusKey.SixMatchingReady, CHFuncSocket.MatchStatusKey.FourMatchingReady })
+            socket.AddMatchSocketMsg(key, null, s_Instance.OnMatchingReady, null, null, true);
+        foreach (CHFuncSocket.MatchStatusKey key in new[] { CHFuncSocket.MatchStatusKey.SelectPlayer1v1, CHFuncSocket.MatchStatusKey.SelectPlayer3v3, CHFuncSocket.MatchStatusKey.SelectPlayerRank, CHFuncSocket.MatchStatusKey.SelectPlayer3v3ai })
+            socket.AddMatchSocketMsg(key, null, s_Instance.OnSelectPlayerStart, null, null, true);
         socket.Disconnected += s_Instance.OnDisconnected;
     }
 
@@ -118,32 +128,40 @@ public class MatchManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 房间建好：[{"detail":{"guid","in_game_ip","in_game_port","in_game_protocol"}}]。
-    /// 记下比赛服（同FBGameThreeMatchReady），是本次匹配的房间则保存比赛数据进入比赛场景。
+    /// 匹配成功：[{"detail":{"guid","mode","users":[{"uid","name","level","icon","index"}]}}]。记下房间guid，弹出确认框并把各位玩家交给它的格子
+    /// </summary>
+    void OnMatchingReady(string text)
+    {
+        JsonData detail = JsonMapper.ToObject(text)[0]["detail"];
+        PublicMatchData.Match_Room_Guid = CommonFunc.ParseStringFromJsonData(detail, "guid");
+        PublicMatchData.CreateGameRoomSuccess = false;
+        ReadyUserInfo[] slots = JsonMapper.ToObject<ReadyUserInfo[]>(detail["users"].ToJson());
+        FEPOPWINMgr.ShowPOPWin(new MatchReadyPanelContext(slots), () =>
+        {
+            foreach (ReadyUserInfo slot in slots) AppFacade.Instance.SendMessageCommand(Messenger.Match_3V3Slot_Panel_SetPlayerSlot, slot);
+        });
+    }
+
+    /// <summary>全员确认，开始选人（SelectPlayer推送）：关掉确认框，打开选人界面；之后的选人推送归选人界面</summary>
+    void OnSelectPlayerStart(string text)
+    {
+        if (UIContextMgr.GetCurrentUIContext() is FBGameThreeMatchReadyContext) return;
+        AppFacade.Instance.SendMessageCommand("Match_Panel_StartGame");
+        UIContextMgr.Push(new FBGameThreeMatchReadyContext());
+    }
+
+    /// <summary>
+    /// 房间建好：选人界面（FBGameThreeMatchReady.CreateGameRoomSuccess）已记下比赛服，是本次匹配的房间时置了CreateGameRoomSuccess，
+    /// 于是保存比赛数据进入比赛场景。
     /// </summary>
     void OnCreateGameRoomSuccess(string text)
     {
-        JsonData data = JsonMapper.ToObject(text);
-        for (int i = 0; i < data.Count; i++)
-        {
-            if (!CommonFunc.CheckJsonDataHasKey(data[i], "detail")) continue;
-            JsonData detail = data[i]["detail"];
-            if (CommonFunc.CheckJsonDataHasKey(detail, "in_game_protocol"))
-                PublicGameData.InGameProtocol = CommonFunc.ParseStringFromJsonData(detail, "in_game_protocol");
-            if (CommonFunc.CheckJsonDataHasKey(detail, "in_game_ip"))
-                PlayerPrefs.SetString("NewGameServerIP", CommonFunc.ParseStringFromJsonData(detail, "in_game_ip"));
-            if (CommonFunc.CheckJsonDataHasKey(detail, "in_game_port"))
-                PlayerPrefs.SetInt("NewGameServerPort", CommonFunc.ParseIntFromString(detail, "in_game_port"));
-            string guid = CommonFunc.ParseStringFromJsonData(detail, "guid");
-            if (!string.IsNullOrEmpty(PublicMatchData.Match_Room_Guid) && guid != PublicMatchData.Match_Room_Guid) continue;
-            PublicMatchData.Match_Room_Guid = guid;
-            IsMatching = false;
-            FBLobby2Game.Instance.ip = PlayerPrefs.GetString("NewGameServerIP");
-            FBLobby2Game.Instance.port = (uint)PlayerPrefs.GetInt("NewGameServerPort");
-            FBLobby2Game.Instance.networkKey = guid;
-            Utile.LobbyGameDataSave();
-            return;
-        }
+        if (!PublicMatchData.CreateGameRoomSuccess) return;
+        IsMatching = false;
+        FBLobby2Game.Instance.ip = PlayerPrefs.GetString("NewGameServerIP");
+        FBLobby2Game.Instance.port = (uint)PlayerPrefs.GetInt("NewGameServerPort");
+        FBLobby2Game.Instance.networkKey = PublicMatchData.Match_Room_Guid;
+        Utile.LobbyGameDataSave();
     }
 
     // 新手引导：与机器人"匹配"，直接进入选人（FE_GameThreeTrainingMode）

@@ -1,6 +1,7 @@
 // Stand-in game server, the matching area: a search joins the queue of its mode (or the caller's team does); once the
-// mode's players are there a room is made on the match server (settings MATCH_PORT, MATCH_PROTOCOL) and each player
-// gets CreateGameRoomSuccess; a search that finds no match within MATCH_WAIT seconds is dropped with InvalidMatch. Team
+// mode's players are there they get the match found (MatchingReady, or Six/FourMatchingReady), and once all accept
+// it, the pick (SelectPlayer of the mode); each pick and ready (hero, skin) goes to the room; once all are ready the room
+// is made on the match server (settings MATCH_PORT, MATCH_PROTOCOL) and each player gets CreateGameRoomSuccess; a search that finds no match within MATCH_WAIT seconds is dropped with InvalidMatch. Team
 // invites go to the invited player as a push. A match played (BattleEnd) pays its coin and exp and raises the quests it
 // counts for.
 using System;
@@ -17,6 +18,9 @@ public class Room
 	public string guid;
 	public int mode;
 	public List<int> uids = new List<int>();
+	/// <summary>The players who accepted the match found, and the ready ones' skins by uid</summary>
+	public HashSet<int> accepted = new HashSet<int>();
+	public Dictionary<int, int> skins = new Dictionary<int, int>();
 }
 
 public partial class GameServer
@@ -24,6 +28,7 @@ public partial class GameServer
 	readonly Dictionary<int, List<Account>> m_Queues = new Dictionary<int, List<Account>>();
 	readonly Dictionary<int, List<Account>> m_Teams = new Dictionary<int, List<Account>>();
 	readonly Dictionary<Account, Timer> m_Waits = new Dictionary<Account, Timer>();
+	readonly List<Room> m_Picking = new List<Room>();
 	int m_NextTeam = 1;
 
 	/// <summary>Rooms made, for the match server stand-in</summary>
@@ -69,17 +74,77 @@ public partial class GameServer
 				queue.Remove(p);
 				room.uids.Add(p.uid);
 			}
-			Console.WriteLine("game server " + id + ": room " + room.guid + " mode " + mode + " for uids " + string.Join(",", room.uids));
+			Console.WriteLine("game server " + id + ": match found, mode " + mode + " for uids " + string.Join(",", room.uids));
+			m_Picking.Add(room);
+			ToRoom(room, Players(mode) == 6 ? 1002 : Players(mode) == 4 ? 1033 : 1001, new { guid = room.guid, mode, users = room.uids.Select(state.Find).Select((p, index) => new { uid = p.uid, name = p.name, level = p.level, icon = p.icon, index }) });
+		}
+		return new { mode, count = queue.Count };
+	}
+
+	void ToRoom(Room room, int code, object detail)
+	{
+		foreach (int uid in room.uids)
+		{
+			Push(state.Find(uid), code, detail);
+		}
+	}
+
+	Room Picking(Account a)
+	{
+		Room room = m_Picking.Find(r => r.uids.Contains(a.uid));
+		if (room == null)
+		{
+			throw new Refused("no_match_found");
+		}
+		return room;
+	}
+
+	/// <summary>MatchingReady: the player accepts the match found; once all have, the pick starts (SelectPlayer of the mode)</summary>
+	[Tag(1001)]
+	object MatchingReady(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		Room room = Picking(a);
+		room.accepted.Add(a.uid);
+		Console.WriteLine("game server " + id + ": uid " + a.uid + " accepts the match");
+		if (room.accepted.Count == room.uids.Count)
+		{
+			ToRoom(room, new[] { 1007, 1004, 1005, 1005, 1006, 1007 }[room.mode], new { guid = room.guid, time = 30 });
+		}
+		return new { guid = room.guid };
+	}
+
+	/// <summary>SelectPlayer3v3ai (the pick screen's, in every mode): the player's hero, to the room</summary>
+	[Tag(1007)]
+	object SelectPlayer(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		object pick = new { uid = a.uid, name = a.name, playerID = (int?)args["playerID"] ?? 0 };
+		Console.WriteLine("game server " + id + ": uid " + a.uid + " picks hero " + args["playerID"]);
+		ToRoom(Picking(a), 1007, pick);
+		return pick;
+	}
+
+	/// <summary>GameReady3v3ai: the player is ready with the skin (param); once all are, the room is made on the match server</summary>
+	[Tag(1011)]
+	object GameReady(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		Room room = Picking(a);
+		room.skins[a.uid] = (int?)args["param"] ?? 0;
+		object ready = new { uid = a.uid, name = a.name, skin = room.skins[a.uid], ready = room.skins.Count };
+		ToRoom(room, 1011, ready);
+		if (room.skins.Count == room.uids.Count)
+		{
+			m_Picking.Remove(room);
+			Console.WriteLine("game server " + id + ": room " + room.guid + " mode " + room.mode + " for uids " + string.Join(",", room.uids));
 			if (RoomMade != null)
 			{
 				RoomMade(room);
 			}
-			foreach (int uid in room.uids)
-			{
-				Push(state.Find(uid), 1043, new { guid = room.guid, in_game_ip = "127.0.0.1", in_game_port = servers.settings.Int("MATCH_PORT"), in_game_protocol = servers.settings["MATCH_PROTOCOL"], mode });
-			}
+			ToRoom(room, 1043, new { guid = room.guid, in_game_ip = "127.0.0.1", in_game_port = servers.settings.Int("MATCH_PORT"), in_game_protocol = servers.settings["MATCH_PROTOCOL"], mode = room.mode });
 		}
-		return new { mode, count = queue.Count };
+		return ready;
 	}
 
 	/// <summary>BattleEnd: the caller's match is over (result 1: won): coin and exp by the result, the quests' progress</summary>

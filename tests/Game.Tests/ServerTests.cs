@@ -162,15 +162,20 @@ public class ServerTests : IDisposable
         Assert.False(MatchManager.IsMatching);
     }
 
-    // C7 and matching: the lobby's settings window opens; a search against AI (mode 5) gets its room on the match
-    // server the settings name, and the lobby hands over into the match (the jump scene; the match is the match tests').
+    // C7 and matching (J5): the lobby's settings window opens; a search against AI (mode 5) finds its match: the
+    // match-found pop-up shows the player, its accept starts the pick, the hero and its skin are picked, and the room on
+    // the match server the settings name is got; the lobby hands over into the match (the jump scene; the match is the
+    // match tests').
     [Fact]
     public void MatchingGetsTheRoomOnTheMatchServer()
     {
-        bool handed = false, settings = false;
+        bool handed = false, settings = false, found = false;
         SceneManager.RegisterBuilder("gameTempGoInGame", () => handed = true);
-        Run(new[] { "MATCH_PORT=7123" }, () => (settings |= UIContextMgr.GetCurrentUIContext() is SettingWindowUIContext) & handed, Bob.Concat(new[] { "--call", "FBGame_Main.OnShowSetting", "--call", "MatchManager.OnStartSingle3v3" }).ToArray());
+        Run(new[] { "MATCH_PORT=7123" }, () => (settings |= UIContextMgr.GetCurrentUIContext() is SettingWindowUIContext) & (found |= Shown("Name") == "Bobby  Lv.12") & handed,
+            Bob.Concat(new[] { "--call", "FBGame_Main.OnShowSetting", "--call", "MatchManager.OnStartSingle3v3", "--tap", "AcceptBtn", "--tap", "Hero1", "--tap", "Skin1" }).ToArray());
         Assert.True(settings);
+        Assert.True(found);
+        Assert.True(PublicMatchData.CreateGameRoomSuccess);
         Assert.Equal(7123, PlayerPrefs.GetInt("NewGameServerPort"));
         Assert.Equal("TCP", PublicGameData.InGameProtocol);
         Assert.Equal(PublicMatchData.Match_Room_Guid, FBLobby2Game.Instance.networkKey);
