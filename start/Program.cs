@@ -4,7 +4,7 @@
 // The game servers' stand-ins (stubs/GameServer, ports in its servers.txt, --server KEY=VALUE overrides one) run
 // beside it; the client's settings point at them. The user's input: --tap, --call, --type, --pick (Input.cs).
 // --scene NAME opens that scene first, as a development build's first scene would (e.g. DummyLobby, the debug lobby).
-// The screen is its Text objects: each change of an active Text is printed. A message box waits for the user
+// The screen is its Text objects: each change of an active Text is printed; the speaker, each clip a source starts. A message box waits for the user
 // (y/n on the console); where the run is not interactive, its OK button is clicked and that is logged.
 using System;
 using System.Collections.Generic;
@@ -21,6 +21,7 @@ public static partial class Program
 {
 	public const int PATCH_PORT = 8731;
 	static readonly Dictionary<Text, string> s_Shown = new Dictionary<Text, string>();
+	static readonly HashSet<string> s_Played = new HashSet<string>();
 
 	public static int Main(string[] args)
 	{
@@ -59,6 +60,7 @@ public static partial class Program
 			// The match server (MATCH_PROTOCOL TCP) runs as a process of this program and ends with it.
 			Process match = settings["MATCH_PROTOCOL"] == "TCP" ? MatchServer.Launch(settings.Int("MATCH_PORT")) : null;
 			RegisterScenes();
+			AudioSource.started += ShowSound;
 			SceneManager.LoadScene(first);
 			try
 			{
@@ -185,6 +187,16 @@ public static partial class Program
 				s_Shown[text] = text.text;
 				Console.WriteLine("screen: [" + text.name + "] " + text.text);
 			}
+		}
+	}
+
+	// The speaker: a clip a source starts, the first time that source plays it (the sounds are blank clips of no length,
+	// so a clip ends at once, and music that asks for its next track when one ends would fill the output).
+	static void ShowSound(AudioSource source, AudioClip clip)
+	{
+		if (s_Played.Add(source.name + "/" + clip.name))
+		{
+			Console.WriteLine("sound: [" + source.name + "] " + clip.name);
 		}
 	}
 

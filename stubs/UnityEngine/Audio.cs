@@ -14,10 +14,12 @@ namespace UnityEngine
 		public bool playOnAwake { get; set; } = true;
 		public float time { get { return m_Playing ? Time.time - m_Start : 0; } }
 		public bool isPlaying { get { return m_Playing && clip != null && (loop || time < clip.length / Mathf.Max(Mathf.Abs(pitch), 0.01f)); } }
-		public void Play() { m_Playing = true; m_Start = Time.time; }
+		/// <summary>A source starts a clip (Play, PlayOneShot): what the host's speaker would sound; the start logs it</summary>
+		public static event System.Action<AudioSource, AudioClip> started;
+		public void Play() { m_Playing = true; m_Start = Time.time; if (started != null && clip != null) started(this, clip); }
 		public void Stop() { m_Playing = false; }
 		public void Pause() { m_Playing = false; }
-		public void PlayOneShot(AudioClip clip) { }
+		public void PlayOneShot(AudioClip clip) { if (started != null && clip != null) started(this, clip); }
 	}
 
 	public enum ParticleSystemSimulationSpace { Local, Custom }

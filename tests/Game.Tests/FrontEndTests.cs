@@ -104,6 +104,24 @@ public class FrontEndTests
         RunUntil(() => UIContextMgr.GetCurrentUIContext() is FBGame_MainContext);
     }
 
+    // N8: the lobby asks Lua for its music; a track plays on while it lasts, and when it ends AudioManager asks Lua
+    // again, which plays the next of the three lobby tracks.
+    [Fact]
+    public void LobbyMusicGoesToTheNextTrackWhenOneEnds()
+    {
+        UIContextMgr.Clear();
+        SceneManager.LoadScene("gameMain");
+        RunUntil(() => UIContextMgr.GetCurrentUIContext() is FBGame_MainContext);
+        AudioSource music = AudioManager.Instance.GetComponent<AudioSource>();
+        music.clip.length = 60;
+        string track = music.clip.name;
+        PlayerLoop.Tick();
+        Assert.Equal(track, music.clip.name);
+        music.Stop();
+        PlayerLoop.Tick();
+        Assert.Equal("Lobby_BG" + (int.Parse(track.Substring(8)) % 3 + 1), music.clip.name);
+    }
+
     // The ladder reply sends numbers as strings; the rank user gets them as numbers, absent keys keep defaults.
     [Fact]
     public void RankReplyIsParsedFromStringNumbers()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using LocalServers;
 using UnityEngine;
@@ -95,6 +96,23 @@ public class ServerTests : IDisposable
         Assert.Equal("12", Shown("level1"));
         Assert.Equal("5,000", Shown("CoinValueLabel"));
         Assert.Equal("100", Shown("CashValueLabel"));
+    }
+
+    // N6: once the lobby is in, the title's load log reaches the game server (Load_ForSyslog, 2024), which prints it.
+    [Fact]
+    public void LobbyLoadIsLoggedOnTheGameServer()
+    {
+        StringWriter printed = new StringWriter();
+        TextWriter console = Console.Out, output = TextWriter.Synchronized(printed);
+        Console.SetOut(output);
+        try
+        {
+            Run(new string[0], () => { lock (output) return printed.ToString().Contains("log load {\"version\":"); }, Bob);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
     }
 
     // B6: an empty account and password are refused by the title itself.
