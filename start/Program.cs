@@ -4,8 +4,9 @@
 // The game servers' stand-ins (stubs/GameServer, ports in its servers.txt, --server KEY=VALUE overrides one) run
 // beside it; the client's settings point at them. The user's input: --tap, --call, --type, --pick (Input.cs).
 // --scene NAME opens that scene first, as a development build's first scene would (e.g. DummyLobby, the debug lobby).
-// The screen is its Text objects: each change of an active Text is printed; the speaker, each clip a source starts. A message box waits for the user
-// (y/n on the console); where the run is not interactive, its OK button is clicked and that is logged.
+// The screen is its Text objects: each change of an active Text is printed; the speaker, each clip a source starts.
+// A message box waits for the user (y/n on the console); where the run is not interactive, its OK button is clicked
+// and that is logged.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -95,6 +96,7 @@ public static partial class Program
 		GameScene.Register();
 		DummyLobbyScene.Register();
 		TrainingScenes.Register();
+		ControlScenes.Register();
 	}
 
 	static void BuildLauncher()
