@@ -4,6 +4,7 @@
 // The game servers' stand-ins (stubs/GameServer, ports in its servers.txt, --server KEY=VALUE overrides one) run
 // beside it; the client's settings point at them. The user's input: --tap, --call, --type, --pick (Input.cs).
 // --scene NAME opens that scene first, as a development build's first scene would (e.g. DummyLobby, the debug lobby).
+// --join makes a second player's client: it starts no servers and uses those of the start already running.
 // The screen is its Text objects: each change of an active Text is printed. A message box waits for the user
 // (y/n on the console); where the run is not interactive, its OK button is clicked and that is logged.
 using System;
@@ -48,16 +49,21 @@ public static partial class Program
 				settings.Set(args[i + 1]);
 			}
 		}
+		// --join: a second player's client, of the servers that a start already running in this network namespace serves.
+		bool join = Array.IndexOf(args, "--join") >= 0;
 		// The patch server is the launcher's: a development build's first scene does not patch.
-		using (first == "launcher" ? new PatchServer("stubs/patch", PATCH_PORT) : null)
-		using (GameServers servers = new GameServers(settings))
+		using (first == "launcher" && !join ? new PatchServer("stubs/patch", PATCH_PORT) : null)
+		using (GameServers servers = join ? null : new GameServers(settings))
 		{
-			PlayerPrefs.SetString("ChannelServer", "127.0.0.1:" + servers.channelPort);
-			PlayerPrefs.SetString("SauthUrl", servers.signIn.Url);
+			PlayerPrefs.SetString("ChannelServer", "127.0.0.1:" + (join ? settings.Int("CHANNEL_PORT") : servers.channelPort));
+			if (!join)
+			{
+				PlayerPrefs.SetString("SauthUrl", servers.signIn.Url);
+			}
 			PlayerPrefs.SetString("NewGameServerIP", "127.0.0.1");
 			PlayerPrefs.SetInt("NewGameServerPort", settings.Int("MATCH_PORT"));
 			// The match server (MATCH_PROTOCOL TCP) runs as a process of this program and ends with it.
-			Process match = settings["MATCH_PROTOCOL"] == "TCP" ? MatchServer.Launch(settings.Int("MATCH_PORT")) : null;
+			Process match = settings["MATCH_PROTOCOL"] == "TCP" && !join ? MatchServer.Launch(settings.Int("MATCH_PORT")) : null;
 			RegisterScenes();
 			SceneManager.LoadScene(first);
 			try
@@ -90,6 +96,7 @@ public static partial class Program
 		RegisterHeroScenes();
 		RegisterLobbyScenes();
 		RegisterShopScenes();
+		RegisterTeamScenes();
 		GameScene.Register();
 		DummyLobbyScene.Register();
 		TrainingScenes.Register();

@@ -185,6 +185,7 @@ public class HttpModule : MonoBehaviour
     public void ThreeSelectPlayer(object sid, object matchIndex, object playerID, object uid, object userName, object level, GameObject obj, string func, string failFunc) { Send(FuncNetTag.SelectPlayer3v3ai, new { sid, matchIndex, playerID, uid, userName, level }, Named(obj, func, failFunc)); }
     public void ThreeSelectMasterPlayer(object playerID, object skin, object otherParams) { Send(FuncNetTag.SelectPlayer3v3, new { playerID, skin, otherParams }, On(null, null)); }
     public void MatchInviteFriend(object fuid, object teamId, object type, object pos = null, object flag = null, GameObject obj = null, string func = null) { Send(FuncNetTag.FriendInvite, new { fuid, teamId, type, pos, flag }, Named(obj, func)); }
+    public void ReplyInvite(object teamId, object fuid, object reply, GameObject obj, CallBackData success, CallBackData fail) { Send(FuncNetTag.ReplyInvite, new { teamId, fuid, reply }, On(obj, success, null, fail)); }
     public void GetRankGameTeamInfo(object teamId) { Send(FuncNetTag.GetTeamList, new { teamId }, On(null, null)); }
     public void ExitRankTeam(object teamId, object type = null, GameObject obj = null, string func = null) { Send(FuncNetTag.TeamCancel, new { teamId, type }, Named(obj, func)); }
     public void ChangeTeamPos(object teamId, object pos, GameObject obj, string func) { Send(FuncNetTag.TeamRank, new { teamId, pos }, Named(obj, func)); }

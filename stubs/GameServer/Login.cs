@@ -22,7 +22,7 @@ public partial class GameServer
 		return a;
 	}
 
-	/// <summary>The accounts of the setting SERVERn_ACCOUNTS: login/password/name/level;… (login sdk:UID for an SDK account)</summary>
+	/// <summary>The accounts of the setting SERVERn_ACCOUNTS: login/password/name/level;… (login sdk:UID for an SDK account), and the friends of SERVERn_FRIENDS</summary>
 	void Seed()
 	{
 		foreach (string entry in servers.settings["SERVER" + id + "_ACCOUNTS"].Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
@@ -33,6 +33,13 @@ public partial class GameServer
 			a.name = f[2];
 			a.level = int.Parse(f[3]);
 			a.activated = true;
+		}
+		// SERVERn_FRIENDS: name:name;… pairs who are friends from the start
+		foreach (string pair in servers.settings["SERVER" + id + "_FRIENDS"].Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+		{
+			Account a = state.accounts.Find(x => x.name == pair.Split(':')[0].Trim()), f = state.accounts.Find(x => x.name == pair.Split(':')[1].Trim());
+			a.friends.Add(f.uid);
+			f.friends.Add(a.uid);
 		}
 	}
 

@@ -1,6 +1,7 @@
 // Stand-in game server, the matching area: a search joins the queue of its mode (or the caller's team does); once the
 // mode's players are there a room is made on the match server (settings MATCH_PORT, MATCH_PROTOCOL) and each player
-// gets CreateGameRoomSuccess. Team invites go to the invited player as a push.
+// gets CreateGameRoomSuccess. Team invites go to the invited player as a push; the answer goes to the inviter, and the
+// team's list (members by seat, the first the master) to each member; the master of a custom room starts its game.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -58,23 +59,26 @@ public partial class GameServer
 		}
 		while (queue.Count >= Players(mode))
 		{
-			Room room = new Room { guid = Guid.NewGuid().ToString("N"), mode = mode };
-			foreach (Account p in queue.Take(Players(mode)).ToList())
-			{
-				queue.Remove(p);
-				room.uids.Add(p.uid);
-			}
-			Console.WriteLine("game server " + id + ": room " + room.guid + " mode " + mode + " for uids " + string.Join(",", room.uids));
-			if (RoomMade != null)
-			{
-				RoomMade(room);
-			}
-			foreach (int uid in room.uids)
-			{
-				Push(state.Find(uid), 1043, new { guid = room.guid, in_game_ip = "127.0.0.1", in_game_port = servers.settings.Int("MATCH_PORT"), in_game_protocol = servers.settings["MATCH_PROTOCOL"], mode });
-			}
+			List<Account> players = queue.Take(Players(mode)).ToList();
+			queue.RemoveAll(players.Contains);
+			MakeRoom(mode, players);
 		}
 		return new { mode, count = queue.Count };
+	}
+
+	void MakeRoom(int mode, List<Account> players)
+	{
+		Room room = new Room { guid = Guid.NewGuid().ToString("N"), mode = mode };
+		room.uids.AddRange(players.Select(p => p.uid));
+		Console.WriteLine("game server " + id + ": room " + room.guid + " mode " + mode + " for uids " + string.Join(",", room.uids));
+		if (RoomMade != null)
+		{
+			RoomMade(room);
+		}
+		foreach (Account p in players)
+		{
+			Push(p, 1043, new { guid = room.guid, in_game_ip = "127.0.0.1", in_game_port = servers.settings.Int("MATCH_PORT"), in_game_protocol = servers.settings["MATCH_PROTOCOL"], mode });
+		}
 	}
 
 	[Tag(1018)]
@@ -109,8 +113,69 @@ public partial class GameServer
 			teamId = m_NextTeam++;
 			m_Teams[teamId] = new List<Account> { a };
 		}
+		Console.WriteLine("game server " + id + ": " + a.name + " invites " + friend.name + " to team " + teamId);
 		Push(friend, 1020, new { uid = a.uid, name = a.name, level = a.level, teamId, type = (int?)args["type"] ?? 0 });
-		return new { teamId };
+		return TeamList(session, teamId);
+	}
+
+	/// <summary>The team's list (GetTeamList), to the caller as the reply and a push</summary>
+	object TeamList(Session session, int teamId)
+	{
+		List<Account> team;
+		object detail = new { teamId, members = m_Teams.TryGetValue(teamId, out team) ? Members(team) : new object[0] };
+		session.Push(1023, detail);
+		return detail;
+	}
+
+	static object[] Members(List<Account> team)
+	{
+		return team.Select((x, pos) => (object)new { uid = x.uid, name = x.name, level = x.level, pos, master = pos == 0 ? 1 : 0 }).ToArray();
+	}
+
+	[Tag(1023)]
+	object GetTeamList(Session session, JObject args)
+	{
+		Me(session, args);
+		return TeamList(session, (int?)args["teamId"] ?? 0);
+	}
+
+	/// <summary>ReplyInvite: the invited player's answer (reply 1 joins the team, 0 declines); the inviter hears it (FriendReply 1021)</summary>
+	[Tag(1032)]
+	object ReplyInvite(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		int teamId = (int?)args["teamId"] ?? 0, reply = (int?)args["reply"] ?? 0;
+		List<Account> team;
+		if (!m_Teams.TryGetValue(teamId, out team))
+		{
+			throw new Refused("team_gone");
+		}
+		Console.WriteLine("game server " + id + ": " + a.name + (reply == 1 ? " joins" : " declines") + " team " + teamId);
+		Push(team[0], 1021, new { uid = a.uid, name = a.name, reply });
+		if (reply == 1 && !team.Contains(a))
+		{
+			LeaveTeam(a);
+			team.Add(a);
+			foreach (Account m in team)
+			{
+				Push(m, 1023, new { teamId, members = Members(team) });
+			}
+		}
+		return new { teamId, reply };
+	}
+
+	/// <summary>StartTeamRoomGame: the master starts the custom room's game; the match server fills the empty seats with AI</summary>
+	[Tag(1042)]
+	object StartTeamRoomGame(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		List<Account> team;
+		if (!m_Teams.TryGetValue((int?)args["teamId"] ?? 0, out team) || team[0] != a)
+		{
+			throw new Refused("not_room_master");
+		}
+		MakeRoom(3, team);
+		return new { teamId = (int?)args["teamId"] };
 	}
 
 	/// <summary>TeamCancel: the caller leaves the team; the others get the new list</summary>
@@ -130,7 +195,7 @@ public partial class GameServer
 			{
 				foreach (Account m in team.Value)
 				{
-					Push(m, 1023, new { teamId = team.Key, members = team.Value.Select((x, pos) => new { uid = x.uid, name = x.name, level = x.level, pos }) });
+					Push(m, 1023, new { teamId = team.Key, members = Members(team.Value) });
 				}
 				if (team.Value.Count == 0)
 				{

@@ -2,12 +2,13 @@
 -- switched off and listens for the red dots the C# sends (hidden until then); Open shows the player (name and level) and asks the
 -- server for the lobby's news, the friend list and the heroes owned (UsersDataManager.playerList, which the hero
 -- screens read). The chat line shows the last chat message; tapping it opens the chat window. The train button
--- opens the beginner's advanced-training track.
+-- opens the beginner's advanced-training track. The team pushes (invites, answers, team lists) are heard from here on (TeamGlobal).
 local FBGame_Main = {}
 
 function FBGame_Main:UIAwake()
 	local main = Game.Panel(self, 'FBGame_Main')
 	self.main = main
+	TeamGlobal.Listen()
 	main:FunSwitch()
 	main.obj_questMark:SetActive(false)
 	self.onQuestMark = function(count) main.obj_questMark:SetActive(count > 0) end
