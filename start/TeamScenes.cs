@@ -2,7 +2,8 @@
 // team-ready panel (FE_GameTeamReady, Lua View/TeamReady.lua), the invite pop-up (Lua View/InvitePanel.lua), and the
 // custom room: the scene gameCustomMode (its Lua table View/gameCustomMode.lua on the scene's root, under the lobby's
 // UI roots) and its panel FE_GameCustomMode (friend list and row, two tabs, six seats with their Lua table
-// View/CustomModeMatchSlot.lua, the add-AI buttons and pop-up with its five position tabs, the start button).
+// View/CustomModeMatchSlot.lua, the add-AI buttons (their taps: --call FE_GameCustomMode.AddAIForTeam1/2) and pop-up
+// with its five position tabs, the start button).
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -48,9 +49,7 @@ public static partial class Program
 			room.matchSlots[i].luaTarget.luaFileName = "View.CustomModeMatchSlot";
 		}
 		Wire(room, "addBtn1", Make("AddAI1", prefab).AddComponent<Button>());
-		room.addBtn1.onClick.AddListener(room.AddAIForTeam1);
 		Wire(room, "addBtn2", Make("AddAI2", prefab).AddComponent<Button>());
-		room.addBtn2.onClick.AddListener(room.AddAIForTeam2);
 		GameObject addAI = Make("AddAIInfo", prefab);
 		addAI.SetActive(false);
 		Wire(room, "addAIInfo", addAI.AddComponent<CustomAddAIInfo>());
@@ -59,10 +58,9 @@ public static partial class Program
 		{
 			room.addAIInfo.tabDatas[i] = Tab("Position" + (i + 1), addAI);
 		}
-		Button start = Make("StartGame", prefab).AddComponent<Button>();
-		start.onClick.AddListener(room.OnClickStartGame);
-		start.gameObject.SetActive(false);
-		Wire(room, "startGameObj", start.gameObject);
+		GameObject start = Make("StartGame", prefab);
+		start.SetActive(false);
+		Wire(room, "startGameObj", start);
 	}
 
 	static TabData Tab(string name, GameObject parent)

@@ -18,7 +18,7 @@ namespace LuaInterface
 
 		public LuaState()
 		{
-			lua = new Lua();
+			lua = new Lua { Encoding = Encoding.UTF8 };
 			translator = new ObjectTranslator(this);
 		}
 
