@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Sockets;
+using LocalServers;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+// The lobby's team screens (jobs J2-J4): bob's client as the start runs it; his friend Danny (seeded) is a second
+// client on the game server's func socket.
+public partial class LobbyScreensTests
+{
+    NetworkStream Danny(TcpClient client)
+    {
+        NetworkStream s = client.GetStream();
+        Ask(s, 2007, new JObject { ["account"] = "dan", ["pwd"] = "pw4" });
+        return s;
+    }
+
+    // The next push of the tag on the second client's socket
+    static JToken Pushed(NetworkStream s, int tag)
+    {
+        JObject frame;
+        while ((int)(frame = JObject.Parse(GameServer.Read(s)))["tag"] != tag)
+        {
+        }
+        return frame["data"][0]["detail"];
+    }
+
+    // Runs frames (doing the actions) until done.
+    static void Frames(Func<bool> done, params string[] input)
+    {
+        List<Func<bool>> actions = Program.ReadInput(input);
+        for (int frame = 0; actions.Count > 0 || !done(); frame++)
+        {
+            Assert.True(frame < 1500, "frame limit; actions left: " + actions.Count);
+            PlayerLoop.Tick();
+            Program.DoInput(actions);
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    // J2: team match lists the online friend with an invite; the invite reaches him and, once he agrees, he is in
+    // bob's team on the panel
+    [Fact]
+    public void TeamMatchInvitesAFriendIntoTheTeam()
+    {
+        using (TcpClient client = new TcpClient("127.0.0.1", m_Servers.list[0].funcPort))
+        {
+            NetworkStream s = Danny(client);
+            Run(() => s.DataAvailable, "--wait", "60", "--call", "FBGame_Main.EntergameRookieMode", "--call", "FE_GameRookieMode.OnEnterTeamMatch", "--tap", "Invite");
+            Assert.Equal("Bobby Lv.12", Shown("Seat1"));
+            Ask(s, 1032, new JObject { ["teamId"] = Pushed(s, 1020)["teamId"], ["fuid"] = Account("Bobby").uid, ["reply"] = 1 });
+            Frames(() => Shown("Seat2") == "Danny Lv.14");
+        }
+    }
+
+    // J3: a friend's invite shows the invite pop-up; agreeing joins his team (the team-ready panel shows it)
+    [Fact]
+    public void InviteAgreedJoinsTheFriendsTeam()
+    {
+        using (TcpClient client = new TcpClient("127.0.0.1", m_Servers.list[0].funcPort))
+        {
+            NetworkStream s = Danny(client);
+            Run(() => Shown("userName") == "Bobby");
+            Ask(s, 1022, new JObject { ["fuid"] = Account("Bobby").uid, ["teamId"] = 0, ["type"] = 0 });
+            Frames(() => Shown("Seat2") == "Bobby Lv.12", "--tap", "AgreeBtn");
+            Assert.Equal("Danny Lv.14", Shown("Content"));
+            Assert.Equal("Danny Lv.14", Shown("Seat1"));
+        }
+    }
+
+    // J4: the custom room seats bob as master and the invited friend who agreed, fills a seat with an AI; its start
+    // makes the room for the two players, whose CreateGameRoomSuccess takes bob into the match scene
+    [Fact]
+    public void CustomRoomWithAIStartsTheRoomGame()
+    {
+        Room room = null;
+        Action<Room> made = r => room = r;
+        GameServer.RoomMade += made;
+        bool inGame = false;
+        try
+        {
+            using (TcpClient client = new TcpClient("127.0.0.1", m_Servers.list[0].funcPort))
+            {
+                NetworkStream s = Danny(client);
+                Run(() => s.DataAvailable, "--call", "FBGame_Main.EntergameRookieMode", "--call", "FE_GameRookieMode.OnEnterCustomMode",
+                    "--wait", "150", "--call", "CustomModeFriendSlot.OnInvite");
+                Ask(s, 1032, new JObject { ["teamId"] = Pushed(s, 1020)["teamId"], ["fuid"] = Account("Bobby").uid, ["reply"] = 1 });
+                Frames(() => Shown("Seat4Name") == "AI-中锋", "--wait", "30", "--call", "FE_GameCustomMode.AddAIForTeam2", "--call", "CustomAddAIInfo.ClickTab1");
+                Assert.Equal("Bobby (master)", Shown("Seat1Name"));
+                Assert.Equal("Danny", Shown("Seat2Name"));
+                UnityEngine.SceneManagement.SceneManager.RegisterBuilder("Game", () => inGame = true);
+                Frames(() => inGame, "--call", "FE_GameCustomMode.OnClickStartGame");
+                Assert.Equal(new[] { Account("Bobby").uid, Account("Danny").uid }, room.uids);
+            }
+        }
+        finally
+        {
+            GameServer.RoomMade -= made;
+        }
+    }
+}
