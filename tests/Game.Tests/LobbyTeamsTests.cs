@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Sockets;
 using LocalServers;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The lobby's team screens (jobs J2-J4): bob's client as the start runs it; his friend Danny (seeded) is a second
@@ -67,6 +69,22 @@ public partial class LobbyScreensTests
             Frames(() => Shown("Seat2") == "Bobby Lv.12", "--tap", "AgreeBtn");
             Assert.Equal("Danny Lv.14", Shown("Content"));
             Assert.Equal("Danny Lv.14", Shown("Seat1"));
+        }
+    }
+
+    // Issue 14, custom games: the lobby's custom mode opens the team panel, whose custom games' button opens the Lua
+    // custom games' panel, listing the room's seats from the server's team list
+    [Fact]
+    public void CustomGamesPanelListsTheRoomFromTheServer()
+    {
+        using (TcpClient client = new TcpClient("127.0.0.1", m_Servers.list[0].funcPort))
+        {
+            NetworkStream s = Danny(client);
+            Run(() => s.DataAvailable, "--call", "FBGame_Main.EnterCustomMode", "--wait", "60", "--tap", "Invite");
+            Ask(s, 1032, new JObject { ["teamId"] = Pushed(s, 1020)["teamId"], ["fuid"] = Account("Bobby").uid, ["reply"] = 1 });
+            Func<int, string> seat = n => UnityEngine.Object.FindObjectsOfType<FE_CustomGameMain>().Last().transform.Find("SeatList/Seat" + n + "/Name").GetComponent<Text>().text;
+            Frames(() => UnityEngine.Object.FindObjectsOfType<FE_CustomGameMain>().Length > 0 && seat(2) == "Danny", "--wait", "30", "--tap", "CustomGamesBtn");
+            Assert.Equal("Bobby", seat(1));
         }
     }
 

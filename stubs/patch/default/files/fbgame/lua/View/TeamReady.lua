@@ -2,7 +2,8 @@
 -- (GetFriendOnlineStatus, pushed back: TeamReady_UpdateFriendList) and lists the friends under Friends, each with its
 -- state and, when online, an Invite button (MatchInviteFriend); the team (TeamGlobal's list, the player alone before
 -- one is made) under Team by seat; a friend's refusal shows in Tip. Start searches a match for the team
--- (MatchManager: 2v2 or 3v3 by PublicMatchData.TeamMode).
+-- (MatchManager: 2v2 or 3v3 by PublicMatchData.TeamMode). In custom mode (the lobby's EnterCustomMode) CustomGamesBtn
+-- opens the custom games' panel (FE_CustomGameMainContext with this table).
 local TeamReady = {}
 
 function TeamReady:Open(isCustomMode)
@@ -16,7 +17,11 @@ function TeamReady:Open(isCustomMode)
 		local start = self.gameObject.transform:Find('StartBtn').gameObject
 		start:GetComponent(import('UnityEngine.UI.Button'))
 		self.luaTarget:AddClick(start, function() self:StartMatch() end)
+		local custom = self.gameObject.transform:Find('CustomGamesBtn').gameObject
+		custom:GetComponent(import('UnityEngine.UI.Button'))
+		self.luaTarget:AddClick(custom, function() import('UIContextMgr').Push(import('FE_CustomGameMainContext')(self), nil, nil) end)
 	end
+	self.gameObject.transform:Find('CustomGamesBtn').gameObject:SetActive(isCustomMode)
 	local user = import('UsersDataManager').instance.playUserData
 	self:ShowTeam(import('PublicGameData').teamId ~= 0 and TeamGlobal.members or { { name = user.userName, level = user.level, pos = 0 } })
 	import('HttpModule').instance:GetFriendOnlineStatus()
