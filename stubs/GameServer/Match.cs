@@ -332,6 +332,7 @@ public partial class GameServer
 		{
 			LeaveQueue(session.account);
 			LeaveTeam(session.account);
+			m_Picking.RemoveAll(r => r.uids.Contains(session.account.uid));
 		}
 	}
 }

@@ -5,14 +5,22 @@
 -- Match_Panel_StartGame: the pop-up closes.
 local Match3V3Panel = {}
 
--- The slots arrive as the pop-up opens, before its Start.
-EventManager.AddListener('Match_3V3Slot_Panel_SetPlayerSlot', function(user)
+-- The slots arrive as the pop-up opens, before its Start; the listeners go with the pop-up.
+local function OnSlot(user)
 	Game.SetText(Match3V3Panel, 'Slot' .. (user.index + 1) .. '/Name', string.format('%s  Lv.%d', user.name, user.level))
-end)
+end
 
-EventManager.AddListener('Match_Panel_StartGame', function()
+local function OnStartGame()
 	import('FEPOPWINMgr').ClosePOPWIN(import('MatchReadyPanelContext')(), nil)
-end)
+end
+
+EventManager.AddListener('Match_3V3Slot_Panel_SetPlayerSlot', OnSlot)
+EventManager.AddListener('Match_Panel_StartGame', OnStartGame)
+
+function Match3V3Panel:OnDestroy()
+	EventManager.RemoveListener('Match_3V3Slot_Panel_SetPlayerSlot', OnSlot)
+	EventManager.RemoveListener('Match_Panel_StartGame', OnStartGame)
+end
 
 function Match3V3Panel:Start()
 	local accept = self.gameObject.transform:Find('AcceptBtn').gameObject
