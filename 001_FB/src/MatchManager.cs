@@ -17,7 +17,6 @@ public class MatchManager : MonoBehaviour
         public int uid;
         public string name;
         public int level;
-        public int icon;
         public int index;
     }
 
@@ -128,7 +127,7 @@ public class MatchManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 匹配成功：[{"detail":{"guid","mode","users":[{"uid","name","level","icon","index"}]}}]。记下房间guid，弹出确认框并把各位玩家交给它的格子
+    /// 匹配成功：[{"detail":{"guid","mode","users":[{"uid","name","level","index"}]}}]。记下房间guid，弹出确认框并把各位玩家交给它的格子
     /// </summary>
     void OnMatchingReady(string text)
     {

@@ -83,7 +83,7 @@ public partial class GameServer
 		room.uids.AddRange(players.Select(p => p.uid));
 		Console.WriteLine("game server " + id + ": match found, mode " + mode + " for uids " + string.Join(",", room.uids));
 		m_Picking.Add(room);
-		ToRoom(room, Players(mode) == 6 ? 1002 : Players(mode) == 4 ? 1033 : 1001, new { guid = room.guid, mode, users = players.Select((p, index) => new { uid = p.uid, name = p.name, level = p.level, icon = p.icon, index }) });
+		ToRoom(room, Players(mode) == 6 ? 1002 : Players(mode) == 4 ? 1033 : 1001, new { guid = room.guid, mode, users = players.Select((p, index) => new { uid = p.uid, name = p.name, level = p.level, index }) });
 	}
 
 	void ToRoom(Room room, int code, object detail)
