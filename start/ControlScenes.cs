@@ -1,8 +1,8 @@
 // The control layout editor's scene ("ButtonComposition", CompositionSystem.ButtonCompositionSceneName), made as the
 // scene file would hold it: the editor (isolate state) on a screen-sized canvas whose corner is the screen's (0, 0), one
 // button a CompositionTarget in the order of the match's controls (UIControl.ControlID), then chat; the allowed area,
-// the excluded top-left corner, the size slider and text, the buttons' outline and the message panel. No code of the
-// sources opens this scene (see README), so it is a development build's first scene: --scene ButtonComposition.
+// the excluded top-left corner, the size slider and text, the buttons' outline and the message panel. The settings
+// window's Lua loads it over the lobby; --scene ButtonComposition opens it as a development build's first scene.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

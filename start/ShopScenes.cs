@@ -42,9 +42,14 @@ public static partial class Program
 			slot.SetActive(false);
 			mail.mailPanelInfo.infoSlot = slot.AddComponent<MailInfoSlot>();
 		});
-		// The settings window: its gift code button shows the gift code box (GiftCodeActivity: the code field, OK).
-		Prefab<FEUIBehaviour>(PREFABS + "functionpanel/gamesecondui/SettingWindow.prefab", setting =>
+		// The settings window (Lua SettingWindow: the control layout and vibration buttons): its gift code button shows
+		// the gift code box (GiftCodeActivity: the code field, OK).
+		Panel<FEUIBehaviour>(PANELS + "gamesecondui/SettingWindow.prefab", setting =>
 		{
+			Make("LayoutBtn", setting.gameObject).AddComponent<Button>();
+			GameObject vibrate = Make("VibrateBtn", setting.gameObject);
+			vibrate.AddComponent<Button>();
+			MakeText("Text", vibrate);
 			Make("GiftCodeBtn", setting.gameObject).AddComponent<Button>();
 			GameObject box = Make("GiftCode", setting.gameObject);
 			box.SetActive(false);

@@ -20,6 +20,8 @@ public partial class LobbyScreensTests : IDisposable
         Program.RegisterScenes();
         m_Servers = new GameServers(new ServerSettings("servers.txt").AnyPorts());
         PlayerPrefs.SetString("ChannelServer", "127.0.0.1:" + m_Servers.channelPort);
+        // A screen stack an earlier test left (its lobby's main panel) would keep this login's lobby from opening its own.
+        UIContextMgr.Clear();
     }
 
     public void Dispose()

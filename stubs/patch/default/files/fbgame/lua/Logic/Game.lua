@@ -88,3 +88,6 @@ end
 function Game.GetCrestIconPath(id)
 	return 'assets/fblobby/res2/images/runeicon/' .. math.tointeger(id) .. '.png'
 end
+
+-- The settings window's saved vibration switch (PlayerPrefs SetVibrate, 0 on; see View/SettingWindow.lua).
+import('GlobalConfigureManager').OPEN_VIBRATION = import('UnityEngine.PlayerPrefs').GetInt('SetVibrate') == 0
