@@ -16,17 +16,24 @@ public static partial class Program
 		Panel<FE_GameTeamReady>(PANELS + "gamesecondui/TeamReady.prefab");
 		Panel<FEWINUIBehaviour>("assets/fblobby/res/prefab/popwin/popwinii/InvitePanel.prefab");
 		AssetBundle.RegisterBuilder(PANELS + "gamesecondui/FE_GameCustomMode.prefab", BuildCustomMode);
-		SceneManager.RegisterBuilder("gameCustomMode", () =>
+		// The lobby's sub-scenes whose script opens their screen (Lua's View/<scene>.lua): the custom room, the quests, the mail.
+		foreach (string scene in new string[] { "gameCustomMode", "gameQuest", "gameMail" })
 		{
-			Make("WIN", new GameObject("Client"));
-			GameObject main = new GameObject("FBGame_Main");
-			foreach (string root in new string[] { "BP", "POP", "POP2", "TOP" })
-			{
-				Make(root, main);
-			}
-			new GameObject("EffectPool").AddComponent<FloatingEffectPool>();
-			LuaScene("gameCustomMode");
-		});
+			SceneManager.RegisterBuilder(scene, () => LobbySubScene(scene));
+		}
+	}
+
+	/// <summary>A sub-scene of the lobby: the screens' roots, the effect pool and the scene's LuaTarget</summary>
+	static void LobbySubScene(string scene)
+	{
+		Make("WIN", new GameObject("Client"));
+		GameObject main = new GameObject("FBGame_Main");
+		foreach (string root in new string[] { "BP", "POP", "POP2", "TOP" })
+		{
+			Make(root, main);
+		}
+		new GameObject("EffectPool").AddComponent<FloatingEffectPool>();
+		LuaScene(scene);
 	}
 
 	static void BuildCustomMode(GameObject prefab)

@@ -27,6 +27,8 @@ public partial class LobbyScreensTests : IDisposable
         m_Servers.Dispose();
         PlayerPrefs.DeleteKey("ChannelServer");
         UIContextMgr.Clear();
+        FENoScenceWinMgr.LoadedList.Clear();
+        FEPOPWINMgr.winLoadedList.Clear();
     }
 
     // Logs in from the title and does the actions in order; then runs until done.
@@ -88,11 +90,12 @@ public partial class LobbyScreensTests : IDisposable
         Assert.Equal("4", Shown("loseLabel"));
     }
 
-    // I1: the daily tasks button opens the quests: the two daily and the weekly quest with the player's progress.
+    // I1: the quests button loads the quests' scene, which opens the quests: the two daily and the weekly quest with the
+    // player's progress.
     [Fact]
     public void QuestsListTheDailyAndWeeklyQuests()
     {
-        Run(() => Shown("ActivePoint") == "0", "--call", "FBGame_Main.OnEnterDailyTasks");
+        Run(() => Shown("ActivePoint") == "0", "--call", "FBGame_Main.EnterQuest");
         Assert.Equal(new[] { "Play 3 matches", "Win a match", "Win 10 matches this week" },
             UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.name == "Name" && t.text != "").Select(t => t.text));
         Assert.Equal("0/10", Shown("Progress"));
