@@ -1,4 +1,4 @@
-// The lobby's screens of the rankings and the ladder, as their prefabs would hold them: the screen's script on the
+// The lobby's screens of the rankings and the ladder (and the level and coin ranking window), as their prefabs would hold them: the screen's script on the
 // root (with its Lua table, see Panels.cs), what the screen's code reads of its children, a list's row with its Lua
 // table.
 using UnityEngine;
@@ -20,5 +20,11 @@ public static partial class Program
 			GameObject row = rank.divisionSlot.gameObject;
 			rank.divisionSlot.rankFrameObjs = new GameObject[] { Make("First", row), Make("Second", row), Make("Third", row), Make("Other", row) };
 		});
+		// The level and coin ranking window (WinRankContext's pop-up): the window's script, CharacterRankWindowUI (the
+		// pop-up behaviour FEPOPWINMgr asks of it is added as a placeholder prefab gives it).
+		Prefab<CharacterRankWindowUI>("assets/fblobby/res/prefab/popwin/popwinii/WinRank.prefab", window => { });
+		// The event pop-ups of the lobby, Lua only: the login bonus and the first charge.
+		Panel<FEWINUIBehaviour>("assets/fblobby/res/prefab/popwin/popwiniii/GameProfitLogin.prefab");
+		Panel<FEWINUIBehaviour>("assets/fblobby/res/prefab/popwin/popwiniii/FirstCharge.prefab");
 	}
 }

@@ -25,6 +25,9 @@ public static partial class Program
 				MakeText("Price", list.cellPrefab.gameObject);
 			}
 			Cell<FEShopGoood>(shop.scrollarea_recharge, "Goods");
+			// The fragment shop's tab: its goods list (ShopExchangeSlot cells) and the fragment icon's long-press reward.
+			shop.FrageShop.scrollableAreaController = List<ShopExchangeSlot>(shop.FrageShop.gameObject, "FragList");
+			shop.FrageShop.press_reward = Make("FragIcon", shop.FrageShop.gameObject).AddComponent<LongPressOrClickRewardTrigger>();
 			shop.sortTabs.obj_tab = new TabData[0];
 		});
 		// The backpack: the item list (FEBackpackItem cells), the shown item's name and text, the Use button.

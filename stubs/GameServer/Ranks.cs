@@ -1,6 +1,6 @@
 // Stand-in game server, the rankings and the ladder: each account's match record (games, wins and MVPs by position,
 // ladder stage, stars and score, streaks; setting SERVERn_RECORDS: name:position/games/wins/mvp/stage/star/score;…),
-// the leaderboards sorted from all accounts' records, the division standings (friends, my stage, everyone), the
+// the leaderboards sorted from all accounts' records, the coin leaderboard, the division standings (friends, my stage, everyone), the
 // ladder's own record, recent ranked games and past seasons.
 using System;
 using System.Collections.Generic;
@@ -108,6 +108,19 @@ public partial class GameServer
 	object GetWinRateRankInfo(Session session, JObject args)
 	{
 		return Board(Me(session, args), (string)args["profession"] ?? "0", "win_rate", r => r[0] == 0 ? 0 : Math.Round(100.0 * r[1] / r[0], 1));
+	}
+
+	/// <summary>The coin leaderboard: the named accounts by the coins they hold</summary>
+	[Tag(2043)]
+	object CoinRankInfo(Session session, JObject args)
+	{
+		Me(session, args);
+		JArray list = new JArray();
+		foreach (Account a in Named().OrderByDescending(a => a.coin))
+		{
+			list.Add(new JObject { ["uid"] = a.uid, ["name"] = a.name, ["level"] = a.level, ["coin"] = a.coin, ["iconid"] = a.icon });
+		}
+		return new JObject { ["ranklist"] = list };
 	}
 
 	IEnumerable<Account> Ladder(IEnumerable<Account> accounts)

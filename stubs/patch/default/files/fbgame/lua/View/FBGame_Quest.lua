@@ -1,6 +1,8 @@
 -- View/FBGame_Quest.lua: the quests panel (FBGame_Quest). Open asks the server for the quests (GetQuestInfo) and
 -- lists them: daily ones (type 1) under DailyList, weekly ones (type 2) under WeeklyList, each with its name and
--- progress; the lists are kept in PublicGameData (questDataList, DayDataList, WeekDataList).
+-- progress; the lists are kept in PublicGameData (questDataList, DayDataList, WeekDataList). Under ActivityList it
+-- lists the mode activities of the schedule (GameActivityMgr), each with its dates; a tap on its title shows the
+-- activity's panel (QualifyingActivity for the qualifying season, Multi3On3Activity for the 3v3 one).
 -- Reply: [{"detail":{"quest_list":[{"id","name","des","type","schedul","cond_value","complete","getreward","point"}],
 --          "active_point":n}}]
 local FBGame_Quest = {}
@@ -30,8 +32,24 @@ local function ShowQuests(self, text)
 	end
 end
 
+local panels = { [15] = { 'Multi3On3Activity', 'ShowMultiThreeInfo' }, [16] = { 'QualifyingActivity', 'ShowQualifyingInfo' } }
+
+local function ShowActivities(self)
+	for n, a in ipairs(GameActivityMgr.list) do
+		local item = 'ActivityList/Activity' .. n
+		Game.SetText(self, item .. '/Title', a.name)
+		Game.SetText(self, item .. '/Time', os.date('!%Y.%m.%d', a.start_dt // 1000) .. ' ~ ' .. os.date('!%Y.%m.%d', a.end_dt // 1000))
+		SceneUI.Button(self, item .. '/Title', function()
+			local panel = panels[a.id]
+			local view = self.gameObject.transform:Find(panel[1]).gameObject:GetComponent(import(panel[1]))
+			view[panel[2]](view)
+		end)
+	end
+end
+
 function FBGame_Quest:Open()
 	import('HttpModule').instance:CommonAccess('GetQuestInfo', nil, self.gameObject, function(text) ShowQuests(self, text) end)
+	GameActivityMgr.Load(function() ShowActivities(self) end)
 end
 
 function FBGame_Quest:Reopen()

@@ -2,7 +2,7 @@
 -- switched off and listens for the red dots the C# sends (hidden until then); Open shows the player (name and level) and asks the
 -- server for the lobby's news, the friend list and the heroes owned (UsersDataManager.playerList, which the hero
 -- screens read). The chat line shows the last chat message; tapping it opens the chat window. The train button
--- opens the beginner's advanced-training track.
+-- opens the beginner's advanced-training track. Open also fetches the activities' schedule (GameActivityMgr).
 local FBGame_Main = {}
 
 function FBGame_Main:UIAwake()
@@ -35,6 +35,7 @@ function FBGame_Main:Open()
 	main:UpdateNewInfo()
 	main:GetGameMainInfo(nil)
 	main:GetFriendList()
+	GameActivityMgr.Load()
 	import('HttpModule').instance:GetPlayers(Game.Sid(), nil, function(text) import('UsersDataManager').instance:GetCharacterInfo(text) end)
 end
 
