@@ -15,7 +15,7 @@ public partial class LobbyScreensTests
             "--call", "FBGame_Main.ShowWinRank", "--call", "CharacterRankWindowUI.ShowRankInfo");
         Assert.Equal("Bobby", Shown("myName"));
         Assert.Equal("Lv.12", Shown("myLevel"));
-        Assert.Equal(new[] { "Bobby:5000", "Seven:5000" }, window.coinRankList.Select(r => r.name + ":" + r.coin));
+        Assert.Equal(new[] { "Bobby:5000", "Seven:5000", "Danny:5000" }, window.coinRankList.Select(r => r.name + ":" + r.coin));
     }
 
     // I2: the login bonus pop-up takes today's day (its coins on the top bar, the lobby's login-bonus red dot cleared);

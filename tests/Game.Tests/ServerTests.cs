@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using LocalServers;
 using UnityEngine;
@@ -20,6 +21,7 @@ public class ServerTests : IDisposable
         Program.RegisterScenes();
         PlayerPrefs.DeleteKey("UserInputAccount");
         PlayerPrefs.DeleteKey("UserPwd");
+        PublicGameData.selectServerID = 0;
     }
 
     public void Dispose()
@@ -95,6 +97,23 @@ public class ServerTests : IDisposable
         Assert.Equal("12", Shown("level1"));
         Assert.Equal("5,000", Shown("CoinValueLabel"));
         Assert.Equal("100", Shown("CashValueLabel"));
+    }
+
+    // N6: once the lobby is in, the title's load log reaches the game server (Load_ForSyslog, 2024), which prints it.
+    [Fact]
+    public void LobbyLoadIsLoggedOnTheGameServer()
+    {
+        StringWriter printed = new StringWriter();
+        TextWriter console = Console.Out, output = TextWriter.Synchronized(printed);
+        Console.SetOut(output);
+        try
+        {
+            Run(new string[0], () => { lock (output) return printed.ToString().Contains("log load {\"version\":"); }, Bob);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
     }
 
     // B6: an empty account and password are refused by the title itself.
@@ -174,5 +193,17 @@ public class ServerTests : IDisposable
         Assert.Equal("TCP", PublicGameData.InGameProtocol);
         Assert.Equal(PublicMatchData.Match_Room_Guid, FBLobby2Game.Instance.networkKey);
         PublicMatchData.Match_Room_Guid = string.Empty;
+    }
+
+    // J6: a 1v1 search that finds no other player within the server's wait (MATCH_WAIT) is dropped with InvalidMatch:
+    // the search ends and the lobby shows the invalid-match notice with the server's reason until its close button.
+    [Fact]
+    public void SearchWithoutPlayersEndsWithTheInvalidMatchNotice()
+    {
+        string reason = null;
+        Run(new[] { "MATCH_WAIT=1" }, () => (reason = reason ?? (Shown("txt_content") != "" ? Shown("txt_content") : null)) != null && !MatchInvalidMatch.instance.gameObject.activeSelf,
+            Bob.Concat(new[] { "--call", "FBGame_Main.EntergameRookieMode", "--call", "MatchManager.OnStart1v1", "--call", "MatchInvalidMatch.OnClickClosePanel" }).ToArray());
+        Assert.StartsWith("Not enough players", reason);
+        Assert.False(MatchManager.IsMatching);
     }
 }
