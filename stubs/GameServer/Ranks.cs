@@ -1,7 +1,7 @@
 // Stand-in game server, the rankings and the ladder: each account's match record (games, wins and MVPs by position,
 // ladder stage, stars and score, streaks; setting SERVERn_RECORDS: name:position/games/wins/mvp/stage/star/score;…),
-// the leaderboards sorted from all accounts' records, the coin leaderboard, the division standings (friends, my stage, everyone), the
-// ladder's own record, recent ranked games and past seasons.
+// the leaderboards sorted from all accounts' records, the coin leaderboard, the division standings (friends, my stage,
+// everyone), the ladder's own record, recent ranked games and past seasons.
 using System;
 using System.Collections.Generic;
 using System.Linq;
