@@ -2,12 +2,14 @@
 -- switched off and listens for the red dots the C# sends (hidden until then); Open shows the player (name and level) and asks the
 -- server for the lobby's news, the friend list and the heroes owned (UsersDataManager.playerList, which the hero
 -- screens read). The chat line shows the last chat message; tapping it opens the chat window. The train button
--- opens the beginner's advanced-training track.
+-- opens the beginner's advanced-training track. The team pushes (invites, answers, team lists) are heard from here on (TeamGlobal).
+-- Open also fetches the activities' schedule (GameActivityMgr).
 local FBGame_Main = {}
 
 function FBGame_Main:UIAwake()
 	local main = Game.Panel(self, 'FBGame_Main')
 	self.main = main
+	TeamGlobal.Listen()
 	main:FunSwitch()
 	main.obj_questMark:SetActive(false)
 	self.onQuestMark = function(count) main.obj_questMark:SetActive(count > 0) end
@@ -35,6 +37,7 @@ function FBGame_Main:Open()
 	main:UpdateNewInfo()
 	main:GetGameMainInfo(nil)
 	main:GetFriendList()
+	GameActivityMgr.Load()
 	import('HttpModule').instance:GetPlayers(Game.Sid(), nil, function(text) import('UsersDataManager').instance:GetCharacterInfo(text) end)
 end
 
