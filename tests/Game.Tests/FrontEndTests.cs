@@ -109,6 +109,10 @@ public class FrontEndTests
     [Fact]
     public void LobbyMusicGoesToTheNextTrackWhenOneEnds()
     {
+        // The title starts the Lua state that plays the music (with no channel server here it goes on to its panel).
+        FENoScenceWinMgr.LoadedList.Clear();
+        SceneManager.LoadScene("title");
+        RunUntil(() => UIContextMgr.GetCurrentUIContext() is FBGame_TitleContext);
         UIContextMgr.Clear();
         SceneManager.LoadScene("gameMain");
         RunUntil(() => UIContextMgr.GetCurrentUIContext() is FBGame_MainContext);
