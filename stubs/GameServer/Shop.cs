@@ -39,7 +39,6 @@ public partial class GameServer
 		[1001] = new { type = 26, key = 0, value = 100, param = 0 },
 		[1003] = new { type = 1, key = 0, value = 300, param = 0 },
 	};
-	static readonly Dictionary<int, int> s_ItemSell = new Dictionary<int, int> { [1001] = 10, [1002] = 20 };
 
 	// Gift codes: what each gives
 	static readonly Dictionary<string, object[]> s_GiftCodes = new Dictionary<string, object[]>

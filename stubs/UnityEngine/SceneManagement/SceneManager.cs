@@ -42,7 +42,6 @@ namespace UnityEngine.SceneManagement
 		}
 		internal static int BuildIndex(string name) { return s_Builders.FindIndex(kv => kv.Key == name); }
 		internal static bool CanLoad(string name) { return BuildIndex(name) >= 0; }
-		static string NameOf(int buildIndex) { return buildIndex >= 0 && buildIndex < s_Builders.Count ? s_Builders[buildIndex].Key : null; }
 
 		public static Scene GetActiveScene() { return new Scene { m_Handle = s_Active }; }
 		public static Scene GetSceneByName(string name)

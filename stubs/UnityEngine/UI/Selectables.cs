@@ -13,7 +13,6 @@ namespace UnityEngine.UI
 
 	public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
 	{
-		public enum Transition { None, Animation }
 		public bool interactable { get; set; } = true;
 		public SpriteState spriteState { get; set; }
 		public Graphic targetGraphic { get; set; }
