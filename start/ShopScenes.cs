@@ -25,6 +25,9 @@ public static partial class Program
 				MakeText("Price", list.cellPrefab.gameObject);
 			}
 			Cell<FEShopGoood>(shop.scrollarea_recharge, "Goods");
+			// The fragment shop's tab: its goods list (ShopExchangeSlot cells) and the fragment icon's long-press reward.
+			shop.FrageShop.scrollableAreaController = List<ShopExchangeSlot>(shop.FrageShop.gameObject, "FragList");
+			shop.FrageShop.press_reward = Make("FragIcon", shop.FrageShop.gameObject).AddComponent<LongPressOrClickRewardTrigger>();
 			shop.sortTabs.obj_tab = new TabData[0];
 		});
 		// The backpack: the item list (FEBackpackItem cells), the shown item's name and text, the Use button.
@@ -42,9 +45,14 @@ public static partial class Program
 			slot.SetActive(false);
 			mail.mailPanelInfo.infoSlot = slot.AddComponent<MailInfoSlot>();
 		});
-		// The settings window: its gift code button shows the gift code box (GiftCodeActivity: the code field, OK).
-		Prefab<FEUIBehaviour>(PREFABS + "functionpanel/gamesecondui/SettingWindow.prefab", setting =>
+		// The settings window (Lua SettingWindow: the control layout and vibration buttons): its gift code button shows
+		// the gift code box (GiftCodeActivity: the code field, OK).
+		Panel<FEUIBehaviour>(PANELS + "gamesecondui/SettingWindow.prefab", setting =>
 		{
+			Make("LayoutBtn", setting.gameObject).AddComponent<Button>();
+			GameObject vibrate = Make("VibrateBtn", setting.gameObject);
+			vibrate.AddComponent<Button>();
+			MakeText("Text", vibrate);
 			Make("GiftCodeBtn", setting.gameObject).AddComponent<Button>();
 			GameObject box = Make("GiftCode", setting.gameObject);
 			box.SetActive(false);

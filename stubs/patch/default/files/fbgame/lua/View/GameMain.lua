@@ -3,6 +3,7 @@
 -- server for the lobby's news, the friend list and the heroes owned (UsersDataManager.playerList, which the hero
 -- screens read). The chat line shows the last chat message; tapping it opens the chat window. The train button
 -- opens the beginner's advanced-training track. The team pushes (invites, answers, team lists) are heard from here on (TeamGlobal).
+-- Open also fetches the activities' schedule (GameActivityMgr).
 local FBGame_Main = {}
 
 function FBGame_Main:UIAwake()
@@ -36,6 +37,7 @@ function FBGame_Main:Open()
 	main:UpdateNewInfo()
 	main:GetGameMainInfo(nil)
 	main:GetFriendList()
+	GameActivityMgr.Load()
 	import('HttpModule').instance:GetPlayers(Game.Sid(), nil, function(text) import('UsersDataManager').instance:GetCharacterInfo(text) end)
 end
 
