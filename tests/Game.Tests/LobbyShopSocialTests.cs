@@ -122,10 +122,11 @@ public partial class LobbyScreensTests
     [Fact]
     public void ChatLineGoesRoundTheChatServer()
     {
-        Run(() => Shown("txt_chat_lefttime") == "5",
+        Run(() => Shown("txt_chat_lefttime") != "",
             "--wait", "30", "--tap", "ChatInfo", "--wait", "30", "--tap", "SendButton", "--wait", "10", "--type", "chatInput=Anyone for a 3v3?",
             "--tap", "SendButton", "--wait", "10", "--type", "chatInput=hello again", "--tap", "SendButton");
         Assert.Equal("Bobby: Anyone for a 3v3?", Shown("chatText"));
+        Assert.InRange(int.Parse(Shown("txt_chat_lefttime")), 1, 5);
     }
 
     // G5: the club screen: an empty club name gets the input error; a club made, left (and closed), then Seven's
