@@ -16,8 +16,8 @@ public static partial class Program
 		Panel<FE_GameTeamReady>(PANELS + "gamesecondui/TeamReady.prefab");
 		Panel<FEWINUIBehaviour>("assets/fblobby/res/prefab/popwin/popwinii/InvitePanel.prefab");
 		AssetBundle.RegisterBuilder(PANELS + "gamesecondui/FE_GameCustomMode.prefab", BuildCustomMode);
-		// The lobby's sub-scenes whose script opens their screen (Lua's View/<scene>.lua): the custom room, the quests, the mail.
-		foreach (string scene in new string[] { "gameCustomMode", "gameQuest", "gameMail" })
+		// The lobby's sub-scenes whose script opens their screen (Lua's View/<scene>.lua): the custom room, the quests.
+		foreach (string scene in new string[] { "gameCustomMode", "gameQuest" })
 		{
 			SceneManager.RegisterBuilder(scene, () => LobbySubScene(scene));
 		}
