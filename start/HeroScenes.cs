@@ -18,6 +18,8 @@ public static partial class Program
 		Panel<GameAdvancedTraining>(PANELS + "gamesecondui/GameAdvancedTraining.prefab");
 		Panel<MyPlayerInfo>(POPWIN + "popwiniii/MyPlayerInfo.prefab");
 		Panel<ChangeNameWin>(POPWIN + "popwini/ChangeNameWin.prefab");
+		// The hero attribute pop-up of a shop hero's detail (FEShopCharacterDetail.OnClickReviewAttribute).
+		Prefab<FEHeroAttributeUIWin>(POPWIN + "popwini/CharacterAttributeUiWin.prefab", win => { });
 		SceneManager.RegisterBuilder("gameCharacterSelect", BuildCharacterSelect);
 		SceneManager.RegisterBuilder("gameHeroManager", () => LuaScene("gameHeroManager"));
 		SceneManager.RegisterBuilder("gamePlayerSkillManager", () => LuaScene("gamePlayerSkillManager"));

@@ -107,7 +107,15 @@ public static partial class Program
 			return false;
 		}
 		Console.WriteLine("start: tapping " + handler);
-		type.GetMethod(handler.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null).Invoke(target, null);
+		// As a tap's event does: the handler's exception is logged and the user goes on.
+		try
+		{
+			type.GetMethod(handler.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null).Invoke(target, null);
+		}
+		catch (TargetInvocationException e)
+		{
+			Debug.LogException(e.InnerException);
+		}
 		return true;
 	}
 

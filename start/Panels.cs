@@ -33,8 +33,12 @@ public static partial class Program
 			Wire(normal, "ResultHeroInfo", Make("ResultHeroInfo", normal.gameObject).AddComponent<GameResultHeroInfo>());
 			Wire(result, "normalResult", normal);
 		});
-		// The replay library (C#): its list's row, whose detail button opens the saved result.
-		Prefab<FE_GameReplay>(PANELS + "gamesecondui/GameReplay.prefab", replay => Cell<FE_GameReplaySlot>(replay.scrollController, "ReplaySlot"));
+		// The replay library (C#): its list's row (the inactive template the panel's ReplaySlot holds), whose detail
+		// button opens the saved result.
+		Prefab<FE_GameReplay>(PANELS + "gamesecondui/GameReplay.prefab", replay => Wire(replay, "ReplaySlot", Cell<FE_GameReplaySlot>(replay.scrollController, "ReplaySlot")));
+		// Play against the AI (its Lua table's Open), with the hero list's filter tabs: all, C, F, G.
+		Panel<FE_GameThreeTrainingMode>(PANELS + "gameloadpreui/GameTrainingMode.prefab", mode => mode.tabs.obj_tab = System.Array.ConvertAll(new[] { "All", "C", "F", "G" }, tab => new TabData { tab = Make("Filter" + tab, mode.gameObject) }));
+		Prefab<FBGameStoryMap>(PANELS + "story/GameStoryMap.prefab", map => { });
 		Panel<FBGameChatWindow>(FBGameChatWindowConsts.loadPath);
 		Panel<FEWINUIBehaviour>("assets/fblobby/res/prefab/popwin/popwini/SetUserName.prefab");
 		// The match-found pop-up with its players' row (the slot view that hands them to Lua), and the hero pick.
