@@ -94,6 +94,16 @@ public partial class LobbyScreensTests : IDisposable
         Assert.Equal("4", Shown("loseLabel"));
     }
 
+    // K1, K4: play against the AI opens its panel: a start with no team picked asks for one; the C filter stops at the
+    // hidden hero rows (the tap's exception logged, the user goes on); back, the story mode opens its map.
+    [Fact]
+    public void PlayAgainstTheAIAsksForATeamAndStoryModeOpensItsMap()
+    {
+        Run(() => FBGameStoryMap.instance != null, "--call", "FBGame_Main.OnSingleOneGame", "--wait", "30", "--call", "FE_GameThreeTrainingMode.OnStartGame",
+            "--call", "FE_GameThreeTrainingMode.OnClickFilterC", "--call", "FE_GameThreeTrainingMode.OnReturnMain", "--wait", "30", "--call", "FBGame_Main.OnOpenStory");
+        Assert.Equal("ChooseTeamMemeber", Shown("template(Clone)"));
+    }
+
     // I1: the quests button loads the quests' scene, which opens the quests: the two daily and the weekly quest with the
     // player's progress.
     [Fact]

@@ -57,6 +57,14 @@ public partial class LobbyScreensTests
         Assert.Equal(4600, Account("Bobby").coin);
     }
 
+    // D6: a shop hero's detail opens the hero attribute pop-up, whose data stops at the hidden hero rows
+    [Fact]
+    public void ShopHeroDetailOpensTheAttributePopup()
+    {
+        Run(() => Object.FindObjectOfType<FEHeroAttributeUIWin>() != null, "--call", "FBGame_Main.EnterShop", "--wait", "60", "--call", "FE_GameShop.ClickTanb1",
+            "--wait", "30", "--tap", "Hero 15", "--wait", "30", "--call", "FEShopCharacterDetail.OnClickReviewAttribute");
+    }
+
     // F5: the top bar's recharge opens the recharge goods; buying asks for an order, which stays unpaid (no cash),
     // and a second tap meanwhile is held back by the code
     [Fact]

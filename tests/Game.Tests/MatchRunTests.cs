@@ -147,6 +147,15 @@ public class MatchRunTests
         Assert.Equal("3", FE_GameResult.instance.normalResult.ResultBaseInfo.HomeScore2.text);
         Assert.True(FE_GameResult.instance.normalResult.ResultBaseInfo.obj_backBtn.activeSelf);
         PlayerPrefs.DeleteKey("ReplaysList");
+        // Back in the library, emptied: it lists no row, so no detail is there to tap.
+        taps = Program.ReadInput(new[] { "--call", "TopMain.OnClickPOP", "--wait", "10" });
+        for (int frame = 0; frame < 100 && taps.Count > 0; frame++)
+        {
+            PlayerLoop.Tick();
+            Program.DoInput(taps);
+        }
+        Assert.True(FE_GameReplay.instance.isActiveAndEnabled);
+        Assert.False(Program.ReadInput(new[] { "--call", "FE_GameReplaySlot.OnClickDetailBtn" })[0]());
         PlayerPrefs.DeleteKey("ChannelServer");
 
         // The saved match is the debug lobby's too.
