@@ -1,6 +1,6 @@
 // The prefabs of the login and lobby path, as their files would hold them (AssetBundle.RegisterBuilder): the scene
 // manager with its loading screen (inactive until a load: its three layouts and two background images); the lobby's
-// top bar with its three ping bars and battery icons.
+// top bar with its three ping bars and battery icons, and its match timer and mode panel (hidden until a search starts).
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -29,6 +29,8 @@ public static partial class Program
 				top.PingImgs[i] = Make("Ping" + i, prefab).AddComponent<RectTransform>() as RectTransform;
 			}
 			top.BatteryImgs = new GameObject[] { Make("Battery0", prefab), Make("Battery1", prefab), Make("Battery2", prefab) };
+			top.matchTimer.gameObject.SetActive(false);
+			top.MatchModePanel.gameObject.SetActive(false);
 		});
 	}
 }

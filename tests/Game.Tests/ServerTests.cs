@@ -211,4 +211,18 @@ public class ServerTests : IDisposable
         Assert.StartsWith("Not enough players", reason);
         Assert.False(MatchManager.IsMatching);
     }
+
+    // C4: a search shows its mode under the top bar; the top bar's timer, once shown, runs the search's seconds; its
+    // cancel sends CancelMatch and hides the timer and the mode.
+    [Fact]
+    public void SearchShowsItsModeAndSecondsUntilCancelled()
+    {
+        HashSet<string> shown = new HashSet<string>();
+        Run(new string[0], () => { shown.UnionWith(Texts("modeLabel").Concat(Texts("timeLabel"))); return !MatchManager.IsMatching; },
+            Bob.Concat(new[] { "--call", "FBGame_Main.EntergameRookieMode", "--call", "MatchManager.OnStart1v1", "--call", "TopMain.OnShowMatchTimer", "--wait", "90", "--call", "FE_MatchTimer.CloseObj" }).ToArray());
+        Assert.Contains("GameModel1", shown);
+        Assert.Contains("00:01", shown);
+        Assert.False(TopMain.Instance.matchTimer.gameObject.activeSelf);
+        Assert.False(TopMain.Instance.MatchModePanel.gameObject.activeSelf);
+    }
 }
