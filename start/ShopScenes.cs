@@ -45,14 +45,17 @@ public static partial class Program
 			slot.SetActive(false);
 			mail.mailPanelInfo.infoSlot = slot.AddComponent<MailInfoSlot>();
 		});
-		// The settings window (Lua SettingWindow: the control layout and vibration buttons): its gift code button shows
+		// The settings window (Lua SettingWindow: the control layout, vibration, music and sound buttons): its gift code button shows
 		// the gift code box (GiftCodeActivity: the code field, OK).
 		Panel<FEUIBehaviour>(PANELS + "gamesecondui/SettingWindow.prefab", setting =>
 		{
 			Make("LayoutBtn", setting.gameObject).AddComponent<Button>();
-			GameObject vibrate = Make("VibrateBtn", setting.gameObject);
-			vibrate.AddComponent<Button>();
-			MakeText("Text", vibrate);
+			foreach (string name in new string[] { "VibrateBtn", "MusicBtn", "SoundBtn" })
+			{
+				GameObject button = Make(name, setting.gameObject);
+				button.AddComponent<Button>();
+				MakeText("Text", button);
+			}
 			Make("GiftCodeBtn", setting.gameObject).AddComponent<Button>();
 			GameObject box = Make("GiftCode", setting.gameObject);
 			box.SetActive(false);

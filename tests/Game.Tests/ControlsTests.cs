@@ -68,26 +68,32 @@ public class ControlsTests
 }
 
 // M1, M2 from the lobby: the top bar's settings button (Lua CommonUlities.ShowSetting) opens the settings window (Lua
-// SettingWindow), whose layout button loads the editor's scene over the lobby, which its Exit unloads; its vibration
-// switch turns vibration off and keeps it.
+// SettingWindow), whose layout button loads the editor's scene over the lobby, which its Exit unloads; its vibration,
+// music and sound switches turn them off and keep them (the lobby's music muted).
 public partial class LobbyScreensTests
 {
     [Fact]
-    public void SettingsOpenTheLayoutEditorAndSwitchVibration()
+    public void SettingsOpenTheLayoutEditorAndSwitchVibrationMusicAndSound()
     {
         try
         {
             Run(() => !GlobalConfigureManager.OPEN_VIBRATION, "--call", "TopMain.OnShowSetting", "--wait", "30", "--tap", "LayoutBtn",
-                "--tap", "Exit", "--tap", "VibrateBtn");
+                "--tap", "Exit", "--tap", "VibrateBtn", "--tap", "MusicBtn", "--tap", "SoundBtn");
             Assert.False(SceneManager.GetSceneByName(CompositionSystem.ButtonCompositionSceneName).isLoaded);
             Assert.NotNull(FBGame_Main.instance);
             Assert.Equal(1, PlayerPrefs.GetInt("SetVibrate"));
             Assert.Equal("Vibration: off", GameObject.Find("VibrateBtn").GetComponentInChildren<Text>().text);
+            Assert.Equal(1, PlayerPrefs.GetInt("SetBackgroundAudio"));
+            Assert.True(AudioManager.Instance.IsMute);
+            Assert.Equal(1, PlayerPrefs.GetInt("SetEnvironmentAudio"));
+            Assert.Equal("Sound: off", GameObject.Find("SoundBtn").GetComponentInChildren<Text>().text);
         }
         finally
         {
             GlobalConfigureManager.OPEN_VIBRATION = true;
             PlayerPrefs.DeleteKey("SetVibrate");
+            PlayerPrefs.DeleteKey("SetBackgroundAudio");
+            PlayerPrefs.DeleteKey("SetEnvironmentAudio");
         }
     }
 }
