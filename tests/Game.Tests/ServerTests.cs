@@ -124,12 +124,13 @@ public class ServerTests : IDisposable
         Assert.Equal(I2.Loc.LocalizationManager.GetTranslation("GAMERESINFO2"), Shown("msgLabel"));
     }
 
-    // B7 and B4: the SDK's session passes the sign-in check; each server's role shows its level; the SDK login enters.
+    // B7 and B4: the SDK's session passes the sign-in check; signed in once the title panel is open, the title asks
+    // both servers, and each server's role shows its level; the SDK login enters.
     [Fact]
     public void SdkLoginShowsTheRolesAndEnters()
     {
         HashSet<string> levels = new HashSet<string>();
-        Run(new[] { "OPEN_SDK=1" }, () => { levels.UnionWith(Texts("num")); return Shown("UserNameLabel") == "Seven"; }, "--sdk-login", "user7", "--call", "FBGame_Title.GetGameServerUserInfo", "--call", "FBGame_Title.ShowServerSelectPanel", "--tap", "TitleZone", "--wait", "100",
+        Run(new[] { "OPEN_SDK=1" }, () => { levels.UnionWith(Texts("num")); return Shown("UserNameLabel") == "Seven"; }, "--call", "FBGame_Title.ShowServerSelectPanel", "--tap", "TitleZone", "--sdk-login", "user7", "--wait", "100",
             "--call", "FBGame_Title.ShowServerSelectPanel", "--tap", "TitleZone", "--call", "FBGame_Title.NewEnterGame");
         Assert.Equal("user7", ZenvalorSDK.getPropStr("UIN"));
         Assert.Contains("20", levels);
