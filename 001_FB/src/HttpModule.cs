@@ -7,7 +7,7 @@ using CHSocket;
 
 /// <summary>
 /// 大厅请求：每个请求带FuncNetTag码和参数。登录拿到功能端口后走CHFuncSocket长连接，
-/// 之前（或连接关闭后）以HTTP POST {"tag":码,"args":{...}} 发到当前游戏服 out_game_ip:http_port/码名。
+/// 之前（或连接关闭后）以HTTP POST {"tag":码,"sid":登录的sid,"args":{...}} 发到当前游戏服 out_game_ip:http_port/码名。
 /// 回复 [{"detail":{...}}] 交给成功处理（委托或物体的方法名），[{"error":"..."}] 或网络错误交给失败处理。
 /// 参数只是转发给服务器的值，故为object。
 /// </summary>
@@ -48,7 +48,7 @@ public class HttpModule : MonoBehaviour
         else
         {
             string url = string.Format("http://{0}:{1}/{2}", PublicGameData.currentServer.out_game_ip, PublicGameData.currentServer.http_port, tag);
-            StartCoroutine(Fetch(new WWW(url, Encoding.UTF8.GetBytes("{\"tag\":" + (int)tag + ",\"args\":" + json + "}")), cb));
+            StartCoroutine(Fetch(new WWW(url, Encoding.UTF8.GetBytes(JsonMapper.ToJson(new { tag = (int)tag, UsersDataManager.instance.playUserData.sid, args }))), cb));
         }
     }
 

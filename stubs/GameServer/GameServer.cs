@@ -1,5 +1,5 @@
 // Stand-in for one game server, which is not here (the lobby's HTTP port and func socket on 127.0.0.1): requests are
-// POST {"tag":code,"args":{…}} to /<tag name> or frames {"id","tag","args"} on the func socket (4-byte big-endian
+// POST {"tag":code,"sid":…,"args":{…}} to /<tag name> or frames {"id","tag","args"} on the func socket (4-byte big-endian
 // length + UTF-8 JSON, as CHSocket writes), answered [{"detail":{…}}] or [{"error":"…"}]; pushes (codes 1000-1099)
 // go out as {"tag","data"} frames. Requests are answered by the methods marked [Tag(code)] of this partial class,
 // one file an area (Login.cs, Lobby.cs, Match.cs, …), from the request and the server's small state (State.cs).
@@ -216,6 +216,8 @@ public partial class GameServer : IDisposable
 			return GetUserInfo(request.QueryString["sdkuid"]).ToString(Newtonsoft.Json.Formatting.None);
 		}
 		JObject body = JObject.Parse(new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd());
+		// The login's sid stands for the func socket's session (a request after a failed login closed the socket)
+		lock (state) session.account = state.accounts.Find(a => a.sid != null && a.sid == (string)body["sid"]);
 		return Handle(session, (int)body["tag"], body["args"] as JObject).ToString(Newtonsoft.Json.Formatting.None);
 	}
 
