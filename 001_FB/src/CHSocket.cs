@@ -149,8 +149,10 @@ namespace CHSocket
             m_Open = false;
             lock (m_Outbox)
             {
-                if (m_Client != null) m_Client.Close();
+                // 先清m_Client再关：读线程见到的已不是自己的连接，不报断线
+                TcpClient client = m_Client;
                 m_Client = null;
+                if (client != null) client.Close();
                 m_Stream = null;
                 m_Outbox.Clear();
             }
