@@ -420,6 +420,7 @@ public class FBGameTitleStart : MonoBehaviour
 
     public void Repair()
     {
+        PublicDataManager.instance.updateTime = DateTime.Now;
         string repairText = I2.Loc.LocalizationManager.GetTranslation("Default_Repair");
         AppFacade.Instance.SendMessageCommand("UpdateMessage", repairText);
         ShowLoadView();
