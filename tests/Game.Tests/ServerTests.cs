@@ -99,21 +99,39 @@ public class ServerTests : IDisposable
         Assert.Equal("100", Shown("CashValueLabel"));
     }
 
-    // N6: once the lobby is in, the title's load log reaches the game server (Load_ForSyslog, 2024), which prints it.
-    [Fact]
-    public void LobbyLoadIsLoggedOnTheGameServer()
+    // Run, keeping what the start and the servers print; done is asked of the text printed so far, which is returned.
+    string RunPrinted(Func<string, bool> done, params string[] input)
     {
         StringWriter printed = new StringWriter();
         TextWriter console = Console.Out, output = TextWriter.Synchronized(printed);
         Console.SetOut(output);
         try
         {
-            Run(new string[0], () => { lock (output) return printed.ToString().Contains("log load {\"version\":"); }, Bob);
+            Run(new string[0], () => { lock (output) return done(printed.ToString()); }, input);
         }
         finally
         {
             Console.SetOut(console);
         }
+        return printed.ToString();
+    }
+
+    // N6: once the lobby is in, the title's load log reaches the game server (Load_ForSyslog, 2024), which prints it.
+    [Fact]
+    public void LobbyLoadIsLoggedOnTheGameServer()
+    {
+        RunPrinted(printed => printed.Contains("log load {\"version\":"), Bob);
+    }
+
+    // N6: the repair's update log (Update_ForSyslog, 2027) carries its start and its seconds; the repair's frames are
+    // slowed to 0.3 s here, as a repair under half a second is not logged.
+    [Fact]
+    public void RepairIsLoggedWithItsDuration()
+    {
+        PublicGameData.isRepair = false;
+        string log = RunPrinted(printed => { if (PublicGameData.isRepair) System.Threading.Thread.Sleep(300); return printed.Contains("log update"); },
+            "--call", "FBGame_Title.OnClickRepair", "--call", "FEPOPWindowUI.onPressOk");
+        Assert.Matches("\"useTime\":\"[1-3]\"", log);
     }
 
     // B6: an empty account and password are refused by the title itself.
@@ -136,13 +154,16 @@ public class ServerTests : IDisposable
         Assert.Contains("3", levels);
     }
 
-    // B8: a new SDK user needs an activation code; an unused code activates the account and logs it in (no name yet).
+    // B8 and B9: a new SDK user needs an activation code; an unused code activates the account and logs it in (no name
+    // yet); the name pop-up's name (over HTTP: the failed login closed the func socket) names it and the lobby opens.
     [Fact]
     public void ActivationCodeLetsANewSdkUserIn()
     {
-        Run(new[] { "OPEN_SDK=1", "OPEN_ACTIVE=1" }, () => GameObject.Find("NameInput") != null, "--sdk-login", "user9", "--call", "FBGame_Title.NewEnterGame",
-            "--type", "inputField=FB-0003", "--call", "GameActivationCode.OnClickOk", "--call", "FEPOPWindowUI.onPressOk");
-        Assert.True(m_Servers.Server(1).state.accounts.Single(a => a.sdkUid == "user9").activated);
+        Run(new[] { "OPEN_SDK=1", "OPEN_ACTIVE=1" }, () => Shown("UserNameLabel") == "Nine", "--sdk-login", "user9", "--call", "FBGame_Title.NewEnterGame",
+            "--type", "inputField=FB-0003", "--call", "GameActivationCode.OnClickOk", "--call", "FEPOPWindowUI.onPressOk", "--type", "NameInput=Nine", "--tap", "OkButton");
+        Account nine = m_Servers.Server(1).state.accounts.Single(a => a.sdkUid == "user9");
+        Assert.True(nine.activated);
+        Assert.Equal("Nine", nine.name);
     }
 
     // B9: a first login opens the name pop-up; the name typed there names the account and the lobby opens.
@@ -163,11 +184,12 @@ public class ServerTests : IDisposable
             "--call", "FBGame_Title.OnClickRepair", "--call", "FEPOPWindowUI.onPressOk");
     }
 
-    // B12: the SDK's logout in the lobby logs the account out on the server and goes back to the title.
+    // B12: the SDK's logout in the lobby logs the account out on the server and goes back to the title, where another
+    // account logs in (the old func socket's reader must not fail the new connection's requests).
     [Fact]
     public void LogoutReturnsToTheTitle()
     {
-        Run(new string[0], () => SceneManager.GetActiveScene().name == "title" && FBGame_Title.instance != null, Bob.Concat(new[] { "--sdk-logout" }).ToArray());
+        Run(new string[0], () => Shown("UserNameLabel") == "Danny", Bob.Concat(new[] { "--sdk-logout", "--type", "logGameAccountInput=dan", "--type", "logGamePwdInput=pw4", "--tap", "loginBtn1" }).ToArray());
         Assert.Null(m_Servers.Server(1).state.accounts.Single(a => a.account == "bob").sid);
     }
 
