@@ -14,7 +14,14 @@ public static partial class Program
 		Panel<FBGame_Title>(PANELS + "fbgame_title/FBGame_Title.prefab");
 		Panel<FBGame_Main>(PANELS + "gameloadpreui/GameMain.prefab");
 		Panel<FE_GameShop>(PANELS + "gameloadpreui/fe_gameshop.prefab");
-		Panel<FBGameQuest>(PANELS + "gamesecondui/FBGame_Quest.prefab");
+		Panel<FBGameQuest>(PANELS + "gamesecondui/FBGame_Quest.prefab", quest =>
+		{
+			// The claim's pop-ups, hidden until shown: a quest with its reward (its submit button is the Lua's), the reward taken.
+			QuestSubmitInfo submit = Make("QuestSubmitInfo", quest.gameObject).AddComponent<QuestSubmitInfo>();
+			submit.rewardItems = new RewardItem[] { Make("Reward1", submit.gameObject).AddComponent<RewardItem>() };
+			submit.gameObject.SetActive(false);
+			Make("QuestRewardWin", quest.gameObject).AddComponent<QuestRewardWin>().gameObject.SetActive(false);
+		});
 		Panel<FE_CustomGameMain>(PANELS + "customgame/customgamemain.prefab");
 		Panel<FE_GameResult>(PANELS + "gameresult/GameResult.prefab", result =>
 		{

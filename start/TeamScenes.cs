@@ -23,7 +23,7 @@ public static partial class Program
 		}
 	}
 
-	/// <summary>A sub-scene of the lobby: the screens' roots, the effect pool and the scene's LuaTarget</summary>
+	/// <summary>A sub-scene of the lobby: the screens' roots, the top bar, the effect pool and the scene's LuaTarget</summary>
 	static void LobbySubScene(string scene)
 	{
 		Make("WIN", new GameObject("Client"));
@@ -32,6 +32,7 @@ public static partial class Program
 		{
 			Make(root, main);
 		}
+		AssetBundleLoader.LoadPrefab("assets/fblobby/res/prefab/topmain/TopMain.prefab", objs => ((GameObject)Object.Instantiate(objs[0])).transform.SetParent(main.transform.Find("TOP"), false));
 		new GameObject("EffectPool").AddComponent<FloatingEffectPool>();
 		LuaScene(scene);
 	}

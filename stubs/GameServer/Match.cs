@@ -165,9 +165,9 @@ public partial class GameServer
 		{
 			int done;
 			a.quests.TryGetValue(quest, out done);
-			if (done != Account.DONE)
+			if (done >= 0)
 			{
-				a.quests[quest] = done + 1;
+				a.quests[quest] = done + 1 == (int)s_Quests.First(q => (int)q[0] == quest)[2] ? Account.DONE : done + 1;
 			}
 		}
 		Console.WriteLine("game server " + id + ": uid " + a.uid + (won ? " won" : " lost") + " a match (mode " + args["gameMode"] + "): +" + addCoin + " coin, +" + addExp + " exp");

@@ -23,9 +23,9 @@ public partial class Account
 	public Dictionary<int, int> items = new Dictionary<int, int>();
 	public List<int> friends = new List<int>();
 	public List<Mail> mail = new List<Mail>();
-	/// <summary>Quest id → progress; DONE once complete with its reward waiting</summary>
+	/// <summary>Quest id → progress; DONE once complete with its reward waiting, TAKEN once its reward is claimed</summary>
 	public Dictionary<int, int> quests = new Dictionary<int, int>();
-	public const int DONE = -1;
+	public const int DONE = -1, TAKEN = -2;
 	/// <summary>The daily quest a login completes</summary>
 	public const int LOGIN_QUEST = 1;
 }

@@ -94,14 +94,19 @@ public partial class LobbyScreensTests : IDisposable
         Assert.Equal("4", Shown("loseLabel"));
     }
 
-    // I1: the quests button loads the quests' scene, which opens the quests: the two daily and the weekly quest with the
-    // player's progress.
+    // I1: the quests button loads the quests' scene, which opens the quests: the daily and weekly quests with the
+    // player's progress. The login's quest, done, is claimed: its coins on the top bar, its points on the activity, whose
+    // box then gives its coins; claiming it again, or an unfinished quest, is refused (the coins stay).
     [Fact]
-    public void QuestsListTheDailyAndWeeklyQuests()
+    public void QuestsListTheDailyAndWeeklyQuestsAndTheDoneOneIsClaimedOnce()
     {
-        Run(() => Shown("ActivePoint") == "0", "--call", "FBGame_Main.EnterQuest");
-        Assert.Equal(new[] { "Play 3 matches", "Win a match", "Win 10 matches this week" },
+        Run(() => Shown("CoinValueLabel") == "5,200", "--call", "FBGame_Main.EnterQuest", "--tap", "Log in today", "--tap", "SubmitBtn",
+            "--wait", "30", "--call", "QuestRewardWin.OnClickOK", "--tap", "Log in today", "--tap", "SubmitBtn", "--wait", "30",
+            "--tap", "Win a match", "--tap", "SubmitBtn", "--wait", "30", "--tap", "ActiveBox1");
+        Assert.Equal(new[] { "Log in today", "Play 3 matches", "Win a match", "Win 10 matches this week" },
             UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.name == "Name" && t.text != "").Select(t => t.text));
         Assert.Equal("0/10", Shown("Progress"));
+        Assert.Equal("10", Shown("ActivePoint"));
+        Assert.Equal(5200, m_Servers.list[0].state.accounts.Find(a => a.name == "Bobby").coin);
     }
 }
