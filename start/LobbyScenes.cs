@@ -24,8 +24,10 @@ public static partial class Program
 		// The level and coin ranking window (WinRankContext's pop-up): the window's script, CharacterRankWindowUI (the
 		// pop-up behaviour FEPOPWINMgr asks of it is added as a placeholder prefab gives it).
 		Prefab<CharacterRankWindowUI>("assets/fblobby/res/prefab/popwin/popwinii/WinRank.prefab", window => { });
-		// The event pop-ups of the lobby, Lua only: the login bonus and the first charge.
+		// The event pop-ups of the lobby, Lua only: the login bonus, the first charge, the lucky draw, the win box's preview.
 		Panel<FEWINUIBehaviour>("assets/fblobby/res/prefab/popwin/popwiniii/GameProfitLogin.prefab");
 		Panel<FEWINUIBehaviour>("assets/fblobby/res/prefab/popwin/popwiniii/FirstCharge.prefab");
+		Panel<FEWINUIBehaviour>("assets/fblobby/res/prefab/popwin/popwiniii/PuzzleDraw.prefab");
+		Panel<FEWINUIBehaviour>("assets/fblobby/res/prefab/popwin/popwinii/FirstWinRewardInfo.prefab");
 	}
 }

@@ -1,7 +1,9 @@
 // Stand-in game server, the activities: the mode activities' schedule (from the server's today: the 3v3 carnival
 // going, the qualifying season opening in three days), the seven-day login bonus (one day's coins a day, in order) and
-// the first charge, whose reward needs a paid order: no order is ever paid here (Shop.cs leaves them unpaid).
+// the first charge, whose reward needs a paid order: no order is ever paid here (Shop.cs leaves them unpaid); the lucky
+// draw, one a day, which gives one of its rewards at random.
 using System;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace LocalServers;
@@ -11,6 +13,8 @@ public partial class Account
 	/// <summary>Login bonus days claimed, and the day (days since 1970) of the last claim</summary>
 	public int loginDays;
 	public long loginClaimDay = -1;
+	/// <summary>The day (days since 1970) of the last lucky draw</summary>
+	public long luckDrawDay = -1;
 }
 
 public partial class GameServer
@@ -23,6 +27,8 @@ public partial class GameServer
 	};
 
 	static readonly int[] s_LoginCoins = { 100, 200, 300, 400, 500, 600, 1000 };
+
+	static readonly int[] s_LuckDrawCoins = { 50, 100, 200, 500, 1000 };
 
 	static long Today()
 	{
@@ -86,5 +92,36 @@ public partial class GameServer
 	{
 		Me(session, args);
 		return new JObject { ["first_pay"] = 0, ["received"] = 0, ["reward_list"] = new JArray(new JObject { ["type"] = 1, ["key"] = 0, ["value"] = 300 }) };
+	}
+
+	JObject LuckDraw(Account a)
+	{
+		JArray rewards = new JArray(s_LuckDrawCoins.Select(c => new JObject { ["type"] = 1, ["key"] = 0, ["value"] = c }));
+		return new JObject { ["reward_list"] = rewards, ["draws"] = a.luckDrawDay == Today() ? 0 : 1, ["coin"] = a.coin };
+	}
+
+	/// <summary>GetLuckDrawInfo: the lucky draw's rewards and the draws left today</summary>
+	[Tag(2134)]
+	object GetLuckDrawInfo(Session session, JObject args)
+	{
+		return LuckDraw(Me(session, args));
+	}
+
+	/// <summary>PumpLuckDraw: today's draw, one of the rewards at random, its coins credited</summary>
+	[Tag(2135)]
+	object PumpLuckDraw(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		if (a.luckDrawDay == Today())
+		{
+			throw new Refused("luck_draw_used");
+		}
+		int index = Random.Shared.Next(s_LuckDrawCoins.Length);
+		a.luckDrawDay = Today();
+		a.coin += s_LuckDrawCoins[index];
+		Console.WriteLine("game server " + id + ": uid " + a.uid + " drew lucky draw reward " + (index + 1) + " (coin " + a.coin + ")");
+		JObject reply = LuckDraw(a);
+		reply["index"] = index + 1;
+		return reply;
 	}
 }

@@ -32,6 +32,7 @@ public partial class GameServer
 			level_new = 0, login_new = 0, active_new = 0, win_new = 0, feedback_new = 0, question_new = 0, timelimited_new = 0,
 			maxStage = a.maxStage, total_pay = 0, total_cost = 0,
 			_loginRed = a.loginDays < s_LoginCoins.Length && a.loginClaimDay != Today() ? 1 : 0,
+			luck_red_point = a.luckDrawDay != Today() ? 1 : 0,
 		};
 	}
 

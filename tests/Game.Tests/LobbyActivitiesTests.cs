@@ -31,6 +31,21 @@ public partial class LobbyScreensTests
         Assert.True(FBGame_Main.instance.firstChargeBtn.activeSelf);
     }
 
+    // I2, I3: the lucky draw lists its rewards and draws the one the server picks (its coins on the top bar); a second
+    // draw today is refused. The first-win box's preview shows the box's reward.
+    [Fact]
+    public void LuckyDrawDrawsOnceAndTheFirstWinBoxShowsItsReward()
+    {
+        Run(() => Shown("Title") == "FirstWinReward", "--call", "FBGame_Main.OnOpenPuzzleDraw", "--tap", "DrawBtn", "--wait", "30",
+            "--tap", "DrawBtn", "--wait", "30", "--call", "FBGame_Main.OnShowFirstWinReward");
+        Assert.Equal("1000", Shown("Reward5"));
+        int drawn = int.Parse(Shown("Result").Split(": ")[1]);
+        Assert.Equal(5000 + drawn, Account("Bobby").coin);
+        Assert.Equal((5000 + drawn).ToString("N0"), Shown("CoinValueLabel"));
+        FEWINUIBehaviour preview = UnityEngine.Object.FindObjectsOfType<FEWINUIBehaviour>().Last(w => w.name == "FirstWinRewardInfo");
+        Assert.Equal("100", preview.transform.Find("RewardList/Reward1").GetComponent<Text>().text);
+    }
+
     // I5: the activity centre lists the mode activities; the qualifying season's panel goes to the ladder hub.
     [Fact]
     public void QualifyingPromotionGoesToTheLadder()
