@@ -54,17 +54,32 @@ public class ServerSettings
 		return this;
 	}
 
-	/// <summary>The port, or a free one when the setting is 0</summary>
+	static readonly System.Random s_Random = new System.Random();
+	static readonly HashSet<int> s_Given = new HashSet<int>();
+
+	/// <summary>The port, or a free one when the setting is 0: below the system's ephemeral range, which the clients'
+	/// own connections take from, and not one given before</summary>
 	public static int Port(int port)
 	{
-		if (port != 0)
+		while (port == 0)
 		{
-			return port;
+			port = s_Random.Next(20000, 32000);
+			try
+			{
+				TcpListener probe = new TcpListener(IPAddress.Loopback, port);
+				probe.Start();
+				probe.Stop();
+			}
+			catch (SocketException)
+			{
+				port = 0;
+				continue;
+			}
+			lock (s_Given)
+			{
+				port = s_Given.Add(port) ? port : 0;
+			}
 		}
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
 		return port;
 	}
 }
