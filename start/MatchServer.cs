@@ -3,10 +3,11 @@
 // CharacterManager and the process-wide Messenger. It accepts the clients' TCP connections (Packet frames: the raw
 // login line answered "loginsucc", SkyCallBack, LoginReq/LoginRes), passes each packet to the peers that subscribed
 // its channel, answers pings with its game time, and runs the room: the first login names the mode, stage and key;
-// once the mode's players (the peers MakeRawLoginReq counts) are in, it reports everyone's loading (LoadingStates),
-// hands out the CharacterInfos (the players, then AI characters up to GameModeHelper's count) and starts play when
-// all are ready. The referee runs in a headless Game scene of this process, whose own messenger is a TcpMessenger
-// logged in here as the room's observer: the Host's GameStates and BallStates go out through it like any peer's.
+// once the room's players are in (a room the game server made, of that key, comes on standard input: its seats; else
+// the peers MakeRawLoginReq counts), it reports everyone's loading (LoadingStates), hands out the CharacterInfos (the
+// room's seats, or the players, then AI characters up to GameModeHelper's count) and starts play when all are ready.
+// The referee runs in a headless Game scene of this process, whose own messenger is a TcpMessenger logged in here as
+// the room's observer: the Host's GameStates and BallStates go out through it like any peer's.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -39,8 +40,11 @@ public class MatchServer
 	readonly Queue<Action> m_Inbox = new Queue<Action>();
 	uint m_NextPeer = 1;
 	LoginReq m_Room;
+	/// <summary>The game server's rooms by guid: their characters by seat</summary>
+	readonly Dictionary<string, List<CharacterInfo>> m_Rooms = new Dictionary<string, List<CharacterInfo>>();
 	CharacterInfos m_Infos;
 	Host m_Host;
+	GameBehaviour.ID m_Shown;
 	bool m_Sent;
 	bool m_Started;
 
@@ -58,11 +62,21 @@ public class MatchServer
 	{
 		PlayerLoop.realTime = true;
 		Program.RegisterScenes();
-		// The framework's managers (resources, Lua) and the scripts' game module, as the title starts them.
+		// The framework's managers (resources, Lua), as the title starts them (the scripts' game module once a room fills).
 		AppFacade.Instance.StartUp();
 		LuaScriptMgr.Instance.Start();
-		LuaScriptMgr.Instance.DoFile("Logic/Game");
 		MatchServer server = new MatchServer(port);
+		Thread rooms = new Thread(() =>
+		{
+			for (string line; (line = Console.In.ReadLine()) != null;)
+			{
+				LocalServers.Room room = Newtonsoft.Json.JsonConvert.DeserializeObject<LocalServers.Room>(line);
+				server.Post(() => server.m_Rooms[room.guid] = room.seats.ConvertAll(s => new CharacterInfo { charID = (uint)room.seats.IndexOf(s) + 1,
+					temp_uid = (uint)room.seats.IndexOf(s) + 1, uid = (uint)s.uid, model = (uint)s.model, team = (uint)s.team, nickName = s.nickName, type = (CharacterType)s.type }));
+			}
+		});
+		rooms.IsBackground = true;
+		rooms.Start();
 		// The referee's client connects here. (PlayerPrefs.txt is the user's too: written only when it differs.)
 		if (PlayerPrefs.GetString("NewGameServerIP") != "127.0.0.1" || PlayerPrefs.GetInt("NewGameServerPort") != port)
 		{
@@ -79,11 +93,12 @@ public class MatchServer
 	}
 
 	// The start runs the match server beside the other servers, as a process of this program; its lines that
-	// say what the server does are shown.
+	// say what the server does are shown, and the rooms the game server makes go to it.
 	public static Process Launch(int port)
 	{
-		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + typeof(MatchServer).Assembly.Location + "\" --match-server " + port) { RedirectStandardOutput = true };
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + typeof(MatchServer).Assembly.Location + "\" --match-server " + port) { RedirectStandardOutput = true, RedirectStandardInput = true };
 		Process process = Process.Start(info);
+		LocalServers.GameServer.RoomMade += room => process.StandardInput.WriteLine(Newtonsoft.Json.JsonConvert.SerializeObject(room));
 		process.OutputDataReceived += (s, e) =>
 		{
 			if (e.Data != null && e.Data.StartsWith("match server:"))
@@ -219,6 +234,11 @@ public class MatchServer
 		if (m_Host != null && FB.Messenger.IsConnected())
 		{
 			m_Host.Update(GameTime.local);
+			if (m_Host.state.behaviour != m_Shown)
+			{
+				m_Shown = m_Host.state.behaviour;
+				Console.WriteLine("match server: the referee's game state " + m_Shown);
+			}
 		}
 	}
 
@@ -270,9 +290,10 @@ public class MatchServer
 		peer.observer = own != null && own.tcp != null && own.tcp.Client.LocalEndPoint.Equals(peer.tcp.Client.RemoteEndPoint);
 		peer.peerID = m_NextPeer++;
 		m_Peers.Add(peer);
+		List<CharacterInfo> seats;
 		if (!peer.observer)
 		{
-			peer.charID = (uint)m_Peers.FindAll(p => !p.observer).Count;
+			peer.charID = m_Rooms.TryGetValue(req.networkKey ?? "", out seats) ? seats.Find(s => s.uid == req.uid).charID : (uint)m_Peers.FindAll(p => !p.observer).Count;
 		}
 		Console.WriteLine("match server: " + (peer.observer ? "referee" : "player " + req.nickName) + " logged in, peer " + peer.peerID + ", mode " + req.gameMode + ", key " + req.networkKey);
 		Send(peer, 0, new LoginRes { result = LoginRes.ID.SUCCESS, peerid = peer.peerID, charid = peer.charID });
@@ -291,38 +312,50 @@ public class MatchServer
 		}
 	}
 
-	// The room is full: the players first, on alternate teams, then AI characters into the seats GameModeHelper
-	// counts; models by id from 0, as the debug lobby offers them. The referee's Game scene loads with these
-	// characters as a lobby hands them over; its client looks on from the first player's side (the loading screen and
-	// the scoreboard look for the user among them).
+	// The room is full: the game server's room's seats, or the players first, on alternate teams, then AI characters
+	// into the seats GameModeHelper counts; models by id from 0, as the debug lobby offers them. The referee's Game
+	// scene loads with these characters as a lobby hands them over; its client looks on from the first player's side
+	// (the loading screen and the scoreboard look for the user among them).
 	void Seat(List<Peer> players)
 	{
 		m_Infos = new CharacterInfos();
 		FBLobby2Game.Instance.characters.Clear();
-		int count = GameModeHelper.GetCharacterCount();
+		List<CharacterInfo> seats;
+		int count = m_Rooms.TryGetValue(m_Room.networkKey ?? "", out seats) ? 0 : GameModeHelper.GetCharacterCount();
+		seats = seats ?? new List<CharacterInfo>();
 		int[] teams = new int[2];
 		for (int seat = 0; seat < count; seat++)
 		{
 			int team = seat < players.Count ? seat % 2 : (teams[0] <= teams[1] ? 0 : 1);
 			teams[team]++;
 			Peer player = seat < players.Count ? players[seat] : null;
-			CharacterInfo info = new CharacterInfo
+			seats.Add(new CharacterInfo
 			{
 				charID = (uint)(seat + 1), temp_uid = (uint)(seat + 1), uid = player != null ? (uint)player.login.uid : 5000u + (uint)seat,
 				model = (uint)seat, team = (uint)team, nickName = player != null ? player.login.nickName : "AI " + (seat + 1),
 				type = player != null ? CharacterType.USER_REMOTE : CharacterType.AI_REMOTE,
-			};
+			});
+		}
+		foreach (CharacterInfo info in seats)
+		{
 			m_Infos.charInfos.Add(info);
 			FBLobby2Game.Instance.characters.Add(new FBLobby2Game.CharacterInfo { uid = info.uid, model = info.model, team = info.team, nickName = info.nickName,
-				type = player != null ? FBLobby2Game.CharacterType.USER_REMOTE : FBLobby2Game.CharacterType.AI_ORIGINAL });
+				type = info.type == CharacterType.USER_REMOTE ? FBLobby2Game.CharacterType.USER_REMOTE : FBLobby2Game.CharacterType.AI_ORIGINAL });
 		}
 		UsersDataManager.instance.playUserData.uid = (int)m_Infos.charInfos[0].uid;
+		// The scripts came with the clients' patch (PersistentData/fbgame/lua) by now.
+		LuaScriptMgr.Instance.DoFile("Logic/Game");
 		UnityEngine.SceneManagement.SceneManager.LoadScene("Game");
 	}
 
-	// The players the mode waits for, as the client counts them for its raw login.
+	// The players the room waits for: the game server's room's, else the mode's, as the client counts them for its raw login.
 	int Players()
 	{
+		List<CharacterInfo> seats;
+		if (m_Rooms.TryGetValue(m_Room.networkKey ?? "", out seats))
+		{
+			return seats.FindAll(s => s.type == CharacterType.USER_REMOTE).Count;
+		}
 		switch ((FB.GameMode)m_Room.gameMode)
 		{
 			case FB.GameMode.MULTI_2ON2:

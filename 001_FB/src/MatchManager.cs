@@ -134,6 +134,7 @@ public class MatchManager : MonoBehaviour
         JsonData detail = JsonMapper.ToObject(text)[0]["detail"];
         PublicMatchData.Match_Room_Guid = CommonFunc.ParseStringFromJsonData(detail, "guid");
         PublicMatchData.CreateGameRoomSuccess = false;
+        matchGameMode = (uint)CommonFunc.ParseIntFromString(detail, "mode");
         ReadyUserInfo[] slots = JsonMapper.ToObject<ReadyUserInfo[]>(detail["users"].ToJson());
         FEPOPWINMgr.ShowPOPWin(new MatchReadyPanelContext(slots), () =>
         {
@@ -151,7 +152,7 @@ public class MatchManager : MonoBehaviour
 
     /// <summary>
     /// 房间建好：选人界面（FBGameThreeMatchReady.CreateGameRoomSuccess）已记下比赛服，是本次匹配的房间时置了CreateGameRoomSuccess，
-    /// 于是保存比赛数据进入比赛场景。
+    /// 于是保存比赛数据（匹配模式对应的比赛模式、房间的角色 characters，自己的为USER_ORIGINAL）进入比赛场景。
     /// </summary>
     void OnCreateGameRoomSuccess(string text)
     {
@@ -160,6 +161,12 @@ public class MatchManager : MonoBehaviour
         FBLobby2Game.Instance.ip = PlayerPrefs.GetString("NewGameServerIP");
         FBLobby2Game.Instance.port = (uint)PlayerPrefs.GetInt("NewGameServerPort");
         FBLobby2Game.Instance.networkKey = PublicMatchData.Match_Room_Guid;
+        // 1 1v1, 2 2v2, 3 3v3, 4 排位3v3, 5 人机3v3（同GameResultHeroInfo.OnClickOneMore）
+        FBLobby2Game.Instance.gameMode = new[] { FBLobby2Game.GameMode.MULTI_1ON1, FBLobby2Game.GameMode.MULTI_1ON1, FBLobby2Game.GameMode.MULTI_2ON2,
+            FBLobby2Game.GameMode.MULTI_3ON3_AI0, FBLobby2Game.GameMode.MULTI_3ON3_AI0, FBLobby2Game.GameMode.MULTI_3ON3_AI4 }[matchGameMode];
+        FBLobby2Game.Instance.characters = new List<FBLobby2Game.CharacterInfo>(JsonMapper.ToObject<FBLobby2Game.CharacterInfo[]>(JsonMapper.ToObject(text)[0]["detail"]["characters"].ToJson()));
+        foreach (FBLobby2Game.CharacterInfo character in FBLobby2Game.Instance.characters)
+            if (character.uid == UsersDataManager.instance.playUserData.uid) character.type = FBLobby2Game.CharacterType.USER_ORIGINAL;
         Utile.LobbyGameDataSave();
     }
 

@@ -23,6 +23,20 @@ public class Room
 	/// <summary>The players who accepted the match found, and the ready ones' skins by uid</summary>
 	public HashSet<int> accepted = new HashSet<int>();
 	public Dictionary<int, int> skins = new Dictionary<int, int>();
+	/// <summary>The match's characters by seat, once all are ready (Seats)</summary>
+	public List<Seat> seats;
+	/// <summary>A custom room's (its seats 0-2 are the first team)</summary>
+	public bool custom;
+}
+
+/// <summary>A character of the room: a player's (type 2, USER_REMOTE) or an AI's (4, AI_REMOTE)</summary>
+public class Seat
+{
+	public int uid;
+	public string nickName;
+	public int model;
+	public int team;
+	public int type;
 }
 
 public partial class GameServer
@@ -77,13 +91,14 @@ public partial class GameServer
 		return new { mode, count = queue.Count };
 	}
 
-	void MakeRoom(int mode, List<Account> players)
+	Room MakeRoom(int mode, List<Account> players)
 	{
 		Room room = new Room { guid = Guid.NewGuid().ToString("N"), mode = mode };
 		room.uids.AddRange(players.Select(p => p.uid));
 		Console.WriteLine("game server " + id + ": match found, mode " + mode + " for uids " + string.Join(",", room.uids));
 		m_Picking.Add(room);
 		ToRoom(room, Players(mode) == 6 ? 1002 : Players(mode) == 4 ? 1033 : 1001, new { guid = room.guid, mode, users = players.Select((p, index) => new { uid = p.uid, name = p.name, level = p.level, index }) });
+		return room;
 	}
 
 	void ToRoom(Room room, int code, object detail)
@@ -142,14 +157,34 @@ public partial class GameServer
 		if (room.skins.Count == room.uids.Count)
 		{
 			m_Picking.Remove(room);
+			room.seats = Seats(room);
 			Console.WriteLine("game server " + id + ": room " + room.guid + " mode " + room.mode + " for uids " + string.Join(",", room.uids));
 			if (RoomMade != null)
 			{
 				RoomMade(room);
 			}
-			ToRoom(room, 1043, new { guid = room.guid, in_game_ip = "127.0.0.1", in_game_port = servers.settings.Int("MATCH_PORT"), in_game_protocol = servers.settings["MATCH_PROTOCOL"], mode = room.mode });
+			ToRoom(room, 1043, new { guid = room.guid, in_game_ip = "127.0.0.1", in_game_port = servers.settings.Int("MATCH_PORT"), in_game_protocol = servers.settings["MATCH_PROTOCOL"], mode = room.mode, characters = room.seats });
 		}
 		return ready;
+	}
+
+	/// <summary>
+	/// The mode's characters (2, 4 or 6): the players, each with the model of the skin it wears (100000 + skin index * 1000
+	/// + model), on alternate teams (a custom room's by its seats), then AI characters on the team with fewer (models by seat)
+	/// </summary>
+	List<Seat> Seats(Room room)
+	{
+		List<Seat> seats = new List<Seat>();
+		int[] teams = new int[2];
+		for (int seat = 0; seat < (room.mode == 1 ? 2 : room.mode == 2 ? 4 : 6); seat++)
+		{
+			Account player = seat < room.uids.Count ? state.Find(room.uids[seat]) : null;
+			int team = player == null ? (teams[0] <= teams[1] ? 0 : 1) : room.custom ? seat / 3 : seat % 2;
+			teams[team]++;
+			seats.Add(player != null ? new Seat { uid = player.uid, nickName = player.name, model = room.skins[player.uid] % 1000, team = team, type = 2 }
+				: new Seat { uid = 5000 + seat, nickName = "AI " + (seat + 1), model = seat, team = team, type = 4 });
+		}
+		return seats;
 	}
 
 	/// <summary>BattleEnd: the caller's match is over (result 1: won): coin and exp by the result, the quests' progress</summary>
@@ -294,7 +329,7 @@ public partial class GameServer
 		{
 			throw new Refused("not_room_master");
 		}
-		MakeRoom(3, team);
+		MakeRoom(3, team).custom = true;
 		return new { teamId = (int?)args["teamId"] };
 	}
 
