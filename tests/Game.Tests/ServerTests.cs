@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using LocalServers;
@@ -182,21 +183,34 @@ public class ServerTests : IDisposable
 
     // C7 and matching (J5): the lobby's settings window opens; a search against AI (mode 5) finds its match: the
     // match-found pop-up shows the player, its accept starts the pick, the hero and its skin are picked, and the room on
-    // the match server the settings name is got; the lobby hands over into the match (the jump scene; the match is the
-    // match tests').
+    // the match server the settings name is got; the lobby hands over into the match: the client logs in to the match
+    // server (the start's process) with the room's mode (the match is the match tests').
     [Fact]
     public void MatchingGetsTheRoomOnTheMatchServer()
     {
-        bool handed = false, settings = false, found = false;
-        SceneManager.RegisterBuilder("gameTempGoInGame", () => handed = true);
-        Run(new[] { "MATCH_PORT=7123" }, () => (settings |= UIContextMgr.GetCurrentUIContext() is SettingWindowUIContext) & (found |= Shown("Name") == "Bobby  Lv.12") & handed,
-            Bob.Concat(new[] { "--call", "FBGame_Main.OnShowSetting", "--call", "MatchManager.OnStartSingle3v3", "--tap", "AcceptBtn", "--tap", "Hero1", "--tap", "Skin1" }).ToArray());
+        bool settings = false, found = false;
+        string log = "";
+        // An earlier match's mode (PersistentData/FBLobby2Game.xml) is not the room's.
+        FBLobby2Game.Instance.gameMode = FBLobby2Game.GameMode.SINGLE_1ON1;
+        using (Process server = Process.Start(new ProcessStartInfo("dotnet", "Start.dll --match-server 7123 --frames 4000") { WorkingDirectory = AppContext.BaseDirectory, RedirectStandardOutput = true }))
+        {
+            server.OutputDataReceived += (s, e) => { lock (server) log += e.Data + "\n"; };
+            server.BeginOutputReadLine();
+            try
+            {
+                Run(new[] { "MATCH_PORT=7123" }, () => (settings |= UIContextMgr.GetCurrentUIContext() is SettingWindowUIContext) & (found |= Shown("Name") == "Bobby  Lv.12") & log.Contains("player Bobby"),
+                    Bob.Concat(new[] { "--call", "FBGame_Main.OnShowSetting", "--call", "MatchManager.OnStartSingle3v3", "--tap", "AcceptBtn", "--tap", "Hero1", "--tap", "Skin1" }).ToArray());
+            }
+            finally
+            {
+                server.Kill();
+                FB.MessengerManager.Instance.mode = FB.MessengerManager.Mode.NONE;
+            }
+        }
         Assert.True(settings);
         Assert.True(found);
-        Assert.True(PublicMatchData.CreateGameRoomSuccess);
-        Assert.Equal(7123, PlayerPrefs.GetInt("NewGameServerPort"));
         Assert.Equal("TCP", PublicGameData.InGameProtocol);
-        Assert.Equal(PublicMatchData.Match_Room_Guid, FBLobby2Game.Instance.networkKey);
+        Assert.Contains("player Bobby logged in, peer 1, mode MULTI_3ON3_AI4, key " + PublicMatchData.Match_Room_Guid, log);
         PublicMatchData.Match_Room_Guid = string.Empty;
     }
 
