@@ -127,7 +127,7 @@ public class MatchManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 匹配成功：[{"detail":{"guid","mode","users":[{"uid","name","level","index"}]}}]。记下房间guid，弹出确认框并把各位玩家交给它的格子
+    /// 匹配成功：[{"detail":{"guid","mode","users":[{"uid","name","level","index"}]}}]。记下房间guid与匹配模式（自定义房间也由此得知），弹出确认框并把各位玩家交给它的格子
     /// </summary>
     void OnMatchingReady(string text)
     {
