@@ -37,6 +37,7 @@ public static partial class Program
 		Prefab<FE_GameReplay>(PANELS + "gamesecondui/GameReplay.prefab", replay => Cell<FE_GameReplaySlot>(replay.scrollController, "ReplaySlot"));
 		Panel<FBGameChatWindow>(FBGameChatWindowConsts.loadPath);
 		Panel<FEWINUIBehaviour>("assets/fblobby/res/prefab/popwin/popwini/SetUserName.prefab");
+		Panel<FEWINUIBehaviour>("assets/fblobby/res/prefab/popwin/popwini/GameAnnounce.prefab");
 		// The match-found pop-up with its players' row (the slot view that hands them to Lua), and the hero pick.
 		Panel<MatchReadyPanel>("assets/fblobby/res/prefab/popwin/popwinii/Match3V3Panel.prefab", panel => Make("Slots", panel.gameObject).AddComponent<FEMatch3V3PanelSlot>());
 		Panel<FBGameThreeMatchReady>(PANELS + "threematch/GameThreeMatchReady.prefab");
