@@ -1,5 +1,5 @@
 // Stand-in game server, the lobby shell's area: the lobby's start (match status reset), main info and red dots, the
-// top bar, the heroes owned, skills learned, the in-game guide rewards, the friend list, the heroes' battle info and the
+// top bar, the heroes owned, skills learned, the guides finished, the in-game guide rewards, the friend list, the heroes' battle info and the
 // win boxes (first win, then 3 and 5 wins) with their coin.
 using System;
 using System.Collections.Generic;
@@ -85,6 +85,15 @@ public partial class GameServer
 	{
 		Account a = Me(session, args);
 		return new { guide_rewards = new[] { 1, 2, 3 }.Select(step => new { step, status = a.guideTaken.Contains(step) ? 1 : 0, rewards = new[] { new { type = 1, key = 0, value = 100 * step, param = 0 } } }) };
+	}
+
+	/// <summary>GetGuideInfo: the guides the account has finished (setting SERVERn_GUIDES: name:id,id,…;…; a new account none)</summary>
+	[Tag(2123)]
+	object GetGuideInfo(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		string entry = servers.settings["SERVER" + id + "_GUIDES"].Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).FirstOrDefault(e => e.Split(':')[0].Trim() == a.name);
+		return new { guide_list = entry == null ? new int[0] : entry.Split(':')[1].Split(',').Select(int.Parse).ToArray() };
 	}
 
 	/// <summary>GetFriendList: the account's friends with their name, level and icon</summary>

@@ -3,7 +3,9 @@
 -- server for the lobby's news, the friend list and the heroes owned (UsersDataManager.playerList, which the hero
 -- screens read). The chat line shows the last chat message; tapping it opens the chat window. The train button
 -- opens the beginner's advanced-training track. The team pushes (invites, answers, team lists) are heard from here on (TeamGlobal).
--- Open also fetches the activities' schedule (GameActivityMgr).
+-- Open also fetches the activities' schedule (GameActivityMgr), and first the guides the player has finished
+-- (GetGuideInfo, [{"detail":{"guide_list":[id]}}]) into UsersDataManager's GuideIDList and GuideIDListServer: the lobby's
+-- news reply (GameMainInfo, answered after it) opens the promotion, lucky draw or login bonus pop-up only once they are done.
 local FBGame_Main = {}
 
 function FBGame_Main:UIAwake()
@@ -35,6 +37,15 @@ function FBGame_Main:Open()
 	main.myUserInfo.userName.text = user.userName
 	main.myUserInfo.userLevel.text = tostring(math.tointeger(user.level))
 	main:UpdateNewInfo()
+	import('HttpModule').instance:CommonAccess('GetGuideInfo', nil, nil, function(text)
+		local data = import('UsersDataManager')
+		data.GuideIDList:Clear()
+		data.GuideIDListServer:Clear()
+		for _, id in ipairs(Json.detail(text).guide_list) do
+			data.GuideIDList:Add(math.tointeger(id))
+			data.GuideIDListServer:Add(math.tointeger(id))
+		end
+	end)
 	main:GetGameMainInfo(nil)
 	main:GetFriendList()
 	GameActivityMgr.Load()
