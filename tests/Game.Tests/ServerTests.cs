@@ -116,6 +116,28 @@ public class ServerTests : IDisposable
         }
     }
 
+    // B5: the notice pop-up shows the channel server's notice; its close button closes it and goes on to the SDK login.
+    [Fact]
+    public void NoticeShowsTheChannelServersTextThenTheSdkLogin()
+    {
+        string notice = null;
+        PublicGameData.isSdkLogin = false;
+        Run(new[] { "NOTICE=Maintenance at 22:00", "OPEN_SDK=1" }, () => (notice = notice ?? (Shown("Content") != "" ? Shown("Content") : null)) != null && PublicGameData.isSdkLogin,
+            "--call", "FBGame_Title.OnClickNoticeBtn", "--tap", "CloseBtn");
+        Assert.Equal("Maintenance at 22:00", notice);
+        Assert.DoesNotContain(new FE_GameAnnounceContext().LoadPath, FEPOPWINMgr.popWinList);
+    }
+
+    // C2: an account that has finished the guides (the server's GetGuideInfo) gets its login bonus pop-up on entering
+    // the lobby by itself (the promotion, which would come first, switched off).
+    [Fact]
+    public void FinishedGuidesOpenTheLoginBonusInTheLobby()
+    {
+        GamePromotionCtrl.IfShowPromotionTwice = GameProfitLoginCtrl.IfShowProfitLoginTwice = true;
+        Run(new[] { "FUNC_OFF=1907" }, () => Texts("State").Contains("Get"), Bob);
+        Assert.Contains(new GameProfitLoginContext().LoadPath, FEPOPWINMgr.popWinList);
+    }
+
     // B6: an empty account and password are refused by the title itself.
     [Fact]
     public void EmptyAccountShowsTheTitlesMessage()
