@@ -153,7 +153,7 @@ public class ServerTests : IDisposable
     public void FinishedGuidesOpenTheLoginBonusInTheLobby()
     {
         GamePromotionCtrl.IfShowPromotionTwice = GameProfitLoginCtrl.IfShowProfitLoginTwice = true;
-        Run(new[] { "FUNC_OFF=1907" }, () => Texts("State").Contains("Get"), Bob);
+        Run(new[] { "FUNC_OFF=1907,1908" }, () => Texts("State").Contains("Get"), Bob);
         Assert.Contains(new GameProfitLoginContext().LoadPath, FEPOPWINMgr.popWinList);
     }
 
