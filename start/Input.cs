@@ -187,6 +187,7 @@ public static partial class Program
 	static void Bind()
 	{
 		BindShopScenes();
+		BindLobbyScenes();
 		foreach (FBGame_Title title in Object.FindObjectsOfType<FBGame_Title>())
 		{
 			// Once the panel is open (its server info given)

@@ -28,4 +28,16 @@ public static partial class Program
 		Panel<FEWINUIBehaviour>("assets/fblobby/res/prefab/popwin/popwiniii/GameProfitLogin.prefab");
 		Panel<FEWINUIBehaviour>("assets/fblobby/res/prefab/popwin/popwiniii/FirstCharge.prefab");
 	}
+
+	// What these prefabs bind, on each panel once it shows (Input.cs Bind): a leaderboard row's tap shows that player's card.
+	static void BindLobbyScenes()
+	{
+		foreach (RankPanelSlot row in Object.FindObjectsOfType<RankPanelSlot>())
+		{
+			if (s_Bound.Add(row))
+			{
+				row.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(row.OnClickShowInfo);
+			}
+		}
+	}
 }

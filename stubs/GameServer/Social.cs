@@ -114,8 +114,8 @@ public partial class GameServer
 		return new
 		{
 			uid = u.uid, name = u.name, level = u.level, exp = u.exp, icon = u.icon, frame = u.frame, battle_good = 0, battle_bad = 0,
-			friend_num = u.friends.Count, player_num = u.heroes.Count, skin_num = OwnedSkins(u).Count, mvp = 0, credit = 100,
-			pre_online_seconds = SessionOf(u) != null ? 0 : 86400, stage = 0, max_stage = 0, regular_level = 0, max_regular = 0,
+			friend_num = u.friends.Count, player_num = u.heroes.Count, skin_num = OwnedSkins(u).Count, mvp = RecordOf(u).Of("0")[2], credit = 100,
+			pre_online_seconds = SessionOf(u) != null ? 0 : 86400, stage = RecordOf(u).stage, max_stage = 0, regular_level = 0, max_regular = 0,
 			usual_player_list = u.heroes.Take(3).Select(h => new { playerid = h, total = 0, rate = 0 }),
 		};
 	}

@@ -66,15 +66,19 @@ public partial class LobbyScreensTests : IDisposable
         Assert.Equal(new[] { "Seven", "Bobby" }, rank.uiGrid.GetComponentsInChildren<DivisionRankSlot>().Select(s => s.playerName.text));
     }
 
-    // H1: the leaderboards open on the MVP list; the wins tab lists the players by wins; the C position only Seven.
+    // H1: the leaderboards open on the MVP list; the wins tab lists the players by wins; the C position only Seven,
+    // whose row opens his card with his records (9 MVPs, stage 1; the card's rank text stops at the division table)
     [Fact]
     public void LeaderboardsListThePlayersByTheChosenTabAndPosition()
     {
-        Run(() => Rows<RankPanelSlot>().Count() == 1, "--call", "FBGame_Main.ShowRanking", "--call", "RankPanel.OnClickRankTab3",
-            "--wait", "30", "--call", "RankPanel.OnClickProfessionTab2");
+        Run(() => RankPanel.instance != null && RankPanel.instance.fbGameChatUiInfo.txt_Name.text == "Seven", "--call", "FBGame_Main.ShowRanking",
+            "--call", "RankPanel.OnClickRankTab3", "--wait", "30", "--call", "RankPanel.OnClickProfessionTab2", "--wait", "30", "--tap", "Seven");
         Assert.Equal("Seven", Rows<RankPanelSlot>().Single().userName.text);
         Assert.Equal("21", Rows<RankPanelSlot>().Single().winNum.text);
         Assert.Equal("0", Shown("myWinNum"));
+        TeamUserData card = (TeamUserData)typeof(RankUserInfo).GetField("userData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(RankPanel.instance.fbGameChatUiInfo);
+        Assert.Equal(9, card.MVPNum);
+        Assert.Equal(1, card.rankStage);
     }
 
     static IEnumerable<T> Rows<T>() where T : ScrollableCell
