@@ -25,7 +25,9 @@ public static partial class Program
 				MakeText("Price", list.cellPrefab.gameObject);
 			}
 			Cell<FEShopGoood>(shop.scrollarea_recharge, "Goods");
-			// The fragment shop's tab: its goods list (ShopExchangeSlot cells) and the fragment icon's long-press reward.
+			// The fragment shop's tab: its button (FragTab, bound to OnClickOpenFrag(1): the heroes' page), its goods list
+			// (ShopExchangeSlot cells) and the fragment icon's long-press reward.
+			Make("FragTab", shop.gameObject).AddComponent<Button>();
 			shop.FrageShop.scrollableAreaController = List<ShopExchangeSlot>(shop.FrageShop.gameObject, "FragList");
 			shop.FrageShop.press_reward = Make("FragIcon", shop.FrageShop.gameObject).AddComponent<LongPressOrClickRewardTrigger>();
 			shop.sortTabs.obj_tab = new TabData[0];
@@ -107,6 +109,11 @@ public static partial class Program
 			if (button.name == "MailBtn" && s_Bound.Add(button))
 			{
 				button.onClick.AddListener(button.transform.parent.GetComponent<LuaCommonSlot>().OnButtonPress);
+			}
+			if (button.name == "FragTab" && s_Bound.Add(button))
+			{
+				FE_GameShop shop = button.transform.parent.GetComponent<FE_GameShop>();
+				button.onClick.AddListener(() => shop.OnClickOpenFrag(1));
 			}
 		}
 	}

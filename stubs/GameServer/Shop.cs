@@ -26,8 +26,8 @@ public partial class GameServer
 		new Goods { id = 2, page = 4, name = "Training Book", type = 18, key = 1, value = 1, cash = 120 },
 		new Goods { id = 11, page = 2, name = "Hero 15", type = 2, key = 15, value = 1, coin = 3000 },
 		new Goods { id = 12, page = 2, name = "Hero 16", type = 2, key = 16, value = 1, cash = 300 },
-		new Goods { id = 21, page = 3, name = "Skin 1702", type = 3, key = 1702, value = 1, cash = 150 },
-		new Goods { id = 22, page = 3, name = "Skin 1402", type = 3, key = 1402, value = 1, coin = 8000 },
+		new Goods { id = 21, page = 3, name = "Skin 103009", type = 3, key = 103009, value = 1, cash = 150 },
+		new Goods { id = 22, page = 3, name = "Skin 102002", type = 3, key = 102002, value = 1, coin = 8000 },
 		new Goods { id = 31, page = 5, name = "60 cash", type = 6, value = 60, pid = "cash60", rmb = 0.99m },
 		new Goods { id = 32, page = 5, name = "300 cash", type = 6, value = 300, pid = "cash300", rmb = 4.99m },
 	};
@@ -48,8 +48,8 @@ public partial class GameServer
 	};
 
 	// Fragment exchange: heroes and skins and the fragments each costs
-	static readonly int[][] s_HeroFrag = { new[] { 17, 30 }, new[] { 18, 60 } };
-	static readonly int[][] s_SkinFrag = { new[] { 1702, 20 }, new[] { 1402, 40 } };
+	static readonly int[][] s_HeroFrag = { new[] { 17, 30 }, new[] { 16, 60 } };
+	static readonly int[][] s_SkinFrag = { new[] { 103009, 20 }, new[] { 102002, 40 } };
 
 	/// <summary>GetShopInfo: the goods by page (recommend, players, skins, discount), then the same as one shop_list</summary>
 	[Tag(2095)]

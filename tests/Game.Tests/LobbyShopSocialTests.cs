@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using LocalServers;
 using Newtonsoft.Json.Linq;
@@ -41,20 +42,24 @@ public partial class LobbyScreensTests
         }
     }
 
-    // F1, F2: the tools tab lists the goods; a cash price above the cash held is stopped by the buy window (no
-    // request); two Exp Books bought for coins are in the server's backpack
+    // F1, F2, F4: the tools tab lists the goods; a cash price above the cash held is stopped by the buy window (no
+    // request); two Exp Books bought for coins are in the server's backpack; the fragment tab asks the server for its
+    // rows and shows them on the fragment page (each row stops at the hidden hero rows after its price)
     [Fact]
     public void ShopGoodsBoughtGoToTheBackpack()
     {
         int books = 0;
-        Run(() => Account("Bobby").items.TryGetValue(1001, out books),
+        Run(() => Account("Bobby").items.TryGetValue(1001, out books) && Rows<ShopExchangeSlot>().Any(),
             "--call", "FBGame_Main.EnterShop", "--wait", "60", "--call", "FE_GameShop.ClickTanb3", "--wait", "30",
             "--tap", "Training Book", "--wait", "15", "--call", "FEShopItemBugWin.OnClickBuy", "--wait", "15",
             "--call", "PopBackpackWin.OnclickClose", "--call", "FEShopItemBugWin.OnCloseWin", "--wait", "15",
-            "--tap", "Exp Book", "--wait", "15", "--call", "FEShopItemBugWin.OnClickRightAdd", "--call", "FEShopItemBugWin.OnClickBuy");
+            "--tap", "Exp Book", "--wait", "15", "--call", "FEShopItemBugWin.OnClickRightAdd", "--call", "FEShopItemBugWin.OnClickBuy",
+            "--wait", "15", "--tap", "FragTab");
         Assert.False(Account("Bobby").items.ContainsKey(1002));
         Assert.Equal(2, books);
         Assert.Equal(4600, Account("Bobby").coin);
+        Assert.Equal(new[] { 17, 16 }, GameShopTool.playerFragShopList.Select(f => f.playerID));
+        Assert.Equal("30", Rows<ShopExchangeSlot>().First().pieceText.text);
     }
 
     // F5: the top bar's recharge opens the recharge goods; buying asks for an order, which stays unpaid (no cash),
