@@ -78,6 +78,8 @@ public static partial class Program
 			Make("ExitBtn", club.gameObject).AddComponent<Button>();
 		});
 		Panel<MyUserInfo>(PREFABS + "popwin/popwiniii/MyUserInfoPanel.prefab");
+		// The profile card's head frame window (Lua UserHeadFrameWin: the frame table's frames, HeadFrameSlot cells).
+		Panel<UserHeadFrame>(PREFABS + "popwin/popwini/UserHeadFrameWin.prefab");
 		Prefab<FEShopItemBugWin>(PREFABS + "popwin/popwini/ShopItemBuyWin.prefab", win => { });
 		Prefab<PopBackpackWin>(PREFABS + "popwin/popwini/BackPopWin.prefab", win => { });
 		// The friends: the list's cells (Lua FriendCell: name and level; a tap opens the player's profile card, the

@@ -174,6 +174,29 @@ public partial class GameServer
 		return new { name };
 	}
 
+	/// <summary>GetUserHeadFrameInfo: the head frames held and the one worn</summary>
+	[Tag(2019)]
+	object GetUserHeadFrameInfo(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		return new { frame = a.frame, frame_list = a.frames.Select(f => new { id = f }) };
+	}
+
+	/// <summary>ChangeHeadFrame: wears a frame held (0, no frame, every player has)</summary>
+	[Tag(2020)]
+	object ChangeHeadFrame(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		int frame = Int(Params(args, "frame")[0]);
+		if (frame != 0 && !a.frames.Contains(frame))
+		{
+			throw new Refused("frame_not_own");
+		}
+		a.frame = frame;
+		Console.WriteLine("game server " + id + ": uid " + a.uid + " wears head frame " + frame);
+		return new { frame };
+	}
+
 	/// <summary>SendPaper: a letter to a friend, kept for the receiver</summary>
 	[Tag(2048)]
 	object SendPaper(Session session, JObject args)
@@ -274,6 +297,8 @@ public partial class Account
 {
 	public List<Paper> papers = new List<Paper>();
 	public bool welcomed;
+	/// <summary>Head frames held (ch_headframe ids)</summary>
+	public List<int> frames = new List<int> { 1 };
 }
 
 public partial class ServerState

@@ -1,9 +1,11 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using LocalServers;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The lobby's shop, item and social screens (jobs F1-F7, G1-G8), reached as LobbyScreensTests reaches the others.
@@ -99,14 +101,21 @@ public partial class LobbyScreensTests
     }
 
     // G7, G8: the top bar's avatar opens the profile card (name and id; its level bar reads the hidden exp table);
-    // sharing saves the card's shot and opens the share window
+    // sharing saves the card's shot and opens the share window; the change-frame button opens the frame window with
+    // the frames held (the frame table, which the title loads after the hidden tables, supplied), and frame 1 is worn
     [Fact]
     public void ProfileCardIsSharedAsAShot()
     {
         string shot = Application.persistentDataPath + "/Shot4Share.jpg";
         File.Delete(shot);
-        Run(() => File.Exists(shot) && Shown("txt_userName") == "Bobby", "--call", "TopMain.OnOpenUserInfo", "--wait", "60", "--call", "MyUserInfo.OnShare");
+        UserHeadFrameDataManager.LoadHeadFrameData();
+        Func<string, string> frame = name => UnityEngine.Object.FindObjectOfType<UserHeadFrame>()?.transform.Find("Frames/" + name + "/Name").GetComponent<Text>().text;
+        Run(() => File.Exists(shot) && frame("Frame1") == "Bronze Frame (worn)", "--call", "TopMain.OnOpenUserInfo", "--wait", "60", "--call", "MyUserInfo.OnShare",
+            "--wait", "30", "--call", "MyUserInfo.OnClickChangeHeadFrame", "--wait", "30", "--tap", "Frame1");
+        Assert.Equal("Bobby", Shown("txt_userName"));
         Assert.Equal("(ID:10001)", Shown("userId"));
+        Assert.Equal("Silver Frame (locked)", frame("Frame2"));
+        Assert.Equal(1, Account("Bobby").frame);
     }
 
     // G2, G3: a suggested player's cell opens their profile card; its letter button opens the letter form, which sends
