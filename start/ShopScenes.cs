@@ -25,7 +25,9 @@ public static partial class Program
 				MakeText("Price", list.cellPrefab.gameObject);
 			}
 			Cell<FEShopGoood>(shop.scrollarea_recharge, "Goods");
-			// The fragment shop's tab: its goods list (ShopExchangeSlot cells) and the fragment icon's long-press reward.
+			// The fragment shop's tab: its button (FragTab, bound to OnClickOpenFrag(1): the heroes' page), its goods list
+			// (ShopExchangeSlot cells) and the fragment icon's long-press reward.
+			Make("FragTab", shop.gameObject).AddComponent<Button>();
 			shop.FrageShop.scrollableAreaController = List<ShopExchangeSlot>(shop.FrageShop.gameObject, "FragList");
 			shop.FrageShop.press_reward = Make("FragIcon", shop.FrageShop.gameObject).AddComponent<LongPressOrClickRewardTrigger>();
 			shop.sortTabs.obj_tab = new TabData[0];
@@ -79,6 +81,8 @@ public static partial class Program
 			Make("ExitBtn", club.gameObject).AddComponent<Button>();
 		});
 		Panel<MyUserInfo>(PREFABS + "popwin/popwiniii/MyUserInfoPanel.prefab");
+		// The profile card's head frame window (Lua UserHeadFrameWin: the frame table's frames, HeadFrameSlot cells).
+		Panel<UserHeadFrame>(PREFABS + "popwin/popwini/UserHeadFrameWin.prefab");
 		Prefab<FEShopItemBugWin>(PREFABS + "popwin/popwini/ShopItemBuyWin.prefab", win => { });
 		Prefab<PopBackpackWin>(PREFABS + "popwin/popwini/BackPopWin.prefab", win => { });
 		// The friends: the list's cells (Lua FriendCell: name and level; a tap opens the player's profile card, the
@@ -110,6 +114,11 @@ public static partial class Program
 			if (button.name == "MailBtn" && s_Bound.Add(button))
 			{
 				button.onClick.AddListener(button.transform.parent.GetComponent<LuaCommonSlot>().OnButtonPress);
+			}
+			if (button.name == "FragTab" && s_Bound.Add(button))
+			{
+				FE_GameShop shop = button.transform.parent.GetComponent<FE_GameShop>();
+				button.onClick.AddListener(() => shop.OnClickOpenFrag(1));
 			}
 		}
 	}

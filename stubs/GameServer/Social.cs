@@ -114,8 +114,8 @@ public partial class GameServer
 		return new
 		{
 			uid = u.uid, name = u.name, level = u.level, exp = u.exp, icon = u.icon, frame = u.frame, battle_good = 0, battle_bad = 0,
-			friend_num = u.friends.Count, player_num = u.heroes.Count, skin_num = OwnedSkins(u).Count, mvp = 0, credit = 100,
-			pre_online_seconds = SessionOf(u) != null ? 0 : 86400, stage = 0, max_stage = 0, regular_level = 0, max_regular = 0,
+			friend_num = u.friends.Count, player_num = u.heroes.Count, skin_num = OwnedSkins(u).Count, mvp = RecordOf(u).Of("0")[2], credit = 100,
+			pre_online_seconds = SessionOf(u) != null ? 0 : 86400, stage = RecordOf(u).stage, max_stage = 0, regular_level = 0, max_regular = 0,
 			usual_player_list = u.heroes.Take(3).Select(h => new { playerid = h, total = 0, rate = 0 }),
 		};
 	}
@@ -172,6 +172,29 @@ public partial class GameServer
 		Console.WriteLine("game server " + id + ": uid " + a.uid + " renamed " + a.name + " -> " + name);
 		a.name = name;
 		return new { name };
+	}
+
+	/// <summary>GetUserHeadFrameInfo: the head frames held and the one worn</summary>
+	[Tag(2019)]
+	object GetUserHeadFrameInfo(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		return new { frame = a.frame, frame_list = a.frames.Select(f => new { id = f }) };
+	}
+
+	/// <summary>ChangeHeadFrame: wears a frame held (0, no frame, every player has)</summary>
+	[Tag(2020)]
+	object ChangeHeadFrame(Session session, JObject args)
+	{
+		Account a = Me(session, args);
+		int frame = Int(Params(args, "frame")[0]);
+		if (frame != 0 && !a.frames.Contains(frame))
+		{
+			throw new Refused("frame_not_own");
+		}
+		a.frame = frame;
+		Console.WriteLine("game server " + id + ": uid " + a.uid + " wears head frame " + frame);
+		return new { frame };
 	}
 
 	/// <summary>SendPaper: a letter to a friend, kept for the receiver</summary>
@@ -274,6 +297,8 @@ public partial class Account
 {
 	public List<Paper> papers = new List<Paper>();
 	public bool welcomed;
+	/// <summary>Head frames held (ch_headframe ids)</summary>
+	public List<int> frames = new List<int> { 1 };
 }
 
 public partial class ServerState

@@ -1,8 +1,11 @@
+using System;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using LocalServers;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The lobby's shop, item and social screens (jobs F1-F7, G1-G8), reached as LobbyScreensTests reaches the others.
@@ -41,20 +44,24 @@ public partial class LobbyScreensTests
         }
     }
 
-    // F1, F2: the tools tab lists the goods; a cash price above the cash held is stopped by the buy window (no
-    // request); two Exp Books bought for coins are in the server's backpack
+    // F1, F2, F4: the tools tab lists the goods; a cash price above the cash held is stopped by the buy window (no
+    // request); two Exp Books bought for coins are in the server's backpack; the fragment tab asks the server for its
+    // rows and shows them on the fragment page (each row stops at the hidden hero rows after its price)
     [Fact]
     public void ShopGoodsBoughtGoToTheBackpack()
     {
         int books = 0;
-        Run(() => Account("Bobby").items.TryGetValue(1001, out books),
+        Run(() => Account("Bobby").items.TryGetValue(1001, out books) && Rows<ShopExchangeSlot>().Any(),
             "--call", "FBGame_Main.EnterShop", "--wait", "60", "--call", "FE_GameShop.ClickTanb3", "--wait", "30",
             "--tap", "Training Book", "--wait", "15", "--call", "FEShopItemBugWin.OnClickBuy", "--wait", "15",
             "--call", "PopBackpackWin.OnclickClose", "--call", "FEShopItemBugWin.OnCloseWin", "--wait", "15",
-            "--tap", "Exp Book", "--wait", "15", "--call", "FEShopItemBugWin.OnClickRightAdd", "--call", "FEShopItemBugWin.OnClickBuy");
+            "--tap", "Exp Book", "--wait", "15", "--call", "FEShopItemBugWin.OnClickRightAdd", "--call", "FEShopItemBugWin.OnClickBuy",
+            "--wait", "15", "--tap", "FragTab");
         Assert.False(Account("Bobby").items.ContainsKey(1002));
         Assert.Equal(2, books);
         Assert.Equal(4600, Account("Bobby").coin);
+        Assert.Equal(new[] { 17, 16 }, GameShopTool.playerFragShopList.Select(f => f.playerID));
+        Assert.Equal("30", Rows<ShopExchangeSlot>().First().pieceText.text);
     }
 
     // D6: a shop hero's detail opens the hero attribute pop-up, whose data stops at the hidden hero rows
@@ -102,14 +109,21 @@ public partial class LobbyScreensTests
     }
 
     // G7, G8: the top bar's avatar opens the profile card (name and id; its level bar reads the hidden exp table);
-    // sharing saves the card's shot and opens the share window
+    // sharing saves the card's shot and opens the share window; the change-frame button opens the frame window with
+    // the frames held (the frame table, which the title loads after the hidden tables, supplied), and frame 1 is worn
     [Fact]
     public void ProfileCardIsSharedAsAShot()
     {
         string shot = Application.persistentDataPath + "/Shot4Share.jpg";
         File.Delete(shot);
-        Run(() => File.Exists(shot) && Shown("txt_userName") == "Bobby", "--call", "TopMain.OnOpenUserInfo", "--wait", "60", "--call", "MyUserInfo.OnShare");
+        UserHeadFrameDataManager.LoadHeadFrameData();
+        Func<string, string> frame = name => UnityEngine.Object.FindObjectOfType<UserHeadFrame>()?.transform.Find("Frames/" + name + "/Name").GetComponent<Text>().text;
+        Run(() => File.Exists(shot) && frame("Frame1") == "Bronze Frame (worn)", "--call", "TopMain.OnOpenUserInfo", "--wait", "60", "--call", "MyUserInfo.OnShare",
+            "--wait", "30", "--call", "MyUserInfo.OnClickChangeHeadFrame", "--wait", "30", "--tap", "Frame1");
+        Assert.Equal("Bobby", Shown("txt_userName"));
         Assert.Equal("(ID:10001)", Shown("userId"));
+        Assert.Equal("Silver Frame (locked)", frame("Frame2"));
+        Assert.Equal(1, Account("Bobby").frame);
     }
 
     // G2, G3: a suggested player's cell opens their profile card; its letter button opens the letter form, which sends
