@@ -68,7 +68,7 @@ public partial class LobbyScreensTests
     [Fact]
     public void ShopHeroDetailOpensTheAttributePopup()
     {
-        Run(() => Object.FindObjectOfType<FEHeroAttributeUIWin>() != null, "--call", "FBGame_Main.EnterShop", "--wait", "60", "--call", "FE_GameShop.ClickTanb1",
+        Run(() => UnityEngine.Object.FindObjectOfType<FEHeroAttributeUIWin>() != null, "--call", "FBGame_Main.EnterShop", "--wait", "60", "--call", "FE_GameShop.ClickTanb1",
             "--wait", "30", "--tap", "Hero 15", "--wait", "30", "--call", "FEShopCharacterDetail.OnClickReviewAttribute");
     }
 
