@@ -66,9 +66,8 @@ public partial class LobbyScreensTests
             NetworkStream s = Danny(client);
             Run(() => Shown("userName") == "Bobby");
             Ask(s, 1022, new JObject { ["fuid"] = Account("Bobby").uid, ["teamId"] = 0, ["type"] = 0 });
-            Frames(() => Shown("Seat2") == "Bobby Lv.12", "--tap", "AgreeBtn");
-            Assert.Equal("Danny Lv.14", Shown("Content"));
-            Assert.Equal("Danny Lv.14", Shown("Seat1"));
+            Frames(() => Shown("Content") == "Danny Lv.14");
+            Frames(() => Shown("Seat1") == "Danny Lv.14" && Shown("Seat2") == "Bobby Lv.12", "--tap", "AgreeBtn");
         }
     }
 
