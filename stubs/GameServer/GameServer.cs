@@ -202,9 +202,13 @@ public partial class GameServer : IDisposable
 				text = new JArray(new JObject { ["error"] = "server_error" }).ToString(Newtonsoft.Json.Formatting.None);
 			}
 			byte[] bytes = Encoding.UTF8.GetBytes(text);
-			context.Response.ContentLength64 = bytes.Length;
-			context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-			context.Response.Close();
+			try
+			{
+				context.Response.ContentLength64 = bytes.Length;
+				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+				context.Response.Close();
+			}
+			catch (Exception) { return; } // the server was stopped while it answered
 		}
 	}
 
