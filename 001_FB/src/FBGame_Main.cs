@@ -939,11 +939,12 @@ public class FBGame_Main :FEUIBehaviour {
     }
 
     /// <summary>
-    /// The loaded-window lists are cleared before the launch scene loads, so no window is treated
-    /// as still loaded after the return.
+    /// The contexts and the loaded-window lists are cleared before the launch scene loads, as the
+    /// SDK's logout does, so no screen is treated as still open or loaded after the return.
     /// </summary>
     public void ReturnToTitle()
     {
+		UIContextMgr.Clear();
 		FENoScenceWinMgr.LoadedList.Clear ();
 		FEPOPWINMgr.winLoadedList.Clear ();
         UISceneMgr.instance.LoadSceneAsync("launch", SceneLoading.LoadingType.FadeInOut, null);

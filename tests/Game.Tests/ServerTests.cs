@@ -217,6 +217,13 @@ public class ServerTests : IDisposable
         Assert.Null(m_Servers.Server(1).state.accounts.Single(a => a.account == "bob").sid);
     }
 
+    // B12: the lobby's ReturnToTitle goes back to the title too; another account's login opens its lobby's main panel.
+    [Fact]
+    public void ReturnToTitleLetsAnotherAccountIntoTheLobby()
+    {
+        Run(new string[0], () => Shown("userName") == "Danny", Bob.Concat(new[] { "--call", "FBGame_Main.ReturnToTitle", "--type", "logGameAccountInput=dan", "--type", "logGamePwdInput=pw4", "--tap", "loginBtn1" }).ToArray());
+    }
+
     // C6: with the multiplayer feature tag off, quick match only shows the tip TipInfo44.
     [Fact]
     public void FeatureTagOffShowsTheTip()
