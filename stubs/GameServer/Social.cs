@@ -182,13 +182,13 @@ public partial class GameServer
 		return new { frame = a.frame, frame_list = a.frames.Select(f => new { id = f }) };
 	}
 
-	/// <summary>ChangeHeadFrame: wears a frame held (0, no frame, every player has)</summary>
+	/// <summary>ChangeHeadFrame: wears a frame held</summary>
 	[Tag(2020)]
 	object ChangeHeadFrame(Session session, JObject args)
 	{
 		Account a = Me(session, args);
 		int frame = Int(Params(args, "frame")[0]);
-		if (frame != 0 && !a.frames.Contains(frame))
+		if (!a.frames.Contains(frame))
 		{
 			throw new Refused("frame_not_own");
 		}
