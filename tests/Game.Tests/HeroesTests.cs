@@ -59,8 +59,9 @@ public class HeroesTests : IDisposable
         return text != null && text.gameObject.activeInHierarchy ? text.text : null;
     }
 
-    // The title's account login; the lobby then has the heroes owned.
-    static void EnterLobby(string login)
+    // The title's account login; the lobby then has the heroes owned. Actions given after the login are done right
+    // after its tap, with no wait for the lobby's replies.
+    static void EnterLobby(string login, params string[] then)
     {
         FENoScenceWinMgr.LoadedList.Clear();
         UIContextMgr.Clear();
@@ -69,8 +70,9 @@ public class HeroesTests : IDisposable
         PlayerPrefs.DeleteKey("UserPwd");
         UsersDataManager.instance.playerList.Clear();
         SceneManager.LoadScene("title");
-        Run(() => FBGame_Main.instance != null && UsersDataManager.instance.playerList.Count == 3,
-            "--wait", "10", "--type", "logGameAccountInput=" + login, "--type", "logGamePwdInput=pw", "--tap", "loginBtn1");
+        List<string> input = new List<string> { "--wait", "10", "--type", "logGameAccountInput=" + login, "--type", "logGamePwdInput=pw", "--tap", "loginBtn1" };
+        input.AddRange(then);
+        Run(() => then.Length > 0 || FBGame_Main.instance != null && UsersDataManager.instance.playerList.Count == 3, input.ToArray());
     }
 
     // D1, D2, D3, D7, D8: my heroes lists the heroes owned (the All tab stops on the hidden CharacterData rows); a hero
@@ -114,12 +116,13 @@ public class HeroesTests : IDisposable
         Run(() => Shown("Hero3") == "Charles  Lv.1  " + GameServer.Worn(Account("hero"), 17), "--call", "FBGame_Main.EnterMyPlayer", "--wait", "10", "--call", "FE_GameMyCharacters.OnEnterMap");
     }
 
-    // E1: the skill manager learns skills for coins and equips them until the hero's slots are full.
+    // E1: the skill manager, opened as soon as the lobby shows, lists the heroes owned; it learns skills for coins and
+    // equips them until the hero's slots are full.
     [Fact]
     public void SkillManagerLearnsAndEquipsUntilTheSlotsAreFull()
     {
-        EnterLobby("skill");
-        Run(() => Shown("Equip3") != null, "--call", "FBGame_Main.EnterSkillManager", "--tap", "Hero3", "--wait", "10",
+        EnterLobby("skill", "--call", "FBGame_Main.EnterSkillManager");
+        Run(() => Shown("Equip3") != null, "--tap", "Hero3", "--wait", "10",
             "--tap", "Learn1", "--wait", "10", "--tap", "Learn1", "--wait", "10", "--tap", "Learn1");
         Run(() => true, "--tap", "Equip1", "--wait", "10", "--tap", "Equip2", "--wait", "10", "--tap", "Equip3", "--wait", "20");
         Assert.Equal(3500, Account("skill").coin);

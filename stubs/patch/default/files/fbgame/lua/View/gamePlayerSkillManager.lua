@@ -1,5 +1,6 @@
 -- View/gamePlayerSkillManager.lua: the skill manager scene (FBGame_Main.EnterSkillManager). Start reads the skills
--- every hero learned (GetAllSkillInfo → UsersDataManager.ParseAllLearnedSkillInfo) and lists the heroes owned; a tap on
+-- every hero learned (GetAllSkillInfo → UsersDataManager.ParseAllLearnedSkillInfo) and asks for the heroes owned
+-- (GetPlayers → UsersDataManager.GetCharacterInfo), then lists them; a tap on
 -- a hero shows its skills (GetPlayerSkillInfo: {"coin","slots","skill_list":[{"id","equip"}],"study_list":[id]}).
 -- A skill under Study (Learn<n>) is learned for coins (LearnSkill), one under Learned (Equip<n>) is equipped in a free slot or taken off
 -- (EquipOrOffSkill); BuySlot buys the hero one more slot (BuySkillSlot).
@@ -43,15 +44,18 @@ end
 function M:Start()
 	local users = import('UsersDataManager').instance
 	import('HttpModule').instance:GetAllSkillInfo(Game.Sid(), function(text) users:ParseAllLearnedSkillInfo(text) end, nil)
-	for i = 0, users.playerList.Count - 1 do
-		local id = math.tointeger(users.playerList[i].characterID)
-		local item = 'Heroes/Hero' .. (i + 1)
-		SceneUI.SetText(self, item, Tr('playername_' .. id))
-		SceneUI.Button(self, item, function() ShowHero(self, id) end)
-	end
-	if users.playerList.Count > 0 then
-		ShowHero(self, math.tointeger(users.playerList[0].characterID))
-	end
+	import('HttpModule').instance:GetPlayers(Game.Sid(), nil, function(text)
+		users:GetCharacterInfo(text)
+		for i = 0, users.playerList.Count - 1 do
+			local id = math.tointeger(users.playerList[i].characterID)
+			local item = 'Heroes/Hero' .. (i + 1)
+			SceneUI.SetText(self, item, Tr('playername_' .. id))
+			SceneUI.Button(self, item, function() ShowHero(self, id) end)
+		end
+		if users.playerList.Count > 0 then
+			ShowHero(self, math.tointeger(users.playerList[0].characterID))
+		end
+	end)
 end
 
 return M
