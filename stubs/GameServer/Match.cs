@@ -187,7 +187,7 @@ public partial class GameServer
 		return seats;
 	}
 
-	/// <summary>BattleEnd: the caller's match is over (result 1: won): coin and exp by the result, the quests' progress</summary>
+	/// <summary>BattleEnd: the caller's match is over (result 1: won): coin and exp by the result, a win for the win boxes, the quests' progress</summary>
 	[Tag(2103)]
 	object BattleEnd(Session session, JObject args)
 	{
@@ -196,6 +196,7 @@ public partial class GameServer
 		int addCoin = won ? 200 : 100, addExp = won ? 60 : 30;
 		a.coin += addCoin;
 		a.exp += addExp;
+		a.wins += won ? 1 : 0;
 		foreach (int quest in won ? new[] { 101, 102, 201 } : new[] { 101 })
 		{
 			int done;

@@ -133,8 +133,8 @@ public class MatchRunTests
         Assert.Equal(60, loader.userAddExp);
         Assert.Equal(REWARDTYPE.COIN, loader.resultRewardList[0].RewardType);
 
-        // L4, L5: the result's save button lists the replay; back in the lobby, the replay library's detail rebuilds the
-        // result from the saved entry.
+        // L4, L5: the result's save button lists the replay; back in the lobby (its first-win box now ready to take, the
+        // win counted), the replay library's detail rebuilds the result from the saved entry.
         List<System.Func<bool>> taps = Program.ReadInput(new[] { "--call", "FE_GameResult.OnSaveReplay", "--call", "FE_GameResult.OnExitGame",
             "--call", "FBGame_Main.EnterGameReplay", "--wait", "10", "--call", "FE_GameReplaySlot.OnClickDetailBtn", "--wait", "10" });
         for (int frame = 0; frame < 600 && taps.Count > 0; frame++)
@@ -143,6 +143,12 @@ public class MatchRunTests
             Program.DoInput(taps);
         }
         Assert.Empty(taps);
+        for (int frame = 0; frame < 600 && FBGame_Main.instance.firstStatusLabel.text != "ReceiveReward"; frame++)
+        {
+            PlayerLoop.Tick();
+            System.Threading.Thread.Sleep(5);
+        }
+        Assert.Equal("ReceiveReward", FBGame_Main.instance.firstStatusLabel.text);
         Assert.NotSame(loader, FE_GameResult.instance.ResultDataLoader);
         Assert.Equal("3", FE_GameResult.instance.normalResult.ResultBaseInfo.HomeScore2.text);
         Assert.True(FE_GameResult.instance.normalResult.ResultBaseInfo.obj_backBtn.activeSelf);
