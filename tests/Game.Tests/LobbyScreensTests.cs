@@ -67,7 +67,7 @@ public partial class LobbyScreensTests : IDisposable
     }
 
     // H1: the leaderboards open on the MVP list; the wins tab lists the players by wins; the C position only Seven,
-    // whose row opens his card with his records (9 MVPs, stage 1; the card's rank text stops at the division table)
+    // whose row opens his card with his records (9 MVPs, stage 1; the card's rank text stops at the division table) and club
     [Fact]
     public void LeaderboardsListThePlayersByTheChosenTabAndPosition()
     {
@@ -79,6 +79,7 @@ public partial class LobbyScreensTests : IDisposable
         TeamUserData card = (TeamUserData)typeof(RankUserInfo).GetField("userData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(RankPanel.instance.fbGameChatUiInfo);
         Assert.Equal(9, card.MVPNum);
         Assert.Equal(1, card.rankStage);
+        Assert.Equal("FBGAMECHAT12Night Owls", RankPanel.instance.fbGameChatUiInfo.txt_Club.text);
     }
 
     static IEnumerable<T> Rows<T>() where T : ScrollableCell
