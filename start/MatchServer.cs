@@ -1,8 +1,10 @@
-// The match server (stand-in for the game's match server, in_game_protocol TCP): a process of its own
+// The match server (stand-in for the game's match server, in_game_protocol TCP or ENET): a process of its own
 // (--match-server PORT), since the first commit's referee (Host, BallServer, HostBallBehaviour) reads GameManager,
-// CharacterManager and the process-wide Messenger. It accepts the clients' TCP connections (Packet frames: the raw
-// login line answered "loginsucc", SkyCallBack, LoginReq/LoginRes), passes each packet to the peers that subscribed
-// its channel, answers pings with its game time, and runs the room: the first login names the mode, stage and key;
+// CharacterManager and the process-wide Messenger. It accepts the clients' TCP connections and, on the same port,
+// their ENet peers (as ENetConnection frames them: "handshake" on connect, then a reliable packet on channel 0 a frame,
+// the raw login line unsized). Both carry the same Packet frames (the raw login line answered "loginsucc", SkyCallBack,
+// LoginReq/LoginRes). It passes each packet to the peers that subscribed its channel, answers pings with its game
+// time, and runs the room: the first login names the mode, stage and key;
 // once the room's players are in (a room the game server made, of that key, comes on standard input: its seats; else
 // the peers MakeRawLoginReq counts), it reports everyone's loading (LoadingStates), hands out the CharacterInfos (the
 // room's seats, or the players, then AI characters up to GameModeHelper's count) and starts play when all are ready.
@@ -14,8 +16,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
+using ENET;
 using FB;
 using FB.Network;
 using UnityEngine;
@@ -26,6 +30,7 @@ public class MatchServer
 	{
 		public TcpClient tcp;
 		public PacketWriter writer;
+		public IntPtr enet;
 		public uint peerID;
 		public uint charID;
 		public bool observer;
@@ -36,6 +41,10 @@ public class MatchServer
 	}
 
 	readonly TcpListener m_Listener;
+	readonly IntPtr m_ENet;
+	readonly IntPtr m_Event = Marshal.AllocHGlobal(Marshal.SizeOf<ENetEvent>());
+	/// <summary>The ENet peers by their native peer, from their raw login on</summary>
+	readonly Dictionary<IntPtr, Peer> m_ENetPeers = new Dictionary<IntPtr, Peer>();
 	readonly List<Peer> m_Peers = new List<Peer>();
 	readonly Queue<Action> m_Inbox = new Queue<Action>();
 	uint m_NextPeer = 1;
@@ -56,6 +65,15 @@ public class MatchServer
 		accept.IsBackground = true;
 		accept.Start();
 		Console.WriteLine("match server: TCP on 127.0.0.1:" + port);
+		// The ENet host, as ENetConnection makes its own (one channel, the range coder), bound to the port.
+		ENetWrapper.enet_initialize();
+		IntPtr address = Marshal.AllocHGlobal(Marshal.SizeOf<ENetAddress>());
+		Marshal.StructureToPtr(new ENetAddress { port = (ushort)port }, address, false);
+		ENetWrapper.enet_address_set_host(address, "127.0.0.1");
+		m_ENet = ENetWrapper.enet_host_create(address, new IntPtr(32), new IntPtr(1), 0, 0);
+		Marshal.FreeHGlobal(address);
+		ENetWrapper.enet_host_compress_with_range_coder(m_ENet, 0);
+		Console.WriteLine("match server: ENet on 127.0.0.1:" + port);
 	}
 
 	public static int Run(int port, int frames)
@@ -179,20 +197,35 @@ public class MatchServer
 
 	void Send<T>(Peer peer, uint channel, T message) where T : class, ProtoBuf.IExtensible
 	{
-		try
+		Write(peer, Packet.Encode(Message.ToID<T>(), channel, message, true));
+	}
+
+	// A frame to a peer: on its socket, or as ENetConnection.Send sends it (one reliable packet on channel 0).
+	static void Write(Peer peer, byte[] frame)
+	{
+		if (peer.enet == IntPtr.Zero)
 		{
-			peer.writer.Write(Message.ToID<T>(), channel, message);
+			try
+			{
+				peer.writer.RawWrite(frame);
+			}
+			catch (IOException)
+			{
+			}
+			return;
 		}
-		catch (IOException)
-		{
-		}
+		IntPtr data = Marshal.AllocHGlobal(frame.Length);
+		Marshal.Copy(frame, 0, data, frame.Length);
+		ENetWrapper.enet_peer_send(peer.enet, 0, ENetWrapper.enet_packet_create(data, new IntPtr(frame.Length), 1u));
+		Marshal.FreeHGlobal(data);
 	}
 
 	void RawLogin(Peer peer, string line)
 	{
 		Console.WriteLine("match server: " + line);
 		bool ok = line.StartsWith("login ");
-		peer.writer.RawWrite(Size(Packet.StringToByte(ok ? "loginsucc" : "loginfail")));
+		byte[] answer = Packet.StringToByte(ok ? "loginsucc" : "loginfail");
+		Write(peer, peer.enet != IntPtr.Zero ? answer : Size(answer));
 		if (ok)
 		{
 			// (On 20000: the client looks on channel 0 only once, at the moment the login answer arrives.)
@@ -209,9 +242,37 @@ public class MatchServer
 		return framed;
 	}
 
-	// Runs on the frame loop: the peers' packets, then the room and the referee.
+	// Runs on the frame loop: the ENet peers' events, the peers' packets, then the room and the referee.
 	void Pump()
 	{
+		while (ENetWrapper.enet_host_service(m_ENet, m_Event, 0) > 0)
+		{
+			ENetEvent ev = Marshal.PtrToStructure<ENetEvent>(m_Event);
+			Peer peer;
+			if (ev.type == ENetEventType.ENET_EVENT_TYPE_CONNECT)
+			{
+				Write(new Peer { enet = ev.peer }, Packet.StringToByte(ENetConnection.handshake));
+			}
+			else if (ev.type == ENetEventType.ENET_EVENT_TYPE_DISCONNECT && m_ENetPeers.Remove(ev.peer, out peer))
+			{
+				m_Peers.Remove(peer);
+			}
+			else if (ev.type == ENetEventType.ENET_EVENT_TYPE_RECEIVE)
+			{
+				ENetPacket packet = Marshal.PtrToStructure<ENetPacket>(ev.packet);
+				byte[] data = new byte[(int)packet.dataLength];
+				Marshal.Copy(packet.data, data, 0, data.Length);
+				ENetWrapper.enet_packet_destroy(ev.packet);
+				if (!m_ENetPeers.TryGetValue(ev.peer, out peer))
+				{
+					RawLogin(m_ENetPeers[ev.peer] = new Peer { enet = ev.peer }, Encoding.ASCII.GetString(data));
+				}
+				else if (Packet.Decode(data, Packet.SIZE_LENGTH, data.Length - Packet.SIZE_LENGTH) is Packet decoded)
+				{
+					Handle(peer, decoded);
+				}
+			}
+		}
 		while (true)
 		{
 			Action action;
@@ -240,6 +301,7 @@ public class MatchServer
 				Console.WriteLine("match server: the referee's game state " + m_Shown);
 			}
 		}
+		ENetWrapper.enet_host_flush(m_ENet);
 	}
 
 	void Handle(Peer peer, Packet packet)
@@ -271,13 +333,7 @@ public class MatchServer
 		{
 			if (to.channels.Contains(packet.channel) && to.login != null)
 			{
-				try
-				{
-					to.writer.Write((PacketID)packet.messageID, packet.channel, packet.message);
-				}
-				catch (IOException)
-				{
-				}
+				Write(to, Packet.Encode((PacketID)packet.messageID, packet.channel, packet.message, true));
 			}
 		}
 	}
@@ -287,7 +343,7 @@ public class MatchServer
 		peer.login = req;
 		// The referee's own client is this process's TcpMessenger.
 		TcpMessenger own = MessengerManager.Instance.current as TcpMessenger;
-		peer.observer = own != null && own.tcp != null && own.tcp.Client.LocalEndPoint.Equals(peer.tcp.Client.RemoteEndPoint);
+		peer.observer = own != null && own.tcp != null && peer.tcp != null && own.tcp.Client.LocalEndPoint.Equals(peer.tcp.Client.RemoteEndPoint);
 		peer.peerID = m_NextPeer++;
 		m_Peers.Add(peer);
 		List<CharacterInfo> seats;

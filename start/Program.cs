@@ -64,8 +64,8 @@ public static partial class Program
 			}
 			PlayerPrefs.SetString("NewGameServerIP", "127.0.0.1");
 			PlayerPrefs.SetInt("NewGameServerPort", settings.Int("MATCH_PORT"));
-			// The match server (MATCH_PROTOCOL TCP) runs as a process of this program and ends with it.
-			Process match = settings["MATCH_PROTOCOL"] == "TCP" && !join ? MatchServer.Launch(settings.Int("MATCH_PORT")) : null;
+			// The match server (TCP and ENet, for either MATCH_PROTOCOL) runs as a process of this program and ends with it.
+			Process match = !join ? MatchServer.Launch(settings.Int("MATCH_PORT")) : null;
 			RegisterScenes();
 			AudioSource.started += ShowSound;
 			SceneManager.LoadScene(first);

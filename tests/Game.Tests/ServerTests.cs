@@ -236,7 +236,8 @@ public class ServerTests : IDisposable
     // C7 and matching (J5): the lobby's settings window opens; a search against AI (mode 5) finds its match: the
     // match-found pop-up shows the player, its accept starts the pick, the hero and its skin are picked, and the room on
     // the match server the settings name is got; the lobby hands over into the match: the client logs in to the match
-    // server (the start's process) with the room's mode (the match is the match tests').
+    // server (the start's process) over the room's protocol (ENET here; TCP: MatchServerTests) with the room's mode (the
+    // match is the match tests').
     [Fact]
     public void MatchingGetsTheRoomOnTheMatchServer()
     {
@@ -250,7 +251,7 @@ public class ServerTests : IDisposable
             server.BeginOutputReadLine();
             try
             {
-                Run(new[] { "MATCH_PORT=7123" }, () => (settings |= UIContextMgr.GetCurrentUIContext() is SettingWindowUIContext) & (found |= Shown("Name") == "Bobby  Lv.12") & log.Contains("player Bobby"),
+                Run(new[] { "MATCH_PORT=7123", "MATCH_PROTOCOL=ENET" }, () => (settings |= UIContextMgr.GetCurrentUIContext() is SettingWindowUIContext) & (found |= Shown("Name") == "Bobby  Lv.12") & log.Contains("player Bobby"),
                     Bob.Concat(new[] { "--call", "FBGame_Main.OnShowSetting", "--call", "MatchManager.OnStartSingle3v3", "--tap", "AcceptBtn", "--tap", "Hero1", "--tap", "Skin1" }).ToArray());
             }
             finally
@@ -261,7 +262,7 @@ public class ServerTests : IDisposable
         }
         Assert.True(settings);
         Assert.True(found);
-        Assert.Equal("TCP", PublicGameData.InGameProtocol);
+        Assert.Equal("ENET", PublicGameData.InGameProtocol);
         Assert.Contains("player Bobby logged in, peer 1, mode MULTI_3ON3_AI4, key " + PublicMatchData.Match_Room_Guid, log);
         PublicMatchData.Match_Room_Guid = string.Empty;
     }
