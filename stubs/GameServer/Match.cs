@@ -25,8 +25,6 @@ public class Room
 	public Dictionary<int, int> skins = new Dictionary<int, int>();
 	/// <summary>The match's characters by seat, once all are ready (Seats)</summary>
 	public List<Seat> seats;
-	/// <summary>A custom room's (its seats 0-2 are the first team)</summary>
-	public bool custom;
 }
 
 /// <summary>A character of the room: a player's (type 2, USER_REMOTE) or an AI's (4, AI_REMOTE)</summary>
@@ -86,19 +84,32 @@ public partial class GameServer
 		{
 			List<Account> players = queue.Take(Players(mode)).ToList();
 			queue.RemoveAll(players.Contains);
-			MakeRoom(mode, players);
+			MakeRoom(mode, Sides(players));
 		}
 		return new { mode, count = queue.Count };
 	}
 
-	Room MakeRoom(int mode, List<Account> players)
+	/// <summary>
+	/// The players by side, the first side's first (Seats): the members of a team on one side, the biggest team first,
+	/// then each other player on the side with fewer
+	/// </summary>
+	List<Account> Sides(List<Account> players)
+	{
+		List<Account>[] sides = { new List<Account>(), new List<Account>() };
+		foreach (IGrouping<List<Account>, Account> group in players.GroupBy(p => m_Teams.Values.FirstOrDefault(t => t.Contains(p)) ?? new List<Account> { p }).OrderByDescending(g => g.Count()))
+		{
+			sides[sides[0].Count <= sides[1].Count ? 0 : 1].AddRange(group);
+		}
+		return sides[0].Concat(sides[1]).ToList();
+	}
+
+	void MakeRoom(int mode, List<Account> players)
 	{
 		Room room = new Room { guid = Guid.NewGuid().ToString("N"), mode = mode };
 		room.uids.AddRange(players.Select(p => p.uid));
 		Console.WriteLine("game server " + id + ": match found, mode " + mode + " for uids " + string.Join(",", room.uids));
 		m_Picking.Add(room);
 		ToRoom(room, Players(mode) == 6 ? 1002 : Players(mode) == 4 ? 1033 : 1001, new { guid = room.guid, mode, users = players.Select((p, index) => new { uid = p.uid, name = p.name, level = p.level, index }) });
-		return room;
 	}
 
 	void ToRoom(Room room, int code, object detail)
@@ -169,18 +180,18 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// The mode's characters (2, 4 or 6): the players, each with the model of the skin it wears (100000 + skin index * 1000
-	/// + model), on alternate teams (a custom room's by its seats), then AI characters on the team with fewer (models by seat)
+	/// The mode's characters (2, 4 or 6): the players in the room's order, each with the model of the skin it wears (100000
+	/// + skin index * 1000 + model), then AI characters (models by seat); the first half of the seats is team 0, the other
+	/// team 1, as the loading screen shows them in two rows (UILoading.cs:150)
 	/// </summary>
 	List<Seat> Seats(Room room)
 	{
 		List<Seat> seats = new List<Seat>();
-		int[] teams = new int[2];
-		for (int seat = 0; seat < (room.mode == 1 ? 2 : room.mode == 2 ? 4 : 6); seat++)
+		int count = room.mode == 1 ? 2 : room.mode == 2 ? 4 : 6;
+		for (int seat = 0; seat < count; seat++)
 		{
 			Account player = seat < room.uids.Count ? state.Find(room.uids[seat]) : null;
-			int team = player == null ? (teams[0] <= teams[1] ? 0 : 1) : room.custom ? seat / 3 : seat % 2;
-			teams[team]++;
+			int team = seat < count / 2 ? 0 : 1;
 			seats.Add(player != null ? new Seat { uid = player.uid, nickName = player.name, model = room.skins[player.uid] % 1000, team = team, type = 2 }
 				: new Seat { uid = 5000 + seat, nickName = "AI " + (seat + 1), model = seat, team = team, type = 4 });
 		}
@@ -329,7 +340,7 @@ public partial class GameServer
 		{
 			throw new Refused("not_room_master");
 		}
-		MakeRoom(3, team).custom = true;
+		MakeRoom(3, team);
 		return new { teamId = (int?)args["teamId"] };
 	}
 

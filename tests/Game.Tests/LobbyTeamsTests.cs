@@ -43,7 +43,8 @@ public partial class LobbyScreensTests
     }
 
     // J2: team match lists the online friend with an invite; the invite reaches him and, once he agrees, he is in
-    // bob's team on the panel
+    // bob's team on the panel; the team's 3v3 with four players searching alone seats bob and Danny on one side, the
+    // loading screen's first row (team 0)
     [Fact]
     public void TeamMatchInvitesAFriendIntoTheTeam()
     {
@@ -54,6 +55,27 @@ public partial class LobbyScreensTests
             Assert.Equal("Bobby Lv.12", Shown("Seat1"));
             Ask(s, 1032, new JObject { ["teamId"] = Pushed(s, 1020)["teamId"], ["fuid"] = Account("Bobby").uid, ["reply"] = 1 });
             Frames(() => Shown("Seat2") == "Danny Lv.14");
+            Frames(() => s.DataAvailable, "--tap", "StartBtn");
+            List<NetworkStream> players = new List<NetworkStream> { s };
+            for (int n = 1; n <= 4; n++)
+            {
+                players.Add(new TcpClient("127.0.0.1", m_Servers.list[0].funcPort).GetStream());
+                Ask(players[n], 2007, new JObject { ["account"] = "solo" + n, ["pwd"] = "p" });
+                Ask(players[n], 1000, new JObject { ["mode"] = 3 });
+            }
+            Pushed(s, 1002);
+            foreach (NetworkStream p in players)
+            {
+                Ask(p, 1001, new JObject());
+                Ask(p, 1007, new JObject { ["playerID"] = 14 });
+                Ask(p, 1011, new JObject { ["param"] = 102014 });
+            }
+            bool inGame = false;
+            UnityEngine.SceneManagement.SceneManager.RegisterBuilder("Game", () => inGame = true);
+            Frames(() => inGame, "--tap", "AcceptBtn", "--tap", "Hero1", "--tap", "Skin1");
+            Assert.Equal(new[] { "Bobby", "Danny" }, FBLobby2Game.Instance.characters.Take(2).Select(c => c.nickName));
+            Assert.Equal(new uint[] { 0, 0, 0, 1, 1, 1 }, FBLobby2Game.Instance.characters.ConvertAll(c => c.team));
+            players.ForEach(p => p.Dispose());
         }
     }
 
