@@ -1,7 +1,7 @@
 // The lobby's hero and growth screens as their prefabs and scenes would hold them: each panel's script with the
-// LuaTarget of its Lua table (Panels.cs), and the sub-scenes the lobby loads for them (UISceneMgr.LoadSceneAsync):
-// gameCharacterSelect (FBGame_CharacterManager and its hero grid), gameHeroManager and gamePlayerSkillManager (their
-// Lua tables on a LuaTarget, View/<scene>.lua).
+// LuaTarget of its Lua table (Panels.cs), and the sub-scenes the lobby loads for them (UISceneMgr.LoadSceneAsync), each
+// a lobby sub-scene (TeamScenes.cs: top bar, Lua table View/<scene>.lua on a LuaTarget): gameCharacterSelect (with
+// FBGame_CharacterManager and its hero grid), gameHeroManager and gamePlayerSkillManager.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -21,8 +21,8 @@ public static partial class Program
 		// The hero attribute pop-up of a shop hero's detail (FEShopCharacterDetail.OnClickReviewAttribute).
 		Prefab<FEHeroAttributeUIWin>(POPWIN + "popwini/CharacterAttributeUiWin.prefab", win => { });
 		SceneManager.RegisterBuilder("gameCharacterSelect", BuildCharacterSelect);
-		SceneManager.RegisterBuilder("gameHeroManager", () => LuaScene("gameHeroManager"));
-		SceneManager.RegisterBuilder("gamePlayerSkillManager", () => LuaScene("gamePlayerSkillManager"));
+		SceneManager.RegisterBuilder("gameHeroManager", () => LobbySubScene("gameHeroManager"));
+		SceneManager.RegisterBuilder("gamePlayerSkillManager", () => LobbySubScene("gamePlayerSkillManager"));
 	}
 
 	static void BuildCharacterSelect()
@@ -33,16 +33,18 @@ public static partial class Program
 		Wire(manager, "uiGrid", Make("HeroGrid", go).AddComponent<GridLayoutGroup>());
 		manager.uiGrid.gameObject.AddComponent<RectTransform>();
 		go.SetActive(true);
-		Debug.Log("start: gameCharacterSelect scene built");
+		LobbySubScene("gameCharacterSelect");
 	}
 
 	// A scene whose logic is its Lua table: a LuaTarget on the scene's root runs View/<scene>.lua.
-	static void LuaScene(string scene)
+	static LuaTarget LuaScene(string scene)
 	{
 		GameObject go = new GameObject(scene);
 		go.SetActive(false);
-		go.AddComponent<LuaTarget>().luaFileName = "View." + scene;
+		LuaTarget lua = go.AddComponent<LuaTarget>();
+		lua.luaFileName = "View." + scene;
 		go.SetActive(true);
 		Debug.Log("start: " + scene + " scene built");
+		return lua;
 	}
 }

@@ -23,7 +23,8 @@ public static partial class Program
 		}
 	}
 
-	/// <summary>A sub-scene of the lobby: the screens' roots, the top bar, the effect pool and the scene's LuaTarget</summary>
+	/// <summary>A sub-scene of the lobby: the screens' roots, the top bar, the effect pool and the scene's LuaTarget; the
+	/// scene binds the top bar's back (returnBtn) to its Lua table's ReturnMain, which loads the lobby again</summary>
 	static void LobbySubScene(string scene)
 	{
 		Make("WIN", new GameObject("Client"));
@@ -34,7 +35,8 @@ public static partial class Program
 		}
 		AssetBundleLoader.LoadPrefab("assets/fblobby/res/prefab/topmain/TopMain.prefab", objs => ((GameObject)Object.Instantiate(objs[0])).transform.SetParent(main.transform.Find("TOP"), false));
 		new GameObject("EffectPool").AddComponent<FloatingEffectPool>();
-		LuaScene(scene);
+		LuaTarget lua = LuaScene(scene);
+		main.GetComponentInChildren<TopMain>().returnBtn.GetComponent<Button>().onClick.AddListener(() => lua.InvokeLuaMethod("ReturnMain"));
 	}
 
 	static void BuildCustomMode(GameObject prefab)

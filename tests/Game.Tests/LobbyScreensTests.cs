@@ -123,4 +123,13 @@ public partial class LobbyScreensTests : IDisposable
         Assert.Equal("10", Shown("ActivePoint"));
         Assert.Equal(5200, m_Servers.list[0].state.accounts.Find(a => a.name == "Bobby").coin);
     }
+
+    // N3: a lobby sub-scene's back (its top bar's, which the scene binds to its Lua table's ReturnMain) loads the lobby
+    // scene again, whose start reopens the lobby's panel: the quests are off the stack.
+    [Fact]
+    public void QuestsBackBringsTheLobbySceneBack()
+    {
+        Run(() => FEGameMainUIStart.Instance != null && Shown("userName") == "Bobby", "--call", "FBGame_Main.EnterQuest", "--wait", "60", "--tap", "returnBtn");
+        Assert.IsType<FBGame_MainContext>(UIContextMgr.GetCurrentUIContext());
+    }
 }

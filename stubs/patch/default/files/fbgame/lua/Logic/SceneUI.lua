@@ -30,3 +30,14 @@ function SceneUI.Button(self, path, func)
 	if go:GetComponent(import('UnityEngine.UI.Button')) == nil then go:AddComponent(import('UnityEngine.UI.Button')) end
 	self.luaTarget:RegisterClick(go, func)
 end
+
+-- A lobby sub-scene's back (the top bar's, which the scene binds to its table's ReturnMain), as the first commit's
+-- sub-scenes return (FBGameRune.ReturnMain, FE_GameReplay.OnReturnMain): the lobby scene loaded with a fade; its start
+-- (FEGameMainUIStart.LoadPanel) reopens the screen on top of the stack. The screens loaded in the sub-scene go with it,
+-- so they are forgotten first, as the other scene changes do (FBGame_Main.ReturnToTitle, FBInGameTempJump): a screen
+-- the sub-scene only hid (the lobby's panel under the quests) would else count as loaded and never be made again.
+function SceneUI.ReturnMain()
+	import('FENoScenceWinMgr').LoadedList:Clear()
+	import('FEPOPWINMgr').winLoadedList:Clear()
+	import('UISceneMgr').instance:LoadSceneAsync('gameMain', import('SceneLoading').LoadingType.FadeInOut, nil, nil, nil)
+end

@@ -1,6 +1,7 @@
 -- View/gameHeroManager.lua: the hero-manager scene (FE_GameMyCharacters.OnEnterMap). Start asks the server for the
 -- heroes owned (GetPlayers → UsersDataManager.GetCharacterInfo) and lists each with its level and the skin it wears.
 local M = {}
+M.ReturnMain = SceneUI.ReturnMain -- the back
 
 function M:Start()
 	local users = import('UsersDataManager').instance

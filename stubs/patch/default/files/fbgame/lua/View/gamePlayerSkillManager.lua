@@ -4,6 +4,7 @@
 -- A skill under Study (Learn<n>) is learned for coins (LearnSkill), one under Learned (Equip<n>) is equipped in a free slot or taken off
 -- (EquipOrOffSkill); BuySlot buys the hero one more slot (BuySkillSlot).
 local M = {}
+M.ReturnMain = SceneUI.ReturnMain -- the back
 
 local function Tr(term)
 	return import('I2.Loc.LocalizationManager').GetTranslation(term)
