@@ -126,11 +126,14 @@ public partial class LobbyScreensTests : IDisposable
     }
 
     // N3: a lobby sub-scene's back (its top bar's, which the scene binds to its Lua table's ReturnMain) loads the lobby
-    // scene again, whose start reopens the lobby's panel: the quests are off the stack.
-    [Fact]
-    public void QuestsBackBringsTheLobbySceneBack()
+    // scene again, whose start reopens the screen on top: the quests are off the stack, the hero map goes back to my
+    // heroes; the lobby's loading ends under either (issue 31: under my heroes it waited for the lobby's panel).
+    [Theory]
+    [InlineData(typeof(FBGame_MainContext), "--call FBGame_Main.EnterQuest")]
+    [InlineData(typeof(FEGameMyCharacterContext), "--call FBGame_Main.EnterMyPlayer --wait 30 --call FE_GameMyCharacters.OnEnterMap")]
+    public void BackBringsTheLobbySceneBack(Type top, string enter)
     {
-        Run(() => FEGameMainUIStart.Instance != null && Shown("userName") == "Bobby", "--call", "FBGame_Main.EnterQuest", "--wait", "60", "--tap", "returnBtn");
-        Assert.IsType<FBGame_MainContext>(UIContextMgr.GetCurrentUIContext());
+        Run(() => UISceneMgr.isEmpty, (enter + " --wait 60 --tap returnBtn").Split(' '));
+        Assert.IsType(top, UIContextMgr.GetCurrentUIContext());
     }
 }
