@@ -70,9 +70,25 @@ public static class AdditiveEffectCommonTable
 	/// </summary>
 	public static void Load( string csv )
 	{
-		// Only the row list is emptied here. The Find and FindAll caches are separate dictionaries
-		// that this method does not touch.
+		// The row list and every Find and FindAll cache are emptied here, so lookups use the new rows.
 		rowList.Clear();
+		Find_effect_id_Cache.Clear(); FindAll_effect_id_Cache.Clear();
+		Find_effect_1_Cache.Clear(); FindAll_effect_1_Cache.Clear();
+		Find_e_value_1_Cache.Clear(); FindAll_e_value_1_Cache.Clear();
+		Find_e_procent_1_Cache.Clear(); FindAll_e_procent_1_Cache.Clear();
+		Find_e_duration_1_Cache.Clear(); FindAll_e_duration_1_Cache.Clear();
+		Find_effect_2_Cache.Clear(); FindAll_effect_2_Cache.Clear();
+		Find_e_value_2_Cache.Clear(); FindAll_e_value_2_Cache.Clear();
+		Find_e_procent_2_Cache.Clear(); FindAll_e_procent_2_Cache.Clear();
+		Find_e_duration_2_Cache.Clear(); FindAll_e_duration_2_Cache.Clear();
+		Find_effect_3_Cache.Clear(); FindAll_effect_3_Cache.Clear();
+		Find_e_value_3_Cache.Clear(); FindAll_e_value_3_Cache.Clear();
+		Find_e_procent_3_Cache.Clear(); FindAll_e_procent_3_Cache.Clear();
+		Find_e_duration_3_Cache.Clear(); FindAll_e_duration_3_Cache.Clear();
+		Find_effect_4_Cache.Clear(); FindAll_effect_4_Cache.Clear();
+		Find_e_value_4_Cache.Clear(); FindAll_e_value_4_Cache.Clear();
+		Find_e_procent_4_Cache.Clear(); FindAll_e_procent_4_Cache.Clear();
+		Find_e_duration_4_Cache.Clear(); FindAll_e_duration_4_Cache.Clear();
 		var t = C2TPro.CsvParser.Parse( csv );
 
 		// Starts at 1 because the first parsed line is the column header, not data.
@@ -89,22 +105,22 @@ public static class AdditiveEffectCommonTable
 			row.effect_1 = string.IsNullOrEmpty( t[i][1] )? 0 : System.Convert.ToInt32( t[i][1] );
 			// Value columns are the only ones parsed as float, so a cell such as 1.5 is kept,
 			// while the same text in an int column throws.
-			row.e_value_1 = string.IsNullOrEmpty( t[i][2] )? 0 : System.Convert.ToSingle( t[i][2] );
+			row.e_value_1 = string.IsNullOrEmpty( t[i][2] )? 0 : System.Convert.ToSingle( t[i][2], System.Globalization.CultureInfo.InvariantCulture );
 			row.e_procent_1 = string.IsNullOrEmpty( t[i][3] )? 0 : System.Convert.ToInt32( t[i][3] );
 			row.e_duration_1 = string.IsNullOrEmpty( t[i][4] )? 0 : System.Convert.ToInt32( t[i][4] );
 			// Each further effect uses the next block of four cells, in the order effect, value,
 			// procent, duration. Effect k starts at cell 4k-3, so effect 2 reads cells 5 to 8 and
 			// effect 4 reads cells 13 to 16.
 			row.effect_2 = string.IsNullOrEmpty( t[i][5] )? 0 : System.Convert.ToInt32( t[i][5] );
-			row.e_value_2 = string.IsNullOrEmpty( t[i][6] )? 0 : System.Convert.ToSingle( t[i][6] );
+			row.e_value_2 = string.IsNullOrEmpty( t[i][6] )? 0 : System.Convert.ToSingle( t[i][6], System.Globalization.CultureInfo.InvariantCulture );
 			row.e_procent_2 = string.IsNullOrEmpty( t[i][7] )? 0 : System.Convert.ToInt32( t[i][7] );
 			row.e_duration_2 = string.IsNullOrEmpty( t[i][8] )? 0 : System.Convert.ToInt32( t[i][8] );
 			row.effect_3 = string.IsNullOrEmpty( t[i][9] )? 0 : System.Convert.ToInt32( t[i][9] );
-			row.e_value_3 = string.IsNullOrEmpty( t[i][10] )? 0 : System.Convert.ToSingle( t[i][10] );
+			row.e_value_3 = string.IsNullOrEmpty( t[i][10] )? 0 : System.Convert.ToSingle( t[i][10], System.Globalization.CultureInfo.InvariantCulture );
 			row.e_procent_3 = string.IsNullOrEmpty( t[i][11] )? 0 : System.Convert.ToInt32( t[i][11] );
 			row.e_duration_3 = string.IsNullOrEmpty( t[i][12] )? 0 : System.Convert.ToInt32( t[i][12] );
 			row.effect_4 = string.IsNullOrEmpty( t[i][13] )? 0 : System.Convert.ToInt32( t[i][13] );
-			row.e_value_4 = string.IsNullOrEmpty( t[i][14] )? 0 : System.Convert.ToSingle( t[i][14] );
+			row.e_value_4 = string.IsNullOrEmpty( t[i][14] )? 0 : System.Convert.ToSingle( t[i][14], System.Globalization.CultureInfo.InvariantCulture );
 			row.e_procent_4 = string.IsNullOrEmpty( t[i][15] )? 0 : System.Convert.ToInt32( t[i][15] );
 			row.e_duration_4 = string.IsNullOrEmpty( t[i][16] )? 0 : System.Convert.ToInt32( t[i][16] );
 			rowList.Add( row );
@@ -204,7 +220,7 @@ public static class AdditiveEffectCommonTable
 					row.Add( r );
 				}
 			}
-			// From here on, this key returns the same list object until the process ends.
+			// From here on, this key returns the same list object until the next Load.
 			FindAll_effect_id_Cache.Add( find, row );
 		}
 		return row;
