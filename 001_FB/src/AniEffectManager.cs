@@ -96,7 +96,10 @@ public class AniEffectManager
 	{
 		Debug.Log (" ---------->>> " + go);
 		AniEffect aniEffect = GetEffect(go);
-		aniEffect.Play(actionDone);
+		if(null != aniEffect)
+			aniEffect.Play(actionDone);
+		else if(null != actionDone)
+			actionDone();
 		return aniEffect;
 	}
 
@@ -111,7 +114,8 @@ public class AniEffectManager
 		{
 			if(!IsEmpty()){
 				AniEffect effect = PlayEffect(Dequeue());
-				yield return new WaitForSeconds(effect.duration);
+				if(null != effect)
+					yield return new WaitForSeconds(effect.duration);
 			}else{
 				break;
 			}
