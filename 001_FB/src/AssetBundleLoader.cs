@@ -12,8 +12,8 @@ public class AssetBundleLoader
 {
 
     /// <summary>
-    /// Keyed by the exact path string. Entries persist for the process, and UnloadAllAssetBundles
-    /// does not clear them.
+    /// Keyed by the exact path string. Entries persist until UnloadAllAssetBundles is called with
+    /// unloadAllLoadedObjects set, which clears them.
     /// </summary>
     private static Dictionary<string, AnimationClip[]> m_animationCache = new Dictionary<string, AnimationClip[]>();
 
@@ -34,6 +34,8 @@ public class AssetBundleLoader
     {
         AppFacade.Instance.GetManager<ResourceManager>("ResourceManager").UnloadAllBundles(
             unloadAllLoadedObjects);
+        if (unloadAllLoadedObjects)
+            m_animationCache.Clear();
     }
 
 
@@ -191,7 +193,8 @@ public class AssetBundleLoader
         return AppFacade.Instance.GetManager<ResourceManager>("ResourceManager").LoadAllAsset<T>(path);
     }
     /// <summary>
-    /// The first result for a path is reused on every later call, including an empty array.
+    /// The first result for a path is reused on later calls, including an empty array, until the
+    /// cache is cleared by UnloadAllAssetBundles.
     /// </summary>
     public static AnimationClip[] LoadAllAnimationClipWithCache(string path)
     {
