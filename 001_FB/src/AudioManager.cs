@@ -305,7 +305,7 @@ public class AudioManager : SingletonMono<AudioManager> {
     {
         if (audioClipDic.TryGetValue("Lobby_BG3", out audioClip) == false)
         {
-            audioClip = AssetBundleLoader.LoadAsset<AudioClip>("assets/fbshare/res/sounds/Lobby_BG1.ogg");
+            audioClip = AssetBundleLoader.LoadAsset<AudioClip>("assets/fbshare/res/sounds/Lobby_BG3.ogg");
         }
         AudioClip hot_audio;
         if (audioClipDic.TryGetValue("Lobby_BG2", out hot_audio))
