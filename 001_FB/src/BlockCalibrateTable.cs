@@ -53,6 +53,16 @@ public static class BlockCalibrateTable
 	{
 		// 前回データを削除,ろーど
 		rowList.Clear();
+		Find_C_Cache.Clear();
+		FindAll_C_Cache.Clear();
+		Find_PF_Cache.Clear();
+		FindAll_PF_Cache.Clear();
+		Find_SF_Cache.Clear();
+		FindAll_SF_Cache.Clear();
+		Find_PG_Cache.Clear();
+		FindAll_PG_Cache.Clear();
+		Find_SG_Cache.Clear();
+		FindAll_SG_Cache.Clear();
 		var tempList = C2TPro.CsvParser.Parse(csv);
 
 		// Starting at 1 keeps the first CSV line, the header, out of the rows.
