@@ -17,9 +17,9 @@ public class BusMove : MonoBehaviour
     void Update()
     {
 
-        // Moves Speed units along local down each frame, so the distance covered depends on frame
-        // rate.
-        transform.Translate(Vector3.down * Speed);
+        // Moves Speed units per 1/30 s (a frame at the lobby's 30 fps) along local down, so the
+        // distance covered does not depend on frame rate.
+        transform.Translate(Vector3.down * Speed * Time.deltaTime * 30f);
 
         Time_ += 1 * Time.deltaTime;
 
