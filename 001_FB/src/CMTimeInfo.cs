@@ -80,7 +80,7 @@ public struct CMTimeInfo
 
         float now = UnityEngine.Time.realtimeSinceStartup;  // Unity.Time（运行环境依赖，尽量调用别的工程已经处理好的接口)
         float delta = now - timeStamp;
-        this.remainTime -= delta;
+        this.remainTime -= delta * 1000f;
         timeStamp = now;
 
         // Clamps at zero so a long frame gap never leaves a negative remainder.
@@ -187,7 +187,7 @@ public class CMTimeInfoFactory
         // Unity.Time（运行环境依赖，尽量调用别的工程已经处理好的接口)
         float now = UnityEngine.Time.realtimeSinceStartup;
         float delta = now - timeStamp;
-        this.remainTime -= delta;
+        this.remainTime -= delta * 1000f;
         timeStamp = now;
 
         if (remainTime < 0)
