@@ -62,7 +62,7 @@ public class Canon : MonoBehaviour
         // no push.
         if (projectileObj.GetComponent<Rigidbody2D>())
         {
-            projectileObj.GetComponent<Rigidbody2D>().AddForce(transform.forward * m_launchIntensity, ForceMode2D.Impulse);
+            projectileObj.GetComponent<Rigidbody2D>().AddForce(transform.right * m_launchIntensity, ForceMode2D.Impulse);
         }
         else if (projectileObj.GetComponent<Rigidbody>())
         {
