@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -71,9 +72,9 @@ public static class CharSetTable
 			// This is kept as the raw cell text. It is the only field with no conversion and no
 			// default.
 			row.name = tempList[i][1];
-			row.height = string.IsNullOrEmpty(tempList[i][2]) ? 0 : Convert.ToSingle(tempList[i][2]);
-			row.maxFeverGauge = string.IsNullOrEmpty(tempList[i][3]) ? 0 : Convert.ToSingle(tempList[i][3]);
-			row.feverRecoverDefault = string.IsNullOrEmpty(tempList[i][4]) ? 0 : Convert.ToSingle(tempList[i][4]);
+			row.height = string.IsNullOrEmpty(tempList[i][2]) ? 0 : Convert.ToSingle(tempList[i][2], CultureInfo.InvariantCulture);
+			row.maxFeverGauge = string.IsNullOrEmpty(tempList[i][3]) ? 0 : Convert.ToSingle(tempList[i][3], CultureInfo.InvariantCulture);
+			row.feverRecoverDefault = string.IsNullOrEmpty(tempList[i][4]) ? 0 : Convert.ToSingle(tempList[i][4], CultureInfo.InvariantCulture);
 			rowList.Add(row);
 		}
 		
