@@ -49,9 +49,9 @@ public static class CharacterAnimationLoadTable {
 			row.skill_id = string.IsNullOrEmpty(map[i][1]) ? 0 : Convert.ToInt32(map[i][1]);
 			row.level = map[i][2];
 			row.rimClipName = map[i][3];
-			// Convert.ToSingle parses with the current culture, so the decimal separator in the
-			// file must match it.
-			row.rimDelay = string.IsNullOrEmpty(map[i][4]) ? 0 : Convert.ToSingle(map[i][4]);
+			// Convert.ToSingle parses with the invariant culture, so the file uses "." as the
+			// decimal separator on every device.
+			row.rimDelay = string.IsNullOrEmpty(map[i][4]) ? 0 : Convert.ToSingle(map[i][4], System.Globalization.CultureInfo.InvariantCulture);
 			row.isDefault = string.IsNullOrEmpty(map[i][5]) ? 0 : Convert.ToInt32(map[i][5]);
 			row.behaviour_id = string.IsNullOrEmpty(map[i][6]) ? 0 : Convert.ToInt32(map[i][6]);
 			row.isTurnInstant = string.IsNullOrEmpty(map[i][7]) ? 0 : Convert.ToInt32(map[i][7]);
