@@ -293,7 +293,7 @@ public class CharacterDataManager
                 while (reader.ReadRow(row))
                 {
                     // A row is a comment when column A or B starts with "//".
-                    if (row[0].StartsWith("//") || row[1].StartsWith("//"))
+                    if (row.Count == 0 || row[0].StartsWith("//") || row[1].StartsWith("//"))
                     {
                         continue;
                     }
@@ -568,9 +568,9 @@ public class CharacterDataManager
     //球员id 转 皮肤id
     public int GetIDByID(int id)
     {
-        // Here id equal to characterCount is passed through as a skin id, while GetNameByID treats
-        // that same value as a character id.
-        if (id < UsersDataManager.instance.characterCount)
+        // Here id equal to characterCount is treated as a character id, as GetNameByID treats
+        // that same value.
+        if (id <= UsersDataManager.instance.characterCount)
         {
             return GetIDByIDAndIndex(id, 1);
         }
