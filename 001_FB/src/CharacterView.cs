@@ -971,6 +971,7 @@ public class CharacterView : MonoBehaviour
                 {
                     characterCamera.transform.localPosition = new Vector3(-1200f, 340f, 0f);
                 }
+                characterCamera.orthographicSize -= addView;
                 if (bigBtn) {
                     bigBtn.SetActive(false);
                 }
