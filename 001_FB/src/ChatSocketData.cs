@@ -14,7 +14,10 @@ public class ChatSocketData
 
     public static void AddFriendMsg(string msg)
     {
-        friendMsgQue.Enqueue(msg);
+        lock (friendMsgQue)
+        {
+            friendMsgQue.Enqueue(msg);
+        }
     }
 
     public static void AddStr(string getMsg)
