@@ -472,7 +472,7 @@ public class CompositionSystem : MonoBehaviour
     /// <summary>
     /// Paints every outline normal or selected, then overrides both buttons of any conflicting
     /// pair, so the conflict colour wins over the selection colour. Buttons with no outline are
-    /// skipped in the first pass.
+    /// skipped in both passes.
     /// </summary>
     void UpdateButtonBoundsView()
     {
@@ -505,8 +505,16 @@ public class CompositionSystem : MonoBehaviour
                     cornerse[0].x + overlapCheckDistance < cornerss[2].x &&
                     cornerse[0].y + overlapCheckDistance < cornerss[2].y))
                 {
-                    buttons[i].Find(BoundsName).GetComponent<Image>().material.color = boundsPellet.intersectColor;
-                    buttons[j].Find(BoundsName).GetComponent<Image>().material.color = boundsPellet.intersectColor;
+                    Transform boundsI = buttons[i].Find(BoundsName);
+                    Transform boundsJ = buttons[j].Find(BoundsName);
+                    if (boundsI)
+                    {
+                        boundsI.GetComponent<Image>().material.color = boundsPellet.intersectColor;
+                    }
+                    if (boundsJ)
+                    {
+                        boundsJ.GetComponent<Image>().material.color = boundsPellet.intersectColor;
+                    }
                 }
             }
         }
