@@ -58,6 +58,28 @@ public static class CooldownTimeTable
 		// Clearing first means a retry after a failed parse, or a direct call with new text, does
 		// not append to rows already held.
 		rowList.Clear();
+		Find_index_Cache.Clear();
+		FindAll_index_Cache.Clear();
+		Find_cooldownTime_Cache.Clear();
+		FindAll_cooldownTime_Cache.Clear();
+		Find_mentorBehaviourID_Cache.Clear();
+		FindAll_mentorBehaviourID_Cache.Clear();
+		Find_characterBehaviourID_Cache.Clear();
+		FindAll_characterBehaviourID_Cache.Clear();
+		Find_resetCharacterBehaviourID_Cache.Clear();
+		FindAll_resetCharacterBehaviourID_Cache.Clear();
+		Find_resetBallBehaviourID_Cache.Clear();
+		FindAll_resetBallBehaviourID_Cache.Clear();
+		Find_resetGameBehaviourID_Cache.Clear();
+		FindAll_resetGameBehaviourID_Cache.Clear();
+		Find_disableButton_Cache.Clear();
+		FindAll_disableButton_Cache.Clear();
+		Find_buttonType_Cache.Clear();
+		FindAll_buttonType_Cache.Clear();
+		Find_buttonCondition_Cache.Clear();
+		FindAll_buttonCondition_Cache.Clear();
+		Find_iconCharacterBehaviourID_Cache.Clear();
+		FindAll_iconCharacterBehaviourID_Cache.Clear();
 		string[][] array = C2TPro.CsvParser.Parse(csv);
 		for (int i = 1; i < array.Length; i++)
 		{
