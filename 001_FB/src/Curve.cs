@@ -83,6 +83,9 @@ public class Curve : MaskableGraphic {
             }
             Vector3 b = Bezier.BezierCurve(p1, pos1, pos2, p2, p);
             Vector2 b2 = new Vector2(b.x, b.y);
+            if (b2 == new Vector2(p1.x, p1.y)) {
+                continue;
+            }
 
             UIVertex[] vertexs = GenerateQuad(new Vector2(p1.x, p1.y), b2, isAplhal);
             vh.AddUIVertexQuad(vertexs);
