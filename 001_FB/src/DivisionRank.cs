@@ -222,7 +222,8 @@ public class DivisionRank : FEWINUIBehaviour
 		var line = uiGrid.constraintCount;
 		// Height fits whole rows. For example, 10 entries in 2 columns give 5 rows, so the height
 		// is 5 cell heights plus 4 spacings.
-		uiGrid.GetComponent<RectTransform>().sizeDelta = new Vector2(0, uiGrid.cellSize.y * (roleCount / line) + uiGrid.spacing.y * (roleCount / line - 1));
+		var rows = (roleCount + line - 1) / line;
+		uiGrid.GetComponent<RectTransform>().sizeDelta = new Vector2(0, uiGrid.cellSize.y * rows + uiGrid.spacing.y * Mathf.Max(rows - 1, 0));
 
 	}
 
@@ -460,14 +461,14 @@ public class DivisionRank : FEWINUIBehaviour
 	{
 		tabIndex = 1;
 		SetTab(tabIndex);
-		UpdateRankList(ranklist);
+		UpdateRankList(ranklist ?? new List<GameRankUser>());
 	}
 
 	public void ClickTanb3()
 	{
 		tabIndex = 2;
 		SetTab(tabIndex);
-		UpdateRankList(wholeRankList);
+		UpdateRankList(wholeRankList ?? new List<GameRankUser>());
 	}
 
 	/// <summary>
