@@ -105,8 +105,13 @@ namespace ENET
 		public static extern int enet_host_check_events (IntPtr host, IntPtr ev);
 		
 		//ENET_API int enet_host_compress_with_range_coder (ENetHost * host, enet_bool * flags);
-		[DllImport(dll, CharSet = CharSet.Ansi)]
-		public static extern int enet_host_compress_with_range_coder (IntPtr host, uint flags);
+		[DllImport(dll, CharSet = CharSet.Ansi, EntryPoint = "enet_host_compress_with_range_coder")]
+		private static extern int enet_host_compress_with_range_coder_native (IntPtr host, ref uint flags);
+
+		public static int enet_host_compress_with_range_coder (IntPtr host, uint flags)
+		{
+			return enet_host_compress_with_range_coder_native (host, ref flags);
+		}
 		
 		//ENET_API ENetHost * enet_host_create (const ENetAddress *, size_t peerCount, size_t channelLimit, enet_uint32 incomingBandwidth, enet_uint32 outgoingBandwidth);
 		[DllImport(dll, CharSet = CharSet.Ansi)]
