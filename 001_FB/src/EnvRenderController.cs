@@ -41,17 +41,16 @@ public class EnvRenderController : MonoBehaviour
 		if (lightMap != null)
 		{
 			LightmapData[] array = LightmapSettings.lightmaps;
-			// An existing array shorter than 8 is replaced by 4 empty slots, so lightMap may hold
-			// at most 4 textures in that case or the copy below throws.
-			if (array == null || array.Length < 8)
+			// An existing array shorter than lightMap is grown to at least 4 slots, keeping the
+			// scene's existing entries and filling the rest with empty slots.
+			if (array == null || array.Length < lightMap.Length)
 			{
-				array = new LightmapData[4]
+				LightmapData[] old = array;
+				array = new LightmapData[Mathf.Max(4, lightMap.Length)];
+				for (int k = 0; k < array.Length; k++)
 				{
-					new LightmapData(),
-					new LightmapData(),
-					new LightmapData(),
-					new LightmapData()
-				};
+					array[k] = (old != null && k < old.Length && old[k] != null) ? old[k] : new LightmapData();
+				}
 			}
 			// Slots past lightMap.Length keep whatever the scene already had.
 			for (int i = 0; i < lightMap.Length; i++)
@@ -112,14 +111,14 @@ public class EnvRenderController : MonoBehaviour
 		{
 			array = new Transform[1] { targetObject.transform };
 		}
+		List<MeshRenderer> list = new List<MeshRenderer>();
+		List<LightMapParams> list2 = new List<LightMapParams>();
 		for (int i = 0; i < array.Length; i++)
 		{
 			Transform transform = array[i];
 			// GetAllChildren excludes the root, so a MeshRenderer on the root itself is not
 			// captured.
 			Transform[] allChildren = GetAllChildren(transform);
-			List<MeshRenderer> list = new List<MeshRenderer>();
-			List<LightMapParams> list2 = new List<LightMapParams>();
 			for (int j = 0; j < allChildren.Length; j++)
 			{
 				if (allChildren[j].GetComponent<MeshRenderer>() != null)
@@ -134,9 +133,9 @@ public class EnvRenderController : MonoBehaviour
 					list2.Add(item);
 				}
 			}
-			targetObject.renderer_lightmap_params = list2.ToArray();
-			targetObject.renderers = list.ToArray();
 		}
+		targetObject.renderer_lightmap_params = list2.ToArray();
+		targetObject.renderers = list.ToArray();
 	}
 
 	/// <summary>
