@@ -433,7 +433,7 @@ namespace FB
 				{
 					continue;
 				}
-				if (Vector3.Distance(FEVectorEx.Y_Zero(character.position), FEVectorEx.Y_Zero(p)) < character2.radius + character.radius)
+				if (Vector3.Distance(FEVectorEx.Y_Zero(character2.position), FEVectorEx.Y_Zero(p)) < character2.radius + character.radius)
 				{
 					return false;
 				}
