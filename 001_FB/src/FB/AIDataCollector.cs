@@ -111,6 +111,11 @@ namespace FB
             if (stateManager == null || stateManager.User != user)
             {
                 stateManager = new RLPersonStateManager(user);
+                if (tempFileWriter != null)
+                {
+                    tempFileWriter.Close();
+                    tempFileWriter = null;
+                }
                 Debug.Log("AI Recording Start1");
                 var folderName = System.IO.Path.Combine(Application.persistentDataPath, FolderName);
                 //创建文件夹
