@@ -25,8 +25,8 @@ namespace FB {
     public float thinkingTime = 0;        // 思考時間
 
     /// <summary>
-    /// Seconds. timeAfterStart is reset at every Process call, so this is compared against time
-    /// spent inside the current call, not time since the goal started.
+    /// Seconds. timeAfterStart is set when the goal is entered, so this is compared against time
+    /// since the goal started.
     /// </summary>
     float updateTick = 0.2f;              // 評価時間
 
@@ -79,6 +79,7 @@ namespace FB {
       this.character = character;
       this.control = character.GetComponent<AIBehaviourControl>();
       this.thinkingTime = Time.realtimeSinceStartup;
+      this.timeAfterStart = Time.realtimeSinceStartup;
       
       this.InitEvaluator();
       
@@ -224,8 +225,6 @@ namespace FB {
       if (state == AIGOALSTATE.FAIL || state == AIGOALSTATE.COMPLETE) {
         return state;
       }
-
-      timeAfterStart = Time.realtimeSinceStartup;
 
       // 子Goal处理
       AIGOALSTATE childState = ProcessSubGoal();
