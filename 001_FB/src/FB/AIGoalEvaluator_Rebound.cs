@@ -23,7 +23,7 @@ namespace FB
 				return 0.0;
 			}
 			BallState state = Singleton<Ball>.Instance.state;
-			BallAnimation ballAnimation = BallAnimation.Find(state.animation);
+			BallAnimation ballAnimation = (state == null) ? null : BallAnimation.Find(state.animation);
 			if (state == null || ballAnimation == null)
 			{
 				return 0.0;
