@@ -48,7 +48,7 @@ namespace FB {
                 {
                     m_Fix_OnGoalEvaluation.Call(this);
                 }
-                if (timeAfterStart + delayTime > Time.realtimeSinceStartup)
+                if (timeAfterStart + delayTime <= Time.realtimeSinceStartup)
                 {
                     return AIGOALSTATE.COMPLETE;
                 }
