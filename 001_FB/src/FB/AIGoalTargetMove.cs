@@ -28,6 +28,9 @@ internal class AIGoalTargetMove : AIGoal {
 	public override void InvokeAction() {
 		if (m_Hook_InvokeAction != null)	{m_Hook_InvokeAction.Call(this);return;} else if (m_Fix_InvokeAction != null) {m_Fix_InvokeAction.Call(this);}
 		Character target = AIControlUtil.GetTarget((uint)targetId);
+		if (target == null) {
+			return;
+		}
 		targetPos = target.position;
 		// No move is issued if the character already stands close enough.
 		if (!AIControlUtil.CloseEnoughDefence(character, target)) {
