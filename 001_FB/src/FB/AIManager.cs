@@ -145,6 +145,14 @@ namespace FB
 					break;
 
 				System.Type type = System.Type.GetType("FB." + rows[0]);
+				if(type == null)
+				{
+					Debug.LogWarning("AISubGoalConfig goal (" + rows[0] + ") not found!");
+					var skipCount = string2int(rows[1]);
+					for(int i = 0; i < skipCount; ++i)
+						reader.ReadRow(rows);
+					continue;
+				}
 				// A repeated goal warns and appends its sub-goals to the existing list.
 				if(aiSubGoals.ContainsKey(type))
 				{
