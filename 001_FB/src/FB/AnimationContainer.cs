@@ -203,6 +203,8 @@ namespace FB
                     CharacterAnimation[] defaultAnims = AssetBundleLoader.LoadAllAsset<CharacterAnimation>(string.Format("Assets/FBGame/Res/CharacterAnimations/{0}/Assets/Defaults", bodyShape));
                     for (int j = 0; j < defaultAnims.Length; j++)
                     {
+                        if (defaultAnims[j] == null) continue;
+                        defaultAnims[j].initialize();
                         string key = defaultAnims[j].name.ToLower();
                         charAnims[bodyShape].Add(key, defaultAnims[j]);
                     }
@@ -212,6 +214,8 @@ namespace FB
                         CharacterAnimation[] equipAnims = AssetBundleLoader.LoadAllAsset<CharacterAnimation>(string.Format("Assets/FBGame/Res/CharacterAnimations/{0}/Assets/Equips", bodyShape));
                         for (int j = 0; j < equipAnims.Length; j++)
                         {
+                            if (equipAnims[j] == null) continue;
+                            equipAnims[j].initialize();
                             string key = equipAnims[j].name.ToLower();
                             charAnims[bodyShape].Add(key, equipAnims[j]);
                         }
