@@ -326,7 +326,7 @@ namespace FB{
                 {
                     distance[i] = Vector3.Distance(this.character.position.YZero(), ankleBreakerCharacterList[i].position.YZero());
                     if (DebugUI.isOn) DebugUI.Text("AnkleBreakVictims", string.Format("{0} : {1}m", ankleBreakerCharacterList[i].nickName, distance[i]), false);
-                    if (distance[index] < distance[i])
+                    if (distance[i] < distance[index])
                     {
                         index = i;
                     }
