@@ -935,6 +935,8 @@ namespace FB
                 m_Behaviorcontrol.MoveDir(Singleton<Stage>.Instance.rim.position);
 
                 BallAnimation bl = BallAnimation.Find(s.state.animation);
+                if (bl == null || bl.FindEvent("GroundCollision") == null)
+                    return EBTStatus.BT_FAILURE;
                 BallAnimation.Event ev = bl.GetFirstCollisionEvent();
                 if (ev == null)
                     return EBTStatus.BT_FAILURE;                   
@@ -3569,6 +3571,7 @@ namespace FB
             List<Character> reboundCharacters = m_character.stat.GetMarkingCharacters(ballAtBodyPos.YZero(), Singleton<Stage>.Instance.rim.position.YZero(), 360, 3.5f);
             Character depender = null;
             Character tempCharacter = null;
+            temp_currentDepender = null;
             for (int i = 0; i < reboundCharacters.Count; i++)
             {
                 tempCharacter = reboundCharacters[i];
@@ -3593,8 +3596,8 @@ namespace FB
 
 
                 Character curDepender = tempCharacter;              
-                // temp_currentDepender is a field, so the rank it holds carries over from earlier
-                // calls and takes part in this comparison too.
+                // temp_currentDepender holds the marker kept so far in this call, and its rank
+                // takes part in this comparison.
                 if (temp_currentDepender == null)
                 {
                     temp_currentDepender = curDepender;
