@@ -33,6 +33,7 @@ namespace FB
             tutorialManager.dialogueManager.dm_scoreboard.gameObject.SetActive(false);
 
             isPickedUp = false;
+            isComplete = false;
 
             user.stat.statuesEffect.Set(CharacterStatuesEffect.DefaultMode.Winner);
             helper.stat.statuesEffect.Set(CharacterStatuesEffect.DefaultMode.Loser);
