@@ -36,6 +36,24 @@ public class MatchTests
         host.Update(t += 20.5f);
         Assert.Equal(GameBehaviour.ID.ShotclockViolation, host.state.behaviour);
 
+        // Team 0 shoots; a block that comes while the shot can still be cancelled is held, and it takes the ball
+        // once the cancel window has passed.
+        FB.Messenger.Subscribe(11100u);
+        host.state.behaviour = GameBehaviour.ID.Playing;
+        host.state.attackRemainTime = 20f;
+        FB.Messenger.Send(11000u, new OwnBallReq { charID = 1, time = t, charBehaviour = CharacterBehaviour.ID.Pickup });
+        host.Update(t += 0.1f);
+        FB.Messenger.Send(11000u, new ShootReq { charID = 1, time = t, goalIn = true, loseballTime = t + 1f, animation = "shot", cancelTime = t + 0.3f });
+        FB.Messenger.Send(11000u, new PhysicsBallReq { charID = 2, time = t + 0.1f, charBehaviour = CharacterBehaviour.ID.ShotBlock, position = new Vector3(0f, 3f, 8f), velocity = Vector3.zero });
+        host.Update(t += 0.1f);
+        host.Update(t += 0.1f);
+        host.Update(t += 0.2f);
+        var blocked = new List<Packet>();
+        FB.Messenger.ReadAll(blocked);
+        BallState blockedBall = (BallState)blocked.FindLast(p => p.message is BallState).message;
+        Assert.Equal(BallBehaviour.ID.PHYSICS, blockedBall.behaviour);
+        Assert.Equal(2u, blockedBall.charID);
+
         // Back in play, team 0 picks the ball up and makes a three; it counts when the ball lands.
         host.state.behaviour = GameBehaviour.ID.Playing;
         host.state.attackRemainTime = 20f;

@@ -714,10 +714,9 @@ namespace FB
         this.requestedBlockList.Clear();
         return false;
       }
-      while (this.requestedBlockList.Count > 0)
+      for (int i = 0; i < this.requestedBlockList.Count; ++i)
       {
-        PhysicsBallReq physicsBallReq = this.requestedBlockList[0];
-        this.requestedBlockList.RemoveAt(0);
+        PhysicsBallReq physicsBallReq = this.requestedBlockList[i];
         if (!physicsBallReq.charBehaviour.IsAction(CharacterState.ActionType.Block) || (int) physicsBallReq.charID == (int) this.state.charID)
         {
           this.eraseBlockList.Add(physicsBallReq);
@@ -748,11 +747,10 @@ namespace FB
             this.eraseBlockList.Add(physicsBallReq);
         }
       }
-      this.requestedBlockList.Clear();
       for (int index = 0; index < this.eraseBlockList.Count; ++index)
       {
         int num = this.requestedBlockList.FindIndex((Predicate<PhysicsBallReq>) (x => x == this.eraseBlockList[index]));
-        if (num > 0)
+        if (num >= 0)
           this.requestedBlockList.RemoveAt(num);
       }
       return false;
