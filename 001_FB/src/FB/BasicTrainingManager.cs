@@ -51,6 +51,8 @@ namespace FB
 
         private float cycleTime = 5f;
 
+        private Coroutine onEnableCoroutine = null;
+
         [Header("Dialogue")] public GroupDialogue[] groupDialogue;
 
         //Key in Localization.xml
@@ -349,7 +351,11 @@ namespace FB
             {
                 uiController.OnExit(currentTrainingBehaviour.charBehavID);
                 Singleton<Stage>.Instance.SetActiveStageObjects(false, false, false);
-                currentTrainingBehaviour.StopCoroutine(currentTrainingBehaviour.OnEnableCoroutine());
+                if (onEnableCoroutine != null)
+                {
+                    currentTrainingBehaviour.StopCoroutine(onEnableCoroutine);
+                    onEnableCoroutine = null;
+                }
                 currentTrainingBehaviour.StopResetPosition();
                 currentTrainingBehaviour.enabled = false;
                 currentTrainingBehaviour.OnExit();
@@ -362,7 +368,7 @@ namespace FB
             {
                 currentTrainingBehaviour.enabled = true;
                 Singleton<CharacterManager>.Instance.UpdateTeamUI();
-                currentTrainingBehaviour.StartCoroutine(currentTrainingBehaviour.OnEnableCoroutine());
+                onEnableCoroutine = currentTrainingBehaviour.StartCoroutine(currentTrainingBehaviour.OnEnableCoroutine());
                 HostController.UpdateGameBehaviour(currentTrainingBehaviour.gameBehaviour);
                 uiController.OnEnter(currentTrainingBehaviour);
                 currentTrainingBehaviour.Invoke(BasicTrainingBehaviour.BasicTrainingEvents.OnEnable);
