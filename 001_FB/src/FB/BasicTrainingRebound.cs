@@ -142,7 +142,10 @@ namespace FB
                     m_Fix_OnExit.Call(new object[] { this });
                 }
                 // Hides the countdown and undoes the animation lookup change made in OnEnable.
-                base.uiController.countdown.gameObject.SetActive(false);
+                if (base.uiController.countdown != null)
+                {
+                    base.uiController.countdown.gameObject.SetActive(false);
+                }
                 Singleton<GameManager>.Instance.animationContainer.EnableBallAnimFind();
                 base.OnExit();
             }
