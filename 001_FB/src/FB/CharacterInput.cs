@@ -267,7 +267,7 @@ public class CharacterInput : MonoBehaviour
 		
 		if (!_moveEnable)
 		{
-			move = Vector3.zero;
+			_move = Vector3.zero;
 			if(character.currentBehaviour)
 			{
 				character.currentBehaviour.OnMoveInputChanged(move);
