@@ -215,6 +215,7 @@ namespace FB
 			}
 			character = GetComponent<Character>();
 			cooldownTime = GetComponent<CooldownTime>();
+			elapsedTime = Time.realtimeSinceStartup;
 		}
 
 		private void Update()
@@ -502,6 +503,7 @@ namespace FB
 			}
 			// The list is stored by reference, not copied.
 			_equippedFeverSytles = list;
+			equippedFeverStyleRows.Clear();
 			GetEquippedFeverStyleRows();
 			foreach (uint equippedFeverSytle in _equippedFeverSytles)
 			{
