@@ -749,7 +749,7 @@ namespace FB
         {
             IgnorePercentLog i = new IgnorePercentLog(bIgnorePercentLog);
             if (GameModeHelper.isTraining == true)
-                return 0.0f;
+                return InPercent;
 
             float result = InPercent;
             bool isWideOpen = true;
@@ -1425,7 +1425,7 @@ namespace FB
             statuesEffect.Initialize(this, characterInfo);
             this._level = characterInfo.level != 0 ? characterInfo.level : 1U;
 
-            if (GameModeHelper.isBasicTraining && isBasicTraining)
+            if (GameModeHelper.isBasicTraining && isBasicTraining && characterInfo.stat != null)
             {
                 characterInfo.stat.dribble = 32;
                 characterInfo.stat.run = 38;
