@@ -23,6 +23,7 @@ namespace FB
                 DestroyModelMesh();
 
                 currentModel = GameObject.Instantiate(model) as GameObject;
+                currentModel.GetComponent<Animator>().enabled = false;
                 currentModel.transform.SetParent(this.gameObject.transform, false);
 
                 GetComponent<Animator>().runtimeAnimatorController = currentModel.GetComponent<Animator>().runtimeAnimatorController;
