@@ -371,7 +371,7 @@ namespace FB
             {
                 foreach(List<CooldownTaskStruct> list in dictionary.Values)
                 {
-                    for (int i = 0; i < list.Count; i++)
+                    for (int i = list.Count - 1; i >= 0; i = Mathf.Min(i, list.Count) - 1)
                     {
                         int index = list[i].index;
                         if (cooldownTimeDictionary.ContainsKey(index))
@@ -484,9 +484,8 @@ namespace FB
                 m_Fix_DealyedRemoveSchedule.Call(new object[] { this, index, cooldownTimeStruct });
             }
 
-            // Waits are measured from when the coroutine starts. A task whose end time has already
-            // passed is cleared without yielding.
-            float beginTime = Time.realtimeSinceStartup;
+            // Waits are measured from the time each task is checked. A task whose end time has
+            // already passed is cleared without yielding.
             for (int i = 0; i < cooldownTimeStruct.buttonTypeList.Count; i++)
             {
                 for (int j = 0; j < cooldownTimeStruct.buttonConditionList.Count; j++)
@@ -499,7 +498,7 @@ namespace FB
                         CooldownTaskStruct? structCheck = cooldownTaskDictionary[cooldownTimeStruct.buttonTypeList[i]][cooldownTimeStruct.buttonConditionList[j]].Find(x => x.index == index);
                         if(structCheck.Value.characterBehaviourID != CharacterBehaviour.ID.None)
                         {
-                            float cooldownTime = structCheck.Value.endTime - beginTime;
+                            float cooldownTime = structCheck.Value.endTime - Time.realtimeSinceStartup;
                             if(cooldownTime > 0f)
                             {
                                 yield return new WaitForSeconds(cooldownTime);
