@@ -134,8 +134,8 @@ namespace FB
 			}
 			
 			// Behaviours not in the cancelable list leave the count unchanged; a listed one lowers
-			// it by one on every call.
-			if( isCancelable == true ) {
+			// it by one on every call while it is above zero.
+			if( isCancelable == true && _count > 0 ) {
 				_count--;
 			}
 		}
