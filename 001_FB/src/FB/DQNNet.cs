@@ -85,18 +85,21 @@ namespace FB {
                 
             }
 			IntPtr result;
-			// A size mismatch is only logged; Detect still runs.
+			// A size mismatch is logged; Detect is skipped only when the input is too short.
 			if (getInputLength(query_str) != input.Count) {
 				Debug.LogError("Input does not match! Should be " + input.Count + " " + query_str + " now " + getInputLength(query_str));
 			}
 			if (getOutputLength(query_str) != actionCount) {
 				Debug.LogError("Output does not match! Should be " + actionCount + " " + query_str + " now " + getOutputLength(query_str));
 			}
-			result = Detect(query_str, input.ToArray(), input.Count);
 			float[] resultArr = new float[actionCount];
-			// Copies exactly actionCount floats out of the buffer returned by Detect. Nothing is
-			// freed here.
-			Marshal.Copy(result, resultArr, 0, actionCount);
+			if (input.Count < getInputLength(query_str)) {
+				return resultArr;
+			}
+			result = Detect(query_str, input.ToArray(), input.Count);
+			// Copies at most actionCount floats, bounded by the net's output length, out of the
+			// buffer returned by Detect. Nothing is freed here.
+			Marshal.Copy(result, resultArr, 0, Math.Min(actionCount, getOutputLength(query_str)));
 			return resultArr;
 		}
 
