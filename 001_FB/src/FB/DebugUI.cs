@@ -74,8 +74,8 @@ namespace FB
         }
 
         /// <summary>
-        /// Each call adds a new sphere that is not stored under any key, so RemoveSphere cannot
-        /// reach it. It also writes characterList's count onto the character's label.
+        /// Each call adds a new sphere that is not stored under any key and destroys itself after
+        /// one second. It also writes characterList's count onto the character's label.
         /// </summary>
         void m_Sphere(Character character, Vector3 pos, float radius, Color color)
         {
@@ -88,6 +88,7 @@ namespace FB
             scale.z = scale.x * 1.5f;
             obj.transform.localScale = scale;
             obj.GetComponent<Renderer>().material.SetColor("_TintColor", color);
+            GameObject.Destroy(obj, 1);
         }
 
         /// <summary>
