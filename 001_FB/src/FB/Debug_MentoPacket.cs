@@ -59,13 +59,18 @@ namespace FB
         { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 
         /// <summary>
-        /// Both lists are appended to, never cleared. Copying 2 skill entries into a target holding
-        /// 1 leaves 3. List changes raise no PropertyChanged; only charID and mentoid do.
+        /// Each list is cleared on the target, then refilled. Copying 2 skill entries into a target holding
+        /// 1 leaves 2. List changes raise no PropertyChanged; only charID and mentoid do.
         /// </summary>
         public static void Copy(Debug_MentoPacket from, Debug_MentoPacket to)
         {
+            if (ReferenceEquals(from, to))
+            {
+                return;
+            }
             to.charID = from.charID;
             to.mentoid = from.mentoid;
+            to.skillinfos.Clear();
             for (int i = 0; i < from.skillinfos.Count; i++)
             {
                 // Each element is stored as its own Clone result. A null element throws
@@ -74,6 +79,7 @@ namespace FB
             }
             // Runs after skillinfos, so a failure in the first loop leaves runeinfos untouched on
             // the target.
+            to.runeinfos.Clear();
             for (int i = 0; i < from.runeinfos.Count; i++)
             {
                 to.runeinfos.Add(from.runeinfos[i].Clone());
