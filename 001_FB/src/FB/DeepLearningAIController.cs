@@ -330,7 +330,7 @@ namespace FB
             user.input.OnTriangleInputChanged(value);
             // Stamped on both press and release. Circle reads it to fire a post-up shoot within
             // DOUBLE_PRESS_TIME.
-            lastPostupUpdatedTime = Time.realtimeSinceStartup;
+            lastPostupUpdatedTime = GameTime.local;
 
             if (value)
             {
@@ -387,7 +387,7 @@ namespace FB
 
         void FeedCrossInput(bool value)
         {
-            float now = Time.realtimeSinceStartup;
+            float now = GameTime.local;
 
             user.input.cross = value;
             user.input.OnCrossInputChanged(value);
