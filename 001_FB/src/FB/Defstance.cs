@@ -185,7 +185,7 @@ namespace FB {
             Character targetChar = Character.GetByID(targetCharID);
             // In single play only one sector is shown. It moves from the old mark to the new
             // target, or is re-shown if the target is unchanged but hidden.
-            if(GameModeHelper.singlePlay && character.markCharacter_single != null) {
+            if(GameModeHelper.singlePlay && character.markCharacter_single != null && targetChar != null) {
                 if(targetChar.charID != character.markCharacter_single.charID) {
                     targetChar.mark.SetActiveCircularSector(true);
                     character.markCharacter_single.mark.SetActiveCircularSector(false);
