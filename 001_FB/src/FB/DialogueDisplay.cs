@@ -351,7 +351,10 @@ namespace FB {
 			}
 
 			if(titleBackground != null && isRight)
-				titleBackground.transform.localScale *= -1;
+			{
+				if(titleBackground.transform.localScale.x > 0)
+					titleBackground.transform.localScale *= -1;
+			}
 			else if(titleBackground.transform.localScale.x < 0)
 				titleBackground.transform.localScale *= -1;
 
