@@ -194,17 +194,18 @@ namespace FB
         {
             JoystickGroup joystickGroup;
 
-            // Any horizontal input, however small, decides the match on x alone. Example: x = 0.8
+            // When the horizontal input is larger than the vertical input, the match is decided on
+            // x alone. Example: x = 0.8
             // gives distances left 1.8, right 0.2, up 0.8, down 0.8, so right (B) wins. On equal
             // distances the later entry wins.
-            if (moveInput.x != 0) // 좌우 입력이 있을 경우 x 성분으로 비교
+            if (Mathf.Abs(moveInput.x) > Mathf.Abs(moveInput.z)) // 좌우 입력이 더 클 경우 x 성분으로 비교
             {
                 joystickGroup = joystickGroupList.Aggregate((x, y) => ((UnityEngine.Mathf.Abs(x.joystickInput.x - moveInput.x)) < (Mathf.Abs(y.joystickInput.x - moveInput.x)) ? x : y));
             }
             else // 그렇지 않으면 z 성분으로 비교
             {
-                // Reached only when x is exactly zero. Left and right have z = 0, so they compete
-                // here too.
+                // Reached when the vertical input is at least as large as the horizontal input.
+                // Left and right have z = 0, so they compete here too.
                 joystickGroup = joystickGroupList.Aggregate((x, y) => (Mathf.Abs(x.joystickInput.z - moveInput.z) < Mathf.Abs(y.joystickInput.z - moveInput.z) ? x : y));
             }
 
