@@ -1039,8 +1039,12 @@ namespace FB
             if (base.character.state.behaviour == CharacterBehaviour.ID.DribbleCollision)
             {
                 CharacterAnimation animation = CharacterAnimation.Find(base.character.table.bodyShape, this.character.state.mecanim);
+                if (animation == null)
+                {
+                    animation = CharacterAnimation.Find(base.character.table.bodyShape, this.character.state.charanim);
+                }
                 float num = GameTime.local - this.character.m_fStartAniTime;
-                if (num < animation.clip.length)
+                if (animation != null && num < animation.clip.length)
                 {
                     return false;
                 }
@@ -1058,8 +1062,12 @@ namespace FB
                         return true;
                     }
                     CharacterAnimation animation = CharacterAnimation.Find(base.character.table.bodyShape, this.character.state.mecanim);
+                    if (animation == null)
+                    {
+                        animation = CharacterAnimation.Find(base.character.table.bodyShape, this.character.state.charanim);
+                    }
                     float num2 = GameTime.local - this.character.m_fStartAniTime;
-                    if (num2 < animation.clip.length)
+                    if (animation != null && num2 < animation.clip.length)
                     {
                         return false;
                     }
