@@ -285,6 +285,7 @@ public class ENetConnection
         if (host != IntPtr.Zero) {
             ENetWrapper.enet_host_destroy(host);
             host = IntPtr.Zero;
+            inited = false;
         }
     }
 
