@@ -70,7 +70,10 @@ namespace FB
         {
             foreach (var name in Singleton<GameManager>.Instance.effect.names)
             {
-                Add(name);
+                if (!effectBundle.ContainsKey(name))
+                {
+                    Add(name);
+                }
             }
             Stop();
             return true;
