@@ -381,7 +381,7 @@ namespace FB
             }
 
             // canRecover persists between calls. The networked branches only ever clear it;
-            // SetValue sets it again only in single play.
+            // SetValue sets it again when a value arrives.
             return canRecover;
         }
 
@@ -434,7 +434,10 @@ namespace FB
 
             // Outside single play the received value replaces the gauge without clamping.
             if (!GameModeHelper.singlePlay)
+            {
                 m_fFeverGaugeValue = value;
+                canRecover = true;
+            }
 
             else if (GameModeHelper.singlePlay)
             {
