@@ -389,6 +389,8 @@ namespace FB {
 
 			// シュート
 			GetAdditionalPercent();
+			// SE
+			SoundManager.Instance.PlaySFX(string.Format(FILE_NAME_FORMAT, (int)step));
 			// Cleared before sending, so a later input release finds no coroutine and sends
 			// nothing a second time.
 			coroutine		= null;
@@ -417,6 +419,8 @@ namespace FB {
 				
 				// シュート
 				GetAdditionalPercent();
+				// SE
+				SoundManager.Instance.PlaySFX(string.Format(FILE_NAME_FORMAT, (int)step));
 
 				SendActionStart();
 			}
@@ -473,9 +477,6 @@ namespace FB {
 
 			// チャージショットのモーション判断
 			animationInventory.SetCategory(type.ToString());
-
-			// SE
-			SoundManager.Instance.PlaySFX(string.Format(FILE_NAME_FORMAT, (int)step));
 
 			// 送信ステート
 			state.behaviour	= charBehavID;
