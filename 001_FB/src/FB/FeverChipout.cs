@@ -344,7 +344,7 @@ namespace FB {
 
 				state.shootpercent				= 100f;
 				state.shootmarked				= stat.shootMarked;
-				state.ballPos					= ballposition;
+				state.ballPos					= ball.PredictPosition(future);
 				state.shootfutureposition		= state.position;
 				state.mecanim					= null;
 				state.charanim					= null;
