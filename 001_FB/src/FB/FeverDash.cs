@@ -169,11 +169,13 @@ namespace FB
         }
 
         /// <summary>
-        /// Scales the Y and Z root motion toward resultpos, capped at 1.3 per axis. resultpos keeps
-        /// its last value when no new target was computed.
+        /// Scales the Y and Z root motion toward resultpos, capped at 1.3 per axis. Without a ball
+        /// carrier to defend there is no target, and the root motion keeps its own length.
         /// </summary>
         public override Vec3 GetRootAnimScale()
         {
+            if (Singleton<CharacterManager>.Instance.UserIsAttackTeam() || ball.owner == null)
+                return Vector3.one;
             Vec3 target = resultpos;
             var maxAbsScale = Vector3.one * 1.3f;
             return animationInventory.PenetrationScaleValue(target, maxAbsScale, AnimationInventory.ScaleOption.YZ, true);
