@@ -255,6 +255,8 @@ namespace FB
 
             var ballAnimation = BallAnimation.Find(BallBehaviour.Type.LAYUP, character.stat.level, 
                                                                 rim.position,success, percent);
+            if (ballAnimation == null)
+                return;
 
             // This is an absolute release time, not a length. At local time 10 with ballOutTime
             // 0.4 the ball leaves at 10.4, and the loose-ball time is added on top of that.
