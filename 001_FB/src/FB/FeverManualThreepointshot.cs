@@ -251,6 +251,7 @@ namespace FB
             // Assigned again after SetStateCategory so the stored ball-out time matches the
             // inventory once the category is applied.
             character.m_fBallOutTime = animationInventory.ballOutTime;
+            character.m_fRealBallOutTime = GameTime.local + character.m_fBallOutTime;
             character.m_fStartShootingTime = GameTime.local;
             state.targetPosition = GetMoveStopPosition();
             character.SendCharacterStateImmediately(state);
