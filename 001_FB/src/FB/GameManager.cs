@@ -1256,6 +1256,7 @@ namespace FB
                     if (ball == null)
                     {
                         DebugUI.Watch("BallState is Null");
+                        yield break;
                     }
 
                     var ballAnim = BallAnimation.Find(ball.animation);
