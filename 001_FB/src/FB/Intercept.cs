@@ -249,11 +249,11 @@ namespace FB
 				this.interceptStartTime = this.ball.state.duration - this.selectedEvent.time;
 				this.interceptEndTime = this.ball.state.duration;
 				// The end time defaults to the ball's remaining flight time. When a clip exists
-				// for this body shape, its length is used instead.
+				// for this body shape, the start delay plus its length is used instead.
 				CharacterAnimation characterAnimation = CharacterAnimation.Find(this.table.bodyShape, this.selectedAnim);
 				if (characterAnimation != null)
 				{
-					this.interceptEndTime = characterAnimation.clip.length;
+					this.interceptEndTime = this.interceptStartTime + characterAnimation.clip.length;
 				}
 				// The ball is predicted at its arrival time, and the player faces that point.
 				// GetBallInPosition rebuilds the same yaw.
