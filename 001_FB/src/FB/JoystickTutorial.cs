@@ -58,7 +58,8 @@ namespace FB
 			{
 				// On the last hit the particle stays at the final used point. respawnPosition
 				// needs at least conditionCount entries.
-				tutorialTriggerObject.particle.transform.position = respawnPosition[tasks[taskIndex].conditionCount - 1];
+				if (tutorialTriggerObject.particle != null)
+					tutorialTriggerObject.particle.transform.position = respawnPosition[tasks[taskIndex].conditionCount - 1];
 				
 				if (tutorialTriggerObject.model.activeSelf && tutorialTriggerObject.particle != null)
 				{
