@@ -50,9 +50,13 @@ namespace FB
 
         public static void Copy(Mark_Check from, Mark_Check to)
         {
-            // Appends without clearing or removing duplicates. Copying [4, 5] into a target
-            // holding [5] gives [5, 4, 5]. The list change raises no PropertyChanged.
-            to.markcharID.AddRange(from.markcharID);
+            // Replaces the target list with the source ids. Copying [4, 5] into a target
+            // holding [5] gives [4, 5]. The list change raises no PropertyChanged.
+            if (!ReferenceEquals(from, to))
+            {
+                to.markcharID.Clear();
+                to.markcharID.AddRange(from.markcharID);
+            }
             to.marktargetcharID = from.marktargetcharID;
             to.marksuccess = from.marksuccess;
             }
