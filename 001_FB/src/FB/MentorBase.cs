@@ -64,9 +64,14 @@ namespace FB
                 m_Fix_Clear.Call(new object[] { this });
 
             // Only the lookup is emptied; MentorBehaviour components stay attached. Sub-mentors
-            // stay in the list. RefreshBehavs does nothing until a table is loaded again.
+            // stay in the list. RefreshBehavs does nothing until a table is loaded again. An active
+            // mentor is switched off first, so the next refresh starts from off and enables the
+            // new behaviours when the conditions hold.
+            if (bLastConditionEnabled)
+                Reset(false, true);
             behavs.Clear();
             table = null;
+            bLastConditionEnabled = false;
             foreach (var subMentor in subMentors)
             {
                 subMentor.Clear();
