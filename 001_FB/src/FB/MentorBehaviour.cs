@@ -84,6 +84,8 @@ namespace FB
         /// </summary>
         private float startTime;
 
+        private Coroutine durationRoutine;
+
         /// <summary>
         /// Only stores the values. Call it before SetEnable(true) so duration decides whether the
         /// timer starts.
@@ -106,13 +108,16 @@ namespace FB
                 this.startTime = Time.realtimeSinceStartup;
                 if (this.duration > 0)
                 {
-                    this.StopCoroutine(this.EnableForDuration());
-                    this.StartCoroutine(this.EnableForDuration());
+                    if (this.durationRoutine != null)
+                        this.StopCoroutine(this.durationRoutine);
+                    this.durationRoutine = this.StartCoroutine(this.EnableForDuration());
                 }
             }
             else
             {
-                this.StopCoroutine(this.EnableForDuration());
+                if (this.durationRoutine != null)
+                    this.StopCoroutine(this.durationRoutine);
+                this.durationRoutine = null;
                 this.startTime = 0.0f;
             }
             base.enabled = bEnable;
