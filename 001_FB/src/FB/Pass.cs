@@ -850,12 +850,12 @@ namespace FB
 
             // The fail chance grows per metre beyond pass_setLongPass. It falls with the
             // receiver's jump stat and the passer's pass stat, and the sum is turned into a
-            // percent below. Only the rolled result is returned.
+            // percent below. Success is returned when the fail roll misses.
             float passDefFailProb = passRow.pass_defFailProb + distanceFailGrowth - (jumpFailGrowth + passFailGrowth);
 
             float percent = passDefFailProb * 100f;
 
-            bool res = RandomEx.Percent(percent);
+            bool res = !RandomEx.Percent(percent);
 
             return res;
         }
