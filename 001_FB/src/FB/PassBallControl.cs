@@ -112,7 +112,7 @@ namespace FB
 			}
 			else // 対戦
 			{
-				if (passer == Character.user || passer.IsSelfDeepLearningAI) {
+				if (passer != null && (passer == Character.user || passer.IsSelfDeepLearningAI)) {
 					passer.skill.fever.Recover(Fever.Action.Pass);
 				}
 			}
