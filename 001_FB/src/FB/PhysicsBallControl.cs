@@ -96,7 +96,7 @@ namespace FB
 				if( gameManager.isDuringGame )	gameManager.npcController.mcu.PlaySound(state.charBehaviour.ToString(), MCU.Voice.Type.Null);
 
 			} else if (state.charBehaviour.GetActionType() == CharacterState.ActionType.Pass)	{
-				if( c.m_bReceiveFail ) {
+				if( c != null && c.m_bReceiveFail ) {
 					gameManager.npcController.mcu.PlaySound("LongpassFail", MCU.Voice.Type.Null);
 					Sound.Play("longpass_fail", ball.audioSource);
 				}
