@@ -288,6 +288,7 @@ namespace FB
             gameManager.npcController.mcu.PlaySound(charBehavID.ToString(), MCU.Voice.Type.Null);
             Sound.Play("crash", character);
 			lookAt = _lookAt;
+			DropTheBall();
 			state.behaviour = ID.Falldown;
 			state.turn = gameManager.state.turn;
 			state.position = position.YZero();
@@ -479,6 +480,7 @@ namespace FB
 
         public void MultiStartFalldownAir()
         {
+            if (!server) return;
             // Input stays blocked longer for an air knock (2 s) than for a ground falldown (1.5
             // s).
             DisableInputForSeconds(2f);
