@@ -444,10 +444,11 @@ namespace FB
 			// Animation start time is measured against the ball's send time, while the real
 			// ball-in time is measured against the local clock. Example: ball state time 20.0,
 			// flight 1.0 and ball_in 0.3 give a start time of 20.7.
-			m_fReceiveAnimStartTime = ball.state.time + ballAnim.duration - passEnd;
-			m_fRealBallInTime = GameTime.local + ballAnim.duration;
+			float ballAnimDuration = (ballAnim != null) ? ballAnim.duration : 0f;
+			m_fReceiveAnimStartTime = ball.state.time + ballAnimDuration - passEnd;
+			m_fRealBallInTime = GameTime.local + ballAnimDuration;
 			
-			float timerEvent = ballAnim.duration - passEnd;
+			float timerEvent = ballAnimDuration - passEnd;
 			character.receivedStates.Clear();
 			
 			state.behaviour = charBehavID;
@@ -524,7 +525,7 @@ namespace FB
 			case Mode.Waiting:
 				// Waiting moves to Received once ReceiveBall has run. Until then this check runs
 				// every frame.
-				if (elapsedTime + GameTime.local > m_fReceiveAnimStartTime) {
+				if (GameTime.local > m_fReceiveAnimStartTime) {
 					ReceiveBall();
 				}
 				break;
