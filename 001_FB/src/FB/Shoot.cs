@@ -333,10 +333,10 @@ namespace FB
                 // The mode is FocuseThreeShoot only for the length of the transition call and is
                 // cleared straight after.
                 this.mode = Mode.FocuseThreeShoot;
-                this.skill.ProcessFBTransition(ID.FocusThreepointShot);
+                bool switched = this.skill.ProcessFBTransition(ID.FocusThreepointShot);
                 this.mode = Mode.None;
 
-                return true;
+                return switched;
             }
 
             return false;
