@@ -235,6 +235,7 @@ namespace FB
                     bgmList[i] = null;
             }
             bgmList.Clear();
+            isPlayingBGM = false;
 
             if (_bgm != null)
             {
@@ -251,8 +252,8 @@ namespace FB
 
             AudioClip clip = RandomEx.Select<AudioClip>(bgmList);
             // Draws again until the track differs from the current one, so the same track does not
-            // play twice in a row.
-            while (clip == _bgm.clip)
+            // play twice in a row, unless it is the only one.
+            while (clip == _bgm.clip && bgmList.Count > 1)
                 clip = RandomEx.Select<AudioClip>(bgmList);
             _bgm.clip = clip;
             _bgm.Play();
@@ -264,6 +265,7 @@ namespace FB
         IEnumerator YieldPlayTime(float playTime, Action callbackAction)
         {
             yield return new WaitForSeconds(playTime);
+            isPlayingBGM = false;
             PlayBGM();
         }
         #endregion
