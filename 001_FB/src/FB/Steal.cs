@@ -71,7 +71,7 @@ namespace FB
                 Vector3 predictedBallPos = predictedCharacterPos.LocalToWorldPoint(state.yaw, ballIn.ballPosition);
                 Vector3 stealedBallVelocity = Vector3.zero;
 
-                if (Determine(
+                if (mode != Mode.JustMotion && Determine(
                     character,
                     mode == Mode.MovingSteal,
                     predictedCharacterPos,
@@ -609,6 +609,8 @@ namespace FB
             DisableInputForSeconds(GetAnimLength(animName));
 
             //2. 계산 로직 - 이 부분의 경우, steal성공이든 실패든, movingsteal로 분류할 수 있기에, 일단 조건상관X, 연산수행
+            state.time = GameTime.local;
+            state.yaw = yaw;
             CharacterAnimation.Event ballIn = AnimEvent(animName, "ball_in");
             Vector3 newBallPos = ball.PredictPosition(state.time + ballIn.time);
 
