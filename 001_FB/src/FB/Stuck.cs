@@ -127,7 +127,7 @@ namespace FB {
                 return false;
             }
             if (rectangleInput) {
-                if (Character.user.skill.CanFBBehaviour(CharacterBehaviour.ID.Chipout)) {
+                if (character.skill.CanFBBehaviour(CharacterBehaviour.ID.Chipout)) {
                     return skill.ProcessFBTransition(CharacterBehaviour.ID.Chipout);
                 }
                 if (character.IsAttackTeam()) {
