@@ -318,7 +318,7 @@ namespace FB
             float percent = GetShootPercent();
             bool dice = RandomEx.Percent(percent);
 
-            success = CheckTipInDist(ballIn.time);
+            success = success && CheckTipInDist(ballIn.time);
 
             if (!success || !rangeCheck)
                 return;
