@@ -63,7 +63,7 @@ namespace FB
 
         private UserControl userControl;
         private Vector3 _characterStartPosition = Vector3.zero;
-        private Vector3 _ballStartPosition = new Vec3(0, 0.12f, 8.15f);
+        private Vector3 _ballStartPosition = new Vector3(0, 0.12f, 8.15f);
         public TrainingAIController aiController;
 
         public Animator animator;
@@ -563,7 +563,7 @@ namespace FB
         IEnumerator DelayedSuccessCoroutine(float delay)
         {
             yield return new WaitForSeconds(delay);
-            StartCoroutine(DisplaySuccessCoroutine());
+            StartCoroutine("DisplaySuccessCoroutine");
         }
 
         IEnumerator DisplaySuccessCoroutine()
@@ -586,7 +586,7 @@ namespace FB
             // trainings.
             Character.user.ui.nametag.isInitialized = false;
             Singleton<CharacterManager>.Instance.UpdateTeamUI();
-            Character.user.Reset(characterStartPosition, 0);
+            Character.user.Reset(characterStartPosition, characterStartYaw);
             Singleton<CameraManager>.Instance.ResetCameraPosition();
         }
 
