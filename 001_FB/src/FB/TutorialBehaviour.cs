@@ -206,6 +206,7 @@ namespace FB {
         /// </summary>
         public virtual void ProgressTask(int taskIndex)
         {
+            bool wasComplete = tasks[taskIndex].isComplete;
             if (tasks[taskIndex].currentCount < tasks[taskIndex].conditionCount)
             {
                 tasks[taskIndex].currentCount++;
@@ -220,7 +221,7 @@ namespace FB {
             foreach (var taskData in tasks)
                 nextCondition &= taskData.isComplete;
 
-            if (nextCondition)
+            if (nextCondition && !wasComplete)
             {
                 tutorialManager.tutorialSFXController.Play(tutorialManager.tutorialSFXController.audioSources.success, tutorialManager.tutorialSFXController.audioClips.success);
                 Invoke(TutorialEvent.OnFinished, onFinishedDelay);
