@@ -277,7 +277,7 @@ namespace FB
 
             messageQueue.Clear();
             isCurrentlyShow = false;
-            description = null;
+            description.text = string.Empty;
             elapsedTime = 0f;
             // This also cancels any pending fade or hide timers.
             StopAllCoroutines();
