@@ -373,7 +373,7 @@ namespace FB
 									case ID.CIRCLE:
 									case ID.CROSS:
 									case ID.RECTANGLE:
-										EnableButton(isPressed, defenceText, defencePressedSprite, attackSprite, State.Attack);
+										EnableButton(isPressed, defenceText, defencePressedSprite, defenceSprite, State.Defence);
 										break;
 									case ID.TRIANGLE:
 										if(Character.user.skill.CanFBBehaviour(CharacterBehaviour.ID.Boxout)){
