@@ -171,6 +171,8 @@ public class UIDialog : MonoBehaviour
 			// 완료될때까지
 			else while(!done) 
 				yield return null;
+			if( mode != Mode.TEXT )
+				yield break;
 			done = true;
 		}
 			break;
@@ -344,7 +346,8 @@ public class UIDialog : MonoBehaviour
 			m_Fix_Hide.Call(  );
 		}
 		var dlg = instance;
-		dlg.done = true;
+		if (dlg != null)
+			dlg.done = true;
 	
 
 		
