@@ -647,6 +647,7 @@ namespace FB
 		}
 
 		private float HelperTime = 0.0f;
+		private Coroutine _pendingRelease = null;
 		public void OnFeverDown()
 		{
 			#region Hook
@@ -675,8 +676,11 @@ namespace FB
 					Singleton<GameManager>.Instance.ui.plays.playHelper.Show(Character.user.charID, UIPlayHelper.Category.Fever, Character.user.table.fever.charBehavID);
 				}
 				_isPressed = true;
-				StopCoroutine(PendingReleasePressed());
-				StartCoroutine(PendingReleasePressed());
+				if (_pendingRelease != null)
+				{
+					StopCoroutine(_pendingRelease);
+				}
+				_pendingRelease = StartCoroutine(PendingReleasePressed());
 			}
 		}
 
@@ -699,7 +703,11 @@ namespace FB
 
 			if (isIgnore == false)
 			{
-				StopCoroutine(PendingReleasePressed());
+				if (_pendingRelease != null)
+				{
+					StopCoroutine(_pendingRelease);
+					_pendingRelease = null;
+				}
 				_isPressed = false;
 			}
 		}
