@@ -23,7 +23,7 @@ public class UIPopUp : MonoBehaviour{
 			callbackOnClickClose = cbOnClickClose;
 		}
 
-		if (isControlRestricted)
+		if (isControlRestricted && isActive)
 		{
 			if (background != null)
 			{
