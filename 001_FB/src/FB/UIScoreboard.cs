@@ -139,6 +139,8 @@ namespace FB
             if (Singleton<GameManager>.Instance.m_bMyObserverMode)
             {
                 var MainObersver = Character.GetByID(Singleton<CharacterManager>.Instance.m_uMainObserverID);
+                if (gameState.scores.Count == 0)
+                    return;
                 if(MainObersver != null)
                     if (!MainObersver || gameState.scores.Count == 0)
                         return;
