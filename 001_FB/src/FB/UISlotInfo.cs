@@ -24,6 +24,9 @@ namespace FB
         // 이 유아이가 셋팅이 되는 번호
         int index;
 
+        // True while UpdateUI pushes character data into the controls.
+        bool isUpdatingUI;
+
         // ========================================
         // 컴포넌트
         // ========================================
@@ -104,12 +107,20 @@ namespace FB
                 skillView.gameObject.SetActive(true);
             }
 
-            // Setting a dropdown value fires onValueChanged when the value changes, which runs
-            // OnSlotUIChanged once its listeners exist.
-            typeDropdown.value = (int)(character.type) - 1;
-            teamDropdown.value = (int)character.team;
-            nickName.text = character.nickName;
-            modelDropdown.value = (int)character.model;
+            // Setting a dropdown value fires onValueChanged when the value changes; while
+            // isUpdatingUI is set, OnSlotUIChanged ignores it.
+            isUpdatingUI = true;
+            try
+            {
+                typeDropdown.value = (int)(character.type) - 1;
+                teamDropdown.value = (int)character.team;
+                nickName.text = character.nickName;
+                modelDropdown.value = (int)character.model;
+            }
+            finally
+            {
+                isUpdatingUI = false;
+            }
         }
 
         // 캐릭터 생성 리스너
@@ -136,6 +147,8 @@ namespace FB
         {
             // Any single dropdown change rewrites type, team, nickname and model from the current
             // controls.
+            if (isUpdatingUI)
+                return;
             FBLobby2Game.CharacterInfo character = (FBLobby2Game.Instance.characters.Count > index) ? FBLobby2Game.Instance.characters[index] : null;
             if (character == null)
                 return;
