@@ -57,7 +57,7 @@ namespace FB
 
         private void FeedCircleInput(bool value)
         {
-            float realtimeSinceStartup = GameTime.local;
+            float realtimeSinceStartup = Time.realtimeSinceStartup;
             this.user.input.circle = value;
             if ((this.recorder != null) && (this.recorder.mode == Recorder.Mode.Play))
             {
