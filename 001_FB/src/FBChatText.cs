@@ -33,6 +33,8 @@ public class FBChatText : FBText {
     
     public List<EmojiTextInfo> emojisInfo = new List<EmojiTextInfo>();
 
+    private int emojiGeneration;
+
     private static LuaFunction m_Hook_ClearEmoji = null;
     private static LuaFunction m_Fix_ClearEmoji = null;
     private static LuaFunction m_Hook_OnPopulateMesh = null;
@@ -95,6 +97,7 @@ public class FBChatText : FBText {
 
             // Stream vertices 0 and 3 are opposite corners of the quad, so their midpoint is its
             // centre, shifted 10 units down.
+            if (vertices.Count <= emojiInfo.index * 6 + 3) continue;
             UIVertex v1 = vertices[emojiInfo.index * 6];
             UIVertex v2 = vertices[emojiInfo.index * 6 + 3];
             float x = (v1.position.x + v2.position.x) / 2;
@@ -124,6 +127,7 @@ public class FBChatText : FBText {
             this.text_replace_emoji_with_quad = value;
             // Old sprites go before reparsing, or they would stay on screen over the new text.
             ClearEmoji();
+            emojiGeneration++;
             emojisInfo.Clear();
             MatchCollection collection = regex.Matches(this.text_replace_emoji_with_quad);
             // Running offset, because each replacement shifts later matches. "#5 hi #12": "#5" (2
@@ -225,9 +229,16 @@ public class FBChatText : FBText {
             m_Fix_SetEmoji.Call(new object[] { this, pos, emojiID });
         }
         // Loading is asynchronous; a cell joins drawEmojiList only when its prefab arrives.
+        int generation = emojiGeneration;
         EmojiChatUI.AddEmoji(emojiID, this.gameObject, delegate (EmojiChatUI cell)
         {
             EmojiChatUI newCell = cell;
+            if (generation != emojiGeneration)
+            {
+                Destroy(newCell.selfObj);
+                ChatUIMgr.emojiList.Remove(newCell);
+                return;
+            }
 
             newCell.selfObj.transform.SetParent(transform);
 
