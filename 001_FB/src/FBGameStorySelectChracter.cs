@@ -127,16 +127,16 @@ public class FBGameStorySelectChracter : CharacterView
         }
         if(name == "idle" || name == "stand")
         {
-            path = string.Format("CharacterLobbyAnimations/{0}/{1}@idle_{2}", bodyshpage, bodyshpage, position);
+            path = string.Format("assets/fblobby/res2/CharacterLobbyAnimations/{0}/{1}@idle_{2}", bodyshpage, bodyshpage, position);
             ac = AssetBundleLoader.LoadAsset<AnimationClip>(path);
 
         }else{
 
-            path = string.Format("CharacterLobbyAnimations/{0}/{1}@lobby2", bodyshpage, bodyshpage);
+            path = string.Format("assets/fblobby/res2/CharacterLobbyAnimations/{0}/{1}@lobby2", bodyshpage, bodyshpage);
             ac = AssetBundleLoader.LoadAsset<AnimationClip>(path);
            if(ac == null)
             {
-                path = string.Format("CharacterLobbyAnimations/{0}/{1}@lobby", bodyshpage, bodyshpage);
+                path = string.Format("assets/fblobby/res2/CharacterLobbyAnimations/{0}/{1}@lobby", bodyshpage, bodyshpage);
                 ac = AssetBundleLoader.LoadAsset<AnimationClip>(path);
             }
         }
