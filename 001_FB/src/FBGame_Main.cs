@@ -892,7 +892,7 @@ public class FBGame_Main :FEUIBehaviour {
 			CanReceiveImg.SetActive(false);
 		}
 		
-		if (CommonData.FindFunTag(FunTag.Activity_TimeLimited))
+		if (!CommonData.FindFunTag(FunTag.Activity_TimeLimited))
 		{
 			switch (Result)
 			{
