@@ -184,8 +184,13 @@ public class FDGamepadSDK
         get
         {
             // Reads the Java field directly; only the value 1 counts as connected. If FDGamepad is
-            // null, this throws instead of returning false.
-            int conn = FDGamepad.Get<int>("mConnectionState");
+            // null, this returns false.
+            AndroidJavaObject gamepad = FDGamepad;
+            if (gamepad == null)
+            {
+                return false;
+            }
+            int conn = gamepad.Get<int>("mConnectionState");
             return conn == 1;
         }
     }
