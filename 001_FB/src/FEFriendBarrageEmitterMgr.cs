@@ -33,6 +33,7 @@ public class FEFriendBarrageEmitterMgr: View
 	{
 		//初始化单实例
 		instance = this;
+		RegisterMessage(this, MessageList);
 	}
 
     /// <summary>
