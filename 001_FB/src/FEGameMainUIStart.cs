@@ -162,8 +162,8 @@ public class FEGameMainUIStart : View {
         int j = 0;
         if (tem != null && tem.Length > 0 && tem[0] != null)
         {
-            // The unbox succeeds only when the boxed value is exactly an int.
-            j = (int)tem[0];
+            // Converts any boxed numeric value, such as a Lua number boxed as double.
+            j = System.Convert.ToInt32(tem[0]);
         }
         return j;
     }
