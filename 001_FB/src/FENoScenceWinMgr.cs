@@ -133,10 +133,10 @@ public class FENoScenceWinMgr
                 continue;
             }
 
-            // Every non-retained path in LoadedList must already have a noScenceMgr entry; the
-            // indexer throws otherwise.
-            FEUIBehaviour feUIBehaviour = noScenceMgr[LoadedList[i]];
-            if (feUIBehaviour == null)
+            // A non-retained path in LoadedList may have no noScenceMgr entry yet; such paths are
+            // skipped.
+            FEUIBehaviour feUIBehaviour;
+            if (!noScenceMgr.TryGetValue(LoadedList[i], out feUIBehaviour) || feUIBehaviour == null)
             {
                 continue;
             }
@@ -165,14 +165,14 @@ public class FENoScenceWinMgr
             destoryBehaviour.gameObject.transform.SetParent(null);
             noScenceMgr.Remove(LoadedList[destroyIndex]);
             LoadedList.RemoveAt(destroyIndex);
-            UnityEngine.Object.Destroy(destoryBehaviour);
+            UnityEngine.Object.Destroy(destoryBehaviour.gameObject);
             LuaScriptMgr.Instance.CallLuaFunction("CommonUlities.UnloadAssets", path, "UI");
         }
     }
 
     public static bool IsNullOrEmpty(UIContext context)
     {
-        return noScenceMgr.ContainsKey(context.LoadPath) || noScenceMgr[context.LoadPath] != null;
+        return !noScenceMgr.ContainsKey(context.LoadPath) || noScenceMgr[context.LoadPath] == null;
     }
 
     /// <summary>
