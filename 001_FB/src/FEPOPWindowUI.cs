@@ -150,6 +150,11 @@ public class FEPOPWindowUI :MonoBehaviour {
         cancelButton.gameObject.SetActive(true);
         okButton.gameObject.SetActive(true);
         Debug.Log("Set Lua OK");
+        eventReceiver_ = null;
+        okMethodName_ = null;
+        cancelMethodName_ = null;
+        OkCallBack = null;
+        CancelCallBack = null;
         OkCallLuaBack = _okCall;
         CancelCallLuaBack = _cancelCall;
         okBtnText.text = okBtnName;
@@ -191,6 +196,11 @@ public class FEPOPWindowUI :MonoBehaviour {
             OkCallLuaBack.Dispose();
             OkCallLuaBack = null;
             OkCallBack = null;
+            if (CancelCallLuaBack != null)
+            {
+                CancelCallLuaBack.Dispose();
+                CancelCallLuaBack = null;
+            }
         }
 
         // The Action runs only when no method name was given; a named method takes the path below
@@ -213,6 +223,18 @@ public class FEPOPWindowUI :MonoBehaviour {
     public void onPressCancel() {
 		
 		Hide();
+        if (OkCallLuaBack != null)
+        {
+            OkCallLuaBack.Dispose();
+            OkCallLuaBack = null;
+        }
+        if (CancelCallLuaBack != null)
+        {
+            CancelCallLuaBack.Call();
+            CancelCallLuaBack.Dispose();
+            CancelCallLuaBack = null;
+            return;
+        }
         // With no method name, only the Action runs and no message is sent.
         if (string.IsNullOrEmpty(cancelMethodName_))
         {
