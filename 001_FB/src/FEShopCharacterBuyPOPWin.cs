@@ -85,13 +85,8 @@ public class FEShopCharacterBuyPOPWin : FEWINUIBehaviour
     {
         base.PlayOpenAni();
 
-        // The second tween is started from the callback given to the first, so the two run one
-        // after the other, not together.
-        CommonFunc.HOTweenRestartById("shopcharacterbuywin_in", null, () =>
-        {
-            CommonFunc.HOTweenRestartById("shopcharacterbuywin_out");
-
-        });
+        // Only the open tween plays here; the close tween is started by PlayCloseAni.
+        CommonFunc.HOTweenRestartById("shopcharacterbuywin_in");
     }
 
     public override void PlayCloseAni()
