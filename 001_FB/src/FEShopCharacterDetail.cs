@@ -171,6 +171,7 @@ public class FEShopCharacterDetail : FEUIBehaviour
         DataInit();
         SetName();
         SetPosition();
+        SetFever();
         LoadCharacter();
         InitAttribute();
         SetButtonState();
@@ -607,7 +608,7 @@ public class FEShopCharacterDetail : FEUIBehaviour
         if (skin_data.skinIndex == 1)
         {
             bool isHaveCharacter = HasCharacter();
-            switch (wcontext.shopData.gowaytab.path)
+            switch (wcontext.shopData != null ? wcontext.shopData.gowaytab.path : 0)
             {
                 case 1:
                     obj_buyButton.SetActive(false);
@@ -651,7 +652,7 @@ public class FEShopCharacterDetail : FEUIBehaviour
                 txt_gowayTip.gameObject.SetActive(true);
                 obj_GoWay.SetActive(false);
             }
-            switch (wcontext.shopData.gowaytab.path)
+            switch (wcontext.shopData != null ? wcontext.shopData.gowaytab.path : 0)
             {
                 case 1:
                     obj_buyButton.SetActive(false);
