@@ -58,6 +58,9 @@ public class FEShopGoood : ScrollableCell
 
     private static CHSocket.CallBackData bsj;
 
+    private static float payClickTime;
+    private static bool clearPending;
+
     public override void ConfigureCellData()
     {
         base.ConfigureCellData();
@@ -111,11 +114,13 @@ public class FEShopGoood : ScrollableCell
         else
         {
             // canClickPayButton is shared by every cell, so one click blocks payment on all cells
-            // until OnClearClickStatus resets it.
-            if (PublicGameData.canClickPayButton)
+            // until OnClearClickStatus resets it, or for 15 s if that coroutine stopped with its cell.
+            if (PublicGameData.canClickPayButton || (clearPending && Time.time - payClickTime >= 15f))
             {
                 //设置购买按钮不能产生 购买请求
                 PublicGameData.canClickPayButton = false;
+                clearPending = true;
+                payClickTime = Time.time;
                 StartCoroutine(OnClearClickStatus());
             }
             else

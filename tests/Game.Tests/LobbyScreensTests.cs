@@ -20,10 +20,12 @@ public partial class LobbyScreensTests : IDisposable
         Program.RegisterScenes();
         m_Servers = new GameServers(new ServerSettings("servers.txt").AnyPorts());
         PlayerPrefs.SetString("ChannelServer", "127.0.0.1:" + m_Servers.channelPort);
-        // The screens an earlier test left (its lobby's main panel) would keep this login's lobby from opening its own.
+        // The screens an earlier test left (its lobby's main panel) would keep this login's lobby from opening its own;
+        // its recharge tap would hold this one's back.
         UIContextMgr.Clear();
         FENoScenceWinMgr.LoadedList.Clear();
         FEPOPWINMgr.winLoadedList.Clear();
+        PublicGameData.canClickPayButton = true;
     }
 
     public void Dispose()

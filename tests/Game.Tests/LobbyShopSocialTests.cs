@@ -83,6 +83,16 @@ public partial class LobbyScreensTests
         Assert.Equal(100, Account("Bobby").cash);
     }
 
+    // F5: the tap holds buying back for its 15 s also when the recharge page is closed meanwhile: reopened after them,
+    // a tap asks for a new order
+    [Fact]
+    public void RechargeAsksAgainAfterThePageClosedDuringTheHold()
+    {
+        Run(() => Account("Bobby").orders == 2,
+            "--call", "TopMain.OnClickRecharge", "--wait", "60", "--call", "FEShopGoood.OnClickBuy", "--wait", "30", "--call", "TopMain.OnClickPOP",
+            "--wait", "950", "--call", "TopMain.OnClickRecharge", "--wait", "60", "--call", "FEShopGoood.OnClickBuy");
+    }
+
     // G6: the mail lists the welcome mail; its coins are taken once; a mail is deleted
     [Fact]
     public void MailAttachmentIsTakenAndMailDeleted()
