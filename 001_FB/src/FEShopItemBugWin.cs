@@ -88,10 +88,7 @@ public class FEShopItemBugWin : FEWINUIBehaviour
     public override void PlayOpenAni()
     {
         base.PlayOpenAni();
-        CommonFunc.HOTweenRestartById("shopitembuywin_in", null, delegate
-        {
-            CommonFunc.HOTweenRestartById("shopitembuywin_out", null, null, null, null);
-        }, null, null);
+        CommonFunc.HOTweenRestartById("shopitembuywin_in", null, null, null, null);
     }
 
     public override void PlayCloseAni()
