@@ -77,7 +77,7 @@ public class FESkillDetailInfo : FEWINUIBehaviour {
         var str = LocalizationManager.GetTranslation("SKILLDESC" + skillData.id);
         // Text before '*' is the operation line and text after it is the description. Without a
         // '*', the operation line falls back to skillData.desc.
-        var slit = str.Split('*');
+        var slit = (str ?? string.Empty).Split('*');
         if(slit.Length>=1)
         {
             txt_opration.text = slit[0];
