@@ -148,6 +148,10 @@ public class FESkillReviewManager : MonoBehaviour
 			{
 				Destroy(charModel);
 			}
+			if (feverEffect != null)
+			{
+				Destroy(feverEffect);
+			}
 			CharacterData charData = CharacterDataManager.instance.GetCharacterDataByID(id);
 			try {
 				// A missing prefab makes LoadModel return null and Instantiate throw. The method
@@ -171,7 +175,7 @@ public class FESkillReviewManager : MonoBehaviour
 
 			// Box-out and close-out play without the ball, and close-out also turns the model
 			// around. SetData resets the rotation before this call, so the turn holds.
-			if (skillAnim.clipName == "boxout_stand" || skillAnim.clipName == "closeout_stand")
+			if (skillAnim != null && (skillAnim.clipName == "boxout_stand" || skillAnim.clipName == "closeout_stand"))
 			{
 				ball.SetActive(false);
 				if (skillAnim.clipName == "closeout_stand")
@@ -248,6 +252,10 @@ public class FESkillReviewManager : MonoBehaviour
 		// does the setup. Later calls rebuild at once.
 		if (FESkillReviewStage.instance != null && modelRoot != null)
 		{
+			if (characterData == null)
+			{
+				characterData = CharacterDataManager.instance.GetCharacterDataByID(FE_GameMyCharacters.charID);
+			}
 			skillAnim = SkillReviewDatas.instance.GetAnimItemClipBySkillID(characterData.characterID, data.id);
 			if (skillAnim != null)
 			{
