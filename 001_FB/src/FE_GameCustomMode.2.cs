@@ -435,6 +435,11 @@ public class FE_GameCustomMode : FEUIBehaviour {
 			}
 		}
 
+		for (int j = k; j < slotArr.Length; j++) {
+			slotArr[j].gameObject.SetActive(false);
+		}
+		uiGrid.GetComponent<RectTransform>().sizeDelta = new Vector2(0, k * uiGrid.cellSize.y + (k - 1) * uiGrid.spacing.y);
+
 		onlinePeopleText.text = onlineNum + "/" + friendCount;
 	}
 
