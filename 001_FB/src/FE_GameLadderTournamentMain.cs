@@ -280,8 +280,11 @@ public class FE_GameLadderTournamentMain : FEUIBehaviour
 			testMes += string.Format(" 晋级win:{0} 晋级lose:{1}", UsersDataManager.rankUser.upgrade_win, UsersDataManager.rankUser.upgrade_lose);
 		}
 		DivisionData rankData = DivisionDataManager.instance.GetDivisionDataByStage(UsersDataManager.rankUser.stage);
-		string mes = string.Format("很遗憾，您在完成{0}晋级赛时失败了.", rankData.name);
-		FEPOPWINMgr.ShowPOPWin(new PopBackpackWinWContext(PopBackpackWin.PopBackpackWinType.anounce, mes, string.Empty), null);
+		if (rankData != null && 1 == UsersDataManager.lastUpgradeStatus && 0 == UsersDataManager.rankUser.upgrade_status && UsersDataManager.laststage <= UsersDataManager.stage)
+		{
+			string mes = string.Format("很遗憾，您在完成{0}晋级赛时失败了.", rankData.name);
+			FEPOPWINMgr.ShowPOPWin(new PopBackpackWinWContext(PopBackpackWin.PopBackpackWinType.anounce, mes, string.Empty), null);
+		}
 
 		// The UI is refreshed only while a screen instance exists and this object is active. The
 		// cached data is still updated either way.
