@@ -211,7 +211,7 @@ public class FE_GameReplay : FEUIBehaviour
                                 data.score = CommonFunc.ParseIntFromString(repalyHerolistInfo[j], "score");
                                 data.three_score = CommonFunc.ParseIntFromString(repalyHerolistInfo[j], "three_score");
                                 data.total_score = CommonFunc.ParseIntFromString(repalyHerolistInfo[j], "total_score");
-                                data.assists = CommonFunc.ParseIntFromString(repalyHerolistInfo[j], "assist");
+                                data.assists = CommonFunc.ParseIntFromString(repalyHerolistInfo[j], "assists");
                                 data.block = CommonFunc.ParseIntFromString(repalyHerolistInfo[j], "block");
                                 data.rebound = CommonFunc.ParseIntFromString(repalyHerolistInfo[j], "rebound");
                                 data.steal = CommonFunc.ParseIntFromString(repalyHerolistInfo[j], "steal");
