@@ -278,9 +278,9 @@ public class FE_GameShop : FEUIBehaviour
     {
         if (luaTarget)
         {
-            // Asks Lua for the Mystery page (6), although SetContext also sends the Recharge case
-            // here. Unity's boolean conversion of luaTarget also skips a destroyed target.
-            luaTarget.InvokeLuaMethod("SetPage",(int)ShopTab.Mystery,true);
+            // Asks Lua for the Recharge page (5), which SetContext also sends here.
+            // Unity's boolean conversion of luaTarget also skips a destroyed target.
+            luaTarget.InvokeLuaMethod("SetPage",(int)ShopTab.Recharge,true);
         }
     }
 
