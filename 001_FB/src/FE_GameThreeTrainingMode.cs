@@ -186,8 +186,8 @@ public class FE_GameThreeTrainingMode : FEUIBehaviour
     List<SkinData> story_aiteam = new List<SkinData>();
     void StoryFighting()
     {
-        obj_normalfight.SetActive(true);
-        obj_storyfight.SetActive(false);
+        obj_normalfight.SetActive(false);
+        obj_storyfight.SetActive(true);
         story_myteam.Clear();
         story_aiteam.Clear();
         btnObj.SetActive(false);
@@ -386,7 +386,8 @@ public class FE_GameThreeTrainingMode : FEUIBehaviour
 
         if (!LobbyShowDataDic.ContainsKey(charID))
         {
-            HttpModule.instance.GetPlayerGameInfo(UsersDataManager.instance.playUserData.sid, CurrentCharID, null, OnSuccessGetInfo);
+            int requestCharID = charID;
+            HttpModule.instance.GetPlayerGameInfo(UsersDataManager.instance.playUserData.sid, CurrentCharID, null, (string content) => OnSuccessGetInfo(content, requestCharID));
         }
         else 
         {
@@ -395,6 +396,11 @@ public class FE_GameThreeTrainingMode : FEUIBehaviour
     }
 
     private void OnSuccessGetInfo(string content)
+    {
+        OnSuccessGetInfo(content, CurrentCharID);
+    }
+
+    private void OnSuccessGetInfo(string content, int replyCharID)
     {
 		// A reply that arrives after the screen is destroyed is dropped here.
 		if(this ==null){
@@ -406,8 +412,8 @@ public class FE_GameThreeTrainingMode : FEUIBehaviour
         data = new LobbyPlayerData();
         data.TotalNum = int.Parse(detail["game_total_num"].ToString());
         data.WinNum = int.Parse(detail["game_win_num"].ToString());
-        data.PlayerName = I2.Loc.LocalizationManager.GetTranslation("playername_" + CurrentCharID);
-        data.PlayerNickName = CharacterDataManager.instance.GetCharacterDataByID(CurrentCharID).characterNick;
+        data.PlayerName = I2.Loc.LocalizationManager.GetTranslation("playername_" + replyCharID);
+        data.PlayerNickName = CharacterDataManager.instance.GetCharacterDataByID(replyCharID).characterNick;
         data.LoseNum = data.TotalNum - data.WinNum;
         if (data.TotalNum > 0)
         {
@@ -415,19 +421,20 @@ public class FE_GameThreeTrainingMode : FEUIBehaviour
             // after rounding. With no games Rate is left unset and the label shows 0.
             data.Rate = (float)(data.WinNum / (float)data.TotalNum);
         }
-        if(CurrentCharID >= 0)
+        if(replyCharID >= 0)
         {
-            UsersDataManager.instance.ShowLobbyCharDic.LobbyPlayerDataAddOrReplace(CurrentCharID, data);
+            UsersDataManager.instance.ShowLobbyCharDic.LobbyPlayerDataAddOrReplace(replyCharID, data);
         }
 
-        // The reply is filed under whatever CurrentCharID holds when it arrives. An id already
+        // The reply is filed under the id it was requested for. An id already
         // cached here is not overwritten, though ShowLobbyCharDic is.
-        if (!LobbyShowDataDic.ContainsKey(this.CurrentCharID))
+        if (!LobbyShowDataDic.ContainsKey(replyCharID))
         {
-            LobbyShowDataDic.Add(this.CurrentCharID, data);
+            LobbyShowDataDic.Add(replyCharID, data);
         }
 
-        ShowModelInfo(data);
+        if (replyCharID == CurrentCharID)
+            ShowModelInfo(data);
     }
 
     void ShowModelInfo(LobbyPlayerData player)
@@ -1524,8 +1531,8 @@ public class FE_GameThreeTrainingMode : FEUIBehaviour
     bool IfGameReady()
     {
         int maxCount = 0;
-        int selectedCount = 0;
-        int awayCount = 0;
+        int selectedCount = selectedHeroList.Count;
+        int awayCount = awayHeroList.Count;
         if (FBLobby2Game.Instance.gameMode == FBLobby2Game.GameMode.SINGLE_1ON1)
         {
             maxCount = 1;
