@@ -31,6 +31,11 @@ public static class FXTable {
 	/// </summary>
 	public static void Load (string csv) {
 		rowList.Clear();
+		Find_fileName_Cache.Clear(); FindAll_fileName_Cache.Clear();
+		Find_fileFormat_Cache.Clear(); FindAll_fileFormat_Cache.Clear();
+		Find_usedBehaviour_Cache.Clear(); FindAll_usedBehaviour_Cache.Clear();
+		Find_alwaysOn_Cache.Clear(); FindAll_alwaysOn_Cache.Clear();
+		Find_fxID_Cache.Clear(); FindAll_fxID_Cache.Clear();
 		string[][] grid = C2TPro.CsvParser.Parse(csv);
 		for (int i = 1 ; i < grid.Length ; i++) {
 			// A first cell starting with '#' marks a row that is commented out.
