@@ -39,6 +39,19 @@ public static class FeverEffectTable {
 	/// </summary>
 	public static void Load (string csv) {
 		rowList.Clear();
+		Find_charBehavID_Cache.Clear(); FindAll_charBehavID_Cache.Clear();
+		Find_characterBehaviour_Cache.Clear(); FindAll_characterBehaviour_Cache.Clear();
+		Find_ballBehavID_Cache.Clear(); FindAll_ballBehavID_Cache.Clear();
+		Find_ballBehaviour_Cache.Clear(); FindAll_ballBehaviour_Cache.Clear();
+		Find_eventTrigger_Cache.Clear(); FindAll_eventTrigger_Cache.Clear();
+		Find_characterID_Cache.Clear(); FindAll_characterID_Cache.Clear();
+		Find_ballFxFileName_Cache.Clear(); FindAll_ballFxFileName_Cache.Clear();
+		Find_goalInFxFileName_Cache.Clear(); FindAll_goalInFxFileName_Cache.Clear();
+		Find_shouldFadeOut_Cache.Clear(); FindAll_shouldFadeOut_Cache.Clear();
+		Find_followBall_Cache.Clear(); FindAll_followBall_Cache.Clear();
+		Find_showPercent_Cache.Clear(); FindAll_showPercent_Cache.Clear();
+		Find_enableEmit_Cache.Clear(); FindAll_enableEmit_Cache.Clear();
+		Find_changeMaterial_Cache.Clear(); FindAll_changeMaterial_Cache.Clear();
 		string[][] grid = C2TPro.CsvParser.Parse(csv);
 		for (int i = 1 ; i < grid.Length ; i++) {
 			// The '#' test runs on the charBehavID cell, so a commented row is skipped before its
@@ -90,7 +103,7 @@ public static class FeverEffectTable {
 		return rowList[i];
 	}
 	/// <summary>
-	/// Each key's result is cached on first lookup and kept. Misses are stored as null, so repeated
+	/// Each key's result is cached on first lookup and kept until the next Load. Misses are stored as null, so repeated
 	/// misses skip the scan.
 	/// </summary>
 	static System.Collections.Generic.Dictionary<int, Row> Find_charBehavID_Cache = new System.Collections.Generic.Dictionary<int, Row>();
