@@ -65,23 +65,23 @@ public static class FeverTable {
 			Row row = new Row();
 			// Empty cells become 0, 0f or false, so a blank index or id looks the same as a real
 			// 0. Non-empty cells must parse. Convert.ToInt32 throws on text like "1.5".
-			// Convert.ToSingle reads with the current culture's number format. Convert.ToBoolean
+			// Convert.ToSingle reads with the invariant culture's number format. Convert.ToBoolean
 			// accepts only "True" or "False" in any case, so "1" throws. Example: cells "7",
 			// "1001", "" give index 7, characterID 1001 and charBehavID 0.
 			row.index = string.IsNullOrEmpty(table[i][0]) ? 0 : System.Convert.ToInt32(table[i][0]);
 			row.characterID = string.IsNullOrEmpty(table[i][1]) ? 0 : System.Convert.ToInt32(table[i][1]);
 			row.charBehavID = string.IsNullOrEmpty(table[i][2]) ? 0 : System.Convert.ToInt32(table[i][2]);
-			row.maximumValue = string.IsNullOrEmpty(table[i][3]) ? (float) 0 : System.Convert.ToSingle(table[i][3]);
-			row.consumption = string.IsNullOrEmpty(table[i][4]) ? (float) 0 : System.Convert.ToSingle(table[i][4]);
-			row.healing = string.IsNullOrEmpty(table[i][5]) ? (float) 0 : System.Convert.ToSingle(table[i][5]);
-			row.consumingTime = string.IsNullOrEmpty(table[i][6]) ? (float) 0 : System.Convert.ToSingle(table[i][6]);
-			row.requirement = string.IsNullOrEmpty(table[i][7]) ? (float) 0 : System.Convert.ToSingle(table[i][7]);
+			row.maximumValue = string.IsNullOrEmpty(table[i][3]) ? (float) 0 : System.Convert.ToSingle(table[i][3], System.Globalization.CultureInfo.InvariantCulture);
+			row.consumption = string.IsNullOrEmpty(table[i][4]) ? (float) 0 : System.Convert.ToSingle(table[i][4], System.Globalization.CultureInfo.InvariantCulture);
+			row.healing = string.IsNullOrEmpty(table[i][5]) ? (float) 0 : System.Convert.ToSingle(table[i][5], System.Globalization.CultureInfo.InvariantCulture);
+			row.consumingTime = string.IsNullOrEmpty(table[i][6]) ? (float) 0 : System.Convert.ToSingle(table[i][6], System.Globalization.CultureInfo.InvariantCulture);
+			row.requirement = string.IsNullOrEmpty(table[i][7]) ? (float) 0 : System.Convert.ToSingle(table[i][7], System.Globalization.CultureInfo.InvariantCulture);
 			row.type = string.IsNullOrEmpty(table[i][8]) ? 0 : System.Convert.ToInt32(table[i][8]);
 			row.zone = string.IsNullOrEmpty(table[i][9]) ? 0 : System.Convert.ToInt32(table[i][9]);
 			row.requireBall = string.IsNullOrEmpty(table[i][10]) ? false : System.Convert.ToBoolean(table[i][10]);
 			row.canUseInBallClear = string.IsNullOrEmpty(table[i][11]) ? false : System.Convert.ToBoolean(table[i][11]);
-			row.restoreValue = string.IsNullOrEmpty(table[i][12]) ? (float) 0 : System.Convert.ToSingle(table[i][12]);
-			row.etcValue = string.IsNullOrEmpty(table[i][13]) ? (float) 0 : System.Convert.ToSingle(table[i][13]);
+			row.restoreValue = string.IsNullOrEmpty(table[i][12]) ? (float) 0 : System.Convert.ToSingle(table[i][12], System.Globalization.CultureInfo.InvariantCulture);
+			row.etcValue = string.IsNullOrEmpty(table[i][13]) ? (float) 0 : System.Convert.ToSingle(table[i][13], System.Globalization.CultureInfo.InvariantCulture);
 			rowList.Add(row);
 		}
 		// Set only after every line has converted. Calling Load directly with text also marks the
