@@ -78,7 +78,7 @@ public class GameAdvancedTraining : FEUIBehaviour {
 
     void Awake()
     {
-
+        RegisterMessage(this, MessageList);
     }
 
     public override void Open()
