@@ -54,7 +54,11 @@ public class GameResultHeroInfo : View
         gameObject.SetActive(true);
         // Must be read before UpdateUI, which starts the exp animation from these values.
         preLevel = UsersDataManager.instance.playUserData.level;
-        tempPreExp = UsersDataManager.instance.playUserData.exp;
+        tempPreExp = UsersDataManager.instance.playUserData.exp - (int)FE_GameResult.instance.ResultDataLoader.userAddExp;
+        while (preLevel > 1 && ExpDataManager.instance.GetUserExpByLevel(preLevel) > tempPreExp)
+        {
+            preLevel--;
+        }
         curLevel = 0;
         UpdateUI();
     }
