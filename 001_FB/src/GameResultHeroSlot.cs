@@ -215,7 +215,7 @@ public class GameResultHeroSlot : MonoBehaviour
 		}
         // Team membership comes from checkCall by uid. The result is also kept for the chat panel
         // offset in OnClickChat.
-        isMyTeam = checkCall (data.uid);
+        isMyTeam = checkCall != null && checkCall (data.uid);
 
 		if (isMyTeam)
         {
