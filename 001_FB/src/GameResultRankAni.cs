@@ -180,6 +180,10 @@ public class GameResultRankAni : MonoBehaviour
 		{
 			star = -1;
 		}
+		if (star > StarDict[stage])
+		{
+			star = StarDict[stage];
+		}
 		
 		int aniType = 0;//0为阶段不变 1为阶段上升 2为阶段下降
 		// For example, at stage 5 (4 slots) star 3 plus 1 gives 4, so aniType is 2: stage becomes
@@ -229,6 +233,10 @@ public class GameResultRankAni : MonoBehaviour
 			
 			// Unlike PlayAni there is no clamp at -1. The callers here pass only +1 steps.
 			star += s[i];
+			if (star > StarDict[stage])
+			{
+				star = StarDict[stage];
+			}
 			
 			int aniType = 0;//0为阶段不变 1为阶段上升 2为阶段下降
 			if (star < 0 && stage < 6)
