@@ -215,11 +215,11 @@ public class GameUserInfoTool
 
             if (CommonFunc.CheckJsonDataHasKey(data, "guild_name"))
             {
-                userData.guildIcon = CommonFunc.ParseStringFromJsonData(data, "guild_name");
+                userData.guildName = CommonFunc.ParseStringFromJsonData(data, "guild_name");
             }
             if (CommonFunc.CheckJsonDataHasKey(data, "guild_icon"))
             {
-                userData.guildName = CommonFunc.ParseStringFromJsonData(data, "guild_icon");
+                userData.guildIcon = CommonFunc.ParseStringFromJsonData(data, "guild_icon");
             }
             if (CommonFunc.CheckJsonDataHasKey(data, "most_mvp_player"))
             {

@@ -105,8 +105,8 @@ public partial class GameServer
 		return detail;
 	}
 
-	/// <summary>GetUserAccountInfo: a player's profile card (the caller's own or another's) with the player's club,
-	/// whose name the client reads from guild_icon (GameUserInfoTool.cs:222; the clubs here have no icon)</summary>
+	/// <summary>GetUserAccountInfo: a player's profile card (the caller's own or another's) with the player's club
+	/// (guild_name; the clubs here have no icon)</summary>
 	[Tag(2081)]
 	object GetUserAccountInfo(Session session, JObject args)
 	{
@@ -115,7 +115,7 @@ public partial class GameServer
 		Club club = ClubOf(u);
 		return new
 		{
-			guild_icon = club == null ? "" : club.name,
+			guild_name = club == null ? "" : club.name,
 			uid = u.uid, name = u.name, level = u.level, exp = u.exp, icon = u.icon, frame = u.frame, battle_good = 0, battle_bad = 0,
 			friend_num = u.friends.Count, player_num = u.heroes.Count, skin_num = OwnedSkins(u).Count, mvp = RecordOf(u).Of("0")[2], credit = 100,
 			pre_online_seconds = SessionOf(u) != null ? 0 : 86400, stage = RecordOf(u).stage, max_stage = 0, regular_level = 0, max_regular = 0,
