@@ -106,6 +106,7 @@ public class GiftCodeActivity: MonoBehaviour
             return;
         }
 
+        Rewards = null;
         JsonReader reader = new JsonReader(content);
         while
             (reader.Read())
