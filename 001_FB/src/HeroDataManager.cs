@@ -57,9 +57,10 @@ public class HeroDataManager
     //load by sync
     void _LoadHeroData(HeroDataManager.HeroType type, TextAsset info)
     {
-        var stream = new MemoryStream(info.bytes);
+        var stream = new MemoryStream();
         TextWriter tw = new StreamWriter(stream);
         tw.Write(info.text);
+        tw.Flush();
         // Rewinds the stream so the CSV reader starts at the first row.
         stream.Seek(0, SeekOrigin.Begin);
         using (var reader = new CsvFile.CsvFileReader(stream, CsvFile.EmptyLineBehavior.NoColumns))
@@ -76,9 +77,10 @@ public class HeroDataManager
     void LoadHeroData(HeroDataManager.HeroType type, string file)
     {
         TextAsset info = AssetBundleLoader.LoadAsset<TextAsset>(file);
-        var stream = new MemoryStream(info.bytes);
+        var stream = new MemoryStream();
         TextWriter tw = new StreamWriter(stream);
         tw.Write(info.text);
+        tw.Flush();
         stream.Seek(0, SeekOrigin.Begin);
         using (var reader = new CsvFile.CsvFileReader(stream, CsvFile.EmptyLineBehavior.NoColumns))
         {
@@ -90,9 +92,10 @@ public class HeroDataManager
 
     void _LoadLevelHeroAttribute(HeroDataManager.HeroType type, TextAsset csv)
     {
-        var stream = new MemoryStream(csv.bytes);
+        var stream = new MemoryStream();
         TextWriter tw = new StreamWriter(stream);
         tw.Write(csv.text);
+        tw.Flush();
         stream.Seek(0, SeekOrigin.Begin);
         using (var reader = new CsvFile.CsvFileReader(stream, CsvFile.EmptyLineBehavior.NoColumns))
         {
@@ -156,9 +159,10 @@ public class HeroDataManager
     {
         TextAsset info = AssetBundleLoader.LoadAsset<TextAsset>(file);
 
-        var stream = new MemoryStream(info.bytes);
+        var stream = new MemoryStream();
         TextWriter tw = new StreamWriter(stream);
         tw.Write(info.text);
+        tw.Flush();
         stream.Seek(0, SeekOrigin.Begin);
         using (var reader = new CsvFile.CsvFileReader(stream, CsvFile.EmptyLineBehavior.NoColumns))
         {
