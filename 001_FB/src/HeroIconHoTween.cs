@@ -68,6 +68,10 @@ public class HeroIconHoTween : MonoBehaviour
 	{
 		this.vec_heroicon = this.tran_heroicon.localPosition;
 		this.vec_position = this.tran_position.localPosition;
+		if (null != this.tran_other)
+		{
+			this.vec_other = this.tran_other.localPosition;
+		}
 		if (null != this.tran_other2)
 		{
 			this.vec_other2 = this.tran_other2.transform.localPosition;
@@ -115,7 +119,7 @@ public class HeroIconHoTween : MonoBehaviour
 			// Stopping by name matches the coroutine started by name below, so only one effect
 			// reveal is pending.
 			base.StopCoroutine("ShowEffect");
-			this.tweener_otherpos2 = HOTween.From(this.tran_other2, this.time_other, new TweenParms().Prop("localPosition", new Vector3(this.vec_other2.x, this.vec_other.y - 150f, this.vec_other.z)).Loops(1).Delay(0.5f).Ease(EaseType.EaseOutExpo));
+			this.tweener_otherpos2 = HOTween.From(this.tran_other2, this.time_other, new TweenParms().Prop("localPosition", new Vector3(this.vec_other2.x, this.vec_other2.y - 150f, this.vec_other2.z)).Loops(1).Delay(0.5f).Ease(EaseType.EaseOutExpo));
 			this.tweener_alpha2 = HOTween.From(this.img_other2, this.time_other, new TweenParms().Prop("color", new Color(0f, 0f, 0f, 0f), true).Loops(1).Delay(0.3f).Ease(EaseType.EaseOutExpo).OnUpdate(new Core.TweenDelegate.TweenCallbackWParms(this.OtherUpdate2), new object[0]).OnStart(delegate
 			{
 			}).OnComplete(delegate
