@@ -48,6 +48,10 @@ public class HoTweenAphal : AniEffect {
 
 	void OnEnable()
 	{
+		if (target_s != null)
+		{
+			HOTween.Play(target_s);
+		}
 		if (isOnEnable)
 		{
 			Excute();
@@ -172,9 +176,9 @@ public class HoTweenAphal : AniEffect {
 
 	void OnDisable()
 	{
-        if (tweenParam!=null)
+        if (target_s!=null)
         {
-            tweenParam.Pause();
+            HOTween.Pause(target_s);
         }
 	}
 

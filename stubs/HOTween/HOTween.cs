@@ -344,6 +344,8 @@ namespace Holoville.HOTween
 		public static int Reverse() { return Each(t => true, t => t.Reverse()); }
 		public static int Play(string p_id) { return Each(t => t.id == p_id, t => t.Play()); }
 		public static int Pause(string p_id) { return Each(t => t.id == p_id, t => t.Pause()); }
+		public static int Play(object p_target) { return Each(t => t.target == p_target, t => t.Play()); }
+		public static int Pause(object p_target) { return Each(t => t.target == p_target, t => t.Pause()); }
 		public static int Kill() { return Each(t => true, t => t.Kill()); }
 		public static List<Tweener> GetTweensById(string p_id, bool p_includeNestedTweens) { List<Tweener> l = new List<Tweener>(); Each(t => t.id == p_id, l.Add); return l; }
 		public static int Kill(string p_id) { return Each(t => t.id == p_id, t => t.Kill()); }
