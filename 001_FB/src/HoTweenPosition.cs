@@ -187,7 +187,7 @@ public class HoTweenPosition : AniEffect
 
     public void RePlay()
     {
-        HOTween.Restart(base.gameObject);
+        HOTween.Restart(base.transform);
     }
 
     /// <summary>
@@ -218,7 +218,7 @@ public class HoTweenPosition : AniEffect
     public override void Pause(System.Action actionDone = null)
     {
         base.Pause(actionDone);
-        tweenParam.Pause();
+        HOTween.Pause(base.transform);
     }
 
     public void Restart(string id)
