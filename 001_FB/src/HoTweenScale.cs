@@ -126,12 +126,14 @@ public class HoTweenScale : AniEffect
 
     public Tweener HOTweenFrom()
     {
-        return HOTween.From(base.gameObject.transform, time, tweenParam);
+        tweener = HOTween.From(base.gameObject.transform, time, tweenParam);
+        return tweener;
     }
 
     public Tweener HOTWeenTo()
     {
-        return HOTween.To(base.gameObject.transform, time, tweenParam);
+        tweener = HOTween.To(base.gameObject.transform, time, tweenParam);
+        return tweener;
     }
 
     public void HOReverse()
@@ -150,8 +152,8 @@ public class HoTweenScale : AniEffect
 
     public void RePlay()
     {
-        // With no argument, HOTween.Restart restarts every tween.
-        HOTween.Restart();
+        // Restarts only the tweens on this transform.
+        HOTween.Restart(base.transform);
     }
 
     public void SetOnComplet(TweenDelegate.TweenCallback p_function)
@@ -160,18 +162,18 @@ public class HoTweenScale : AniEffect
     }
 
     /// <summary>
-    /// Ignores isEffect and discards the created tweener.
+    /// Ignores isEffect.
     /// </summary>
     public override void Play(System.Action actionDone = null)
     {
         base.Play();
         if (isFrom)
         {
-            HOTween.From(base.transform, time, tweenParam);
+            tweener = HOTween.From(base.transform, time, tweenParam);
         }
         else
         {
-            HOTween.To(base.transform, time, tweenParam);
+            tweener = HOTween.To(base.transform, time, tweenParam);
         }
     }
 
