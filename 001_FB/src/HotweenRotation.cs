@@ -113,7 +113,7 @@ public class HotweenRotation : AniEffect
         }
         else
         {
-            tweenParam.Prop("rotation", Quaternion.AngleAxis(360f - angles, Vector3.zero - target_q), isRelative);
+            tweenParam.Prop("rotation", Quaternion.AngleAxis(360f - angles, target_q), isRelative);
         }
 
         tweenParam.Delay(delay);
@@ -174,13 +174,13 @@ public class HotweenRotation : AniEffect
 
     public void Reverse()
     {
-        // With no argument, HOTween.Reverse acts on every tween, not just this one.
-        HOTween.Reverse();
+        // Only the tweens on this transform are reversed.
+        HOTween.Reverse(base.transform);
     }
 
     public void RePlay()
     {
-        HOTween.Restart(base.gameObject);
+        HOTween.Restart(base.transform);
     }
 
     public HotweenRotation SetOnComplet(TweenDelegate.TweenCallback p_function)
@@ -206,6 +206,6 @@ public class HotweenRotation : AniEffect
     public override void Pause(System.Action actionDone = null)
     {
         base.Pause(actionDone);
-        tweenParam.Pause();
+        HOTween.Pause(base.transform);
     }
 }
