@@ -365,15 +365,17 @@ public class JoypadManager : MonoBehaviour {
     private static bool r2 = false;
     private void OnIOSStateChange(string name, string state) {
 		if (OnIOSStateChange_Hook != null) {   OnIOSStateChange_Hook.Call(this, name, state); return;  }
-        // Only a connect or a disconnect resets the axes and A/B/X/Y. Any other state string
+        // Only a connect or a disconnect resets the axes and all buttons. Any other state string
         // leaves the cached values as they are.
         if (state == "Disconnected") {
             axisX = axisY = 0;
             a = b = x = y = false;
+            l1 = l2 = r1 = r2 = false;
             everConnected = false;
         } else if (state == "Connected") {
             axisX = axisY = 0;
             a = b = x = y = false;
+            l1 = l2 = r1 = r2 = false;
             everConnected = true;
         }
         if (OnIOSStateChange_Fix != null) {   OnIOSStateChange_Fix.Call(this, name, state);  }
@@ -422,9 +424,9 @@ public class JoypadManager : MonoBehaviour {
             // for End.
             axisX = axisY = 0; return;
         }
-        // Normalizing keeps only the direction, and any nonzero input becomes unit length.
-        // Example: (0.3, 0.4) is stored as (0.6, 0.8).
-        Vector2 v = new Vector2(x, y).normalized;
+        // Clamping keeps direction and analog magnitude, limiting only lengths above 1.
+        // Example: (0.3, 0.4) is stored as (0.3, 0.4).
+        Vector2 v = Vector2.ClampMagnitude(new Vector2(x, y), 1f);
         axisX = v.x; axisY = v.y;
         if (OnIOSJoystickEvent_Fix != null) {   OnIOSJoystickEvent_Fix.Call(this, name, state, x, y);  }
     }
