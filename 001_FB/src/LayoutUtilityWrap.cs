@@ -156,9 +156,9 @@ public class LayoutUtilityWrap
                     f.PCall(fpcall, 1);
                     object[] objs = f.PopValues(fpcall);
                     f.EndPCall(fpcall);
-                    // The first return value is cast straight to float, so the script must return
-                    // a value that unboxes to float.
-                    return (float)objs[0];
+                    // The first return value is converted to float, so the script must return
+                    // a numeric value.
+                    return Convert.ToSingle(objs[0]);
                 };
             }
             float e = (float)LuaScriptMgr.GetNumber(L, 3);
