@@ -96,7 +96,7 @@ namespace LuaFramework {
             }
             yield return Yielders.EndOfFrame;
             Debug.Log("11111111111111111");
-            string[] files = null;
+            string[] files = new string[0];
             try {
                 files = File.ReadAllLines(outfile);    //该文件之前丢失过 ，会读不出来
             } catch(Exception e) {
