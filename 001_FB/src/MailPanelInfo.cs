@@ -192,6 +192,7 @@ public class MailPanelInfo : MonoBehaviour
     private void OnSuccessReceiveMail(string content)
     {
         // Parse errors are only logged; the refresh below still runs.
+        MailData claimedMail = null;
         try
         {
             JsonData data = JsonMapper.ToObject(content);
@@ -203,12 +204,18 @@ public class MailPanelInfo : MonoBehaviour
             int coin = int.Parse(detailData["coin"].ToString());
             int cash = int.Parse(detailData["cash"].ToString());
             int mailId = int.Parse(detailData["mail_id"].ToString());
+            if (errorCode != 0)
+            {
+                Debug.Log("mail claim error is : " + errorCode + " " + errorMsg);
+                return;
+            }
             // Only the first mail in mailList with the returned id is marked received.
             for (int i = 0; i < FBGameMail.instance.mailList.Count; i++)
             {
                 if (FBGameMail.instance.mailList[i].mailID == mailId)
                 {
                     FBGameMail.instance.mailList[i].received = 1;
+                    claimedMail = FBGameMail.instance.mailList[i];
                     break;
                 }
             }
@@ -218,19 +225,28 @@ public class MailPanelInfo : MonoBehaviour
             Debug.Log("mail data error is : " + e.ToString());
         }
         TopMain.NotifyTopMainUpdate();
-        // The refresh reads the mail for FBGameMail.CurMailID, not _Data.
-        UpdateRewards(FBGameMail.instance.GetMailByID(FBGameMail.CurMailID));
+        // The refresh reads the mail currently shown in this panel.
+        if (_Data != null)
+        {
+            UpdateRewards(_Data);
+        }
 
         if (FBGameMail.instance != null)
         {
             FBGameMail.instance.UpdateMailListByType(FBGameMail.instance.curMailType);
-            FBGameMail.instance.UpdateMailAcceptStatus(_Data.mailID);
+            if (claimedMail != null)
+            {
+                FBGameMail.instance.UpdateMailAcceptStatus(claimedMail.mailID);
+            }
             FBGameMail.instance.UpdateMainNew();
         }
         //弹出领取成功奖励对话框
-        Utile.ShowReward(FBGameMail.instance.GetMailByID(FBGameMail.CurMailID).receivedRewards, I2.Loc.LocalizationManager.GetTranslation("TipInfo36"), null);
+        if (claimedMail != null)
+        {
+            Utile.ShowReward(claimedMail.receivedRewards, I2.Loc.LocalizationManager.GetTranslation("TipInfo36"), null);
 
-        RewardData.GetRewardDataList(FBGameMail.instance.GetMailByID(FBGameMail.CurMailID).receivedRewards);
+            RewardData.GetRewardDataList(claimedMail.receivedRewards);
+        }
     }
 
     public void OnDelete()
