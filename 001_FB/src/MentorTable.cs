@@ -64,6 +64,36 @@ public static class MentorTable
 	public static void Load(string csv)
 	{
 		rowList.Clear();
+		Find_rune_id_Cache.Clear();
+		FindAll_rune_id_Cache.Clear();
+		Find_name_string_Cache.Clear();
+		FindAll_name_string_Cache.Clear();
+		Find_desc_string_Cache.Clear();
+		FindAll_desc_string_Cache.Clear();
+		Find_type_Cache.Clear();
+		FindAll_type_Cache.Clear();
+		Find_level_Cache.Clear();
+		FindAll_level_Cache.Clear();
+		Find_open_slot_Cache.Clear();
+		FindAll_open_slot_Cache.Clear();
+		Find_category_Cache.Clear();
+		FindAll_category_Cache.Clear();
+		Find_condition_1_Cache.Clear();
+		FindAll_condition_1_Cache.Clear();
+		Find_c_value_1_Cache.Clear();
+		FindAll_c_value_1_Cache.Clear();
+		Find_condition_2_Cache.Clear();
+		FindAll_condition_2_Cache.Clear();
+		Find_c_value_2_Cache.Clear();
+		FindAll_c_value_2_Cache.Clear();
+		Find_condition_3_Cache.Clear();
+		FindAll_condition_3_Cache.Clear();
+		Find_c_value_3_Cache.Clear();
+		FindAll_c_value_3_Cache.Clear();
+		Find_effect_group_id_Cache.Clear();
+		FindAll_effect_group_id_Cache.Clear();
+		Find_img_path_Cache.Clear();
+		FindAll_img_path_Cache.Clear();
 		
 		string[][] parser = C2TPro.CsvParser.Parse(csv);
 		
