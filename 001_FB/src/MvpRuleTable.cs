@@ -92,14 +92,14 @@ public static class MvpRuleTable
 				// Convert.ToSingle throws FormatException on text that isn't a number, which
 				// aborts Load before isLoaded is set; the next StaticLoad then reloads from
 				// scratch.
-				row.threepoint = string.IsNullOrEmpty(grid[i][1]) ? 0 : System.Convert.ToSingle(grid[i][1]);	//三分命中
-				row.doublepoint = string.IsNullOrEmpty(grid[i][2]) ? 0 : System.Convert.ToSingle(grid[i][2]);	//两分
-				row.rebound = string.IsNullOrEmpty(grid[i][3]) ? 0 : System.Convert.ToSingle(grid[i][3]);	//篮板
-				row.assist = string.IsNullOrEmpty(grid[i][4]) ? 0 : System.Convert.ToSingle(grid[i][4]);	//助攻
-				row.steal = string.IsNullOrEmpty(grid[i][5]) ? 0 : System.Convert.ToSingle(grid[i][5]);	//抢断
-				row.block = string.IsNullOrEmpty(grid[i][6]) ? 0 : System.Convert.ToSingle(grid[i][6]);	//封盖
-				row.looseball = string.IsNullOrEmpty(grid[i][7]) ? 0 : System.Convert.ToSingle(grid[i][7]);	//抢七波
-				row.pass = string.IsNullOrEmpty(grid[i][8]) ? 0 : System.Convert.ToSingle(grid[i][8]);	//技巧
+				row.threepoint = string.IsNullOrEmpty(grid[i][1]) ? 0 : System.Convert.ToSingle(grid[i][1], System.Globalization.CultureInfo.InvariantCulture);	//三分命中
+				row.doublepoint = string.IsNullOrEmpty(grid[i][2]) ? 0 : System.Convert.ToSingle(grid[i][2], System.Globalization.CultureInfo.InvariantCulture);	//两分
+				row.rebound = string.IsNullOrEmpty(grid[i][3]) ? 0 : System.Convert.ToSingle(grid[i][3], System.Globalization.CultureInfo.InvariantCulture);	//篮板
+				row.assist = string.IsNullOrEmpty(grid[i][4]) ? 0 : System.Convert.ToSingle(grid[i][4], System.Globalization.CultureInfo.InvariantCulture);	//助攻
+				row.steal = string.IsNullOrEmpty(grid[i][5]) ? 0 : System.Convert.ToSingle(grid[i][5], System.Globalization.CultureInfo.InvariantCulture);	//抢断
+				row.block = string.IsNullOrEmpty(grid[i][6]) ? 0 : System.Convert.ToSingle(grid[i][6], System.Globalization.CultureInfo.InvariantCulture);	//封盖
+				row.looseball = string.IsNullOrEmpty(grid[i][7]) ? 0 : System.Convert.ToSingle(grid[i][7], System.Globalization.CultureInfo.InvariantCulture);	//抢七波
+				row.pass = string.IsNullOrEmpty(grid[i][8]) ? 0 : System.Convert.ToSingle(grid[i][8], System.Globalization.CultureInfo.InvariantCulture);	//技巧
                 rowList.Add(row);
         }
         isLoaded = true;
