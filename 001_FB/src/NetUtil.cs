@@ -34,6 +34,6 @@ using System.Net.Sockets;
 				InValue_Byte[i*InValue+1]=(byte)((K[i]>>(InValue-3)*position)&0xff);
 				InValue_Byte[i*InValue+0]=(byte)((K[i]>>(InValue-4)*position)&0xff);
 			}
-			NetSocket.SetSocketOption(SocketOptionLevel.Socket,SocketOptionName.KeepAlive,InValue_Byte);
+			NetSocket.IOControl(IOControlCode.KeepAliveValues,InValue_Byte,null);
 		}
 	}
