@@ -476,10 +476,11 @@ public class NewRewardItem:RewardItem,IPointerDownHandler,IPointerUpHandler
             }
             else if (reward.RewardType == REWARDTYPE.ITEM)
             {
-                // The press path has no null check here, so the backpack entry must exist for any
-                // ITEM reward on a clickable tile.
+                // An ITEM reward with no backpack entry shows the tip for the reward itself.
                 BackPackData araReward = PublicGameData.GetBackpackDataByID(reward.RewardKey);
-                if (araReward.RewardType == REWARDTYPE.CHARACTER)
+                if (araReward == null)
+                    ShowTipUIByRewardType(reward.RewardType, eventData);
+                else if (araReward.RewardType == REWARDTYPE.CHARACTER)
                 {
                     PublicDataManager.IsClickSlotEnterMyCharacter = true;
                     PublicDataManager.IsShowActivity = true;
