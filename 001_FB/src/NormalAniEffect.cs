@@ -64,7 +64,16 @@ public class NormalAniEffect : AniEffect
         {
             // Relative mode adds f_AlphaAni - 1 to alpha and leaves RGB unchanged. An opaque
             // graphic therefore ends at f_AlphaAni: 0.3 adds -0.7.
-            alphaTweenParam.Prop("color", new Color(0, 0, 0, f_AlphaAni - 1), isAlphaAniRelative);
+            if (isAlphaAniRelative)
+            {
+                alphaTweenParam.Prop("color", new Color(0, 0, 0, f_AlphaAni - 1), isAlphaAniRelative);
+            }
+            else
+            {
+                Color targetColor = this.GetComponent<Graphic>().color;
+                targetColor.a = f_AlphaAni;
+                alphaTweenParam.Prop("color", targetColor, isAlphaAniRelative);
+            }
             alphaTweenParam.Ease(alphaCurve);
             alphaTweenParam.Delay(delay);
         }
