@@ -122,7 +122,7 @@ public class POPWindowUI_InGame : MonoBehaviour
         SingletonMono<AudioManager>.Instance.PlayClip("03PanelOpen", false, null);
         localizedLable.enabled = false;
         CloseButton();
-        msgLabel.text = Localization.Localize("IngameMessage1");
+        msgLabel.text = Localization.Localize(msgID);
         OnlyOkButton.gameObject.SetActive(true);
 
         // ShowOk leaves cancelMethodName_ untouched, so it keeps whatever an earlier ShowOkCancel
