@@ -238,6 +238,8 @@ public class AIControl : MonoBehaviour
                     }
                 }
             }
+
+            elapsedTime = 0f;
         }
     }
 
