@@ -583,19 +583,21 @@ namespace FB
         {
             float minDistSqr = float.PositiveInfinity;
             Item minItem = null;
+            string minCategory = null;
             for (int i = 0; i < Categories.Length; i++)
             {
                 if (IsNearestWhenBallInTime(target, GetItem(Categories[i]), character.position, currentTime, shotTime, checkDuration, ref minDistSqr))
                 {
                     
                     minItem = GetItem(Categories[i]);
+                    minCategory = Categories[i];
                 }
             }
 
             if (minItem == null)
                 return "Animations are not exist";
 
-            SetCategory(minItem.name);
+            SetCategory(minCategory);
             return minItem.name;
         }
 
