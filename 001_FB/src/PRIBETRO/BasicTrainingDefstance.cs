@@ -42,6 +42,7 @@ namespace FB
 
                 if(AIControlUtil.CloseEnough(helper.position, helperPositions[helperIndex]))
                 {
+                    moveElapsedTime = 0;
                     helperMode = HelperMode.DriveinReady;
                     helper.Reset(helper.position, (Singleton<Stage>.Instance.rim.position - helper.position).Yaw());
                     // Puts the helper on the Away team so it plays as an opponent. PickupByUser
