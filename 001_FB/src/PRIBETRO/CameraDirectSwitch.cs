@@ -182,6 +182,7 @@ namespace FB
 
 					cameraDirectTypesDictionary[cameraMovementPresets[i].cameraDirectTypes].Add(cameraMovementPresets[i]);
 				}
+				ArcadeTargetInfo.cameraDefaultMode = currentSequence == CameraDirectTypes.Default;
 				SwitchCamera(currentSequence);
 			}
         }
