@@ -342,7 +342,7 @@ namespace FB
                     }
                     transform.parent.localPosition = Target_Pos;
 
-                    if (!Ball.Instance.IsRimHit())
+                    if (Ball.Instance != null && !Ball.Instance.IsRimHit())
                     {
                         if (Ball.Instance.state.behaviour == BallBehaviour.ID.SHOOT
                             && Ball.Instance.position.y > yMinBall)
