@@ -207,7 +207,7 @@ namespace FB
 
 			Messenger.Send(Message.Channel.THIS_GAME_CLIENT, ping);
 
-			// ProcessPing measures the round trip from this latest send time.
+			// ProcessPing uses this latest send time when the reply's own send time is not queued.
 			sendTime = Time.realtimeSinceStartup;
 		}
 
@@ -230,7 +230,12 @@ namespace FB
 			float receiveTime = Time.realtimeSinceStartup;
 			// This is one-way latency as half the round trip. Example: sent at 10.0 s and received
 			// at 10.3 s gives 0.15 s.
-			serverLatency = (receiveTime - sendTime) / 2;
+			float sentAt = sendTime;
+			uint age = pingIndex - 1 - (uint)ping.index;
+			float[] sentTimes = m_SendPingTimeQueue.ToArray();
+			if( age < sentTimes.Length )
+				sentAt = sentTimes[sentTimes.Length - 1 - (int)age];
+			serverLatency = (receiveTime - sentAt) / 2;
 
 			// 서버와 클라이언트 사이 레이턴시를 저장한다.
 			Messenger.m_fLatency = serverLatency;
