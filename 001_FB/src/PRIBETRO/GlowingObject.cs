@@ -8,7 +8,7 @@ namespace FB{
 public class GlowingObject : MonoBehaviour{
     private MeshRenderer meshRenderer;
     public float duration = 1F;
-    public Color mainColor = new Color(182, 255, 73, 255);
+    public Color mainColor = new Color(182F / 255F, 255F / 255F, 73F / 255F, 1F);
     [LuaInterface.NoToLua]
     private Color transparentColor;
     private float elapsedTime;
