@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 namespace FB
 {
@@ -58,8 +59,8 @@ namespace FB
 					string moveX = (string)jd["x"];
 					string moveY = (string)jd["y"];
 					if (JoystickManager.OnJoystickRockerOperation!=null) {
-						// float.Parse uses the current culture's number format.
-						JoystickManager.OnJoystickRockerOperation (rockerName,rockerState,float.Parse(moveX),float.Parse(moveY));
+						// float.Parse uses the invariant culture's number format.
+						JoystickManager.OnJoystickRockerOperation (rockerName,rockerState,float.Parse(moveX, CultureInfo.InvariantCulture),float.Parse(moveY, CultureInfo.InvariantCulture));
 					}
 				} else {
 					if (JoystickManager.OnJoystickRockerOperation!=null) {
