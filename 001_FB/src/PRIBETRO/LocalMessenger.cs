@@ -47,8 +47,7 @@ namespace FB
 				try
 				{
 					string text = type.Name.ToLower();
-					PropertyInfo property = typeof(IExtensible).GetProperty(text);
-					object value = property.GetValue(this, null);
+					object value = type.IsInstanceOfType(message) ? message : null;
 					if (value == null)
 					{
 						error = "Message." + text + " is null.";
