@@ -55,13 +55,13 @@ namespace FB{
 					images [0].rectTransform.anchoredPosition = 
 						new Vector2 (0f, images [0].rectTransform.anchoredPosition.y);
 				} else if ( IsOmit && !isNullOmit ) {
-					// Positions come from the Awake snapshot, read from its end for images[0].
-					int counter = originalX.Count - 1;
+					// Positions come from the Awake snapshot, matched to each image by index.
+					int counter = 0;
 					foreach (Image image in images){
 						image.enabled = true;
 						image.rectTransform.anchoredPosition = 
 							new Vector2 (originalX [counter], images [0].rectTransform.anchoredPosition.y);
-						counter--;
+						counter++;
 					}
 				}
 			}
