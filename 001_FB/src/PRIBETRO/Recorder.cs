@@ -3,6 +3,7 @@ using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using System.Xml;
 using LuaInterface;
@@ -350,20 +351,20 @@ namespace FB
                 // the pose attributes, with one streams child per key.
                 XmlElement root = xmlDoc["characterStart"];
                 {
-                    // Convert.ToSingle uses the current culture, the same one Save's ToString()
+                    // Convert.ToSingle uses the invariant culture, the same one Save's ToString()
                     // writes with.
-                    var x = System.Convert.ToSingle(root.GetAttribute("characterStartPosition_X"));
-                    var y = System.Convert.ToSingle(root.GetAttribute("characterStartPosition_Y"));
-                    var z = System.Convert.ToSingle(root.GetAttribute("characterStartPosition_Z"));
+                    var x = System.Convert.ToSingle(root.GetAttribute("characterStartPosition_X"), CultureInfo.InvariantCulture);
+                    var y = System.Convert.ToSingle(root.GetAttribute("characterStartPosition_Y"), CultureInfo.InvariantCulture);
+                    var z = System.Convert.ToSingle(root.GetAttribute("characterStartPosition_Z"), CultureInfo.InvariantCulture);
                     file.characterStartPosition = new Vec3(x, y, z);
-                    file.characterStartYaw = System.Convert.ToSingle(root.GetAttribute("characterStartYaw"));
+                    file.characterStartYaw = System.Convert.ToSingle(root.GetAttribute("characterStartYaw"), CultureInfo.InvariantCulture);
 
-                    x = System.Convert.ToSingle(root.GetAttribute("ballPosition_X"));
-                    y = System.Convert.ToSingle(root.GetAttribute("ballPosition_Y"));
-                    z = System.Convert.ToSingle(root.GetAttribute("ballPosition_Z"));
+                    x = System.Convert.ToSingle(root.GetAttribute("ballPosition_X"), CultureInfo.InvariantCulture);
+                    y = System.Convert.ToSingle(root.GetAttribute("ballPosition_Y"), CultureInfo.InvariantCulture);
+                    z = System.Convert.ToSingle(root.GetAttribute("ballPosition_Z"), CultureInfo.InvariantCulture);
                     file.ballPosition = new Vec3(x, y, z);
 
-                    file.duration = System.Convert.ToSingle(root.GetAttribute("duration"));
+                    file.duration = System.Convert.ToSingle(root.GetAttribute("duration"), CultureInfo.InvariantCulture);
                 }
                 // Every child of the root is cast to XmlElement. Two streams elements with the
                 // same Key are merged into one stream.
@@ -374,10 +375,10 @@ namespace FB
                     {
                         bool type = System.Convert.ToBoolean(dataXml.GetAttribute("type"));
                         bool data_bool = System.Convert.ToBoolean(dataXml.GetAttribute("bool"));
-                        float x = System.Convert.ToSingle(dataXml.GetAttribute("data_x"));
-                        float y = System.Convert.ToSingle(dataXml.GetAttribute("data_y"));
-                        float z = System.Convert.ToSingle(dataXml.GetAttribute("data_z"));
-                        float t = System.Convert.ToSingle(dataXml.GetAttribute("time"));
+                        float x = System.Convert.ToSingle(dataXml.GetAttribute("data_x"), CultureInfo.InvariantCulture);
+                        float y = System.Convert.ToSingle(dataXml.GetAttribute("data_y"), CultureInfo.InvariantCulture);
+                        float z = System.Convert.ToSingle(dataXml.GetAttribute("data_z"), CultureInfo.InvariantCulture);
+                        float t = System.Convert.ToSingle(dataXml.GetAttribute("time"), CultureInfo.InvariantCulture);
                         object data;
                         if (type)
                             data = new Vec3(x, y, z);
@@ -439,16 +440,16 @@ namespace FB
                 XmlDocument xmlDoc = new XmlDocument();
 
                 XmlElement root = xmlDoc.CreateElement("characterStart");
-                root.SetAttribute("characterStartPosition_X", file.characterStartPosition.x.ToString());
-                root.SetAttribute("characterStartPosition_Y", file.characterStartPosition.y.ToString());
-                root.SetAttribute("characterStartPosition_Z", file.characterStartPosition.z.ToString());
-                root.SetAttribute("characterStartYaw", file.characterStartYaw.ToString());
+                root.SetAttribute("characterStartPosition_X", file.characterStartPosition.x.ToString(CultureInfo.InvariantCulture));
+                root.SetAttribute("characterStartPosition_Y", file.characterStartPosition.y.ToString(CultureInfo.InvariantCulture));
+                root.SetAttribute("characterStartPosition_Z", file.characterStartPosition.z.ToString(CultureInfo.InvariantCulture));
+                root.SetAttribute("characterStartYaw", file.characterStartYaw.ToString(CultureInfo.InvariantCulture));
 
-                root.SetAttribute("ballPosition_X", file.ballPosition.x.ToString());
-                root.SetAttribute("ballPosition_Y", file.ballPosition.y.ToString());
-                root.SetAttribute("ballPosition_Z", file.ballPosition.z.ToString());
+                root.SetAttribute("ballPosition_X", file.ballPosition.x.ToString(CultureInfo.InvariantCulture));
+                root.SetAttribute("ballPosition_Y", file.ballPosition.y.ToString(CultureInfo.InvariantCulture));
+                root.SetAttribute("ballPosition_Z", file.ballPosition.z.ToString(CultureInfo.InvariantCulture));
 
-                root.SetAttribute("duration", file.duration.ToString());
+                root.SetAttribute("duration", file.duration.ToString(CultureInfo.InvariantCulture));
                 xmlDoc.AppendChild(root);
 
                 // Each stream becomes a streams element with one data child per sample. The
@@ -462,10 +463,10 @@ namespace FB
                         XmlElement dataXml = xmlDoc.CreateElement("data");
                         dataXml.SetAttribute("type", data.data_type.ToString());
                         dataXml.SetAttribute("bool", data.data_bool.ToString());
-                        dataXml.SetAttribute("data_x", data.data_x.ToString());
-                        dataXml.SetAttribute("data_y", data.data_y.ToString());
-                        dataXml.SetAttribute("data_z", data.data_z.ToString());
-                        dataXml.SetAttribute("time", data.time.ToString());
+                        dataXml.SetAttribute("data_x", data.data_x.ToString(CultureInfo.InvariantCulture));
+                        dataXml.SetAttribute("data_y", data.data_y.ToString(CultureInfo.InvariantCulture));
+                        dataXml.SetAttribute("data_z", data.data_z.ToString(CultureInfo.InvariantCulture));
+                        dataXml.SetAttribute("time", data.time.ToString(CultureInfo.InvariantCulture));
                         element.AppendChild(dataXml);
 
                     }
