@@ -182,10 +182,10 @@ namespace FB
             {
                 CharacterAnimation characterAnimation = CharacterAnimation.Find(character.table.bodyShape, character.state.mecanim);
 
-                CharacterAnimation.Event ev = characterAnimation.FindEvent("ball_out");
+                CharacterAnimation.Event ev = (characterAnimation != null) ? characterAnimation.FindEvent("ball_out") : null;
                 //投球
-                float customTime = gameManager.state.matchRemainTime - ev.time; //BUZZERBEATER
-                if (customTime <= 0)
+                float customTime = gameManager.state.matchRemainTime - ((null != ev) ? ev.time : 0.0f); //BUZZERBEATER
+                if (ev != null && customTime <= 0)
                     type = MCU.Voice.Type.BuzzerBeater;
 
                 if (ball.wideopen_shoot)
