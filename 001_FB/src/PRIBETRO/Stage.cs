@@ -1352,6 +1352,11 @@ public class Stage : Singleton<Stage> {
 				// display. The net stretch and OnGoalIn start their coroutines after this, so they
 				// are not cancelled by it.
 				StopAllCoroutines();
+				if (setActiveStageObjectsCoroutine != null)
+				{
+					setActiveStageObjectsCoroutine = null;
+					SetActiveStageObjects(11, false);
+				}
 				StartCoroutine(StrechingNet());
 
 				Character character = Character.GetByID(Singleton<Ball>.Instance.state.charID);
