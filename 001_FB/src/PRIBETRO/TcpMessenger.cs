@@ -138,7 +138,7 @@ namespace FB
                 if (ft >= MAX_RECON_DELAY_TIME)
                     ft = MAX_RECON_DELAY_TIME;
 
-                if (dTime > ft && m_bOnConnection == false) 
+                if (dTime > ft && m_bOnConnection == false && m_bOnDisConnect == false) 
                 {
                     m_fLastDiksConnectionTime = Time.realtimeSinceStartup;
                     m_bOnDisConnect = true;
@@ -269,7 +269,12 @@ namespace FB
             while (ar.IsCompleted == false) 
             {
                 if (beginConnectElapsed > beginConnectTimeout)
+                {
+                    lastError = Error.TIMEOUT;
+                    m_bOnConnection = false;
+                    Close ();
                     yield break;
+                }
 
                 // The connect timeout counts scaled frame time, not real time.
                 beginConnectElapsed += Time.deltaTime;
@@ -307,10 +312,11 @@ namespace FB
             {
                 yield return null;
 
-                if (tcp == null || tcp.Connected == false)
+                if (tcp == null || tcp.Connected == false || forceDisconnect == true)
                 {
                     lastError = Error.DISCONNECTED;
                     statusLog = "Disconnected";
+                    m_bOnConnection = false;
                     Close();
                     yield break;
                 }
@@ -322,10 +328,11 @@ namespace FB
             {
                 yield return null;
 
-                if (tcp == null || tcp.Connected == false)
+                if (tcp == null || tcp.Connected == false || forceDisconnect == true)
                 {
                     lastError = Error.DISCONNECTED;
                     statusLog = "Disconnected";
+                    m_bOnConnection = false;
                     Close ();
                     yield break;
                 }
@@ -346,10 +353,11 @@ namespace FB
             {
                 yield return null;
 
-                if (tcp == null || tcp.Connected == false)
+                if (tcp == null || tcp.Connected == false || forceDisconnect == true)
                 {
                     lastError = Error.DISCONNECTED;
                     statusLog = "Disconnected";
+                    m_bOnConnection = false;
                     Close ();
                     yield break;
                 }
@@ -363,6 +371,7 @@ namespace FB
             {
                 lastError = Error.LOGIN_FAIL;
                 statusLog = "Login Failed: " + LoginRes.last.result;
+                m_bOnConnection = false;
                 Close ();
                 yield break;
             }
@@ -385,6 +394,7 @@ namespace FB
             m_nDisConnectCount = 0;
 
             m_fFirstReconTime = 0.0f;
+            m_bOnDisConnect = false;
 
             // 접속시 타임싱크문제가 생길경우 처음접속시 타임싱크를 맞추기위해서
             Singleton<GameManager>.Instance.gameTimeSynchronizer.m_bPingSend = false;
