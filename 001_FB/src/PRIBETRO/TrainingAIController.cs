@@ -242,6 +242,7 @@ namespace FB
 		private char[] setSeperators = new char[] { '{', '}' };
 		private char[] vectorSeperators = new char[] { ',', };
 		private Vector3[] Ai_Pos = new Vector3[2];//helper[i]'s Position.
+		private bool[] Ai_Placed = new bool[2];//whether helper[i] was placed by the table.
 		private int AI_Count=0;
 
 		private static LuaFunction m_Hook_ResetAiPosition;
@@ -256,10 +257,13 @@ namespace FB
 			if (m_Fix_ResetAiPosition != null)
 				m_Fix_ResetAiPosition.Call(new object[] { this });
 
-			// Restores the first AI_Count helpers to the positions stored in Ai_Pos.
-			for (int i = 0; i < AI_Count; ++i)
+			// Restores each placed helper to the position stored in Ai_Pos.
+			for (int i = 0; i < Ai_Pos.Length; ++i)
 			{
-				helper[i].Reset(Ai_Pos[i],0);
+				if (Ai_Placed[i])
+				{
+					helper[i].Reset(Ai_Pos[i],0);
+				}
 			}
 		}
 
@@ -315,6 +319,7 @@ namespace FB
 			//set up Ai position
 			string[] aiSet = table.aiSet.Split(setSeperators, StringSplitOptions.RemoveEmptyEntries);
 			AI_Count = 0;
+			Array.Clear(Ai_Placed, 0, Ai_Placed.Length);
 			for (int i = 0; i < 2; i++)
 			{
 				// A missing entry leaves that helper inactive. For example, "{2,5}" places only
@@ -340,6 +345,7 @@ namespace FB
 						helper[i].Reset(aiPosXZ, 0);
 						// Stored so that ResetAiPosition can put the helper back here later.
 						Ai_Pos[i] = aiPosXZ;
+						Ai_Placed[i] = true;
 						AI_Count++;
 					}
 				}
