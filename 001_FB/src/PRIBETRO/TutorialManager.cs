@@ -34,6 +34,7 @@ namespace FB
         /// </summary>
         private float cycleTime = 5.0f;
         private Character _helper = null;
+        private Coroutine onEnableRoutine = null;
         #endregion
 
         #region property
@@ -181,7 +182,9 @@ namespace FB
                 uiController.OnExit(current.charBehavID);
                 Stage.Instance.SetActiveStageObjects(false, false, false);
 
-                current.StopCoroutine(current.OnEnableCoroutine());
+                if (onEnableRoutine != null)
+                    current.StopCoroutine(onEnableRoutine);
+                onEnableRoutine = null;
                 current.enabled = false;
                 current.OnExit();
 
@@ -199,7 +202,7 @@ namespace FB
 
                 current.enabled = true;
                 CharacterManager.Instance.UpdateTeamUI();
-                current.StartCoroutine(current.OnEnableCoroutine());
+                onEnableRoutine = current.StartCoroutine(current.OnEnableCoroutine());
                 HostController.UpdateGameBehaviour(current.defaultGameBehaviour);
 
                 uiController.OnEnter(current);
