@@ -72,13 +72,13 @@ public static class BlockCalibrateTable
 			if (tempList[i][0].StartsWith("#")) continue;
 
 			Row row = new Row();
-			// Convert.ToSingle reads with the current culture and throws on text that is not a
-			// number, which aborts the whole load.
-			row.C = string.IsNullOrEmpty(tempList[i][0]) ? 0 : Convert.ToSingle(tempList[i][0]);
-			row.PF = string.IsNullOrEmpty(tempList[i][1]) ? 0 : Convert.ToSingle(tempList[i][1]);
-			row.SF = string.IsNullOrEmpty(tempList[i][2]) ? 0 : Convert.ToSingle(tempList[i][2]);
-			row.PG = string.IsNullOrEmpty(tempList[i][3]) ? 0 : Convert.ToSingle(tempList[i][3]);
-			row.SG = string.IsNullOrEmpty(tempList[i][4]) ? 0 : Convert.ToSingle(tempList[i][4]);
+			// Convert.ToSingle reads with the invariant culture, so '.' is the decimal separator on
+			// every device, and throws on text that is not a number, which aborts the whole load.
+			row.C = string.IsNullOrEmpty(tempList[i][0]) ? 0 : Convert.ToSingle(tempList[i][0], System.Globalization.CultureInfo.InvariantCulture);
+			row.PF = string.IsNullOrEmpty(tempList[i][1]) ? 0 : Convert.ToSingle(tempList[i][1], System.Globalization.CultureInfo.InvariantCulture);
+			row.SF = string.IsNullOrEmpty(tempList[i][2]) ? 0 : Convert.ToSingle(tempList[i][2], System.Globalization.CultureInfo.InvariantCulture);
+			row.PG = string.IsNullOrEmpty(tempList[i][3]) ? 0 : Convert.ToSingle(tempList[i][3], System.Globalization.CultureInfo.InvariantCulture);
+			row.SG = string.IsNullOrEmpty(tempList[i][4]) ? 0 : Convert.ToSingle(tempList[i][4], System.Globalization.CultureInfo.InvariantCulture);
 			rowList.Add(row);
 		}
 		
