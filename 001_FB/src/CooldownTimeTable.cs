@@ -93,9 +93,9 @@ public static class CooldownTimeTable
 			// An empty cell becomes 0, and several rows may then share index 0. Non-empty text
 			// that is not an integer throws FormatException.
 			row.index = ((!string.IsNullOrEmpty(array[i][0])) ? System.Convert.ToInt32(array[i][0]) : 0);
-			// An empty cell becomes 0f. Convert.ToSingle parses with the current culture, so the
-			// decimal separator the cell needs follows that culture.
-			row.cooldownTime = ((!string.IsNullOrEmpty(array[i][1])) ? System.Convert.ToSingle(array[i][1]) : 0f);
+			// An empty cell becomes 0f. Convert.ToSingle parses with the invariant culture, so the
+			// cell uses '.' as the decimal separator on every device.
+			row.cooldownTime = ((!string.IsNullOrEmpty(array[i][1])) ? System.Convert.ToSingle(array[i][1], System.Globalization.CultureInfo.InvariantCulture) : 0f);
 			row.mentorBehaviourID = array[i][2];
 			row.characterBehaviourID = array[i][3];
 			row.resetCharacterBehaviourID = array[i][4];
