@@ -53,8 +53,8 @@ public static class AnimationSpeedTable
             tempRow.name = map[i][0];
             
             // An empty speed cell becomes 0. Other text goes through Convert.ToSingle, which uses
-            // the current culture and throws FormatException on non-numbers.
-            tempRow.speed = (string.IsNullOrEmpty(map[i][1])) ? 0f : Convert.ToSingle(map[i][1]);
+            // the invariant culture and throws FormatException on non-numbers.
+            tempRow.speed = (string.IsNullOrEmpty(map[i][1])) ? 0f : Convert.ToSingle(map[i][1], System.Globalization.CultureInfo.InvariantCulture);
 
             rowList.Add(tempRow);
         }
