@@ -90,29 +90,29 @@ public static class BasicStatTable
 
                 item.id = fields[0];
                 // A blank cell becomes 0, so a lookup such as Find_speed(0) also matches rows
-                // whose cell was left empty. Convert.ToSingle parses with the current culture and
+                // whose cell was left empty. Convert.ToSingle parses with the invariant culture and
                 // throws FormatException on text it cannot read. Such a throw leaves rowList
                 // partly filled and isLoaded false, so the next StaticLoad clears the list and
                 // tries again.
-                item.speed = string.IsNullOrEmpty(fields[1]) ? 0 : Convert.ToSingle(fields[1]);
-                item.dribblespeed = string.IsNullOrEmpty(fields[2]) ? 0 : Convert.ToSingle(fields[2]);
-                item.defencespeed = string.IsNullOrEmpty(fields[3]) ? 0 : Convert.ToSingle(fields[3]);
-                item.postup = string.IsNullOrEmpty(fields[4]) ? 0 : Convert.ToSingle(fields[4]);
-                item.boxout = string.IsNullOrEmpty(fields[5]) ? 0 : Convert.ToSingle(fields[5]);
-                item.behindpenalty = string.IsNullOrEmpty(fields[6]) ? 0 : Convert.ToSingle(fields[6]);
-                item.mark = string.IsNullOrEmpty(fields[7]) ? 0 : Convert.ToSingle(fields[7]);
-                item.neardunkinvoke = string.IsNullOrEmpty(fields[8]) ? 0 : Convert.ToSingle(fields[8]);
-                item.middledunkinvoke = string.IsNullOrEmpty(fields[9]) ? 0 : Convert.ToSingle(fields[9]);
-                item.fardunkinvoke = string.IsNullOrEmpty(fields[10]) ? 0 : Convert.ToSingle(fields[10]);
-                item.tryThreepoint = string.IsNullOrEmpty(fields[11]) ? 0 : Convert.ToSingle(fields[11]);
-                item.tryTwopoint = string.IsNullOrEmpty(fields[12]) ? 0 : Convert.ToSingle(fields[12]);
-                item.tryRebound = string.IsNullOrEmpty(fields[13]) ? 0 : Convert.ToSingle(fields[13]);
-                item.assist = string.IsNullOrEmpty(fields[14]) ? 0 : Convert.ToSingle(fields[14]);
-                item.trySteal = string.IsNullOrEmpty(fields[15]) ? 0 : Convert.ToSingle(fields[15]);
-                item.tryBlock = string.IsNullOrEmpty(fields[16]) ? 0 : Convert.ToSingle(fields[16]);
-                item.obtainLooseball = string.IsNullOrEmpty(fields[17]) ? 0 : Convert.ToSingle(fields[17]);
-                item.tryPass = string.IsNullOrEmpty(fields[18]) ? 0 : Convert.ToSingle(fields[18]);
-                item.tryDrivein = string.IsNullOrEmpty(fields[19]) ? 0 : Convert.ToSingle(fields[19]);
+                item.speed = string.IsNullOrEmpty(fields[1]) ? 0 : Convert.ToSingle(fields[1], System.Globalization.CultureInfo.InvariantCulture);
+                item.dribblespeed = string.IsNullOrEmpty(fields[2]) ? 0 : Convert.ToSingle(fields[2], System.Globalization.CultureInfo.InvariantCulture);
+                item.defencespeed = string.IsNullOrEmpty(fields[3]) ? 0 : Convert.ToSingle(fields[3], System.Globalization.CultureInfo.InvariantCulture);
+                item.postup = string.IsNullOrEmpty(fields[4]) ? 0 : Convert.ToSingle(fields[4], System.Globalization.CultureInfo.InvariantCulture);
+                item.boxout = string.IsNullOrEmpty(fields[5]) ? 0 : Convert.ToSingle(fields[5], System.Globalization.CultureInfo.InvariantCulture);
+                item.behindpenalty = string.IsNullOrEmpty(fields[6]) ? 0 : Convert.ToSingle(fields[6], System.Globalization.CultureInfo.InvariantCulture);
+                item.mark = string.IsNullOrEmpty(fields[7]) ? 0 : Convert.ToSingle(fields[7], System.Globalization.CultureInfo.InvariantCulture);
+                item.neardunkinvoke = string.IsNullOrEmpty(fields[8]) ? 0 : Convert.ToSingle(fields[8], System.Globalization.CultureInfo.InvariantCulture);
+                item.middledunkinvoke = string.IsNullOrEmpty(fields[9]) ? 0 : Convert.ToSingle(fields[9], System.Globalization.CultureInfo.InvariantCulture);
+                item.fardunkinvoke = string.IsNullOrEmpty(fields[10]) ? 0 : Convert.ToSingle(fields[10], System.Globalization.CultureInfo.InvariantCulture);
+                item.tryThreepoint = string.IsNullOrEmpty(fields[11]) ? 0 : Convert.ToSingle(fields[11], System.Globalization.CultureInfo.InvariantCulture);
+                item.tryTwopoint = string.IsNullOrEmpty(fields[12]) ? 0 : Convert.ToSingle(fields[12], System.Globalization.CultureInfo.InvariantCulture);
+                item.tryRebound = string.IsNullOrEmpty(fields[13]) ? 0 : Convert.ToSingle(fields[13], System.Globalization.CultureInfo.InvariantCulture);
+                item.assist = string.IsNullOrEmpty(fields[14]) ? 0 : Convert.ToSingle(fields[14], System.Globalization.CultureInfo.InvariantCulture);
+                item.trySteal = string.IsNullOrEmpty(fields[15]) ? 0 : Convert.ToSingle(fields[15], System.Globalization.CultureInfo.InvariantCulture);
+                item.tryBlock = string.IsNullOrEmpty(fields[16]) ? 0 : Convert.ToSingle(fields[16], System.Globalization.CultureInfo.InvariantCulture);
+                item.obtainLooseball = string.IsNullOrEmpty(fields[17]) ? 0 : Convert.ToSingle(fields[17], System.Globalization.CultureInfo.InvariantCulture);
+                item.tryPass = string.IsNullOrEmpty(fields[18]) ? 0 : Convert.ToSingle(fields[18], System.Globalization.CultureInfo.InvariantCulture);
+                item.tryDrivein = string.IsNullOrEmpty(fields[19]) ? 0 : Convert.ToSingle(fields[19], System.Globalization.CultureInfo.InvariantCulture);
             rowList.Add(item);
         }
         // Set only after every record has parsed, so a failed parse does not count as loaded.
