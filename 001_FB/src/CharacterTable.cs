@@ -193,8 +193,8 @@ public static class CharacterTable
                 continue;
             Row row = new Row();
             // A blank numeric cell becomes 0, so a blank id cannot be told apart from a real 0.
-            // Non-numeric text throws FormatException. Convert.ToInt32 and Convert.ToSingle parse
-            // with the current culture.
+            // Non-numeric text throws FormatException. Convert.ToInt32 parses with the current
+            // culture, Convert.ToSingle with the invariant culture.
             row.id = string.IsNullOrEmpty(lines[line_i][0]) ? 0 : Convert.ToInt32(lines[line_i][0]);
             row.characterid = string.IsNullOrEmpty(lines[line_i][1]) ? 0 : Convert.ToInt32(lines[line_i][1]);
             row.skin_index = string.IsNullOrEmpty(lines[line_i][2]) ? 0 : Convert.ToInt32(lines[line_i][2]);
@@ -203,9 +203,9 @@ public static class CharacterTable
             row.bodyShape = lines[line_i][5];
             row.positionStr = lines[line_i][6];
             row.statID = lines[line_i][7];
-            // This float parse follows the current culture's decimal separator, so "1.85" reads
-            // differently under a culture that uses a comma.
-            row.height = string.IsNullOrEmpty(lines[line_i][8]) ? 0.0f : Convert.ToSingle(lines[line_i][8]);
+            // This float parse uses the invariant culture, so "1.85" reads the same under a
+            // culture that uses a comma.
+            row.height = string.IsNullOrEmpty(lines[line_i][8]) ? 0.0f : Convert.ToSingle(lines[line_i][8], System.Globalization.CultureInfo.InvariantCulture);
             row.skinID = string.IsNullOrEmpty(lines[line_i][9]) ? 0 : Convert.ToInt32(lines[line_i][9]);
             row.iconID = string.IsNullOrEmpty(lines[line_i][10]) ? 0 : Convert.ToInt32(lines[line_i][10]);
             row.ifHasBall = string.IsNullOrEmpty(lines[line_i][11]) ? 0 : Convert.ToInt32(lines[line_i][11]);
@@ -231,7 +231,7 @@ public static class CharacterTable
             row.frag_num2 = lines[line_i][31];
             // InGameScale defaults to 0.0f when blank, not 1, so a blank cell gives a zero scale
             // to any code that multiplies by it.
-            row.InGameScale = string.IsNullOrEmpty(lines[line_i][32]) ? 0.0f : Convert.ToSingle(lines[line_i][32]);
+            row.InGameScale = string.IsNullOrEmpty(lines[line_i][32]) ? 0.0f : Convert.ToSingle(lines[line_i][32], System.Globalization.CultureInfo.InvariantCulture);
             rowList.Add(row);
         }
 
