@@ -36,12 +36,12 @@ public class HeroData
 
     /// <summary>
     /// Returns 0 for null, empty or unparsable text, because TryParse leaves its out value at 0 on
-    /// failure. Parsing follows the current culture.
+    /// failure. Parsing uses the invariant culture, so '.' is the decimal separator on every device.
     /// </summary>
     public static float string2float(string str)
     {
         float result = 0;
-        if (!float.TryParse(str, out result))
+        if (!float.TryParse(str, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out result))
         {
         }
         return result;

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -42,6 +43,20 @@ public class DataTests
         HeroDataManager.instance.Load();
         Assert.Equal(30, HeroDataManager.instance.getHeroDataLevelTable(HeroDataManager.HeroType.PF).heroLevelData.Length);
         Assert.Equal(79.5f, HeroDataManager.instance.GetLevelHeroAttributeDictionary(HeroDataManager.HeroType.PF)[30].dunk);
+
+        // The same on a device whose culture writes decimals with a comma.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            HeroDataManager.instance.Load();
+            Assert.Equal(79.5f, HeroDataManager.instance.GetLevelHeroAttributeDictionary(HeroDataManager.HeroType.PF)[30].dunk);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+            HeroDataManager.instance.Load();
+        }
     }
 
     // The match AI's data: the default core data (a folder's bundle), each hero's attribute row and the goals' sub-goals.
