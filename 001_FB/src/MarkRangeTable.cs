@@ -63,11 +63,11 @@ public static class MarkRangeTable
             var row = new Row();
 
             row.name = sss[n][0];
-            // Convert.ToSingle follows the current culture's number format, so which decimal
-            // separator is accepted depends on the locale. Non-numeric text throws and leaves
+            // Convert.ToSingle follows the invariant culture's number format, so '.' is the
+            // decimal separator on every locale. Non-numeric text throws and leaves
             // isLoaded false.
-            row.MarkRadius = string.IsNullOrEmpty(sss[n][1]) ? 0f : Convert.ToSingle(sss[n][1]);
-            row.MarkAngle = string.IsNullOrEmpty(sss[n][2]) ? 0f : Convert.ToSingle(sss[n][2]);
+            row.MarkRadius = string.IsNullOrEmpty(sss[n][1]) ? 0f : Convert.ToSingle(sss[n][1], System.Globalization.CultureInfo.InvariantCulture);
+            row.MarkAngle = string.IsNullOrEmpty(sss[n][2]) ? 0f : Convert.ToSingle(sss[n][2], System.Globalization.CultureInfo.InvariantCulture);
 
             rowList.Add(row);
 		}
