@@ -53,12 +53,12 @@ var data = C2TPro.CsvParser.Parse(csv);
 for(int i = 1; i < data.Length; ++i){
 if(data[i][0].StartsWith("#")) continue;
 // An empty numeric cell becomes 0. Any other text goes through Convert.ToSingle, which uses the
-// current culture and throws on text it can't parse.
+// invariant culture and throws on text it can't parse.
 Row row = new Row();
 //rangeMin
-row.rangeMin = string.IsNullOrEmpty(data[i][0]) ? default(float) : Convert.ToSingle(data[i][0]);
+row.rangeMin = string.IsNullOrEmpty(data[i][0]) ? default(float) : Convert.ToSingle(data[i][0], System.Globalization.CultureInfo.InvariantCulture);
 //rangeMax
-row.rangeMax = string.IsNullOrEmpty(data[i][1]) ? default(float) : Convert.ToSingle(data[i][1]);
+row.rangeMax = string.IsNullOrEmpty(data[i][1]) ? default(float) : Convert.ToSingle(data[i][1], System.Globalization.CultureInfo.InvariantCulture);
 //name
 row.name = data[i][2];
 //type
