@@ -42,7 +42,7 @@ row.Type = string.IsNullOrEmpty(data[i][1]) ? default(int) : Convert.ToInt32(dat
 //PhysicsPreset
 row.PhysicsPreset = string.IsNullOrEmpty(data[i][2]) ? default(int) : Convert.ToInt32(data[i][2]);
 //Probability
-row.Probability = string.IsNullOrEmpty(data[i][3]) ? default(float) : Convert.ToSingle(data[i][3]);
+row.Probability = string.IsNullOrEmpty(data[i][3]) ? default(float) : Convert.ToSingle(data[i][3], System.Globalization.CultureInfo.InvariantCulture);
 rowList.Add(row);
 }
 isLoaded = true;
