@@ -34,15 +34,15 @@ if(data[i][0].StartsWith("#")) continue;
 // not as missing.
 Row row = new Row();
 //C
-row.C = string.IsNullOrEmpty(data[i][0]) ? default(float) : Convert.ToSingle(data[i][0]);
+row.C = string.IsNullOrEmpty(data[i][0]) ? default(float) : Convert.ToSingle(data[i][0], System.Globalization.CultureInfo.InvariantCulture);
 //PF
-row.PF = string.IsNullOrEmpty(data[i][1]) ? default(float) : Convert.ToSingle(data[i][1]);
+row.PF = string.IsNullOrEmpty(data[i][1]) ? default(float) : Convert.ToSingle(data[i][1], System.Globalization.CultureInfo.InvariantCulture);
 //SF
-row.SF = string.IsNullOrEmpty(data[i][2]) ? default(float) : Convert.ToSingle(data[i][2]);
+row.SF = string.IsNullOrEmpty(data[i][2]) ? default(float) : Convert.ToSingle(data[i][2], System.Globalization.CultureInfo.InvariantCulture);
 //PG
-row.PG = string.IsNullOrEmpty(data[i][3]) ? default(float) : Convert.ToSingle(data[i][3]);
+row.PG = string.IsNullOrEmpty(data[i][3]) ? default(float) : Convert.ToSingle(data[i][3], System.Globalization.CultureInfo.InvariantCulture);
 //SG
-row.SG = string.IsNullOrEmpty(data[i][4]) ? default(float) : Convert.ToSingle(data[i][4]);
+row.SG = string.IsNullOrEmpty(data[i][4]) ? default(float) : Convert.ToSingle(data[i][4], System.Globalization.CultureInfo.InvariantCulture);
 rowList.Add(row);
 }
 // Set last, so a parse failure leaves the table unloaded.
