@@ -80,21 +80,21 @@ public static class SkillAreaPresetTable
             // A blank cell becomes 0 or false rather than failing. A Find for 0 therefore also
             // matches rows whose cell was left empty.
             row.index = string.IsNullOrEmpty(parsed[i][0]) ? 0 : System.Convert.ToInt32(parsed[i][0]);
-            row.minX = string.IsNullOrEmpty(parsed[i][1]) ? 0f : System.Convert.ToSingle(parsed[i][1]);
-            row.maxX = string.IsNullOrEmpty(parsed[i][2]) ? 0f : System.Convert.ToSingle(parsed[i][2]);
-            row.minZ = string.IsNullOrEmpty(parsed[i][3]) ? 0f : System.Convert.ToSingle(parsed[i][3]);
-            row.maxZ = string.IsNullOrEmpty(parsed[i][4]) ? 0f : System.Convert.ToSingle(parsed[i][4]);
+            row.minX = string.IsNullOrEmpty(parsed[i][1]) ? 0f : System.Convert.ToSingle(parsed[i][1], System.Globalization.CultureInfo.InvariantCulture);
+            row.maxX = string.IsNullOrEmpty(parsed[i][2]) ? 0f : System.Convert.ToSingle(parsed[i][2], System.Globalization.CultureInfo.InvariantCulture);
+            row.minZ = string.IsNullOrEmpty(parsed[i][3]) ? 0f : System.Convert.ToSingle(parsed[i][3], System.Globalization.CultureInfo.InvariantCulture);
+            row.maxZ = string.IsNullOrEmpty(parsed[i][4]) ? 0f : System.Convert.ToSingle(parsed[i][4], System.Globalization.CultureInfo.InvariantCulture);
             // Convert.ToBoolean takes "true" or "false" in any letter case. Text such as "1" or
             // "yes" throws a FormatException and stops the load.
             row.checkTPL = string.IsNullOrEmpty(parsed[i][5]) ? false : System.Convert.ToBoolean(parsed[i][5]);
-            row.distanceFromTPL = string.IsNullOrEmpty(parsed[i][6]) ? 0f : System.Convert.ToSingle(parsed[i][6]);
+            row.distanceFromTPL = string.IsNullOrEmpty(parsed[i][6]) ? 0f : System.Convert.ToSingle(parsed[i][6], System.Globalization.CultureInfo.InvariantCulture);
             row.isInsideTPL = string.IsNullOrEmpty(parsed[i][7]) ? false : System.Convert.ToBoolean(parsed[i][7]);
-            row.exceptDistanceFromRim = string.IsNullOrEmpty(parsed[i][8]) ? 0f : System.Convert.ToSingle(parsed[i][8]);
-            row.permittedDistanceFromRim = string.IsNullOrEmpty(parsed[i][9]) ? 0f : System.Convert.ToSingle(parsed[i][9]);
-            row.arcBegin = string.IsNullOrEmpty(parsed[i][10]) ? 0f : System.Convert.ToSingle(parsed[i][10]);
-            row.arcAngle = string.IsNullOrEmpty(parsed[i][11]) ? 0f : System.Convert.ToSingle(parsed[i][11]);
-            row.minRadius = string.IsNullOrEmpty(parsed[i][12]) ? 0f : System.Convert.ToSingle(parsed[i][12]);
-            row.maxRadius = string.IsNullOrEmpty(parsed[i][13]) ? 0f : System.Convert.ToSingle(parsed[i][13]);
+            row.exceptDistanceFromRim = string.IsNullOrEmpty(parsed[i][8]) ? 0f : System.Convert.ToSingle(parsed[i][8], System.Globalization.CultureInfo.InvariantCulture);
+            row.permittedDistanceFromRim = string.IsNullOrEmpty(parsed[i][9]) ? 0f : System.Convert.ToSingle(parsed[i][9], System.Globalization.CultureInfo.InvariantCulture);
+            row.arcBegin = string.IsNullOrEmpty(parsed[i][10]) ? 0f : System.Convert.ToSingle(parsed[i][10], System.Globalization.CultureInfo.InvariantCulture);
+            row.arcAngle = string.IsNullOrEmpty(parsed[i][11]) ? 0f : System.Convert.ToSingle(parsed[i][11], System.Globalization.CultureInfo.InvariantCulture);
+            row.minRadius = string.IsNullOrEmpty(parsed[i][12]) ? 0f : System.Convert.ToSingle(parsed[i][12], System.Globalization.CultureInfo.InvariantCulture);
+            row.maxRadius = string.IsNullOrEmpty(parsed[i][13]) ? 0f : System.Convert.ToSingle(parsed[i][13], System.Globalization.CultureInfo.InvariantCulture);
             row.exclude = string.IsNullOrEmpty(parsed[i][14]) ? false : System.Convert.ToBoolean(parsed[i][14]);
             // Kept as read, so a blank cell stays an empty string rather than null.
             row.characterBehaviour = parsed[i][15];
