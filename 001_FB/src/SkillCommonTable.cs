@@ -52,7 +52,7 @@ public static class SkillCommonTable
 			// Empty cells become 0 for numbers, false for flags and 0f for rates. Non-empty cells
 			// must parse. Convert.ToInt32 throws FormatException on text such as "1.5".
 			// Convert.ToBoolean accepts only "True" or "False" in any case, so "1" or "yes"
-			// throws. Numbers are parsed with the current culture.
+			// throws. Rates are parsed with the invariant culture.
 			r.skill_id = string.IsNullOrEmpty(m[row][0])? 0 : Convert.ToInt32(m[row][0]);
 			r.skillName = m[row][1];
 			r.name_string_key = m[row][2];
@@ -76,11 +76,11 @@ public static class SkillCommonTable
 			// Columns 16 to 20 hold the rates that GetMarkRate returns for levels 1 to 5. An empty
 			// cell yields 0f here, not the 1.0f that GetMarkRate returns for a missing row or
 			// level.
-			r.mark_applyrate_bylevel1 = string.IsNullOrEmpty(m[row][16])? 0f : Convert.ToSingle(m[row][16]);
-			r.mark_applyrate_bylevel2 = string.IsNullOrEmpty(m[row][17])? 0f : Convert.ToSingle(m[row][17]);
-			r.mark_applyrate_bylevel3 = string.IsNullOrEmpty(m[row][18])? 0f : Convert.ToSingle(m[row][18]);
-			r.mark_applyrate_bylevel4 = string.IsNullOrEmpty(m[row][19])? 0f : Convert.ToSingle(m[row][19]);
-			r.mark_applyrate_bylevel5 = string.IsNullOrEmpty(m[row][20])? 0f : Convert.ToSingle(m[row][20]);
+			r.mark_applyrate_bylevel1 = string.IsNullOrEmpty(m[row][16])? 0f : Convert.ToSingle(m[row][16], System.Globalization.CultureInfo.InvariantCulture);
+			r.mark_applyrate_bylevel2 = string.IsNullOrEmpty(m[row][17])? 0f : Convert.ToSingle(m[row][17], System.Globalization.CultureInfo.InvariantCulture);
+			r.mark_applyrate_bylevel3 = string.IsNullOrEmpty(m[row][18])? 0f : Convert.ToSingle(m[row][18], System.Globalization.CultureInfo.InvariantCulture);
+			r.mark_applyrate_bylevel4 = string.IsNullOrEmpty(m[row][19])? 0f : Convert.ToSingle(m[row][19], System.Globalization.CultureInfo.InvariantCulture);
+			r.mark_applyrate_bylevel5 = string.IsNullOrEmpty(m[row][20])? 0f : Convert.ToSingle(m[row][20], System.Globalization.CultureInfo.InvariantCulture);
 			// Kept as raw strings, so the table does no conversion or validation on these two
 			// columns.
 			r.relatedCharBehavID = m[row][21];
