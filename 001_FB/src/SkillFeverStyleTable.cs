@@ -79,9 +79,9 @@ public static class SkillFeverStyleTable
 			row.skill_invoke_condition = grid[i][5] ; 	
 			row.connect_skill = string.IsNullOrEmpty( grid[i][6] ) ? 0 : Convert.ToInt32( grid[i][6] ); 	
 			row.dev_type = grid[i][7] ; 	
-			// Convert.ToSingle reads the number with the current culture's decimal separator. A
+			// Convert.ToSingle reads the number with the invariant culture's decimal separator. A
 			// blank cell becomes 0f.
-			row.block_resist = string.IsNullOrEmpty( grid[i][8] ) ? 0f : Convert.ToSingle( grid[i][8] ); 	
+			row.block_resist = string.IsNullOrEmpty( grid[i][8] ) ? 0f : Convert.ToSingle( grid[i][8], System.Globalization.CultureInfo.InvariantCulture ); 	
 			row.dev_name_1 = grid[i][9] ; 	
 			// Every data row must have at least 11 cells, or the indexing above throws.
 			row.dev_dec = grid[i][10] ; 	
