@@ -44,7 +44,7 @@ public static class SkillPassiveTable
 	
 	/// <summary>
 	/// Row 0 is the header and is never read, and each remaining row needs at least six cells.
-	/// Numbers are parsed with Convert, which uses the current culture's number format.
+	/// Numbers are parsed with Convert; the float cells use the invariant culture's number format.
 	/// </summary>
 	public static void Load( string csv )
 	{
@@ -62,10 +62,10 @@ public static class SkillPassiveTable
 			// A blank id becomes 0, so FindAll_id(0) also returns rows with no id.
 			row.id = string.IsNullOrEmpty( grid[i][0] ) ? (int)0 : System.Convert.ToInt32( grid[i][0] );
 			row.type = grid[i][1];
-			row.duration = string.IsNullOrEmpty( grid[i][2] ) ? (float)0 : System.Convert.ToSingle( grid[i][2] );
-			row.param1 = string.IsNullOrEmpty( grid[i][3] ) ? (float)0 : System.Convert.ToSingle( grid[i][3] );
-			row.param2 = string.IsNullOrEmpty( grid[i][4] ) ? (float)0 : System.Convert.ToSingle( grid[i][4] );
-			row.param3 = string.IsNullOrEmpty( grid[i][5] ) ? (float)0 : System.Convert.ToSingle( grid[i][5] );
+			row.duration = string.IsNullOrEmpty( grid[i][2] ) ? (float)0 : System.Convert.ToSingle( grid[i][2], System.Globalization.CultureInfo.InvariantCulture );
+			row.param1 = string.IsNullOrEmpty( grid[i][3] ) ? (float)0 : System.Convert.ToSingle( grid[i][3], System.Globalization.CultureInfo.InvariantCulture );
+			row.param2 = string.IsNullOrEmpty( grid[i][4] ) ? (float)0 : System.Convert.ToSingle( grid[i][4], System.Globalization.CultureInfo.InvariantCulture );
+			row.param3 = string.IsNullOrEmpty( grid[i][5] ) ? (float)0 : System.Convert.ToSingle( grid[i][5], System.Globalization.CultureInfo.InvariantCulture );
 			rowList.Add( row );
 		}
 		// This is set only after every row has parsed. A malformed cell throws out of Load and
