@@ -45,8 +45,8 @@ public static class SkillProbTable
 	}
 	
 	/// <summary>
-	/// Header row 0 is skipped, and each remaining row needs at least eight cells. Numbers are
-	/// parsed with the current culture's format.
+	/// Header row 0 is skipped, and each remaining row needs at least eight cells. Decimals are
+	/// parsed with the invariant culture's format.
 	/// </summary>
 	public static void Load( string csv )
 	{
@@ -64,15 +64,15 @@ public static class SkillProbTable
 			// A blank FBMessage becomes 0, so lookups for 0 also match rows left empty.
 			row.FBMessage = string.IsNullOrEmpty( grid[i][0] ) ? (int)0 : System.Convert.ToInt32( grid[i][0] );
 			row.SkilName = grid[i][1];
-			row.penalty_per = string.IsNullOrEmpty( grid[i][2] ) ? (float)0 : System.Convert.ToSingle( grid[i][2] );
-			row.penalty_abs = string.IsNullOrEmpty( grid[i][3] ) ? (float)0 : System.Convert.ToSingle( grid[i][3] );
-			row.markApplyRate = string.IsNullOrEmpty( grid[i][4] ) ? (float)0 : System.Convert.ToSingle( grid[i][4] );
+			row.penalty_per = string.IsNullOrEmpty( grid[i][2] ) ? (float)0 : System.Convert.ToSingle( grid[i][2], System.Globalization.CultureInfo.InvariantCulture );
+			row.penalty_abs = string.IsNullOrEmpty( grid[i][3] ) ? (float)0 : System.Convert.ToSingle( grid[i][3], System.Globalization.CultureInfo.InvariantCulture );
+			row.markApplyRate = string.IsNullOrEmpty( grid[i][4] ) ? (float)0 : System.Convert.ToSingle( grid[i][4], System.Globalization.CultureInfo.InvariantCulture );
 			// Convert.ToBoolean accepts only "True" or "False" in any case, with surrounding
 			// spaces allowed. "1", "0" or "yes" throw FormatException and abort the whole load. A
 			// blank cell means false.
 			row.affectMark = string.IsNullOrEmpty( grid[i][5] ) ? (bool)false : System.Convert.ToBoolean( grid[i][5] );
 			row.AnimClip = grid[i][6];
-			row.fixedBlockProb = string.IsNullOrEmpty( grid[i][7] ) ? (float)0 : System.Convert.ToSingle( grid[i][7] );
+			row.fixedBlockProb = string.IsNullOrEmpty( grid[i][7] ) ? (float)0 : System.Convert.ToSingle( grid[i][7], System.Globalization.CultureInfo.InvariantCulture );
 			rowList.Add( row );
 		}
 		// This is set only after every row has parsed. A throw leaves it false, and the next
