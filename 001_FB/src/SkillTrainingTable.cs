@@ -103,7 +103,7 @@ public static class SkillTrainingTable
 			row.aiType = grid[i][7];
 			row.aiSet = grid[i][8];
 			row.aiShoot = grid[i][9];
-			row.successType = string.IsNullOrEmpty( grid[i][10] ) ? 0 : System.Convert.ToSingle( grid[i][10] );
+			row.successType = string.IsNullOrEmpty( grid[i][10] ) ? 0 : System.Convert.ToSingle( grid[i][10], System.Globalization.CultureInfo.InvariantCulture );
 			row.myPosition = grid[i][11];
 			row.etc = grid[i][12];
 			row.animationClip = grid[i][13];
