@@ -76,8 +76,8 @@ public static class SoundTable
 			row.gameSound = parser [idx] [(int)Idx.gameSound];
 			row.clipName = parser [idx] [(int)Idx.clipName];
 			row.bodyType = parser [idx] [(int)Idx.bodyType];
-			// Parsed with the current culture's number format; a blank cell becomes 0f.
-			row.others = string.IsNullOrEmpty(parser [idx] [(int)Idx.others]) ? 0f : System.Convert.ToSingle (parser [idx] [(int)Idx.others]);
+			// Parsed with the invariant culture's number format; a blank cell becomes 0f.
+			row.others = string.IsNullOrEmpty(parser [idx] [(int)Idx.others]) ? 0f : System.Convert.ToSingle (parser [idx] [(int)Idx.others], System.Globalization.CultureInfo.InvariantCulture);
 			row.comment = parser [idx] [(int)Idx.comment];
 			rowList.Add(row);
 		}
