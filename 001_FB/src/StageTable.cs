@@ -66,14 +66,14 @@ public static class StageTable
 			}
 			
 			StageTable.Row row = new StageTable.Row ();
-			// Convert.ToSingle uses the current culture's number format; non-numeric text throws
+			// Convert.ToSingle uses the invariant culture's number format; non-numeric text throws
 			// FormatException and aborts the load.
-			row.rim = string.IsNullOrEmpty(parser [idx] [(int)Idx.rim]) ? 0f : System.Convert.ToSingle (parser [idx] [(int)Idx.rim]);
-			row.near = string.IsNullOrEmpty(parser [idx] [(int)Idx.near]) ? 0f : System.Convert.ToSingle (parser [idx] [(int)Idx.near]);
-			row.three = string.IsNullOrEmpty(parser [idx] [(int)Idx.three]) ? 0f : System.Convert.ToSingle (parser [idx] [(int)Idx.three]);
-			row.sizex = string.IsNullOrEmpty(parser [idx] [(int)Idx.sizex]) ? 0f : System.Convert.ToSingle (parser [idx] [(int)Idx.sizex]);
-			row.sizey = string.IsNullOrEmpty(parser [idx] [(int)Idx.sizey]) ? 0f : System.Convert.ToSingle (parser [idx] [(int)Idx.sizey]);
-			row.centerz = string.IsNullOrEmpty(parser [idx] [(int)Idx.centerz]) ? 0f : System.Convert.ToSingle (parser [idx] [(int)Idx.centerz]);
+			row.rim = string.IsNullOrEmpty(parser [idx] [(int)Idx.rim]) ? 0f : System.Convert.ToSingle (parser [idx] [(int)Idx.rim], System.Globalization.CultureInfo.InvariantCulture);
+			row.near = string.IsNullOrEmpty(parser [idx] [(int)Idx.near]) ? 0f : System.Convert.ToSingle (parser [idx] [(int)Idx.near], System.Globalization.CultureInfo.InvariantCulture);
+			row.three = string.IsNullOrEmpty(parser [idx] [(int)Idx.three]) ? 0f : System.Convert.ToSingle (parser [idx] [(int)Idx.three], System.Globalization.CultureInfo.InvariantCulture);
+			row.sizex = string.IsNullOrEmpty(parser [idx] [(int)Idx.sizex]) ? 0f : System.Convert.ToSingle (parser [idx] [(int)Idx.sizex], System.Globalization.CultureInfo.InvariantCulture);
+			row.sizey = string.IsNullOrEmpty(parser [idx] [(int)Idx.sizey]) ? 0f : System.Convert.ToSingle (parser [idx] [(int)Idx.sizey], System.Globalization.CultureInfo.InvariantCulture);
+			row.centerz = string.IsNullOrEmpty(parser [idx] [(int)Idx.centerz]) ? 0f : System.Convert.ToSingle (parser [idx] [(int)Idx.centerz], System.Globalization.CultureInfo.InvariantCulture);
 			rowList.Add(row);
 		}
 		// Reached only when every row parsed, so a failed load leaves isLoaded false and
