@@ -227,45 +227,45 @@ public static class StatSetTable {
             // The name is stored exactly as parsed, with no trimming or case change. A cell of "
             // near" would not be found by the near shortcut.
             row.name = grid[rowNum][1];
-            // Convert.ToSingle(string) parses with the current thread culture. The decimal
-            // separator in the file is therefore read according to the device's culture settings.
-            row.min = string.IsNullOrEmpty(grid[rowNum][2]) ? 0f : Convert.ToSingle(grid[rowNum][2]);
-            row.max = string.IsNullOrEmpty(grid[rowNum][3]) ? 0f : Convert.ToSingle(grid[rowNum][3]);
-            row.growthPerOne = string.IsNullOrEmpty(grid[rowNum][4]) ? 0f : Convert.ToSingle(grid[rowNum][4]);
-            row.needShootStat = string.IsNullOrEmpty(grid[rowNum][5]) ? 0f : Convert.ToSingle(grid[rowNum][5]);
-            row.needBlockStat = string.IsNullOrEmpty(grid[rowNum][6]) ? 0f : Convert.ToSingle(grid[rowNum][6]);
-            row.steal_defProb = string.IsNullOrEmpty(grid[rowNum][7]) ? 0f : Convert.ToSingle(grid[rowNum][7]);
-            row.steal_probRevision = string.IsNullOrEmpty(grid[rowNum][8]) ? 0f : Convert.ToSingle(grid[rowNum][8]);
-            row.block_rangeGrowth = string.IsNullOrEmpty(grid[rowNum][9]) ? 0f : Convert.ToSingle(grid[rowNum][9]);
-            row.block_timeGrowth = string.IsNullOrEmpty(grid[rowNum][10]) ? 0f : Convert.ToSingle(grid[rowNum][10]);
-            row.block_probGrowth = string.IsNullOrEmpty(grid[rowNum][11]) ? 0f : Convert.ToSingle(grid[rowNum][11]);
-            row.char_height_Multi = string.IsNullOrEmpty(grid[rowNum][12]) ? 0f : Convert.ToSingle(grid[rowNum][12]);
-            row.char_height_add = string.IsNullOrEmpty(grid[rowNum][13]) ? 0f : Convert.ToSingle(grid[rowNum][13]);
-            row.rebound_RangeGrowth = string.IsNullOrEmpty(grid[rowNum][14]) ? 0f : Convert.ToSingle(grid[rowNum][14]);
-            row.pass_defFailProb = string.IsNullOrEmpty(grid[rowNum][15]) ? 0f : Convert.ToSingle(grid[rowNum][15]);
-            row.pass_setLongPass = string.IsNullOrEmpty(grid[rowNum][16]) ? 0f : Convert.ToSingle(grid[rowNum][16]);
-            row.pass_failPerMeter = string.IsNullOrEmpty(grid[rowNum][17]) ? 0f : Convert.ToSingle(grid[rowNum][17]);
-            row.pass_resFail = string.IsNullOrEmpty(grid[rowNum][18]) ? 0f : Convert.ToSingle(grid[rowNum][18]);
-            row.pass_defInterceptProb = string.IsNullOrEmpty(grid[rowNum][19]) ? 0f : Convert.ToSingle(grid[rowNum][19]);
-            row.intercept_probGrowth = string.IsNullOrEmpty(grid[rowNum][20]) ? 0f : Convert.ToSingle(grid[rowNum][20]);
-            row.pass_defRangeGrowth = string.IsNullOrEmpty(grid[rowNum][21]) ? 0f : Convert.ToSingle(grid[rowNum][21]);
-            row.nicepass_defInvokeRange = string.IsNullOrEmpty(grid[rowNum][22]) ? 0f : Convert.ToSingle(grid[rowNum][22]);
-            row.nicepass_defRemainTime = string.IsNullOrEmpty(grid[rowNum][23]) ? 0f : Convert.ToSingle(grid[rowNum][23]);
-            row.nicepass_defShootProb = string.IsNullOrEmpty(grid[rowNum][24]) ? 0f : Convert.ToSingle(grid[rowNum][24]);
-            row.nicepass_rangeDecrease = string.IsNullOrEmpty(grid[rowNum][25]) ? 0f : Convert.ToSingle(grid[rowNum][25]);
-            row.nicepass_remainTimeGrowth = string.IsNullOrEmpty(grid[rowNum][26]) ? 0f : Convert.ToSingle(grid[rowNum][26]);
-            row.nicepass_shootProbGrowth = string.IsNullOrEmpty(grid[rowNum][27]) ? 0f : Convert.ToSingle(grid[rowNum][27]);
-            row.nicepass_minDis = string.IsNullOrEmpty(grid[rowNum][28]) ? 0f : Convert.ToSingle(grid[rowNum][28]);
-            row.nicepass_maxDis = string.IsNullOrEmpty(grid[rowNum][29]) ? 0f : Convert.ToSingle(grid[rowNum][29]);
-            row.run_defspeed = string.IsNullOrEmpty(grid[rowNum][30]) ? 0f : Convert.ToSingle(grid[rowNum][30]);
-            row.run_speedGrowth = string.IsNullOrEmpty(grid[rowNum][31]) ? 0f : Convert.ToSingle(grid[rowNum][31]);
-            row.defBlockResistProb = string.IsNullOrEmpty(grid[rowNum][32]) ? 0f : Convert.ToSingle(grid[rowNum][32]);
-            row.maxBlockResistProb = string.IsNullOrEmpty(grid[rowNum][33]) ? 0f : Convert.ToSingle(grid[rowNum][33]);
-            row.blockResistRevision = string.IsNullOrEmpty(grid[rowNum][34]) ? 0f : Convert.ToSingle(grid[rowNum][34]);
-            row.maxReboundProb = string.IsNullOrEmpty(grid[rowNum][35]) ? 0f : Convert.ToSingle(grid[rowNum][35]);
-            row.reboundRevision = string.IsNullOrEmpty(grid[rowNum][36]) ? 0f : Convert.ToSingle(grid[rowNum][36]);
-            row.defDunkBlockResistProb = string.IsNullOrEmpty(grid[rowNum][37]) ? 0f : Convert.ToSingle(grid[rowNum][37]);
-            row.maxBlockResistProb_3pt = string.IsNullOrEmpty(grid[rowNum][38]) ? 0f : Convert.ToSingle(grid[rowNum][38]);
+            // Convert.ToSingle parses with the invariant culture. The decimal separator in the
+            // file is therefore '.' whatever the device's culture settings.
+            row.min = string.IsNullOrEmpty(grid[rowNum][2]) ? 0f : Convert.ToSingle(grid[rowNum][2], System.Globalization.CultureInfo.InvariantCulture);
+            row.max = string.IsNullOrEmpty(grid[rowNum][3]) ? 0f : Convert.ToSingle(grid[rowNum][3], System.Globalization.CultureInfo.InvariantCulture);
+            row.growthPerOne = string.IsNullOrEmpty(grid[rowNum][4]) ? 0f : Convert.ToSingle(grid[rowNum][4], System.Globalization.CultureInfo.InvariantCulture);
+            row.needShootStat = string.IsNullOrEmpty(grid[rowNum][5]) ? 0f : Convert.ToSingle(grid[rowNum][5], System.Globalization.CultureInfo.InvariantCulture);
+            row.needBlockStat = string.IsNullOrEmpty(grid[rowNum][6]) ? 0f : Convert.ToSingle(grid[rowNum][6], System.Globalization.CultureInfo.InvariantCulture);
+            row.steal_defProb = string.IsNullOrEmpty(grid[rowNum][7]) ? 0f : Convert.ToSingle(grid[rowNum][7], System.Globalization.CultureInfo.InvariantCulture);
+            row.steal_probRevision = string.IsNullOrEmpty(grid[rowNum][8]) ? 0f : Convert.ToSingle(grid[rowNum][8], System.Globalization.CultureInfo.InvariantCulture);
+            row.block_rangeGrowth = string.IsNullOrEmpty(grid[rowNum][9]) ? 0f : Convert.ToSingle(grid[rowNum][9], System.Globalization.CultureInfo.InvariantCulture);
+            row.block_timeGrowth = string.IsNullOrEmpty(grid[rowNum][10]) ? 0f : Convert.ToSingle(grid[rowNum][10], System.Globalization.CultureInfo.InvariantCulture);
+            row.block_probGrowth = string.IsNullOrEmpty(grid[rowNum][11]) ? 0f : Convert.ToSingle(grid[rowNum][11], System.Globalization.CultureInfo.InvariantCulture);
+            row.char_height_Multi = string.IsNullOrEmpty(grid[rowNum][12]) ? 0f : Convert.ToSingle(grid[rowNum][12], System.Globalization.CultureInfo.InvariantCulture);
+            row.char_height_add = string.IsNullOrEmpty(grid[rowNum][13]) ? 0f : Convert.ToSingle(grid[rowNum][13], System.Globalization.CultureInfo.InvariantCulture);
+            row.rebound_RangeGrowth = string.IsNullOrEmpty(grid[rowNum][14]) ? 0f : Convert.ToSingle(grid[rowNum][14], System.Globalization.CultureInfo.InvariantCulture);
+            row.pass_defFailProb = string.IsNullOrEmpty(grid[rowNum][15]) ? 0f : Convert.ToSingle(grid[rowNum][15], System.Globalization.CultureInfo.InvariantCulture);
+            row.pass_setLongPass = string.IsNullOrEmpty(grid[rowNum][16]) ? 0f : Convert.ToSingle(grid[rowNum][16], System.Globalization.CultureInfo.InvariantCulture);
+            row.pass_failPerMeter = string.IsNullOrEmpty(grid[rowNum][17]) ? 0f : Convert.ToSingle(grid[rowNum][17], System.Globalization.CultureInfo.InvariantCulture);
+            row.pass_resFail = string.IsNullOrEmpty(grid[rowNum][18]) ? 0f : Convert.ToSingle(grid[rowNum][18], System.Globalization.CultureInfo.InvariantCulture);
+            row.pass_defInterceptProb = string.IsNullOrEmpty(grid[rowNum][19]) ? 0f : Convert.ToSingle(grid[rowNum][19], System.Globalization.CultureInfo.InvariantCulture);
+            row.intercept_probGrowth = string.IsNullOrEmpty(grid[rowNum][20]) ? 0f : Convert.ToSingle(grid[rowNum][20], System.Globalization.CultureInfo.InvariantCulture);
+            row.pass_defRangeGrowth = string.IsNullOrEmpty(grid[rowNum][21]) ? 0f : Convert.ToSingle(grid[rowNum][21], System.Globalization.CultureInfo.InvariantCulture);
+            row.nicepass_defInvokeRange = string.IsNullOrEmpty(grid[rowNum][22]) ? 0f : Convert.ToSingle(grid[rowNum][22], System.Globalization.CultureInfo.InvariantCulture);
+            row.nicepass_defRemainTime = string.IsNullOrEmpty(grid[rowNum][23]) ? 0f : Convert.ToSingle(grid[rowNum][23], System.Globalization.CultureInfo.InvariantCulture);
+            row.nicepass_defShootProb = string.IsNullOrEmpty(grid[rowNum][24]) ? 0f : Convert.ToSingle(grid[rowNum][24], System.Globalization.CultureInfo.InvariantCulture);
+            row.nicepass_rangeDecrease = string.IsNullOrEmpty(grid[rowNum][25]) ? 0f : Convert.ToSingle(grid[rowNum][25], System.Globalization.CultureInfo.InvariantCulture);
+            row.nicepass_remainTimeGrowth = string.IsNullOrEmpty(grid[rowNum][26]) ? 0f : Convert.ToSingle(grid[rowNum][26], System.Globalization.CultureInfo.InvariantCulture);
+            row.nicepass_shootProbGrowth = string.IsNullOrEmpty(grid[rowNum][27]) ? 0f : Convert.ToSingle(grid[rowNum][27], System.Globalization.CultureInfo.InvariantCulture);
+            row.nicepass_minDis = string.IsNullOrEmpty(grid[rowNum][28]) ? 0f : Convert.ToSingle(grid[rowNum][28], System.Globalization.CultureInfo.InvariantCulture);
+            row.nicepass_maxDis = string.IsNullOrEmpty(grid[rowNum][29]) ? 0f : Convert.ToSingle(grid[rowNum][29], System.Globalization.CultureInfo.InvariantCulture);
+            row.run_defspeed = string.IsNullOrEmpty(grid[rowNum][30]) ? 0f : Convert.ToSingle(grid[rowNum][30], System.Globalization.CultureInfo.InvariantCulture);
+            row.run_speedGrowth = string.IsNullOrEmpty(grid[rowNum][31]) ? 0f : Convert.ToSingle(grid[rowNum][31], System.Globalization.CultureInfo.InvariantCulture);
+            row.defBlockResistProb = string.IsNullOrEmpty(grid[rowNum][32]) ? 0f : Convert.ToSingle(grid[rowNum][32], System.Globalization.CultureInfo.InvariantCulture);
+            row.maxBlockResistProb = string.IsNullOrEmpty(grid[rowNum][33]) ? 0f : Convert.ToSingle(grid[rowNum][33], System.Globalization.CultureInfo.InvariantCulture);
+            row.blockResistRevision = string.IsNullOrEmpty(grid[rowNum][34]) ? 0f : Convert.ToSingle(grid[rowNum][34], System.Globalization.CultureInfo.InvariantCulture);
+            row.maxReboundProb = string.IsNullOrEmpty(grid[rowNum][35]) ? 0f : Convert.ToSingle(grid[rowNum][35], System.Globalization.CultureInfo.InvariantCulture);
+            row.reboundRevision = string.IsNullOrEmpty(grid[rowNum][36]) ? 0f : Convert.ToSingle(grid[rowNum][36], System.Globalization.CultureInfo.InvariantCulture);
+            row.defDunkBlockResistProb = string.IsNullOrEmpty(grid[rowNum][37]) ? 0f : Convert.ToSingle(grid[rowNum][37], System.Globalization.CultureInfo.InvariantCulture);
+            row.maxBlockResistProb_3pt = string.IsNullOrEmpty(grid[rowNum][38]) ? 0f : Convert.ToSingle(grid[rowNum][38], System.Globalization.CultureInfo.InvariantCulture);
             rowList.Add(row);
         }
         // Set only after every data line has been added, so a throw anywhere above leaves the
