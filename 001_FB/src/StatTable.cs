@@ -103,35 +103,35 @@ public static class StatTable
 			Row row = new Row();
 			row.id = parsedCsv[i][0];
 			// A blank cell becomes 0, so afterwards a blank and an explicit 0 cannot be told
-			// apart. Convert.ToSingle parses with the current thread culture and throws
+			// apart. Convert.ToSingle parses with the invariant culture and throws
 			// FormatException on non-numeric text. Such a throw stops Load partway, leaving
 			// isLoaded false and rowList holding only the rows read so far.
-			row.speed = string.IsNullOrEmpty(parsedCsv[i][1]) ? 0.0f : Convert.ToSingle(parsedCsv[i][1]);
-			row.speedCloseout = string.IsNullOrEmpty(parsedCsv[i][2]) ? 0.0f : Convert.ToSingle(parsedCsv[i][2]);
-			row.jump = string.IsNullOrEmpty(parsedCsv[i][3]) ? 0.0f : Convert.ToSingle(parsedCsv[i][3]);
-			row.power = string.IsNullOrEmpty(parsedCsv[i][4]) ? 0.0f : Convert.ToSingle(parsedCsv[i][4]);
-			row.nearDunkRange = string.IsNullOrEmpty(parsedCsv[i][5]) ? 0.0f : Convert.ToSingle(parsedCsv[i][5]);
-			row.middleDunkRange = string.IsNullOrEmpty(parsedCsv[i][6]) ? 0.0f : Convert.ToSingle(parsedCsv[i][6]);
-			row.farDunkRange = string.IsNullOrEmpty(parsedCsv[i][7]) ? 0.0f : Convert.ToSingle(parsedCsv[i][7]);
-			row.reboundHandRange = string.IsNullOrEmpty(parsedCsv[i][8]) ? 0.0f : Convert.ToSingle(parsedCsv[i][8]);
-			row.twoPointShoot = string.IsNullOrEmpty(parsedCsv[i][9]) ? 0.0f : Convert.ToSingle(parsedCsv[i][9]);
-			row.threePointShoot = string.IsNullOrEmpty(parsedCsv[i][10]) ? 0.0f : Convert.ToSingle(parsedCsv[i][10]);
-			row.steal = string.IsNullOrEmpty(parsedCsv[i][11]) ? 0.0f : Convert.ToSingle(parsedCsv[i][11]);
-			row.block = string.IsNullOrEmpty(parsedCsv[i][12]) ? 0.0f : Convert.ToSingle(parsedCsv[i][12]);
-			row.layup = string.IsNullOrEmpty(parsedCsv[i][13]) ? 0.0f : Convert.ToSingle(parsedCsv[i][13]);
-			row.nearDunk = string.IsNullOrEmpty(parsedCsv[i][14]) ? 0.0f : Convert.ToSingle(parsedCsv[i][14]);
-			row.middleDunk = string.IsNullOrEmpty(parsedCsv[i][15]) ? 0.0f : Convert.ToSingle(parsedCsv[i][15]);
-			row.farDunk = string.IsNullOrEmpty(parsedCsv[i][16]) ? 0.0f : Convert.ToSingle(parsedCsv[i][16]);
-			row.markedShootPanelty = string.IsNullOrEmpty(parsedCsv[i][17]) ? 0.0f : Convert.ToSingle(parsedCsv[i][17]);
-			row.floaterPanelty = string.IsNullOrEmpty(parsedCsv[i][18]) ? 0.0f : Convert.ToSingle(parsedCsv[i][18]);
-			row.hookshotPanelty = string.IsNullOrEmpty(parsedCsv[i][19]) ? 0.0f : Convert.ToSingle(parsedCsv[i][19]);
-			row.fadeawayPanelty = string.IsNullOrEmpty(parsedCsv[i][20]) ? 0.0f : Convert.ToSingle(parsedCsv[i][20]);
-			row.doubleclutchPanelty = string.IsNullOrEmpty(parsedCsv[i][21]) ? 0.0f : Convert.ToSingle(parsedCsv[i][21]);
-			row.jumphookshotPanelty = string.IsNullOrEmpty(parsedCsv[i][22]) ? 0.0f : Convert.ToSingle(parsedCsv[i][22]);
-			row.screenFalldown = string.IsNullOrEmpty(parsedCsv[i][23]) ? 0.0f : Convert.ToSingle(parsedCsv[i][23]);
+			row.speed = string.IsNullOrEmpty(parsedCsv[i][1]) ? 0.0f : Convert.ToSingle(parsedCsv[i][1], System.Globalization.CultureInfo.InvariantCulture);
+			row.speedCloseout = string.IsNullOrEmpty(parsedCsv[i][2]) ? 0.0f : Convert.ToSingle(parsedCsv[i][2], System.Globalization.CultureInfo.InvariantCulture);
+			row.jump = string.IsNullOrEmpty(parsedCsv[i][3]) ? 0.0f : Convert.ToSingle(parsedCsv[i][3], System.Globalization.CultureInfo.InvariantCulture);
+			row.power = string.IsNullOrEmpty(parsedCsv[i][4]) ? 0.0f : Convert.ToSingle(parsedCsv[i][4], System.Globalization.CultureInfo.InvariantCulture);
+			row.nearDunkRange = string.IsNullOrEmpty(parsedCsv[i][5]) ? 0.0f : Convert.ToSingle(parsedCsv[i][5], System.Globalization.CultureInfo.InvariantCulture);
+			row.middleDunkRange = string.IsNullOrEmpty(parsedCsv[i][6]) ? 0.0f : Convert.ToSingle(parsedCsv[i][6], System.Globalization.CultureInfo.InvariantCulture);
+			row.farDunkRange = string.IsNullOrEmpty(parsedCsv[i][7]) ? 0.0f : Convert.ToSingle(parsedCsv[i][7], System.Globalization.CultureInfo.InvariantCulture);
+			row.reboundHandRange = string.IsNullOrEmpty(parsedCsv[i][8]) ? 0.0f : Convert.ToSingle(parsedCsv[i][8], System.Globalization.CultureInfo.InvariantCulture);
+			row.twoPointShoot = string.IsNullOrEmpty(parsedCsv[i][9]) ? 0.0f : Convert.ToSingle(parsedCsv[i][9], System.Globalization.CultureInfo.InvariantCulture);
+			row.threePointShoot = string.IsNullOrEmpty(parsedCsv[i][10]) ? 0.0f : Convert.ToSingle(parsedCsv[i][10], System.Globalization.CultureInfo.InvariantCulture);
+			row.steal = string.IsNullOrEmpty(parsedCsv[i][11]) ? 0.0f : Convert.ToSingle(parsedCsv[i][11], System.Globalization.CultureInfo.InvariantCulture);
+			row.block = string.IsNullOrEmpty(parsedCsv[i][12]) ? 0.0f : Convert.ToSingle(parsedCsv[i][12], System.Globalization.CultureInfo.InvariantCulture);
+			row.layup = string.IsNullOrEmpty(parsedCsv[i][13]) ? 0.0f : Convert.ToSingle(parsedCsv[i][13], System.Globalization.CultureInfo.InvariantCulture);
+			row.nearDunk = string.IsNullOrEmpty(parsedCsv[i][14]) ? 0.0f : Convert.ToSingle(parsedCsv[i][14], System.Globalization.CultureInfo.InvariantCulture);
+			row.middleDunk = string.IsNullOrEmpty(parsedCsv[i][15]) ? 0.0f : Convert.ToSingle(parsedCsv[i][15], System.Globalization.CultureInfo.InvariantCulture);
+			row.farDunk = string.IsNullOrEmpty(parsedCsv[i][16]) ? 0.0f : Convert.ToSingle(parsedCsv[i][16], System.Globalization.CultureInfo.InvariantCulture);
+			row.markedShootPanelty = string.IsNullOrEmpty(parsedCsv[i][17]) ? 0.0f : Convert.ToSingle(parsedCsv[i][17], System.Globalization.CultureInfo.InvariantCulture);
+			row.floaterPanelty = string.IsNullOrEmpty(parsedCsv[i][18]) ? 0.0f : Convert.ToSingle(parsedCsv[i][18], System.Globalization.CultureInfo.InvariantCulture);
+			row.hookshotPanelty = string.IsNullOrEmpty(parsedCsv[i][19]) ? 0.0f : Convert.ToSingle(parsedCsv[i][19], System.Globalization.CultureInfo.InvariantCulture);
+			row.fadeawayPanelty = string.IsNullOrEmpty(parsedCsv[i][20]) ? 0.0f : Convert.ToSingle(parsedCsv[i][20], System.Globalization.CultureInfo.InvariantCulture);
+			row.doubleclutchPanelty = string.IsNullOrEmpty(parsedCsv[i][21]) ? 0.0f : Convert.ToSingle(parsedCsv[i][21], System.Globalization.CultureInfo.InvariantCulture);
+			row.jumphookshotPanelty = string.IsNullOrEmpty(parsedCsv[i][22]) ? 0.0f : Convert.ToSingle(parsedCsv[i][22], System.Globalization.CultureInfo.InvariantCulture);
+			row.screenFalldown = string.IsNullOrEmpty(parsedCsv[i][23]) ? 0.0f : Convert.ToSingle(parsedCsv[i][23], System.Globalization.CultureInfo.InvariantCulture);
 			// Cells are read by position up to index 24, so every data row needs at least 25 cells
 			// or indexing throws IndexOutOfRangeException.
-			row.stunDefstance = string.IsNullOrEmpty(parsedCsv[i][24]) ? 0.0f : Convert.ToSingle(parsedCsv[i][24]);
+			row.stunDefstance = string.IsNullOrEmpty(parsedCsv[i][24]) ? 0.0f : Convert.ToSingle(parsedCsv[i][24], System.Globalization.CultureInfo.InvariantCulture);
 			rowList.Add(row);
 		}
 
