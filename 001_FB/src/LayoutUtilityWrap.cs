@@ -185,7 +185,7 @@ public class LayoutUtilityWrap
                     f.PCall(fpcall, 1);
                     object[] objs = f.PopValues(fpcall);
                     f.EndPCall(fpcall);
-                    return (float)objs[0];
+                    return Convert.ToSingle(objs[0]);
                 };
             }
             // The fourth Lua argument is never read. It only selects this overload, so any value
