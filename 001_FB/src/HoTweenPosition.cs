@@ -178,11 +178,11 @@ public class HoTweenPosition : AniEffect
     }
 
     /// <summary>
-    /// With no argument, HOTween.Reverse acts on every tween, not just this object's.
+    /// Only the tweens on this transform are reversed.
     /// </summary>
     public void Reverse()
     {
-        HOTween.Reverse();
+        HOTween.Reverse(base.transform);
     }
 
     public void RePlay()
