@@ -125,16 +125,16 @@ public class HoTweenAphal : AniEffect {
 	}
 
 	/// <summary>
-	/// Reverse and RePlay act on every HOTween tween, not only this component's.
+	/// Reverse and RePlay act only on the tweens of this component's graphic.
 	/// </summary>
 	public void Reverse()
 	{
-        HOTween.Reverse();
+        HOTween.Reverse(target_s);
 	}
 
 	public void RePlay()
 	{
-        HOTween.Restart();
+        HOTween.Restart(target_s);
 	}
 
 	public void SetOnComplet(Core.TweenDelegate.TweenCallback p_function)
