@@ -36,12 +36,16 @@ namespace FB
         { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   
         /// <summary>
-        /// Appends clones to `to` without clearing it, so entries already there stay. from and to
-        /// must be different objects: adding to the list being read keeps raising Count, and the
-        /// loop never ends.
+        /// Clears `to`, then fills it with clones, so entries already there go. Copying an object
+        /// onto itself changes nothing.
         /// </summary>
         public static void Copy(LoadingStates from, LoadingStates to)
         {
+            if (ReferenceEquals(from, to))
+            {
+                return;
+            }
+            to.loadingState.Clear();
             for(int i=0; i<from.loadingState.Count; i++)
             {
                 to.loadingState.Add(from.loadingState[i].Clone());
