@@ -35,11 +35,16 @@ namespace FB
         { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   
         /// <summary>
-        /// Appends a clone of each entry and keeps what `to` already held, so CopyFrom on a filled
-        /// instance duplicates entries. from and to must be different objects.
+        /// Clears `to`, then adds a clone of each entry, so CopyFrom on a filled instance replaces
+        /// its entries. Copying an object onto itself changes nothing.
         /// </summary>
         public static void Copy(MatchResults from, MatchResults to)
         {
+            if (ReferenceEquals(from, to))
+            {
+                return;
+            }
+            to.matchresult.Clear();
             for(int i=0; i<from.matchresult.Count; i++)
             {
                 to.matchresult.Add(from.matchresult[i].Clone());
