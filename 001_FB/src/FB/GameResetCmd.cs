@@ -32,11 +32,16 @@ namespace FB
 
 
         /// <summary>
-        /// Appends clones to the target list without clearing it. If from and to are the same
-        /// instance, Count grows with each Add and the loop never ends.
+        /// Clears the target list, then fills it with clones. If from and to are the same
+        /// instance, nothing changes.
         /// </summary>
         public static void Copy(GameResetCmd from, GameResetCmd to)
         {
+            if (ReferenceEquals(from, to))
+            {
+                return;
+            }
+            to.charResetList.Clear();
             for(int i = 0; i < from.charResetList.Count; ++i)
             {
                 to.charResetList.Add(from.charResetList[i].Clone());
