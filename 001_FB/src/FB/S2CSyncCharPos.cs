@@ -128,11 +128,16 @@ namespace FB
         { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 
         /// <summary>
-        /// Appends to the target's list without clearing it. Copying 3 entries into a target that
-        /// already holds 2 leaves 5, with the old ones first.
+        /// Clears the target's list, then fills it. Copying 3 entries into a target that already
+        /// holds 2 leaves 3. Copying an object onto itself changes nothing.
         /// </summary>
         public static void Copy(S2CSyncCharPos from, S2CSyncCharPos to)
         {
+            if (ReferenceEquals(from, to))
+            {
+                return;
+            }
+            to.serverCharPos.Clear();
             for (int i = 0; i < from.serverCharPos.Count; i++)
             {
                 // Each entry goes through ServerCharPos.Clone, which builds a new object. A null
