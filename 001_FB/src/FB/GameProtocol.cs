@@ -705,12 +705,13 @@ public event global::System.ComponentModel.PropertyChangedEventHandler PropertyC
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
       /// <summary>
-      /// Appends to the target's list and never clears it. A target that already holds 2 items ends
-      /// with 5 after copying a source of 3. The source and target must be different objects:
-      /// adding to the same list while the loop rereads Count keeps the loop from ever reaching the
-      /// end. A null element throws NullReferenceException at Clone.
+      /// Clears the target's list, then fills it. A target that already holds 2 items ends with 3
+      /// after copying a source of 3. Copying an object onto itself changes nothing. A null element
+      /// throws NullReferenceException at Clone.
       /// </summary>
       public static void Copy(CharacterInfos from, CharacterInfos to) {
+      if (ReferenceEquals(from, to)) return;
+      to.charInfos.Clear();
       for(int i = 0; i < from.charInfos.Count; ++i)
         to.charInfos.Add(from.charInfos[i].Clone());
     }
