@@ -282,11 +282,15 @@ namespace FB
 
         /// <summary>
         /// Deep copy of from into to, raising one change notification per scalar field on to. Lists
-        /// are appended to, not cleared, so copying into an instance that already has entries keeps
-        /// them ahead of the copied ones. from and to must be different instances.
+        /// are cleared first, so copying into an instance that already has entries replaces them.
+        /// Copying an instance onto itself changes nothing.
         /// </summary>
         public static void Copy(CharacterInfo from, CharacterInfo to)
         {
+            if (ReferenceEquals(from, to))
+            {
+                return;
+            }
             to.uid = from.uid;
             to.charID = from.charID;
             to.model = from.model;
@@ -315,25 +319,31 @@ namespace FB
             to.mentoid = from.mentoid;
             // Value-type lists are copied by value, so to can change its own list without touching
             // from.
+            to.skills.Clear();
             to.skills.AddRange(from.skills);
             // Each element is cloned so the two lists share no objects. A null element throws
-            // here. If from and to are the same instance, Count grows with every Add and the loop
-            // never ends.
+            // here.
+            to.skillinfos.Clear();
             for(int i = 0; i < from.skillinfos.Count; ++i)
             {
                 to.skillinfos.Add(from.skillinfos[i].Clone());
             }
+            to.runeinfos.Clear();
             for(int i = 0; i < from.runeinfos.Count; ++i)
             {
                 to.runeinfos.Add(from.runeinfos[i].Clone());
             }
+            to.feverStyles.Clear();
             to.feverStyles.AddRange(from.feverStyles);
+            to.passives.Clear();
             to.passives.AddRange(from.passives);
+            to.items.Clear();
             to.items.AddRange(from.items);
             to.temp_uid = from.temp_uid;
             to.hard = from.hard;
             to.characterID = from.characterID;
             to.team_trophy = from.team_trophy;
+            to.drug_list.Clear();
             to.drug_list.AddRange(from.drug_list);
         }
 
