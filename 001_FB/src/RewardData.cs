@@ -248,8 +248,8 @@ public class RewardData
 
                     // Keeps only the text after the first '*'. The translation must contain a '*',
                     // or index 1 throws. Example: "Title*Body" gives "Body". "Title*" keeps the
-                    // whole string.
-                    if (!string.IsNullOrEmpty(s.Split('*')[1]))
+                    // whole string. A missing translation (null) is returned as it is.
+                    if (s != null && !string.IsNullOrEmpty(s.Split('*')[1]))
                     {
                         s = s.Split('*')[1];
                     }
