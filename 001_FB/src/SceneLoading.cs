@@ -207,7 +207,7 @@ public class SceneLoading : View
       txt_introduction.text = CutStringByLength(content.ToString(), 124);
       Debug.LogWarning("SetLoadImage 5");
       txt_fevername.text = LocalizationManager.GetTranslation("SKILLNAME501", true, 0, true, false, null, null);
-      string des = LocalizationManager.GetTranslation("SKILLDESC501", true, 0, true, false, null, null);
+      string des = LocalizationManager.GetTranslation("SKILLDESC501", true, 0, true, false, null, null) ?? string.Empty;
       // If the description contains '*', only the part after the first '*' is shown; otherwise the
       // whole text is shown. Literal "\n" sequences in the translation are turned into real line
       // breaks.
@@ -233,7 +233,7 @@ public class SceneLoading : View
 
       Debug.LogWarning("SetLoadImage 12");
       txt_fevername.text = LocalizationManager.GetTranslation("SKILLNAME108", true, 0, true, false, null, null);
-      string des = LocalizationManager.GetTranslation("SKILLDESC108", true, 0, true, false, null, null);
+      string des = LocalizationManager.GetTranslation("SKILLDESC108", true, 0, true, false, null, null) ?? string.Empty;
       string[] array = des.Split(new char[] { '*' });
       txt_feverdes.text = array.Length > 1 ? array[1].Replace("\\n", "\n") : des.Replace("\\n", "\n");
       Debug.LogWarning("SetLoadImage 13");
