@@ -368,8 +368,8 @@ public class PublicDataManager
 
     /// <summary>
     /// Fills the "ActivityRewardInfo" template with three arguments. An empty string comes back
-    /// for: COACH, ASSIST, CHARACTER without ishowChar, ITEM subtypes with no case, and any type
-    /// not listed.
+    /// for: COACH, ASSIST, CHARACTER without ishowChar, ITEM with no backpack entry or a subtype
+    /// with no case, and any type not listed.
     /// </summary>
     public string GetRewardInfo(RewardData reward, bool ishowChar = false)
     {
@@ -443,8 +443,12 @@ public class PublicDataManager
                 str.Append(string.Format(info, LocalizationManager.GetTranslation("SHOPINFO26"), LocalizationManager.GetTranslation("UsersEXPDes01"), LocalizationManager.GetTranslation("UsersEXPRes01")));
                 break;
             case REWARDTYPE.ITEM:
-                // data is used straight away, so the backpack lookup must find RewardKey.
+                // An item with no backpack entry for RewardKey gives the empty string.
                 BackPackData data = PublicGameData.GetBackpackDataByID(reward.RewardKey);
+                if (data == null)
+                {
+                    break;
+                }
                 switch (data.RewardType)
                 {
                     case REWARDTYPE.NAMECARD:
