@@ -80,7 +80,8 @@ namespace FB
 		void PlaceObject(int i)
 		{
 			tutorialTriggerObject.transform.position = respawnPosition[i];
-			tutorialTriggerObject.particle.transform.position = respawnPosition[i- 1];
+			if (tutorialTriggerObject.particle != null)
+				tutorialTriggerObject.particle.transform.position = respawnPosition[i- 1];
 		}
 
 		public override void OnExit()
