@@ -173,7 +173,10 @@ namespace FB
             waitingTime = 0;
             wasShoot = false;
             moveElapsedTime = 0;
-            uiController.countdown.gameObject.SetActive(false);
+            if (uiController.countdown != null)
+            {
+                uiController.countdown.gameObject.SetActive(false);
+            }
             ignoreResetPosition = false;
             base.OnExit();
         }
