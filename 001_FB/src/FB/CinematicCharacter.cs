@@ -87,6 +87,7 @@ namespace FB
                 DestroyModelMesh();
 
                 currentModel = GameObject.Instantiate(model) as GameObject;
+                currentModel.GetComponent<Animator>().enabled = false;
                 currentModel.transform.SetParent(this.gameObject.transform, false);
 
                 // The clone name still ends in "(Clone)" here, but only its first two characters
