@@ -188,12 +188,12 @@ namespace FB
 		}
 
 		/// <summary>
-		/// Parsing follows the current culture, and any failure yields 0f.
+		/// Parsing uses the invariant culture, so '.' is the decimal separator on every device, and any failure yields 0f.
 		/// </summary>
 		public static float string2float(string str)
 		{
 			float value = 0f;
-			if(!float.TryParse(str, out value))
+			if(!float.TryParse(str, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value))
 			{
 			}
 			return value;
