@@ -123,9 +123,9 @@ namespace FB
         {
             if (!rectangleInput) return false;
 
-            // When the user can chip out, that result is returned as is and no other rectangle
-            // transition is tried.
-            if (Character.user.skill.CanFBBehaviour(CharacterBehaviour.ID.Chipout))
+            // When this character can chip out, that result is returned as is and no other
+            // rectangle transition is tried.
+            if (character.skill.CanFBBehaviour(CharacterBehaviour.ID.Chipout))
                 return skill.ProcessFBTransition(CharacterBehaviour.ID.Chipout);
 
             if (character.IsAttackTeam())
