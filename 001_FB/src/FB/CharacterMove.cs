@@ -911,9 +911,9 @@ namespace FB
 		}
 
 		/// <summary>
-		/// The Chipout check asks Character.user's skill set, while the transition runs on this
-		/// character's. An attacker sets an OffenceScreen. A defender goes to AutoDefstance when
-		/// someone holds the ball, and tries Chipout when no one does.
+		/// Chipout is tried first when this character can use it. An attacker sets an
+		/// OffenceScreen. A defender goes to AutoDefstance when someone holds the ball, and tries
+		/// Chipout when no one does.
 		/// </summary>
 		public bool RectangleInputTransition()
 		{
@@ -927,7 +927,7 @@ namespace FB
 			} 
 			if (rectangleInput)
 			{
-				if (Character.user.skill.CanFBBehaviour(ID.Chipout))
+				if (character.skill.CanFBBehaviour(ID.Chipout))
 				{
 					return skill.ProcessFBTransition(ID.Chipout);
 				}
