@@ -357,7 +357,7 @@ namespace FB
                 float aniLength = GameTime.local - character.m_fStartAniTime;
                     // Blocks the shot until the collision reaction clip has played its full
                     // length.
-                    if (aniLength < animation.clip.length)
+                    if (animation != null && aniLength < animation.clip.length)
                     return false;
 
             }
