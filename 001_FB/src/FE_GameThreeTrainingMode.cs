@@ -395,11 +395,6 @@ public class FE_GameThreeTrainingMode : FEUIBehaviour
         }
     }
 
-    private void OnSuccessGetInfo(string content)
-    {
-        OnSuccessGetInfo(content, CurrentCharID);
-    }
-
     private void OnSuccessGetInfo(string content, int replyCharID)
     {
 		// A reply that arrives after the screen is destroyed is dropped here.

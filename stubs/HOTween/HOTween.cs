@@ -338,10 +338,8 @@ namespace Holoville.HOTween
 			return n;
 		}
 
-		public static int Restart() { return Each(t => true, t => t.Restart()); }
 		public static int Restart(string p_id) { return Each(t => t.id == p_id, t => t.Restart()); }
-		public static int Restart(object p_target) { return Each(t => t.target == p_target || (p_target is GameObject && t.target is Component && ((Component)t.target).gameObject == (GameObject)p_target), t => t.Restart()); }
-		public static int Reverse() { return Each(t => true, t => t.Reverse()); }
+		public static int Restart(object p_target) { return Each(t => t.target == p_target, t => t.Restart()); }
 		public static int Reverse(object p_target) { return Each(t => t.target == p_target, t => t.Reverse()); }
 		public static int Play(string p_id) { return Each(t => t.id == p_id, t => t.Play()); }
 		public static int Pause(string p_id) { return Each(t => t.id == p_id, t => t.Pause()); }
