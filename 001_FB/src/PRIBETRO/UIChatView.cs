@@ -168,7 +168,11 @@ namespace FB
 				// Clean runs right after Clear, so count is 0 and every row fades out instead of
 				// hiding at once.
 				if (count <= 0)
-					chatViewListThreadList[i].SetCoroutine(StartCoroutine(ChatViewListThreadDisableCoroutine(chatViewListThreadList[i])));
+				{
+					ChatViewListThread thread = chatViewListThreadList[i];
+					thread.SetCoroutine(StartCoroutine(ChatViewListThreadDisableCoroutine(thread)));
+					chatViewListThreadList[i] = thread;
+				}
 				else
 					chatViewListThreadList[i].gameObject.SetActive(false);
 			}
@@ -184,7 +188,10 @@ namespace FB
 				if (chatViewListThreadList[i].coroutine != null)
 				{
 					StopCoroutine(chatViewListThreadList[i].coroutine);
-					chatViewListThreadList[i].SetCoroutine(null);
+					ChatViewListThread thread = chatViewListThreadList[i];
+					thread.SetCoroutine(null);
+					chatViewListThreadList[i] = thread;
+					chatViewListThreadList[i].gameObject.SetActive(false);
 					SetComponentsAlpha(chatViewListThreadList[i], 1f);
 				}
 			}
