@@ -52,12 +52,12 @@ public class Page : MonoBehaviour,IComparable
     }
 
     /// <summary>
-    /// Returns 0 when the other index is greater and 1 otherwise. Anything other than a Page
+    /// Orders pages by index, ascending. Anything other than a Page
     /// throws.
     /// </summary>
     public int CompareTo(object other_page)
     {
         Page _other_page = other_page as Page;
-        return _other_page.index > this.index ? 0 : 1;
+        return this.index.CompareTo(_other_page.index);
     }
 }
