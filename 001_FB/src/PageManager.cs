@@ -325,6 +325,7 @@ public class PageManager : MonoBehaviour
                 {
                     pageList[i].gameObject.SetActive(true);
                     pageList[i].transform.SetParent(PageParrent);
+                    pageList[i].transform.SetAsLastSibling();
                 }
                 pageMax = dataList.Count;
                 UpdatePages();
