@@ -119,14 +119,15 @@ public class PopWindow2UI : MonoBehaviour {
 
 	public void OnClickOK()
 	{
-		// The camera is hidden before the callback runs. Each callback is cleared after use, so it
+		// The camera is hidden before the callback runs. Each callback is cleared as it is used, so it
 		// fires at most once per Show.
 		rootCamera.gameObject.SetActive(false);
-		if (OK != null)
-		{
-			OK();
-		}
+		System.Action ok = OK;
 		OK = null;
+		if (ok != null)
+		{
+			ok();
+		}
 	}
 	public void OnClickCancel()
 	{
@@ -167,6 +168,10 @@ public class PopWindow2UI : MonoBehaviour {
 		// and keeps the camera on.
 		HttpModule.instance.ChangeUserName(UsersDataManager.instance.playUserData.sid, newName, null, UsersDataManager.OnSuccessChangeUserName,() =>{
 			ShowAnnounce(LocalizationManager.GetTranslation("modifySuccess"),string.Empty, null);
+			if (ChangeNameOK != null)
+			{
+				ChangeNameOK();
+			}
 		});
 	}
 
