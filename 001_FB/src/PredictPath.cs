@@ -194,7 +194,7 @@ public class PredictPath : MonoBehaviour
             }
 
 
-            if (index > 0)
+            if (index >= 0)
             {
                 int a;
                 int b;
