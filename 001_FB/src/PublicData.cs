@@ -719,7 +719,7 @@ public class Story
 				}
 				return this;
 			}
-			return storylist[local_part -1];
+			return storylist[local_part -2];
 		}
 	}
 	public bool IsFinalStory
