@@ -118,5 +118,8 @@ public class QuaternionCurve
 		y = new AnimationCurve();
 		z = new AnimationCurve();
 		w = new AnimationCurve();
+		_animationCurves = null;
+		_fixedAnimationCurves = null;
+		keyLengthCalculated = false;
 	}
 }
