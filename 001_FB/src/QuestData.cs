@@ -13,6 +13,10 @@ public class QuestData : IComparable
 		{
 			return 1;
 		}
+		if (this.getreward == questData.getreward)
+		{
+			return 0;
+		}
 		return -1;
 	}
 
