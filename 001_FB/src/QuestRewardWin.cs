@@ -33,7 +33,7 @@ public class QuestRewardWin : MonoBehaviour
 			// x is i + 40, so clones are placed at 40, 41, 42 and so on.
 			gameObject.transform.localPosition = new Vector3((float)i + 40f, 0f, 0f);
 			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.SetParent(this.obj_parent.transform);
+			gameObject.transform.SetParent(this.obj_parent.transform, false);
 			gameObject.GetComponent<RewardItem>().SetData(datalist[i], false, null);
 		}
 	}
