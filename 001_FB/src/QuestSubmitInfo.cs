@@ -10,8 +10,7 @@ public class QuestSubmitInfo : MonoBehaviour
 	}
 
 	/// <summary>
-	/// rewardItems needs at least as many entries as rewardList. Slots beyond the list are left in
-	/// their current state.
+	/// rewardItems needs at least as many entries as rewardList. Slots beyond the list are hidden.
 	/// </summary>
 	private void UpdateUI()
 	{
@@ -19,6 +18,10 @@ public class QuestSubmitInfo : MonoBehaviour
 		{
 			this.rewardItems[i].gameObject.SetActive(true);
 			this.rewardItems[i].SetData(this.data.rewardList[i], false, null);
+		}
+		for (int i = this.data.rewardList.Count; i < this.rewardItems.Length; i++)
+		{
+			this.rewardItems[i].gameObject.SetActive(false);
 		}
 	}
 
