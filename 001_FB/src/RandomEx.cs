@@ -17,7 +17,7 @@ public static class RandomEx {
 	/// 最初の%比較成功時点の添字を返す(Unity名前空間衝突回避の為のOverride)
 	/// </summary>
 	public static int Range(params float[] percents){
-		float[] values = percents;
+		float[] values = (float[])percents.Clone();
 		float maximum = Mathf.Min(values.Sum(), 100f);
 		
 		
@@ -99,7 +99,7 @@ public static class RandomEx {
 			// Redraws until the index differs from currentIndex. The int Range upper bound is
 			// exclusive.
 			index = UnityEngine.Random.Range(0, array.Length);
-		}while( currentIndex == index );
+		}while( currentIndex == index && array.Length > 1 );
 		return index;
 	}
 }
