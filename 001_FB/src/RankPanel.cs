@@ -309,7 +309,8 @@ public class RankPanel : FEUIBehaviour
         qualifyObj.SetActive(rankIndex == (int)GameConstants.RankType.qualifying);
         myWinName.gameObject.SetActive(rankIndex != (int)GameConstants.RankType.mvp
             && rankIndex != (int)GameConstants.RankType.qualifying);
-        myWinNum.gameObject.SetActive(rankIndex != (int)GameConstants.RankType.qualifying);
+        myWinNum.gameObject.SetActive(rankIndex != (int)GameConstants.RankType.mvp
+            && rankIndex != (int)GameConstants.RankType.qualifying);
     }
 
     /// <summary>
