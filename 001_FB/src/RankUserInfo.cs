@@ -248,6 +248,8 @@ public class RankUserInfo : MonoBehaviour
 			return;
 		}
 
+		btn_addFriend.gameObject.SetActive(true);
+
 		FriendData friendData = UsersDataManager.instance.friendList.Find(x => x.uid == userData.uid);
 
 		if (friendData != null)
