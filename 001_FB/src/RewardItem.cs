@@ -368,15 +368,15 @@ public class RewardItem : MonoBehaviour
                 {
                     if (Data.RewardKey == 1)
                     {
-                        RewardCountLabel.text = LocalizationManager.GetTranslation("SHOPINFO20");
+                        RewardName.text = LocalizationManager.GetTranslation("SHOPINFO20");
                     }
                     else if (Data.RewardKey == 2)
                     {
-                        RewardCountLabel.text = LocalizationManager.GetTranslation("SHOPINFO21");
+                        RewardName.text = LocalizationManager.GetTranslation("SHOPINFO21");
                     }
                     else if (Data.RewardKey == 3)
                     {
-                        RewardCountLabel.text = LocalizationManager.GetTranslation("SHOPINFO22");
+                        RewardName.text = LocalizationManager.GetTranslation("SHOPINFO22");
                     }
                 }
 
