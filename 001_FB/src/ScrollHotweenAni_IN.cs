@@ -49,7 +49,7 @@ public class ScrollHotweenAni_IN
 			// Jumping off screen first makes the tween start from -1000. The end value reads y
 			// after this jump, which leaves y unchanged, so the panel keeps its height.
 			_target.transform.localPosition = new Vector3 (-1000, _target.transform.localPosition.y, 0);
-			Ani_ScrollIn = HOTween.To (_target, 0.3f, new TweenParms ().Prop ("localPosition", new Vector3 (0, _target.transform.localPosition.y, 0)).AutoKill (true).Delay (0).Ease (EaseType.EaseOutElastic)
+			Ani_ScrollIn = HOTween.To (_target.transform, 0.3f, new TweenParms ().Prop ("localPosition", new Vector3 (0, _target.transform.localPosition.y, 0)).AutoKill (true).Delay (0).Ease (EaseType.EaseOutElastic)
 			                                   .Loops (1).OnComplete (() => {
 				
 				OnScrollInComplete ();
@@ -57,7 +57,7 @@ public class ScrollHotweenAni_IN
 		} else {
 			// Same as the horizontal case, with x kept and y starting at -1000.
 			_target.transform.localPosition = new Vector3 (_target.transform.localPosition.x, -1000, 0);
-			Ani_ScrollIn = HOTween.To (_target, 0.3f, new TweenParms ().Prop ("localPosition", new Vector3 (_target.transform.localPosition.x, 0, 0)).AutoKill (true).Delay (0).Ease (EaseType.EaseOutElastic)
+			Ani_ScrollIn = HOTween.To (_target.transform, 0.3f, new TweenParms ().Prop ("localPosition", new Vector3 (_target.transform.localPosition.x, 0, 0)).AutoKill (true).Delay (0).Ease (EaseType.EaseOutElastic)
 			                                   .Loops (1).OnComplete (() => {
 				
 				OnScrollInComplete ();
