@@ -60,13 +60,13 @@ public class ScrollHotweenAni_OUT
 		if (isHorizontal) {
 						// Only x moves, and y is kept. AutoKill disposes the tween when it
 						// completes, so playing it again needs a fresh Ani_out_Init.
-						Ani_ScrollOut = HOTween.To (_target, 0.3f, new TweenParms ().Prop ("localPosition", new Vector3 (-1000, _target.transform.localPosition.y, 0)).AutoKill (true).Delay (0).Ease (EaseType.EaseOutElastic)
+						Ani_ScrollOut = HOTween.To (_target.transform, 0.3f, new TweenParms ().Prop ("localPosition", new Vector3 (-1000, _target.transform.localPosition.y, 0)).AutoKill (true).Delay (0).Ease (EaseType.EaseOutElastic)
 			                    .Loops (1).OnComplete (() => {
 						
 						OnScrollOutComlete ();
 			            }));	
 				} else {
-						Ani_ScrollOut = HOTween.To (_target, 0.3f, new TweenParms ().Prop ("localPosition", new Vector3 (_target.transform.localPosition.x, -1000, 0)).AutoKill (true).Delay (0).Ease (EaseType.EaseOutElastic)
+						Ani_ScrollOut = HOTween.To (_target.transform, 0.3f, new TweenParms ().Prop ("localPosition", new Vector3 (_target.transform.localPosition.x, -1000, 0)).AutoKill (true).Delay (0).Ease (EaseType.EaseOutElastic)
 			                    .Loops (1).OnComplete (() => {
 						
 						OnScrollOutComlete ();
