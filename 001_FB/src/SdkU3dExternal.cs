@@ -57,7 +57,14 @@ public class SdkU3dExternal : MonoBehaviour
 
 	public static void GetProducts(List<string> products)
 	{
-		CallRawSdkApi("com.platform101xp.sdk.Platform101XP", "getProducts", products);
+		using (AndroidJavaObject productList = new AndroidJavaObject("java.util.ArrayList"))
+		{
+			foreach (string product in products)
+			{
+				productList.Call<bool>("add", product);
+			}
+			CallRawSdkApi("com.platform101xp.sdk.Platform101XP", "getProducts", productList);
+		}
 	}
 
 	public static string GetProductById(string productId)
