@@ -393,7 +393,7 @@ public class ShopBaseInfo
     public float GetCountIndexCount(int index)
     {
         if (index > lable_list.Count - 1) return 1;
-        if (lable_list[index] == 2) return lable_list[index];
+        if (lable_list[index] == 2) return lable_value_list[index];
         return 1;
     }
 
