@@ -393,6 +393,10 @@ public class SkillDataManager
 						{
 							studySkillData2.needCash = CommonFunc.ParseIntFromString(jsonData6, "needcash");
 						}
+						if (CommonFunc.CheckJsonDataHasKey(jsonData6, "needdiamond"))
+						{
+							studySkillData2.needGamecoin = CommonFunc.ParseIntFromString(jsonData6, "needdiamond");
+						}
 						if (CommonFunc.CheckJsonDataHasKey(jsonData6, "need_skill_point"))
 						{
 							studySkillData2.needskillpoint = CommonFunc.ParseIntFromString(jsonData6, "need_skill_point");
