@@ -52,6 +52,22 @@ public static class SkillProbTable
 	{
 		// Clearing first means a retry after a failed load starts from an empty list.
 		rowList.Clear();
+		Find_FBMessage_Cache.Clear();
+		FindAll_FBMessage_Cache.Clear();
+		Find_SkilName_Cache.Clear();
+		FindAll_SkilName_Cache.Clear();
+		Find_penalty_per_Cache.Clear();
+		FindAll_penalty_per_Cache.Clear();
+		Find_penalty_abs_Cache.Clear();
+		FindAll_penalty_abs_Cache.Clear();
+		Find_markApplyRate_Cache.Clear();
+		FindAll_markApplyRate_Cache.Clear();
+		Find_affectMark_Cache.Clear();
+		FindAll_affectMark_Cache.Clear();
+		Find_AnimClip_Cache.Clear();
+		FindAll_AnimClip_Cache.Clear();
+		Find_fixedBlockProb_Cache.Clear();
+		FindAll_fixedBlockProb_Cache.Clear();
 
 		string[][] grid = C2TPro.CsvParser.Parse( csv );
 		for ( int i = 1 ; i < grid.Length ; i++ )
