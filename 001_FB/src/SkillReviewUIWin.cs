@@ -68,7 +68,7 @@ public class SkillReviewUIWin : FEWINUIBehaviour
             if (data1.needPlayerLevel.CompareTo(data2.needPlayerLevel) != 0) {
                 return data1.needPlayerLevel.CompareTo(data2.needPlayerLevel);
             }
-            return 1;
+            return 0;
         });
     }
 
