@@ -10,7 +10,7 @@ public static class SkillTrainingTable
 	/// <summary>
 	/// One pair of caches per column. Find_* maps a value to its first matching row, or to null
 	/// when none matched. FindAll_* maps it to the list of every match. Entries are added on the
-	/// first lookup of a value and are never removed.
+	/// first lookup of a value and are removed only when Load runs.
 	/// </summary>
 	private static Dictionary<int, Row> Find_index_Cache = new Dictionary<int, Row>();
 	private static Dictionary<int, List<Row>> FindAll_index_Cache = new Dictionary<int, List<Row>>();
@@ -80,6 +80,34 @@ public static class SkillTrainingTable
 	/// </summary>
 	public static void Load(string csv){
 		rowList.Clear();
+		Find_index_Cache.Clear();
+		FindAll_index_Cache.Clear();
+		Find_sIndex_Cache.Clear();
+		FindAll_sIndex_Cache.Clear();
+		Find_sName_Cache.Clear();
+		FindAll_sName_Cache.Clear();
+		Find_sComand_Cache.Clear();
+		FindAll_sComand_Cache.Clear();
+		Find_sArea_Cache.Clear();
+		FindAll_sArea_Cache.Clear();
+		Find_sDescription_Cache.Clear();
+		FindAll_sDescription_Cache.Clear();
+		Find_aiTeam_Cache.Clear();
+		FindAll_aiTeam_Cache.Clear();
+		Find_aiType_Cache.Clear();
+		FindAll_aiType_Cache.Clear();
+		Find_aiSet_Cache.Clear();
+		FindAll_aiSet_Cache.Clear();
+		Find_aiShoot_Cache.Clear();
+		FindAll_aiShoot_Cache.Clear();
+		Find_successType_Cache.Clear();
+		FindAll_successType_Cache.Clear();
+		Find_myPosition_Cache.Clear();
+		FindAll_myPosition_Cache.Clear();
+		Find_etc_Cache.Clear();
+		FindAll_etc_Cache.Clear();
+		Find_animationClip_Cache.Clear();
+		FindAll_animationClip_Cache.Clear();
 
 		string[][] grid = C2TPro.CsvParser.Parse(csv);
 		// Starts at 1 because grid row 0 is the header line. Every data row must have at least 14
@@ -155,7 +183,7 @@ public static class SkillTrainingTable
 
 		Row ret = null;
 		// TryGetValue failing is the only path that scans, so each value is searched at most once
-		// for the life of the class.
+		// per Load.
 		if (!Find_index_Cache.TryGetValue( find, out ret ) ) {
 			for (int i = 0; i < rowList.Count; i++) {
 				Row row = rowList[i];
