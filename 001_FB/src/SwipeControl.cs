@@ -21,7 +21,7 @@ public class SwipeControl : MonoBehaviour
 	
 	public Matrix4x4 matrix = Matrix4x4.identity;			//set to your mouseRect's dimensions, like position zero and size 800x400 
 	/// <summary>
-	/// Indexed by touch.fingerId, so only ids 0 to 4 fit.
+	/// Indexed by touch.fingerId; it grows when a higher id comes.
 	/// </summary>
 	private int[] fingerStartArea = new int[5];	//up to 4 fingers will be supported to have drags started, 5th value for mouse
 	private bool touched = false;				//set to true, while finger hovers or mouse clicks - set to false if controlEnabled is false
@@ -236,6 +236,8 @@ public class SwipeControl : MonoBehaviour
 					// smoothValue and currentValue.
 					foreach (Touch touch in Input.touches)
 					{
+						if (touch.fingerId >= fingerStartArea.Length)
+							System.Array.Resize(ref fingerStartArea, touch.fingerId + 1);
 						pos = new Vector3 (touch.position.x, Screen.height - touch.position.y, 0);
 						tPos = matrix.inverse.MultiplyPoint3x4(pos);
 						Debug.Log(tPos +" inside "+mouseRect + "?");
