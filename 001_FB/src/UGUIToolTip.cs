@@ -156,8 +156,8 @@ public class UGUIToolTip : MonoBehaviour
 			float moveX = 0;
 			if (corners [0].x < corner [0].x) {
 				moveX = Mathf.Abs (corner [0].x - corners [0].x) + 0.2f;
-			} else if (corners [0].x > corner [2].x) {
-				moveX = -Mathf.Abs (corner [2].x - corners [0].x) - 0.2f;
+			} else if (corners [2].x > corner [2].x) {
+				moveX = -Mathf.Abs (corner [2].x - corners [2].x) - 0.2f;
 			}
 			transform.position = new Vector3 (world.x + moveX, world.y + y_offset, 0);
 			break;
@@ -197,8 +197,8 @@ public class UGUIToolTip : MonoBehaviour
 			float moveX = 0;
 			if (tipCorners [0].x < corners [0].x) {
 				moveX = Mathf.Abs (corners [0].x - tipCorners [0].x) + 0.2f;
-			} else if (tipCorners [0].x > corners [2].x) {
-				moveX = -Mathf.Abs (corners [2].x - tipCorners [0].x) - 0.2f;
+			} else if (tipCorners [2].x > corners [2].x) {
+				moveX = -Mathf.Abs (corners [2].x - tipCorners [2].x) - 0.2f;
 			}
 			transform.position = new Vector3 (parent.position.x + moveX, parent.position.y + y_offset, 0);
 			break;
