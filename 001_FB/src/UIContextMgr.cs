@@ -86,7 +86,6 @@ public class UIContextMgr : Manager
     {
         Context[] arrUIContexts = _contextStac.ToArray();
 
-        if (context.contexts != null)
         {
             for (int i = 0; i < arrUIContexts.Length; i++)
             {
@@ -136,7 +135,7 @@ public class UIContextMgr : Manager
             }
             // Extra contexts whose LoadPath already matches a stacked screen are skipped. For 3
             // listed paths with 1 on the stack, 2 are preloaded.
-            for (int i = 0; i < context.contexts.Length; i++)
+            for (int i = 0; context.contexts != null && i < context.contexts.Length; i++)
             {
                 bool hassame = false;
                 for (int j = 0; j < arrUIContexts.Length; j++)
