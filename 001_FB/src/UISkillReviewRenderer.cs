@@ -108,7 +108,7 @@ public class UISkillReviewRenderer : MonoBehaviour {
             item.model = model;
             model.transform.SetParent(modelRoot);
             Debug.Log(item.bodyType.ToString() + item.modelIndex);
-            model.GetComponent<Animator>().runtimeAnimatorController = LoadController(item.bodyType.ToString() + item.modelIndex);
+            model.GetComponent<Animator>().runtimeAnimatorController = LoadController(item.bodyType.ToString());
             GameObject ball = Instantiate(AssetBundleLoader.LoadPrefab("AnimationRendererSample/Ball"));
             Transform point = model.transform.FindChild("Ball_Point");
             ball.transform.SetParent(point, false);
