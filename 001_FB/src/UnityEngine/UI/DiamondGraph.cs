@@ -15,6 +15,8 @@ namespace UnityEngine.UI
         /// </summary>
         public System.Collections.Generic.List<float> values = new System.Collections.Generic.List<float>();
 
+        private System.Collections.Generic.Dictionary<int, Coroutine> transitions = new System.Collections.Generic.Dictionary<int, Coroutine>();
+
         /// <summary>
         /// Build the vertices for the specified value
         /// </summary>
@@ -29,6 +31,9 @@ namespace UnityEngine.UI
             var angleAdd = 360f / values.Count;
 
             vh.Clear();
+
+            if (values.Count == 0)
+                return;
 
             var angle = 0.0f;
 
@@ -58,7 +63,10 @@ namespace UnityEngine.UI
         /// </summary>
         public void SetValue(int index, float value)
         {
-            StartCoroutine(_SetValue(index, value));
+            Coroutine running;
+            if (transitions.TryGetValue(index, out running) && running != null)
+                StopCoroutine(running);
+            transitions[index] = StartCoroutine(_SetValue(index, value));
         }
 
         System.Collections.IEnumerator _SetValue(int index, float value)
