@@ -406,7 +406,7 @@ public class UsersDataManager : IDataClear
 					int skillID2 = CommonFunc.ParseIntFromString(jsonData5[k], "id");
 					if (skillID2 != 0)
 					{
-						characterData.equipSkills.Add((uint)skillID2);
+						characterData.equipFancySkills.Add((uint)skillID2);
 					}
 				}
 				if (CommonFunc.CheckJsonDataHasKey(jsonData3[i], "montoid"))
@@ -835,9 +835,10 @@ public class UsersDataManager : IDataClear
 		for (int i = 0; i < table.Count; i++)
 		{
 			skillSlotData = new SkillSlotData();
-			skillSlotData.id = int.Parse(table["id"].ToString());
-			skillSlotData.endTime = long.Parse(table["endDt"].ToString());
-			skillSlotData.pos = int.Parse(table["pos"].ToString());
+			LuaTable entry = (LuaTable)table[i + 1];
+			skillSlotData.id = int.Parse(entry["id"].ToString());
+			skillSlotData.endTime = long.Parse(entry["endDt"].ToString());
+			skillSlotData.pos = int.Parse(entry["pos"].ToString());
 			list.Add(skillSlotData);
 		}
 	}

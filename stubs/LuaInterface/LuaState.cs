@@ -227,6 +227,11 @@ namespace LuaInterface
 			set { Set(field, value); }
 		}
 
+		public object this[int index]
+		{
+			get { return Get(index); }
+		}
+
 
 		/// <summary>The length of the array part (Lua's # operator, without metamethods).</summary>
 		public int Count
