@@ -346,6 +346,10 @@ public class CLaunchPatchWnd : MonoBehaviour
             yield return null;
             Application.Quit();
         }
+        else
+        {
+            ShowMessageBox(LocalStringInternal.GetString("The current client version is too old, please re-download the new version."), TryDownLoadNewVersion, Quit);
+        }
     }
     bool ParseNewVersionURL(string urlInfo, out string url)
     {
