@@ -86,43 +86,43 @@ public static class AnimClipDataTable
       if (grid[i][0].StartsWith("#")) { continue; }
       Row row = new Row();
       row.clipName = grid[i][0];
-      // A blank cell reads as 0. Any other text is parsed with Convert.ToSingle under the current
+      // A blank cell reads as 0. Any other text is parsed with Convert.ToSingle under the invariant
       // culture's number format, and non-numeric text throws. Every row must have at least 35
       // cells (indexes 0 to 34), or indexing past the end throws.
-      row.cancel = string.IsNullOrEmpty(grid[i][1]) ? 0 : System.Convert.ToSingle(grid[i][1]);
-      row.ball_in = string.IsNullOrEmpty(grid[i][2]) ? 0 : System.Convert.ToSingle(grid[i][2]);
-      row.ball_out = string.IsNullOrEmpty(grid[i][3]) ? 0 : System.Convert.ToSingle(grid[i][3]);
-      row.duration = string.IsNullOrEmpty(grid[i][4]) ? 0 : System.Convert.ToSingle(grid[i][4]);
-      row.ballin_rootPosition_x = string.IsNullOrEmpty(grid[i][5]) ? 0 : System.Convert.ToSingle(grid[i][5]);
-      row.ballin_rootPosition_y = string.IsNullOrEmpty(grid[i][6]) ? 0 : System.Convert.ToSingle(grid[i][6]);
-      row.ballin_rootPosition_z = string.IsNullOrEmpty(grid[i][7]) ? 0 : System.Convert.ToSingle(grid[i][7]);
-      row.ballin_rootRotation_x = string.IsNullOrEmpty(grid[i][8]) ? 0 : System.Convert.ToSingle(grid[i][8]);
-      row.ballin_rootRotation_y = string.IsNullOrEmpty(grid[i][9]) ? 0 : System.Convert.ToSingle(grid[i][9]);
-      row.ballin_rootRotation_z = string.IsNullOrEmpty(grid[i][10]) ? 0 : System.Convert.ToSingle(grid[i][10]);
-      row.ballin_rootRotation_w = string.IsNullOrEmpty(grid[i][11]) ? 0 : System.Convert.ToSingle(grid[i][11]);
-      row.ballin_handPosition_x = string.IsNullOrEmpty(grid[i][12]) ? 0 : System.Convert.ToSingle(grid[i][12]);
-      row.ballin_handPosition_y = string.IsNullOrEmpty(grid[i][13]) ? 0 : System.Convert.ToSingle(grid[i][13]);
-      row.ballin_handPosition_z = string.IsNullOrEmpty(grid[i][14]) ? 0 : System.Convert.ToSingle(grid[i][14]);
-      row.ballout_rootPosition_x = string.IsNullOrEmpty(grid[i][15]) ? 0 : System.Convert.ToSingle(grid[i][15]);
-      row.ballout_rootPosition_y = string.IsNullOrEmpty(grid[i][16]) ? 0 : System.Convert.ToSingle(grid[i][16]);
-      row.ballout_rootPosition_z = string.IsNullOrEmpty(grid[i][17]) ? 0 : System.Convert.ToSingle(grid[i][17]);
-      row.ballout_rootRotation_x = string.IsNullOrEmpty(grid[i][18]) ? 0 : System.Convert.ToSingle(grid[i][18]);
-      row.ballout_rootRotation_y = string.IsNullOrEmpty(grid[i][19]) ? 0 : System.Convert.ToSingle(grid[i][19]);
-      row.ballout_rootRotation_z = string.IsNullOrEmpty(grid[i][20]) ? 0 : System.Convert.ToSingle(grid[i][20]);
-      row.ballout_rootRotation_w = string.IsNullOrEmpty(grid[i][21]) ? 0 : System.Convert.ToSingle(grid[i][21]);
-      row.ballout_handPosition_x = string.IsNullOrEmpty(grid[i][22]) ? 0 : System.Convert.ToSingle(grid[i][22]);
-      row.ballout_handPosition_y = string.IsNullOrEmpty(grid[i][23]) ? 0 : System.Convert.ToSingle(grid[i][23]);
-      row.ballout_handPosition_z = string.IsNullOrEmpty(grid[i][24]) ? 0 : System.Convert.ToSingle(grid[i][24]);
-      row.end_rootPosition_x = string.IsNullOrEmpty(grid[i][25]) ? 0 : System.Convert.ToSingle(grid[i][25]);
-      row.end_rootPosition_y = string.IsNullOrEmpty(grid[i][26]) ? 0 : System.Convert.ToSingle(grid[i][26]);
-      row.end_rootPosition_z = string.IsNullOrEmpty(grid[i][27]) ? 0 : System.Convert.ToSingle(grid[i][27]);
-      row.end_rootRotation_x = string.IsNullOrEmpty(grid[i][28]) ? 0 : System.Convert.ToSingle(grid[i][28]);
-      row.end_rootRotation_y = string.IsNullOrEmpty(grid[i][29]) ? 0 : System.Convert.ToSingle(grid[i][29]);
-      row.end_rootRotation_z = string.IsNullOrEmpty(grid[i][30]) ? 0 : System.Convert.ToSingle(grid[i][30]);
-      row.end_rootRotation_w = string.IsNullOrEmpty(grid[i][31]) ? 0 : System.Convert.ToSingle(grid[i][31]);
-      row.end_handPosition_x = string.IsNullOrEmpty(grid[i][32]) ? 0 : System.Convert.ToSingle(grid[i][32]);
-      row.end_handPosition_y = string.IsNullOrEmpty(grid[i][33]) ? 0 : System.Convert.ToSingle(grid[i][33]);
-      row.end_handPosition_z = string.IsNullOrEmpty(grid[i][34]) ? 0 : System.Convert.ToSingle(grid[i][34]);
+      row.cancel = string.IsNullOrEmpty(grid[i][1]) ? 0 : System.Convert.ToSingle(grid[i][1], System.Globalization.CultureInfo.InvariantCulture);
+      row.ball_in = string.IsNullOrEmpty(grid[i][2]) ? 0 : System.Convert.ToSingle(grid[i][2], System.Globalization.CultureInfo.InvariantCulture);
+      row.ball_out = string.IsNullOrEmpty(grid[i][3]) ? 0 : System.Convert.ToSingle(grid[i][3], System.Globalization.CultureInfo.InvariantCulture);
+      row.duration = string.IsNullOrEmpty(grid[i][4]) ? 0 : System.Convert.ToSingle(grid[i][4], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballin_rootPosition_x = string.IsNullOrEmpty(grid[i][5]) ? 0 : System.Convert.ToSingle(grid[i][5], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballin_rootPosition_y = string.IsNullOrEmpty(grid[i][6]) ? 0 : System.Convert.ToSingle(grid[i][6], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballin_rootPosition_z = string.IsNullOrEmpty(grid[i][7]) ? 0 : System.Convert.ToSingle(grid[i][7], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballin_rootRotation_x = string.IsNullOrEmpty(grid[i][8]) ? 0 : System.Convert.ToSingle(grid[i][8], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballin_rootRotation_y = string.IsNullOrEmpty(grid[i][9]) ? 0 : System.Convert.ToSingle(grid[i][9], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballin_rootRotation_z = string.IsNullOrEmpty(grid[i][10]) ? 0 : System.Convert.ToSingle(grid[i][10], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballin_rootRotation_w = string.IsNullOrEmpty(grid[i][11]) ? 0 : System.Convert.ToSingle(grid[i][11], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballin_handPosition_x = string.IsNullOrEmpty(grid[i][12]) ? 0 : System.Convert.ToSingle(grid[i][12], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballin_handPosition_y = string.IsNullOrEmpty(grid[i][13]) ? 0 : System.Convert.ToSingle(grid[i][13], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballin_handPosition_z = string.IsNullOrEmpty(grid[i][14]) ? 0 : System.Convert.ToSingle(grid[i][14], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballout_rootPosition_x = string.IsNullOrEmpty(grid[i][15]) ? 0 : System.Convert.ToSingle(grid[i][15], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballout_rootPosition_y = string.IsNullOrEmpty(grid[i][16]) ? 0 : System.Convert.ToSingle(grid[i][16], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballout_rootPosition_z = string.IsNullOrEmpty(grid[i][17]) ? 0 : System.Convert.ToSingle(grid[i][17], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballout_rootRotation_x = string.IsNullOrEmpty(grid[i][18]) ? 0 : System.Convert.ToSingle(grid[i][18], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballout_rootRotation_y = string.IsNullOrEmpty(grid[i][19]) ? 0 : System.Convert.ToSingle(grid[i][19], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballout_rootRotation_z = string.IsNullOrEmpty(grid[i][20]) ? 0 : System.Convert.ToSingle(grid[i][20], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballout_rootRotation_w = string.IsNullOrEmpty(grid[i][21]) ? 0 : System.Convert.ToSingle(grid[i][21], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballout_handPosition_x = string.IsNullOrEmpty(grid[i][22]) ? 0 : System.Convert.ToSingle(grid[i][22], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballout_handPosition_y = string.IsNullOrEmpty(grid[i][23]) ? 0 : System.Convert.ToSingle(grid[i][23], System.Globalization.CultureInfo.InvariantCulture);
+      row.ballout_handPosition_z = string.IsNullOrEmpty(grid[i][24]) ? 0 : System.Convert.ToSingle(grid[i][24], System.Globalization.CultureInfo.InvariantCulture);
+      row.end_rootPosition_x = string.IsNullOrEmpty(grid[i][25]) ? 0 : System.Convert.ToSingle(grid[i][25], System.Globalization.CultureInfo.InvariantCulture);
+      row.end_rootPosition_y = string.IsNullOrEmpty(grid[i][26]) ? 0 : System.Convert.ToSingle(grid[i][26], System.Globalization.CultureInfo.InvariantCulture);
+      row.end_rootPosition_z = string.IsNullOrEmpty(grid[i][27]) ? 0 : System.Convert.ToSingle(grid[i][27], System.Globalization.CultureInfo.InvariantCulture);
+      row.end_rootRotation_x = string.IsNullOrEmpty(grid[i][28]) ? 0 : System.Convert.ToSingle(grid[i][28], System.Globalization.CultureInfo.InvariantCulture);
+      row.end_rootRotation_y = string.IsNullOrEmpty(grid[i][29]) ? 0 : System.Convert.ToSingle(grid[i][29], System.Globalization.CultureInfo.InvariantCulture);
+      row.end_rootRotation_z = string.IsNullOrEmpty(grid[i][30]) ? 0 : System.Convert.ToSingle(grid[i][30], System.Globalization.CultureInfo.InvariantCulture);
+      row.end_rootRotation_w = string.IsNullOrEmpty(grid[i][31]) ? 0 : System.Convert.ToSingle(grid[i][31], System.Globalization.CultureInfo.InvariantCulture);
+      row.end_handPosition_x = string.IsNullOrEmpty(grid[i][32]) ? 0 : System.Convert.ToSingle(grid[i][32], System.Globalization.CultureInfo.InvariantCulture);
+      row.end_handPosition_y = string.IsNullOrEmpty(grid[i][33]) ? 0 : System.Convert.ToSingle(grid[i][33], System.Globalization.CultureInfo.InvariantCulture);
+      row.end_handPosition_z = string.IsNullOrEmpty(grid[i][34]) ? 0 : System.Convert.ToSingle(grid[i][34], System.Globalization.CultureInfo.InvariantCulture);
       rowList.Add(row);
     }
     // The flag is set only after every row has parsed. If a row throws, the flag stays false and
