@@ -39,6 +39,10 @@ public static class AnimationSpeedTable
     public static void Load(string csv)
     {
         rowList.Clear();
+        Find_name_Cache.Clear();
+        FindAll_name_Cache.Clear();
+        Find_speed_Cache.Clear();
+        FindAll_speed_Cache.Clear();
 
         string[][] map = C2TPro.CsvParser.Parse(csv);
         // Starting at 1 skips the header row. A row whose first cell begins with # is commented
