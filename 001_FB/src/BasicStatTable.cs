@@ -71,6 +71,46 @@ public static class BasicStatTable
     {
         // Clearing first keeps repeated Load calls from appending a second copy of every row.
         rowList.Clear();
+        Find_id_Cache.Clear();
+        FindAll_id_Cache.Clear();
+        Find_speed_Cache.Clear();
+        FindAll_speed_Cache.Clear();
+        Find_dribblespeed_Cache.Clear();
+        FindAll_dribblespeed_Cache.Clear();
+        Find_defencespeed_Cache.Clear();
+        FindAll_defencespeed_Cache.Clear();
+        Find_postup_Cache.Clear();
+        FindAll_postup_Cache.Clear();
+        Find_boxout_Cache.Clear();
+        FindAll_boxout_Cache.Clear();
+        Find_behindpenalty_Cache.Clear();
+        FindAll_behindpenalty_Cache.Clear();
+        Find_mark_Cache.Clear();
+        FindAll_mark_Cache.Clear();
+        Find_neardunkinvoke_Cache.Clear();
+        FindAll_neardunkinvoke_Cache.Clear();
+        Find_middledunkinvoke_Cache.Clear();
+        FindAll_middledunkinvoke_Cache.Clear();
+        Find_fardunkinvoke_Cache.Clear();
+        FindAll_fardunkinvoke_Cache.Clear();
+        Find_tryThreepoint_Cache.Clear();
+        FindAll_tryThreepoint_Cache.Clear();
+        Find_tryTwopoint_Cache.Clear();
+        FindAll_tryTwopoint_Cache.Clear();
+        Find_tryRebound_Cache.Clear();
+        FindAll_tryRebound_Cache.Clear();
+        Find_assist_Cache.Clear();
+        FindAll_assist_Cache.Clear();
+        Find_trySteal_Cache.Clear();
+        FindAll_trySteal_Cache.Clear();
+        Find_tryBlock_Cache.Clear();
+        FindAll_tryBlock_Cache.Clear();
+        Find_obtainLooseball_Cache.Clear();
+        FindAll_obtainLooseball_Cache.Clear();
+        Find_tryPass_Cache.Clear();
+        FindAll_tryPass_Cache.Clear();
+        Find_tryDrivein_Cache.Clear();
+        FindAll_tryDrivein_Cache.Clear();
         string[][] data = C2TPro.CsvParser.Parse(csv);
 
         // Starts at 1 because the first parsed record is the header line and never becomes a row.
