@@ -58,6 +58,16 @@ public static class CharSetTable
 	{
 		// 前回データを削除,ろーど
 		rowList.Clear();
+		Find_charID_Cache.Clear();
+		FindAll_charID_Cache.Clear();
+		Find_name_Cache.Clear();
+		FindAll_name_Cache.Clear();
+		Find_height_Cache.Clear();
+		FindAll_height_Cache.Clear();
+		Find_maxFeverGauge_Cache.Clear();
+		FindAll_maxFeverGauge_Cache.Clear();
+		Find_feverRecoverDefault_Cache.Clear();
+		FindAll_feverRecoverDefault_Cache.Clear();
 		var tempList = C2TPro.CsvParser.Parse(csv);
 
 		// Starting at 1 keeps the header line out of the rows.
