@@ -35,6 +35,23 @@ public static class CharacterAnimationLoadTable {
 	
 	public static void Load(string csv){
 		rowList.Clear ();
+		Find_animation_name_Cache.Clear ();
+		FindAll_animation_name_Cache.Clear ();
+		Find_skill_id_Cache.Clear ();
+		FindAll_skill_id_Cache.Clear ();
+		Find_level_Cache.Clear ();
+		FindAll_level_Cache.Clear ();
+		Find_rimClipName_Cache.Clear ();
+		FindAll_rimClipName_Cache.Clear ();
+		Find_rimDelay_Cache.Clear ();
+		FindAll_rimDelay_Cache.Clear ();
+		Find_isDefault_Cache.Clear ();
+		FindAll_isDefault_Cache.Clear ();
+		Find_behaviour_id_Cache.Clear ();
+		FindAll_behaviour_id_Cache.Clear ();
+		Find_isTurnInstant_Cache.Clear ();
+		FindAll_isTurnInstant_Cache.Clear ();
+		_animRows = null;
 		string[][] map = CsvParser.Parse(csv);
 		// Row 0 is the header and is skipped. Every data row needs at least eight cells, or
 		// indexing throws.
@@ -130,7 +147,7 @@ public static class CharacterAnimationLoadTable {
     public static Dictionary<int, List<Row>> animRows { get { SetAnimRows(); return _animRows; } }
 
     /// <summary>
-    /// The grouping is built once, on first use. Rows keep file order within each skill, and rows
+    /// The grouping is built on first use after each Load. Rows keep file order within each skill, and rows
     /// with a blank skill cell group under key 0. The lists are shared with every caller of
     /// animRows.
     /// </summary>
