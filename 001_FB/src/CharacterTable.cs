@@ -172,13 +172,77 @@ public static class CharacterTable
     }
 
     /// <summary>
-    /// Load clears rowList but none of the Find_/FindAll_ caches. A key that was looked up before a
-    /// reload keeps returning the row objects from the earlier load, and a cached miss stays null
-    /// even if the new CSV has a match.
+    /// Load clears rowList and the Find_/FindAll_ caches.
     /// </summary>
     public static void Load(string csv)
     {
         rowList.Clear();
+        Find_id_Cache.Clear();
+        FindAll_id_Cache.Clear();
+        Find_characterid_Cache.Clear();
+        FindAll_characterid_Cache.Clear();
+        Find_skin_index_Cache.Clear();
+        FindAll_skin_index_Cache.Clear();
+        Find_name_Cache.Clear();
+        FindAll_name_Cache.Clear();
+        Find_fbx_Cache.Clear();
+        FindAll_fbx_Cache.Clear();
+        Find_bodyShape_Cache.Clear();
+        FindAll_bodyShape_Cache.Clear();
+        Find_positionStr_Cache.Clear();
+        FindAll_positionStr_Cache.Clear();
+        Find_statID_Cache.Clear();
+        FindAll_statID_Cache.Clear();
+        Find_height_Cache.Clear();
+        FindAll_height_Cache.Clear();
+        Find_skinID_Cache.Clear();
+        FindAll_skinID_Cache.Clear();
+        Find_iconID_Cache.Clear();
+        FindAll_iconID_Cache.Clear();
+        Find_ifHasBall_Cache.Clear();
+        FindAll_ifHasBall_Cache.Clear();
+        Find_hand_Cache.Clear();
+        FindAll_hand_Cache.Clear();
+        Find_prefab_Cache.Clear();
+        FindAll_prefab_Cache.Clear();
+        Find_animator_Cache.Clear();
+        FindAll_animator_Cache.Clear();
+        Find_standback_animator_Cache.Clear();
+        FindAll_standback_animator_Cache.Clear();
+        Find_skinName_Cache.Clear();
+        FindAll_skinName_Cache.Clear();
+        Find_titleType_Cache.Clear();
+        FindAll_titleType_Cache.Clear();
+        Find_qulity_Cache.Clear();
+        FindAll_qulity_Cache.Clear();
+        Find_getType_Cache.Clear();
+        FindAll_getType_Cache.Clear();
+        Find_price_list_Cache.Clear();
+        FindAll_price_list_Cache.Clear();
+        Find_limit_seconds_Cache.Clear();
+        FindAll_limit_seconds_Cache.Clear();
+        Find_isskin_Cache.Clear();
+        FindAll_isskin_Cache.Clear();
+        Find_attrs_Cache.Clear();
+        FindAll_attrs_Cache.Clear();
+        Find_default_attrs_Cache.Clear();
+        FindAll_default_attrs_Cache.Clear();
+        Find_attrs_price_Cache.Clear();
+        FindAll_attrs_price_Cache.Clear();
+        Find_effect_Cache.Clear();
+        FindAll_effect_Cache.Clear();
+        Find_showup_Cache.Clear();
+        FindAll_showup_Cache.Clear();
+        Find_skin_rank_Cache.Clear();
+        FindAll_skin_rank_Cache.Clear();
+        Find_audio_Cache.Clear();
+        FindAll_audio_Cache.Clear();
+        Find_convert_frag2_Cache.Clear();
+        FindAll_convert_frag2_Cache.Clear();
+        Find_frag_num2_Cache.Clear();
+        FindAll_frag_num2_Cache.Clear();
+        Find_InGameScale_Cache.Clear();
+        FindAll_InGameScale_Cache.Clear();
 
         string[][] lines = CsvParser.Parse(csv);
 
