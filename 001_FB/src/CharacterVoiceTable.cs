@@ -32,6 +32,16 @@ public static class CharacterVoiceTable {
 	/// </summary>
 	public static void Load( string csv ) {
 		rowList.Clear();
+		Find_Behaviour_Cache.Clear();
+		FindAll_Behaviour_Cache.Clear();
+		Find_FileName_Cache.Clear();
+		FindAll_FileName_Cache.Clear();
+		Find_Time_Cache.Clear();
+		FindAll_Time_Cache.Clear();
+		Find_Type_Cache.Clear();
+		FindAll_Type_Cache.Clear();
+		Find_Term_Cache.Clear();
+		FindAll_Term_Cache.Clear();
 		
 		string[][] parsed = C2TPro.CsvParser.Parse( csv );
 		for( int i = 1; i < parsed.Length; ++i ) {
