@@ -50,6 +50,18 @@ public static class ChattingTable
     public static void Load(string csv)
     {
         rowList.Clear();
+        Find_index_Cache.Clear();
+        FindAll_index_Cache.Clear();
+        Find_chattingKey_Cache.Clear();
+        FindAll_chattingKey_Cache.Clear();
+        Find_team_Cache.Clear();
+        FindAll_team_Cache.Clear();
+        Find_isBubbleAnimated_Cache.Clear();
+        FindAll_isBubbleAnimated_Cache.Clear();
+        Find_isListAnimated_Cache.Clear();
+        FindAll_isListAnimated_Cache.Clear();
+        Find_hasSentByUser_Cache.Clear();
+        FindAll_hasSentByUser_Cache.Clear();
 
         string[][] map = C2TPro.CsvParser.Parse(csv);
         // Row 0 is the header. The # check on the first cell runs before the index cell is
