@@ -30,6 +30,12 @@ public static class CooldownTimeBinderTable {
 	/// </summary>
 	public static void Load( string csv ) {
 		rowList.Clear();
+		Find_characterBehaviourID_Cache.Clear();
+		FindAll_characterBehaviourID_Cache.Clear();
+		Find_index_Cache.Clear();
+		FindAll_index_Cache.Clear();
+		Find_startFromScratch_Cache.Clear();
+		FindAll_startFromScratch_Cache.Clear();
 		
 		string[][] parsed = C2TPro.CsvParser.Parse( csv );
 		for( int i = 1; i < parsed.Length; ++i ) {
