@@ -40,6 +40,14 @@ public static class ETCSoundTable
 	public static void Load(string csv)
 	{
 		rowList.Clear();
+		Find_id_Cache.Clear();
+		FindAll_id_Cache.Clear();
+		Find_gameSound_Cache.Clear();
+		FindAll_gameSound_Cache.Clear();
+		Find_clipName_Cache.Clear();
+		FindAll_clipName_Cache.Clear();
+		Find_comment_Cache.Clear();
+		FindAll_comment_Cache.Clear();
 		string[][] array = C2TPro.CsvParser.Parse(csv);
 		for (int i = 1; i < array.Length; i++)
 		{
