@@ -54,6 +54,34 @@ public static class FeverTable {
 		// Clearing first lets a retry after a failed parse start over. If any conversion throws,
 		// isLoaded stays false and the partial rows are replaced on the next StaticLoad.
 		rowList.Clear();
+		Find_index_Cache.Clear();
+		FindAll_index_Cache.Clear();
+		Find_characterID_Cache.Clear();
+		FindAll_characterID_Cache.Clear();
+		Find_charBehavID_Cache.Clear();
+		FindAll_charBehavID_Cache.Clear();
+		Find_maximumValue_Cache.Clear();
+		FindAll_maximumValue_Cache.Clear();
+		Find_consumption_Cache.Clear();
+		FindAll_consumption_Cache.Clear();
+		Find_healing_Cache.Clear();
+		FindAll_healing_Cache.Clear();
+		Find_consumingTime_Cache.Clear();
+		FindAll_consumingTime_Cache.Clear();
+		Find_requirement_Cache.Clear();
+		FindAll_requirement_Cache.Clear();
+		Find_type_Cache.Clear();
+		FindAll_type_Cache.Clear();
+		Find_zone_Cache.Clear();
+		FindAll_zone_Cache.Clear();
+		Find_requireBall_Cache.Clear();
+		FindAll_requireBall_Cache.Clear();
+		Find_canUseInBallClear_Cache.Clear();
+		FindAll_canUseInBallClear_Cache.Clear();
+		Find_restoreValue_Cache.Clear();
+		FindAll_restoreValue_Cache.Clear();
+		Find_etcValue_Cache.Clear();
+		FindAll_etcValue_Cache.Clear();
 		string[][] table = CsvParser.Parse(csv);
 		// Starts at 1 because the first parsed line is treated as the column header. It never
 		// becomes a row, even if it holds data.
@@ -116,8 +144,8 @@ public static class FeverTable {
 	}
 
 	/// <summary>
-	/// Each lookup cache fills lazily, one entry per key asked, and keeps it for the life of the
-	/// process. A miss is stored as null, so repeated misses skip the scan.
+	/// Each lookup cache fills lazily, one entry per key asked, and keeps it until the next
+	/// Load. A miss is stored as null, so repeated misses skip the scan.
 	/// </summary>
 	static Dictionary<int, Row> Find_index_Cache = new Dictionary<int, Row>();
 	public static Row Find_index(int find) {
