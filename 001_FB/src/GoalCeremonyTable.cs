@@ -53,6 +53,20 @@ public static class GoalCeremonyTable
     public static void Load(string csv)
     {
         rowList.Clear();
+        Find_idx_Cache.Clear();
+        FindAll_idx_Cache.Clear();
+        Find_skillID_Cache.Clear();
+        FindAll_skillID_Cache.Clear();
+        Find_AnimationClip_Cache.Clear();
+        FindAll_AnimationClip_Cache.Clear();
+        Find_characterID_Cache.Clear();
+        FindAll_characterID_Cache.Clear();
+        Find_outAnimation_2pt_Cache.Clear();
+        FindAll_outAnimation_2pt_Cache.Clear();
+        Find_outAnimation_3pt_Cache.Clear();
+        FindAll_outAnimation_3pt_Cache.Clear();
+        Find_camera_Cache.Clear();
+        FindAll_camera_Cache.Clear();
 
         string[][] map = C2TPro.CsvParser.Parse(csv);
         // Row 0 is the header. The # check runs on the raw first cell before idx is converted, so
@@ -441,7 +455,7 @@ public static class GoalCeremonyTable
 
         Row value = null;
 
-        // Each distinct camera string stays cached for the life of the process, along with its
+        // Each distinct camera string stays cached until the next Load, along with its
         // first matching row or null.
         if (!Find_camera_Cache.TryGetValue(find, out value))
         {
