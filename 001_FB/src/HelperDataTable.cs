@@ -33,6 +33,12 @@ public static class HelperDataTable
     public static void Load(string csv)
     {
         rowList.Clear();
+        Find_category_Cache.Clear();
+        FindAll_category_Cache.Clear();
+        Find_Condition_Cache.Clear();
+        FindAll_Condition_Cache.Clear();
+        Find_dialogue_key_Cache.Clear();
+        FindAll_dialogue_key_Cache.Clear();
         string[][] map = CsvParser.Parse(csv);
         for (int i = 1; i < map.Length; i++)
         {
