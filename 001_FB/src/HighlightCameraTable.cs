@@ -35,6 +35,14 @@ public static class HighlightCameraTable
     public static void Load(string csv)
     {
         rowList.Clear();
+        Find_Index_Cache.Clear();
+        FindAll_Index_Cache.Clear();
+        Find_Type_Cache.Clear();
+        FindAll_Type_Cache.Clear();
+        Find_FirstCamera_Cache.Clear();
+        FindAll_FirstCamera_Cache.Clear();
+        Find_SecondCamera_Cache.Clear();
+        FindAll_SecondCamera_Cache.Clear();
         string[][] map = CsvParser.Parse(csv);
         for (int i = 1; i < map.Length; i++)
         {
