@@ -32,6 +32,10 @@ public static class HighlightTextTable
     public static void Load(string csv)
     {
         rowList.Clear();
+        Find_enumIndex_Cache.Clear();
+        FindAll_enumIndex_Cache.Clear();
+        Find_text_Cache.Clear();
+        FindAll_text_Cache.Clear();
         string[][] map = CsvParser.Parse(csv);
         for (int i = 1; i < map.Length; i++)
         {
