@@ -58,9 +58,31 @@ public static class LeadingPlayerTable
     //Load
     public static void Load(string csv)
     {
-        // Only the row list is cleared. The Find and FindAll caches keep their entries, so after a
-        // reload a key queried earlier still returns rows from the previous load.
         rowList.Clear();
+        Find_scoreAchieve_Cache.Clear();
+        FindAll_scoreAchieve_Cache.Clear();
+        Find_scoreCount_Cache.Clear();
+        FindAll_scoreCount_Cache.Clear();
+        Find_stealAchieve_Cache.Clear();
+        FindAll_stealAchieve_Cache.Clear();
+        Find_stealCount_Cache.Clear();
+        FindAll_stealCount_Cache.Clear();
+        Find_blockAchieve_Cache.Clear();
+        FindAll_blockAchieve_Cache.Clear();
+        Find_blockCount_Cache.Clear();
+        FindAll_blockCount_Cache.Clear();
+        Find_reboundAchieve_Cache.Clear();
+        FindAll_reboundAchieve_Cache.Clear();
+        Find_reboundCount_Cache.Clear();
+        FindAll_reboundCount_Cache.Clear();
+        Find_assistAchieve_Cache.Clear();
+        FindAll_assistAchieve_Cache.Clear();
+        Find_assistCount_Cache.Clear();
+        FindAll_assistCount_Cache.Clear();
+        Find_looseballAchieve_Cache.Clear();
+        FindAll_looseballAchieve_Cache.Clear();
+        Find_looseballCount_Cache.Clear();
+        FindAll_looseballCount_Cache.Clear();
 
         string[][] sss = C2TPro.CsvParser.Parse(csv);
 
@@ -136,7 +158,7 @@ public static class LeadingPlayerTable
 	}
 
 	/// <summary>
-	/// Each searched value is cached on its first query, and the cache is never cleared.
+	/// Each searched value is cached on its first query, and the cache is cleared by Load.
 	/// </summary>
 	static Dictionary<int, Row> Find_scoreAchieve_Cache = new Dictionary<int, Row>();
 	static Dictionary<int, List<Row>> FindAll_scoreAchieve_Cache = new Dictionary<int, List<Row>>();
