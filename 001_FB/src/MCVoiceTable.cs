@@ -41,6 +41,14 @@ public static class MCVoiceTable
     public static void Load(string csv)
     {
         rowList.Clear();
+        Find_Behaviour_Cache.Clear();
+        FindAll_Behaviour_Cache.Clear();
+        Find_FileName_Cache.Clear();
+        FindAll_FileName_Cache.Clear();
+        Find_Timing_Cache.Clear();
+        FindAll_Timing_Cache.Clear();
+        Find_Type_Cache.Clear();
+        FindAll_Type_Cache.Clear();
 
         string[][] grid = CsvParser.Parse(csv);
         for (int i = 1; i < grid.Length; i++)
@@ -149,7 +157,7 @@ public static class MCVoiceTable
     }
 
     /// <summary>
-    /// Keyed by the exact search string. Cached entries are never evicted.
+    /// Keyed by the exact search string. Cached entries are removed by Load.
     /// </summary>
     static Dictionary<string, Row> Find_Behaviour_Cache = new Dictionary<string, Row>();
     static Dictionary<string, List<Row>> FindAll_Behaviour_Cache = new Dictionary<string, List<Row>>();
