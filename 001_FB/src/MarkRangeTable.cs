@@ -47,9 +47,13 @@ public static class MarkRangeTable
     //Load
     public static void Load(string csv)
     {
-        // The lookup caches are not cleared, so values queried before a reload keep returning
-        // earlier rows.
         rowList.Clear();
+        Find_name_Cache.Clear();
+        FindAll_name_Cache.Clear();
+        Find_MarkRadius_Cache.Clear();
+        FindAll_MarkRadius_Cache.Clear();
+        Find_MarkAngle_Cache.Clear();
+        FindAll_MarkAngle_Cache.Clear();
 
         string[][] sss = C2TPro.CsvParser.Parse(csv);
 
