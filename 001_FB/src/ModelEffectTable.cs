@@ -36,6 +36,10 @@ public static class ModelEffectTable
 	public static void Load(string csv)
 	{
 		rowList.Clear();
+		Find_modexIndex_Cache.Clear();
+		FindAll_modexIndex_Cache.Clear();
+		Find_effectName_Cache.Clear();
+		FindAll_effectName_Cache.Clear();
 		
 		string[][] parser = C2TPro.CsvParser.Parse(csv);
 		
