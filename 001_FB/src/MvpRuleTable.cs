@@ -81,6 +81,24 @@ public static class MvpRuleTable
         // Clearing first means a retry after a failed parse starts empty instead of appending to
         // half-read rows.
         rowList.Clear();
+        Find_chartype_Cache.Clear();
+        FindAll_chartype_Cache.Clear();
+        Find_threepoint_Cache.Clear();
+        FindAll_threepoint_Cache.Clear();
+        Find_doublepoint_Cache.Clear();
+        FindAll_doublepoint_Cache.Clear();
+        Find_rebound_Cache.Clear();
+        FindAll_rebound_Cache.Clear();
+        Find_assist_Cache.Clear();
+        FindAll_assist_Cache.Clear();
+        Find_steal_Cache.Clear();
+        FindAll_steal_Cache.Clear();
+        Find_block_Cache.Clear();
+        FindAll_block_Cache.Clear();
+        Find_looseball_Cache.Clear();
+        FindAll_looseball_Cache.Clear();
+        Find_pass_Cache.Clear();
+        FindAll_pass_Cache.Clear();
        
         string[][] grid = CsvParser.Parse(csv);
         for (int i = 1; i < grid.Length; ++i)
