@@ -56,6 +56,16 @@ public static class NPCListTable
     public static void Load(string csv)
     {
         rowList.Clear();
+        Find_NpcID_Cache.Clear();
+        FindAll_NpcID_Cache.Clear();
+        Find_NameKey_Cache.Clear();
+        FindAll_NameKey_Cache.Clear();
+        Find_Grade_Cache.Clear();
+        FindAll_Grade_Cache.Clear();
+        Find_Model_Cache.Clear();
+        FindAll_Model_Cache.Clear();
+        Find_ClubLeague_Cache.Clear();
+        FindAll_ClubLeague_Cache.Clear();
        
         string[][] grid = CsvParser.Parse(csv);
         for (int i = 1; i < grid.Length; ++i)
