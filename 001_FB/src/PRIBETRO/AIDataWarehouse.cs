@@ -85,7 +85,7 @@ namespace FB{
         /// <summary>
         /// Expects root &gt; AISeqEval[State] &gt; Evals[Position] &gt; children that each carry
         /// AISequence and Value attributes. A child without them makes the Attributes lookup null
-        /// and throws. Values parse with the current culture's number format. An AISequence name
+        /// and throws. Values parse with the invariant culture's number format. An AISequence name
         /// not listed here is ignored.
         /// </summary>
         private bool LoadAISequenceEvaluations()
@@ -121,51 +121,51 @@ namespace FB{
                                     // If the same key repeats, the later value wins.
                                     if (xnValue.Attributes["AISequence"].InnerText == "DoRoaming")
                                     {
-                                        probDescription.doWandering = Convert.ToSingle(xnValue.Attributes["Value"].InnerText);
+                                        probDescription.doWandering = Convert.ToSingle(xnValue.Attributes["Value"].InnerText, System.Globalization.CultureInfo.InvariantCulture);
                                     }
                                     else if (xnValue.Attributes["AISequence"].InnerText == "DoPosition")
                                     {
-                                        probDescription.doPosition = Convert.ToSingle(xnValue.Attributes["Value"].InnerText);
+                                        probDescription.doPosition = Convert.ToSingle(xnValue.Attributes["Value"].InnerText, System.Globalization.CultureInfo.InvariantCulture);
                                     }
                                     else if (xnValue.Attributes["AISequence"].InnerText == "DoInsideShot")
                                     {
-                                        probDescription.doInsideShot = Convert.ToSingle(xnValue.Attributes["Value"].InnerText);
+                                        probDescription.doInsideShot = Convert.ToSingle(xnValue.Attributes["Value"].InnerText, System.Globalization.CultureInfo.InvariantCulture);
                                     }
                                     else if (xnValue.Attributes["AISequence"].InnerText == "DoMiddleShot")
                                     {
-                                        probDescription.doMiddleShot = Convert.ToSingle(xnValue.Attributes["Value"].InnerText);
+                                        probDescription.doMiddleShot = Convert.ToSingle(xnValue.Attributes["Value"].InnerText, System.Globalization.CultureInfo.InvariantCulture);
                                     }
                                     else if (xnValue.Attributes["AISequence"].InnerText == "Do3PtsShot")
                                     {
-                                        probDescription.do3Ptshot = Convert.ToSingle(xnValue.Attributes["Value"].InnerText);
+                                        probDescription.do3Ptshot = Convert.ToSingle(xnValue.Attributes["Value"].InnerText, System.Globalization.CultureInfo.InvariantCulture);
                                     }
                                     else if (xnValue.Attributes["AISequence"].InnerText == "DoPass")
                                     {
-                                        probDescription.doPass = Convert.ToSingle(xnValue.Attributes["Value"].InnerText);
+                                        probDescription.doPass = Convert.ToSingle(xnValue.Attributes["Value"].InnerText, System.Globalization.CultureInfo.InvariantCulture);
                                     }
                                     else if (xnValue.Attributes["AISequence"].InnerText == "DoMark")
                                     {
-                                        probDescription.doMark = Convert.ToSingle(xnValue.Attributes["Value"].InnerText);
+                                        probDescription.doMark = Convert.ToSingle(xnValue.Attributes["Value"].InnerText, System.Globalization.CultureInfo.InvariantCulture);
                                     }
                                     else if (xnValue.Attributes["AISequence"].InnerText == "DoBlock")
                                     {
-                                        probDescription.doBlock = Convert.ToSingle(xnValue.Attributes["Value"].InnerText);
+                                        probDescription.doBlock = Convert.ToSingle(xnValue.Attributes["Value"].InnerText, System.Globalization.CultureInfo.InvariantCulture);
                                     }
                                     else if (xnValue.Attributes["AISequence"].InnerText == "DoRebound")
                                     {
-                                        probDescription.doRebound = Convert.ToSingle(xnValue.Attributes["Value"].InnerText);
+                                        probDescription.doRebound = Convert.ToSingle(xnValue.Attributes["Value"].InnerText, System.Globalization.CultureInfo.InvariantCulture);
                                     }
                                     else if (xnValue.Attributes["AISequence"].InnerText == "DoPickup")
                                     {
-                                        probDescription.doPickup = Convert.ToSingle(xnValue.Attributes["Value"].InnerText);
+                                        probDescription.doPickup = Convert.ToSingle(xnValue.Attributes["Value"].InnerText, System.Globalization.CultureInfo.InvariantCulture);
                                     }
                                     else if (xnValue.Attributes["AISequence"].InnerText == "DoSteal")
                                     {
-                                        probDescription.doSteal = Convert.ToSingle(xnValue.Attributes["Value"].InnerText);
+                                        probDescription.doSteal = Convert.ToSingle(xnValue.Attributes["Value"].InnerText, System.Globalization.CultureInfo.InvariantCulture);
                                     }
                                     else if (xnValue.Attributes["AISequence"].InnerText == "DoBallClear")
                                     {
-                                        probDescription.doBallClear = Convert.ToSingle(xnValue.Attributes["Value"].InnerText);
+                                        probDescription.doBallClear = Convert.ToSingle(xnValue.Attributes["Value"].InnerText, System.Globalization.CultureInfo.InvariantCulture);
                                     }
                                 }
 
