@@ -48,6 +48,14 @@ public static bool IsLoaded(){ return isLoaded; }
 public static List<Row> GetRowList() { StaticLoad();  return rowList;}
 public static void Load(string csv) { 
 rowList.Clear();
+Find_rangeMin_Cache.Clear();
+FindAll_rangeMin_Cache.Clear();
+Find_rangeMax_Cache.Clear();
+FindAll_rangeMax_Cache.Clear();
+Find_name_Cache.Clear();
+FindAll_name_Cache.Clear();
+Find_type_Cache.Clear();
+FindAll_type_Cache.Clear();
 var data = C2TPro.CsvParser.Parse(csv);
 // Row 0 is the header, so it is skipped even when it holds data.
 for(int i = 1; i < data.Length; ++i){
