@@ -29,6 +29,14 @@ public static List<Row> GetRowList() { StaticLoad();  return rowList;}
 /// </summary>
 public static void Load(string csv) { 
 rowList.Clear();
+Find_CharacterBehaviour_Cache.Clear();
+FindAll_CharacterBehaviour_Cache.Clear();
+Find_Type_Cache.Clear();
+FindAll_Type_Cache.Clear();
+Find_PhysicsPreset_Cache.Clear();
+FindAll_PhysicsPreset_Cache.Clear();
+Find_Probability_Cache.Clear();
+FindAll_Probability_Cache.Clear();
 var data = C2TPro.CsvParser.Parse(csv);
 for(int i = 1; i < data.Length; ++i){
 // The comment check looks only at the first cell. Any CharacterBehaviour text starting with #
