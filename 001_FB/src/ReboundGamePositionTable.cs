@@ -25,6 +25,16 @@ public static bool IsLoaded(){ return isLoaded; }
 public static List<Row> GetRowList() { StaticLoad();  return rowList;}
 public static void Load(string csv) { 
 rowList.Clear();
+Find_C_Cache.Clear();
+FindAll_C_Cache.Clear();
+Find_PF_Cache.Clear();
+FindAll_PF_Cache.Clear();
+Find_SF_Cache.Clear();
+FindAll_SF_Cache.Clear();
+Find_PG_Cache.Clear();
+FindAll_PG_Cache.Clear();
+Find_SG_Cache.Clear();
+FindAll_SG_Cache.Clear();
 var data = C2TPro.CsvParser.Parse(csv);
 // data.Length counts the header. A file of 4 lines yields at most 3 rows.
 for(int i = 1; i < data.Length; ++i){
@@ -53,7 +63,7 @@ public static int NumRows() { StaticLoad();  return rowList.Count;}
 public static Row GetAt(int i) { StaticLoad(); if(rowList.Count <= i) return null;  return rowList[i];}
 
 /// <summary>
-/// One cache per column. Results stay for the life of the process.
+/// One cache per column. Results stay until the next Load.
 /// </summary>
 static Dictionary<float,Row> Find_C_Cache = new Dictionary<float,Row>();
 
