@@ -33,6 +33,28 @@ public static class ShootDataTable
 		// throws, isLoaded stays false, the next StaticLoad retries, and the rows left from the
 		// failed pass are dropped here.
 		rowList.Clear();
+		Find_name_Cache.Clear();
+		FindAll_name_Cache.Clear();
+		Find_blockRes_Cache.Clear();
+		FindAll_blockRes_Cache.Clear();
+		Find_blockRadius_Cache.Clear();
+		FindAll_blockRadius_Cache.Clear();
+		Find_blockAngle_Cache.Clear();
+		FindAll_blockAngle_Cache.Clear();
+		Find_subBlockRadius_Cache.Clear();
+		FindAll_subBlockRadius_Cache.Clear();
+		Find_subBlockAngle_Cache.Clear();
+		FindAll_subBlockAngle_Cache.Clear();
+		Find_block_enableStart_Cache.Clear();
+		FindAll_block_enableStart_Cache.Clear();
+		Find_block_goodTiming_Cache.Clear();
+		FindAll_block_goodTiming_Cache.Clear();
+		Find_block_enableEnd_Cache.Clear();
+		FindAll_block_enableEnd_Cache.Clear();
+		Find_blockJudgeTiming_Cache.Clear();
+		FindAll_blockJudgeTiming_Cache.Clear();
+		Find_shootType_Cache.Clear();
+		FindAll_shootType_Cache.Clear();
 		string[][] grid = C2TPro.CsvParser.Parse(csv);
 		for (int i = 1, imax = grid.Length; i < imax; ++i)
 		{
@@ -104,8 +126,7 @@ public static class ShootDataTable
 
     /// <summary>
     /// Each Find cache maps a searched value to the first matching row in file order, or to null
-    /// when nothing matched, so repeated misses also skip the scan. Load does not touch these
-    /// caches, so entries made before a reload keep referring to the earlier rows.
+    /// when nothing matched, so repeated misses also skip the scan. Load empties these caches.
     /// </summary>
     static Dictionary<string , Row> Find_name_Cache = new Dictionary<string , Row>();
 	/// <summary>
