@@ -45,7 +45,7 @@ public static class ShootPenaltyTable
             // cell becomes 0, and that row then matches a lookup for 0.
             row.FBMessage = (string)grid[i][0]==string.Empty ? 0 : System.Convert.ToInt32(grid[i][0]);
             row.SkilName = (string)grid[i][1]==string.Empty ? "" : (string)grid[i][1];
-            row.penalty = (string)grid[i][2]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][2]);
+            row.penalty = (string)grid[i][2]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][2], System.Globalization.CultureInfo.InvariantCulture);
             // Convert.ToBoolean accepts only "true" or "false" in any letter case, padded with
             // spaces or not, so "1" throws. An empty cell reads as false.
             row.isMark = (string)grid[i][3]==string.Empty ? false : System.Convert.ToBoolean(grid[i][3]);
