@@ -4,7 +4,7 @@ using C2TPro;
 
 /// <summary>
 /// Static table of skill area presets. It loads itself on first access, and every Find cache lives
-/// for the rest of the process.
+/// until the next Load.
 /// </summary>
 public static class SkillAreaPresetTable
 {
@@ -67,6 +67,38 @@ public static class SkillAreaPresetTable
     public static void Load(string csv)
     {
         rowList.Clear();
+        Find_index_Cache.Clear();
+        FindAll_index_Cache.Clear();
+        Find_minX_Cache.Clear();
+        FindAll_minX_Cache.Clear();
+        Find_maxX_Cache.Clear();
+        FindAll_maxX_Cache.Clear();
+        Find_minZ_Cache.Clear();
+        FindAll_minZ_Cache.Clear();
+        Find_maxZ_Cache.Clear();
+        FindAll_maxZ_Cache.Clear();
+        Find_checkTPL_Cache.Clear();
+        FindAll_checkTPL_Cache.Clear();
+        Find_distanceFromTPL_Cache.Clear();
+        FindAll_distanceFromTPL_Cache.Clear();
+        Find_isInsideTPL_Cache.Clear();
+        FindAll_isInsideTPL_Cache.Clear();
+        Find_exceptDistanceFromRim_Cache.Clear();
+        FindAll_exceptDistanceFromRim_Cache.Clear();
+        Find_permittedDistanceFromRim_Cache.Clear();
+        FindAll_permittedDistanceFromRim_Cache.Clear();
+        Find_arcBegin_Cache.Clear();
+        FindAll_arcBegin_Cache.Clear();
+        Find_arcAngle_Cache.Clear();
+        FindAll_arcAngle_Cache.Clear();
+        Find_minRadius_Cache.Clear();
+        FindAll_minRadius_Cache.Clear();
+        Find_maxRadius_Cache.Clear();
+        FindAll_maxRadius_Cache.Clear();
+        Find_exclude_Cache.Clear();
+        FindAll_exclude_Cache.Clear();
+        Find_characterBehaviour_Cache.Clear();
+        FindAll_characterBehaviour_Cache.Clear();
         string[][] parsed = CsvParser.Parse(csv);
         // Starts at 1 because row 0 is the header.
         for (int i = 1; i < parsed.Length; ++i)
@@ -157,7 +189,7 @@ public static class SkillAreaPresetTable
                 break;
             }
         }
-            // Stores the result even when it is null, so the same key is never scanned again.
+            // Stores the result even when it is null, so the same key is not scanned again until the next Load.
             Find_index_Cache.Add(find, ret);
         }
         return ret;
