@@ -40,6 +40,52 @@ public static class SkillCommonTable
 		// Emptied first so that a second Load replaces the rows rather than appending to them.
 		// This covers both a manual reload and a retry after a failed parse.
 		rowList.Clear();
+		Find_skill_id_Cache.Clear();
+		FindAll_skill_id_Cache.Clear();
+		Find_skillName_Cache.Clear();
+		FindAll_skillName_Cache.Clear();
+		Find_name_string_key_Cache.Clear();
+		FindAll_name_string_key_Cache.Clear();
+		Find_skill_invoke_condition_Cache.Clear();
+		FindAll_skill_invoke_condition_Cache.Clear();
+		Find_skill_name_display_type_Cache.Clear();
+		FindAll_skill_name_display_type_Cache.Clear();
+		Find_skill_type_Cache.Clear();
+		FindAll_skill_type_Cache.Clear();
+		Find_ball_behaviour_Cache.Clear();
+		FindAll_ball_behaviour_Cache.Clear();
+		Find_effect_group_id_01_Cache.Clear();
+		FindAll_effect_group_id_01_Cache.Clear();
+		Find_effect_group_id_02_Cache.Clear();
+		FindAll_effect_group_id_02_Cache.Clear();
+		Find_effect_group_id_03_Cache.Clear();
+		FindAll_effect_group_id_03_Cache.Clear();
+		Find_effect_group_id_04_Cache.Clear();
+		FindAll_effect_group_id_04_Cache.Clear();
+		Find_effect_group_id_05_Cache.Clear();
+		FindAll_effect_group_id_05_Cache.Clear();
+		Find_cancelable_Cache.Clear();
+		FindAll_cancelable_Cache.Clear();
+		Find_ignore_actionfail_Cache.Clear();
+		FindAll_ignore_actionfail_Cache.Clear();
+		Find_useSkillNameEvent_Cache.Clear();
+		FindAll_useSkillNameEvent_Cache.Clear();
+		Find_blocked_feedback_Cache.Clear();
+		FindAll_blocked_feedback_Cache.Clear();
+		Find_mark_applyrate_bylevel1_Cache.Clear();
+		FindAll_mark_applyrate_bylevel1_Cache.Clear();
+		Find_mark_applyrate_bylevel2_Cache.Clear();
+		FindAll_mark_applyrate_bylevel2_Cache.Clear();
+		Find_mark_applyrate_bylevel3_Cache.Clear();
+		FindAll_mark_applyrate_bylevel3_Cache.Clear();
+		Find_mark_applyrate_bylevel4_Cache.Clear();
+		FindAll_mark_applyrate_bylevel4_Cache.Clear();
+		Find_mark_applyrate_bylevel5_Cache.Clear();
+		FindAll_mark_applyrate_bylevel5_Cache.Clear();
+		Find_relatedCharBehavID_Cache.Clear();
+		FindAll_relatedCharBehavID_Cache.Clear();
+		Find_relatedCharBehavLvl_Cache.Clear();
+		FindAll_relatedCharBehavLvl_Cache.Clear();
 		string[][] m = CsvParser.Parse(csv);
 		// Starts at 1 because row 0 of the CSV is the header.
 		for (int row = 1; row < m.Length; row++)
