@@ -58,6 +58,28 @@ public static class SkillFeverStyleTable
 		// Clearing first means a retry after a failed parse does not keep the rows from the
 		// earlier attempt.
 		rowList.Clear();
+		Find_id_Cache.Clear();
+		FindAll_id_Cache.Clear();
+		Find_behaviour_Cache.Clear();
+		FindAll_behaviour_Cache.Clear();
+		Find_category_Cache.Clear();
+		FindAll_category_Cache.Clear();
+		Find_animation_Cache.Clear();
+		FindAll_animation_Cache.Clear();
+		Find_skill_name_key_Cache.Clear();
+		FindAll_skill_name_key_Cache.Clear();
+		Find_skill_invoke_condition_Cache.Clear();
+		FindAll_skill_invoke_condition_Cache.Clear();
+		Find_connect_skill_Cache.Clear();
+		FindAll_connect_skill_Cache.Clear();
+		Find_dev_type_Cache.Clear();
+		FindAll_dev_type_Cache.Clear();
+		Find_block_resist_Cache.Clear();
+		FindAll_block_resist_Cache.Clear();
+		Find_dev_name_1_Cache.Clear();
+		FindAll_dev_name_1_Cache.Clear();
+		Find_dev_dec_Cache.Clear();
+		FindAll_dev_dec_Cache.Clear();
 		string[][] grid = CsvParser.Parse( csv );
 		// Starts at 1 because row 0 of the grid is the header line.
 		for( int i = 1; i < grid.Length; i++ )
