@@ -50,6 +50,18 @@ public static class SkillPassiveTable
 	{
 		// Clearing first means a reload, or a retry after a failed load, never keeps old rows.
 		rowList.Clear();
+		Find_id_Cache.Clear();
+		FindAll_id_Cache.Clear();
+		Find_type_Cache.Clear();
+		FindAll_type_Cache.Clear();
+		Find_duration_Cache.Clear();
+		FindAll_duration_Cache.Clear();
+		Find_param1_Cache.Clear();
+		FindAll_param1_Cache.Clear();
+		Find_param2_Cache.Clear();
+		FindAll_param2_Cache.Clear();
+		Find_param3_Cache.Clear();
+		FindAll_param3_Cache.Clear();
 
 		string[][] grid = C2TPro.CsvParser.Parse( csv );
 		for ( int i = 1 ; i < grid.Length ; i++ )
