@@ -57,6 +57,18 @@ public static class SoundTable
 	public static void Load (string csv)
 	{
 		rowList.Clear ();
+		Find_id_Cache.Clear ();
+		FindAll_id_Cache.Clear ();
+		Find_gameSound_Cache.Clear ();
+		FindAll_gameSound_Cache.Clear ();
+		Find_clipName_Cache.Clear ();
+		FindAll_clipName_Cache.Clear ();
+		Find_bodyType_Cache.Clear ();
+		FindAll_bodyType_Cache.Clear ();
+		Find_others_Cache.Clear ();
+		FindAll_others_Cache.Clear ();
+		Find_comment_Cache.Clear ();
+		FindAll_comment_Cache.Clear ();
 
 		string[][] parser = C2TPro.CsvParser.Parse (csv);
 		
