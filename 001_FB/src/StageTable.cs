@@ -53,6 +53,18 @@ public static class StageTable
 	public static void Load (string csv)
 	{
 		rowList.Clear ();
+		Find_rim_Cache.Clear ();
+		FindAll_rim_Cache.Clear ();
+		Find_near_Cache.Clear ();
+		FindAll_near_Cache.Clear ();
+		Find_three_Cache.Clear ();
+		FindAll_three_Cache.Clear ();
+		Find_sizex_Cache.Clear ();
+		FindAll_sizex_Cache.Clear ();
+		Find_sizey_Cache.Clear ();
+		FindAll_sizey_Cache.Clear ();
+		Find_centerz_Cache.Clear ();
+		FindAll_centerz_Cache.Clear ();
 
 		string[][] parser = C2TPro.CsvParser.Parse (csv);
 		
