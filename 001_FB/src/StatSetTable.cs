@@ -84,7 +84,7 @@ public static class StatSetTable {
     /// <summary>
     /// Each column has two caches. The Find cache keeps the first match, or null when nothing
     /// matched. The FindAll cache keeps the full list. An entry is filled the first time a value is
-    /// queried and is never removed.
+    /// queried and is removed when Load runs.
     /// </summary>
     private static Dictionary<int, Row> Find_StatID_Cache = new Dictionary<int, Row>();
     private static Dictionary<int, List<Row>> FindAll_StatID_Cache = new Dictionary<int, List<Row>>();
@@ -212,6 +212,85 @@ public static class StatSetTable {
         // Emptied first so that a second Load replaces the rows instead of appending a duplicate
         // set.
         rowList.Clear();
+        Find_StatID_Cache.Clear();
+        FindAll_StatID_Cache.Clear();
+        Find_name_Cache.Clear();
+        FindAll_name_Cache.Clear();
+        Find_min_Cache.Clear();
+        FindAll_min_Cache.Clear();
+        Find_max_Cache.Clear();
+        FindAll_max_Cache.Clear();
+        Find_growthPerOne_Cache.Clear();
+        FindAll_growthPerOne_Cache.Clear();
+        Find_needShootStat_Cache.Clear();
+        FindAll_needShootStat_Cache.Clear();
+        Find_needBlockStat_Cache.Clear();
+        FindAll_needBlockStat_Cache.Clear();
+        Find_steal_defProb_Cache.Clear();
+        FindAll_steal_defProb_Cache.Clear();
+        Find_steal_probRevision_Cache.Clear();
+        FindAll_steal_probRevision_Cache.Clear();
+        Find_block_rangeGrowth_Cache.Clear();
+        FindAll_block_rangeGrowth_Cache.Clear();
+        Find_block_timeGrowth_Cache.Clear();
+        FindAll_block_timeGrowth_Cache.Clear();
+        Find_block_probGrowth_Cache.Clear();
+        FindAll_block_probGrowth_Cache.Clear();
+        Find_char_height_Multi_Cache.Clear();
+        FindAll_char_height_Multi_Cache.Clear();
+        Find_char_height_add_Cache.Clear();
+        FindAll_char_height_add_Cache.Clear();
+        Find_rebound_RangeGrowth_Cache.Clear();
+        FindAll_rebound_RangeGrowth_Cache.Clear();
+        Find_pass_defFailProb_Cache.Clear();
+        FindAll_pass_defFailProb_Cache.Clear();
+        Find_pass_setLongPass_Cache.Clear();
+        FindAll_pass_setLongPass_Cache.Clear();
+        Find_pass_failPerMeter_Cache.Clear();
+        FindAll_pass_failPerMeter_Cache.Clear();
+        Find_pass_resFail_Cache.Clear();
+        FindAll_pass_resFail_Cache.Clear();
+        Find_pass_defInterceptProb_Cache.Clear();
+        FindAll_pass_defInterceptProb_Cache.Clear();
+        Find_intercept_probGrowth_Cache.Clear();
+        FindAll_intercept_probGrowth_Cache.Clear();
+        Find_pass_defRangeGrowth_Cache.Clear();
+        FindAll_pass_defRangeGrowth_Cache.Clear();
+        Find_nicepass_defInvokeRange_Cache.Clear();
+        FindAll_nicepass_defInvokeRange_Cache.Clear();
+        Find_nicepass_defRemainTime_Cache.Clear();
+        FindAll_nicepass_defRemainTime_Cache.Clear();
+        Find_nicepass_defShootProb_Cache.Clear();
+        FindAll_nicepass_defShootProb_Cache.Clear();
+        Find_nicepass_rangeDecrease_Cache.Clear();
+        FindAll_nicepass_rangeDecrease_Cache.Clear();
+        Find_nicepass_remainTimeGrowth_Cache.Clear();
+        FindAll_nicepass_remainTimeGrowth_Cache.Clear();
+        Find_nicepass_shootProbGrowth_Cache.Clear();
+        FindAll_nicepass_shootProbGrowth_Cache.Clear();
+        Find_nicepass_minDis_Cache.Clear();
+        FindAll_nicepass_minDis_Cache.Clear();
+        Find_nicepass_maxDis_Cache.Clear();
+        FindAll_nicepass_maxDis_Cache.Clear();
+        Find_run_defspeed_Cache.Clear();
+        FindAll_run_defspeed_Cache.Clear();
+        Find_run_speedGrowth_Cache.Clear();
+        FindAll_run_speedGrowth_Cache.Clear();
+        Find_defBlockResistProb_Cache.Clear();
+        FindAll_defBlockResistProb_Cache.Clear();
+        Find_maxBlockResistProb_Cache.Clear();
+        FindAll_maxBlockResistProb_Cache.Clear();
+        Find_blockResistRevision_Cache.Clear();
+        FindAll_blockResistRevision_Cache.Clear();
+        Find_maxReboundProb_Cache.Clear();
+        FindAll_maxReboundProb_Cache.Clear();
+        Find_reboundRevision_Cache.Clear();
+        FindAll_reboundRevision_Cache.Clear();
+        Find_defDunkBlockResistProb_Cache.Clear();
+        FindAll_defDunkBlockResistProb_Cache.Clear();
+        Find_maxBlockResistProb_3pt_Cache.Clear();
+        FindAll_maxBlockResistProb_3pt_Cache.Clear();
+        _dunknlayup = _near = _middle = _threepoint = _steal = _block = _rebound = _power = _dribble = _pass = _jump = _run = _fevergauge = _feverrecovery = null;
         int rowNum;
         string[][] grid = CsvParser.Parse(csv);
         // Starts at 1 to skip the header. A file with only a header gives zero rows but still
