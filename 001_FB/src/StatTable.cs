@@ -90,6 +90,56 @@ public static class StatTable
 	public static void Load (string csv)
 	{
 		rowList.Clear();
+		Find_id_Cache.Clear();
+		FindAll_id_Cache.Clear();
+		Find_speed_Cache.Clear();
+		FindAll_speed_Cache.Clear();
+		Find_speedCloseout_Cache.Clear();
+		FindAll_speedCloseout_Cache.Clear();
+		Find_jump_Cache.Clear();
+		FindAll_jump_Cache.Clear();
+		Find_power_Cache.Clear();
+		FindAll_power_Cache.Clear();
+		Find_nearDunkRange_Cache.Clear();
+		FindAll_nearDunkRange_Cache.Clear();
+		Find_middleDunkRange_Cache.Clear();
+		FindAll_middleDunkRange_Cache.Clear();
+		Find_farDunkRange_Cache.Clear();
+		FindAll_farDunkRange_Cache.Clear();
+		Find_reboundHandRange_Cache.Clear();
+		FindAll_reboundHandRange_Cache.Clear();
+		Find_twoPointShoot_Cache.Clear();
+		FindAll_twoPointShoot_Cache.Clear();
+		Find_threePointShoot_Cache.Clear();
+		FindAll_threePointShoot_Cache.Clear();
+		Find_steal_Cache.Clear();
+		FindAll_steal_Cache.Clear();
+		Find_block_Cache.Clear();
+		FindAll_block_Cache.Clear();
+		Find_layup_Cache.Clear();
+		FindAll_layup_Cache.Clear();
+		Find_nearDunk_Cache.Clear();
+		FindAll_nearDunk_Cache.Clear();
+		Find_middleDunk_Cache.Clear();
+		FindAll_middleDunk_Cache.Clear();
+		Find_farDunk_Cache.Clear();
+		FindAll_farDunk_Cache.Clear();
+		Find_markedShootPanelty_Cache.Clear();
+		FindAll_markedShootPanelty_Cache.Clear();
+		Find_floaterPanelty_Cache.Clear();
+		FindAll_floaterPanelty_Cache.Clear();
+		Find_hookshotPanelty_Cache.Clear();
+		FindAll_hookshotPanelty_Cache.Clear();
+		Find_fadeawayPanelty_Cache.Clear();
+		FindAll_fadeawayPanelty_Cache.Clear();
+		Find_doubleclutchPanelty_Cache.Clear();
+		FindAll_doubleclutchPanelty_Cache.Clear();
+		Find_jumphookshotPanelty_Cache.Clear();
+		FindAll_jumphookshotPanelty_Cache.Clear();
+		Find_screenFalldown_Cache.Clear();
+		FindAll_screenFalldown_Cache.Clear();
+		Find_stunDefstance_Cache.Clear();
+		FindAll_stunDefstance_Cache.Clear();
 		string[][] parsedCsv = CsvParser.Parse(csv);
 		
 		// Starts at 1 because row 0 is the header line. A file holding only a header loads as an
