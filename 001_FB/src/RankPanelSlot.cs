@@ -64,6 +64,7 @@ public class RankPanelSlot : ScrollableCell
         if (info == null)
             return;
         winName.gameObject.SetActive(info.rankingType != (int)GameConstants.RankType.qualifying && info.rankingType!=(int)GameConstants.RankType.mvp);
+        winNum.gameObject.SetActive(info.rankingType != (int)GameConstants.RankType.qualifying && info.rankingType!=(int)GameConstants.RankType.mvp);
 
         MvpObj.SetActive(info.rankingType == (int)GameConstants.RankType.mvp);
 
