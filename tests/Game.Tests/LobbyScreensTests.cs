@@ -84,6 +84,16 @@ public partial class LobbyScreensTests : IDisposable
         Assert.Equal("FBGAMECHAT12Night Owls", RankPanel.instance.fbGameChatUiInfo.txt_Club.text);
     }
 
+    // H1: back from the wins tab, the MVP tab shows no win count, the user's or a row's (issue 36).
+    [Fact]
+    public void TheMvpTabShowsNoWinCount()
+    {
+        Run(() => RankPanel.instance != null && RankPanel.instance.mvpObj.activeSelf, "--call", "FBGame_Main.ShowRanking", "--wait", "30",
+            "--call", "RankPanel.OnClickRankTab3", "--wait", "30", "--call", "RankPanel.OnClickRankTab1", "--wait", "30");
+        Assert.False(RankPanel.instance.myWinNum.gameObject.activeSelf);
+        Assert.Equal(new[] { false, false }, Rows<RankPanelSlot>().Select(r => r.winNum.gameObject.activeSelf));
+    }
+
     static IEnumerable<T> Rows<T>() where T : ScrollableCell
     {
         return UnityEngine.Object.FindObjectsOfType<T>().Where(r => r.transform.parent.name == "Content");
