@@ -129,6 +129,16 @@ public class HeroesTests : IDisposable
         Assert.Equal(2, Account("skill").Skills(17).equipped.Count);
     }
 
+    // D1: the heroes reply (GetPlayers) puts a hero's fancy slots in its fancy skills, its skill slots in its normal ones.
+    [Fact]
+    public void HeroesReplyKeepsFancySkillsApart()
+    {
+        UsersDataManager.instance.GetCharacterInfo("[{\"detail\":{\"nowdt\":0,\"player_list\":[{\"id\":17,\"level\":1,\"exp\":0,\"end_time\":0,\"skin\":102008," +
+            "\"skill_slots\":[{\"id\":108}],\"fancy_slots\":[{\"id\":501}]}],\"skin_list\":[],\"mark_list\":[]}}]");
+        Assert.Equal(new uint[] { 108 }, UsersDataManager.instance.playerList[0].equipSkills);
+        Assert.Equal(new uint[] { 501 }, UsersDataManager.instance.playerList[0].equipFancySkills);
+    }
+
     // E5: the lobby's train button opens the advanced-training track with its three sections, none finished.
     [Fact]
     public void TrainButtonShowsTheThreeTrainingSections()
