@@ -32,25 +32,31 @@ public class LauncherTests
     // Server at game version 2 lists a.txt (new) and b.txt; the client holds version 1 with b.txt unchanged.
     static void StartLauncher(string listedChecksumOfA)
     {
+        OpenLauncher(listedChecksumOfA, "1723");
+        Assert.Equal(NEW.Length, PatchMgr.Inst.NeedDownloadSize);
+        GameObject.Find("OkButton").GetComponent<Button>().onClick.Invoke();
+        RunUntil(() => PatchMgr.Inst.Status == EnumPatchStatus.Done);
+    }
+
+    // Runs the launcher until its first message box; the package server is the patch folder, which holds no package URL.
+    static void OpenLauncher(string listedChecksumOfA, string serverEngineVersion)
+    {
         string server = Path.Combine(Path.GetTempPath(), "patch-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(server + "/test/files");
         File.WriteAllText(server + "/test/files/a.txt", NEW);
         File.WriteAllText(server + "/test/files/b.txt", KEPT);
-        File.WriteAllText(server + "/test/version.json", "{\"engineVersion\":\"1723\",\"gameVersion\":\"2\"}");
+        File.WriteAllText(server + "/test/version.json", "{\"engineVersion\":\"" + serverEngineVersion + "\",\"gameVersion\":\"2\"}");
         File.WriteAllText(server + "/test/patchlist.json", "[" + Entry("a.txt", NEW, listedChecksumOfA) + "," + Entry("b.txt", KEPT, Md5(KEPT)) + "]");
         Directory.CreateDirectory(Application.persistentDataPath);
         File.WriteAllText(Local("version.json"), "{\"engineVersion\":\"1723\",\"gameVersion\":\"1\"}");
         File.WriteAllText(Local("patchlist.json"), "[" + Entry("b.txt", KEPT, Md5(KEPT)) + "]");
         File.Delete(Local("a.txt"));
         Directory.CreateDirectory(Application.streamingAssetsPath);
-        File.WriteAllText(Path.Combine(Application.streamingAssetsPath, PatchMgr.BUILD_CONFIG_FILE), "OPEN_LOG=1\nPATCH_URL=file://" + server + "/\nCHANNEL=test\n");
+        File.WriteAllText(Path.Combine(Application.streamingAssetsPath, PatchMgr.BUILD_CONFIG_FILE), "OPEN_LOG=1\nPATCH_URL=file://" + server + "/\nCHANNEL=test\nPACKAGE_URL=file://" + server + "/\n");
 
         Program.RegisterScenes();
         SceneManager.LoadScene("launcher");
         RunUntil(() => GameObject.Find("OkButton") != null);
-        Assert.Equal(NEW.Length, PatchMgr.Inst.NeedDownloadSize);
-        GameObject.Find("OkButton").GetComponent<Button>().onClick.Invoke();
-        RunUntil(() => PatchMgr.Inst.Status == EnumPatchStatus.Done);
     }
 
     static void RunUntil(Func<bool> done)
@@ -80,5 +86,15 @@ public class LauncherTests
         Assert.False(File.Exists(Local("a.txt")));
         PlayerLoop.Tick();
         Assert.Equal("Download update file error, retry", GameObject.Find("MessageText").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void TooOldClientAsksAgainWhenThePackageUrlFails()
+    {
+        OpenLauncher(Md5(NEW), "1724");
+        RunUntil(() => PatchMgr.Inst.Result == EnumPatchResult.FailedNeedReinstall && GameObject.Find("OkButton") != null);
+        GameObject.Find("OkButton").GetComponent<Button>().onClick.Invoke();
+        RunUntil(() => GameObject.Find("OkButton") != null);
+        Assert.Equal("The current client version is too old, please re-download the new version.", GameObject.Find("MessageText").GetComponent<Text>().text);
     }
 }
