@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// M1 as the program runs it: the control layout editor's scene as the start builds it (ControlScenes), driven by the
+// The control layout editor as the program runs it: its scene as the start builds it (ControlScenes), driven by the
 // start's input (drags, the size slider, taps), then the match's on-screen controls (GameScene) where it saved them.
 [Collection("Unity")]
 public class ControlsTests
@@ -29,7 +29,7 @@ public class ControlsTests
         return UnityEngine.Object.FindObjectsOfType<Text>().Last(t => t.name == name).text;
     }
 
-    // M1: shoot dropped on pass is refused (too close), then moved clear and sized 120 % it is saved; the match's
+    // Shoot dropped on pass is refused (too close), then moved clear and sized 120 % it is saved; the match's
     // shoot control (Circle) stands there at that size, as the editor does when opened again.
     [Fact]
     public void SavedLayoutPlacesTheMatchControls()
@@ -67,7 +67,7 @@ public class ControlsTests
     }
 }
 
-// M1, M2 from the lobby: the top bar's settings button (Lua CommonUlities.ShowSetting) opens the settings window (Lua
+// From the lobby: the top bar's settings button (Lua CommonUlities.ShowSetting) opens the settings window (Lua
 // SettingWindow), whose layout button loads the editor's scene over the lobby, which its Exit unloads; its vibration,
 // music and sound switches turn them off and keep them (the lobby's music muted).
 public partial class LobbyScreensTests

@@ -104,7 +104,7 @@ public class FrontEndTests
         RunUntil(() => UIContextMgr.GetCurrentUIContext() is FBGame_MainContext);
     }
 
-    // N8: the lobby asks Lua for its music; a track plays on while it lasts, and when it ends AudioManager asks Lua
+    // The lobby asks Lua for its music; a track plays on while it lasts, and when it ends AudioManager asks Lua
     // again, which plays the next of the three lobby tracks.
     [Fact]
     public void LobbyMusicGoesToTheNextTrackWhenOneEnds()

@@ -75,7 +75,7 @@ public class HeroesTests : IDisposable
         Run(() => then.Length > 0 || FBGame_Main.instance != null && UsersDataManager.instance.playerList.Count == 3, input.ToArray());
     }
 
-    // D1, D2, D3, D7, D8: my heroes lists the heroes owned (the All tab stops on the hidden CharacterData rows); a hero
+    // My heroes lists the heroes owned (the All tab stops on the hidden CharacterData rows); a hero
     // is marked as often used; a skin bought is refused on another hero and worn by its own, an ornament tapped goes on the worn skin, the training
     // shows the hero's level and books and stops on the hidden TrainingBook rows.
     [Fact]
@@ -97,7 +97,7 @@ public class HeroesTests : IDisposable
         Assert.Empty(Config.TrainingBook.configs);
     }
 
-    // D4: the hero's story shows with its reviews; an empty review is refused, a written one is listed and praised once.
+    // The hero's story shows with its reviews; an empty review is refused, a written one is listed and praised once.
     [Fact]
     public void HeroInfoShowsTheStoryAndTakesAReview()
     {
@@ -108,7 +108,7 @@ public class HeroesTests : IDisposable
         Assert.Single(s_Servers.Server(1).state.reviews);
     }
 
-    // D10: the hero-manager scene lists the heroes owned with their level and worn skin.
+    // The hero-manager scene lists the heroes owned with their level and worn skin.
     [Fact]
     public void HeroManagerSceneListsTheHeroesOwned()
     {
@@ -116,7 +116,7 @@ public class HeroesTests : IDisposable
         Run(() => Shown("Hero3") == "Charles  Lv.1  " + GameServer.Worn(Account("hero"), 17), "--call", "FBGame_Main.EnterMyPlayer", "--wait", "10", "--call", "FE_GameMyCharacters.OnEnterMap");
     }
 
-    // E1: the skill manager, opened as soon as the lobby shows, lists the heroes owned; it learns skills for coins and
+    // The skill manager, opened as soon as the lobby shows, lists the heroes owned; it learns skills for coins and
     // equips them until the hero's slots are full.
     [Fact]
     public void SkillManagerLearnsAndEquipsUntilTheSlotsAreFull()
@@ -129,7 +129,7 @@ public class HeroesTests : IDisposable
         Assert.Equal(2, Account("skill").Skills(17).equipped.Count);
     }
 
-    // D1: the heroes reply (GetPlayers) puts a hero's fancy slots in its fancy skills, its skill slots in its normal ones.
+    // The heroes reply (GetPlayers) puts a hero's fancy slots in its fancy skills, its skill slots in its normal ones.
     [Fact]
     public void HeroesReplyKeepsFancySkillsApart()
     {
@@ -139,7 +139,7 @@ public class HeroesTests : IDisposable
         Assert.Equal(new uint[] { 501 }, UsersDataManager.instance.playerList[0].equipFancySkills);
     }
 
-    // E5: the lobby's train button opens the advanced-training track with its three sections, none finished.
+    // The lobby's train button opens the advanced-training track with its three sections, none finished.
     [Fact]
     public void TrainButtonShowsTheThreeTrainingSections()
     {
@@ -149,7 +149,7 @@ public class HeroesTests : IDisposable
         Assert.False(UsersDataManager.advancelist[0].IsFinished);
     }
 
-    // E4: coaches are bought for coins until the coins run short (the server refuses, the coins stay), and one is put
+    // Coaches are bought for coins until the coins run short (the server refuses, the coins stay), and one is put
     // on the page.
     [Fact]
     public void CoachesAreBoughtUntilTheCoinsRunShortAndOneGoesOnThePage()
@@ -163,7 +163,7 @@ public class HeroesTests : IDisposable
         Assert.Equal(2, Account("coach").coachOn);
     }
 
-    // E3: a crest tapped goes in its page's slot; the page's new name is refused empty (the window's own tip), then kept.
+    // A crest tapped goes in its page's slot; the page's new name is refused empty (the window's own tip), then kept.
     [Fact]
     public void CrestsGoInTheirSlotAndThePageIsRenamed()
     {

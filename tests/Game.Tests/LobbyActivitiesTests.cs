@@ -5,7 +5,7 @@ using Xunit;
 // The lobby's rankings window, activity centre and event pop-ups, as LobbyScreensTests runs the lobby.
 public partial class LobbyScreensTests
 {
-    // H3: the win-rank button opens the level and coin ranking window: the player's name and level, and the coin
+    // The win-rank button opens the level and coin ranking window: the player's name and level, and the coin
     // leaderboard (the named accounts by coins) as the server sends it.
     [Fact]
     public void WinRankWindowShowsThePlayerAndTheCoinLeaderboard()
@@ -18,7 +18,7 @@ public partial class LobbyScreensTests
         Assert.Equal(new[] { "Bobby:5000", "Seven:5000", "Danny:5000" }, window.coinRankList.Select(r => r.name + ":" + r.coin));
     }
 
-    // I2: the login bonus pop-up takes today's day (its coins on the top bar, the lobby's login-bonus red dot cleared);
+    // The login bonus pop-up takes today's day (its coins on the top bar, the lobby's login-bonus red dot cleared);
     // the first charge shows its reward and, unpaid, keeps the lobby's first-charge button.
     [Fact]
     public void LoginBonusIsTakenAndTheFirstChargeStaysUnpaid()
@@ -31,7 +31,7 @@ public partial class LobbyScreensTests
         Assert.True(FBGame_Main.instance.firstChargeBtn.activeSelf);
     }
 
-    // I2, I3: the lucky draw lists its rewards and draws the one the server picks (its coins on the top bar); a second
+    // The lucky draw lists its rewards and draws the one the server picks (its coins on the top bar); a second
     // draw today is refused. The first-win box's preview shows the box's reward.
     [Fact]
     public void LuckyDrawDrawsOnceAndTheFirstWinBoxShowsItsReward()
@@ -46,7 +46,7 @@ public partial class LobbyScreensTests
         Assert.Equal("100", preview.transform.Find("RewardList/Reward1").GetComponent<Text>().text);
     }
 
-    // I5: the activity centre lists the mode activities; the qualifying season's panel goes to the ladder hub.
+    // The activity centre lists the mode activities; the qualifying season's panel goes to the ladder hub.
     [Fact]
     public void QualifyingPromotionGoesToTheLadder()
     {

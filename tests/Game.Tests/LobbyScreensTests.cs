@@ -58,7 +58,7 @@ public partial class LobbyScreensTests : IDisposable
         return text == null ? "" : text.text;
     }
 
-    // H2: the lobby's division standings: the friends' (only bobby has none), then the whole ladder, Seven above Bobby.
+    // The lobby's division standings: the friends' (only bobby has none), then the whole ladder, Seven above Bobby.
     [Fact]
     public void DivisionStandingsListTheLadder()
     {
@@ -68,7 +68,7 @@ public partial class LobbyScreensTests : IDisposable
         Assert.Equal(new[] { "Seven", "Bobby" }, rank.uiGrid.GetComponentsInChildren<DivisionRankSlot>().Select(s => s.playerName.text));
     }
 
-    // H1: the leaderboards open on the MVP list; the wins tab lists the players by wins; the C position only Seven,
+    // The leaderboards open on the MVP list; the wins tab lists the players by wins; the C position only Seven,
     // whose row opens his card with his records (9 MVPs, stage 1; the card's rank text stops at the division table) and club
     [Fact]
     public void LeaderboardsListThePlayersByTheChosenTabAndPosition()
@@ -84,7 +84,7 @@ public partial class LobbyScreensTests : IDisposable
         Assert.Equal("FBGAMECHAT12Night Owls", RankPanel.instance.fbGameChatUiInfo.txt_Club.text);
     }
 
-    // H1: back from the wins tab, the MVP tab shows no win count, the user's or a row's (issue 36).
+    // Back from the wins tab, the MVP tab shows no win count, the user's or a row's.
     [Fact]
     public void TheMvpTabShowsNoWinCount()
     {
@@ -99,7 +99,7 @@ public partial class LobbyScreensTests : IDisposable
         return UnityEngine.Object.FindObjectsOfType<T>().Where(r => r.transform.parent.name == "Content");
     }
 
-    // J8: the ladder hub opens with the player's season record; starting a ranked search asks the activity schedule
+    // The ladder hub opens with the player's season record; starting a ranked search asks the activity schedule
     // (not in the scripts) whether the ladder is open, and says when it opens.
     [Fact]
     public void LadderHubShowsTheSeasonRecord()
@@ -111,7 +111,7 @@ public partial class LobbyScreensTests : IDisposable
         Assert.Equal("4", Shown("loseLabel"));
     }
 
-    // K1, K4: play against the AI opens its panel: a start with no team picked asks for one; the C filter stops at the
+    // Play against the AI opens its panel: a start with no team picked asks for one; the C filter stops at the
     // hidden hero rows (the tap's exception logged, the user goes on); back, the story mode opens its map.
     [Fact]
     public void PlayAgainstTheAIAsksForATeamAndStoryModeOpensItsMap()
@@ -121,7 +121,7 @@ public partial class LobbyScreensTests : IDisposable
         Assert.Equal("ChooseTeamMemeber", Shown("template(Clone)"));
     }
 
-    // I1: the quests button loads the quests' scene, which opens the quests: the daily and weekly quests with the
+    // The quests button loads the quests' scene, which opens the quests: the daily and weekly quests with the
     // player's progress. The login's quest, done, is claimed: its coins on the top bar, its points on the activity, whose
     // box then gives its coins; claiming it again, or an unfinished quest, is refused (the coins stay).
     [Fact]
@@ -137,9 +137,9 @@ public partial class LobbyScreensTests : IDisposable
         Assert.Equal(5200, m_Servers.list[0].state.accounts.Find(a => a.name == "Bobby").coin);
     }
 
-    // N3: a lobby sub-scene's back (its top bar's, which the scene binds to its Lua table's ReturnMain) loads the lobby
+    // A lobby sub-scene's back (its top bar's, which the scene binds to its Lua table's ReturnMain) loads the lobby
     // scene again, whose start reopens the screen on top: the quests are off the stack, the hero map goes back to my
-    // heroes; the lobby's loading ends under either (issue 31: under my heroes it waited for the lobby's panel).
+    // heroes; the lobby's loading ends under either.
     [Theory]
     [InlineData(typeof(FBGame_MainContext), "--call FBGame_Main.EnterQuest")]
     [InlineData(typeof(FEGameMyCharacterContext), "--call FBGame_Main.EnterMyPlayer --wait 30 --call FE_GameMyCharacters.OnEnterMap")]

@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The lobby's shop, item and social screens (jobs F1-F7, G1-G8), reached as LobbyScreensTests reaches the others.
+// The lobby's shop, item and social screens, reached as LobbyScreensTests reaches the others.
 public partial class LobbyScreensTests
 {
     Account Account(string name)
@@ -27,7 +27,7 @@ public partial class LobbyScreensTests
         return frame["data"][0]["detail"];
     }
 
-    // G1: an empty search is refused by the screen; "add all" on the suggestions asks Seven, whose own client then
+    // An empty search is refused by the screen; "add all" on the suggestions asks Seven, whose own client then
     // finds bob's request
     [Fact]
     public void FriendRequestFromSuggestionsShowsOnTheOtherAccount()
@@ -44,7 +44,7 @@ public partial class LobbyScreensTests
         }
     }
 
-    // F1, F2, F4: the tools tab lists the goods; a cash price above the cash held is stopped by the buy window (no
+    // The tools tab lists the goods; a cash price above the cash held is stopped by the buy window (no
     // request); two Exp Books bought for coins are in the server's backpack; the fragment tab asks the server for its
     // rows and shows them on the fragment page (each row stops at the hidden hero rows after its price)
     [Fact]
@@ -64,7 +64,7 @@ public partial class LobbyScreensTests
         Assert.Equal("30", Rows<ShopExchangeSlot>().First().pieceText.text);
     }
 
-    // D6: a shop hero's detail opens the hero attribute pop-up, whose data stops at the hidden hero rows
+    // A shop hero's detail opens the hero attribute pop-up, whose data stops at the hidden hero rows
     [Fact]
     public void ShopHeroDetailOpensTheAttributePopup()
     {
@@ -72,7 +72,7 @@ public partial class LobbyScreensTests
             "--wait", "30", "--tap", "Hero 15", "--wait", "30", "--call", "FEShopCharacterDetail.OnClickReviewAttribute");
     }
 
-    // F5: the top bar's recharge opens the recharge goods; buying asks for an order, which stays unpaid (no cash),
+    // The top bar's recharge opens the recharge goods; buying asks for an order, which stays unpaid (no cash),
     // and a second tap meanwhile is held back by the code
     [Fact]
     public void RechargeOrderStaysUnpaid()
@@ -83,7 +83,7 @@ public partial class LobbyScreensTests
         Assert.Equal(100, Account("Bobby").cash);
     }
 
-    // F5: the tap holds buying back for its 15 s also when the recharge page is closed meanwhile: reopened after them,
+    // The tap holds buying back for its 15 s also when the recharge page is closed meanwhile: reopened after them,
     // a tap asks for a new order
     [Fact]
     public void RechargeAsksAgainAfterThePageClosedDuringTheHold()
@@ -93,7 +93,7 @@ public partial class LobbyScreensTests
             "--wait", "950", "--call", "TopMain.OnClickRecharge", "--wait", "60", "--call", "FEShopGoood.OnClickBuy");
     }
 
-    // G6: the mail lists the welcome mail; its coins are taken once; a mail is deleted
+    // The mail lists the welcome mail; its coins are taken once; a mail is deleted
     [Fact]
     public void MailAttachmentIsTakenAndMailDeleted()
     {
@@ -105,7 +105,7 @@ public partial class LobbyScreensTests
         Assert.Equal("Welcome", Account("Bobby").mail[0].title);
     }
 
-    // F7: the settings' gift code box: an empty code is refused by the box; two codes give their coins and cash
+    // The settings' gift code box: an empty code is refused by the box; two codes give their coins and cash
     [Fact]
     public void GiftCodesGiveTheirRewards()
     {
@@ -118,7 +118,7 @@ public partial class LobbyScreensTests
         Assert.Equal(150, Account("Bobby").cash);
     }
 
-    // G7, G8: the top bar's avatar opens the profile card (name and id; its level bar reads the hidden exp table);
+    // The top bar's avatar opens the profile card (name and id; its level bar reads the hidden exp table);
     // sharing saves the card's shot and opens the share window; the change-frame button opens the frame window with
     // the frames held (the frame table, which the title loads after the hidden tables, supplied), and frame 1 is worn
     [Fact]
@@ -136,7 +136,7 @@ public partial class LobbyScreensTests
         Assert.Equal(1, Account("Bobby").frame);
     }
 
-    // G2, G3: a suggested player's cell opens their profile card; its letter button opens the letter form, which sends
+    // A suggested player's cell opens their profile card; its letter button opens the letter form, which sends
     // nothing without a title, then the letter arrives on the other account
     [Fact]
     public void PlayerCardAndLetterFromTheFriendList()
@@ -149,7 +149,7 @@ public partial class LobbyScreensTests
         Assert.Equal(new[] { "Hello" }, Account("Seven").papers.ConvertAll(p => p.title));
     }
 
-    // G4: the lobby's chat line opens the chat window; a line goes round the chat server
+    // The lobby's chat line opens the chat window; a line goes round the chat server
     // to the lobby's chat line; a second one at once is held back by the window's wait
     [Fact]
     public void ChatLineGoesRoundTheChatServer()
@@ -161,7 +161,7 @@ public partial class LobbyScreensTests
         Assert.InRange(int.Parse(Shown("txt_chat_lefttime")), 1, 5);
     }
 
-    // G5: the club screen: an empty club name gets the input error; a club made, left (and closed), then Seven's
+    // The club screen: an empty club name gets the input error; a club made, left (and closed), then Seven's
     // club joined
     [Fact]
     public void ClubIsMadeLeftAndJoined()

@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The lobby's team screens (jobs J2-J4): bob's client as the start runs it; his friend Danny (seeded) is a second
+// The lobby's team screens: bob's client as the start runs it; his friend Danny (seeded) is a second
 // client on the game server's func socket.
 public partial class LobbyScreensTests
 {
@@ -42,7 +42,7 @@ public partial class LobbyScreensTests
         }
     }
 
-    // J2: team match lists the online friend with an invite; the invite reaches him and, once he agrees, he is in
+    // Team match lists the online friend with an invite; the invite reaches him and, once he agrees, he is in
     // bob's team on the panel; the team's 3v3 with four players searching alone seats bob and Danny on one side, the
     // loading screen's first row (team 0)
     [Fact]
@@ -79,7 +79,7 @@ public partial class LobbyScreensTests
         }
     }
 
-    // J3: a friend's invite shows the invite pop-up; agreeing joins his team (the team-ready panel shows it)
+    // A friend's invite shows the invite pop-up; agreeing joins his team (the team-ready panel shows it)
     [Fact]
     public void InviteAgreedJoinsTheFriendsTeam()
     {
@@ -93,7 +93,7 @@ public partial class LobbyScreensTests
         }
     }
 
-    // Issue 14, custom games: the lobby's custom mode opens the team panel, whose custom games' button opens the Lua
+    // Custom games: the lobby's custom mode opens the team panel, whose custom games' button opens the Lua
     // custom games' panel, listing the room's seats from the server's team list
     [Fact]
     public void CustomGamesPanelListsTheRoomFromTheServer()
@@ -109,7 +109,7 @@ public partial class LobbyScreensTests
         }
     }
 
-    // J4: the custom room seats bob as master and the invited friend who agreed, fills a seat with an AI; its start
+    // The custom room seats bob as master and the invited friend who agreed, fills a seat with an AI; its start
     // finds the match for the two players; once both accepted and picked, CreateGameRoomSuccess takes bob into the
     // match scene
     [Fact]

@@ -22,7 +22,7 @@ public class LuaTests
         }
     }
 
-    // C1: the lobby's Lua Open shows the player and asks for the lobby's news; the reply's finished quests reach
+    // The lobby's Lua Open shows the player and asks for the lobby's news; the reply's finished quests reach
     // the Lua listener of "DailyTask_Mark" (sent from C#), which shows the quest mark.
     [Fact]
     public void LobbyMainPanelShowsThePlayerAndTheQuestMarkFromTheReply()

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// A9 and A2 as the program runs them: the debug lobby's picks (mode, slot models, match time) and its start button
+// The debug lobby as the program runs it: its picks (mode, slot models, match time) and its start button
 // load the Game scene; GameManager's load, the characters made from CharacterTable rows, the in-process host behind
 // the loopback messenger, and its GameStates applied by the client's PacketHandler.
 [Collection("Unity")]
@@ -64,7 +64,7 @@ public class MatchRunTests
         Game.animationContainer.ballAnims["jumpball"] = jumpball;
     }
 
-    // A4: nobody takes the ball for 20 seconds: the referee calls the shot clock and the ball goes over to the other
+    // Nobody takes the ball for 20 seconds: the referee calls the shot clock and the ball goes over to the other
     // team; a three by the user's Victor counts when it lands; the clock runs out, the match ends with the host's
     // score, MatchEndResult hands the result to the lobby and the client goes back to the lobby under the result screen.
     [Fact]
@@ -118,7 +118,7 @@ public class MatchRunTests
         Assert.NotNull(Object.FindObjectOfType<FEGameMainUIStart>());
         GameTime.matchDuration = 180f;
 
-        // L1: the lobby comes up under the result: the score from the match, the win's coin and exp from the server's
+        // The lobby comes up under the result: the score from the match, the win's coin and exp from the server's
         // BattleEnd reply (the hero page that shows them stops at the hidden exp table).
         FEGameResultDataLoader loader = null;
         for (int frame = 0; frame < 600 && (loader == null || loader.addCoin == 0); frame++)
@@ -133,7 +133,7 @@ public class MatchRunTests
         Assert.Equal(60, loader.userAddExp);
         Assert.Equal(REWARDTYPE.COIN, loader.resultRewardList[0].RewardType);
 
-        // L4, L5: the result's save button lists the replay; back in the lobby (its first-win box now ready to take, the
+        // The result's save button lists the replay; back in the lobby (its first-win box now ready to take, the
         // win counted), the replay library's detail rebuilds the result from the saved entry.
         List<System.Func<bool>> taps = Program.ReadInput(new[] { "--call", "FE_GameResult.OnSaveReplay", "--call", "FE_GameResult.OnExitGame",
             "--call", "FBGame_Main.EnterGameReplay", "--wait", "10", "--call", "FE_GameReplaySlot.OnClickDetailBtn", "--wait", "10" });

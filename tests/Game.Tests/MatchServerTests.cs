@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// A1/J1: an online match against the match server process (start --match-server PORT): this client's Game scene logs
+// An online match against the match server process (start --match-server PORT): this client's Game scene logs
 // in over TCP with the lobby's room data, a second player logs in by hand, and the referee the server hosts sends
 // the client its characters and GameStates.
 [Collection("Unity")]

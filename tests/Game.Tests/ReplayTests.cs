@@ -4,7 +4,7 @@ using FB;
 using UnityEngine;
 using Xunit;
 
-// E1: a local match records its states into ReplayManager, the match end saves them under
+// A local match records its states into ReplayManager, the match end saves them under
 // persistentDataPath/Replays, and replaying that name loads the same states back.
 [Collection("Unity")]
 public class ReplayTests
@@ -50,7 +50,7 @@ public class ReplayTests
         Object.Destroy(characters.gameObject);
     }
 
-    // D1's demo: the inputs recorded while the user plays come back, in order, to the feeds that
+    // The skill training's demo: the inputs recorded while the user plays come back, in order, to the feeds that
     // TrainingManager.PlayRecord subscribes before it sets the recorder to Play.
     [Fact]
     public void RecorderPlaysRecordedInputsBack()

@@ -74,7 +74,7 @@ public class ServerTests : IDisposable
 
     static readonly string[] Bob = { "--type", "logGameAccountInput=bob", "--type", "logGamePwdInput=pw2", "--tap", "loginBtn1" };
 
-    // B1: the hidden server is left out of the list where this machine is not on its white list.
+    // The hidden server is left out of the list where this machine is not on its white list.
     [Fact]
     public void HiddenServerIsLeftOutOfTheList()
     {
@@ -82,7 +82,7 @@ public class ServerTests : IDisposable
         Assert.Equal(new[] { "Server 1" }, Texts("NameLabel"));
     }
 
-    // B3: the white-listed hidden server shows; tapping it makes it the current server.
+    // The white-listed hidden server shows; tapping it makes it the current server.
     [Fact]
     public void SecondServerIsPicked()
     {
@@ -90,7 +90,7 @@ public class ServerTests : IDisposable
         Assert.Equal(2, PublicGameData.currentServer.id);
     }
 
-    // B6 and C1: account and password log in; the lobby's top bar shows the account's name, level, coin and cash.
+    // Account and password log in; the lobby's top bar shows the account's name, level, coin and cash.
     [Fact]
     public void AccountLoginReachesTheLobbyTopBar()
     {
@@ -117,14 +117,14 @@ public class ServerTests : IDisposable
         return printed.ToString();
     }
 
-    // N6: once the lobby is in, the title's load log reaches the game server (Load_ForSyslog, 2024), which prints it.
+    // Once the lobby is in, the title's load log reaches the game server (Load_ForSyslog, 2024), which prints it.
     [Fact]
     public void LobbyLoadIsLoggedOnTheGameServer()
     {
         RunPrinted(printed => printed.Contains("log load {\"version\":"), Bob);
     }
 
-    // N6: the repair's update log (Update_ForSyslog, 2027) carries its start and its seconds; the repair's frames are
+    // The repair's update log (Update_ForSyslog, 2027) carries its start and its seconds; the repair's frames are
     // slowed to 0.3 s here, as a repair under half a second is not logged.
     [Fact]
     public void RepairIsLoggedWithItsDuration()
@@ -135,7 +135,7 @@ public class ServerTests : IDisposable
         Assert.Matches("\"useTime\":\"[1-3]\"", log);
     }
 
-    // B5: the notice pop-up shows the channel server's notice; its close button closes it and goes on to the SDK login.
+    // The notice pop-up shows the channel server's notice; its close button closes it and goes on to the SDK login.
     [Fact]
     public void NoticeShowsTheChannelServersTextThenTheSdkLogin()
     {
@@ -147,7 +147,7 @@ public class ServerTests : IDisposable
         Assert.DoesNotContain(new FE_GameAnnounceContext().LoadPath, FEPOPWINMgr.popWinList);
     }
 
-    // C2: an account that has finished the guides (the server's GetGuideInfo) gets its login bonus pop-up on entering
+    // An account that has finished the guides (the server's GetGuideInfo) gets its login bonus pop-up on entering
     // the lobby by itself (the promotion, which would come first, switched off).
     [Fact]
     public void FinishedGuidesOpenTheLoginBonusInTheLobby()
@@ -157,7 +157,7 @@ public class ServerTests : IDisposable
         Assert.Contains(new GameProfitLoginContext().LoadPath, FEPOPWINMgr.popWinList);
     }
 
-    // B6: an empty account and password are refused by the title itself.
+    // An empty account and password are refused by the title itself.
     [Fact]
     public void EmptyAccountShowsTheTitlesMessage()
     {
@@ -165,7 +165,7 @@ public class ServerTests : IDisposable
         Assert.Equal(I2.Loc.LocalizationManager.GetTranslation("GAMERESINFO2"), Shown("msgLabel"));
     }
 
-    // B7 and B4: the SDK's session passes the sign-in check; signed in once the title panel is open, the title asks
+    // The SDK's session passes the sign-in check; signed in once the title panel is open, the title asks
     // both servers, and each server's role shows its level; the SDK login enters.
     [Fact]
     public void SdkLoginShowsTheRolesAndEnters()
@@ -178,7 +178,7 @@ public class ServerTests : IDisposable
         Assert.Contains("3", levels);
     }
 
-    // B8 and B9: a new SDK user needs an activation code; an unused code activates the account and logs it in (no name
+    // A new SDK user needs an activation code; an unused code activates the account and logs it in (no name
     // yet); the name pop-up's name (over HTTP: the failed login closed the func socket) names it and the lobby opens.
     [Fact]
     public void ActivationCodeLetsANewSdkUserIn()
@@ -190,7 +190,7 @@ public class ServerTests : IDisposable
         Assert.Equal("Nine", nine.name);
     }
 
-    // B9: a first login opens the name pop-up; the name typed there names the account and the lobby opens.
+    // A first login opens the name pop-up; the name typed there names the account and the lobby opens.
     [Fact]
     public void FirstLoginNamesTheAccountAndEntersTheLobby()
     {
@@ -199,7 +199,7 @@ public class ServerTests : IDisposable
         Assert.Equal("Alice", m_Servers.Server(1).state.accounts.Single(a => a.account == "alice").name);
     }
 
-    // B10: repair tears the title down, reloads the resources and pushes the title panel again.
+    // Repair tears the title down, reloads the resources and pushes the title panel again.
     [Fact]
     public void RepairReloadsAndShowsTheTitleAgain()
     {
@@ -208,7 +208,7 @@ public class ServerTests : IDisposable
             "--call", "FBGame_Title.OnClickRepair", "--call", "FEPOPWindowUI.onPressOk");
     }
 
-    // B12: the SDK's logout in the lobby logs the account out on the server and goes back to the title, where another
+    // The SDK's logout in the lobby logs the account out on the server and goes back to the title, where another
     // account logs in (the old func socket's reader must not fail the new connection's requests).
     [Fact]
     public void LogoutReturnsToTheTitle()
@@ -217,14 +217,14 @@ public class ServerTests : IDisposable
         Assert.Null(m_Servers.Server(1).state.accounts.Single(a => a.account == "bob").sid);
     }
 
-    // B12: the lobby's ReturnToTitle goes back to the title too; another account's login opens its lobby's main panel.
+    // The lobby's ReturnToTitle goes back to the title too; another account's login opens its lobby's main panel.
     [Fact]
     public void ReturnToTitleLetsAnotherAccountIntoTheLobby()
     {
         Run(new string[0], () => Shown("userName") == "Danny", Bob.Concat(new[] { "--call", "FBGame_Main.ReturnToTitle", "--type", "logGameAccountInput=dan", "--type", "logGamePwdInput=pw4", "--tap", "loginBtn1" }).ToArray());
     }
 
-    // C6: with the multiplayer feature tag off, quick match only shows the tip TipInfo44.
+    // With the multiplayer feature tag off, quick match only shows the tip TipInfo44.
     [Fact]
     public void FeatureTagOffShowsTheTip()
     {
@@ -233,7 +233,7 @@ public class ServerTests : IDisposable
         Assert.False(MatchManager.IsMatching);
     }
 
-    // C7 and matching (J5): the lobby's settings window opens; a search against AI (mode 5) finds its match: the
+    // Settings and matching: the lobby's settings window opens; a search against AI (mode 5) finds its match: the
     // match-found pop-up shows the player, its accept starts the pick, the hero and its skin are picked, and the room on
     // the match server the settings name is got; the lobby hands over into the match: the client logs in to the match
     // server (the start's process) over the room's protocol (ENET here; TCP: MatchServerTests) with the room's mode (the
@@ -267,7 +267,7 @@ public class ServerTests : IDisposable
         PublicMatchData.Match_Room_Guid = string.Empty;
     }
 
-    // J6: a 1v1 search that finds no other player within the server's wait (MATCH_WAIT) is dropped with InvalidMatch:
+    // A 1v1 search that finds no other player within the server's wait (MATCH_WAIT) is dropped with InvalidMatch:
     // the search ends and the lobby shows the invalid-match notice with the server's reason until its close button.
     [Fact]
     public void SearchWithoutPlayersEndsWithTheInvalidMatchNotice()
@@ -279,7 +279,7 @@ public class ServerTests : IDisposable
         Assert.False(MatchManager.IsMatching);
     }
 
-    // C4: a search shows its mode under the top bar; the top bar's timer, once shown, runs the search's seconds; its
+    // A search shows its mode under the top bar; the top bar's timer, once shown, runs the search's seconds; its
     // cancel sends CancelMatch and hides the timer and the mode.
     [Fact]
     public void SearchShowsItsModeAndSecondsUntilCancelled()

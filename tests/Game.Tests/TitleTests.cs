@@ -39,7 +39,7 @@ public class TitleTests : IDisposable
         }
     }
 
-    // B1: the server-list request fails; the title shows its server-list error and still goes on to the title panel.
+    // The server-list request fails; the title shows its server-list error and still goes on to the title panel.
     [Fact]
     public void FailedServerListShowsTheTitleErrorAndOpensTheTitlePanel()
     {
@@ -49,7 +49,7 @@ public class TitleTests : IDisposable
         RunUntil(() => UIContextMgr.GetCurrentUIContext() is FBGame_TitleContext);
     }
 
-    // B11: the title's AI button saves a 1-on-1 match (character 17 against the AI's 14) and asks for the game scene.
+    // The title's AI button saves a 1-on-1 match (character 17 against the AI's 14) and asks for the game scene.
     [Fact]
     public void AIButtonHandsAOneOnOneMatchToTheGameScene()
     {
