@@ -1,4 +1,4 @@
-// The debug lobby scene (A9), the first scene of a development build: UIDummyLobby with its panels, the slot row
+// The debug lobby scene, the first scene of a development build: UIDummyLobby with its panels, the slot row
 // and replay row templates, and the controls' events set in the scene to its handlers. Its controls are named after
 // the fields that hold them, so the start's --pick NAME=OPTION, --type NAME=TEXT and --tap NAME reach them as a user's.
 using FB;
