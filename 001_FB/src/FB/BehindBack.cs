@@ -55,14 +55,14 @@ namespace FB
 			bLeftDribble = true;
 			// Defenders marking this character on the line to the rim, within the global interfere
 			// angle and radius.
-			List<Character> soonboy = character.stat.GetMarkingCharacters(character.position, rim.position, this.stat.global.interfereAngle, this.stat.global.interfereRadius);
+			List<Character> markingCharacters = character.stat.GetMarkingCharacters(character.position, rim.position, this.stat.global.interfereAngle, this.stat.global.interfereRadius);
 
-			if (soonboy.Count > 0)
+			if (markingCharacters.Count > 0)
 			{
 				Character markcharacter = null;
 				// Keeps the nearest marker. On equal distance the earlier one in the list stays,
 				// because the test is strictly less than.
-				foreach (Character s in soonboy)
+				foreach (Character s in markingCharacters)
 				{
 					if (null == markcharacter)
 						markcharacter = s;
@@ -186,12 +186,12 @@ namespace FB
 			// This repeats the side choice in StartBehindBack, so both copies must be changed
 			// together.
 			bLeftDribble = true;
-			List<Character> soonboy = character.stat.GetMarkingCharacters(character.position, rim.position, this.stat.global.interfereAngle, this.stat.global.interfereRadius);
+			List<Character> markingCharacters = character.stat.GetMarkingCharacters(character.position, rim.position, this.stat.global.interfereAngle, this.stat.global.interfereRadius);
 
-			if (soonboy.Count > 0)
+			if (markingCharacters.Count > 0)
 			{
 				Character markcharacter = null;
-				foreach (Character s in soonboy)
+				foreach (Character s in markingCharacters)
 				{
 					if (null == markcharacter)
 						markcharacter = s;
