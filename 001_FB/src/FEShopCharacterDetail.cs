@@ -216,8 +216,8 @@ public class FEShopCharacterDetail : FEUIBehaviour
     private void ShowSkillBtn()
     {
         CharacterData cdt = UsersDataManager.instance.playerList.Find(x => x.characterID == character_data.characterID);
-        CharacterData cddd = UsersDataManager.instance.GetPlayerById(character_data.characterID);
-        if (cddd != null)
+        CharacterData ownedCharacter = UsersDataManager.instance.GetPlayerById(character_data.characterID);
+        if (ownedCharacter != null)
         {
             if ((cdt.end_time != 0 && cdt.end_time - UsersDataManager.now_dt > 0) || cdt.end_time == 0)
             {

@@ -2786,10 +2786,10 @@ namespace FB
                 asidePos += Singleton<Stage>.Instance.rim.position.YZero();
             }
 
-            Vector3 bbbb = Singleton<Stage>.Instance.ZBoundStage(character, asidePos);
+            Vector3 clampedPos = Singleton<Stage>.Instance.ZBoundStage(character, asidePos);
             // When the clamped point is within 0.8 of the character, the target instead steps 1
             // unit straight out from the rim if closer than 7.0, or 1 unit toward it otherwise.
-            if (Vector3.Distance(bbbb.YZero(), character.position.YZero()) <= 0.8f)
+            if (Vector3.Distance(clampedPos.YZero(), character.position.YZero()) <= 0.8f)
             {
                 Vector3 vec = rimPos;
                 vec.Normalize();
@@ -2803,10 +2803,10 @@ namespace FB
                     asidePos = Singleton<Stage>.Instance.rim.position.YZero() + rimPos - vec;
                 }
 
-                bbbb = Singleton<Stage>.Instance.ZBoundStage(character, asidePos);
+                clampedPos = Singleton<Stage>.Instance.ZBoundStage(character, asidePos);
 
             }
-            return bbbb;
+            return clampedPos;
         }
 
         /// <summary>

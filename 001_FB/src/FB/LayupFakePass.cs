@@ -293,8 +293,8 @@ namespace FB
             if (_start != -1)
             {
                 var _middle = data.ballAnim.LastIndexOf("_") != data.ballAnim.IndexOf("_") ? data.ballAnim.LastIndexOf("_") - (_start + 1) : data.ballAnim.Length - (_start + 1);
-                var _aaa = data.ballAnim.Substring(_start + 1, _middle);
-                data.level = int.Parse(_aaa);
+                var _levelText = data.ballAnim.Substring(_start + 1, _middle);
+                data.level = int.Parse(_levelText);
             }
             data.isTurn = false;
             data.charAnim = animationInventory.name;
