@@ -50,11 +50,11 @@ namespace FB
             }
 
             float targetDistance = AIControlUtil.GetRimCharacterDistance(myTarget);
-            float destiny = AIControlUtil.GetRimCharacterDistance(character);
+            float myDistance = AIControlUtil.GetRimCharacterDistance(character);
 
             // The defender must be no farther from the rim than the player it marks, which puts it
             // between that player and the basket.
-            if (destiny > targetDistance)
+            if (myDistance > targetDistance)
             {
                 return 0;
             }

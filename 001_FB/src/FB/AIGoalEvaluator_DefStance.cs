@@ -33,11 +33,11 @@ namespace FB
             }
 
             float targetDistance = AIControlUtil.GetRimCharacterDistance(myTarget);
-            float destiny = AIControlUtil.GetRimCharacterDistance(character);
+            float myDistance = AIControlUtil.GetRimCharacterDistance(character);
 
             // Checked in order: closer to the rim than the target, within 2 of the target, and
             // within 45 degrees of the target's line to the rim.
-            if (destiny > targetDistance)
+            if (myDistance > targetDistance)
             {
                 return 0;
             }
