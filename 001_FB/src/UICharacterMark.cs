@@ -687,15 +687,15 @@ public class UICharacterMark : MonoBehaviour
             //ターゲットの向きベクトル
             Vector3 tmp1 = rimpos - pos_1;
             //ターゲットの向きベクトルのyaw
-            float TargetYoow = tmp1.Yaw();
+            float TargetYaw = tmp1.Yaw();
 
             //広い扇形
-            bool isInsideArc1 = VectorEx.PointInArc(pos_1, range_noMarkTableRow.MarkRadius, range_noMarkTableRow.MarkAngle, TargetYoow, pos_2);
+            bool isInsideArc1 = VectorEx.PointInArc(pos_1, range_noMarkTableRow.MarkRadius, range_noMarkTableRow.MarkAngle, TargetYaw, pos_2);
             // The inner sector is checked only when the owner is outside the wide one.
             if (!isInsideArc1)
             {
                 //中の扇形
-                bool isInsideArc2 = VectorEx.PointInArc(pos_1, shot_noMarkTableRow.MarkRadius, shot_noMarkTableRow.MarkAngle, TargetYoow, pos_2);
+                bool isInsideArc2 = VectorEx.PointInArc(pos_1, shot_noMarkTableRow.MarkRadius, shot_noMarkTableRow.MarkAngle, TargetYaw, pos_2);
                 if (!isInsideArc2)
                 {
                     MarkTargetList.Remove(markTarget);
@@ -739,14 +739,14 @@ public class UICharacterMark : MonoBehaviour
             //ターゲットの向きベクトル
             Vector3 tmp1 = rimpos - pos_2;
             //ターゲットの向きベクトルのyaw
-            float TargetYoow = tmp1.Yaw();
+            float TargetYaw = tmp1.Yaw();
 
             //広い扇形
-            bool isInsideArc1 = VectorEx.PointInArc(pos_2, range_noMarkTableRow.MarkRadius, range_noMarkTableRow.MarkAngle, TargetYoow, pos_1);
+            bool isInsideArc1 = VectorEx.PointInArc(pos_2, range_noMarkTableRow.MarkRadius, range_noMarkTableRow.MarkAngle, TargetYaw, pos_1);
             if (!isInsideArc1)
             {
                 //中の扇形
-                bool isInsideArc2 = VectorEx.PointInArc(pos_2, shot_noMarkTableRow.MarkRadius, shot_noMarkTableRow.MarkAngle, TargetYoow, pos_1);
+                bool isInsideArc2 = VectorEx.PointInArc(pos_2, shot_noMarkTableRow.MarkRadius, shot_noMarkTableRow.MarkAngle, TargetYaw, pos_1);
                 if (!isInsideArc2)
                 {
                     characterListMark.Remove(markTarget);
