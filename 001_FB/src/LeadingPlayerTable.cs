@@ -84,13 +84,13 @@ public static class LeadingPlayerTable
         Find_looseballCount_Cache.Clear();
         FindAll_looseballCount_Cache.Clear();
 
-        string[][] sss = C2TPro.CsvParser.Parse(csv);
+        string[][] grid = C2TPro.CsvParser.Parse(csv);
 
         // Index 0 is skipped as the header line.
-        for (int n = 1; n < sss.Length; n++)
+        for (int n = 1; n < grid.Length; n++)
         {			
             // A line whose first cell begins with "#" is a comment and produces no row.
-            if (sss[n][0].StartsWith("#"))
+            if (grid[n][0].StartsWith("#"))
             {
                 continue;
             }
@@ -100,18 +100,18 @@ public static class LeadingPlayerTable
             // 0, and non-numeric text makes Convert.ToInt32 throw. For example, cells "5" and ""
             // give scoreAchieve 5 and scoreCount 0. Because of this, searching for 0 also matches
             // cells left blank.
-            row.scoreAchieve = string.IsNullOrEmpty(sss[n][0]) ? 0 : Convert.ToInt32(sss[n][0]);
-            row.scoreCount = string.IsNullOrEmpty(sss[n][1]) ? 0 : Convert.ToInt32(sss[n][1]);
-            row.stealAchieve = string.IsNullOrEmpty(sss[n][2]) ? 0 : Convert.ToInt32(sss[n][2]);
-            row.stealCount = string.IsNullOrEmpty(sss[n][3]) ? 0 : Convert.ToInt32(sss[n][3]);
-            row.blockAchieve = string.IsNullOrEmpty(sss[n][4]) ? 0 : Convert.ToInt32(sss[n][4]);
-            row.blockCount = string.IsNullOrEmpty(sss[n][5]) ? 0 : Convert.ToInt32(sss[n][5]);
-            row.reboundAchieve = string.IsNullOrEmpty(sss[n][6]) ? 0 : Convert.ToInt32(sss[n][6]);
-            row.reboundCount = string.IsNullOrEmpty(sss[n][7]) ? 0 : Convert.ToInt32(sss[n][7]);
-            row.assistAchieve = string.IsNullOrEmpty(sss[n][8]) ? 0 : Convert.ToInt32(sss[n][8]);
-            row.assistCount = string.IsNullOrEmpty(sss[n][9]) ? 0 : Convert.ToInt32(sss[n][9]);
-            row.looseballAchieve = string.IsNullOrEmpty(sss[n][10]) ? 0 : Convert.ToInt32(sss[n][10]);
-            row.looseballCount = string.IsNullOrEmpty(sss[n][11]) ? 0 : Convert.ToInt32(sss[n][11]);
+            row.scoreAchieve = string.IsNullOrEmpty(grid[n][0]) ? 0 : Convert.ToInt32(grid[n][0]);
+            row.scoreCount = string.IsNullOrEmpty(grid[n][1]) ? 0 : Convert.ToInt32(grid[n][1]);
+            row.stealAchieve = string.IsNullOrEmpty(grid[n][2]) ? 0 : Convert.ToInt32(grid[n][2]);
+            row.stealCount = string.IsNullOrEmpty(grid[n][3]) ? 0 : Convert.ToInt32(grid[n][3]);
+            row.blockAchieve = string.IsNullOrEmpty(grid[n][4]) ? 0 : Convert.ToInt32(grid[n][4]);
+            row.blockCount = string.IsNullOrEmpty(grid[n][5]) ? 0 : Convert.ToInt32(grid[n][5]);
+            row.reboundAchieve = string.IsNullOrEmpty(grid[n][6]) ? 0 : Convert.ToInt32(grid[n][6]);
+            row.reboundCount = string.IsNullOrEmpty(grid[n][7]) ? 0 : Convert.ToInt32(grid[n][7]);
+            row.assistAchieve = string.IsNullOrEmpty(grid[n][8]) ? 0 : Convert.ToInt32(grid[n][8]);
+            row.assistCount = string.IsNullOrEmpty(grid[n][9]) ? 0 : Convert.ToInt32(grid[n][9]);
+            row.looseballAchieve = string.IsNullOrEmpty(grid[n][10]) ? 0 : Convert.ToInt32(grid[n][10]);
+            row.looseballCount = string.IsNullOrEmpty(grid[n][11]) ? 0 : Convert.ToInt32(grid[n][11]);
 
             rowList.Add(row);
 		}

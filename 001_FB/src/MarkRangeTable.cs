@@ -55,23 +55,23 @@ public static class MarkRangeTable
         Find_MarkAngle_Cache.Clear();
         FindAll_MarkAngle_Cache.Clear();
 
-        string[][] sss = C2TPro.CsvParser.Parse(csv);
+        string[][] grid = C2TPro.CsvParser.Parse(csv);
 
         // The header line and lines whose first cell starts with "#" produce no row.
-        for (int n = 1; n < sss.Length; n++)
+        for (int n = 1; n < grid.Length; n++)
         {			
-            if (sss[n][0].StartsWith("#"))
+            if (grid[n][0].StartsWith("#"))
             {
                 continue;
             }
             var row = new Row();
 
-            row.name = sss[n][0];
+            row.name = grid[n][0];
             // Convert.ToSingle follows the invariant culture's number format, so '.' is the
             // decimal separator on every locale. Non-numeric text throws and leaves
             // isLoaded false.
-            row.MarkRadius = string.IsNullOrEmpty(sss[n][1]) ? 0f : Convert.ToSingle(sss[n][1], System.Globalization.CultureInfo.InvariantCulture);
-            row.MarkAngle = string.IsNullOrEmpty(sss[n][2]) ? 0f : Convert.ToSingle(sss[n][2], System.Globalization.CultureInfo.InvariantCulture);
+            row.MarkRadius = string.IsNullOrEmpty(grid[n][1]) ? 0f : Convert.ToSingle(grid[n][1], System.Globalization.CultureInfo.InvariantCulture);
+            row.MarkAngle = string.IsNullOrEmpty(grid[n][2]) ? 0f : Convert.ToSingle(grid[n][2], System.Globalization.CultureInfo.InvariantCulture);
 
             rowList.Add(row);
 		}
