@@ -277,7 +277,7 @@ namespace FB
                 if (((base.ball.owner == base.helper) && (base.helperMode != BasicTrainingBehaviour.HelperMode.ShootReady)) && !this.wasShoot)
                 {
                     this.waitingTime += Time.deltaTime;
-                    if (this.waitingTime >= 3f)
+                    if (this.waitingTime >= WAITING_TIME)
                     {
                         this.waitingTime = 0f;
                         base.helperMode = BasicTrainingBehaviour.HelperMode.ShootReady;
@@ -291,7 +291,7 @@ namespace FB
                     base.uiController.countdown.gameObject.SetActive(true);
                     // Shows the whole seconds left. For example, elapsed 0.4 gives ceil(2.6)=3,
                     // 1.2 gives 2, 2.5 gives 1, and 3.0 gives 0.
-                    int num = Mathf.CeilToInt(3f - this.elapsedTime);
+                    int num = Mathf.CeilToInt(SHOOT_TIME - this.elapsedTime);
                     // The comparison with the shown text makes the beep play once per number
                     // change, not every frame. There are three beeps, and "0" is shown silently.
                     if (base.uiController.countdownText.text != num.ToString())
@@ -302,7 +302,7 @@ namespace FB
                         }
                         base.uiController.countdownText.text = num.ToString();
                     }
-                    if (this.elapsedTime >= 3f)
+                    if (this.elapsedTime >= SHOOT_TIME)
                     {
                         this.elapsedTime = 0f;
                         base.helper.GetComponent<AIControl>().OnShot();
