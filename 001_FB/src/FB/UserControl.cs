@@ -70,13 +70,13 @@ namespace FB
                 this.user.input.OnCircleInput();
                 // lastShootPressedTime is set on release. So a press within 0.15 s of the previous
                 // circle release is a double shoot, e.g. release at 10.00 and press at 10.10.
-                if ((realtimeSinceStartup - this.lastShootPressedTime) < 0.15f)
+                if ((realtimeSinceStartup - this.lastShootPressedTime) < DOUBLE_PRESS_TIME)
                 {
                     this.user.input.OnDoubleShootInput();
                 }
                 // Circle within 0.15 s of the last triangle or control-change press or release
                 // counts as a postup shoot.
-                if ((realtimeSinceStartup - this.lastPostupUpdatedTime) < 0.15f)
+                if ((realtimeSinceStartup - this.lastPostupUpdatedTime) < DOUBLE_PRESS_TIME)
                 {
                     this.user.input.OnPostupShootInput();
                 }
@@ -120,12 +120,12 @@ namespace FB
             {
                 this.user.input.OnCrossInput();
                 // A second cross press within 0.15 s of the previous one is a double pass.
-                if ((realtimeSinceStartup - this.lastPassPressedTime) < 0.15f)
+                if ((realtimeSinceStartup - this.lastPassPressedTime) < DOUBLE_PRESS_TIME)
                 {
                     this.user.input.OnDoublePassInput();
                 }
                 // Cross within 0.15 s of the last circle release is a shoot-pass.
-                if ((realtimeSinceStartup - this.lastShootPressedTime) < 0.15f)
+                if ((realtimeSinceStartup - this.lastShootPressedTime) < DOUBLE_PRESS_TIME)
                 {
                     this.user.input.OnShootPassInput();
                 }
@@ -138,7 +138,7 @@ namespace FB
                 // A tap, meaning a release within 0.15 s of the press, cancels the pass, e.g.
                 // press at 5.00 and release at 5.10.
                 float passElapsed = realtimeSinceStartup - this.lastPassPressedTime;
-                if (base.enabled && (passElapsed < 0.15f))
+                if (base.enabled && (passElapsed < PASS_CANCEL_TIME))
                 {
                     this.user.input.OnPassCancelInput();
                 }
