@@ -473,7 +473,7 @@ public class PublicDataManager
                         string doubleExp = string.Empty;
                         // For key 1, param gives the duration text, or no prefix when param is 0.
                         // Other keys format param into USERINFO15.
-                        if (data.RewardKey == 1)
+                        if (data.RewardKey == (int)DOUBLE_EXP_USE_TYPE.TIME)
                         {
                             if (data.param != 0)
                             {
@@ -489,7 +489,7 @@ public class PublicDataManager
                         break;
                     case REWARDTYPE.DOUBLE_COIN:
                         string doubleCoin = string.Empty;
-                        if (data.RewardKey == 1)
+                        if (data.RewardKey == (int)DOUBLE_COIN_USE_TYPE.TIME)
                         {
                             if (data.param != 0)
                             {

@@ -828,7 +828,7 @@ public class RewardData
             case REWARDTYPE.DOUBLE_COIN:
 
                 //After Get
-                if (rewardData.RewardKey == 1)
+                if (rewardData.RewardKey == (int)DOUBLE_COIN_USE_TYPE.TIME)
                 {
                     if (UsersDataManager.double_coint_dt == 0)
                     {
@@ -849,7 +849,7 @@ public class RewardData
                         }
                     }
                 }
-                else if (rewardData.RewardKey == 2)
+                else if (rewardData.RewardKey == (int)DOUBLE_COIN_USE_TYPE.COUNT)
                 {
                     UsersDataManager.double_coint_count += rewardData.param;
                 }
@@ -857,7 +857,7 @@ public class RewardData
             case REWARDTYPE.DOUBLE_EXP:
 
                 //After Get
-                if (rewardData.RewardKey == 1)
+                if (rewardData.RewardKey == (int)DOUBLE_EXP_USE_TYPE.TIME)
                 {
                     // Same rules as DOUBLE_COIN: key 1 is timed from now or extended, and key 2
                     // adds param to a count.
@@ -878,7 +878,7 @@ public class RewardData
                         }
                     }
                 }
-                else if (rewardData.RewardKey == 2)
+                else if (rewardData.RewardKey == (int)DOUBLE_EXP_USE_TYPE.COUNT)
                 {
                     UsersDataManager.double_exp_count += rewardData.param;
                 }
