@@ -2039,14 +2039,14 @@ namespace FB
         /// </summary>
         public CharacterBehaviour.ID GetMovePacketBehaviour(CharacterBehaviour.ID _sendBehaviour = CharacterBehaviour.ID.None)
         {
-            if ((int)_sendBehaviour == 0)
+            if (_sendBehaviour == CharacterBehaviour.ID.None)
                 _sendBehaviour = state.behaviour;
 
             //서버SENDPACKET에서 ACTION EVENT에서 SENDMOVE하는 방식이 같이 쓰이고 있기 때문에 SENDMOVE패킷 최적화가 어려운데.. 해당 기능을 사용할지 여부 옵션에 따라서 SENDMOVEPACKET의 BEHAVIOUR 최적화를 처리 함
             if (m_bUsePrevMethod == true)
                 return _sendBehaviour;
 
-            if (_sendBehaviour != CharacterBehaviour.ID.CharacterMove || (int)m_LastSendBehaviorID == 0)
+            if (_sendBehaviour != CharacterBehaviour.ID.CharacterMove || m_LastSendBehaviorID == CharacterBehaviour.ID.None)
             {
                 return _sendBehaviour;
             }
