@@ -74,10 +74,8 @@ public class GameRule : FEWINUIBehaviour
 	private void UpdateUI()
 	{
 		title.text = grcontent.titleLocationString;
-		Text text = ruleTitleFitter;
 		// Both rule-title labels get the same string.
-		string text3 = (ruleTitle.text = grcontent.ruleTitleString);
-		text.text = text3;
+		ruleTitleFitter.text = ruleTitle.text = grcontent.ruleTitleString;
 		ruleContent.text = CommonFunc.ReadStringHandle(grcontent.contentLocationString);
 		StartCoroutine(DelayGetPreferredHeight());
 	}

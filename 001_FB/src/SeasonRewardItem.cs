@@ -31,10 +31,7 @@ public class SeasonRewardItem : RewardItem
 		}
 		if (null != RewardCountLabel_Mesh && null != RewardCountLabel_Mesh2)
 		{
-			Text text = RewardCountLabel_Mesh;
-			string text2 = string.Format("x {0:N0}", data.RewardValue.ToString());
-			RewardCountLabel_Mesh2.text = text2;
-			text.text = text2;
+			RewardCountLabel_Mesh.text = RewardCountLabel_Mesh2.text = string.Format("x {0:N0}", data.RewardValue.ToString());
 		}
 		desText.text = GetRewardNameByType(data);
 		// The effect loads asynchronously. It is parented under iconTran, then scale and position
