@@ -19,15 +19,15 @@ public class EnvRenderController : MonoBehaviour
 	{
 		if (lightMap != null)
 		{
-			LightmapData[] array = LightmapSettings.lightmaps;
-			for (int i = 0; i < array.Length; i++)
+			LightmapData[] lightmaps = LightmapSettings.lightmaps;
+			for (int i = 0; i < lightmaps.Length; i++)
 			{
-				if (array.Length > 0 && array[i] != null)
+				if (lightmaps.Length > 0 && lightmaps[i] != null)
 				{
-					array[i].lightmapLight = null;
+					lightmaps[i].lightmapLight = null;
 				}
 			}
-			LightmapSettings.lightmaps = array;
+			LightmapSettings.lightmaps = lightmaps;
 		}
 	}
 
@@ -40,23 +40,23 @@ public class EnvRenderController : MonoBehaviour
 	{
 		if (lightMap != null)
 		{
-			LightmapData[] array = LightmapSettings.lightmaps;
+			LightmapData[] lightmaps = LightmapSettings.lightmaps;
 			// An existing array shorter than lightMap is grown to at least 4 slots, keeping the
 			// scene's existing entries and filling the rest with empty slots.
-			if (array == null || array.Length < lightMap.Length)
+			if (lightmaps == null || lightmaps.Length < lightMap.Length)
 			{
-				LightmapData[] old = array;
-				array = new LightmapData[Mathf.Max(4, lightMap.Length)];
-				for (int k = 0; k < array.Length; k++)
+				LightmapData[] old = lightmaps;
+				lightmaps = new LightmapData[Mathf.Max(4, lightMap.Length)];
+				for (int k = 0; k < lightmaps.Length; k++)
 				{
-					array[k] = (old != null && k < old.Length && old[k] != null) ? old[k] : new LightmapData();
+					lightmaps[k] = (old != null && k < old.Length && old[k] != null) ? old[k] : new LightmapData();
 				}
 			}
 			// Slots past lightMap.Length keep whatever the scene already had.
 			for (int i = 0; i < lightMap.Length; i++)
 			{
-				array[i] = new LightmapData();
-				array[i].lightmapLight = lightMap[i];
+				lightmaps[i] = new LightmapData();
+				lightmaps[i].lightmapLight = lightMap[i];
 			}
 			if (renderers != null)
 			{
@@ -72,7 +72,7 @@ public class EnvRenderController : MonoBehaviour
 				}
 			}
 			LightmapSettings.lightmapsMode = LightmapsMode.NonDirectional;
-			LightmapSettings.lightmaps = array;
+			LightmapSettings.lightmaps = lightmaps;
 		}
 	}
 
@@ -105,37 +105,37 @@ public class EnvRenderController : MonoBehaviour
 
 	public static void BuildRenderersList(EnvRenderController targetObject)
 	{
-		Transform[] array = targetObject.roots;
+		Transform[] scanRoots = targetObject.roots;
 		// With no roots set, this object's own transform is scanned.
-		if (array == null || array.Length == 0)
+		if (scanRoots == null || scanRoots.Length == 0)
 		{
-			array = new Transform[1] { targetObject.transform };
+			scanRoots = new Transform[1] { targetObject.transform };
 		}
-		List<MeshRenderer> list = new List<MeshRenderer>();
-		List<LightMapParams> list2 = new List<LightMapParams>();
-		for (int i = 0; i < array.Length; i++)
+		List<MeshRenderer> meshRenderers = new List<MeshRenderer>();
+		List<LightMapParams> lightmapParams = new List<LightMapParams>();
+		for (int i = 0; i < scanRoots.Length; i++)
 		{
-			Transform transform = array[i];
+			Transform root = scanRoots[i];
 			// GetAllChildren excludes the root, so a MeshRenderer on the root itself is not
 			// captured.
-			Transform[] allChildren = GetAllChildren(transform);
+			Transform[] allChildren = GetAllChildren(root);
 			for (int j = 0; j < allChildren.Length; j++)
 			{
 				if (allChildren[j].GetComponent<MeshRenderer>() != null)
 				{
-					MeshRenderer component = allChildren[j].GetComponent<MeshRenderer>();
-					list.Add(component);
-					LightMapParams item = new LightMapParams
+					MeshRenderer meshRenderer = allChildren[j].GetComponent<MeshRenderer>();
+					meshRenderers.Add(meshRenderer);
+					LightMapParams lightmapParam = new LightMapParams
 					{
-						param = component.lightmapScaleOffset,
-						index = component.lightmapIndex
+						param = meshRenderer.lightmapScaleOffset,
+						index = meshRenderer.lightmapIndex
 					};
-					list2.Add(item);
+					lightmapParams.Add(lightmapParam);
 				}
 			}
 		}
-		targetObject.renderer_lightmap_params = list2.ToArray();
-		targetObject.renderers = list.ToArray();
+		targetObject.renderer_lightmap_params = lightmapParams.ToArray();
+		targetObject.renderers = meshRenderers.ToArray();
 	}
 
 	/// <summary>
@@ -144,32 +144,32 @@ public class EnvRenderController : MonoBehaviour
 	/// </summary>
 	public static Transform[] GetAllChildren(Transform root)
 	{
-		ArrayList arrayList = new ArrayList();
-		ArrayList arrayList2 = new ArrayList();
-		arrayList2.Add(root);
-		while (arrayList2.Count > 0)
+		ArrayList children = new ArrayList();
+		ArrayList currentLevel = new ArrayList();
+		currentLevel.Add(root);
+		while (currentLevel.Count > 0)
 		{
-			ArrayList arrayList3 = new ArrayList();
-			for (int i = 0; i < arrayList2.Count; i++)
+			ArrayList nextLevel = new ArrayList();
+			for (int i = 0; i < currentLevel.Count; i++)
 			{
-				Transform transform = arrayList2[i] as Transform;
-				for (int j = 0; j < transform.childCount; j++)
+				Transform parent = currentLevel[i] as Transform;
+				for (int j = 0; j < parent.childCount; j++)
 				{
-					arrayList3.Add(transform.GetChild(j));
-					arrayList.Add(transform.GetChild(j));
+					nextLevel.Add(parent.GetChild(j));
+					children.Add(parent.GetChild(j));
 				}
 			}
-			arrayList2.Clear();
-			for (int k = 0; k < arrayList3.Count; k++)
+			currentLevel.Clear();
+			for (int k = 0; k < nextLevel.Count; k++)
 			{
-				arrayList2.Add(arrayList3[k]);
+				currentLevel.Add(nextLevel[k]);
 			}
 		}
-		Transform[] array = new Transform[arrayList.Count];
-		for (int l = 0; l < arrayList.Count; l++)
+		Transform[] result = new Transform[children.Count];
+		for (int l = 0; l < children.Count; l++)
 		{
-			array[l] = (Transform)arrayList[l];
+			result[l] = (Transform)children[l];
 		}
-		return array;
+		return result;
 	}
 }
