@@ -15,19 +15,19 @@ namespace FB
 		protected override double CalculateDesirability(Character character)
 		{
 			this.targetPosition = AIControlUtil.GetSutablePosition(this.ancestorGoal.character);
-			AIControl component = this.ancestorGoal.character.GetComponent<AIControl>();
-			float num = Vector3.Distance(VectorEx.YZero(this.targetPosition), VectorEx.YZero(character.position));
-			if (num < 1f)
+			AIControl aic = this.ancestorGoal.character.GetComponent<AIControl>();
+			float distance = Vector3.Distance(VectorEx.YZero(this.targetPosition), VectorEx.YZero(character.position));
+			if (distance < 1f)
 			{
 				return 1.0;
 			}
 			// Outside 1-on-1 the lose-ball states take over scoring, ahead of the movability
 			// checks.
-			if (component.current.goalName == "AIStateLoseBallAir" && !AIControlUtil.Is1On1())
+			if (aic.current.goalName == "AIStateLoseBallAir" && !AIControlUtil.Is1On1())
 			{
 				return this.CalculateDesirability_LoseBallAir(character);
 			}
-			if (component.current.goalName == "AIStateLoseBall" && !AIControlUtil.Is1On1())
+			if (aic.current.goalName == "AIStateLoseBall" && !AIControlUtil.Is1On1())
 			{
 				return this.CalculateDesirability_LoseBall(character);
 			}
@@ -95,10 +95,10 @@ namespace FB
 				{
 					while (enumerator.MoveNext())
 					{
-						Character current = enumerator.Current;
-						if (!(current == character))
+						Character teammate = enumerator.Current;
+						if (!(teammate == character))
 						{
-							if (current.gamePosition == Character.GamePosition.C || current.gamePosition == Character.GamePosition.PF || current.gamePosition == Character.GamePosition.SF)
+							if (teammate.gamePosition == Character.GamePosition.C || teammate.gamePosition == Character.GamePosition.PF || teammate.gamePosition == Character.GamePosition.SF)
 							{
 								return 100.0;
 							}

@@ -65,10 +65,10 @@ namespace FB
                     // Fallback probe 2 units toward the target on the ground plane; for example, a
                     // target 6 units along x gives +2 on x. It is added to the full position, so
                     // the character's height is kept.
-                    Vector3 vector = this.targetPoint.YZero() - base.character.position.YZero();
-                    vector.Normalize();
-                    vector = (Vector3)(vector * 2f);
-                    if (!AIControlUtil.IsMovable(base.character, vector + base.character.position))
+                    Vector3 probe = this.targetPoint.YZero() - base.character.position.YZero();
+                    probe.Normalize();
+                    probe = (Vector3)(probe * 2f);
+                    if (!AIControlUtil.IsMovable(base.character, probe + base.character.position))
                     {
                         base.control.Stop();
                         return AIGoal.AIGOALSTATE.COMPLETE;

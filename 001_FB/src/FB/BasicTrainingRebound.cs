@@ -291,16 +291,16 @@ namespace FB
                     base.uiController.countdown.gameObject.SetActive(true);
                     // Shows the whole seconds left. For example, elapsed 0.4 gives ceil(2.6)=3,
                     // 1.2 gives 2, 2.5 gives 1, and 3.0 gives 0.
-                    int num = Mathf.CeilToInt(SHOOT_TIME - this.elapsedTime);
+                    int secondsLeft = Mathf.CeilToInt(SHOOT_TIME - this.elapsedTime);
                     // The comparison with the shown text makes the beep play once per number
                     // change, not every frame. There are three beeps, and "0" is shown silently.
-                    if (base.uiController.countdownText.text != num.ToString())
+                    if (base.uiController.countdownText.text != secondsLeft.ToString())
                     {
-                        if (num > 0)
+                        if (secondsLeft > 0)
                         {
                             Sound.Play("countdown_beep_1", false);
                         }
-                        base.uiController.countdownText.text = num.ToString();
+                        base.uiController.countdownText.text = secondsLeft.ToString();
                     }
                     if (this.elapsedTime >= SHOOT_TIME)
                     {

@@ -42,11 +42,11 @@ namespace FB
                     animationInventory.Reset();
                 }
                 // The inventory keys are the lowercased enum names, one clip per type.
-                string text = Type.Layup.ToString().ToLower();
-                string text2 = Type.Dunk.ToString().ToLower();
-                animationInventory.Initialize(character, charBehavID, AnimationInventory.StyleType.Default, new string[] { text, text2 });
-                animationInventory.AddItemToInventory(text, "fever_aceselection_layup", 0u, 1u);
-                animationInventory.AddItemToInventory(text2, "fever_aceselection_dunk", 0u, 1u);
+                string layupKey = Type.Layup.ToString().ToLower();
+                string dunkKey = Type.Dunk.ToString().ToLower();
+                animationInventory.Initialize(character, charBehavID, AnimationInventory.StyleType.Default, new string[] { layupKey, dunkKey });
+                animationInventory.AddItemToInventory(layupKey, "fever_aceselection_layup", 0u, 1u);
+                animationInventory.AddItemToInventory(dunkKey, "fever_aceselection_dunk", 0u, 1u);
             }
         }
 

@@ -131,9 +131,9 @@ namespace FB
         /// </summary>
         private void SetUIObjects(bool value)
         {
-            foreach (GameObject obj2 in this.objectsThatWantToHide)
+            foreach (GameObject objectToHide in this.objectsThatWantToHide)
             {
-                obj2.SetActive(!value);
+                objectToHide.SetActive(!value);
             }
             base.gameObject.SetActive(value);
         }
