@@ -28,13 +28,13 @@ public class QuestRewardWin : MonoBehaviour
 		Utile.DestroySlotAllChild(this.obj_parent);
 		for (int i = 0; i < datalist.Count; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.rewardItem.gameObject);
-			gameObject.SetActive(true);
+			GameObject clone = UnityEngine.Object.Instantiate<GameObject>(this.rewardItem.gameObject);
+			clone.SetActive(true);
 			// x is i + 40, so clones are placed at 40, 41, 42 and so on.
-			gameObject.transform.localPosition = new Vector3((float)i + 40f, 0f, 0f);
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.SetParent(this.obj_parent.transform, false);
-			gameObject.GetComponent<RewardItem>().SetData(datalist[i], false, null);
+			clone.transform.localPosition = new Vector3((float)i + 40f, 0f, 0f);
+			clone.transform.localScale = Vector3.one;
+			clone.transform.SetParent(this.obj_parent.transform, false);
+			clone.GetComponent<RewardItem>().SetData(datalist[i], false, null);
 		}
 	}
 

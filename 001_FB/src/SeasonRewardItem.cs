@@ -40,10 +40,10 @@ public class SeasonRewardItem : RewardItem
 		{
 			if (objs != null && objs.Length > 0)
 			{
-				GameObject gameObject = Object.Instantiate(objs[0]) as GameObject;
-				gameObject.transform.SetParent(iconTran);
-				gameObject.transform.localScale = Vector3.one;
-				gameObject.transform.localPosition = Vector3.zero;
+				GameObject effect = Object.Instantiate(objs[0]) as GameObject;
+				effect.transform.SetParent(iconTran);
+				effect.transform.localScale = Vector3.one;
+				effect.transform.localPosition = Vector3.zero;
 			}
 		});
 	}
