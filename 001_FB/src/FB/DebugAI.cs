@@ -82,9 +82,9 @@ namespace FB
 
             if (componentDebugText == null)
             {
-                GameObject gameObject = (GameObject)Instantiate(componentDebugTextPrefab);
-                gameObject.transform.SetParent(this.transform);
-                componentDebugText = gameObject.GetComponent<ComponentDebugText>();
+                GameObject textObject = (GameObject)Instantiate(componentDebugTextPrefab);
+                textObject.transform.SetParent(this.transform);
+                componentDebugText = textObject.GetComponent<ComponentDebugText>();
                 componentDebugText.component = component;
             }
 
