@@ -101,28 +101,28 @@ public class FEBackpackItem : ScrollableCell, IPointerClickHandler
 
 	private void UpdataUI()
 	{
-		string text = string.Empty;
+		string itemName = string.Empty;
 		// Heroes and skins both use the head icon path keyed by skin id. A hero with RewardKey 7
 		// uses the skin whose playerID is 7 and skinIndex is 1.
 		if (data.RewardType == REWARDTYPE.CHARACTER || data.RewardType == REWARDTYPE.SKIN)
 		{
-			int num = -1;
+			int headIconId = -1;
 			if (data.RewardType == REWARDTYPE.CHARACTER)
 			{
-				num = CharacterDataManager.skinList.Find((SkinData one) => one.playerID == data.RewardKey && one.skinIndex == 1).id;
-				text = I2.Loc.LocalizationManager.GetTranslation("playername_" + data.RewardKey, true, 0, true, false, null, null);
+				headIconId = CharacterDataManager.skinList.Find((SkinData one) => one.playerID == data.RewardKey && one.skinIndex == 1).id;
+				itemName = I2.Loc.LocalizationManager.GetTranslation("playername_" + data.RewardKey, true, 0, true, false, null, null);
 			}
 			else if (data.RewardType == REWARDTYPE.SKIN)
 			{
-				num = data.RewardKey;
-				text = I2.Loc.LocalizationManager.GetTranslation("skinname_" + data.RewardKey, true, 0, true, false, null, null);
+				headIconId = data.RewardKey;
+				itemName = I2.Loc.LocalizationManager.GetTranslation("skinname_" + data.RewardKey, true, 0, true, false, null, null);
 			}
-			AssetBundleLoader.LoadSprite($"assets/fbshare/images/headicon/Player_{num}.png", img_icon);
+			AssetBundleLoader.LoadSprite($"assets/fbshare/images/headicon/Player_{headIconId}.png", img_icon);
 		}
 		else
 		{
 			AssetBundleLoader.LoadSprite(data.icon, img_icon);
-			text = data.name;
+			itemName = data.name;
 		}
 		if (ItemValueLabel != null)
 		{
@@ -136,7 +136,7 @@ public class FEBackpackItem : ScrollableCell, IPointerClickHandler
 		obj_new.SetActive(false);
 		if (ItemNameLabel != null)
 		{
-			ItemNameLabel.text = text;
+			ItemNameLabel.text = itemName;
 		}
 		SetFlag();
 	}

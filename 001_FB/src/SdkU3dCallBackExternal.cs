@@ -14,12 +14,12 @@ public class SdkU3dCallBackExternal : MonoBehaviour
 	{
 		UnityEngine.Debug.Log("CallbackMessage - OnSdkMsgCallback message: jsonStr=" + jsonstr);
 		JsonData jsonData = JsonMapper.ToObject(jsonstr);
-		string text = CommonFunc.ParseStringFromJsonData(jsonData, "callbackType");
+		string callbackType = CommonFunc.ParseStringFromJsonData(jsonData, "callbackType");
 		int code = CommonFunc.ParseIntFromString(jsonData, "code");
 		// callbackType must match the CALLBACKTYPE constants exactly, including lower-case
 		// "onLogoutDone" and "onRewardedInvite". Unknown types are ignored. Only OnGetProductsDone
 		// receives data as JsonData.
-		switch (text)
+		switch (callbackType)
 		{
 		case "OnAuthorizeDone":
 			OnAuthorizeDone(code, CommonFunc.ParseStringFromJsonData(jsonData, "data"));
