@@ -584,8 +584,8 @@ namespace FB
 				// The enum member is found by the type name with "FB." removed, ignoring case, so
 				// FB.X maps to ID.X. Enum.Parse throws when there is no such member. Results are
 				// cached in a static map for all characters.
-				string text = key.ToString().Replace("FB.", string.Empty);
-				value = (CharacterBehaviour.ID)Enum.Parse(typeof(CharacterBehaviour.ID), text, true);
+				string typeName = key.ToString().Replace("FB.", string.Empty);
+				value = (CharacterBehaviour.ID)Enum.Parse(typeof(CharacterBehaviour.ID), typeName, true);
 				type2CharacterBehaviourID.Add(key, value);
 			}
 			return (T)Convert.ChangeType(GetFBBehaviour(value), typeof(T));

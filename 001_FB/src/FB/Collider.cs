@@ -184,19 +184,19 @@ namespace FB
         {
             // Enum values format as member names, e.g. Steal and OnCharacterCollision give
             // "StealOnCharacterCollision".
-            string text = string.Format("{0}{1}", id, eventName);
-            if (this.generatedMap.ContainsKey(text) && this.generatedMap[text] == null)
+            string methodName = string.Format("{0}{1}", id, eventName);
+            if (this.generatedMap.ContainsKey(methodName) && this.generatedMap[methodName] == null)
             {
                 return null;
             }
-            if (!this.generatedMap.ContainsKey(text))
+            if (!this.generatedMap.ContainsKey(methodName))
             {
                 // GetMethod(string) finds only public methods, is case-sensitive, and throws if
                 // the name is overloaded.
-                MethodInfo method = this.type.GetMethod(text);
-                this.generatedMap.Add(text, method);
+                MethodInfo method = this.type.GetMethod(methodName);
+                this.generatedMap.Add(methodName, method);
             }
-            return this.generatedMap[text];
+            return this.generatedMap[methodName];
         }
     }
     public static class FSMColliderFactory

@@ -145,8 +145,8 @@ namespace FB
             }
 
             // A tip id of 7 gives the key "MATCHRESULTTIP7".
-            int num = RandomEx.Select<int>(tipDescIds);
-            tipDesc.text = Localization.Localize(string.Format(POST_TIP, num));
+            int tipId = RandomEx.Select<int>(tipDescIds);
+            tipDesc.text = Localization.Localize(string.Format(POST_TIP, tipId));
         }
 
         /// <summary>

@@ -46,11 +46,11 @@ namespace FB
 			{
 				try
 				{
-					string text = type.Name.ToLower();
+					string typeName = type.Name.ToLower();
 					object value = type.IsInstanceOfType(message) ? message : null;
 					if (value == null)
 					{
-						error = "Message." + text + " is null.";
+						error = "Message." + typeName + " is null.";
 					}
 					return value;
 				}
