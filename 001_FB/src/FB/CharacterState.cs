@@ -636,7 +636,6 @@ namespace FB
         /// </summary>
         public void CopyFrom(CharacterState from) { Copy(from, this); }
         
-        [ProtoBuf.ProtoContract(Name=@"ActionMode")]
         /// <summary>Team numbers, as Character.team holds them.</summary>
         public static class Team
         {
@@ -644,6 +643,7 @@ namespace FB
             public const int Away = 1;
         }
 
+        [ProtoBuf.ProtoContract(Name=@"ActionMode")]
         public enum ActionMode
         {
             
