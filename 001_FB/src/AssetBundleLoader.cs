@@ -103,7 +103,7 @@ public class AssetBundleLoader
         {
             if (tempTextAsset == null)
             {
-                tempTextAsset = (TextAsset)AssetBundleLoader.LoadAsset<TextAsset>("assets/fblobby/text/text", path + filename);
+                tempTextAsset = AssetBundleLoader.LoadAsset<TextAsset>("assets/fblobby/text/text", path + filename);
             }
             return tempTextAsset;
 
@@ -113,7 +113,7 @@ public class AssetBundleLoader
 
             if (tempTextAsset == null)
             {
-                tempTextAsset = (TextAsset)AssetBundleLoader.LoadAsset<TextAsset>("assets/fblobby/text/tables", path + filename);
+                tempTextAsset = AssetBundleLoader.LoadAsset<TextAsset>("assets/fblobby/text/tables", path + filename);
             }
             return tempTextAsset;
         }
@@ -146,7 +146,7 @@ public class AssetBundleLoader
             var list = new List<UnityEngine.Object>();
             if (tempTextAsset == null)
             {
-                tempTextAsset = (TextAsset)AssetBundleLoader.LoadAsset<TextAsset>("assets/fblobby/text/text", path);
+                tempTextAsset = AssetBundleLoader.LoadAsset<TextAsset>("assets/fblobby/text/text", path);
             }
             list.Add(tempTextAsset);
             // On the local paths, func runs before this method returns. The array always holds one
@@ -162,7 +162,7 @@ public class AssetBundleLoader
             var list = new List<UnityEngine.Object>();
             if (tempTextAsset == null)
             {
-                tempTextAsset = (TextAsset)AssetBundleLoader.LoadAsset<TextAsset>("assets/fblobby/text/tables", path);
+                tempTextAsset = AssetBundleLoader.LoadAsset<TextAsset>("assets/fblobby/text/tables", path);
             }
             list.Add(tempTextAsset);
             if (func != null)

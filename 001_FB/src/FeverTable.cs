@@ -99,17 +99,17 @@ public static class FeverTable {
 			row.index = string.IsNullOrEmpty(table[i][0]) ? 0 : System.Convert.ToInt32(table[i][0]);
 			row.characterID = string.IsNullOrEmpty(table[i][1]) ? 0 : System.Convert.ToInt32(table[i][1]);
 			row.charBehavID = string.IsNullOrEmpty(table[i][2]) ? 0 : System.Convert.ToInt32(table[i][2]);
-			row.maximumValue = string.IsNullOrEmpty(table[i][3]) ? (float) 0 : System.Convert.ToSingle(table[i][3], System.Globalization.CultureInfo.InvariantCulture);
-			row.consumption = string.IsNullOrEmpty(table[i][4]) ? (float) 0 : System.Convert.ToSingle(table[i][4], System.Globalization.CultureInfo.InvariantCulture);
-			row.healing = string.IsNullOrEmpty(table[i][5]) ? (float) 0 : System.Convert.ToSingle(table[i][5], System.Globalization.CultureInfo.InvariantCulture);
-			row.consumingTime = string.IsNullOrEmpty(table[i][6]) ? (float) 0 : System.Convert.ToSingle(table[i][6], System.Globalization.CultureInfo.InvariantCulture);
-			row.requirement = string.IsNullOrEmpty(table[i][7]) ? (float) 0 : System.Convert.ToSingle(table[i][7], System.Globalization.CultureInfo.InvariantCulture);
+			row.maximumValue = string.IsNullOrEmpty(table[i][3]) ? 0 : System.Convert.ToSingle(table[i][3], System.Globalization.CultureInfo.InvariantCulture);
+			row.consumption = string.IsNullOrEmpty(table[i][4]) ? 0 : System.Convert.ToSingle(table[i][4], System.Globalization.CultureInfo.InvariantCulture);
+			row.healing = string.IsNullOrEmpty(table[i][5]) ? 0 : System.Convert.ToSingle(table[i][5], System.Globalization.CultureInfo.InvariantCulture);
+			row.consumingTime = string.IsNullOrEmpty(table[i][6]) ? 0 : System.Convert.ToSingle(table[i][6], System.Globalization.CultureInfo.InvariantCulture);
+			row.requirement = string.IsNullOrEmpty(table[i][7]) ? 0 : System.Convert.ToSingle(table[i][7], System.Globalization.CultureInfo.InvariantCulture);
 			row.type = string.IsNullOrEmpty(table[i][8]) ? 0 : System.Convert.ToInt32(table[i][8]);
 			row.zone = string.IsNullOrEmpty(table[i][9]) ? 0 : System.Convert.ToInt32(table[i][9]);
 			row.requireBall = string.IsNullOrEmpty(table[i][10]) ? false : System.Convert.ToBoolean(table[i][10]);
 			row.canUseInBallClear = string.IsNullOrEmpty(table[i][11]) ? false : System.Convert.ToBoolean(table[i][11]);
-			row.restoreValue = string.IsNullOrEmpty(table[i][12]) ? (float) 0 : System.Convert.ToSingle(table[i][12], System.Globalization.CultureInfo.InvariantCulture);
-			row.etcValue = string.IsNullOrEmpty(table[i][13]) ? (float) 0 : System.Convert.ToSingle(table[i][13], System.Globalization.CultureInfo.InvariantCulture);
+			row.restoreValue = string.IsNullOrEmpty(table[i][12]) ? 0 : System.Convert.ToSingle(table[i][12], System.Globalization.CultureInfo.InvariantCulture);
+			row.etcValue = string.IsNullOrEmpty(table[i][13]) ? 0 : System.Convert.ToSingle(table[i][13], System.Globalization.CultureInfo.InvariantCulture);
 			rowList.Add(row);
 		}
 		// Set only after every line has converted. Calling Load directly with text also marks the
@@ -156,7 +156,7 @@ public static class FeverTable {
 			// Scans in file order and stops at the first match, so with duplicate keys the
 			// earliest line wins.
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.index == find ) {
 					value = row;
 					break;
@@ -178,7 +178,7 @@ public static class FeverTable {
 		if ( FindAll_index_Cache.TryGetValue(find, out list) == false ) {
 			list = new List<Row>();
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.index == find ) {
 					list.Add(row);
 				}
@@ -194,7 +194,7 @@ public static class FeverTable {
 		// caching
 		if ( Find_characterID_Cache.TryGetValue(find, out value) == false ) {
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.characterID == find ) {
 					value = row;
 					break;
@@ -212,7 +212,7 @@ public static class FeverTable {
 		if ( FindAll_characterID_Cache.TryGetValue(find, out list) == false ) {
 			list = new List<Row>();
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.characterID == find ) {
 					list.Add(row);
 				}
@@ -228,7 +228,7 @@ public static class FeverTable {
 		// caching
 		if ( Find_charBehavID_Cache.TryGetValue(find, out value) == false ) {
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.charBehavID == find ) {
 					value = row;
 					break;
@@ -246,7 +246,7 @@ public static class FeverTable {
 		if ( FindAll_charBehavID_Cache.TryGetValue(find, out list) == false ) {
 			list = new List<Row>();
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.charBehavID == find ) {
 					list.Add(row);
 				}
@@ -266,7 +266,7 @@ public static class FeverTable {
 		// caching
 		if ( Find_maximumValue_Cache.TryGetValue(find, out value) == false ) {
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.maximumValue == find ) {
 					value = row;
 					break;
@@ -284,7 +284,7 @@ public static class FeverTable {
 		if ( FindAll_maximumValue_Cache.TryGetValue(find, out list) == false ) {
 			list = new List<Row>();
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.maximumValue == find ) {
 					list.Add(row);
 				}
@@ -300,7 +300,7 @@ public static class FeverTable {
 		// caching
 		if ( Find_consumption_Cache.TryGetValue(find, out value) == false ) {
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.consumption == find ) {
 					value = row;
 					break;
@@ -318,7 +318,7 @@ public static class FeverTable {
 		if ( FindAll_consumption_Cache.TryGetValue(find, out list) == false ) {
 			list = new List<Row>();
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.consumption == find ) {
 					list.Add(row);
 				}
@@ -334,7 +334,7 @@ public static class FeverTable {
 		// caching
 		if ( Find_healing_Cache.TryGetValue(find, out value) == false ) {
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.healing == find ) {
 					value = row;
 					break;
@@ -352,7 +352,7 @@ public static class FeverTable {
 		if ( FindAll_healing_Cache.TryGetValue(find, out list) == false ) {
 			list = new List<Row>();
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.healing == find ) {
 					list.Add(row);
 				}
@@ -368,7 +368,7 @@ public static class FeverTable {
 		// caching
 		if ( Find_consumingTime_Cache.TryGetValue(find, out value) == false ) {
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.consumingTime == find ) {
 					value = row;
 					break;
@@ -386,7 +386,7 @@ public static class FeverTable {
 		if ( FindAll_consumingTime_Cache.TryGetValue(find, out list) == false ) {
 			list = new List<Row>();
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.consumingTime == find ) {
 					list.Add(row);
 				}
@@ -402,7 +402,7 @@ public static class FeverTable {
 		// caching
 		if ( Find_requirement_Cache.TryGetValue(find, out value) == false ) {
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.requirement == find ) {
 					value = row;
 					break;
@@ -420,7 +420,7 @@ public static class FeverTable {
 		if ( FindAll_requirement_Cache.TryGetValue(find, out list) == false ) {
 			list = new List<Row>();
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.requirement == find ) {
 					list.Add(row);
 				}
@@ -436,7 +436,7 @@ public static class FeverTable {
 		// caching
 		if ( Find_type_Cache.TryGetValue(find, out value) == false ) {
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.type == find ) {
 					value = row;
 					break;
@@ -454,7 +454,7 @@ public static class FeverTable {
 		if ( FindAll_type_Cache.TryGetValue(find, out list) == false ) {
 			list = new List<Row>();
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.type == find ) {
 					list.Add(row);
 				}
@@ -470,7 +470,7 @@ public static class FeverTable {
 		// caching
 		if ( Find_zone_Cache.TryGetValue(find, out value) == false ) {
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.zone == find ) {
 					value = row;
 					break;
@@ -488,7 +488,7 @@ public static class FeverTable {
 		if ( FindAll_zone_Cache.TryGetValue(find, out list) == false ) {
 			list = new List<Row>();
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.zone == find ) {
 					list.Add(row);
 				}
@@ -507,7 +507,7 @@ public static class FeverTable {
 		// caching
 		if ( Find_requireBall_Cache.TryGetValue(find, out value) == false ) {
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.requireBall == find ) {
 					value = row;
 					break;
@@ -525,7 +525,7 @@ public static class FeverTable {
 		if ( FindAll_requireBall_Cache.TryGetValue(find, out list) == false ) {
 			list = new List<Row>();
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.requireBall == find ) {
 					list.Add(row);
 				}
@@ -541,7 +541,7 @@ public static class FeverTable {
 		// caching
 		if ( Find_canUseInBallClear_Cache.TryGetValue(find, out value) == false ) {
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.canUseInBallClear == find ) {
 					value = row;
 					break;
@@ -559,7 +559,7 @@ public static class FeverTable {
 		if ( FindAll_canUseInBallClear_Cache.TryGetValue(find, out list) == false ) {
 			list = new List<Row>();
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.canUseInBallClear == find ) {
 					list.Add(row);
 				}
@@ -575,7 +575,7 @@ public static class FeverTable {
 		// caching
 		if ( Find_restoreValue_Cache.TryGetValue(find, out value) == false ) {
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.restoreValue == find ) {
 					value = row;
 					break;
@@ -593,7 +593,7 @@ public static class FeverTable {
 		if ( FindAll_restoreValue_Cache.TryGetValue(find, out list) == false ) {
 			list = new List<Row>();
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.restoreValue == find ) {
 					list.Add(row);
 				}
@@ -609,7 +609,7 @@ public static class FeverTable {
 		// caching
 		if ( Find_etcValue_Cache.TryGetValue(find, out value) == false ) {
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.etcValue == find ) {
 					value = row;
 					break;
@@ -627,7 +627,7 @@ public static class FeverTable {
 		if ( FindAll_etcValue_Cache.TryGetValue(find, out list) == false ) {
 			list = new List<Row>();
 			for ( int i = 0; i < rowList.Count; i++ ) {
-				Row row = (Row) rowList[i];
+				Row row = rowList[i];
 				if ( row.etcValue == find ) {
 					list.Add(row);
 				}

@@ -61,19 +61,19 @@ public static class ShootDataTable
 			// # 付きは、コメント扱い
 			if (grid[i][0].StartsWith("#")) continue;
 			Row row = new Row();
-			row.name = (string)grid[i][0]==string.Empty ? "" : (string)grid[i][0];
+			row.name = grid[i][0]==string.Empty ? "" : grid[i][0];
 			// An empty cell becomes 0. Any other text is parsed by Convert.ToSingle with the
 			// invariant culture's number format, and text it cannot parse throws FormatException.
-			row.blockRes = (string)grid[i][1]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][1], System.Globalization.CultureInfo.InvariantCulture);
-			row.blockRadius = (string)grid[i][2]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][2], System.Globalization.CultureInfo.InvariantCulture);
-			row.blockAngle = (string)grid[i][3]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][3], System.Globalization.CultureInfo.InvariantCulture);
-			row.subBlockRadius = (string)grid[i][4]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][4], System.Globalization.CultureInfo.InvariantCulture);
-			row.subBlockAngle = (string)grid[i][5]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][5], System.Globalization.CultureInfo.InvariantCulture);
-			row.block_enableStart = (string)grid[i][6]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][6], System.Globalization.CultureInfo.InvariantCulture);
-			row.block_goodTiming = (string)grid[i][7]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][7], System.Globalization.CultureInfo.InvariantCulture);
-			row.block_enableEnd = (string)grid[i][8]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][8], System.Globalization.CultureInfo.InvariantCulture);
-			row.blockJudgeTiming = (string)grid[i][9]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][9], System.Globalization.CultureInfo.InvariantCulture);
-			row.shootType = (string)grid[i][10]==string.Empty ? "" : (string)grid[i][10];
+			row.blockRes = grid[i][1]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][1], System.Globalization.CultureInfo.InvariantCulture);
+			row.blockRadius = grid[i][2]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][2], System.Globalization.CultureInfo.InvariantCulture);
+			row.blockAngle = grid[i][3]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][3], System.Globalization.CultureInfo.InvariantCulture);
+			row.subBlockRadius = grid[i][4]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][4], System.Globalization.CultureInfo.InvariantCulture);
+			row.subBlockAngle = grid[i][5]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][5], System.Globalization.CultureInfo.InvariantCulture);
+			row.block_enableStart = grid[i][6]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][6], System.Globalization.CultureInfo.InvariantCulture);
+			row.block_goodTiming = grid[i][7]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][7], System.Globalization.CultureInfo.InvariantCulture);
+			row.block_enableEnd = grid[i][8]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][8], System.Globalization.CultureInfo.InvariantCulture);
+			row.blockJudgeTiming = grid[i][9]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][9], System.Globalization.CultureInfo.InvariantCulture);
+			row.shootType = grid[i][10]==string.Empty ? "" : grid[i][10];
 			rowList.Add(row);
 		}
 		isLoaded = true;

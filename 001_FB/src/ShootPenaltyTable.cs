@@ -43,12 +43,12 @@ public static class ShootPenaltyTable
             Row row = new Row();
             // Column 0 is parsed by Convert.ToInt32, so "12.0" throws FormatException. An empty
             // cell becomes 0, and that row then matches a lookup for 0.
-            row.FBMessage = (string)grid[i][0]==string.Empty ? 0 : System.Convert.ToInt32(grid[i][0]);
-            row.SkilName = (string)grid[i][1]==string.Empty ? "" : (string)grid[i][1];
-            row.penalty = (string)grid[i][2]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][2], System.Globalization.CultureInfo.InvariantCulture);
+            row.FBMessage = grid[i][0]==string.Empty ? 0 : System.Convert.ToInt32(grid[i][0]);
+            row.SkilName = grid[i][1]==string.Empty ? "" : grid[i][1];
+            row.penalty = grid[i][2]==string.Empty ? 0 : System.Convert.ToSingle(grid[i][2], System.Globalization.CultureInfo.InvariantCulture);
             // Convert.ToBoolean accepts only "true" or "false" in any letter case, padded with
             // spaces or not, so "1" throws. An empty cell reads as false.
-            row.isMark = (string)grid[i][3]==string.Empty ? false : System.Convert.ToBoolean(grid[i][3]);
+            row.isMark = grid[i][3]==string.Empty ? false : System.Convert.ToBoolean(grid[i][3]);
             rowList.Add(row);
         }
         isLoaded = true;

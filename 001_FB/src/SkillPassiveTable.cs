@@ -72,12 +72,12 @@ public static class SkillPassiveTable
 			}
 			Row row = new Row();
 			// A blank id becomes 0, so FindAll_id(0) also returns rows with no id.
-			row.id = string.IsNullOrEmpty( grid[i][0] ) ? (int)0 : System.Convert.ToInt32( grid[i][0] );
+			row.id = string.IsNullOrEmpty( grid[i][0] ) ? 0 : System.Convert.ToInt32( grid[i][0] );
 			row.type = grid[i][1];
-			row.duration = string.IsNullOrEmpty( grid[i][2] ) ? (float)0 : System.Convert.ToSingle( grid[i][2], System.Globalization.CultureInfo.InvariantCulture );
-			row.param1 = string.IsNullOrEmpty( grid[i][3] ) ? (float)0 : System.Convert.ToSingle( grid[i][3], System.Globalization.CultureInfo.InvariantCulture );
-			row.param2 = string.IsNullOrEmpty( grid[i][4] ) ? (float)0 : System.Convert.ToSingle( grid[i][4], System.Globalization.CultureInfo.InvariantCulture );
-			row.param3 = string.IsNullOrEmpty( grid[i][5] ) ? (float)0 : System.Convert.ToSingle( grid[i][5], System.Globalization.CultureInfo.InvariantCulture );
+			row.duration = string.IsNullOrEmpty( grid[i][2] ) ? 0 : System.Convert.ToSingle( grid[i][2], System.Globalization.CultureInfo.InvariantCulture );
+			row.param1 = string.IsNullOrEmpty( grid[i][3] ) ? 0 : System.Convert.ToSingle( grid[i][3], System.Globalization.CultureInfo.InvariantCulture );
+			row.param2 = string.IsNullOrEmpty( grid[i][4] ) ? 0 : System.Convert.ToSingle( grid[i][4], System.Globalization.CultureInfo.InvariantCulture );
+			row.param3 = string.IsNullOrEmpty( grid[i][5] ) ? 0 : System.Convert.ToSingle( grid[i][5], System.Globalization.CultureInfo.InvariantCulture );
 			rowList.Add( row );
 		}
 		// This is set only after every row has parsed. A malformed cell throws out of Load and

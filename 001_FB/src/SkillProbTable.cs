@@ -78,17 +78,17 @@ public static class SkillProbTable
 			}
 			Row row = new Row();
 			// A blank FBMessage becomes 0, so lookups for 0 also match rows left empty.
-			row.FBMessage = string.IsNullOrEmpty( grid[i][0] ) ? (int)0 : System.Convert.ToInt32( grid[i][0] );
+			row.FBMessage = string.IsNullOrEmpty( grid[i][0] ) ? 0 : System.Convert.ToInt32( grid[i][0] );
 			row.SkilName = grid[i][1];
-			row.penalty_per = string.IsNullOrEmpty( grid[i][2] ) ? (float)0 : System.Convert.ToSingle( grid[i][2], System.Globalization.CultureInfo.InvariantCulture );
-			row.penalty_abs = string.IsNullOrEmpty( grid[i][3] ) ? (float)0 : System.Convert.ToSingle( grid[i][3], System.Globalization.CultureInfo.InvariantCulture );
-			row.markApplyRate = string.IsNullOrEmpty( grid[i][4] ) ? (float)0 : System.Convert.ToSingle( grid[i][4], System.Globalization.CultureInfo.InvariantCulture );
+			row.penalty_per = string.IsNullOrEmpty( grid[i][2] ) ? 0 : System.Convert.ToSingle( grid[i][2], System.Globalization.CultureInfo.InvariantCulture );
+			row.penalty_abs = string.IsNullOrEmpty( grid[i][3] ) ? 0 : System.Convert.ToSingle( grid[i][3], System.Globalization.CultureInfo.InvariantCulture );
+			row.markApplyRate = string.IsNullOrEmpty( grid[i][4] ) ? 0 : System.Convert.ToSingle( grid[i][4], System.Globalization.CultureInfo.InvariantCulture );
 			// Convert.ToBoolean accepts only "True" or "False" in any case, with surrounding
 			// spaces allowed. "1", "0" or "yes" throw FormatException and abort the whole load. A
 			// blank cell means false.
-			row.affectMark = string.IsNullOrEmpty( grid[i][5] ) ? (bool)false : System.Convert.ToBoolean( grid[i][5] );
+			row.affectMark = string.IsNullOrEmpty( grid[i][5] ) ? false : System.Convert.ToBoolean( grid[i][5] );
 			row.AnimClip = grid[i][6];
-			row.fixedBlockProb = string.IsNullOrEmpty( grid[i][7] ) ? (float)0 : System.Convert.ToSingle( grid[i][7], System.Globalization.CultureInfo.InvariantCulture );
+			row.fixedBlockProb = string.IsNullOrEmpty( grid[i][7] ) ? 0 : System.Convert.ToSingle( grid[i][7], System.Globalization.CultureInfo.InvariantCulture );
 			rowList.Add( row );
 		}
 		// This is set only after every row has parsed. A throw leaves it false, and the next

@@ -163,7 +163,7 @@ namespace Config
 			CharacterActivityType _activityType = (CharacterActivityType)reader.ReadInt32();
 			// The skill list is stored as a UInt16 count followed by that many Int32 ids. A count
 			// of 0 gives an empty list, not null.
-			int _initSkillIDLen = (int)reader.ReadUInt16();
+			int _initSkillIDLen = reader.ReadUInt16();
 			List<int> _initSkillID = new List<int>();
 			for (int _i = 0; _i < _initSkillIDLen; ++_i)
 				_initSkillID.Add(reader.ReadInt32());

@@ -81,7 +81,7 @@ namespace Config
 			// The condition states sit between the category and effect_group_id in the stream.
 			// They must be read here, in this order, or the rest of the row misaligns. A count of
 			// 0 gives an empty list.
-			int _conditionStatesLen = (int)reader.ReadUInt16();
+			int _conditionStatesLen = reader.ReadUInt16();
 			List<CoachConditionState> _conditionStates = new List<CoachConditionState>();
 			for (int _i = 0; _i < _conditionStatesLen; ++_i)
 				_conditionStates.Add(CoachConditionState.Read(reader));

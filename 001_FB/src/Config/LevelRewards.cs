@@ -57,7 +57,7 @@ namespace Config
 			int _total_num = reader.ReadInt32();
 			// The reward list is a UInt16 count followed by RewardItem records read inline. A
 			// count of 0 gives an empty list.
-			int _rewardsLen = (int)reader.ReadUInt16();
+			int _rewardsLen = reader.ReadUInt16();
 			List<RewardItem> _rewards = new List<RewardItem>();
 			for (int _i = 0; _i < _rewardsLen; ++_i)
 				_rewards.Add(RewardItem.Read(reader));

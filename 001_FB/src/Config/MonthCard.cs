@@ -95,15 +95,15 @@ namespace Config
 			// Each reward list is a UInt16 count followed by RewardItem records. The lists are
 			// stored game-first, first-day, then per-day. A count of 0 yields an empty list rather
 			// than null.
-			int _game_first_rewardLen = (int)reader.ReadUInt16();
+			int _game_first_rewardLen = reader.ReadUInt16();
 			List<RewardItem> _game_first_reward = new List<RewardItem>();
 			for (int _i = 0; _i < _game_first_rewardLen; ++_i)
 				_game_first_reward.Add(RewardItem.Read(reader));
-			int _first_day_rewardLen = (int)reader.ReadUInt16();
+			int _first_day_rewardLen = reader.ReadUInt16();
 			List<RewardItem> _first_day_reward = new List<RewardItem>();
 			for (int _i = 0; _i < _first_day_rewardLen; ++_i)
 				_first_day_reward.Add(RewardItem.Read(reader));
-			int _per_day_rewardLen = (int)reader.ReadUInt16();
+			int _per_day_rewardLen = reader.ReadUInt16();
 			List<RewardItem> _per_day_reward = new List<RewardItem>();
 			for (int _i = 0; _i < _per_day_rewardLen; ++_i)
 				_per_day_reward.Add(RewardItem.Read(reader));
