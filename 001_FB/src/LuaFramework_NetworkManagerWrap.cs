@@ -10,18 +10,18 @@ public class LuaFramework_NetworkManagerWrap
 		// wrapped managers.
 		LuaMethod[] regs = new LuaMethod[]
 		{
-			new LuaMethod("OnInit", (LuaInterface.LuaCSFunction)OnInit),
-			new LuaMethod("Unload", (LuaInterface.LuaCSFunction)Unload),
-			new LuaMethod("CallMethod", (LuaInterface.LuaCSFunction)CallMethod),
-			new LuaMethod("AddEvent", (LuaInterface.LuaCSFunction)AddEvent),
-			new LuaMethod("SendConnect", (LuaInterface.LuaCSFunction)SendConnect),
-			new LuaMethod("SendMessage", (LuaInterface.LuaCSFunction)SendMessage),
-			new LuaMethod("SocketGet", (LuaInterface.LuaCSFunction)SocketGet),
-			new LuaMethod("GetBackinto", (LuaInterface.LuaCSFunction)GetBackinto),
-			new LuaMethod("GetBackinfoAfter", (LuaInterface.LuaCSFunction)GetBackinfoAfter),
-			new LuaMethod("New", (LuaInterface.LuaCSFunction)_CreateLuaFramework_NetworkManager),
-			new LuaMethod("GetClassType", (LuaInterface.LuaCSFunction)GetClassType),
-			new LuaMethod("__eq", (LuaInterface.LuaCSFunction)Lua_Eq),
+			new LuaMethod("OnInit", OnInit),
+			new LuaMethod("Unload", Unload),
+			new LuaMethod("CallMethod", CallMethod),
+			new LuaMethod("AddEvent", AddEvent),
+			new LuaMethod("SendConnect", SendConnect),
+			new LuaMethod("SendMessage", SendMessage),
+			new LuaMethod("SocketGet", SocketGet),
+			new LuaMethod("GetBackinto", GetBackinto),
+			new LuaMethod("GetBackinfoAfter", GetBackinfoAfter),
+			new LuaMethod("New", _CreateLuaFramework_NetworkManager),
+			new LuaMethod("GetClassType", GetClassType),
+			new LuaMethod("__eq", Lua_Eq),
 		};
 
 		LuaField[] fields = new LuaField[]

@@ -8,10 +8,10 @@ public class LuaFramework_PanelManagerWrap
 	{
 		LuaMethod[] regs = new LuaMethod[]
 		{
-			new LuaMethod("CreatePanel", (LuaInterface.LuaCSFunction)CreatePanel),
-			new LuaMethod("New", (LuaInterface.LuaCSFunction)_CreateLuaFramework_PanelManager),
-			new LuaMethod("GetClassType", (LuaInterface.LuaCSFunction)GetClassType),
-			new LuaMethod("__eq", (LuaInterface.LuaCSFunction)Lua_Eq),
+			new LuaMethod("CreatePanel", CreatePanel),
+			new LuaMethod("New", _CreateLuaFramework_PanelManager),
+			new LuaMethod("GetClassType", GetClassType),
+			new LuaMethod("__eq", Lua_Eq),
 		};
 
 		LuaField[] fields = new LuaField[]

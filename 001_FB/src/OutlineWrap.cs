@@ -33,7 +33,7 @@ public class OutlineWrap {
 		LuaScriptMgr.CheckArgsCount(L, 2);
 		UnityEngine.UI.Outline a = (UnityEngine.UI.Outline)LuaScriptMgr.GetUnityObjectSelf(L, 1, "Outline");
 		UnityEngine.UI.VertexHelper b = (UnityEngine.UI.VertexHelper)LuaScriptMgr.GetNetObject(L, 2, typeof(UnityEngine.UI.VertexHelper));
-		((UnityEngine.UI.BaseMeshEffect)a).ModifyMesh(b);
+		a.ModifyMesh(b);
 		return 0;
 	}
 
