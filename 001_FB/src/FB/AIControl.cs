@@ -49,7 +49,7 @@ public class AIControl : MonoBehaviour
                 LoadDeepLearningAI();
             }
             else {
-                btCharacter = gameObject.AddComponent<BTCharacter>() as BTCharacter;
+                btCharacter = gameObject.AddComponent<BTCharacter>();
             }
         }
     }
@@ -118,7 +118,7 @@ public class AIControl : MonoBehaviour
                 // Goals are processed only once the accumulated frame time passes brainSpeed. For
                 // example, with brainSpeed 0.2 at 60 frames per second, Process runs roughly every
                 // 13th frame, and the timer then restarts from zero.
-                if (elapsedTime > (float)aiCoreData.brainSpeed) {
+                if (elapsedTime > aiCoreData.brainSpeed) {
                     AIGoal.AIGOALSTATE state = AIGoal.AIGOALSTATE.FAIL;
 
                     if (current != null) {
@@ -209,7 +209,7 @@ public class AIControl : MonoBehaviour
 		}
 
         elapsedTime += Time.deltaTime;
-        if (elapsedTime > (float)aiCoreData.brainSpeed) {
+        if (elapsedTime > aiCoreData.brainSpeed) {
             AIGoal.AIGOALSTATE state = AIGoal.AIGOALSTATE.FAIL;
             if (current != null) {
                 // Command methods only set nextGoal, and the swap happens here on the next brain
@@ -629,7 +629,7 @@ public class AIControl : MonoBehaviour
             btCharacter.SetActive(false);
         }
 
-        btCharacter = gameObject.AddComponent<BTCharacter>() as BTCharacter;
+        btCharacter = gameObject.AddComponent<BTCharacter>();
     }
 
     static LuaFunction m_Hook_LoadDeepLearningAI = null;

@@ -174,7 +174,7 @@ namespace FB
                 // Placeholder for the number of frame records. Save seeks back to
                 // storedArrayPosition and overwrites it with frameCount. If only Dispose runs, the
                 // value stays 0.
-                tempFileWriter.Write((int)0);
+                tempFileWriter.Write(0);
                 frameCount = 0;
                 Debug.Log("开始记录");
             }
@@ -318,7 +318,7 @@ namespace FB
                 // Keys.Count at this point is the 1-based row of the current frame in Keys. For
                 // example, a snapshot on the third recorded frame stores 3, which links this row
                 // to that frame.
-                list.Add((float)Keys.Count);
+                list.Add(Keys.Count);
                 list.Add(state);
                 list.AddRange(GetMergeModeList(user));
                 RecordData.Add(list.ToArray());

@@ -9,7 +9,7 @@ namespace FB
 		public override double GetDesirability(Character character)
 		{
 			AIControl component = character.GetComponent<AIControl>();
-			return this.CalculateDesirability(character) * (double)component.aiCoreData.aiEvaluatorDesc[14].prob / 100.0;
+			return this.CalculateDesirability(character) * component.aiCoreData.aiEvaluatorDesc[14].prob / 100.0;
 		}
 		/// <summary>
 		/// A tryCount of 1 allows a single request. AddGoal uses it up, so scores stay 0 until

@@ -9,7 +9,7 @@ namespace FB
 		public override double GetDesirability(Character character)
 		{
 			AIControl component = character.GetComponent<AIControl>();
-			return this.CalculateDesirability(character) * (double)component.aiCoreData.aiEvaluatorDesc[7].prob / 100.0;
+			return this.CalculateDesirability(character) * component.aiCoreData.aiEvaluatorDesc[7].prob / 100.0;
 		}
 		protected override double CalculateDesirability(Character character)
 		{

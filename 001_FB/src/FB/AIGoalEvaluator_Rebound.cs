@@ -18,7 +18,7 @@ namespace FB
 		{
 			// A ball under height 2, or more than 3 away on the ground, rules out a rebound before
 			// the ball state is read.
-			if ((double)Singleton<Ball>.Instance.position.y < 2.0 || Vector3.Distance(VectorEx.YZero(Singleton<Ball>.Instance.position), VectorEx.YZero(character.position)) > 3f)
+			if (Singleton<Ball>.Instance.position.y < 2.0 || Vector3.Distance(VectorEx.YZero(Singleton<Ball>.Instance.position), VectorEx.YZero(character.position)) > 3f)
 			{
 				return 0.0;
 			}
@@ -104,7 +104,7 @@ namespace FB
 			{
 				return 0f;
 			}
-			if ((double)Singleton<Ball>.Instance.position.y < 2.8)
+			if (Singleton<Ball>.Instance.position.y < 2.8)
 			{
 				return 0f;
 			}

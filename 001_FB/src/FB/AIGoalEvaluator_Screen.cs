@@ -46,7 +46,7 @@ namespace FB
 			}
 			// The raw score is scaled by entry 15's percentage. For example, 80 with prob 50 gives
 			// 40.
-			return this.CalculateDesirability(character) * (double)character.GetComponent<AIControl>().aiCoreData.aiEvaluatorDesc[15].prob / 100.0;
+			return this.CalculateDesirability(character) * character.GetComponent<AIControl>().aiCoreData.aiEvaluatorDesc[15].prob / 100.0;
 		}
 		protected override double CalculateDesirability(Character character)
 		{

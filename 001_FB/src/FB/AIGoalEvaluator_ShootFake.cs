@@ -29,7 +29,7 @@ namespace FB
 				m_Fix_GetDesirability.Call(new object[] { this, character });
 			}
 			// Entry 8's percentage scales the score. For example, 70 with prob 50 gives 35.
-			return this.CalculateDesirability(character) * (double)character.GetComponent<AIControl>().aiCoreData.aiEvaluatorDesc[8].prob / 100.0;
+			return this.CalculateDesirability(character) * character.GetComponent<AIControl>().aiCoreData.aiEvaluatorDesc[8].prob / 100.0;
 		}
 		protected override double CalculateDesirability(Character character)
 		{

@@ -35,7 +35,7 @@ namespace FB
 			{
 				m_Fix_GetDesirability.Call(new object[] { this, character });
 			}
-			return this.CalculateDesirability(character) * (double)character.GetComponent<AIControl>().aiCoreData.aiEvaluatorDesc[16].prob / 100.0;
+			return this.CalculateDesirability(character) * character.GetComponent<AIControl>().aiCoreData.aiEvaluatorDesc[16].prob / 100.0;
 		}
 		protected override double CalculateDesirability(Character character)
 		{

@@ -74,7 +74,7 @@ namespace FB
             vector.Normalize();
             // For example, if INGAME_CENTER_MAX_DEFENSE_DISTANCE were 5 and the target radius 0.5,
             // the spot would lie 4.5 units from the rim toward the target.
-            Vector3 targetPoint = base.rim.position.YZero() + ((Vector3)(vector * (AIControlUtil.INGAME_CENTER_MAX_DEFENSE_DISTANCE - myTarget.radius)));
+            Vector3 targetPoint = base.rim.position.YZero() + (vector * (AIControlUtil.INGAME_CENTER_MAX_DEFENSE_DISTANCE - myTarget.radius));
             if (!AIControlUtil.CloseEnough(base.character.position, targetPoint))
             {
                 base.control.MoveTarget(targetPoint);
@@ -105,7 +105,7 @@ namespace FB
                 Character myTarget = AIControlUtil.GetMyTarget(base.character);
                 Vector3 vector = myTarget.position.YZero() - base.rim.position.YZero();
                 vector.Normalize();
-                Vector3 targetPoint = base.rim.position.YZero() + ((Vector3)(vector * (AIControlUtil.INGAME_CENTER_MAX_DEFENSE_DISTANCE - myTarget.radius)));
+                Vector3 targetPoint = base.rim.position.YZero() + (vector * (AIControlUtil.INGAME_CENTER_MAX_DEFENSE_DISTANCE - myTarget.radius));
                 if (AIControlUtil.CloseEnough(base.character.position, targetPoint))
                 {
                     base.control.Stop();

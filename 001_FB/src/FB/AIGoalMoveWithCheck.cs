@@ -42,7 +42,7 @@ namespace FB
             // is zero and the check uses the current position.
             this.offset = this.targetPoint.YZero() - base.character.position.YZero();
             this.offset.Normalize();
-            this.offset = (Vector3)(this.offset * 2f);
+            this.offset = this.offset * 2f;
         }
 
         public override AIGOALSTATE OnSubGoalEvaluation()

@@ -67,7 +67,7 @@ namespace FB
                     // the character's height is kept.
                     Vector3 probe = this.targetPoint.YZero() - base.character.position.YZero();
                     probe.Normalize();
-                    probe = (Vector3)(probe * 2f);
+                    probe = probe * 2f;
                     if (!AIControlUtil.IsMovable(base.character, probe + base.character.position))
                     {
                         base.control.Stop();

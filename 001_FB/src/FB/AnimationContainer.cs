@@ -377,7 +377,7 @@ namespace FB
             if (mode == Mode.BallAnimFixed) return FindBallAnim(fixedAnimation);
 
             // Only animations at or below the requested level qualify.
-            IEnumerable<BallAnimation> targetTypeAnims = ballAnims.Values.Where(anim => anim.type == type && anim.level <= (long) level);
+            IEnumerable<BallAnimation> targetTypeAnims = ballAnims.Values.Where(anim => anim.type == type && anim.level <= level);
             // Random.Range with ints excludes the upper bound, giving 0..Count-1. With no
             // candidates it returns 0 and ElementAtOrDefault gives null.
             int index = UnityEngine.Random.Range(0, targetTypeAnims.Count());
@@ -420,7 +420,7 @@ namespace FB
                 anim.InsideShootArc(startPos) &&
                 anim.goalInPercentMin <= goalInPercent &&
                 anim.goalInPercentMax >= goalInPercent &&
-                anim.level <= (long) level
+                anim.level <= level
             );
             // The query is re-run for each Count and ElementAtOrDefault call. The result is still
             // null when nothing matches.

@@ -2752,7 +2752,7 @@ namespace FB
 			Vector3 dir = ballPos - charPos;
 			dir.Normalize();
 
-			float angle = Vector3.Angle(((Component)character).gameObject.transform.forward, dir);
+			float angle = Vector3.Angle(character.gameObject.transform.forward, dir);
 			if (angle > 30) return false;
 
 			float dist = Vector3.Distance (ballPos, charPos);

@@ -70,7 +70,7 @@ namespace FB
     }
     public BallPos Clone()
     {
-        return (BallPos)Copy(this);
+        return Copy(this);
     }
     public void CopyTo(BallPos to)
     {

@@ -80,7 +80,7 @@ namespace FB
             if (current == null)
                 return;
             // Cameras without an OnGameStateChanged handler ignore the message.
-            current.SendMessage("OnGameStateChanged", (object)state, SendMessageOptions.DontRequireReceiver);
+            current.SendMessage("OnGameStateChanged", state, SendMessageOptions.DontRequireReceiver);
         }
 
         public void OnBallStateChanged(BallState state)

@@ -517,7 +517,7 @@ namespace FB
         public GamePosition gamePosition
         {
             get {
-                return (GamePosition)table.position;
+                return table.position;
             }
         }
 

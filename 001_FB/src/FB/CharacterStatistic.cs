@@ -1009,11 +1009,11 @@ namespace FB
                 var markStatus = mark.stat.statuesEffect.GetPassiveBehaviour(PassiveBehaviour.ID.Mark);
                 float pp_markStatus = Mathf.Min(0f, markStatus.data.param1);
                 var pp_skillStat = mark.GetApplySpecificStat(MentorBehaviour.ID.MarkPrb, 0);
-                var markProbability = (pp_markStatus + pp_skillStat) * (float)markTableRow.markApplyRate;
+                var markProbability = (pp_markStatus + pp_skillStat) * markTableRow.markApplyRate;
 
                 
                 float pp_markStatus_old = Mathf.Min(0f, char_new ? char_new.stat.statuesEffect.GetPassiveBehaviour(PassiveBehaviour.ID.Mark).data.param1 : 0f);
-                float pp_skillStat_old = char_new ? (char_new.GetApplySpecificStat(MentorBehaviour.ID.MarkPrb, pp_markStatus_old)) * (float)markTableRow.markApplyRate : 0;
+                float pp_skillStat_old = char_new ? (char_new.GetApplySpecificStat(MentorBehaviour.ID.MarkPrb, pp_markStatus_old)) * markTableRow.markApplyRate : 0;
 
                 // 1. 최대 확률에 제일 가까운 사람을 넣는다. ==> 속도:중 ::: 정확도: 낮음
                 if (Mathf.Abs(markProbability) >= Mathf.Abs(pp_skillStat_old))
@@ -1394,11 +1394,11 @@ namespace FB
                         float val_csv = val;
                         if (GameModeHelper.singlePlay)
                         {
-                            fields[i].SetValue(this._basedata, (float)val_csv);
+                            fields[i].SetValue(this._basedata, val_csv);
                         }
                         else
                         {
-                            fields[i].SetValue(this._basedata, (float)val);
+                            fields[i].SetValue(this._basedata, val);
                         }
                     }
                     catch (Exception e) 
@@ -1609,9 +1609,9 @@ namespace FB
         //스턴 스탯
         public bool GetStunStat(Character dribbler, Character defender)
         {
-            float A1 = (float)dribbler.table.legacyStat.power;   //공격자의 파워
-            float B1 = (float)dribbler.table.legacyStat.stunDefstance;   //공격자의 스턴디펜스 스탠스 최대값
-            float A3 = (float)defender.table.legacyStat.power;   //수비자의 파워
+            float A1 = dribbler.table.legacyStat.power;   //공격자의 파워
+            float B1 = dribbler.table.legacyStat.stunDefstance;   //공격자의 스턴디펜스 스탠스 최대값
+            float A3 = defender.table.legacyStat.power;   //수비자의 파워
 
             if (A1 <= 0)
                 return true;

@@ -227,7 +227,7 @@ namespace FB
                     this._tempCharacterInfo = this._currentCharacterInfo;
                 }
             }
-            this.GeneratePassiveBehaviour((uint)this._resultCharacterInfo);
+            this.GeneratePassiveBehaviour(this._resultCharacterInfo);
         }
 
         private PassiveBehaviour GeneratePassiveBehaviour(uint passiveID)

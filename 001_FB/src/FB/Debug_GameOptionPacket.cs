@@ -74,7 +74,7 @@ namespace FB
     }
     public Debug_GameOptionPacket Clone()
     {
-        return (Debug_GameOptionPacket)Copy(this);
+        return Copy(this);
     }
     public void CopyTo(Debug_GameOptionPacket to)
     {

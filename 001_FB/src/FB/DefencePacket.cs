@@ -148,7 +148,7 @@ namespace FB
     }
     public DefencePacket Clone()
     {
-        return (DefencePacket)Copy(this);
+        return Copy(this);
     }
     public void CopyTo(DefencePacket to)
     {

@@ -364,7 +364,7 @@ public class ENetConnection
         IntPtr output = Marshal.AllocHGlobal(length);
         Marshal.Copy(data, 0, output, length);
         IntPtr packet = ENetWrapper.enet_packet_create(output, new IntPtr(length), 1u);
-        int ret = ENetWrapper.enet_peer_send(peer, (byte)channel, packet);
+        int ret = ENetWrapper.enet_peer_send(peer, channel, packet);
         Marshal.FreeHGlobal(output);
         return (ret == 0);
     }

@@ -323,7 +323,7 @@ namespace FB
             var enumerator = effectBundle.Values.GetEnumerator();
             while (enumerator.MoveNext())
             {
-                var fbEffect = enumerator.Current as FBEffect;
+                var fbEffect = enumerator.Current;
                 if (null != fbEffect)
                 {
                     SetPositionAndParent(ref fbEffect);

@@ -114,7 +114,7 @@ namespace FB {
 			NotifyStateChanged(false);
 		}
 		protected override float CalculateProbability() {
-			float percent = (float)fixedPercent;
+			float percent = fixedPercent;
 
 			return percent;
 		}

@@ -182,7 +182,7 @@ namespace FB
             // and stops the character.
             if (GameModeHelper.singlePlay)
             {
-                ball.SendShootRequest(charBehavID, ballType, character.charID, character.m_fRealBallOutTime, ((Object)ballAnimation).name, success, character.m_fRealBallOutTime + ballAnimation.GetLooseBallTime(), state.shootmarked, false, (Vector3)state.ballPos, 0f);
+                ball.SendShootRequest(charBehavID, ballType, character.charID, character.m_fRealBallOutTime, ballAnimation.name, success, character.m_fRealBallOutTime + ballAnimation.GetLooseBallTime(), state.shootmarked, false, (Vector3)state.ballPos, 0f);
             }
             else
             {
@@ -196,7 +196,7 @@ namespace FB
                     break;
                 }
                 animationInventory.SetStateCategory();
-                character.CharacterStop(((Component)character).transform.position);
+                character.CharacterStop(character.transform.position);
             }
             // The dunk scales toward the rim with a 3x limit, and the layup uses the 2x YZ scale.
             // This matches GetRootAnimScale on the server.

@@ -117,7 +117,7 @@ namespace FB
                 float shootPercent = stat.GetShootPercent(charBehavID, 0f, 0f);
                 bool success = RandomEx.Percent(shootPercent);
                 BallAnimation ballAnimation = BallAnimation.Find(BallBehaviour.Type.DUNK, character.stat.level, rim.position, success, shootPercent);
-                ball.SendShootRequest(charBehavID, BallBehaviour.Type.DUNK, charID, character.m_fRealBallOutTime, ((Object)ballAnimation).name, ballAnimation.goalIn, character.m_fRealBallOutTime + ballAnimation.GetLooseBallTime(), stat.shootMarked, false, rim.position, 0f);
+                ball.SendShootRequest(charBehavID, BallBehaviour.Type.DUNK, charID, character.m_fRealBallOutTime, ballAnimation.name, ballAnimation.goalIn, character.m_fRealBallOutTime + ballAnimation.GetLooseBallTime(), stat.shootMarked, false, rim.position, 0f);
             }
             else
             {

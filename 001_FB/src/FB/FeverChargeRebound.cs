@@ -659,7 +659,7 @@ namespace FB
         /// </summary>
         public bool IsAffected(out bool isDoingBoxout)
         {
-            Character boxoutCharacter = GetCharacterDoingBoxout() as Character;
+            Character boxoutCharacter = GetCharacterDoingBoxout();
             isDoingBoxout = boxoutCharacter != null;
 
             if (!isDoingBoxout)

@@ -64,7 +64,7 @@ namespace FB
                 // This projects the same view target as user2D, so while a ball exists that point
                 // gets one more share of the average.
                 dunker2D = (UnityEngine.Vector2)(cam.WorldToViewportPoint(CameraManager.Instance.ViewTarget.position) - centerOffset);
-                targets.Add((UnityEngine.Vector2)dunker2D);
+                targets.Add(dunker2D);
             }
 
 
@@ -74,7 +74,7 @@ namespace FB
             {
                 ball2D = (UnityEngine.Vector2)CalcBall2D(Ball.Instance);
 
-                targets.Add((UnityEngine.Vector2)ball2D);
+                targets.Add(ball2D);
             }
 
             CalcTarget2D();

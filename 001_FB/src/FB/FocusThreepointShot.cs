@@ -90,7 +90,7 @@ namespace FB
             }
             // Ball ownership is checked here only in single play. In multiplayer the area test
             // alone decides.
-            if(GameModeHelper.singlePlay && (UnityEngine.Object)this.character != (UnityEngine.Object)this.ball.owner)
+            if(GameModeHelper.singlePlay && this.character != this.ball.owner)
                 return false;
             return this.IsWithinCorrectArea();
         }
@@ -137,7 +137,7 @@ namespace FB
             this.state.behaviour = this.charBehavID;
             this.state.turn = Singleton<GameManager>.Instance.state.turn;
             this.state.time = GameTime.local;
-            this.state.position = VectorEx.YZero((Vector3)this.position);
+            this.state.position = VectorEx.YZero(this.position);
             this.state.velocity = Vector3.zero;
             this.state.targetVelocity = Vector3.zero;
             this.state.yaw = a;

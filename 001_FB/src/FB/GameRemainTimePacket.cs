@@ -61,7 +61,7 @@ namespace FB
     }
     public GameRemainTimePacket Clone()
     {
-        return (GameRemainTimePacket)Copy(this);
+        return Copy(this);
     }
     public void CopyTo(GameRemainTimePacket to)
     {

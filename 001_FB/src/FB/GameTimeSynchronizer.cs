@@ -231,7 +231,7 @@ namespace FB
 			// This is one-way latency as half the round trip. Example: sent at 10.0 s and received
 			// at 10.3 s gives 0.15 s.
 			float sentAt = sendTime;
-			uint age = pingIndex - 1 - (uint)ping.index;
+			uint age = pingIndex - 1 - ping.index;
 			float[] sentTimes = m_SendPingTimeQueue.ToArray();
 			if( age < sentTimes.Length )
 				sentAt = sentTimes[sentTimes.Length - 1 - (int)age];

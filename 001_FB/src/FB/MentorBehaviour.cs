@@ -72,7 +72,7 @@ namespace FB
                 if (this.duration > 0.0f)
                 {
                     if (this.startTime > 0.0)
-                        return Mathf.Max(0.0f, (float)this.duration - (Time.realtimeSinceStartup - this.startTime));
+                        return Mathf.Max(0.0f, this.duration - (Time.realtimeSinceStartup - this.startTime));
                     return 0.0f;
                 }
                 return -1f;
@@ -130,7 +130,7 @@ namespace FB
         private System.Collections.IEnumerator EnableForDuration()
         {
             this.startTime = Time.realtimeSinceStartup;
-            yield return (object) new WaitForSeconds((float) this.duration);
+            yield return new WaitForSeconds(this.duration);
             this.SetEnable(false);
         }
 

@@ -137,7 +137,7 @@ namespace FB
     }
     public MoveStepBack Clone()
     {
-        return (MoveStepBack)Copy(this);
+        return Copy(this);
     }
     public void CopyTo(MoveStepBack to)
     {

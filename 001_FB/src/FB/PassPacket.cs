@@ -208,7 +208,7 @@ namespace FB
     }
     public PassPacket Clone()
     {
-        return (PassPacket)Copy(this);
+        return Copy(this);
     }
     public void CopyTo(PassPacket to)
     {

@@ -344,7 +344,7 @@ namespace FB	{
             else {
                 character.state.position = transform.position;
                 character.m_vStart = transform.position;
-                character.m_vCurPos = (Vector3)transform.position;
+                character.m_vCurPos = transform.position;
                 character.m_vDest = (Vector3)state.targetPosition;
                 character.m_bInter = true;
 

@@ -492,7 +492,7 @@ namespace FB
                     float realBallInTime = receiver.skill.GetFBBehaviour<Receive>().m_fRealBallInTime;
 
                     // isLand는 catch시 false로 변경 됩니다.
-                    if (realBallInTime > 0 && (float)GameTime.local > realBallInTime)
+                    if (realBallInTime > 0 && GameTime.local > realBallInTime)
                     {
                         return true;
                     }

@@ -81,7 +81,7 @@ namespace FB
     }
     public StopPacket Clone()
     {
-        return (StopPacket)Copy(this);
+        return Copy(this);
     }
     public void CopyTo(StopPacket to)
     {

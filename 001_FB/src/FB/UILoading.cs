@@ -225,7 +225,7 @@ namespace FB
 				// The watched player's nickname becomes the main observer name. Below, it decides
 				// whose team is labelled as "my team".
 				FBLobby2Game.CharacterInfo img_viewer = FBLobby2Game.Instance.characters.Find ((FBLobby2Game.CharacterInfo x) => {
-					return (long)x.uid == PublicMatchData.watch_uid;
+					return x.uid == PublicMatchData.watch_uid;
 				});
 				Singleton<CharacterManager> .Instance.m_StrMainObserverName = img_viewer.nickName;
 			}

@@ -247,7 +247,7 @@ namespace FB
 					uint league = ( cmd.team_trophy / 100 ) - 1;
 					Array leagueArray = Enum.GetValues( typeof( Define.CLUBLEAGUE_RANK ) );
 					league = (uint)Math.Min( league, leagueArray.Length - 1 );
-					league = (uint)Math.Max( 0, league );
+					league = Math.Max( 0, league );
 					string leagueText = leagueArray.GetValue( league ).ToString();
 
 					uint star	 = cmd.team_trophy % 100;

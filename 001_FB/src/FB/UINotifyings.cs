@@ -43,7 +43,7 @@ public class UINotifyings : MonoBehaviour
 			
 			foreach (KeyValuePair<string,GameObject> keyValue in notifies) 
 			{
-				GameObject _child = keyValue.Value as GameObject;
+				GameObject _child = keyValue.Value;
 				_child.SetActive(false);
 			}
 		}

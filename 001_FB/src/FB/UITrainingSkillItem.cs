@@ -83,7 +83,7 @@ namespace FB
 			_table = SkillTrainingTable.Find_sIndex(id);
             title.text = Localization.Localize(_table.sName);
 
-            int characterid = (int)Character.user.table.characterid; 
+            int characterid = Character.user.table.characterid; 
             if (characterid == 28 && id == 215)
                 id = 1215;
             else if (characterid == 29 && id == 106)
@@ -141,11 +141,11 @@ namespace FB
             Image slot = isFever ? feverObj.GetComponent<Image>() : skillObj.GetComponent<Image>();
             if (isFeverStyle)
             {
-                slot.overrideSprite = (Sprite)AssetBundleLoader.LoadSprite(String.Format(this.feverStyleSlotBGImagePath + fileName + ".png"));
+                slot.overrideSprite = AssetBundleLoader.LoadSprite(String.Format(this.feverStyleSlotBGImagePath + fileName + ".png"));
             }
             else
             {
-                slot.overrideSprite = (Sprite)AssetBundleLoader.LoadSprite(String.Format(this.normalSlotBGImagePath + fileName + ".png"));
+                slot.overrideSprite = AssetBundleLoader.LoadSprite(String.Format(this.normalSlotBGImagePath + fileName + ".png"));
             }
 
             // The selected item cannot be clicked again until another one is selected.

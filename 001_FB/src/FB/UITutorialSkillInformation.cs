@@ -37,7 +37,7 @@ namespace FB
                 m_Fix_Initialize.Call(this);
             }
 
-            CharacterTable.Row characterRow = CharacterTable.Find_id((int)this.characterID);
+            CharacterTable.Row characterRow = CharacterTable.Find_id(this.characterID);
             // An unknown characterID leaves the image, position and name as set in the prefab; the
             // skill text is still filled.
             if (characterRow != null)
