@@ -707,7 +707,7 @@ public class CharacterView : MonoBehaviour
             CommonFunc.SetLayer(accessory, characterObj.layer);
             accessory.transform.localPosition = new Vector3(accessoryDatas.offset_x, accessoryDatas.offset_y, accessoryDatas.offset_z);
             accessory.transform.localRotation = Quaternion.Euler(new Vector3(accessoryDatas.rotation_x, accessoryDatas.rotation_y, accessoryDatas.rotation_z));
-            accessory.transform.localScale = Vector3.one * (float)accessoryDatas.scale;
+            accessory.transform.localScale = Vector3.one * accessoryDatas.scale;
         }
     }
 

@@ -133,7 +133,7 @@ public class DebugShape : MonoBehaviour
 			return CreateCapsule();
 
 		GameObject go =  GameObject.CreatePrimitive(shapeType);
-		DebugShape shapeClone = go.AddComponent<DebugShape> () as DebugShape;
+		DebugShape shapeClone = go.AddComponent<DebugShape> ();
 		shapeClone.shapeType = shapeType;
 
 		return shapeClone;
@@ -142,7 +142,7 @@ public class DebugShape : MonoBehaviour
 	private static DebugShape CreateCapsule()
 	{
 		GameObject go = new GameObject();
-		DebugShape ds = go.AddComponent<DebugShape> () as DebugShape;
+		DebugShape ds = go.AddComponent<DebugShape> ();
 		ds.shapeType = PrimitiveType.Capsule;
 		ds.capsuleCylinder = DebugShape.Create (PrimitiveType.Cylinder);
 		ds.capsuleCylinder.transform.SetParent (go.transform);

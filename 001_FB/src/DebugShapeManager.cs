@@ -15,7 +15,7 @@ public class DebugShapeManager : MonoBehaviour
 		{
 			if( instance == null )
 			{
-				instance = (DebugShapeManager) FindObjectOfType<DebugShapeManager>();
+				instance = FindObjectOfType<DebugShapeManager>();
 			}
 			
 			if( instance == null )

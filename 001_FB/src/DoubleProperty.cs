@@ -102,7 +102,7 @@ public class DoubleProperty : UnityEngine.MonoBehaviour {
         // unexpired time.
         if (showCoin || showExp) {
             string name = string.Empty;
-            switch ((DoubleType)data.DoubleType) {
+            switch (data.DoubleType) {
                 case DoubleType.DoubleCoin:
                     name = I2.Loc.LocalizationManager.GetTranslation("result_s02");
                     if (TitleLabel != null) {

@@ -242,7 +242,7 @@ public class EmojiMgr
                 {
                     h = CommonFunc.ParseIntFromString(size, "h");
                 }
-                EmojiMgr.textureMetaInfoDict.Add(id, new Vector2((float)w, (float)h));
+                EmojiMgr.textureMetaInfoDict.Add(id, new Vector2(w, h));
             }
         }
         Debug.LogWarning("xxxxx GetEmojiInfo id:" + id + ", size:" + info.size.ToString());
@@ -286,7 +286,7 @@ public class EmojiMgr
         Sprite result = null;
         try
         {
-            result = UnityEngine.Sprite.Create(texture, new Rect((float)smallEmojiMeta.x, (float)(fullHight - (smallEmojiMeta.y + smallEmojiMeta.h)), (float)smallEmojiMeta.w, (float)smallEmojiMeta.h), new Vector2(0.5f, 0.5f));
+            result = UnityEngine.Sprite.Create(texture, new Rect(smallEmojiMeta.x, fullHight - (smallEmojiMeta.y + smallEmojiMeta.h), smallEmojiMeta.w, smallEmojiMeta.h), new Vector2(0.5f, 0.5f));
         }
         catch (Exception e)
         {

@@ -80,7 +80,7 @@ public class FBDropDown : Dropdown
     /// </summary>
     public void AddOptions(List<FBOptionData> _options) {
         for (int i = 0; i < _options.Count; i++) {
-            this.options.Add(_options[i] as OptionData);
+            this.options.Add(_options[i]);
         }
 
     }

@@ -791,7 +791,7 @@ public class FBGame_Title : FEUIBehaviour
                 if (CommonFunc.CheckJsonDataHasKey(detailData, "credit"))
                 {
                     UsersDataManager.instance.playUserData.credit = CommonFunc.ParseIntFromString(detailData, "credit");
-                    UsersDataManager.creditRewardRatio = (float)UsersDataManager.instance.playUserData.credit / 100.0f;
+                    UsersDataManager.creditRewardRatio = UsersDataManager.instance.playUserData.credit / 100.0f;
                 }
 
                 if (CommonFunc.CheckJsonDataHasKey(detailData, "levelDt"))
@@ -1065,7 +1065,7 @@ public class FBGame_Title : FEUIBehaviour
         if (CommonFunc.CheckJsonDataHasKey(data, "credit"))
         {
             UsersDataManager.instance.playUserData.credit = CommonFunc.ParseIntFromString(data, "credit");
-            UsersDataManager.creditRewardRatio = (float)UsersDataManager.instance.playUserData.credit / 100.0f;
+            UsersDataManager.creditRewardRatio = UsersDataManager.instance.playUserData.credit / 100.0f;
         }
 
         if (CommonFunc.CheckJsonDataHasKey(data, "levelDt"))

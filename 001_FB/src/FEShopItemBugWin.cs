@@ -205,7 +205,7 @@ public class FEShopItemBugWin : FEWINUIBehaviour
 
     private void SetSellNum(int _init)
     {
-        this.input_num.text = string.Format("{0}", (int)_init);
+        this.input_num.text = string.Format("{0}", _init);
     }
 
     private void SetTotalPrice(float unit_price, float count)
@@ -232,7 +232,7 @@ public class FEShopItemBugWin : FEWINUIBehaviour
             }
         }
         this.usenum++;
-        this.SetTotalPrice(info.SetCountPrice(info.sell_cash > 0 ? info.sell_cash : info.sell_diomond > 0 ? info.sell_diomond : info.sell_coin), (float)this.usenum);
+        this.SetTotalPrice(info.SetCountPrice(info.sell_cash > 0 ? info.sell_cash : info.sell_diomond > 0 ? info.sell_diomond : info.sell_coin), this.usenum);
         this.SetSellNum(this.usenum);
     }
 
@@ -243,7 +243,7 @@ public class FEShopItemBugWin : FEWINUIBehaviour
         if (this.usenum > 1)
         {
             this.usenum--;
-            this.SetTotalPrice(info.SetCountPrice(info.sell_cash > 0 ? info.sell_cash : info.sell_diomond > 0 ? info.sell_diomond : info.sell_coin), (float)this.usenum);
+            this.SetTotalPrice(info.SetCountPrice(info.sell_cash > 0 ? info.sell_cash : info.sell_diomond > 0 ? info.sell_diomond : info.sell_coin), this.usenum);
             this.SetSellNum(this.usenum);
         }
     }
@@ -283,7 +283,7 @@ public class FEShopItemBugWin : FEWINUIBehaviour
             this.input_num.text = "9999";
         }
         usenum = newusenum;
-        this.SetTotalPrice(info.SetCountPrice(info.sell_cash > 0 ? info.sell_cash : info.sell_diomond > 0 ? info.sell_diomond : info.sell_coin), (float)usenum);
+        this.SetTotalPrice(info.SetCountPrice(info.sell_cash > 0 ? info.sell_cash : info.sell_diomond > 0 ? info.sell_diomond : info.sell_coin), usenum);
         this.SetSellNum(usenum);
 
     }
@@ -401,7 +401,7 @@ public class FEShopItemBugWin : FEWINUIBehaviour
         {
             usenum = 9999;
         }
-        this.SetTotalPrice(info.SetCountPrice(info.sell_cash > 0 ? info.sell_cash : info.sell_diomond > 0 ? info.sell_diomond : info.sell_coin), (float)usenum);
+        this.SetTotalPrice(info.SetCountPrice(info.sell_cash > 0 ? info.sell_cash : info.sell_diomond > 0 ? info.sell_diomond : info.sell_coin), usenum);
         this.SetSellNum(usenum);
     }
     private int GetShopItemCoinType()

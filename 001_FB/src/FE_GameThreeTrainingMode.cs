@@ -414,7 +414,7 @@ public class FE_GameThreeTrainingMode : FEUIBehaviour
         {
             // Casting before the division keeps the fraction: 7 wins of 9 give 0.777…, shown as 78
             // after rounding. With no games Rate is left unset and the label shows 0.
-            data.Rate = (float)(data.WinNum / (float)data.TotalNum);
+            data.Rate = data.WinNum / (float)data.TotalNum;
         }
         if(replyCharID >= 0)
         {

@@ -7,7 +7,7 @@ public class FE_GameThreeTrainingModeContext:UIContext  {
     public Story.Story_Stage m_StoryStage;
 
     public FE_GameThreeTrainingModeContext( Story_Stage _stage) : base(
-        (int)UIType.UIType_GameThreTrainingModeFram,
+        UIType.UIType_GameThreTrainingModeFram,
         "assets/fblobby/res/prefab/functionpanel/gameloadpreui/GameTrainingMode.prefab", new string[] { "FBGame_Main/BP" })
     {
         m_StoryStage = _stage;
@@ -18,7 +18,7 @@ public class FE_GameThreeTrainingModeContext:UIContext  {
     /// <summary>
     /// Same UI type and prefab as the stage constructor, but m_StoryStage stays null.
     /// </summary>
-    public FE_GameThreeTrainingModeContext() : base((int)UIType.UIType_GameThreTrainingModeFram, "assets/fblobby/res/prefab/functionpanel/gameloadpreui/GameTrainingMode.prefab", new string[] { "FBGame_Main/BP" })
+    public FE_GameThreeTrainingModeContext() : base(UIType.UIType_GameThreTrainingModeFram, "assets/fblobby/res/prefab/functionpanel/gameloadpreui/GameTrainingMode.prefab", new string[] { "FBGame_Main/BP" })
     {
 
     }

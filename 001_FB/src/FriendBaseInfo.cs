@@ -246,7 +246,7 @@ public class FriendBaseInfo : MonoBehaviour
 
         // Image.fillAmount is clamped to 0..1, so the score is read as out of 100. For example, 85
         // fills 0.85.
-        img_credit_num.fillAmount = (float)userBaseInfoData.creditScore / 100f;
+        img_credit_num.fillAmount = userBaseInfoData.creditScore / 100f;
 
         UpdateSeason();
 

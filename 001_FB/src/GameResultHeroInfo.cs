@@ -54,7 +54,7 @@ public class GameResultHeroInfo : View
         gameObject.SetActive(true);
         // Must be read before UpdateUI, which starts the exp animation from these values.
         preLevel = UsersDataManager.instance.playUserData.level;
-        tempPreExp = UsersDataManager.instance.playUserData.exp - (int)FE_GameResult.instance.ResultDataLoader.userAddExp;
+        tempPreExp = UsersDataManager.instance.playUserData.exp - FE_GameResult.instance.ResultDataLoader.userAddExp;
         while (preLevel > 1 && ExpDataManager.instance.GetUserExpByLevel(preLevel) > tempPreExp)
         {
             preLevel--;
@@ -417,8 +417,8 @@ public class GameResultHeroInfo : View
 	/// </summary>
 	IEnumerator OnUpdateExp(int curValue, int newValue, int dValue, UnityEngine.UI.Slider slider, int level, float timer, System.Action callBack = null)
 	{
-		float cur = (float)curValue;
-		float max = (float)newValue;
+		float cur = curValue;
+		float max = newValue;
 		float rate = (float)(max / 100);
 		while(cur < max)
 		{

@@ -59,7 +59,7 @@ public class LogoHoTween : MonoBehaviour
 	{
 		PlugVector3Path plugVector3Path = new PlugVector3Path(Points.ToArray(), isRelative, pathType);
 		// OrientToPath also rotates the object to face its direction of travel.
-		HOTween.To(base.transform, time, new TweenParms().Prop("localPosition", (Holoville.HOTween.Plugins.Core.ABSTweenPlugin)plugVector3Path.OrientToPath()).Loops(loopTime, LoopType.Restart).Ease(easeType).OnComplete(OnComplete));
+		HOTween.To(base.transform, time, new TweenParms().Prop("localPosition", plugVector3Path.OrientToPath()).Loops(loopTime, LoopType.Restart).Ease(easeType).OnComplete(OnComplete));
 	}
 
 	private void OnComplete()

@@ -17,14 +17,14 @@ using System.Net.Sockets;
 			// A zero time or interval switches keep-alive off, but both values are still written.
 			if(keepalive_time==0||keepalive_interval==0)
 			{
-				K[0]=(ulong)0;
+				K[0]=0;
 			}
 			else
 			{
-				K[0]=(ulong)1;
+				K[0]=1;
 			}
-			K[1]=(ulong)keepalive_time;
-			K[2]=(ulong)keepalive_interval;
+			K[1]=keepalive_time;
+			K[2]=keepalive_interval;
 			for(i=0;i<K.Length;i++)
 			{
 				// Byte 3 of each 4-byte group takes bits 24-31, byte 0 takes bits 0-7, giving

@@ -50,6 +50,6 @@ public class PathHoTween : MonoBehaviour
 			GetPoints();
 		}
 		PlugVector3Path plugVector3Path = new PlugVector3Path(Points.ToArray(), isRelative, pathType);
-		HOTween.To(base.transform, time, new TweenParms().Prop("localPosition", (Holoville.HOTween.Plugins.Core.ABSTweenPlugin)plugVector3Path.OrientToPath()).Loops(loopTime, LoopType.Restart).Ease(easeType));
+		HOTween.To(base.transform, time, new TweenParms().Prop("localPosition", plugVector3Path.OrientToPath()).Loops(loopTime, LoopType.Restart).Ease(easeType));
 	}
 }

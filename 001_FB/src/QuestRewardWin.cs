@@ -31,7 +31,7 @@ public class QuestRewardWin : MonoBehaviour
 			GameObject clone = UnityEngine.Object.Instantiate<GameObject>(this.rewardItem.gameObject);
 			clone.SetActive(true);
 			// x is i + 40, so clones are placed at 40, 41, 42 and so on.
-			clone.transform.localPosition = new Vector3((float)i + 40f, 0f, 0f);
+			clone.transform.localPosition = new Vector3(i + 40f, 0f, 0f);
 			clone.transform.localScale = Vector3.one;
 			clone.transform.SetParent(this.obj_parent.transform, false);
 			clone.GetComponent<RewardItem>().SetData(datalist[i], false, null);

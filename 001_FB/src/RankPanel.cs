@@ -131,7 +131,7 @@ public class RankPanel : FEUIBehaviour
         // Rank tab goes first. On a fresh open professionIndex is still -1, so this call only
         // marks the tab and the position call below sends the one request. An index outside 0-3 or
         // 0-5 selects nothing, and no request is made.
-        switch ((int)rankContext.tabIndex)
+        switch (rankContext.tabIndex)
         {
             // mvp榜
             case 0:
@@ -153,7 +153,7 @@ public class RankPanel : FEUIBehaviour
                 break;
         }
 
-        switch ((int)rankContext.positionIndex)
+        switch (rankContext.positionIndex)
         {
             // 全部
             case 0:

@@ -57,7 +57,7 @@ public static class TypeDebug
 	{
 		// Seconds since the class was loaded, counted in 100 ns file-time ticks. Example:
 		// 10,000,000 ticks gives 1.0. The float multiply limits precision.
-		return (double)((float)(DateTime.Now.ToFileTimeUtc() - s_ts) * 1E-07f);
+		return (DateTime.Now.ToFileTimeUtc() - s_ts) * 1E-07f;
 	}
 
 	public static string Tolog(string c, LogType type, string s)

@@ -46,7 +46,7 @@ public class CLaunchPatchWnd : MonoBehaviour
 			return;
 		}
 		float scale_W_H = 16.0f / 9.0f;
-		float cur_scale = (float)Screen.width * 1.0f / (float)Screen.height;
+		float cur_scale = Screen.width * 1.0f / Screen.height;
 		float f = cur_scale > scale_W_H ? canvastr.rect.width / 1280 : 1.0f;
 		tr.localScale = new Vector3(f, f, f);
 	}
