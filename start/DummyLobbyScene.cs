@@ -43,7 +43,7 @@ public static class DummyLobbyScene
 		foreach (string button in new[] { "Start", "Save" })
 		{
 			Button b = Make(button, root).AddComponent<Button>();
-			b.onClick.AddListener(button == "Start" ? (UnityEngine.Events.UnityAction)lobby.OnStartButtonClick : lobby.OnSaveButtonClick);
+			b.onClick.AddListener(button == "Start" ? lobby.OnStartButtonClick : lobby.OnSaveButtonClick);
 		}
 		root.SetActive(true);
 		Debug.Log("start: debug lobby scene built");

@@ -90,7 +90,7 @@ public static class GameScene
 			MeshRenderer renderer = go.AddComponent<MeshRenderer>();
 			renderer.material = new Material(Shader.Find("Standard"));
 			FieldInfo f = typeof(UICharacterMark).GetField(part);
-			f.SetValue(mark, f.FieldType == typeof(GameObject) ? (object)go : renderer);
+			f.SetValue(mark, f.FieldType == typeof(GameObject) ? go : renderer);
 		}
 		// What the scene's templates hold inside: the rows the UI clones read two texts each.
 		foreach (UIPresentCondition condition in scene.GetComponentsInChildren<UIPresentCondition>(true))
@@ -272,7 +272,7 @@ public static class GameScene
 					// A placeholder in the scene: it adds a component asked of it, as the stand-in's placeholders do.
 					GameObject go = (GameObject)Object.Instantiate(Object.CreatePlaceholder(typeof(GameObject), f.Name), owner.transform);
 					go.name = f.Name;
-					f.SetValue(part, value = ft == typeof(GameObject) ? (object)go : ft == typeof(Transform) ? go.transform : go.GetComponent(ft) ?? go.AddComponent(ft));
+					f.SetValue(part, value = ft == typeof(GameObject) ? go : ft == typeof(Transform) ? go.transform : go.GetComponent(ft) ?? go.AddComponent(ft));
 				}
 				if (value is MonoBehaviour && ft.Assembly == t.Assembly)
 				{

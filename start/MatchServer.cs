@@ -290,7 +290,7 @@ public class MatchServer
 		{
 			// The referee, as HostController starts it for single play.
 			m_Host = new Host(false);
-			Singleton<GameManager>.Instance.StartCoroutine(m_Host.Start((FB.GameMode)m_Room.gameMode));
+			Singleton<GameManager>.Instance.StartCoroutine(m_Host.Start(m_Room.gameMode));
 		}
 		if (m_Host != null && FB.Messenger.IsConnected())
 		{
@@ -412,7 +412,7 @@ public class MatchServer
 		{
 			return seats.FindAll(s => s.type == CharacterType.USER_REMOTE).Count;
 		}
-		switch ((FB.GameMode)m_Room.gameMode)
+		switch (m_Room.gameMode)
 		{
 			case FB.GameMode.MULTI_2ON2:
 			case FB.GameMode.MULTI_3ON3_AI2:

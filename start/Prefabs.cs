@@ -26,7 +26,7 @@ public static partial class Program
 			top.PingImgs = new RectTransform[3];
 			for (int i = 0; i < 3; i++)
 			{
-				top.PingImgs[i] = Make("Ping" + i, prefab).AddComponent<RectTransform>() as RectTransform;
+				top.PingImgs[i] = Make("Ping" + i, prefab).AddComponent<RectTransform>();
 			}
 			top.BatteryImgs = new GameObject[] { Make("Battery0", prefab), Make("Battery1", prefab), Make("Battery2", prefab) };
 			top.matchTimer.gameObject.SetActive(false);

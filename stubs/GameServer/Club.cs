@@ -56,7 +56,7 @@ public partial class GameServer
 	object GetGuildInfo(Session session, JObject args)
 	{
 		Club c = ClubOf(Me(session, args));
-		return c == null ? (object)new { id = 0 } : ClubInfo(c);
+		return c == null ? new { id = 0 } : ClubInfo(c);
 	}
 
 	/// <summary>GetGuildInfoByPage: the clubs, ten a page (param: the page from 1)</summary>

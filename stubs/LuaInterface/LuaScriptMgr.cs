@@ -265,7 +265,7 @@ public class LuaScriptMgr
 		Lua l = S(L);
 		if (l.Type(stackPos) != LuaType.Table)
 			return (T[])GetNetObject(L, stackPos, typeof(T[]));
-		int n = (int)l.RawLen(stackPos);
+		int n = l.RawLen(stackPos);
 		T[] array = new T[n];
 		for (int i = 0; i < n; i++)
 		{
