@@ -93,12 +93,12 @@ namespace FB
     {
       this.host = _host;
       this.state.behaviour = BallBehaviour.ID.PHYSICS;
-      this.hostBallBehavs = new Dictionary<BallBehaviour.ID, HostBallBehaviour>((IEqualityComparer<BallBehaviour.ID>) new FastEnumIntEqualityComparer<BallBehaviour.ID>());
-      this.hostBallBehavs.Add(BallBehaviour.ID.MANUAL, (HostBallBehaviour) new HostManualBallControl(this, host));
-      this.hostBallBehavs.Add(BallBehaviour.ID.OWNED, (HostBallBehaviour) new HostOwnedBallControl(this, host));
-      this.hostBallBehavs.Add(BallBehaviour.ID.PASS, (HostBallBehaviour) new HostPassBallControl(this, host));
-      this.hostBallBehavs.Add(BallBehaviour.ID.SHOOT, (HostBallBehaviour) new HostShootBallControl(this, host));
-      this.hostBallBehavs.Add(BallBehaviour.ID.PHYSICS, (HostBallBehaviour) new HostPhysicsBallControl(this, host));
+      this.hostBallBehavs = new Dictionary<BallBehaviour.ID, HostBallBehaviour>(new FastEnumIntEqualityComparer<BallBehaviour.ID>());
+      this.hostBallBehavs.Add(BallBehaviour.ID.MANUAL, new HostManualBallControl(this, host));
+      this.hostBallBehavs.Add(BallBehaviour.ID.OWNED, new HostOwnedBallControl(this, host));
+      this.hostBallBehavs.Add(BallBehaviour.ID.PASS, new HostPassBallControl(this, host));
+      this.hostBallBehavs.Add(BallBehaviour.ID.SHOOT, new HostShootBallControl(this, host));
+      this.hostBallBehavs.Add(BallBehaviour.ID.PHYSICS, new HostPhysicsBallControl(this, host));
       // The state is set to PHYSICS first so that the behaviour matches it. current is still null
       // here, so no OnExit runs.
       this.UpdateBallBehaviour(BallBehaviour.ID.PHYSICS);
@@ -269,7 +269,7 @@ namespace FB
       // Claims that arrive after the window has closed are dropped. The same holds for a first
       // claim whose time is not ahead of local game time, since its window already lies in the
       // past.
-      if ((double) this.reboundOwnedSendTime < (double) Time.realtimeSinceStartup)
+      if (this.reboundOwnedSendTime < Time.realtimeSinceStartup)
         return;
       BallServer.ReboundOwnedReqInfo reboundOwnedReqInfo = new BallServer.ReboundOwnedReqInfo();
       reboundOwnedReqInfo.charID = charID;
@@ -291,12 +291,12 @@ namespace FB
       Character byId1 = Character.GetByID(a.charID);
       Character byId2 = Character.GetByID(b.charID);
       // If either character cannot be found, a is placed first.
-      if ((UnityEngine.Object) byId1 == (UnityEngine.Object) null || (UnityEngine.Object) byId2 == (UnityEngine.Object) null)
+      if (byId1 == null || byId2 == null)
         return -1;
       float num = byId1.stat.data.rebound - byId2.stat.data.rebound;
       if ((double) num < 0.0)
         return 1;
-      return (double) num == 0.0 ? ((double) a.time > (double) b.time ? 1 : -1) : -1;
+      return (double) num == 0.0 ? (a.time > b.time ? 1 : -1) : -1;
     }
 
     public void UpdateRequestedReboundOwned()
@@ -311,7 +311,7 @@ namespace FB
           m_Fix_UpdateRequestedReboundOwned.Call(new object[] { this });
         // A send time of zero or less means no window is open, because -1 is the reset value.
         // Otherwise nothing is decided until the window has passed.
-        if (this.reboundReqList.Count == 0 || (double) this.reboundOwnedSendTime <= 0.0 || (double) Time.realtimeSinceStartup < (double) this.reboundOwnedSendTime)
+        if (this.reboundReqList.Count == 0 || this.reboundOwnedSendTime <= 0.0 || Time.realtimeSinceStartup < this.reboundOwnedSendTime)
           return;
         // If the ball is already owned by the time the window closes, every pending claim is
         // discarded.
@@ -353,7 +353,7 @@ namespace FB
             this.state.charBehaviour = reboundOwnedReqInfo.charBehaviour;
             this.state.time = reboundOwnedReqInfo.time;
             this.state.position = (Vec3) reboundOwnedReqInfo.position;
-            this.state.animation = (string) null;
+            this.state.animation = null;
             this.state.velocity = (Vec3) reboundOwnedReqInfo.velocity;
             this.state.type = reboundOwnedReqInfo.ballBehavType;
           }
@@ -363,7 +363,7 @@ namespace FB
             this.state.charID = reboundOwnedReqInfo.charID;
             this.state.charBehaviour = reboundOwnedReqInfo.charBehaviour;
             this.state.time = reboundOwnedReqInfo.time;
-            this.state.animation = (string) null;
+            this.state.animation = null;
           }
           this.NotifyStateChanged();
           // The queue and the window are both reset only after the broadcast, so the next claim
@@ -394,7 +394,7 @@ namespace FB
       {
         int count = reqListSorted.Count - 1;
         Character byId1 = Character.GetByID(reqListSorted[index].charID);
-        Character other = count == index ? (Character) null : Character.GetByID(reqListSorted[index + 1].charID);
+        Character other = count == index ? null : Character.GetByID(reqListSorted[index + 1].charID);
         float reboundStatDiff = CharacterStatistic.GetReboundStatDiff(byId1, other);
         // Clamping at zero means a weight is never negative, so the running total never exceeds
         // what came before it.
@@ -439,7 +439,7 @@ namespace FB
           this.state.charID = ownBallReq.charID;
           this.state.charBehaviour = ownBallReq.charBehaviour;
           this.state.time = ownBallReq.time;
-          this.state.animation = (string) null;
+          this.state.animation = null;
           this.NotifyStateChanged();
         }
       }
@@ -467,7 +467,7 @@ namespace FB
           this.state.behaviour = BallBehaviour.ID.SHOOT;
           this.state.charBehaviour = shootReq.characterBehaviour;
           this.state.charID = shootReq.charID;
-          this.state.charanim = (UnityEngine.Object) byId != (UnityEngine.Object) null ? byId.state.mecanim : this.state.charanim;
+          this.state.charanim = byId != null ? byId.state.mecanim : this.state.charanim;
           this.state.time = shootReq.time;
           this.state.animation = shootReq.animation;
           this.state.type = shootReq.type;
@@ -494,7 +494,7 @@ namespace FB
           this.state.type = shootReq.type;
           this.state.goalIn = false;
           this.state.charID = shootReq.charID;
-          this.state.charanim = (UnityEngine.Object) byId != (UnityEngine.Object) null ? byId.state.mecanim : this.state.charanim;
+          this.state.charanim = byId != null ? byId.state.mecanim : this.state.charanim;
           this.state.cancelTime = shootReq.cancelTime;
           this.state.marked = shootReq.marked;
           this.state.wideopen = Singleton<Ball>.Instance.wideopen_shoot;
@@ -509,7 +509,7 @@ namespace FB
           this.state.type = shootReq.type;
           this.state.goalIn = false;
           this.state.charID = shootReq.charID;
-          this.state.charanim = (UnityEngine.Object) byId != (UnityEngine.Object) null ? byId.state.mecanim : this.state.charanim;
+          this.state.charanim = byId != null ? byId.state.mecanim : this.state.charanim;
           this.state.cancelTime = shootReq.cancelTime;
           this.NotifyStateChanged();
         }
@@ -549,7 +549,7 @@ namespace FB
           return;
         this.state.behaviour = BallBehaviour.ID.OWNED;
         this.state.charID = shootCancelReq.charID;
-        this.state.animation = (string) null;
+        this.state.animation = null;
         this.state.goalIn = false;
         this.NotifyStateChanged();
       }
@@ -579,7 +579,7 @@ namespace FB
           return;
         this.state.behaviour = BallBehaviour.ID.OWNED;
         this.state.charID = passCancelReq.charID;
-        this.state.animation = (string) null;
+        this.state.animation = null;
         this.NotifyStateChanged();
       }
     }
@@ -641,7 +641,7 @@ namespace FB
         this.state.charBehaviour = physicsBallReq.charBehaviour;
         this.state.time = physicsBallReq.time;
         this.state.position = physicsBallReq.position;
-        this.state.animation = (string) null;
+        this.state.animation = null;
         this.state.velocity = physicsBallReq.velocity;
         this.state.type = physicsBallReq.ballBehaviourType;
         this.NotifyStateChanged();
@@ -733,7 +733,7 @@ namespace FB
             this.state.charBehaviour = physicsBallReq.charBehaviour;
             this.state.time = physicsBallReq.time;
             this.state.position = physicsBallReq.position;
-            this.state.animation = (string) null;
+            this.state.animation = null;
             this.state.velocity = physicsBallReq.velocity;
             // cancelTime is zeroed so that later block requests against this state are applied at
             // once, not held back.
@@ -749,7 +749,7 @@ namespace FB
       }
       for (int index = 0; index < this.eraseBlockList.Count; ++index)
       {
-        int num = this.requestedBlockList.FindIndex((Predicate<PhysicsBallReq>) (x => x == this.eraseBlockList[index]));
+        int num = this.requestedBlockList.FindIndex(x => x == this.eraseBlockList[index]);
         if (num >= 0)
           this.requestedBlockList.RemoveAt(num);
       }
