@@ -112,7 +112,7 @@ namespace FB
 			if (Singleton<GameManager>.Instance.m_bMyObserverMode)
 			{
 				Character byID = Character.GetByID(Singleton<CharacterManager>.Instance.m_uObserverTargetID);
-				if ((Object)byID != (Object)null && byID.IsAttackTeam() && !GameModeHelper.isTraining)
+				if (byID != null && byID.IsAttackTeam() && !GameModeHelper.isTraining)
 				{
 					return false;
 				}
@@ -148,7 +148,7 @@ namespace FB
 
 		private float CalcShootTime()
 		{
-			if ((Object)ballOwner == (Object)null || string.IsNullOrEmpty(ballOwner.state.charanim))
+			if (ballOwner == null || string.IsNullOrEmpty(ballOwner.state.charanim))
 			{
 				return 0f;
 			}
@@ -255,7 +255,7 @@ namespace FB
 			Vector3 rootPositionInWorld = animationInventory.GetRootPositionInWorld();
 			Vector3 handPositionInWorld = animationInventory.GetHandPositionInWorld();
 			Vector3 zero = Vector3.zero;
-			if ((Object)ballOwner != (Object)null)
+			if (ballOwner != null)
 			{
 				float time = ballOwner.state.time + shootDataTableRow.blockJudgeTiming;
 				zero = ballOwner.PredictPosition(time);
@@ -361,7 +361,7 @@ namespace FB
 			Vector3 rootPositionInWorld = animationInventory.GetRootPositionInWorld();
 			Vector3 handPositionInWorld = animationInventory.GetHandPositionInWorld();
 			Vector3 zero = Vector3.zero;
-			if ((Object)ballOwner != (Object)null)
+			if (ballOwner != null)
 			{
 				float time = ballOwner.state.time + shootDataTableRow.blockJudgeTiming;
 				zero = ballOwner.PredictPosition(time);
@@ -450,7 +450,7 @@ namespace FB
 
 		public bool CanDunkBlock()
 		{
-			if ((Object)ball.owner != (Object)null && CharacterBehaviourEx.isAction(ball.owner.state, CharacterState.ActionType.Dunk) && ball.owner.state.behaviour != CharacterBehaviour.ID.OnemanAlleyoop)
+			if (ball.owner != null && CharacterBehaviourEx.isAction(ball.owner.state, CharacterState.ActionType.Dunk) && ball.owner.state.behaviour != CharacterBehaviour.ID.OnemanAlleyoop)
 			{
 				return true;
 			}
@@ -459,7 +459,7 @@ namespace FB
 
 		protected float GetAvailableTime(float ballOutTime, Mode mode)
 		{
-			if ((Object)ballOwner != (Object)null)
+			if (ballOwner != null)
 			{
 				CharacterAnimation.Event @event = ballOwner.CurAnimEvent("ball_out");
 				if (@event == null)
@@ -490,7 +490,7 @@ namespace FB
 
 		protected float GetUnavailableTime(float ballOutTime, Mode mode)
 		{
-			if ((Object)ballOwner != (Object)null)
+			if (ballOwner != null)
 			{
 				CharacterAnimation.Event @event = ballOwner.CurAnimEvent("ball_out");
 				if (@event == null)
@@ -595,7 +595,7 @@ namespace FB
 			Vector3 rootPositionInWorld = animationInventory.GetRootPositionInWorld();
 			Vector3 handPositionInWorld = animationInventory.GetHandPositionInWorld();
 			Vector3 zero = Vector3.zero;
-			if ((Object)ballOwner != (Object)null)
+			if (ballOwner != null)
 			{
 				float time = ballOwner.state.time + shootDataTableRow.blockJudgeTiming;
 				zero = ballOwner.PredictPosition(time);
@@ -771,7 +771,7 @@ namespace FB
 		public override Vec3 GetRootAnimScale()
 		{
 			Vector3 one = Vector3.one;
-			if ((Object)ballOwner == (Object)null)
+			if (ballOwner == null)
 			{
 				ballOwner = Character.GetByID(ball.state.charID);
 			}
