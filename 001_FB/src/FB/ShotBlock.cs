@@ -295,11 +295,9 @@ namespace FB
         /// </summary>
         public override void SetAnimationInventory(bool reset = false)
         {
-            bool flag = this.animationInventory == null || reset;
-            if (flag)
+            if (this.animationInventory == null || reset)
             {
-                bool flag2 = this.animationInventory == null;
-                if (flag2)
+                if (this.animationInventory == null)
                 {
                     this.animationInventory = new AnimationInventory();
                 }
@@ -356,32 +354,26 @@ namespace FB
                 // The arc tests work on the ground plane, so height is dropped from the centre
                 // point.
                 ballOutPosition = VectorEx.YZero(ballOutPosition);
-                bool flag2 = this.character.m_feverdashblock;
-                if (flag2)
+                if (this.character.m_feverdashblock)
                 {
                     this.type = ShotBlock.Type.block_feverdash;
                 }
                 else
                 {
                     this.type = ((this.mode != ShotBlock.Mode.Dunk) ? ShotBlock.Type.shootgood : ShotBlock.Type.dunkgood);
-                    bool flag3 = DebugUI.isOn && this.isDebugMode;
-                    if (flag3)
+                    if (DebugUI.isOn && this.isDebugMode)
                     {
                         DebugUI.CircularSector("shotblock_fail", ballOutPosition, 3f, 180f, yaw + 180f);
                     }
-                    bool flag4 = VectorEx.PointInArc(ballOutPosition, 3f, 180f, yaw + 180f, VectorEx.YZero(this.character.position)) || 3f < distance;
-                    if (!flag4)
+                    if (!(VectorEx.PointInArc(ballOutPosition, 3f, 180f, yaw + 180f, VectorEx.YZero(this.character.position)) || 3f < distance))
                     {
-                        bool flag5 = DebugUI.isOn && this.isDebugMode;
-                        if (flag5)
+                        if (DebugUI.isOn && this.isDebugMode)
                         {
                             DebugUI.CircularSector("shotblock_forward", ballOutPosition, radius, 70f, yaw);
                         }
-                        bool flag6 = !VectorEx.PointInArc(ballOutPosition, radius, 70f, yaw, VectorEx.YZero(this.character.position));
-                        if (flag6)
+                        if (!VectorEx.PointInArc(ballOutPosition, radius, 70f, yaw, VectorEx.YZero(this.character.position)))
                         {
-                            bool flag7 = DebugUI.isOn && this.isDebugMode;
-                            if (flag7)
+                            if (DebugUI.isOn && this.isDebugMode)
                             {
                                 DebugUI.Sphere("ballOutPosition", ballOutPosition, 0.15f, ColorEx.Navy);
                                 DebugUI.Sphere("character.position.YZero()", VectorEx.YZero(this.character.position), 0.15f, ColorEx.Olive);
@@ -391,8 +383,7 @@ namespace FB
                             // shooter's facing. A negative value selects left and zero or positive
                             // selects right.
                             float num = VectorEx.SignedAngle((VectorEx.YZero(this.ballOwner.position) - VectorEx.YZero(this.character.position)).normalized, this.ballOwner.transform.forward);
-                            bool flag8 = num < 0f;
-                            if (flag8)
+                            if (num < 0f)
                             {
                                 this.type = ShotBlock.Type.left;
                             }
@@ -403,33 +394,26 @@ namespace FB
                         }
                         else
                         {
-                            bool flag9 = this.ballOwner == null;
-                            if (!flag9)
+                            if (this.ballOwner != null)
                             {
-                                bool flag10 = this.shootDataTableRow == null;
-                                if (!flag10)
+                                if (this.shootDataTableRow != null)
                                 {
                                     // Tenacity training forces good timing so that the block
                                     // animation is consistent in that lesson.
                                     this.isGoodTiming = RandomEx.Percent(90f);
-                                    bool isTraining = GameModeHelper.isTraining;
-                                    if (isTraining)
+                                    if (GameModeHelper.isTraining)
                                     {
-                                        bool flag11 = Singleton<GameManager>.Instance.trainingManager != null;
-                                        if (flag11)
+                                        if (Singleton<GameManager>.Instance.trainingManager != null)
                                         {
-                                            bool flag12 = Singleton<GameManager>.Instance.trainingManager.currentBehaviour == CharacterBehaviour.ID.Tenacity;
-                                            if (flag12)
+                                            if (Singleton<GameManager>.Instance.trainingManager.currentBehaviour == CharacterBehaviour.ID.Tenacity)
                                             {
                                                 this.isGoodTiming = true;
                                             }
                                         }
                                     }
-                                    bool flag13 = !this.isGoodTiming;
-                                    if (flag13)
+                                    if (!this.isGoodTiming)
                                     {
-                                        bool flag14 = this.mode == ShotBlock.Mode.Dunk;
-                                        if (flag14)
+                                        if (this.mode == ShotBlock.Mode.Dunk)
                                         {
                                             this.type = ShotBlock.Type.dunkbad;
                                         }
@@ -470,8 +454,7 @@ namespace FB
 						this
 					});
                 }
-                bool flag = this.gameManager.state.behaviour == GameBehaviour.ID.GoalIn;
-                result = ((!flag) ? (!this.character.IsAttackTeam()) : false);
+                result = ((this.gameManager.state.behaviour != GameBehaviour.ID.GoalIn) ? (!this.character.IsAttackTeam()) : false);
             }
             return result;
         }
@@ -555,8 +538,7 @@ namespace FB
                 float num = Vector3.Distance(VectorEx.YZero(this.position), VectorEx.YZero(this.ballOwner.position));
                 flag &= (num <= 3f);
                 CharacterAnimation characterAnimation = CharacterAnimation.Find(this.ballOwner.table.bodyShape, this.ballOwner.state.charanim);
-                bool flag2 = characterAnimation != null;
-                if (flag2)
+                if (characterAnimation != null)
                 {
                     CharacterAnimation.Event @event = characterAnimation.FindEvent("ball_out");
                     float num2 = (@event != null) ? @event.time : 0f;
@@ -599,20 +581,17 @@ namespace FB
                 this.m_bNotArrived = false;
                 this.ballOwner = Character.GetByID(this.ball.state.charID);
                 this.shootDataTableRow = null;
-                bool flag = !string.IsNullOrEmpty(this.ballOwner.state.charanim);
-                if (flag)
+                if (!string.IsNullOrEmpty(this.ballOwner.state.charanim))
                 {
                     this.shootDataTableRow = ShootDataTable.Find_name(this.ballOwner.state.charanim);
                 }
-                bool flag2 = this.shootDataTableRow == null;
-                if (flag2)
+                if (this.shootDataTableRow == null)
                 {
                     this.JustJump();
                 }
                 else
                 {
-                    bool flag3 = !this.CanShotBlock();
-                    if (flag3)
+                    if (!this.CanShotBlock())
                     {
                         this.JustJump();
                     }
@@ -621,24 +600,19 @@ namespace FB
                         // Absolute game time of ball release. Zero or below means there is no
                         // blockable shot, and the defender only jumps.
                         float num = this.CalcShootTime();
-                        bool flag4 = num > 0f;
-                        if (flag4)
+                        if (num > 0f)
                         {
                             // Refills the fever gauge only for the locally controlled character,
                             // or for the observed character in observer mode, so that each client
                             // credits its own player once.
-                            bool flag5 = this.CanFeverRestored();
-                            if (flag5)
+                            if (this.CanFeverRestored())
                             {
-                                bool myObserverMode = Singleton<GameManager>.Instance.m_bMyObserverMode;
-                                if (myObserverMode)
+                                if (Singleton<GameManager>.Instance.m_bMyObserverMode)
                                 {
                                     Character byID = Character.GetByID(Singleton<CharacterManager>.Instance.m_uObserverTargetID);
-                                    bool flag6 = byID != null;
-                                    if (flag6)
+                                    if (byID != null)
                                     {
-                                        bool flag7 = this.character == byID;
-                                        if (flag7)
+                                        if (this.character == byID)
                                         {
                                             this.character.skill.fever.Recover(Fever.Action.Block);
                                         }
@@ -646,8 +620,7 @@ namespace FB
                                 }
                                 else
                                 {
-                                    bool flag8 = this.character == Character.user || this.character.IsSelfDeepLearningAI;
-                                    if (flag8)
+                                    if (this.character == Character.user || this.character.IsSelfDeepLearningAI)
                                     {
                                         this.character.skill.fever.Recover(Fever.Action.Block);
                                     }
@@ -656,20 +629,17 @@ namespace FB
                             // GetShootBallState set this flag when the ball is still in the
                             // shooter's hands. The ball-out time is then taken from the shooter's
                             // "ball_out" event instead of the ball state's time.
-                            bool flag9 = this.m_bNotArrived && this.ballOwner != null;
-                            if (flag9)
+                            if (this.m_bNotArrived && this.ballOwner != null)
                             {
                                 CharacterAnimation.Event event_ = this.ballOwner.AnimEvent(this.ballOwner.state.mecanim, "ball_out");
-                                bool flag10 = event_ != null;
-                                if (flag10)
+                                if (event_ != null)
                                 {
                                     float time = event_.time;
                                     float num2 = time + this.ballOwner.state.time;
                                     num = num2;
                                 }
                             }
-                            bool flag11 = this.CanDunkBlock();
-                            if (flag11)
+                            if (this.CanDunkBlock())
                             {
                                 this.mode = ShotBlock.Mode.Dunk;
                             }
@@ -723,24 +693,20 @@ namespace FB
 						this
 					});
                 }
-                bool flag = this.ballOwner == null || string.IsNullOrEmpty(this.ballOwner.state.charanim);
-                if (flag)
+                if (this.ballOwner == null || string.IsNullOrEmpty(this.ballOwner.state.charanim))
                 {
                     result = 0f;
                 }
                 else
                 {
                     BallState shootBallState = this.GetShootBallState();
-                    bool flag2 = shootBallState != null;
-                    if (flag2)
+                    if (shootBallState != null)
                     {
-                        bool flag3 = this.shootDataTableRow == null || !this.shootDataTableRow.name.Equals(this.ballOwner.state.charanim);
-                        if (flag3)
+                        if (this.shootDataTableRow == null || !this.shootDataTableRow.name.Equals(this.ballOwner.state.charanim))
                         {
                             this.shootDataTableRow = ShootDataTable.Find_name(this.ballOwner.state.charanim);
                         }
-                        bool flag4 = this.shootDataTableRow == null;
-                        if (flag4)
+                        if (this.shootDataTableRow == null)
                         {
                             result = 0f;
                         }
@@ -753,20 +719,17 @@ namespace FB
                     }
                     else
                     {
-                        bool flag5 = !CharacterBehaviourEx.IsShootAction(this.ballOwner.state.behaviour);
-                        if (flag5)
+                        if (!CharacterBehaviourEx.IsShootAction(this.ballOwner.state.behaviour))
                         {
                             result = 0f;
                         }
                         else
                         {
-                            bool flag6 = this.shootDataTableRow == null || !this.shootDataTableRow.name.Equals(this.ballOwner.state.charanim);
-                            if (flag6)
+                            if (this.shootDataTableRow == null || !this.shootDataTableRow.name.Equals(this.ballOwner.state.charanim))
                             {
                                 this.shootDataTableRow = ShootDataTable.Find_name(this.ballOwner.state.charanim);
                             }
-                            bool flag7 = this.shootDataTableRow == null;
-                            if (flag7)
+                            if (this.shootDataTableRow == null)
                             {
                                 result = 0f;
                             }
@@ -811,8 +774,7 @@ namespace FB
                 this.type = ShotBlock.Type.fail;
                 // Reads ballOwner.team without a null check, so callers must have resolved
                 // ballOwner first.
-                bool flag = this.ballOwner.team != this.character.team && Vector3.Distance(VectorEx.YZero(this.character.position), VectorEx.YZero(this.ballOwner.position)) <= 2.5f;
-                if (flag)
+                if (this.ballOwner.team != this.character.team && Vector3.Distance(VectorEx.YZero(this.character.position), VectorEx.YZero(this.ballOwner.position)) <= 2.5f)
                 {
                     this.type = ShotBlock.Type.shootgood;
                 }
@@ -831,8 +793,7 @@ namespace FB
                 this.state.charanim = this.animationInventory.name;
                 this.state.autoMove = false;
                 this.state.forceAnimPlay = true;
-                bool flag2 = !GameModeHelper.singlePlay;
-                if (flag2)
+                if (!GameModeHelper.singlePlay)
                 {
                     this.state.success = false;
                     this.character.m_bIsBlock = false;
@@ -931,8 +892,7 @@ namespace FB
             this.ballAnimation = null;
             this.animationInventory.SetYawConstrain(this.ball.owner, 60f);
             Vector3 a = Vector3.zero;
-            bool flag = this.ballOwner != null;
-            if (flag)
+            if (this.ballOwner != null)
             {
                 // Predicts where the shooter will be at the row's blockJudgeTiming offset into
                 // their current action, so the geometry is judged at that moment rather than now.
@@ -950,11 +910,9 @@ namespace FB
             // Absolute game time at which the block animation's hand meets the ball. The timing
             // window check tests this value.
             float num2 = GameTime.local + this.animationInventory.ballInTime;
-            bool isTraining = GameModeHelper.isTraining;
-            if (isTraining)
+            if (GameModeHelper.isTraining)
             {
-                bool isDescription = Singleton<GameManager>.Instance.trainingManager.trainingState == TrainingManager.State.Description;
-                if (isDescription)
+                if (Singleton<GameManager>.Instance.trainingManager.trainingState == TrainingManager.State.Description)
                 {
                     this.success = true;
                 }
@@ -970,8 +928,7 @@ namespace FB
             {
                 this.success = (VectorEx.PointInArc(VectorEx.YZero(a), areaRadius, blockAngle, ballOutYaw, this.character.position) || VectorEx.PointInArc(VectorEx.YZero(a), subBlockRadius, subBlockAngle, ballOutYaw, this.character.position));
             }
-            bool flag2 = DebugUI.isOn && this.isDebugMode;
-            if (flag2)
+            if (DebugUI.isOn && this.isDebugMode)
             {
                 DebugUI.Sphere("Blocker", VectorEx.YZero(this.character.position), 0.1f, Color.blue);
                 DebugUI.Sphere("ShooterOrigin", this.ballOwner.state.position.YZero(), 0.1f, Color.green);
@@ -984,29 +941,23 @@ namespace FB
             Vector3 vector2 = this.ball.PredictPosition(shootTime, false);
             Vector3 rootPositionInWorld = this.animationInventory.GetRootPositionInWorld();
             Vector3 vector3 = this.animationInventory.GetHandPositionInWorld();
-            bool flag3 = this.success;
-            if (flag3)
+            if (this.success)
             {
                 this.success = this.CanBlockOnTime(num2, shootTime, mode);
-                bool flag4 = this.success;
-                if (flag4)
+                if (this.success)
                 {
                     // Only single play and non-main modes roll the stat-based chance and start the
                     // deflection locally. Other modes stop at the geometry and timing checks and
                     // send the result through the state fields below.
-                    bool flag5 = GameModeHelper.singlePlay || GameModeHelper.isNotMainMode;
-                    if (flag5)
+                    if (GameModeHelper.singlePlay || GameModeHelper.isNotMainMode)
                     {
                         float percent = this.GetPercent(mode, 0f, 0f, 0f, 0f);
                         this.success = RandomEx.Percent(percent);
-                        bool isTraining2 = GameModeHelper.isTraining;
-                        if (isTraining2)
+                        if (GameModeHelper.isTraining)
                         {
-                            bool flag6 = Singleton<GameManager>.Instance.trainingManager != null;
-                            if (flag6)
+                            if (Singleton<GameManager>.Instance.trainingManager != null)
                             {
-                                bool flag7 = Singleton<GameManager>.Instance.trainingManager.currentBehaviour == CharacterBehaviour.ID.Tenacity;
-                                if (flag7)
+                                if (Singleton<GameManager>.Instance.trainingManager.currentBehaviour == CharacterBehaviour.ID.Tenacity)
                                 {
                                     this.success = true;
                                 }
@@ -1015,8 +966,7 @@ namespace FB
                         // Tenacity lets the shooter resist a successful block. While it is
                         // pending, no deflection request is sent, and FalldownCoroutine resolves
                         // the outcome instead.
-                        bool success = this.success;
-                        if (success)
+                        if (this.success)
                         {
                             // Recomputed after the roll because GetRootAnimScale and the yaw
                             // property depend on this.success: a success faces the shooter-to-rim
@@ -1025,30 +975,25 @@ namespace FB
                             vector = (Vector3)this.GetRootAnimScale();
                             rootPositionInWorld = this.animationInventory.GetRootPositionInWorld();
                             vector3 = this.animationInventory.GetHandPositionInWorld();
-                            bool flag8 = this.ballOwner.skill.GetFBBehaviour<Tenacity>() != null;
-                            if (flag8)
+                            if (this.ballOwner.skill.GetFBBehaviour<Tenacity>() != null)
                             {
                                 // Base 20 percent plus the blocker's TenacityPrb mentor stat, read
                                 // as a fraction. Example: 0.15 gives 35 percent. The roll only
                                 // happens when the shooter owns a Tenacity behaviour.
                                 float num3 = 20f + this.character.GetApplySpecificStat(MentorBehaviour.ID.TenacityPrb, 0f) * 100f;
                                 this.hasTenacity = RandomEx.Percent(num3);
-                                bool isTraining3 = GameModeHelper.isTraining;
-                                if (isTraining3)
+                                if (GameModeHelper.isTraining)
                                 {
-                                    bool flag9 = Singleton<GameManager>.Instance.trainingManager != null;
-                                    if (flag9)
+                                    if (Singleton<GameManager>.Instance.trainingManager != null)
                                     {
-                                        bool flag10 = Singleton<GameManager>.Instance.trainingManager.currentBehaviour == CharacterBehaviour.ID.Tenacity;
-                                        if (flag10)
+                                        if (Singleton<GameManager>.Instance.trainingManager.currentBehaviour == CharacterBehaviour.ID.Tenacity)
                                         {
                                             this.hasTenacity = true;
                                         }
                                     }
                                 }
                             }
-                            bool flag11 = !this.hasTenacity;
-                            if (flag11)
+                            if (!this.hasTenacity)
                             {
                                 // The arguments are evaluated now, so GetForceToAdd sets
                                 // ballAnimation and selectedPhysicsPresetIndex before the
@@ -1069,8 +1014,7 @@ namespace FB
             {
                 // A miss shows one of two helper messages, depending on whether the blocker was
                 // within 1 unit of the shooter.
-                bool flag13 = num <= 1f;
-                if (flag13)
+                if (num <= 1f)
                 {
                     this.gameManager.ui.plays.playHelper.Show(this.character.charID, UIPlayHelper.Category.Block, 301);
                 }
@@ -1081,8 +1025,7 @@ namespace FB
             }
             // Only the base ShotBlock behaviour chains into SideBlock on a miss. Subclasses with
             // another behaviour ID skip this step.
-            bool flag14 = this.charBehavID == CharacterBehaviour.ID.ShotBlock && !this.success;
-            if (flag14)
+            if (this.charBehavID == CharacterBehaviour.ID.ShotBlock && !this.success)
             {
                 float applySpecificStat = this.character.GetApplySpecificStat(MentorBehaviour.ID.SideBlockAbs, 0f);
                 // Base 30 percent plus the SideBlockAbs mentor stat, read as a fraction, for
@@ -1090,35 +1033,26 @@ namespace FB
                 // method returns before writing any state, so SideBlock owns the state from then
                 // on.
                 float num4 = 30f + applySpecificStat * 100f;
-                bool isTraining4 = GameModeHelper.isTraining;
-                bool flag15 = isTraining4 || RandomEx.Percent(num4);
-                bool flag16 = flag15 && this.skill.ProcessFBTransition(CharacterBehaviour.ID.SideBlock, false);
-                if (flag16)
+                if ((GameModeHelper.isTraining || RandomEx.Percent(num4)) && this.skill.ProcessFBTransition(CharacterBehaviour.ID.SideBlock, false))
                 {
                     return;
                 }
             }
-            bool myObserverMode = Singleton<GameManager>.Instance.m_bMyObserverMode;
-            if (myObserverMode)
+            if (Singleton<GameManager>.Instance.m_bMyObserverMode)
             {
                 Character byID = Character.GetByID(Singleton<CharacterManager>.Instance.m_uObserverTargetID);
-                bool flag17 = byID != null && this.success && this.character == byID;
-                if (flag17)
+                if (byID != null && this.success && this.character == byID)
                 {
-                    bool isTraining5 = GameModeHelper.isTraining;
-                    if (isTraining5)
+                    if (GameModeHelper.isTraining)
                     {
-                        bool flag18 = this.charBehavID == CharacterBehaviour.ID.SideBlock;
-                        if (flag18)
+                        if (this.charBehavID == CharacterBehaviour.ID.SideBlock)
                         {
                             Singleton<GameManager>.Instance.trainingManager.OnCharacterStateChanged(CharacterBehaviour.ID.SideBlock);
                         }
                     }
-                    bool isTraining6 = GameModeHelper.isTraining;
-                    if (isTraining6)
+                    if (GameModeHelper.isTraining)
                     {
-                        bool flag19 = this.charBehavID == CharacterBehaviour.ID.BlockAndCatch;
-                        if (flag19)
+                        if (this.charBehavID == CharacterBehaviour.ID.BlockAndCatch)
                         {
                             Singleton<GameManager>.Instance.trainingManager.OnCharacterStateChanged(CharacterBehaviour.ID.BlockAndCatch);
                         }
@@ -1127,37 +1061,29 @@ namespace FB
             }
             else
             {
-                bool flag20 = this.success;
-                if (flag20)
+                if (this.success)
                 {
-                    bool flag21 = this.character == Character.user || this.character.charType == CharacterType.AI_ORIGINAL || this.character.charType == CharacterType.AI_TRAINING;
-                    if (flag21)
+                    if (this.character == Character.user || this.character.charType == CharacterType.AI_ORIGINAL || this.character.charType == CharacterType.AI_TRAINING)
                     {
-                        bool isTraining7 = GameModeHelper.isTraining;
-                        if (isTraining7)
+                        if (GameModeHelper.isTraining)
                         {
-                            bool flag22 = this.charBehavID == CharacterBehaviour.ID.SideBlock;
-                            if (flag22)
+                            if (this.charBehavID == CharacterBehaviour.ID.SideBlock)
                             {
                                 Singleton<GameManager>.Instance.trainingManager.OnCharacterStateChanged(CharacterBehaviour.ID.SideBlock);
                             }
                         }
-                        bool isTraining8 = GameModeHelper.isTraining;
-                        if (isTraining8)
+                        if (GameModeHelper.isTraining)
                         {
-                            bool flag23 = this.charBehavID == CharacterBehaviour.ID.BlockAndCatch;
-                            if (flag23)
+                            if (this.charBehavID == CharacterBehaviour.ID.BlockAndCatch)
                             {
                                 Singleton<GameManager>.Instance.trainingManager.OnCharacterStateChanged(CharacterBehaviour.ID.BlockAndCatch);
                             }
                         }
-                        bool flag24 = this.animationInventory != null;
-                        if (flag24)
+                        if (this.animationInventory != null)
                         {
                             // The shooter's fall or blocked reaction is scheduled locally only in
                             // the modes that also roll the chance locally.
-                            bool flag25 = GameModeHelper.singlePlay || GameModeHelper.isNotMainMode;
-                            if (flag25)
+                            if (GameModeHelper.singlePlay || GameModeHelper.isNotMainMode)
                             {
                                 base.StartCoroutine(this.FalldownCoroutine(this.animationInventory.ballInTime, this.ballOwner));
                             }
@@ -1173,8 +1099,7 @@ namespace FB
             this.state.velocity = Vector3.zero;
             this.state.targetVelocity = Vector3.zero;
             this.state.autoMove = Singleton<PhysicsPreset>.Instance.physicsPreset[this.selectedPhysicsPresetIndex].canRebound;
-            bool success2 = this.success;
-            if (success2)
+            if (this.success)
             {
                 this.state.rootAnimScale = vector;
             }
@@ -1191,8 +1116,7 @@ namespace FB
             // Outside single play, the deflection data travels in the state: hand position, force,
             // hand-contact time and ball animation name. It is computed even when the block
             // failed.
-            bool flag26 = !GameModeHelper.singlePlay;
-            if (flag26)
+            if (!GameModeHelper.singlePlay)
             {
                 this.state.ballPos = vector3;
                 this.state.shootfutureposition = this.state.position;
@@ -1244,22 +1168,19 @@ namespace FB
 					});
                 }
                 Vector3 one = Vector3.one;
-                bool flag = this.ballOwner == null;
-                if (flag)
+                if (this.ballOwner == null)
                 {
                     this.ballOwner = Character.GetByID(this.ball.state.charID);
                 }
                 float time = GameTime.local + this.animationInventory.ballInTime;
                 Vector3 b = this.ball.PredictPosition(time, false);
-                bool flag2 = this.state.charanim == "block_catch";
-                if (flag2)
+                if (this.state.charanim == "block_catch")
                 {
                     one = this.animationInventory.CalcScaleValue(b, new Vector3(1f, 0.7f, 1f), AnimationInventory.ScaleOption.YZ, true);
                 }
                 else
                 {
-                    bool server = base.server;
-                    if (server)
+                    if (base.server)
                     {
                         float x = 2f;
                         ShotBlock.Type type = this.type;
@@ -1279,8 +1200,7 @@ namespace FB
                     }
                     // A vertical scale below 1 is raised to 1, so a block never jumps lower than
                     // the authored animation. The block_catch branch does not apply this floor.
-                    bool flag3 = one.y < 1f;
-                    if (flag3)
+                    if (one.y < 1f)
                     {
                         one.y = 1f;
                     }
@@ -1359,13 +1279,11 @@ namespace FB
                 // Sets the collision flag only while the object is still active, which is the case
                 // when just this component was turned off. The fever dash flag is always cleared
                 // so the next block does not start as a fever dash.
-                bool activeInHierarchy = base.gameObject.activeInHierarchy;
-                if (activeInHierarchy)
+                if (base.gameObject.activeInHierarchy)
                 {
                     this.state.collision = true;
                 }
-                bool flag = this.animationInventory != null;
-                if (flag)
+                if (this.animationInventory != null)
                 {
                     this.animationInventory.Reset();
                 }
@@ -1394,8 +1312,7 @@ namespace FB
 					});
                 }
                 Character byID = Character.GetByID(this.ball.state.charID);
-                bool myObserverMode = Singleton<GameManager>.Instance.m_bMyObserverMode;
-                if (myObserverMode)
+                if (Singleton<GameManager>.Instance.m_bMyObserverMode)
                 {
                     Character byID2 = Character.GetByID(Singleton<CharacterManager>.Instance.m_uObserverTargetID);
                 }
@@ -1426,8 +1343,7 @@ namespace FB
                 }
                 // ready acts as a latch: it is set by the "ready" animation event on the server
                 // and cleared here, so each ready window allows at most one chained block.
-                bool flag = _shootInput && this.ready && this.skill.ProcessFBTransition(CharacterBehaviour.ID.ShotBlock, false);
-                if (flag)
+                if (_shootInput && this.ready && this.skill.ProcessFBTransition(CharacterBehaviour.ID.ShotBlock, false))
                 {
                     this.ready = false;
                 }
@@ -1456,13 +1372,11 @@ namespace FB
 						evt
 					});
                 }
-                bool server = base.server;
-                if (server)
+                if (base.server)
                 {
                     if (evt == "ready")
                     {
-                        bool flag = !this.ready;
-                        if (flag)
+                        if (!this.ready)
                         {
                             this.ready = true;
                         }
@@ -1495,14 +1409,12 @@ namespace FB
                 }
                 // The server hands control back to CharacterMove. Clients follow the default end
                 // handling and wait for the server state.
-                bool flag = this.ready;
-                if (flag)
+                if (this.ready)
                 {
                     this.ready = false;
                 }
                 this.character.m_feverdashblock = false;
-                bool flag2 = !base.server;
-                if (flag2)
+                if (!base.server)
                 {
                     base.DefaultAnimEnd(animEnd);
                 }
@@ -1546,8 +1458,7 @@ namespace FB
             {
                 yield return new WaitForEndOfFrame();
             }
-            bool flag = GameModeHelper.singlePlay || GameModeHelper.isNotMainMode;
-            if (flag)
+            if (GameModeHelper.singlePlay || GameModeHelper.isNotMainMode)
             {
                 if (!this.hasTenacity)
                 {
@@ -1559,11 +1470,9 @@ namespace FB
                 }
             }
             // Unity's object bool: a destroyed victim counts as false.
-            bool flag2 = victim;
-            if (flag2)
+            if (victim)
             {
-                bool server = base.server;
-                if (!server)
+                if (!base.server)
                 {
                     // On clients the type is not computed locally, so it is rebuilt from the
                     // category the server sent. Enum.Parse throws if the category is not a Type
@@ -1571,40 +1480,34 @@ namespace FB
                     this.type = (ShotBlock.Type)Enum.Parse(typeof(ShotBlock.Type), this.character.state.category);
                 }
                 CharacterState.ActionType actionType = CharacterBehaviourEx.GetActionType(victim.state.behaviour);
-                bool isDunk = actionType == CharacterState.ActionType.Dunk;
-                if (isDunk)
+                if (actionType == CharacterState.ActionType.Dunk)
                 {
                     // Tenacity on a dunk cancels the block: it stops this character's pending
                     // shoot requests, tells the server to cancel the victim's shot, and moves the
                     // victim into Tenacity. If that transition fails, the normal dunk handling
                     // below still runs.
-                    bool flag3 = this.hasTenacity;
-                    if (flag3)
+                    if (this.hasTenacity)
                     {
                         this.hasTenacity = false;
                         this.StopSendShootReqeust();
                         ShootCancelReq shootCancelReq = new ShootCancelReq();
                         shootCancelReq.charID = victim.charID;
                         Messenger.Send<ShootCancelReq>(11000u, shootCancelReq);
-                        bool flag4 = victim.currentBehaviour.animationInventory != null;
-                        if (flag4)
+                        if (victim.currentBehaviour.animationInventory != null)
                         {
                             victim.currentBehaviour.animationInventory.Reset();
                         }
-                        bool flag5 = victim.skill.ProcessFBTransition(CharacterBehaviour.ID.Tenacity, false);
-                        if (flag5)
+                        if (victim.skill.ProcessFBTransition(CharacterBehaviour.ID.Tenacity, false))
                         {
                             yield break;
                         }
                     }
                     // Only a dunkgood block that left the ball loose in physics knocks the dunker
                     // down in the air.
-                    bool flag6 = this.type == ShotBlock.Type.dunkgood;
-                    if (flag6)
+                    if (this.type == ShotBlock.Type.dunkgood)
                     {
                         BallState ballState2 = Singleton<Ball>.Instance.state;
-                        bool flag7 = ballState2 != null && ballState2.behaviour == BallBehaviour.ID.PHYSICS && victim.skill.CanFBBehaviour(CharacterBehaviour.ID.FalldownAir);
-                        if (flag7)
+                        if (ballState2 != null && ballState2.behaviour == BallBehaviour.ID.PHYSICS && victim.skill.CanFBBehaviour(CharacterBehaviour.ID.FalldownAir))
                         {
                             victim.skill.GetFBBehaviour<FalldownAir>().StartFalldownAir();
                         }
@@ -1612,8 +1515,7 @@ namespace FB
                     // Dunks end here, so BlockedJumpshot applies only to non-dunk actions.
                     yield break;
                 }
-                bool canBlockedJumpshot = victim.skill.CanFBBehaviour(CharacterBehaviour.ID.BlockedJumpshot);
-                if (canBlockedJumpshot)
+                if (victim.skill.CanFBBehaviour(CharacterBehaviour.ID.BlockedJumpshot))
                 {
                     victim.skill.GetFBBehaviour<BlockedJumpshot>().StartBlockedJumpshot();
                 }
@@ -1658,8 +1560,7 @@ namespace FB
                 // members changes which physics preset each block type uses. Also records
                 // selectedPhysicsPresetIndex, which autoMove and SendBlockedBallReq later read.
                 PhysicsPreset.PhysicsPresetStruct? physicsPresetStruct = Singleton<PhysicsPreset>.Instance.SelectPreset(this.charBehavID, (int)this.type, out this.selectedPhysicsPresetIndex);
-                bool hasValue = physicsPresetStruct.HasValue;
-                if (hasValue)
+                if (physicsPresetStruct.HasValue)
                 {
                     result2 = Singleton<PhysicsPreset>.Instance.GetForceToAdd(physicsPresetStruct.Value, yaw);
                 }
@@ -1778,8 +1679,7 @@ namespace FB
 						mode
 					});
                 }
-                bool flag = this.ballOwner != null;
-                if (flag)
+                if (this.ballOwner != null)
                 {
                     CharacterAnimation.Event event_ = this.ballOwner.CurAnimEvent("ball_out");
                     float block_enableStart = this.shootDataTableRow.block_enableStart;
@@ -1828,8 +1728,7 @@ namespace FB
 						mode
 					});
                 }
-                bool flag = this.ballOwner != null;
-                if (flag)
+                if (this.ballOwner != null)
                 {
                     CharacterAnimation.Event event_ = this.ballOwner.CurAnimEvent("ball_out");
                     float block_enableEnd = this.shootDataTableRow.block_enableEnd;
@@ -1911,8 +1810,7 @@ namespace FB
                     // 0.3 for Near. Example: startTime 10.0 and a scaled end of 10.3 in Dunk mode
                     // gives 10.18. A negative window, where the end falls before the start, is
                     // left as it is.
-                    bool flag2 = num5 - this.startTime > num7;
-                    if (flag2)
+                    if (num5 - this.startTime > num7)
                     {
                         num5 = this.startTime + num7;
                     }
@@ -1965,8 +1863,7 @@ namespace FB
                 else
                 {
                     this.success = (this.startTime <= blockTime && blockTime <= this.endTime);
-                    bool flag = shotTime <= blockTime;
-                    if (flag)
+                    if (shotTime <= blockTime)
                     {
                         this.success = false;
                     }
@@ -1985,9 +1882,8 @@ namespace FB
         /// </summary>
         protected virtual float GetPercent(ShotBlock.Mode mode, float specific_block_prob = 0f, float specific_block_abs = 0f, float specific_resist_prob = 0f, float specific_resist_abs = 0f)
         {
-            bool flag = this.ballOwner == null;
             float result;
-            if (flag)
+            if (this.ballOwner == null)
             {
                 result = 0f;
             }
@@ -2019,8 +1915,7 @@ namespace FB
                         }
                         else
                         {
-                            bool flag3 = Singleton<Stage>.Instance.IsInsideNearZone(b);
-                            if (flag3)
+                            if (Singleton<Stage>.Instance.IsInsideNearZone(b))
                             {
                                 num = this.ballOwner.stat.data.near;
                                 num2 = this.ballOwner.GetApplySpecificStat(MentorBehaviour.ID.NearShotBlockResistAbs, 0f);
@@ -2068,8 +1963,7 @@ namespace FB
                 // removes one percentage point. Example: power 75 against 65 turns 0.3 into 0.2,
                 // which becomes 20.
                 float num12 = this.ballOwner.stat.basedata.power - this.character.stat.basedata.power;
-                bool flag4 = CharacterBehaviourEx.isAction(this.ballOwner.state, CharacterState.ActionType.Dunk);
-                if (flag4)
+                if (CharacterBehaviourEx.isAction(this.ballOwner.state, CharacterState.ActionType.Dunk))
                 {
                     num11 -= num12 * 0.01f;
                 }
@@ -2104,12 +1998,10 @@ namespace FB
 						this
 					});
                 }
-                bool flag = this.ballOwner != null;
-                if (flag)
+                if (this.ballOwner != null)
                 {
                     CharacterAnimation.Event event_ = this.ballOwner.CurAnimEvent("ball_out");
-                    bool flag2 = event_ != null;
-                    if (flag2)
+                    if (event_ != null)
                     {
                         result = this.ballOwner.state.time + event_.time;
                     }
@@ -2154,26 +2046,22 @@ namespace FB
 					});
                 }
                 BallState ballState = null;
-                bool flag2 = this.ball.state.behaviour == BallBehaviour.ID.SHOOT;
-                if (flag2)
+                if (this.ball.state.behaviour == BallBehaviour.ID.SHOOT)
                 {
                     ballState = this.ball.state;
                 }
                 else
                 {
-                    bool flag3 = this.ball.nextState != null && this.ball.nextState.behaviour == BallBehaviour.ID.SHOOT;
-                    if (flag3)
+                    if (this.ball.nextState != null && this.ball.nextState.behaviour == BallBehaviour.ID.SHOOT)
                     {
                         ballState = this.ball.nextState;
                     }
                     else
                     {
-                        bool flag4 = this.ball.state.behaviour == BallBehaviour.ID.OWNED;
-                        if (flag4)
+                        if (this.ball.state.behaviour == BallBehaviour.ID.OWNED)
                         {
                             this.ballOwner = Character.GetByID(this.ball.state.charID);
-                            bool flag5 = this.ballOwner != null && this.ballOwner.state.behaviour == CharacterBehaviour.ID.Shoot;
-                            if (flag5)
+                            if (this.ballOwner != null && this.ballOwner.state.behaviour == CharacterBehaviour.ID.Shoot)
                             {
                                 this.m_bNotArrived = true;
                                 ballState = this.ball.state;
@@ -2216,8 +2104,7 @@ namespace FB
                 // Takes the owner from the Ball singleton here, whereas the other paths resolve it
                 // from the ball state's charID.
                 this.ballOwner = Singleton<Ball>.Instance.owner;
-                bool flag = this.ballOwner == null || this.ballOwner.state.charanim == null;
-                if (flag)
+                if (this.ballOwner == null || this.ballOwner.state.charanim == null)
                 {
                     result = false;
                 }
@@ -2230,8 +2117,7 @@ namespace FB
                     Vector3 rootPositionInWorld = this.animationInventory.GetRootPositionInWorld(vector);
                     Vector3 handPositionInWorld = this.animationInventory.GetHandPositionInWorld(vector);
                     float num = Vector3.Distance(handPositionInWorld, vector);
-                    bool flag2 = this.shootDataTableRow == null;
-                    if (flag2)
+                    if (this.shootDataTableRow == null)
                     {
                         this.shootDataTableRow = ShootDataTable.Find_name(this.ballOwner.state.charanim);
                     }
@@ -2272,8 +2158,7 @@ namespace FB
 					});
                 }
                 float num = this.CalcShootTime();
-                bool flag = num <= 0f;
-                if (flag)
+                if (num <= 0f)
                 {
                     result = false;
                 }
@@ -2286,8 +2171,7 @@ namespace FB
                     Vector3 rootPositionInWorld = this.animationInventory.GetRootPositionInWorld(vector);
                     Vector3 handPositionInWorld = this.animationInventory.GetHandPositionInWorld(vector);
                     float num2 = Vector3.Distance(handPositionInWorld, vector);
-                    bool flag2 = this.shootDataTableRow == null || !this.shootDataTableRow.name.Equals(this.ballOwner.state.charanim);
-                    if (flag2)
+                    if (this.shootDataTableRow == null || !this.shootDataTableRow.name.Equals(this.ballOwner.state.charanim))
                     {
                         this.shootDataTableRow = ShootDataTable.Find_name(this.ballOwner.state.charanim);
                     }
@@ -2332,8 +2216,7 @@ namespace FB
 						this
 					});
                 }
-                bool isReplayingMode = ReplayManager.isReplayingMode;
-                if (isReplayingMode)
+                if (ReplayManager.isReplayingMode)
                 {
                     result = false;
                 }
@@ -2341,51 +2224,43 @@ namespace FB
                 {
                     this.m_bNotArrived = false;
                     this.ballOwner = Character.GetByID(this.ball.state.charID);
-                    bool flag = !this.ballOwner;
-                    if (flag)
+                    if (!this.ballOwner)
                     {
                         result = false;
                     }
                     else
                     {
                         this.shootDataTableRow = null;
-                        bool flag2 = !string.IsNullOrEmpty(this.ballOwner.state.charanim);
-                        if (flag2)
+                        if (!string.IsNullOrEmpty(this.ballOwner.state.charanim))
                         {
                             this.shootDataTableRow = ShootDataTable.Find_name(this.ballOwner.state.charanim);
                         }
-                        bool flag3 = this.shootDataTableRow == null;
-                        if (flag3)
+                        if (this.shootDataTableRow == null)
                         {
                             result = false;
                         }
                         else
                         {
-                            bool flag4 = !this.CanShotBlock();
-                            if (flag4)
+                            if (!this.CanShotBlock())
                             {
                                 result = false;
                             }
                             else
                             {
                                 float num = this.CalcShootTime();
-                                bool flag5 = num > 0f;
-                                if (flag5)
+                                if (num > 0f)
                                 {
-                                    bool flag6 = this.m_bNotArrived && this.ballOwner != null;
-                                    if (flag6)
+                                    if (this.m_bNotArrived && this.ballOwner != null)
                                     {
                                         CharacterAnimation.Event event_ = this.ballOwner.AnimEvent(this.ballOwner.state.mecanim, "ball_out");
-                                        bool flag7 = event_ != null;
-                                        if (flag7)
+                                        if (event_ != null)
                                         {
                                             float time = event_.time;
                                             float num2 = time + this.ballOwner.state.time;
                                             num = num2;
                                         }
                                     }
-                                    bool flag8 = this.CanDunkBlock();
-                                    if (flag8)
+                                    if (this.CanDunkBlock())
                                     {
                                         this.mode = ShotBlock.Mode.Dunk;
                                     }
@@ -2399,8 +2274,7 @@ namespace FB
                                     this.ballAnimation = null;
                                     this.animationInventory.SetYawConstrain(this.ball.owner, 60f);
                                     Vector3 a = Vector3.zero;
-                                    bool flag9 = this.ballOwner != null;
-                                    if (flag9)
+                                    if (this.ballOwner != null)
                                     {
                                         float t = this.ballOwner.state.time + this.shootDataTableRow.blockJudgeTiming;
                                         a = this.ballOwner.PredictPosition(t);
@@ -2419,8 +2293,7 @@ namespace FB
                                     Vector3 rootPositionInWorld = this.animationInventory.GetRootPositionInWorld();
                                     Vector3 handPositionInWorld = this.animationInventory.GetHandPositionInWorld();
                                     this.success = (VectorEx.PointInArc(VectorEx.YZero(a), areaRadius, blockAngle, ballOutYaw, this.character.position) || VectorEx.PointInArc(VectorEx.YZero(a), subBlockRadius, subBlockAngle, ballOutYaw, this.character.position));
-                                    bool flag10 = this.success;
-                                    if (flag10)
+                                    if (this.success)
                                     {
                                         this.success = this.CanBlockOnTime(num4, num, this.mode);
                                     }
@@ -2474,8 +2347,7 @@ namespace FB
 						yaw
 					});
                 }
-                bool flag = this.isDebugMode;
-                if (flag)
+                if (this.isDebugMode)
                 {
                     yield return new WaitForSeconds(seconds);
                     DebugUI.CircularSector(key, VectorEx.YZero(position), radius, angle, yaw);
