@@ -382,8 +382,7 @@ namespace FB
                             // Signed angle between the blocker-to-shooter direction and the
                             // shooter's facing. A negative value selects left and zero or positive
                             // selects right.
-                            float num = VectorEx.SignedAngle((VectorEx.YZero(this.ballOwner.position) - VectorEx.YZero(this.character.position)).normalized, this.ballOwner.transform.forward);
-                            if (num < 0f)
+                            if (VectorEx.SignedAngle((VectorEx.YZero(this.ballOwner.position) - VectorEx.YZero(this.character.position)).normalized, this.ballOwner.transform.forward) < 0f)
                             {
                                 this.type = ShotBlock.Type.left;
                             }
@@ -535,8 +534,7 @@ namespace FB
                 }
                 bool flag = true;
                 flag &= (this.shootDataTableRow != null);
-                float num = Vector3.Distance(VectorEx.YZero(this.position), VectorEx.YZero(this.ballOwner.position));
-                flag &= (num <= 3f);
+                flag &= (Vector3.Distance(VectorEx.YZero(this.position), VectorEx.YZero(this.ballOwner.position)) <= 3f);
                 CharacterAnimation characterAnimation = CharacterAnimation.Find(this.ballOwner.table.bodyShape, this.ballOwner.state.charanim);
                 if (characterAnimation != null)
                 {
@@ -634,9 +632,7 @@ namespace FB
                                 CharacterAnimation.Event event_ = this.ballOwner.AnimEvent(this.ballOwner.state.mecanim, "ball_out");
                                 if (event_ != null)
                                 {
-                                    float time = event_.time;
-                                    float num2 = time + this.ballOwner.state.time;
-                                    num = num2;
+                                    num = event_.time + this.ballOwner.state.time;
                                 }
                             }
                             if (this.CanDunkBlock())
@@ -896,8 +892,7 @@ namespace FB
             {
                 // Predicts where the shooter will be at the row's blockJudgeTiming offset into
                 // their current action, so the geometry is judged at that moment rather than now.
-                float t = this.ballOwner.state.time + this.shootDataTableRow.blockJudgeTiming;
-                a = this.ballOwner.PredictPosition(t);
+                a = this.ballOwner.PredictPosition(this.ballOwner.state.time + this.shootDataTableRow.blockJudgeTiming);
             }
             float areaRadius = this.GetAreaRadius(mode);
             float blockAngle = this.shootDataTableRow.blockAngle;
@@ -980,8 +975,7 @@ namespace FB
                                 // Base 20 percent plus the blocker's TenacityPrb mentor stat, read
                                 // as a fraction. Example: 0.15 gives 35 percent. The roll only
                                 // happens when the shooter owns a Tenacity behaviour.
-                                float num3 = 20f + this.character.GetApplySpecificStat(MentorBehaviour.ID.TenacityPrb, 0f) * 100f;
-                                this.hasTenacity = RandomEx.Percent(num3);
+                                this.hasTenacity = RandomEx.Percent(20f + this.character.GetApplySpecificStat(MentorBehaviour.ID.TenacityPrb, 0f) * 100f);
                                 if (GameModeHelper.isTraining)
                                 {
                                     if (Singleton<GameManager>.Instance.trainingManager != null)
@@ -1188,13 +1182,11 @@ namespace FB
                         {
                             x = 6f;
                         }
-                        Vector3 v = this.animationInventory.CalcScaleValue(b, this.yaw, new Vector3(x, this.stat.verticalJumpScale, 1.1f), AnimationInventory.ScaleOption.XYZ, true);
-                        one = v;
+                        one = this.animationInventory.CalcScaleValue(b, this.yaw, new Vector3(x, this.stat.verticalJumpScale, 1.1f), AnimationInventory.ScaleOption.XYZ, true);
                     }
                     else
                     {
-                        Vector3 v2 = (Vector3)this.state.targetPosition;
-                        Vector3 v3 = this.animationInventory.CalcScaleValueWithOutEvent(v2, Vector3.one * 10f, AnimationInventory.ScaleOption.XYZ, false);
+                        Vector3 v3 = this.animationInventory.CalcScaleValueWithOutEvent((Vector3)this.state.targetPosition, Vector3.one * 10f, AnimationInventory.ScaleOption.XYZ, false);
                         one.x = v3.x;
                         one.z = v3.z;
                     }
@@ -1688,8 +1680,7 @@ namespace FB
                     // 12.0, event 0.8, enableStart 0.5 gives 12.0 - 0.3 = 11.7. The result is an
                     // absolute game time, comparable with GameTime.local.
                     float num = event_.time - block_enableStart;
-                    float num2 = ballOutTime - num;
-                    result = num2;
+                    result = ballOutTime - num;
                 }
                 else
                 {
@@ -2255,9 +2246,7 @@ namespace FB
                                         CharacterAnimation.Event event_ = this.ballOwner.AnimEvent(this.ballOwner.state.mecanim, "ball_out");
                                         if (event_ != null)
                                         {
-                                            float time = event_.time;
-                                            float num2 = time + this.ballOwner.state.time;
-                                            num = num2;
+                                            num = event_.time + this.ballOwner.state.time;
                                         }
                                     }
                                     if (this.CanDunkBlock())
@@ -2276,8 +2265,7 @@ namespace FB
                                     Vector3 a = Vector3.zero;
                                     if (this.ballOwner != null)
                                     {
-                                        float t = this.ballOwner.state.time + this.shootDataTableRow.blockJudgeTiming;
-                                        a = this.ballOwner.PredictPosition(t);
+                                        a = this.ballOwner.PredictPosition(this.ballOwner.state.time + this.shootDataTableRow.blockJudgeTiming);
                                     }
                                     float areaRadius = this.GetAreaRadius(this.mode);
                                     float blockAngle = this.shootDataTableRow.blockAngle;
