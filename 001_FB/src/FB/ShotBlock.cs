@@ -532,19 +532,19 @@ namespace FB
 						this
 					});
                 }
-                bool flag = true;
-                flag &= (this.shootDataTableRow != null);
-                flag &= (Vector3.Distance(VectorEx.YZero(this.position), VectorEx.YZero(this.ballOwner.position)) <= 3f);
+                bool canRestore = true;
+                canRestore &= (this.shootDataTableRow != null);
+                canRestore &= (Vector3.Distance(VectorEx.YZero(this.position), VectorEx.YZero(this.ballOwner.position)) <= 3f);
                 CharacterAnimation characterAnimation = CharacterAnimation.Find(this.ballOwner.table.bodyShape, this.ballOwner.state.charanim);
                 if (characterAnimation != null)
                 {
                     CharacterAnimation.Event @event = characterAnimation.FindEvent("ball_out");
-                    float num2 = (@event != null) ? @event.time : 0f;
-                    float num3 = this.ballOwner.state.time + num2;
-                    flag &= (GameTime.local < num3);
+                    float ballOutOffset = (@event != null) ? @event.time : 0f;
+                    float ballOutTime = this.ballOwner.state.time + ballOutOffset;
+                    canRestore &= (GameTime.local < ballOutTime);
                 }
-                this.state.isLongPass = flag;
-                result = flag;
+                this.state.isLongPass = canRestore;
+                result = canRestore;
             }
             return result;
         }
@@ -597,8 +597,8 @@ namespace FB
                     {
                         // Absolute game time of ball release. Zero or below means there is no
                         // blockable shot, and the defender only jumps.
-                        float num = this.CalcShootTime();
-                        if (num > 0f)
+                        float shootTime = this.CalcShootTime();
+                        if (shootTime > 0f)
                         {
                             // Refills the fever gauge only for the locally controlled character,
                             // or for the observed character in observer mode, so that each client
@@ -632,7 +632,7 @@ namespace FB
                                 CharacterAnimation.Event event_ = this.ballOwner.AnimEvent(this.ballOwner.state.mecanim, "ball_out");
                                 if (event_ != null)
                                 {
-                                    num = event_.time + this.ballOwner.state.time;
+                                    shootTime = event_.time + this.ballOwner.state.time;
                                 }
                             }
                             if (this.CanDunkBlock())
@@ -650,9 +650,9 @@ namespace FB
                             // that method scales and caps relative to this.startTime. Swapping
                             // these two lines would measure the window from the previous shot's
                             // start.
-                            this.startTime = this.GetAvailableTime(num, this.mode);
-                            this.endTime = this.GetUnavailableTime(num, this.mode);
-                            this.StartShotBlock(num, this.mode);
+                            this.startTime = this.GetAvailableTime(shootTime, this.mode);
+                            this.endTime = this.GetUnavailableTime(shootTime, this.mode);
+                            this.StartShotBlock(shootTime, this.mode);
                         }
                         else
                         {
@@ -887,24 +887,24 @@ namespace FB
             this.success = false;
             this.ballAnimation = null;
             this.animationInventory.SetYawConstrain(this.ball.owner, 60f);
-            Vector3 a = Vector3.zero;
+            Vector3 shooterPosition = Vector3.zero;
             if (this.ballOwner != null)
             {
                 // Predicts where the shooter will be at the row's blockJudgeTiming offset into
                 // their current action, so the geometry is judged at that moment rather than now.
-                a = this.ballOwner.PredictPosition(this.ballOwner.state.time + this.shootDataTableRow.blockJudgeTiming);
+                shooterPosition = this.ballOwner.PredictPosition(this.ballOwner.state.time + this.shootDataTableRow.blockJudgeTiming);
             }
             float areaRadius = this.GetAreaRadius(mode);
             float blockAngle = this.shootDataTableRow.blockAngle;
-            float ballOutYaw = this.GetBallOutYaw(this.rim.position - VectorEx.YZero(a), mode);
+            float ballOutYaw = this.GetBallOutYaw(this.rim.position - VectorEx.YZero(shooterPosition), mode);
             float subBlockRadius = this.shootDataTableRow.subBlockRadius;
             float subBlockAngle = this.shootDataTableRow.subBlockAngle;
-            float num = Vector3.Distance(this.ballOwner.position, this.character.position);
-            this.SelectAnimation(a, areaRadius, ballOutYaw, num);
+            float distance = Vector3.Distance(this.ballOwner.position, this.character.position);
+            this.SelectAnimation(shooterPosition, areaRadius, ballOutYaw, distance);
             this.animationInventory.SetCategory(this.type.ToString());
             // Absolute game time at which the block animation's hand meets the ball. The timing
             // window check tests this value.
-            float num2 = GameTime.local + this.animationInventory.ballInTime;
+            float blockTime = GameTime.local + this.animationInventory.ballInTime;
             if (GameModeHelper.isTraining)
             {
                 if (Singleton<GameManager>.Instance.trainingManager.trainingState == TrainingManager.State.Description)
@@ -916,29 +916,29 @@ namespace FB
                     // Success needs the blocker inside either the main arc (areaRadius and
                     // blockAngle) or the sub arc from the table. Both arcs are centred on the
                     // shooter's predicted position and face ballOutYaw.
-                    this.success = (VectorEx.PointInArc(VectorEx.YZero(a), areaRadius, blockAngle, ballOutYaw, this.character.position) || VectorEx.PointInArc(VectorEx.YZero(a), subBlockRadius, subBlockAngle, ballOutYaw, this.character.position));
+                    this.success = (VectorEx.PointInArc(VectorEx.YZero(shooterPosition), areaRadius, blockAngle, ballOutYaw, this.character.position) || VectorEx.PointInArc(VectorEx.YZero(shooterPosition), subBlockRadius, subBlockAngle, ballOutYaw, this.character.position));
                 }
             }
             else
             {
-                this.success = (VectorEx.PointInArc(VectorEx.YZero(a), areaRadius, blockAngle, ballOutYaw, this.character.position) || VectorEx.PointInArc(VectorEx.YZero(a), subBlockRadius, subBlockAngle, ballOutYaw, this.character.position));
+                this.success = (VectorEx.PointInArc(VectorEx.YZero(shooterPosition), areaRadius, blockAngle, ballOutYaw, this.character.position) || VectorEx.PointInArc(VectorEx.YZero(shooterPosition), subBlockRadius, subBlockAngle, ballOutYaw, this.character.position));
             }
             if (DebugUI.isOn && this.isDebugMode)
             {
                 DebugUI.Sphere("Blocker", VectorEx.YZero(this.character.position), 0.1f, Color.blue);
                 DebugUI.Sphere("ShooterOrigin", this.ballOwner.state.position.YZero(), 0.1f, Color.green);
-                DebugUI.Sphere("ShooterPredicted", VectorEx.YZero(a), 0.1f, Color.yellow);
+                DebugUI.Sphere("ShooterPredicted", VectorEx.YZero(shooterPosition), 0.1f, Color.yellow);
                 DebugUI.Sphere("ShooterBallOutPredicted", VectorEx.YZero(this.ballOwner.PredictPosition(shootTime)), 0.1f, Color.cyan);
-                base.StartCoroutine(this.DebugUIWaitForSeconds("main", shootTime - GameTime.local, a, areaRadius, blockAngle, ballOutYaw));
-                base.StartCoroutine(this.DebugUIWaitForSeconds("sub", shootTime - GameTime.local, a, subBlockRadius, subBlockAngle, ballOutYaw));
+                base.StartCoroutine(this.DebugUIWaitForSeconds("main", shootTime - GameTime.local, shooterPosition, areaRadius, blockAngle, ballOutYaw));
+                base.StartCoroutine(this.DebugUIWaitForSeconds("sub", shootTime - GameTime.local, shooterPosition, subBlockRadius, subBlockAngle, ballOutYaw));
             }
-            Vector3 vector = (Vector3)this.GetRootAnimScale();
-            Vector3 vector2 = this.ball.PredictPosition(shootTime, false);
+            Vector3 rootAnimScale = (Vector3)this.GetRootAnimScale();
+            Vector3 ballPosition = this.ball.PredictPosition(shootTime, false);
             Vector3 rootPositionInWorld = this.animationInventory.GetRootPositionInWorld();
-            Vector3 vector3 = this.animationInventory.GetHandPositionInWorld();
+            Vector3 handPositionInWorld = this.animationInventory.GetHandPositionInWorld();
             if (this.success)
             {
-                this.success = this.CanBlockOnTime(num2, shootTime, mode);
+                this.success = this.CanBlockOnTime(blockTime, shootTime, mode);
                 if (this.success)
                 {
                     // Only single play and non-main modes roll the stat-based chance and start the
@@ -967,9 +967,9 @@ namespace FB
                             // property depend on this.success: a success faces the shooter-to-rim
                             // direction, while a miss faces the blocker. The values taken earlier
                             // reflect the unsuccessful facing.
-                            vector = (Vector3)this.GetRootAnimScale();
+                            rootAnimScale = (Vector3)this.GetRootAnimScale();
                             rootPositionInWorld = this.animationInventory.GetRootPositionInWorld();
-                            vector3 = this.animationInventory.GetHandPositionInWorld();
+                            handPositionInWorld = this.animationInventory.GetHandPositionInWorld();
                             if (this.ballOwner.skill.GetFBBehaviour<Tenacity>() != null)
                             {
                                 // Base 20 percent plus the blocker's TenacityPrb mentor stat, read
@@ -992,15 +992,15 @@ namespace FB
                                 // The arguments are evaluated now, so GetForceToAdd sets
                                 // ballAnimation and selectedPhysicsPresetIndex before the
                                 // coroutine reads them after its wait.
-                                base.StartCoroutine(this.SendBlockedBallReq(num2, vector3, this.GetForceToAdd(out this.ballAnimation, this.shooterYaw)));
+                                base.StartCoroutine(this.SendBlockedBallReq(blockTime, handPositionInWorld, this.GetForceToAdd(out this.ballAnimation, this.shooterYaw)));
                             }
                         }
                     }
                     else
                     {
-                        vector = (Vector3)this.GetRootAnimScale();
+                        rootAnimScale = (Vector3)this.GetRootAnimScale();
                         rootPositionInWorld = this.animationInventory.GetRootPositionInWorld();
-                        vector3 = this.animationInventory.GetHandPositionInWorld();
+                        handPositionInWorld = this.animationInventory.GetHandPositionInWorld();
                     }
                 }
             }
@@ -1008,7 +1008,7 @@ namespace FB
             {
                 // A miss shows one of two helper messages, depending on whether the blocker was
                 // within 1 unit of the shooter.
-                if (num <= 1f)
+                if (distance <= 1f)
                 {
                     this.gameManager.ui.plays.playHelper.Show(this.character.charID, UIPlayHelper.Category.Block, 301);
                 }
@@ -1026,8 +1026,8 @@ namespace FB
                 // example 0.2 gives 50. Training always attempts the transition. On success this
                 // method returns before writing any state, so SideBlock owns the state from then
                 // on.
-                float num4 = 30f + applySpecificStat * 100f;
-                if ((GameModeHelper.isTraining || RandomEx.Percent(num4)) && this.skill.ProcessFBTransition(CharacterBehaviour.ID.SideBlock, false))
+                float sideBlockPercent = 30f + applySpecificStat * 100f;
+                if ((GameModeHelper.isTraining || RandomEx.Percent(sideBlockPercent)) && this.skill.ProcessFBTransition(CharacterBehaviour.ID.SideBlock, false))
                 {
                     return;
                 }
@@ -1095,7 +1095,7 @@ namespace FB
             this.state.autoMove = Singleton<PhysicsPreset>.Instance.physicsPreset[this.selectedPhysicsPresetIndex].canRebound;
             if (this.success)
             {
-                this.state.rootAnimScale = vector;
+                this.state.rootAnimScale = rootAnimScale;
             }
             else
             {
@@ -1112,10 +1112,10 @@ namespace FB
             // failed.
             if (!GameModeHelper.singlePlay)
             {
-                this.state.ballPos = vector3;
+                this.state.ballPos = handPositionInWorld;
                 this.state.shootfutureposition = this.state.position;
                 this.state.ballVelocity = this.GetForceToAdd(out this.ballAnimation, this.shooterYaw);
-                this.state.balltime = num2;
+                this.state.balltime = blockTime;
                 this.state.ballanimation = ((this.ballAnimation != null) ? this.ballAnimation.name : null);
                 this.character.m_bIsBlock = this.success;
                 this.character.CharacterStop(this.character.transform.position);
@@ -1161,16 +1161,16 @@ namespace FB
 						this
 					});
                 }
-                Vector3 one = Vector3.one;
+                Vector3 scale = Vector3.one;
                 if (this.ballOwner == null)
                 {
                     this.ballOwner = Character.GetByID(this.ball.state.charID);
                 }
                 float time = GameTime.local + this.animationInventory.ballInTime;
-                Vector3 b = this.ball.PredictPosition(time, false);
+                Vector3 ballPosition = this.ball.PredictPosition(time, false);
                 if (this.state.charanim == "block_catch")
                 {
-                    one = this.animationInventory.CalcScaleValue(b, new Vector3(1f, 0.7f, 1f), AnimationInventory.ScaleOption.YZ, true);
+                    scale = this.animationInventory.CalcScaleValue(ballPosition, new Vector3(1f, 0.7f, 1f), AnimationInventory.ScaleOption.YZ, true);
                 }
                 else
                 {
@@ -1182,22 +1182,22 @@ namespace FB
                         {
                             x = 6f;
                         }
-                        one = this.animationInventory.CalcScaleValue(b, this.yaw, new Vector3(x, this.stat.verticalJumpScale, 1.1f), AnimationInventory.ScaleOption.XYZ, true);
+                        scale = this.animationInventory.CalcScaleValue(ballPosition, this.yaw, new Vector3(x, this.stat.verticalJumpScale, 1.1f), AnimationInventory.ScaleOption.XYZ, true);
                     }
                     else
                     {
-                        Vector3 v3 = this.animationInventory.CalcScaleValueWithOutEvent((Vector3)this.state.targetPosition, Vector3.one * 10f, AnimationInventory.ScaleOption.XYZ, false);
-                        one.x = v3.x;
-                        one.z = v3.z;
+                        Vector3 targetScale = this.animationInventory.CalcScaleValueWithOutEvent((Vector3)this.state.targetPosition, Vector3.one * 10f, AnimationInventory.ScaleOption.XYZ, false);
+                        scale.x = targetScale.x;
+                        scale.z = targetScale.z;
                     }
                     // A vertical scale below 1 is raised to 1, so a block never jumps lower than
                     // the authored animation. The block_catch branch does not apply this floor.
-                    if (one.y < 1f)
+                    if (scale.y < 1f)
                     {
-                        one.y = 1f;
+                        scale.y = 1f;
                     }
                 }
-                result = one;
+                result = scale;
             }
             return result;
         }
@@ -1306,7 +1306,7 @@ namespace FB
                 Character byID = Character.GetByID(this.ball.state.charID);
                 if (Singleton<GameManager>.Instance.m_bMyObserverMode)
                 {
-                    Character byID2 = Character.GetByID(Singleton<CharacterManager>.Instance.m_uObserverTargetID);
+                    Character observerTarget = Character.GetByID(Singleton<CharacterManager>.Instance.m_uObserverTargetID);
                 }
             }
         }
@@ -1498,8 +1498,8 @@ namespace FB
                     // down in the air.
                     if (this.type == ShotBlock.Type.dunkgood)
                     {
-                        BallState ballState2 = Singleton<Ball>.Instance.state;
-                        if (ballState2 != null && ballState2.behaviour == BallBehaviour.ID.PHYSICS && victim.skill.CanFBBehaviour(CharacterBehaviour.ID.FalldownAir))
+                        BallState currentBallState = Singleton<Ball>.Instance.state;
+                        if (currentBallState != null && currentBallState.behaviour == BallBehaviour.ID.PHYSICS && victim.skill.CanFBBehaviour(CharacterBehaviour.ID.FalldownAir))
                         {
                             victim.skill.GetFBBehaviour<FalldownAir>().StartFalldownAir();
                         }
@@ -1546,7 +1546,7 @@ namespace FB
 						yaw
 					});
                 }
-                Vector3 result2 = Vector3.zero;
+                Vector3 force = Vector3.zero;
                 ballAnimation = null;
                 // The preset is chosen by the integer value of Type. Reordering or inserting Type
                 // members changes which physics preset each block type uses. Also records
@@ -1554,9 +1554,9 @@ namespace FB
                 PhysicsPreset.PhysicsPresetStruct? physicsPresetStruct = Singleton<PhysicsPreset>.Instance.SelectPreset(this.charBehavID, (int)this.type, out this.selectedPhysicsPresetIndex);
                 if (physicsPresetStruct.HasValue)
                 {
-                    result2 = Singleton<PhysicsPreset>.Instance.GetForceToAdd(physicsPresetStruct.Value, yaw);
+                    force = Singleton<PhysicsPreset>.Instance.GetForceToAdd(physicsPresetStruct.Value, yaw);
                 }
-                result = result2;
+                result = force;
             }
             return result;
         }
@@ -1584,16 +1584,16 @@ namespace FB
 						mode
 					});
                 }
-                float num = 0f;
+                float radius = 0f;
                 if (mode != ShotBlock.Mode.Dunk)
                 {
-                    num = this.jumpShotGetAreaRadius();
+                    radius = this.jumpShotGetAreaRadius();
                 }
                 else
                 {
-                    num = this.DunkGetAreaRadius();
+                    radius = this.DunkGetAreaRadius();
                 }
-                result = num;
+                result = radius;
             }
             return result;
         }
@@ -1627,16 +1627,16 @@ namespace FB
 						mode
 					});
                 }
-                float result2;
+                float ballOutYaw;
                 if (mode != ShotBlock.Mode.Dunk)
                 {
-                    result2 = VectorEx.Yaw(direction);
+                    ballOutYaw = VectorEx.Yaw(direction);
                 }
                 else
                 {
-                    result2 = this.ballOwner.state.yaw;
+                    ballOutYaw = this.ballOwner.state.yaw;
                 }
-                result = result2;
+                result = ballOutYaw;
             }
             return result;
         }
@@ -1679,8 +1679,8 @@ namespace FB
                     // before the "ball_out" event in the shooter's animation. Example: ballOutTime
                     // 12.0, event 0.8, enableStart 0.5 gives 12.0 - 0.3 = 11.7. The result is an
                     // absolute game time, comparable with GameTime.local.
-                    float num = event_.time - block_enableStart;
-                    result = ballOutTime - num;
+                    float leadTime = event_.time - block_enableStart;
+                    result = ballOutTime - leadTime;
                 }
                 else
                 {
@@ -1727,85 +1727,85 @@ namespace FB
                     // shooter's animation. Their gap is carried over to the absolute ball-out
                     // time, keeping its sign. Example: ballOutTime 12.0, event 0.8, enableEnd 0.6
                     // gives 11.8; with enableEnd 1.0 it gives 12.2.
-                    float num = Mathf.Abs(block_enableEnd - event_.time);
-                    float num2;
+                    float gap = Mathf.Abs(block_enableEnd - event_.time);
+                    float tableEnd;
                     if (block_enableEnd < event_.time)
                     {
-                        num2 = ballOutTime - num;
+                        tableEnd = ballOutTime - gap;
                     }
                     else
                     {
-                        num2 = ballOutTime + num;
+                        tableEnd = ballOutTime + gap;
                     }
-                    float num3 = 0f;
-                    float num4 = 1f;
+                    float statEnd = 0f;
+                    float calibration = 1f;
                     switch (this.ballOwner.gamePosition)
                     {
                         case Character.GamePosition.C:
-                            num4 = this.blockCalibrateTableRow.C;
+                            calibration = this.blockCalibrateTableRow.C;
                             break;
 
                         case Character.GamePosition.PF:
-                            num4 = this.blockCalibrateTableRow.PF;
+                            calibration = this.blockCalibrateTableRow.PF;
                             break;
 
                         case Character.GamePosition.SF:
-                            num4 = this.blockCalibrateTableRow.SF;
+                            calibration = this.blockCalibrateTableRow.SF;
                             break;
 
                         case Character.GamePosition.PG:
-                            num4 = this.blockCalibrateTableRow.PG;
+                            calibration = this.blockCalibrateTableRow.PG;
                             break;
 
                         case Character.GamePosition.SG:
-                            num4 = this.blockCalibrateTableRow.SG;
+                            calibration = this.blockCalibrateTableRow.SG;
                             break;
                     }
-                    float num5;
+                    float end;
                     if (mode != ShotBlock.Mode.Dunk)
                     {
-                        num3 = this.jumpShotunavailableTime(num2);
+                        statEnd = this.jumpShotunavailableTime(tableEnd);
                     }
                     else
                     {
-                        num3 = this.DunkunavailableTime(num2);
+                        statEnd = this.DunkunavailableTime(tableEnd);
                     }
                     // Scales the window length, not the end time, by the BlockCalibrateTable
                     // factor for the shooter's position. startTime must already hold this shot's
                     // value. Example: startTime 10.0, unscaled end 10.3, factor 0.5 gives 10.0 +
                     // 0.3 * 0.5 = 10.15. A shooter position outside the five listed keeps the
                     // factor 1.
-                    float num6 = (num3 - this.startTime) * num4;
-                    num5 = this.startTime + num6;
-                    float num7 = 0f;
+                    float scaledLength = (statEnd - this.startTime) * calibration;
+                    end = this.startTime + scaledLength;
+                    float maxLength = 0f;
                     switch (mode)
                     {
                         case ShotBlock.Mode.Dunk:
                         case ShotBlock.Mode.Layup:
-                            num7 = 0.18f;
+                            maxLength = 0.18f;
                             break;
 
                         case ShotBlock.Mode.Middle:
-                            num7 = 0.25f;
+                            maxLength = 0.25f;
                             break;
 
                         case ShotBlock.Mode.Near:
-                            num7 = 0.3f;
+                            maxLength = 0.3f;
                             break;
 
                         default:
-                            num7 = 0.25f;
+                            maxLength = 0.25f;
                             break;
                     }
                     // Caps the window length per mode: 0.18 for Dunk and Layup, 0.25 for Middle,
                     // 0.3 for Near. Example: startTime 10.0 and a scaled end of 10.3 in Dunk mode
                     // gives 10.18. A negative window, where the end falls before the start, is
                     // left as it is.
-                    if (num5 - this.startTime > num7)
+                    if (end - this.startTime > maxLength)
                     {
-                        num5 = this.startTime + num7;
+                        end = this.startTime + maxLength;
                     }
-                    result = num5;
+                    result = end;
                 }
                 else
                 {
@@ -1880,86 +1880,86 @@ namespace FB
             }
             else
             {
-                float num = 0f;
-                float num2 = 0f;
-                float num3 = 0f;
+                float shootStat = 0f;
+                float resistAbs = 0f;
+                float blockAbs = 0f;
                 StatSetTable.Row row = null;
-                Vector3 b = VectorEx.YZero(this.ballOwner.position);
-                bool flag2 = !Singleton<Stage>.Instance.IsInsideThreePointLine(b);
+                Vector3 shooterPosition = VectorEx.YZero(this.ballOwner.position);
+                bool outsideThreePointLine = !Singleton<Stage>.Instance.IsInsideThreePointLine(shooterPosition);
                 switch (CharacterBehaviourEx.GetActionType(this.ballOwner.state.behaviour))
                 {
                     case CharacterState.ActionType.Dunk:
                     case CharacterState.ActionType.Layup:
-                        num = this.ballOwner.stat.data.dunknLayup;
-                        num2 = this.ballOwner.GetApplySpecificStat(MentorBehaviour.ID.DunknLayupBlockResistAbs, 0f);
-                        num3 = this.character.GetApplySpecificStat(MentorBehaviour.ID.DunknLayupBlockAbs, 0f);
+                        shootStat = this.ballOwner.stat.data.dunknLayup;
+                        resistAbs = this.ballOwner.GetApplySpecificStat(MentorBehaviour.ID.DunknLayupBlockResistAbs, 0f);
+                        blockAbs = this.character.GetApplySpecificStat(MentorBehaviour.ID.DunknLayupBlockAbs, 0f);
                         row = StatSetTable.dunknlayup;
                         break;
 
                     default:
-                        if (flag2)
+                        if (outsideThreePointLine)
                         {
-                            num = this.ballOwner.stat.data.threepoint;
-                            num2 = this.ballOwner.GetApplySpecificStat(MentorBehaviour.ID.ThreepointShotBlockResistAbs, 0f);
-                            num3 = this.character.GetApplySpecificStat(MentorBehaviour.ID.ThreepointShotBlockAbs, 0f);
+                            shootStat = this.ballOwner.stat.data.threepoint;
+                            resistAbs = this.ballOwner.GetApplySpecificStat(MentorBehaviour.ID.ThreepointShotBlockResistAbs, 0f);
+                            blockAbs = this.character.GetApplySpecificStat(MentorBehaviour.ID.ThreepointShotBlockAbs, 0f);
                             row = StatSetTable.threepoint;
                         }
                         else
                         {
-                            if (Singleton<Stage>.Instance.IsInsideNearZone(b))
+                            if (Singleton<Stage>.Instance.IsInsideNearZone(shooterPosition))
                             {
-                                num = this.ballOwner.stat.data.near;
-                                num2 = this.ballOwner.GetApplySpecificStat(MentorBehaviour.ID.NearShotBlockResistAbs, 0f);
-                                num3 = this.character.GetApplySpecificStat(MentorBehaviour.ID.NearShotBlockAbs, 0f);
+                                shootStat = this.ballOwner.stat.data.near;
+                                resistAbs = this.ballOwner.GetApplySpecificStat(MentorBehaviour.ID.NearShotBlockResistAbs, 0f);
+                                blockAbs = this.character.GetApplySpecificStat(MentorBehaviour.ID.NearShotBlockAbs, 0f);
                                 row = StatSetTable.near;
                             }
                             else
                             {
-                                num = this.ballOwner.stat.data.middle;
-                                num2 = this.ballOwner.GetApplySpecificStat(MentorBehaviour.ID.MiddleShotBlockResistAbs, 0f);
-                                num3 = this.character.GetApplySpecificStat(MentorBehaviour.ID.MiddleShotBlockAbs, 0f);
+                                shootStat = this.ballOwner.stat.data.middle;
+                                resistAbs = this.ballOwner.GetApplySpecificStat(MentorBehaviour.ID.MiddleShotBlockResistAbs, 0f);
+                                blockAbs = this.character.GetApplySpecificStat(MentorBehaviour.ID.MiddleShotBlockAbs, 0f);
                                 row = StatSetTable.middle;
                             }
                         }
                         break;
                 }
-                float num4 = num3 + specific_block_abs;
-                float num5 = this.character.stat.data.block - row.needBlockStat;
-                float num6 = num2 + specific_resist_abs;
-                float num7 = num - row.needShootStat;
-                float num8 = 0f;
-                float num9 = num7 - num5;
+                float blockAbsSum = blockAbs + specific_block_abs;
+                float blockGap = this.character.stat.data.block - row.needBlockStat;
+                float resistAbsSum = resistAbs + specific_resist_abs;
+                float shootGap = shootStat - row.needShootStat;
+                float blockProb = 0f;
+                float statGap = shootGap - blockGap;
                 // Closeness of the two stat gaps, in the range 0 to 1, where 0 means equal.
                 // Example: shooter stat 80 against needShootStat 50 gives 30, blocker block 70
-                // against needBlockStat 50 gives 20, so num9 = 10. With blockResistRevision 10
+                // against needBlockStat 50 gives 20, so statGap = 10. With blockResistRevision 10
                 // this gives 10 / (10 + 10) = 0.5. A larger revision flattens the effect of a stat
                 // gap.
-                float num10 = (num9 == 0f) ? 0f : (Mathf.Abs(num9) / (Mathf.Abs(num9) + this.blockRow.blockResistRevision));
-                float num11;
+                float closeness = (statGap == 0f) ? 0f : (Mathf.Abs(statGap) / (Mathf.Abs(statGap) + this.blockRow.blockResistRevision));
+                float chance;
                 // A shooter ahead on stats raises the resist probability by up to
                 // maxBlockResistProb, and a blocker ahead lowers it by the same amount. Example:
-                // def 0.6, max 0.2, num10 0.5 and no mentor stats give 1 - (0.6 + 0.1) = 0.3,
+                // def 0.6, max 0.2, closeness 0.5 and no mentor stats give 1 - (0.6 + 0.1) = 0.3,
                 // which becomes 30 after the scaling below. Nothing here clamps the result, so it
                 // can fall below 0 or rise above 100.
-                if (num9 >= 0f)
+                if (statGap >= 0f)
                 {
-                    num8 = 1f - (this.blockRow.defBlockResistProb + this.blockRow.maxBlockResistProb * num10 + num6 - num4);
+                    blockProb = 1f - (this.blockRow.defBlockResistProb + this.blockRow.maxBlockResistProb * closeness + resistAbsSum - blockAbsSum);
                 }
                 else
                 {
-                    num8 = 1f - (this.blockRow.defBlockResistProb - this.blockRow.maxBlockResistProb * num10 + num6 - num4);
+                    blockProb = 1f - (this.blockRow.defBlockResistProb - this.blockRow.maxBlockResistProb * closeness + resistAbsSum - blockAbsSum);
                 }
-                num11 = num8;
+                chance = blockProb;
                 // On a dunk only, every point of base power the shooter has over the blocker
                 // removes one percentage point. Example: power 75 against 65 turns 0.3 into 0.2,
                 // which becomes 20.
-                float num12 = this.ballOwner.stat.basedata.power - this.character.stat.basedata.power;
+                float powerGap = this.ballOwner.stat.basedata.power - this.character.stat.basedata.power;
                 if (CharacterBehaviourEx.isAction(this.ballOwner.state, CharacterState.ActionType.Dunk))
                 {
-                    num11 -= num12 * 0.01f;
+                    chance -= powerGap * 0.01f;
                 }
-                num11 *= 100f;
-                result = num11;
+                chance *= 100f;
+                result = chance;
             }
             return result;
         }
@@ -2103,25 +2103,25 @@ namespace FB
                 {
                     this.animationInventory.SetYawConstrain(this.ball.owner, 60f);
                     float time = GameTime.local + this.animationInventory.ballInTime;
-                    Vector3 vector = this.ball.PredictPosition(time, false);
+                    Vector3 ballPosition = this.ball.PredictPosition(time, false);
                     Vec3 rootAnimScale = this.GetRootAnimScale();
-                    Vector3 rootPositionInWorld = this.animationInventory.GetRootPositionInWorld(vector);
-                    Vector3 handPositionInWorld = this.animationInventory.GetHandPositionInWorld(vector);
-                    float num = Vector3.Distance(handPositionInWorld, vector);
+                    Vector3 rootPositionInWorld = this.animationInventory.GetRootPositionInWorld(ballPosition);
+                    Vector3 handPositionInWorld = this.animationInventory.GetHandPositionInWorld(ballPosition);
+                    float handDistance = Vector3.Distance(handPositionInWorld, ballPosition);
                     if (this.shootDataTableRow == null)
                     {
                         this.shootDataTableRow = ShootDataTable.Find_name(this.ballOwner.state.charanim);
                     }
                     // The fixed yaw of 100 is passed only so that the animation type is chosen
                     // before the hand reach is read. This call changes this.type.
-                    this.SelectAnimation(vector, this.stat.blockHandRadious * this.blockHandMultiply, 100f, num);
-                    bool flag3 = num <= this.stat.blockHandRadious * this.blockHandMultiply;
-                    if (flag3)
+                    this.SelectAnimation(ballPosition, this.stat.blockHandRadious * this.blockHandMultiply, 100f, handDistance);
+                    bool canBlock = handDistance <= this.stat.blockHandRadious * this.blockHandMultiply;
+                    if (canBlock)
                     {
-                        float num2 = time - this.GetShootTime();
-                        flag3 = (num2 >= -ShotBlock.blockTimeBeforeShoot);
+                        float afterShot = time - this.GetShootTime();
+                        canBlock = (afterShot >= -ShotBlock.blockTimeBeforeShoot);
                     }
-                    result = flag3;
+                    result = canBlock;
                 }
             }
             return result;
@@ -2148,8 +2148,8 @@ namespace FB
 						this
 					});
                 }
-                float num = this.CalcShootTime();
-                if (num <= 0f)
+                float shootTime = this.CalcShootTime();
+                if (shootTime <= 0f)
                 {
                     result = false;
                 }
@@ -2157,25 +2157,25 @@ namespace FB
                 {
                     this.animationInventory.SetYawConstrain(this.ball.owner, 60f);
                     float time = GameTime.local + this.animationInventory.ballInTime;
-                    Vector3 vector = this.ball.PredictPosition(time, false);
+                    Vector3 ballPosition = this.ball.PredictPosition(time, false);
                     Vec3 rootAnimScale = this.GetRootAnimScale();
-                    Vector3 rootPositionInWorld = this.animationInventory.GetRootPositionInWorld(vector);
-                    Vector3 handPositionInWorld = this.animationInventory.GetHandPositionInWorld(vector);
-                    float num2 = Vector3.Distance(handPositionInWorld, vector);
+                    Vector3 rootPositionInWorld = this.animationInventory.GetRootPositionInWorld(ballPosition);
+                    Vector3 handPositionInWorld = this.animationInventory.GetHandPositionInWorld(ballPosition);
+                    float handDistance = Vector3.Distance(handPositionInWorld, ballPosition);
                     if (this.shootDataTableRow == null || !this.shootDataTableRow.name.Equals(this.ballOwner.state.charanim))
                     {
                         this.shootDataTableRow = ShootDataTable.Find_name(this.ballOwner.state.charanim);
                     }
-                    this.SelectAnimation(vector, this.stat.blockHandRadious * this.blockHandMultiply, 100f, num2);
-                    bool flag3 = num2 <= this.stat.blockHandRadious * this.blockHandMultiply;
-                    if (flag3)
+                    this.SelectAnimation(ballPosition, this.stat.blockHandRadious * this.blockHandMultiply, 100f, handDistance);
+                    bool canBlock = handDistance <= this.stat.blockHandRadious * this.blockHandMultiply;
+                    if (canBlock)
                     {
-                        float num3 = time - num;
+                        float afterShot = time - shootTime;
                         // Unlike the dunk check, contact must also come before blockTimeAfterShoot
                         // has passed since release.
-                        flag3 = (num3 >= -ShotBlock.blockTimeBeforeShoot && num3 < ShotBlock.blockTimeAfterShoot);
+                        canBlock = (afterShot >= -ShotBlock.blockTimeBeforeShoot && afterShot < ShotBlock.blockTimeAfterShoot);
                     }
-                    result = flag3;
+                    result = canBlock;
                 }
             }
             return result;
@@ -2238,15 +2238,15 @@ namespace FB
                             }
                             else
                             {
-                                float num = this.CalcShootTime();
-                                if (num > 0f)
+                                float shootTime = this.CalcShootTime();
+                                if (shootTime > 0f)
                                 {
                                     if (this.m_bNotArrived && this.ballOwner != null)
                                     {
                                         CharacterAnimation.Event event_ = this.ballOwner.AnimEvent(this.ballOwner.state.mecanim, "ball_out");
                                         if (event_ != null)
                                         {
-                                            num = event_.time + this.ballOwner.state.time;
+                                            shootTime = event_.time + this.ballOwner.state.time;
                                         }
                                     }
                                     if (this.CanDunkBlock())
@@ -2257,33 +2257,33 @@ namespace FB
                                     {
                                         this.mode = (ShotBlock.Mode)Enum.Parse(typeof(ShotBlock.Mode), this.shootDataTableRow.shootType, true);
                                     }
-                                    this.startTime = this.GetAvailableTime(num, this.mode);
-                                    this.endTime = this.GetUnavailableTime(num, this.mode);
+                                    this.startTime = this.GetAvailableTime(shootTime, this.mode);
+                                    this.endTime = this.GetUnavailableTime(shootTime, this.mode);
                                     this.success = false;
                                     this.ballAnimation = null;
                                     this.animationInventory.SetYawConstrain(this.ball.owner, 60f);
-                                    Vector3 a = Vector3.zero;
+                                    Vector3 shooterPosition = Vector3.zero;
                                     if (this.ballOwner != null)
                                     {
-                                        a = this.ballOwner.PredictPosition(this.ballOwner.state.time + this.shootDataTableRow.blockJudgeTiming);
+                                        shooterPosition = this.ballOwner.PredictPosition(this.ballOwner.state.time + this.shootDataTableRow.blockJudgeTiming);
                                     }
                                     float areaRadius = this.GetAreaRadius(this.mode);
                                     float blockAngle = this.shootDataTableRow.blockAngle;
-                                    float ballOutYaw = this.GetBallOutYaw(this.rim.position - VectorEx.YZero(a), this.mode);
+                                    float ballOutYaw = this.GetBallOutYaw(this.rim.position - VectorEx.YZero(shooterPosition), this.mode);
                                     float subBlockRadius = this.shootDataTableRow.subBlockRadius;
                                     float subBlockAngle = this.shootDataTableRow.subBlockAngle;
-                                    float num3 = Vector3.Distance(this.ballOwner.position, this.character.position);
-                                    this.SelectAnimation(a, areaRadius, ballOutYaw, num3);
+                                    float distance = Vector3.Distance(this.ballOwner.position, this.character.position);
+                                    this.SelectAnimation(shooterPosition, areaRadius, ballOutYaw, distance);
                                     this.animationInventory.SetCategory(this.type.ToString());
-                                    float num4 = GameTime.local + this.animationInventory.ballInTime;
-                                    Vector3 vector = (Vector3)this.GetRootAnimScale();
-                                    Vector3 position = this.ball.PredictPosition(num, false);
+                                    float blockTime = GameTime.local + this.animationInventory.ballInTime;
+                                    Vector3 rootAnimScale = (Vector3)this.GetRootAnimScale();
+                                    Vector3 ballPosition = this.ball.PredictPosition(shootTime, false);
                                     Vector3 rootPositionInWorld = this.animationInventory.GetRootPositionInWorld();
                                     Vector3 handPositionInWorld = this.animationInventory.GetHandPositionInWorld();
-                                    this.success = (VectorEx.PointInArc(VectorEx.YZero(a), areaRadius, blockAngle, ballOutYaw, this.character.position) || VectorEx.PointInArc(VectorEx.YZero(a), subBlockRadius, subBlockAngle, ballOutYaw, this.character.position));
+                                    this.success = (VectorEx.PointInArc(VectorEx.YZero(shooterPosition), areaRadius, blockAngle, ballOutYaw, this.character.position) || VectorEx.PointInArc(VectorEx.YZero(shooterPosition), subBlockRadius, subBlockAngle, ballOutYaw, this.character.position));
                                     if (this.success)
                                     {
-                                        this.success = this.CanBlockOnTime(num4, num, this.mode);
+                                        this.success = this.CanBlockOnTime(blockTime, shootTime, this.mode);
                                     }
                                     result = this.success;
                                 }
