@@ -57,7 +57,7 @@ namespace FB
 
         private bool m_bNotArrived;
 
-        protected const float LIMIT_LATENCY = 0.300000012f;
+        protected const float LIMIT_LATENCY = 0.3f;
 
         protected const float MAX_YAW = 60f;
 
