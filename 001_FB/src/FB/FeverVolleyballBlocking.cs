@@ -265,11 +265,9 @@ namespace FB
 			float ballOutYaw = GetBallOutYaw(rim.position - zero.YZero(), mode);
 			float subBlockRadius = shootDataTableRow.subBlockRadius;
 			float subBlockAngle = shootDataTableRow.subBlockAngle;
-			bool flag = false;
 			// The shooter's position is predicted at blockJudgeTiming and flattened to the ground.
 			// The blocker must stand inside either the main arc or the wider sub arc.
-			flag = (zero.YZero().PointInArc(areaRadius, blockAngle, ballOutYaw, character.position) || zero.YZero().PointInArc(subBlockRadius, subBlockAngle, ballOutYaw, character.position));
-			if (flag)
+			if (zero.YZero().PointInArc(areaRadius, blockAngle, ballOutYaw, character.position) || zero.YZero().PointInArc(subBlockRadius, subBlockAngle, ballOutYaw, character.position))
 			{
 				success = CanBlockOnTime(num, shootTime, mode);
 			}
@@ -371,8 +369,7 @@ namespace FB
 			float ballOutYaw = GetBallOutYaw(rim.position - zero.YZero(), mode);
 			float subBlockRadius = shootDataTableRow.subBlockRadius;
 			float subBlockAngle = shootDataTableRow.subBlockAngle;
-			bool flag = zero.YZero().PointInArc(areaRadius, blockAngle, ballOutYaw, character.position) || zero.YZero().PointInArc(subBlockRadius, subBlockAngle, ballOutYaw, character.position);
-			if (flag)
+			if (zero.YZero().PointInArc(areaRadius, blockAngle, ballOutYaw, character.position) || zero.YZero().PointInArc(subBlockRadius, subBlockAngle, ballOutYaw, character.position))
 			{
 				success = CanBlockOnTime(num, shootTime, mode);
 			}
@@ -606,9 +603,8 @@ namespace FB
 			float ballOutYaw = GetBallOutYaw(rim.position - zero.YZero(), mode);
 			float subBlockRadius = shootDataTableRow.subBlockRadius;
 			float subBlockAngle = shootDataTableRow.subBlockAngle;
-			bool flag = false;
 			// During the training Description step, the reach test always passes.
-			flag = (GameModeHelper.isTraining ? (Singleton<GameManager>.Instance.trainingManager.trainingState == TrainingManager.State.Description || zero.YZero().PointInArc(areaRadius, blockAngle, ballOutYaw, character.position) || zero.YZero().PointInArc(subBlockRadius, subBlockAngle, ballOutYaw, character.position)) : (zero.YZero().PointInArc(areaRadius, blockAngle, ballOutYaw, character.position) || zero.YZero().PointInArc(subBlockRadius, subBlockAngle, ballOutYaw, character.position)));
+			bool flag = (GameModeHelper.isTraining ? (Singleton<GameManager>.Instance.trainingManager.trainingState == TrainingManager.State.Description || zero.YZero().PointInArc(areaRadius, blockAngle, ballOutYaw, character.position) || zero.YZero().PointInArc(subBlockRadius, subBlockAngle, ballOutYaw, character.position)) : (zero.YZero().PointInArc(areaRadius, blockAngle, ballOutYaw, character.position) || zero.YZero().PointInArc(subBlockRadius, subBlockAngle, ballOutYaw, character.position)));
 			if (DebugUI.isOn)
 			{
 				DebugUI.Sphere("Blocker", character.position.YZero(), 0.1f, Color.blue);
@@ -780,13 +776,11 @@ namespace FB
 			if (server)
 			{
 				float num = 2f;
-				Vector3 vector2 = animationInventory.CalcScaleValue(vector, GetBlockYaw(success), new Vector3(num, stat.verticalJumpScale, 1.1f), AnimationInventory.ScaleOption.XYZ, true);
-				one = vector2;
+				one = animationInventory.CalcScaleValue(vector, GetBlockYaw(success), new Vector3(num, stat.verticalJumpScale, 1.1f), AnimationInventory.ScaleOption.XYZ, true);
 			}
 			else
 			{
-				Vector3 vector3 = state.targetPosition;
-				Vector3 vector4 = animationInventory.CalcScaleValueWithOutEvent(vector3, Vector3.one * 10f);
+				Vector3 vector4 = animationInventory.CalcScaleValueWithOutEvent(state.targetPosition, Vector3.one * 10f);
 				one.x = vector4.x;
 				one.z = vector4.z;
 			}
