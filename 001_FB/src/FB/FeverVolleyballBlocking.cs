@@ -191,13 +191,13 @@ namespace FB
 			// time skips it.
 			if (evt == "second_block" && server && !success)
 			{
-				float num = CalcShootTime();
-				if (!(num <= 0f))
+				float shootTime = CalcShootTime();
+				if (!(shootTime <= 0f))
 				{
 					// Keep this order: GetUnavailableTime measures from the startTime set here.
-					startTime = GetAvailableTime(num, mode);
-					endTime = GetUnavailableTime(num, mode);
-					SecoundBlock(num);
+					startTime = GetAvailableTime(shootTime, mode);
+					endTime = GetUnavailableTime(shootTime, mode);
+					SecoundBlock(shootTime);
 				}
 			}
 		}
@@ -249,27 +249,27 @@ namespace FB
 		{
 			success = false;
 			animationInventory.SetCategory(animName);
-			float num = GameTime.local + animationInventory.ballInTime;
-			Vector3 vector = GetRootAnimScale();
-			float num2 = animationInventory.yaw;
+			float blockTime = GameTime.local + animationInventory.ballInTime;
+			Vector3 rootAnimScale = GetRootAnimScale();
+			float blockYaw = animationInventory.yaw;
 			Vector3 rootPositionInWorld = animationInventory.GetRootPositionInWorld();
 			Vector3 handPositionInWorld = animationInventory.GetHandPositionInWorld();
-			Vector3 zero = Vector3.zero;
+			Vector3 shooterPosition = Vector3.zero;
 			if (ballOwner != null)
 			{
 				float time = ballOwner.state.time + shootDataTableRow.blockJudgeTiming;
-				zero = ballOwner.PredictPosition(time);
+				shooterPosition = ballOwner.PredictPosition(time);
 			}
 			float areaRadius = GetAreaRadius(mode);
 			float blockAngle = shootDataTableRow.blockAngle;
-			float ballOutYaw = GetBallOutYaw(rim.position - zero.YZero(), mode);
+			float ballOutYaw = GetBallOutYaw(rim.position - shooterPosition.YZero(), mode);
 			float subBlockRadius = shootDataTableRow.subBlockRadius;
 			float subBlockAngle = shootDataTableRow.subBlockAngle;
 			// The shooter's position is predicted at blockJudgeTiming and flattened to the ground.
 			// The blocker must stand inside either the main arc or the wider sub arc.
-			if (zero.YZero().PointInArc(areaRadius, blockAngle, ballOutYaw, character.position) || zero.YZero().PointInArc(subBlockRadius, subBlockAngle, ballOutYaw, character.position))
+			if (shooterPosition.YZero().PointInArc(areaRadius, blockAngle, ballOutYaw, character.position) || shooterPosition.YZero().PointInArc(subBlockRadius, subBlockAngle, ballOutYaw, character.position))
 			{
-				success = CanBlockOnTime(num, shootTime, mode);
+				success = CanBlockOnTime(blockTime, shootTime, mode);
 			}
 			// With this flag, a failed judgement returns false before any state is changed or
 			// sent.
@@ -281,7 +281,7 @@ namespace FB
 			{
 				if (GameModeHelper.singlePlay)
 				{
-					StartCoroutine(SendBlockedBallReq(num, handPositionInWorld, GetBlockVector(num2) * 1.2f));
+					StartCoroutine(SendBlockedBallReq(blockTime, handPositionInWorld, GetBlockVector(blockYaw) * 1.2f));
 					if (GameModeHelper.isTraining && charBehavID == CharacterBehaviour.ID.FeverVolleyballBlocking)
 					{
 						Singleton<GameManager>.Instance.trainingManager.OnCharacterStateChanged(CharacterBehaviour.ID.FeverVolleyballBlocking);
@@ -289,17 +289,17 @@ namespace FB
 				}
 				else
 				{
-					state.ballVelocity = GetBlockVector(num2) * 2f;
+					state.ballVelocity = GetBlockVector(blockYaw) * 2f;
 				}
 			}
 			state.behaviour = charBehavID;
 			state.turn = Singleton<GameManager>.Instance.state.turn;
 			state.time = GameTime.local;
 			state.position = position;
-			state.yaw = num2;
+			state.yaw = blockYaw;
 			state.velocity = Vector3.zero;
 			state.targetVelocity = Vector3.zero;
-			state.rootAnimScale = vector;
+			state.rootAnimScale = rootAnimScale;
 			state.lookTarget = 0u;
 			state.forceAnimPlay = false;
 			state.success = success;
@@ -309,7 +309,7 @@ namespace FB
 			state.ballPos = handPositionInWorld;
 			state.shootfutureposition = state.position;
 			state.targetPosition = GetMoveStopPosition();
-			state.balltime = num;
+			state.balltime = blockTime;
 			character.m_bIsBlock = success;
 			character.CharacterStop(character.transform.position);
 			animationInventory.SetStateCategory();
@@ -352,26 +352,26 @@ namespace FB
 			success = false;
 			// The judgement uses the second-block moment of the current clip, not its ball_in
 			// time.
-			float num = GameTime.local + animationInventory.secondblock_time;
-			Vector3 vector = ball.PredictPosition(shootTime);
-			Vector3 vector2 = GetRootAnimScale();
-			float num2 = animationInventory.yaw;
+			float blockTime = GameTime.local + animationInventory.secondblock_time;
+			Vector3 ballPosition = ball.PredictPosition(shootTime);
+			Vector3 rootAnimScale = GetRootAnimScale();
+			float blockYaw = animationInventory.yaw;
 			Vector3 rootPositionInWorld = animationInventory.GetRootPositionInWorld();
 			Vector3 handPositionInWorld = animationInventory.GetHandPositionInWorld();
-			Vector3 zero = Vector3.zero;
+			Vector3 shooterPosition = Vector3.zero;
 			if (ballOwner != null)
 			{
 				float time = ballOwner.state.time + shootDataTableRow.blockJudgeTiming;
-				zero = ballOwner.PredictPosition(time);
+				shooterPosition = ballOwner.PredictPosition(time);
 			}
 			float areaRadius = GetAreaRadius(mode);
 			float blockAngle = shootDataTableRow.blockAngle;
-			float ballOutYaw = GetBallOutYaw(rim.position - zero.YZero(), mode);
+			float ballOutYaw = GetBallOutYaw(rim.position - shooterPosition.YZero(), mode);
 			float subBlockRadius = shootDataTableRow.subBlockRadius;
 			float subBlockAngle = shootDataTableRow.subBlockAngle;
-			if (zero.YZero().PointInArc(areaRadius, blockAngle, ballOutYaw, character.position) || zero.YZero().PointInArc(subBlockRadius, subBlockAngle, ballOutYaw, character.position))
+			if (shooterPosition.YZero().PointInArc(areaRadius, blockAngle, ballOutYaw, character.position) || shooterPosition.YZero().PointInArc(subBlockRadius, subBlockAngle, ballOutYaw, character.position))
 			{
-				success = CanBlockOnTime(num, shootTime, mode);
+				success = CanBlockOnTime(blockTime, shootTime, mode);
 			}
 			if (success)
 			{
@@ -379,7 +379,7 @@ namespace FB
 				{
 					if (animationInventory.name == "fever_volleyball_spike")
 					{
-						StartCoroutine(SendBlockedBallReq(num, handPositionInWorld, GetBlockVector(num2) * 1.2f));
+						StartCoroutine(SendBlockedBallReq(blockTime, handPositionInWorld, GetBlockVector(blockYaw) * 1.2f));
 						if (GameModeHelper.isTraining && charBehavID == CharacterBehaviour.ID.FeverVolleyballBlocking)
 						{
 							Singleton<GameManager>.Instance.trainingManager.OnCharacterStateChanged(CharacterBehaviour.ID.FeverVolleyballBlocking);
@@ -387,7 +387,7 @@ namespace FB
 					}
 					else
 					{
-						StartCoroutine(SendBlockedBallReq(num, handPositionInWorld, GetBlockVector(num2)));
+						StartCoroutine(SendBlockedBallReq(blockTime, handPositionInWorld, GetBlockVector(blockYaw)));
 						if (GameModeHelper.isTraining && charBehavID == CharacterBehaviour.ID.FeverVolleyballBlocking)
 						{
 							Singleton<GameManager>.Instance.trainingManager.OnCharacterStateChanged(CharacterBehaviour.ID.FeverVolleyballBlocking);
@@ -417,8 +417,8 @@ namespace FB
 			}
 			success = false;
 			ballOwner = Character.GetByID(ball.state.charID);
-			float num = CalcShootTime();
-			if (num <= 0f)
+			float shootTime = CalcShootTime();
+			if (shootTime <= 0f)
 			{
 				FeverVolleyballBlock_JustMotion();
 				return;
@@ -427,9 +427,9 @@ namespace FB
 			// case. Renaming a Mode member breaks that parse, and Enum.Parse throws on an unknown
 			// name.
 			mode = (CanDunkBlock() ? Mode.Dunk : ((Mode)System.Enum.Parse(typeof(Mode), shootDataTableRow.shootType, true)));
-			startTime = GetAvailableTime(num, mode);
-			endTime = GetUnavailableTime(num, mode);
-			StartFevervolleyballBlock(num, mode);
+			startTime = GetAvailableTime(shootTime, mode);
+			endTime = GetUnavailableTime(shootTime, mode);
+			StartFevervolleyballBlock(shootTime, mode);
 		}
 
 		public BallState GetShootBallState()
@@ -464,20 +464,20 @@ namespace FB
 					return 0f;
 				}
 				float block_enableStart = shootDataTableRow.block_enableStart;
-				float num = Mathf.Abs(@event.time - block_enableStart);
+				float gap = Mathf.Abs(@event.time - block_enableStart);
 				float result = 0f;
 				switch (mode)
 				{
 				case Mode.Dunk:
 					// Example: ballOutTime 5.0, ball_out at 0.5 and enableStart 0.3 give an offset
 					// of 0.2. With block 10 and growth 0.01, the start is 5.0 - 0.2 - 0.1 = 4.7.
-					result = ballOutTime - num - character.stat.data.block * blockRow.block_timeGrowth;
+					result = ballOutTime - gap - character.stat.data.block * blockRow.block_timeGrowth;
 					break;
 				default:
 					// For non-dunk shots, the blocker's reach is compared with the shooter's
 					// height plus blockRes. Better reach opens the window earlier. A shooter with
 					// more height than the blocker's reach pushes it later.
-					result = ballOutTime - num - (character.stat.data.block * blockRow.block_timeGrowth - (ballOwner.charSet.height + shootDataTableRow.blockRes - character.charSet.height - character.stat.data.jump) * jumpRow.block_timeGrowth);
+					result = ballOutTime - gap - (character.stat.data.block * blockRow.block_timeGrowth - (ballOwner.charSet.height + shootDataTableRow.blockRes - character.charSet.height - character.stat.data.jump) * jumpRow.block_timeGrowth);
 					break;
 				}
 				return result;
@@ -495,36 +495,36 @@ namespace FB
 					return 0f;
 				}
 				float block_enableEnd = shootDataTableRow.block_enableEnd;
-				float num = Mathf.Abs(block_enableEnd - @event.time);
-				float num2;
+				float gap = Mathf.Abs(block_enableEnd - @event.time);
+				float tableEnd;
 				// enableEnd can fall before or after the shooter's ball_out event. The offset is
 				// applied on that same side of ballOutTime.
 				if (block_enableEnd < @event.time)
 				{
-					num2 = ballOutTime - num;
+					tableEnd = ballOutTime - gap;
 				}
 				else
 				{
-					num2 = ballOutTime + num;
+					tableEnd = ballOutTime + gap;
 				}
 				float result = 0f;
-				float result2 = 1f;
+				float calibration = 1f;
 				switch (ballOwner.gamePosition)
 				{
 				case Character.GamePosition.C:
-					result2 = blockCalibrateTableRow.C;
+					calibration = blockCalibrateTableRow.C;
 					break;
 				case Character.GamePosition.PF:
-					result2 = blockCalibrateTableRow.PF;
+					calibration = blockCalibrateTableRow.PF;
 					break;
 				case Character.GamePosition.SF:
-					result2 = blockCalibrateTableRow.SF;
+					calibration = blockCalibrateTableRow.SF;
 					break;
 				case Character.GamePosition.PG:
-					result2 = blockCalibrateTableRow.PG;
+					calibration = blockCalibrateTableRow.PG;
 					break;
 				case Character.GamePosition.SG:
-					result2 = blockCalibrateTableRow.SG;
+					calibration = blockCalibrateTableRow.SG;
 					break;
 				}
 				switch (mode)
@@ -533,38 +533,38 @@ namespace FB
 					// The end gets an extra 0.03 and the same stat terms as the start. Before
 					// calibration and the cap, the window is therefore at least the table span
 					// plus 0.03 wide.
-					result = num2 + 0.03f + character.stat.data.block * blockRow.block_timeGrowth;
+					result = tableEnd + 0.03f + character.stat.data.block * blockRow.block_timeGrowth;
 					break;
 				default:
-					result = num2 + 0.03f + (character.stat.data.block * blockRow.block_timeGrowth - (ballOwner.charSet.height + shootDataTableRow.blockRes - character.charSet.height - character.stat.data.jump) * jumpRow.block_timeGrowth);
+					result = tableEnd + 0.03f + (character.stat.data.block * blockRow.block_timeGrowth - (ballOwner.charSet.height + shootDataTableRow.blockRes - character.charSet.height - character.stat.data.jump) * jumpRow.block_timeGrowth);
 					break;
 				}
 				// The raw window length is scaled by the calibration factor for the shooter's
 				// position. The result is then capped per mode. Example: startTime 1.00, raw end
 				// 1.40 and factor 0.5 give 1.00 + 0.40 * 0.5 = 1.20. A Layup cap of 0.18 then
 				// brings it to 1.18.
-				float num3 = (result - startTime) * result2;
-				result = startTime + num3;
-				float num4 = 0f;
+				float scaledLength = (result - startTime) * calibration;
+				result = startTime + scaledLength;
+				float maxLength = 0f;
 				switch (mode)
 				{
 				case Mode.Dunk:
 				case Mode.Layup:
-					num4 = 0.18f;
+					maxLength = 0.18f;
 					break;
 				case Mode.Middle:
-					num4 = 0.25f;
+					maxLength = 0.25f;
 					break;
 				case Mode.Near:
-					num4 = 0.3f;
+					maxLength = 0.3f;
 					break;
 				default:
-					num4 = 0.25f;
+					maxLength = 0.25f;
 					break;
 				}
-				if (result - startTime > num4)
+				if (result - startTime > maxLength)
 				{
-					result = startTime + num4;
+					result = startTime + maxLength;
 				}
 				return result;
 			}
@@ -586,37 +586,37 @@ namespace FB
 			// 60 matches MAX_YAW: the clip may turn at most that far toward the shooter.
 			animationInventory.SetYawConstrain(ball.owner, 60f);
 			animationInventory.SelectNearestAnimationWhenShoot(ball, GameTime.local, shootTime, goalTendingTime, animationInventory.name);
-			float num = GameTime.local + animationInventory.ballInTime;
-			Vector3 vector = GetRootAnimScale();
-			float num2 = animationInventory.yaw;
+			float blockTime = GameTime.local + animationInventory.ballInTime;
+			Vector3 rootAnimScale = GetRootAnimScale();
+			float blockYaw = animationInventory.yaw;
 			Vector3 rootPositionInWorld = animationInventory.GetRootPositionInWorld();
 			Vector3 handPositionInWorld = animationInventory.GetHandPositionInWorld();
-			Vector3 zero = Vector3.zero;
+			Vector3 shooterPosition = Vector3.zero;
 			if (ballOwner != null)
 			{
 				float time = ballOwner.state.time + shootDataTableRow.blockJudgeTiming;
-				zero = ballOwner.PredictPosition(time);
+				shooterPosition = ballOwner.PredictPosition(time);
 			}
-			float num3 = Vector3.Distance(ballOwner.position, character.position);
+			float distance = Vector3.Distance(ballOwner.position, character.position);
 			float areaRadius = GetAreaRadius(mode);
 			float blockAngle = shootDataTableRow.blockAngle;
-			float ballOutYaw = GetBallOutYaw(rim.position - zero.YZero(), mode);
+			float ballOutYaw = GetBallOutYaw(rim.position - shooterPosition.YZero(), mode);
 			float subBlockRadius = shootDataTableRow.subBlockRadius;
 			float subBlockAngle = shootDataTableRow.subBlockAngle;
 			// During the training Description step, the reach test always passes.
-			bool flag = (GameModeHelper.isTraining ? (Singleton<GameManager>.Instance.trainingManager.trainingState == TrainingManager.State.Description || zero.YZero().PointInArc(areaRadius, blockAngle, ballOutYaw, character.position) || zero.YZero().PointInArc(subBlockRadius, subBlockAngle, ballOutYaw, character.position)) : (zero.YZero().PointInArc(areaRadius, blockAngle, ballOutYaw, character.position) || zero.YZero().PointInArc(subBlockRadius, subBlockAngle, ballOutYaw, character.position)));
+			bool inReach = (GameModeHelper.isTraining ? (Singleton<GameManager>.Instance.trainingManager.trainingState == TrainingManager.State.Description || shooterPosition.YZero().PointInArc(areaRadius, blockAngle, ballOutYaw, character.position) || shooterPosition.YZero().PointInArc(subBlockRadius, subBlockAngle, ballOutYaw, character.position)) : (shooterPosition.YZero().PointInArc(areaRadius, blockAngle, ballOutYaw, character.position) || shooterPosition.YZero().PointInArc(subBlockRadius, subBlockAngle, ballOutYaw, character.position)));
 			if (DebugUI.isOn)
 			{
 				DebugUI.Sphere("Blocker", character.position.YZero(), 0.1f, Color.blue);
 				DebugUI.Sphere("ShooterOrigin", ballOwner.state.position.YZero(), 0.1f, Color.green);
-				DebugUI.Sphere("ShooterPredicted", zero.YZero(), 0.1f, Color.yellow);
+				DebugUI.Sphere("ShooterPredicted", shooterPosition.YZero(), 0.1f, Color.yellow);
 				DebugUI.Sphere("ShooterBallOutPredicted", ballOwner.PredictPosition(shootTime).YZero(), 0.1f, Color.cyan);
-				StartCoroutine(DebugUIWaitForSeconds("main", shootTime - GameTime.local, zero, areaRadius, blockAngle, ballOutYaw));
-				StartCoroutine(DebugUIWaitForSeconds("sub", shootTime - GameTime.local, zero, subBlockRadius, subBlockAngle, ballOutYaw));
+				StartCoroutine(DebugUIWaitForSeconds("main", shootTime - GameTime.local, shooterPosition, areaRadius, blockAngle, ballOutYaw));
+				StartCoroutine(DebugUIWaitForSeconds("sub", shootTime - GameTime.local, shooterPosition, subBlockRadius, subBlockAngle, ballOutYaw));
 			}
-			if (flag)
+			if (inReach)
 			{
-				success = CanBlockOnTime(num, shootTime, mode);
+				success = CanBlockOnTime(blockTime, shootTime, mode);
 			}
 			if (success)
 			{
@@ -624,8 +624,8 @@ namespace FB
 				// on it through GetBlockYaw.
 				if (mode != Mode.Dunk)
 				{
-					vector = GetRootAnimScale();
-					num2 = GetBlockYaw(success);
+					rootAnimScale = GetRootAnimScale();
+					blockYaw = GetBlockYaw(success);
 				}
 				if (GameModeHelper.singlePlay)
 				{
@@ -636,7 +636,7 @@ namespace FB
 					}
 					if (animationInventory.name == "fever_volleyball_spike")
 					{
-						StartCoroutine(SendBlockedBallReq(num, handPositionInWorld, GetBlockVector(num2) * 1.2f));
+						StartCoroutine(SendBlockedBallReq(blockTime, handPositionInWorld, GetBlockVector(blockYaw) * 1.2f));
 						if (GameModeHelper.isTraining && charBehavID == CharacterBehaviour.ID.FeverVolleyballBlocking)
 						{
 							Singleton<GameManager>.Instance.trainingManager.OnCharacterStateChanged(CharacterBehaviour.ID.FeverVolleyballBlocking);
@@ -644,7 +644,7 @@ namespace FB
 					}
 					else
 					{
-						StartCoroutine(SendBlockedBallReq(num, handPositionInWorld, GetBlockVector(num2)));
+						StartCoroutine(SendBlockedBallReq(blockTime, handPositionInWorld, GetBlockVector(blockYaw)));
 						if (GameModeHelper.isTraining && charBehavID == CharacterBehaviour.ID.FeverVolleyballBlocking)
 						{
 							Singleton<GameManager>.Instance.trainingManager.OnCharacterStateChanged(CharacterBehaviour.ID.FeverVolleyballBlocking);
@@ -657,13 +657,13 @@ namespace FB
 					state.shootfutureposition = state.position;
 					if (animationInventory.name == "fever_volleyball_spike")
 					{
-						state.ballVelocity = GetBlockVector(num2) * 2f;
+						state.ballVelocity = GetBlockVector(blockYaw) * 2f;
 					}
 					else
 					{
-						state.ballVelocity = GetBlockVector(num2);
+						state.ballVelocity = GetBlockVector(blockYaw);
 					}
-					state.balltime = num;
+					state.balltime = blockTime;
 					character.m_bIsBlock = success;
 					state.targetPosition = GetMoveStopPosition();
 					character.CharacterStop(character.transform.position);
@@ -682,11 +682,11 @@ namespace FB
 			state.turn = Singleton<GameManager>.Instance.state.turn;
 			state.time = GameTime.local;
 			state.position = position;
-			state.yaw = num2;
+			state.yaw = blockYaw;
 			state.velocity = Vector3.zero;
 			state.targetVelocity = Vector3.zero;
 			// Failed blocks send an x scale of 0.
-			state.rootAnimScale = (success ? vector : new Vector3(0f, 1f, 1f));
+			state.rootAnimScale = (success ? rootAnimScale : new Vector3(0f, 1f, 1f));
 			state.lookTarget = 0u;
 			state.forceAnimPlay = false;
 			state.success = success;
@@ -723,30 +723,30 @@ namespace FB
 		/// </summary>
 		public Vector3 GetBlockVector(float yaw)
 		{
-			float num = GameTime.local + animationInventory.ballInTime;
-			Vector3 vector = yaw.FromYaw();
-			float num3;
-			float num2;
-			float num4;
+			float blockTime = GameTime.local + animationInventory.ballInTime;
+			Vector3 blockVector = yaw.FromYaw();
+			float xOffset;
+			float yOffset;
+			float length;
 			if (isRandom)
 			{
-				num3 = xValue + Random.Range(minXValueRandom, maxXValueRandom);
-				num2 = yValue + Random.Range(minYValueRandom, maxYValueRandom);
+				xOffset = xValue + Random.Range(minXValueRandom, maxXValueRandom);
+				yOffset = yValue + Random.Range(minYValueRandom, maxYValueRandom);
 				// The random scale is added to scaleValue, so the defaults give lengths from 10 to
 				// 12, not 4 to 6.
-				num4 = scaleValue + Random.Range(minScaleRandom, maxScaleRandom);
+				length = scaleValue + Random.Range(minScaleRandom, maxScaleRandom);
 			}
 			else
 			{
-				num3 = xValue;
-				num2 = yValue;
-				num4 = scaleValue;
+				xOffset = xValue;
+				yOffset = yValue;
+				length = scaleValue;
 			}
-			vector.x += num3;
-			vector.y += num2;
-			vector = vector.normalized;
-			vector *= num4;
-			return vector;
+			blockVector.x += xOffset;
+			blockVector.y += yOffset;
+			blockVector = blockVector.normalized;
+			blockVector *= length;
+			return blockVector;
 		}
 
 		public float GetBallOutYaw(Vector3 direction, Mode mode)
@@ -766,30 +766,30 @@ namespace FB
 
 		public override Vec3 GetRootAnimScale()
 		{
-			Vector3 one = Vector3.one;
+			Vector3 scale = Vector3.one;
 			if (ballOwner == null)
 			{
 				ballOwner = Character.GetByID(ball.state.charID);
 			}
 			float time = GameTime.local + animationInventory.ballInTime;
-			Vector3 vector = ball.PredictPosition(time);
+			Vector3 ballPosition = ball.PredictPosition(time);
 			if (server)
 			{
-				float num = 2f;
-				one = animationInventory.CalcScaleValue(vector, GetBlockYaw(success), new Vector3(num, stat.verticalJumpScale, 1.1f), AnimationInventory.ScaleOption.XYZ, true);
+				float xScale = 2f;
+				scale = animationInventory.CalcScaleValue(ballPosition, GetBlockYaw(success), new Vector3(xScale, stat.verticalJumpScale, 1.1f), AnimationInventory.ScaleOption.XYZ, true);
 			}
 			else
 			{
-				Vector3 vector4 = animationInventory.CalcScaleValueWithOutEvent(state.targetPosition, Vector3.one * 10f);
-				one.x = vector4.x;
-				one.z = vector4.z;
+				Vector3 targetScale = animationInventory.CalcScaleValueWithOutEvent(state.targetPosition, Vector3.one * 10f);
+				scale.x = targetScale.x;
+				scale.z = targetScale.z;
 			}
 			// The vertical scale is clamped to at least 1, so a block jump is never lowered.
-			if (one.y < 1f)
+			if (scale.y < 1f)
 			{
-				one.y = 1f;
+				scale.y = 1f;
 			}
-			return one;
+			return scale;
 		}
 
 		public virtual IEnumerator SendBlockedBallReq(float ballInTime, Vector3 hand, Vector3 velocity)
@@ -801,7 +801,7 @@ namespace FB
 
 		public bool CanBlockOnTime(float _blockTime, float _shotTime, Mode mode)
 		{
-			float num = _blockTime - _shotTime;
+			float afterShot = _blockTime - _shotTime;
 			switch (mode)
 			{
 			case Mode.Dunk:
@@ -832,8 +832,8 @@ namespace FB
 		public void FeverVolleyballBlock_JustMotion()
 		{
 			animationInventory.SetCategory("fever_volleyball_block");
-			CharacterAnimation.Event at = AnimEvent(animationInventory.name, "ball_in");
-			float time = GameTime.local + at.time;
+			CharacterAnimation.Event ballInEvent = AnimEvent(animationInventory.name, "ball_in");
+			float time = GameTime.local + ballInEvent.time;
 			ballPos = ball.PredictPosition(time);
 			state.behaviour = charBehavID;
 			state.turn = Singleton<GameManager>.Instance.state.turn;
