@@ -294,9 +294,9 @@ namespace FB
       if (byId1 == null || byId2 == null)
         return -1;
       float num = byId1.stat.data.rebound - byId2.stat.data.rebound;
-      if ((double) num < 0.0)
+      if (num < 0.0)
         return 1;
-      return (double) num == 0.0 ? (a.time > b.time ? 1 : -1) : -1;
+      return num == 0.0 ? (a.time > b.time ? 1 : -1) : -1;
     }
 
     public void UpdateRequestedReboundOwned()
@@ -352,9 +352,9 @@ namespace FB
             this.state.charID = reboundOwnedReqInfo.charID;
             this.state.charBehaviour = reboundOwnedReqInfo.charBehaviour;
             this.state.time = reboundOwnedReqInfo.time;
-            this.state.position = (Vec3) reboundOwnedReqInfo.position;
+            this.state.position = reboundOwnedReqInfo.position;
             this.state.animation = null;
-            this.state.velocity = (Vec3) reboundOwnedReqInfo.velocity;
+            this.state.velocity = reboundOwnedReqInfo.velocity;
             this.state.type = reboundOwnedReqInfo.ballBehavType;
           }
           else
@@ -421,7 +421,7 @@ namespace FB
         // BlockAndCatch; the ball is owned and the request is not Steal, StealAndCatch or
         // BlockAndCatch and its time is not earlier than the ownership time; or a Receive comes
         // when no pass is in flight.
-        if (ownBallReq == null || this.state.behaviour == BallBehaviour.ID.MANUAL || (Singleton<GameManager>.Instance.state.behaviour == GameBehaviour.ID.GoalIn || Singleton<GameManager>.Instance.state.behaviour == GameBehaviour.ID.MatchResult) || (this.state.behaviour == BallBehaviour.ID.SHOOT && ownBallReq.charBehaviour != CharacterBehaviour.ID.BlockAndCatch && (this.state.goalIn && !GameModeHelper.isTraining) && !GameModeHelper.isBasicTraining) || (this.state.behaviour == BallBehaviour.ID.OWNED && ownBallReq.charBehaviour != CharacterBehaviour.ID.Steal && ownBallReq.charBehaviour != CharacterBehaviour.ID.StealAndCatch && ownBallReq.charBehaviour != CharacterBehaviour.ID.BlockAndCatch && (double) this.state.time <= (double) ownBallReq.time) || (ownBallReq.charBehaviour == CharacterBehaviour.ID.Receive && this.state.behaviour != BallBehaviour.ID.PASS))
+        if (ownBallReq == null || this.state.behaviour == BallBehaviour.ID.MANUAL || (Singleton<GameManager>.Instance.state.behaviour == GameBehaviour.ID.GoalIn || Singleton<GameManager>.Instance.state.behaviour == GameBehaviour.ID.MatchResult) || (this.state.behaviour == BallBehaviour.ID.SHOOT && ownBallReq.charBehaviour != CharacterBehaviour.ID.BlockAndCatch && (this.state.goalIn && !GameModeHelper.isTraining) && !GameModeHelper.isBasicTraining) || (this.state.behaviour == BallBehaviour.ID.OWNED && ownBallReq.charBehaviour != CharacterBehaviour.ID.Steal && ownBallReq.charBehaviour != CharacterBehaviour.ID.StealAndCatch && ownBallReq.charBehaviour != CharacterBehaviour.ID.BlockAndCatch && this.state.time <= ownBallReq.time) || (ownBallReq.charBehaviour == CharacterBehaviour.ID.Receive && this.state.behaviour != BallBehaviour.ID.PASS))
           return;
         // Rebound-type claims never take the ball directly. They are queued and settled when the
         // rebound window closes.
@@ -429,9 +429,9 @@ namespace FB
         {
           // A rebound claim is refused within 1 s of a chipout animation, or while the ball comes
           // from a TabDunk.
-          if (this.state.animation != null && this.state.animation.Contains("chipout") && (double) ownBallReq.time < (double) this.state.time + 1.0 || this.state.charBehaviour == CharacterBehaviour.ID.TabDunk)
+          if (this.state.animation != null && this.state.animation.Contains("chipout") && ownBallReq.time < this.state.time + 1.0 || this.state.charBehaviour == CharacterBehaviour.ID.TabDunk)
             return;
-          this.ReboundOwnedReq(ownBallReq.charID, ownBallReq.time, ownBallReq.charBehaviour, (UnityEngine.Vector3) this.state.position, (UnityEngine.Vector3) this.state.velocity, BallBehaviour.Type.RANGE_SHOOT);
+          this.ReboundOwnedReq(ownBallReq.charID, ownBallReq.time, ownBallReq.charBehaviour, this.state.position, this.state.velocity, BallBehaviour.Type.RANGE_SHOOT);
         }
         else
         {
@@ -485,7 +485,7 @@ namespace FB
         // within 1 s of the current chipout is ignored.
         if (this.state.behaviour == BallBehaviour.ID.SHOOT && shootReq.animation.Contains("chipout"))
         {
-          if (this.state.animation != null && this.state.animation.Contains("chipout") && (double) shootReq.time < (double) this.state.time + 1.0)
+          if (this.state.animation != null && this.state.animation.Contains("chipout") && shootReq.time < this.state.time + 1.0)
             return;
           this.state.behaviour = BallBehaviour.ID.SHOOT;
           this.state.position = shootReq.position;
@@ -545,7 +545,7 @@ namespace FB
           this.state.nicepassTime = 0.0f;
         }
         // Only the shooter can cancel, and the ball goes back into their hands.
-        if (this.state.behaviour != BallBehaviour.ID.SHOOT || (int) this.state.charID != (int) shootCancelReq.charID)
+        if (this.state.behaviour != BallBehaviour.ID.SHOOT || this.state.charID != shootCancelReq.charID)
           return;
         this.state.behaviour = BallBehaviour.ID.OWNED;
         this.state.charID = shootCancelReq.charID;
@@ -575,7 +575,7 @@ namespace FB
           this.state.nicepassTime = 0.0f;
         }
         // Only the passer can cancel, and the ball goes back into their hands.
-        if (this.state.behaviour != BallBehaviour.ID.PASS || (int) this.state.charID != (int) passCancelReq.charID)
+        if (this.state.behaviour != BallBehaviour.ID.PASS || this.state.charID != passCancelReq.charID)
           return;
         this.state.behaviour = BallBehaviour.ID.OWNED;
         this.state.charID = passCancelReq.charID;
@@ -609,10 +609,10 @@ namespace FB
           case CharacterBehaviour.ID.SideBlock:
             // A block applies only to a shot by someone else. While the shot can still be
             // cancelled (a non-zero cancelTime), the block is held back for UpdateRequestedBlock.
-            if (this.state.behaviour != BallBehaviour.ID.SHOOT || (int) this.state.charID == (int) physicsBallReq.charID)
+            if (this.state.behaviour != BallBehaviour.ID.SHOOT || this.state.charID == physicsBallReq.charID)
               return;
             this.state.type = physicsBallReq.ballBehaviourType;
-            if ((double) this.state.cancelTime != 0.0)
+            if (this.state.cancelTime != 0.0)
             {
               this.AddRequestedBlock(physicsBallReq);
               return;
@@ -623,7 +623,7 @@ namespace FB
             break;
           // A steal applies only to a ball held by someone else.
           case CharacterBehaviour.ID.Steal:
-            if (this.state.behaviour != BallBehaviour.ID.OWNED || (int) this.state.charID == (int) physicsBallReq.charID)
+            if (this.state.behaviour != BallBehaviour.ID.OWNED || this.state.charID == physicsBallReq.charID)
               return;
             break;
           default:
@@ -631,7 +631,7 @@ namespace FB
             // freeing the ball at once.
             if (physicsBallReq.charBehaviour == CharacterBehaviour.ID.Chipout)
             {
-              this.ReboundOwnedReq(physicsBallReq.charID, physicsBallReq.time, physicsBallReq.charBehaviour, (UnityEngine.Vector3) physicsBallReq.position, (UnityEngine.Vector3) physicsBallReq.velocity, physicsBallReq.ballBehaviourType);
+              this.ReboundOwnedReq(physicsBallReq.charID, physicsBallReq.time, physicsBallReq.charBehaviour, physicsBallReq.position, physicsBallReq.velocity, physicsBallReq.ballBehaviourType);
               return;
             }
             break;
@@ -660,7 +660,7 @@ namespace FB
           m_Fix_HandlePassBallReq.Call(new object[] { this, time });
         PassBallReq passBallReq = Messenger.Receive<PassBallReq>(11000U);
         // Only the current holder can pass.
-        if (passBallReq == null || this.state.behaviour != BallBehaviour.ID.OWNED || (int) this.state.charID != (int) passBallReq.sender)
+        if (passBallReq == null || this.state.behaviour != BallBehaviour.ID.OWNED || this.state.charID != passBallReq.sender)
           return;
         this.state.behaviour = BallBehaviour.ID.PASS;
         this.state.charID = passBallReq.sender;
@@ -717,7 +717,7 @@ namespace FB
       for (int i = 0; i < this.requestedBlockList.Count; ++i)
       {
         PhysicsBallReq physicsBallReq = this.requestedBlockList[i];
-        if (!physicsBallReq.charBehaviour.IsAction(CharacterState.ActionType.Block) || (int) physicsBallReq.charID == (int) this.state.charID)
+        if (!physicsBallReq.charBehaviour.IsAction(CharacterState.ActionType.Block) || physicsBallReq.charID == this.state.charID)
         {
           this.eraseBlockList.Add(physicsBallReq);
         }
@@ -726,7 +726,7 @@ namespace FB
           // A block lands only after the cancel window has passed, and only if it is timed within
           // 1 s after the shot starts. For a shot at 10.0, a block at 10.4 lands and one at 11.2
           // does not.
-          if ((double) this.state.cancelTime < (double) time && (double) physicsBallReq.time > (double) this.state.time && (double) physicsBallReq.time < (double) this.state.time + 1.0)
+          if (this.state.cancelTime < time && physicsBallReq.time > this.state.time && physicsBallReq.time < this.state.time + 1.0)
           {
             this.state.behaviour = BallBehaviour.ID.PHYSICS;
             this.state.charID = physicsBallReq.charID;
@@ -743,7 +743,7 @@ namespace FB
             // Returns true only when a held block took the ball.
             return true;
           }
-          if ((double) this.state.cancelTime < (double) time)
+          if (this.state.cancelTime < time)
             this.eraseBlockList.Add(physicsBallReq);
         }
       }
