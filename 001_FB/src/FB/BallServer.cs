@@ -401,8 +401,7 @@ namespace FB
         weights[index] = Mathf.Max(0.0f, (1f - num1) * reboundStatDiff);
         num1 += weights[index];
       }
-      int num2 = RandomEx.Range(weights);
-      return num2;
+      return RandomEx.Range(weights);
     }
 
     public void HandleOwnReq(float time)
