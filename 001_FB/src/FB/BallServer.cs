@@ -263,8 +263,8 @@ namespace FB
       // ahead of local game time closes it 0.05 s later; one 0.3 s ahead is capped at 0.1 s.
       if (this.reboundReqList.Count == 0)
       {
-        float num = Mathf.Min(0.1f, reqOwnedTime - GameTime.local);
-        this.reboundOwnedSendTime = Time.realtimeSinceStartup + num;
+        float windowLength = Mathf.Min(0.1f, reqOwnedTime - GameTime.local);
+        this.reboundOwnedSendTime = Time.realtimeSinceStartup + windowLength;
       }
       // Claims that arrive after the window has closed are dropped. The same holds for a first
       // claim whose time is not ahead of local game time, since its window already lies in the
@@ -288,15 +288,15 @@ namespace FB
         return Convert.ToInt32(m_Hook_SortRebound.Call(new object[] { this, a, b })[0]);
       if (m_Fix_SortRebound != null)
         m_Fix_SortRebound.Call(new object[] { this, a, b });
-      Character byId1 = Character.GetByID(a.charID);
-      Character byId2 = Character.GetByID(b.charID);
+      Character characterA = Character.GetByID(a.charID);
+      Character characterB = Character.GetByID(b.charID);
       // If either character cannot be found, a is placed first.
-      if (byId1 == null || byId2 == null)
+      if (characterA == null || characterB == null)
         return -1;
-      float num = byId1.stat.data.rebound - byId2.stat.data.rebound;
-      if (num < 0.0)
+      float reboundGap = characterA.stat.data.rebound - characterB.stat.data.rebound;
+      if (reboundGap < 0.0)
         return 1;
-      return num == 0.0 ? (a.time > b.time ? 1 : -1) : -1;
+      return reboundGap == 0.0 ? (a.time > b.time ? 1 : -1) : -1;
     }
 
     public void UpdateRequestedReboundOwned()
@@ -389,17 +389,17 @@ namespace FB
       // entry; the last entry is compared against null. If the gaps came back as 0.6, 0.5 and 1.0,
       // the weights would be 0.6, then (1 - 0.6) * 0.5 = 0.2, then (1 - 0.8) * 1.0 = 0.2.
       float[] weights = new float[reqListSorted.Count];
-      float num1 = 0.0f;
+      float weightSum = 0.0f;
       for (int index = 0; index < reqListSorted.Count; ++index)
       {
-        int count = reqListSorted.Count - 1;
-        Character byId1 = Character.GetByID(reqListSorted[index].charID);
-        Character other = count == index ? null : Character.GetByID(reqListSorted[index + 1].charID);
-        float reboundStatDiff = CharacterStatistic.GetReboundStatDiff(byId1, other);
+        int lastIndex = reqListSorted.Count - 1;
+        Character character = Character.GetByID(reqListSorted[index].charID);
+        Character other = lastIndex == index ? null : Character.GetByID(reqListSorted[index + 1].charID);
+        float reboundStatDiff = CharacterStatistic.GetReboundStatDiff(character, other);
         // Clamping at zero means a weight is never negative, so the running total never exceeds
         // what came before it.
-        weights[index] = Mathf.Max(0.0f, (1f - num1) * reboundStatDiff);
-        num1 += weights[index];
+        weights[index] = Mathf.Max(0.0f, (1f - weightSum) * reboundStatDiff);
+        weightSum += weights[index];
       }
       return RandomEx.Range(weights);
     }
@@ -748,9 +748,9 @@ namespace FB
       }
       for (int index = 0; index < this.eraseBlockList.Count; ++index)
       {
-        int num = this.requestedBlockList.FindIndex(x => x == this.eraseBlockList[index]);
-        if (num >= 0)
-          this.requestedBlockList.RemoveAt(num);
+        int requestedIndex = this.requestedBlockList.FindIndex(x => x == this.eraseBlockList[index]);
+        if (requestedIndex >= 0)
+          this.requestedBlockList.RemoveAt(requestedIndex);
       }
       return false;
     }
