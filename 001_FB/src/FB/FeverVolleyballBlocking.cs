@@ -583,8 +583,8 @@ namespace FB
 				animationInventory.SetCategory("fever_volleyball_block");
 				break;
 			}
-			// 60 matches MAX_YAW: the clip may turn at most that far toward the shooter.
-			animationInventory.SetYawConstrain(ball.owner, 60f);
+			// The clip may turn at most MAX_YAW toward the shooter.
+			animationInventory.SetYawConstrain(ball.owner, MAX_YAW);
 			animationInventory.SelectNearestAnimationWhenShoot(ball, GameTime.local, shootTime, goalTendingTime, animationInventory.name);
 			float blockTime = GameTime.local + animationInventory.ballInTime;
 			Vector3 rootAnimScale = GetRootAnimScale();
@@ -795,7 +795,7 @@ namespace FB
 		public virtual IEnumerator SendBlockedBallReq(float ballInTime, Vector3 hand, Vector3 velocity)
 		{
 			// The ball is launched 0.2 s of game time after the judgement.
-			yield return WaitForGameTime(GameTime.local + 0.2f);
+			yield return WaitForGameTime(GameTime.local + WATCH_TIME);
 			ball.SendPhysicsBallRequest(charID, ballInTime, charBehavID, hand, velocity);
 		}
 

@@ -886,7 +886,7 @@ namespace FB
         {
             this.success = false;
             this.ballAnimation = null;
-            this.animationInventory.SetYawConstrain(this.ball.owner, 60f);
+            this.animationInventory.SetYawConstrain(this.ball.owner, MAX_YAW);
             Vector3 shooterPosition = Vector3.zero;
             if (this.ballOwner != null)
             {
@@ -2101,7 +2101,7 @@ namespace FB
                 }
                 else
                 {
-                    this.animationInventory.SetYawConstrain(this.ball.owner, 60f);
+                    this.animationInventory.SetYawConstrain(this.ball.owner, MAX_YAW);
                     float time = GameTime.local + this.animationInventory.ballInTime;
                     Vector3 ballPosition = this.ball.PredictPosition(time, false);
                     Vec3 rootAnimScale = this.GetRootAnimScale();
@@ -2155,7 +2155,7 @@ namespace FB
                 }
                 else
                 {
-                    this.animationInventory.SetYawConstrain(this.ball.owner, 60f);
+                    this.animationInventory.SetYawConstrain(this.ball.owner, MAX_YAW);
                     float time = GameTime.local + this.animationInventory.ballInTime;
                     Vector3 ballPosition = this.ball.PredictPosition(time, false);
                     Vec3 rootAnimScale = this.GetRootAnimScale();
@@ -2261,7 +2261,7 @@ namespace FB
                                     this.endTime = this.GetUnavailableTime(shootTime, this.mode);
                                     this.success = false;
                                     this.ballAnimation = null;
-                                    this.animationInventory.SetYawConstrain(this.ball.owner, 60f);
+                                    this.animationInventory.SetYawConstrain(this.ball.owner, MAX_YAW);
                                     Vector3 shooterPosition = Vector3.zero;
                                     if (this.ballOwner != null)
                                     {
