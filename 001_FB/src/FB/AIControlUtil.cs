@@ -49,7 +49,7 @@ namespace FB
 		/// </summary>
 		public static bool Percent(float percent)
 		{
-			return (percent > ((uint)(0)) && UnityEngine.Random.Range( (float)(0f), (float)(100f) ) <= percent);
+			return (percent > 0 && UnityEngine.Random.Range( (float)(0f), (float)(100f) ) <= percent);
 		}
 		#endregion
 		
@@ -116,11 +116,11 @@ namespace FB
 			Algorithms.PathFinderNode pathFinderNode = paths[0];
 			if (paths.Count < 3)
 			{
-				Vector3 item = new Vector3((float)pathFinderNode.X - 7.5f, 0f, 14f - (float)pathFinderNode.Y);
+				Vector3 item = new Vector3(pathFinderNode.X - 7.5f, 0f, 14f - pathFinderNode.Y);
 				list.Insert(0, item);
 				if (paths.Count == 2)
 				{
-					item = new Vector3((float)paths[1].X - 7.5f, 0f, 14f - (float)paths[1].Y);
+					item = new Vector3(paths[1].X - 7.5f, 0f, 14f - paths[1].Y);
 					list.Insert(0, item);
 				}
 				list.Add(endPos);
@@ -131,7 +131,7 @@ namespace FB
 			for (int i = 0; i < paths.Count; i++)
 			{
 				Algorithms.PathFinderNode pathFinderNode3 = paths[i];
-				Vector3 item = new Vector3((float)pathFinderNode3.X - 7.5f, 0f, 14f - (float)pathFinderNode3.Y);
+				Vector3 item = new Vector3(pathFinderNode3.X - 7.5f, 0f, 14f - pathFinderNode3.Y);
 				list.Insert(0, item);
 			}
 			return list;

@@ -18,7 +18,7 @@ namespace FB
 			AIControl component = character.GetComponent<AIControl>();
 			// The state score is scaled by the percentage in slot 6. For example, a score of 100
 			// with prob 50 gives 50.
-			return this.CalculateDesirability(character) * (double)component.aiCoreData.aiEvaluatorDesc[6].prob / 100.0;
+			return this.CalculateDesirability(character) * component.aiCoreData.aiEvaluatorDesc[6].prob / 100.0;
 		}
 		protected override double CalculateDesirability(Character character)
 		{
