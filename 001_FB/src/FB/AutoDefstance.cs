@@ -85,7 +85,7 @@ namespace FB
                 if (!base.server && !this.character.m_bOnColMove && !this.character.m_bOnCollide)
                 {
                     float num = Vector3.Distance(this.character.transform.position, this.character.m_vDest);
-                    if ((double)num < 0.05 && (double)this.character.m_fBoundMoveSpeed <= -1000.0)
+                    if ((double)num < 0.05 && this.character.m_fBoundMoveSpeed <= -1000.0)
                     {
                         this.character.m_fBoundMoveSpeed = 0.0f;
                     }
@@ -94,17 +94,17 @@ namespace FB
                 // reaches FeverVolleyballBlocking if the BlockAndCatch transition fails.
                 if (base.server && this.feverInput)
                 {
-                    if ((UnityEngine.Object)this.character.skill.GetFBBehaviour<BlockAndCatch>() && this.skill.ProcessFBTransition(CharacterBehaviour.ID.BlockAndCatch, false))
+                    if (this.character.skill.GetFBBehaviour<BlockAndCatch>() && this.skill.ProcessFBTransition(CharacterBehaviour.ID.BlockAndCatch, false))
                     {
                         return;
                     }
-                    if ((UnityEngine.Object)this.character.skill.GetFBBehaviour<FeverVolleyballBlocking>() && this.skill.ProcessFBTransition(CharacterBehaviour.ID.FeverVolleyballBlocking, false))
+                    if (this.character.skill.GetFBBehaviour<FeverVolleyballBlocking>() && this.skill.ProcessFBTransition(CharacterBehaviour.ID.FeverVolleyballBlocking, false))
                     {
                         return;
                     }
                 }
                 // The mark is pinned to height 0 every frame while it is visible.
-                if ((UnityEngine.Object)this.autoDefstanceMark != (UnityEngine.Object)null && this.autoDefstanceMark.activeInHierarchy)
+                if (this.autoDefstanceMark != null && this.autoDefstanceMark.activeInHierarchy)
                 {
                     Vector3 position = this.autoDefstanceMark.transform.position;
                     Vector3 vector3 = VectorEx.YZero(position);
@@ -112,7 +112,7 @@ namespace FB
                 }
                 // The target's mark is flattened from this side as well, because SetUIActive
                 // switches it on together with this character's own mark.
-                if ((UnityEngine.Object)this.targetCharacter != (UnityEngine.Object)null && (UnityEngine.Object)this.targetCharacter.skill.GetFBBehaviour<AutoDefstance>() != (UnityEngine.Object)null && this.targetCharacter.skill.GetFBBehaviour<AutoDefstance>().autoDefstanceMark.activeInHierarchy)
+                if (this.targetCharacter != null && this.targetCharacter.skill.GetFBBehaviour<AutoDefstance>() != null && this.targetCharacter.skill.GetFBBehaviour<AutoDefstance>().autoDefstanceMark.activeInHierarchy)
                 {
                     Vector3 position = this.targetCharacter.skill.GetFBBehaviour<AutoDefstance>().autoDefstanceMark.transform.position;
                     Vector3 vector3 = VectorEx.YZero(position);
@@ -221,13 +221,13 @@ namespace FB
                 AutoDefstance.Mode nextMode = this.GetNextMode(byID);
                 // GetNextMode runs twice on a change, here and again inside GetAnimName, so both
                 // calls see the same positions within the frame.
-                if (currentMode != nextMode && (currentMode != AutoDefstance.Mode.Interfere || (double)this.interfereMaintain <= 0.0))
+                if (currentMode != nextMode && (currentMode != AutoDefstance.Mode.Interfere || this.interfereMaintain <= 0.0))
                 {
                     this.ChangeMecanimOnly(this.GetAnimName(this.state.markTarget));
                 }
                 // The countdown runs only while the current mode is Interfere. GetAnimName sets it
                 // to 0.5 s, so interfere is held for about 0.5 s of frames.
-                if (currentMode != AutoDefstance.Mode.Interfere || (double)this.interfereMaintain <= 0.0)
+                if (currentMode != AutoDefstance.Mode.Interfere || this.interfereMaintain <= 0.0)
                 {
                     return;
                 }
@@ -255,7 +255,7 @@ namespace FB
             }
             // Pushed applies when the bodies are within their combined radii plus 0.1 and the
             // target can push. For example, radii of 0.4 and 0.4 give a limit of 0.9.
-            if ((double)Vector3.Distance(VectorEx.YZero(targetChar.position), VectorEx.YZero(this.character.position)) <= (double)this.character.radius + (double)targetChar.radius + 0.100000001490116 && targetChar.CanPush())
+            if ((double)Vector3.Distance(VectorEx.YZero(targetChar.position), VectorEx.YZero(this.character.position)) <= (double)this.character.radius + targetChar.radius + 0.100000001490116 && targetChar.CanPush())
             {
                 return AutoDefstance.Mode.Pushed;
             }
@@ -263,7 +263,7 @@ namespace FB
             // Tests whether this character lies in a 90° arc at the target that faces the rim.
             bool flag = VectorEx.PointInArc(vector3, 0.0f, 90f, VectorEx.Yaw(Singleton<Stage>.Instance.rim.position - vector3), this.character.position);
             Vector3 a = (Vector3)this.state.velocity;
-            if (flag && (double)a.magnitude <= 0.0 && (UnityEngine.Object)targetChar == (UnityEngine.Object)this.ball.owner)
+            if (flag && (double)a.magnitude <= 0.0 && targetChar == this.ball.owner)
             {
                 return AutoDefstance.Mode.Interfere;
             }
@@ -369,7 +369,7 @@ namespace FB
                     CharacterAnimation characterAnimation = CharacterAnimation.Find(this.table.bodyShape, this.state.mecanim);
                     if (characterAnimation != null)
                     {
-                        double num = (double)GameTime.local - (double)this.character.m_fStartAniTime;
+                        double num = (double)GameTime.local - this.character.m_fStartAniTime;
 
                         if (num < (double)characterAnimation.clip.length)
                         {
@@ -405,7 +405,7 @@ namespace FB
                 Character byID = Character.GetByID(targetCharID);
                 // In single play the sector moves from the previous mark character to the new one.
                 // Re-selecting the same character turns its sector back on if it was hidden.
-                if (GameModeHelper.singlePlay && byID != null && (UnityEngine.Object)this.character.markCharacter_single != (UnityEngine.Object)null)
+                if (GameModeHelper.singlePlay && byID != null && this.character.markCharacter_single != null)
                 {
                     if ((int)byID.charID != (int)this.character.markCharacter_single.charID)
                     {
@@ -426,7 +426,7 @@ namespace FB
                 // cleared.
                 if ((double)Vector3.Distance(VectorEx.YZero(byID.transform.position), VectorEx.YZero(this.character.transform.position)) > 4.0)
                 {
-                    if ((double)this.character.m_fBoundMoveSpeed <= -1000.0)
+                    if (this.character.m_fBoundMoveSpeed <= -1000.0)
                     {
                         this.character.m_fBoundMoveSpeed = 0.0f;
                     }
@@ -455,7 +455,7 @@ namespace FB
                     this.state.velocity = (Vec3)(this.moveInput * movementSpeed);
                     this.state.targetVelocity = this.state.velocity;
                     this.state.mecanim = autoname;
-                    this.state.charanim = (string)null;
+                    this.state.charanim = null;
                     this.state.rootAnimScale = null;
                     this.state.forceAnimPlay = false;
                     this.state.lookTarget = targetCharID;
@@ -476,7 +476,7 @@ namespace FB
                     this.character.m_vCurPos = this.transform.position;
                     this.character.m_vDest = (Vector3)this.state.targetPosition;
                     this.character.m_bInter = true;
-                    if ((double)this.character.m_fBoundMoveSpeed <= -1000.0)
+                    if (this.character.m_fBoundMoveSpeed <= -1000.0)
                     {
                         this.character.m_fBoundMoveSpeed = 0.0f;
                     }
@@ -640,7 +640,7 @@ namespace FB
                 AutoDefstance.m_Fix_FindTarget.Call(new object[] { currentCharacter });
             }
 
-            Character byID = (Character)null;
+            Character byID = null;
             float num1 = 100f;
             using (List<Character>.Enumerator enumerator = Character.GetAllByTeam(currentCharacter.opponentTeam).GetEnumerator())
             {
@@ -658,7 +658,7 @@ namespace FB
                     {
                         continue;
                     }
-                    if (Singleton<Ball>.Instance.owner == (UnityEngine.Object)current)
+                    if (Singleton<Ball>.Instance.owner == current)
                     {
                         return current.charID;
                     }
@@ -809,13 +809,13 @@ namespace FB
                     if (byID != null && base.server && this.character == byID)
                     {
                         this.SetUIActive(false);
-                        this.targetCharacter = (Character)null;
+                        this.targetCharacter = null;
                     }
                 }
                 else if (base.server && this.character == Character.user)
                 {
                     this.SetUIActive(false);
-                    this.targetCharacter = (Character)null;
+                    this.targetCharacter = null;
                 }
             }
         }

@@ -50,7 +50,7 @@ namespace FB
             }
 
             this.probCheckEnable = false;
-            yield return (object)this.WaitForGameTime(GameTime.local + duration);
+            yield return this.WaitForGameTime(GameTime.local + duration);
             this.probCheckEnable = true;
         }
 
@@ -72,13 +72,13 @@ namespace FB
             if (!this.probCheckEnable)
                 return false;
 
-            if (this.ball.owner != (UnityEngine.Object)null)
+            if (this.ball.owner != null)
                 return false;
 
             if (this.ball.state.behaviour == BallBehaviour.ID.PASS)
             {
                 var receiver = Character.GetByID(this.ball.state.passReceiver);
-                if ((bool)(UnityEngine.Object)receiver && receiver.team == this.character.team)
+                if ((bool)receiver && receiver.team == this.character.team)
                 {
                     return false;
                 }
@@ -170,7 +170,7 @@ namespace FB
                 this.state.velocity = (Vec3)Vector3.zero;
                 this.state.targetVelocity = (Vec3)Vector3.zero;
                 this.state.mecanim = "intercept";
-                this.state.charanim = (string)null;
+                this.state.charanim = null;
                 this.state.rootAnimScale = null;
                 this.state.lookTarget = 0U;
                 this.state.lookTargetPos = (Vec3)this.ballPosWorld;
@@ -193,7 +193,7 @@ namespace FB
 
             Vector3 zero = Vector3.zero;
 
-            if ((UnityEngine.Object)this.sender != (UnityEngine.Object)null)
+            if (this.sender != null)
             {
                 Vector3 normalized = (VectorEx.YZero(this.sender.position) - VectorEx.YZero(this.character.position)).normalized;
                 normalized.y += this.y;

@@ -633,7 +633,7 @@ namespace FB
 			}
 
 			// 一定以下にボールがあるかのチェック
-			Vector3 vTargetLowerY = (Vector3)target;
+			Vector3 vTargetLowerY = target;
 			vTargetLowerY.y = 0.0f;
 			// Horizontal reach is also capped at 1.5 regardless of stats. Example: a ball at
 			// height 2.0 and 1.0 out gives a dist of about 2.24, which passes with a baseDist of

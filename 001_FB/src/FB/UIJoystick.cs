@@ -437,8 +437,8 @@ namespace FB
                 // Uses the world x and z as thumb x and y. A value of 1 maps to MovementRange,
                 // which is 100 px.
                 Vector2 vector = new Vector2(value.x, value.z);
-                vector *= (float)this.MovementRange;
-                vector = Vector2.ClampMagnitude(vector, (float)this.MovementRange);
+                vector *= this.MovementRange;
+                vector = Vector2.ClampMagnitude(vector, this.MovementRange);
                 this.thumb.position = this.originPos + vector;
             }
         }
@@ -587,7 +587,7 @@ namespace FB
                 }
                 else
                 {
-                    this.debugButtonFlag &= (uint)(~(uint)(1 << (int)flag));
+                    this.debugButtonFlag &= ~(uint)(1 << (int)flag);
                 }
             }
         }
