@@ -1026,7 +1026,7 @@ public class UsersDataManager : IDataClear
 			else
 			{
 				lobbyPlayerData.LoseNum = lobbyPlayerData.TotalNum - lobbyPlayerData.WinNum;
-				lobbyPlayerData.Rate = (float)lobbyPlayerData.WinNum / (float)lobbyPlayerData.TotalNum;
+				lobbyPlayerData.Rate = (float)lobbyPlayerData.WinNum / lobbyPlayerData.TotalNum;
 			}
 			playerBattleInfoList.Add(lobbyPlayerData);
 		}
