@@ -207,8 +207,7 @@ namespace FB
 			Vector3 vector = VectorEx.YZero(Singleton<Stage>.Instance.rim.position) - VectorEx.YZero(attacker.position);
 			vector.Normalize();
 			Vector3 vector2 = VectorEx.YZero(depender.position) - VectorEx.YZero(attacker.position);
-			Vector3 vector3 = VectorEx.YZero(attacker.position) + vector * depender.GetComponent<AIControl>().aiCoreData.aiParameter.markDistance;
-			return vector3;
+			return VectorEx.YZero(attacker.position) + vector * depender.GetComponent<AIControl>().aiCoreData.aiParameter.markDistance;
 		}
 		
 		public static bool VerifyDefencePosition(Character depender, Character attacker)
@@ -520,8 +519,7 @@ namespace FB
 				{
 					continue;
 				}
-				float num = Vector3.Distance(character2.position, target);
-				if (num <= character2.radius)
+				if (Vector3.Distance(character2.position, target) <= character2.radius)
 				{
 					return true;
 				}
@@ -546,14 +544,11 @@ namespace FB
 				{
 					continue;
 				}
-				Vector3 vector2 = VectorEx.YZero(character2.position) - VectorEx.YZero(character.position);
-				float num = Vector3.Angle(vector2, vector);
-				if (num > 30f)
+				if (Vector3.Angle(VectorEx.YZero(character2.position) - VectorEx.YZero(character.position), vector) > 30f)
 				{
 					continue;
 				}
-				Vector3 vector3 = VectorEx.YZero(character.position) + vector * (character.radius + character2.radius);
-				if (Vector3.Distance(vector3, VectorEx.YZero(character2.position)) < 1.5f)
+				if (Vector3.Distance(VectorEx.YZero(character.position) + vector * (character.radius + character2.radius), VectorEx.YZero(character2.position)) < 1.5f)
 				{
 					return true;
 				}
@@ -623,14 +618,11 @@ namespace FB
 			{
 				return false;
 			}
-			Vector3 vector2 = VectorEx.YZero(attacker.position) - VectorEx.YZero(character.position);
-			float num = Vector3.Angle(vector2, vector);
-			if (num > 30f)
+			if (Vector3.Angle(VectorEx.YZero(attacker.position) - VectorEx.YZero(character.position), vector) > 30f)
 			{
 				return false;
 			}
-			Vector3 vector3 = VectorEx.YZero(character.position) + vector * (character.radius + attacker.radius);
-			if (Vector3.Distance(vector3, VectorEx.YZero(attacker.position)) > 1f)
+			if (Vector3.Distance(VectorEx.YZero(character.position) + vector * (character.radius + attacker.radius), VectorEx.YZero(attacker.position)) > 1f)
 			{
 				return false;
 			}
@@ -659,19 +651,15 @@ namespace FB
 				{
 					continue;
 				}
-				float num2 = Vector3.Distance(VectorEx.YZero(Singleton<Stage>.Instance.rim.position), VectorEx.YZero(character2.position));
-				if (num2 + character.radius + character2.radius > num)
+				if (Vector3.Distance(VectorEx.YZero(Singleton<Stage>.Instance.rim.position), VectorEx.YZero(character2.position)) + character.radius + character2.radius > num)
 				{
 					continue;
 				}
-				Vector3 vector2 = VectorEx.YZero(character2.position) - VectorEx.YZero(character.position);
-				float num3 = Vector3.Angle(vector2, vector);
-				if (num3 > 10f)
+				if (Vector3.Angle(VectorEx.YZero(character2.position) - VectorEx.YZero(character.position), vector) > 10f)
 				{
 					continue;
 				}
-				Vector3 vector3 = VectorEx.YZero(character.position) + vector * (character.radius + character2.radius);
-				if (Vector3.Distance(vector3, VectorEx.YZero(character2.position)) < 1.5f)
+				if (Vector3.Distance(VectorEx.YZero(character.position) + vector * (character.radius + character2.radius), VectorEx.YZero(character2.position)) < 1.5f)
 				{
 					return true;
 				}
@@ -948,14 +936,12 @@ namespace FB
 		{
 			List<Character> allByAttackTeam = Character.GetAllByAttackTeam();
 			List<Character> allByDefenceTeam = Character.GetAllByDefenceTeam();
-			uint num = 0u;
 			for (int i = 0; i < allByAttackTeam.Count; i++)
 			{
 				Character character2 = allByAttackTeam[i];
 				if (character.heightIndex == character2.heightIndex)
 				{
-					num = character2.charID;
-					character.state.markTarget = num;
+					character.state.markTarget = character2.charID;
 					return character2;
 				}
 			}
@@ -1078,8 +1064,7 @@ namespace FB
 				Character character2 = all[i];
 				if (character2 != character && character.team == character2.team && Ball.Instance.owner == character2)
 				{
-					bool flag = IsThreePointArea(character2);
-					if (!flag)
+					if (!IsThreePointArea(character2))
 					{
 						break;
 					}
