@@ -303,8 +303,8 @@ namespace FB
 			List<Character> allByAttackTeam = Character.GetAllByAttackTeam();
 			for (int i = 0; i < allByAttackTeam.Count; i++)
 			{
-				Character character2 = allByAttackTeam[i];
-				if (character2 != character && AIControlUtil.IsBallOwner(ball, character2.charID))
+				Character teammate = allByAttackTeam[i];
+				if (teammate != character && AIControlUtil.IsBallOwner(ball, teammate.charID))
 				{
 					return true;
 				}
@@ -420,19 +420,19 @@ namespace FB
 			List<Character> all = Character.GetAll();
 			for (int i = 0; i < all.Count; i++)
 			{
-				Character character2 = all[i];
-				if (character2 == character)
+				Character other = all[i];
+				if (other == character)
 				{
 					continue;
 				}
 				// A projection that lands on either end of the segment means the other character
 				// is behind the start or past the target, so it does not block.
-				Vector3 p = Math3d.ProjectPointOnLineSegment(character.position, targetPoint, character2.position);
+				Vector3 p = Math3d.ProjectPointOnLineSegment(character.position, targetPoint, other.position);
 				if (p == character.position || targetPoint == p)
 				{
 					continue;
 				}
-				if (Vector3.Distance(FEVectorEx.Y_Zero(character2.position), FEVectorEx.Y_Zero(p)) < character2.radius + character.radius)
+				if (Vector3.Distance(FEVectorEx.Y_Zero(other.position), FEVectorEx.Y_Zero(p)) < other.radius + character.radius)
 				{
 					return false;
 				}
@@ -458,20 +458,20 @@ namespace FB
 			List<Character> all = Character.GetAll();
 			for (int i = 0; i < all.Count; i++)
 			{
-				Character character2 = all[i];
-				if (character2 == character)
+				Character other = all[i];
+				if (other == character)
 				{
 					continue;
 				}
-				float num = character2.radius + character.radius;
-				Vector3 p = Math3d.ProjectPointOnLineSegment(character.position, targetPoint, character2.position);
+				float radiusSum = other.radius + character.radius;
+				Vector3 p = Math3d.ProjectPointOnLineSegment(character.position, targetPoint, other.position);
 				if (p == character.position || targetPoint == p)
 				{
 					continue;
 				}
-				if (Vector3.Distance(p, character2.position) < num)
+				if (Vector3.Distance(p, other.position) < radiusSum)
 				{
-					result = character2;
+					result = other;
 				}
 			}
 			return result;
@@ -482,25 +482,25 @@ namespace FB
 		/// </summary>
 		public static Character GetSutablePassMemeber(Character character)
 		{
-			float num = 100f;
+			float minDistance = 100f;
 			Character result = null;
 			List<Character> all = Character.GetAll();
 			for (int i = 0; i < all.Count; i++)
 			{
-				Character character2 = all[i];
-				if (character2 == character)
+				Character other = all[i];
+				if (other == character)
 				{
 					continue;
 				}
-				if (character2.team != character.team)
+				if (other.team != character.team)
 				{
 					continue;
 				}
-				float num2 = Vector3.Distance(character.position, character2.position);
-				if (num2 < num)
+				float distance = Vector3.Distance(character.position, other.position);
+				if (distance < minDistance)
 				{
-					num = num2;
-					result = character2;
+					minDistance = distance;
+					result = other;
 				}
 			}
 			return result;
@@ -514,12 +514,12 @@ namespace FB
 			List<Character> all = Character.GetAll();
 			for (int i = 0; i < all.Count; i++)
 			{
-				Character character2 = all[i];
-				if (character2 == character)
+				Character other = all[i];
+				if (other == character)
 				{
 					continue;
 				}
-				if (Vector3.Distance(character2.position, target) <= character2.radius)
+				if (Vector3.Distance(other.position, target) <= other.radius)
 				{
 					return true;
 				}
@@ -539,16 +539,16 @@ namespace FB
 			List<Character> all = Character.GetAll();
 			for (int i = 0; i < all.Count; i++)
 			{
-				Character character2 = all[i];
-				if (character2 == character || character.team == character2.team)
+				Character other = all[i];
+				if (other == character || character.team == other.team)
 				{
 					continue;
 				}
-				if (Vector3.Angle(VectorEx.YZero(character2.position) - VectorEx.YZero(character.position), vector) > 30f)
+				if (Vector3.Angle(VectorEx.YZero(other.position) - VectorEx.YZero(character.position), vector) > 30f)
 				{
 					continue;
 				}
-				if (Vector3.Distance(VectorEx.YZero(character.position) + vector * (character.radius + character2.radius), VectorEx.YZero(character2.position)) < 1.5f)
+				if (Vector3.Distance(VectorEx.YZero(character.position) + vector * (character.radius + other.radius), VectorEx.YZero(other.position)) < 1.5f)
 				{
 					return true;
 				}
@@ -561,41 +561,41 @@ namespace FB
 		/// </summary>
 		public static float GetMinEnemyDistnace(Character character)
 		{
-			float num = 100f;
+			float minDistance = 100f;
 			List<Character> all = Character.GetAll();
 			for (int i = 0; i < all.Count; i++)
 			{
-				Character character2 = all[i];
-				if (character2 == character || character.team == character2.team)
+				Character other = all[i];
+				if (other == character || character.team == other.team)
 				{
 					continue;
 				}
-				float num2 = Vector3.Distance(VectorEx.YZero(character2.position), VectorEx.YZero(character.position));
-				if (num2 < num)
+				float distance = Vector3.Distance(VectorEx.YZero(other.position), VectorEx.YZero(character.position));
+				if (distance < minDistance)
 				{
-					num = num2;
+					minDistance = distance;
 				}
 			}
-			return num;
+			return minDistance;
 		}
 		
 		public static Character GetCloseEnemyCharacter(Character character)
 		{
-			float num = 100f;
+			float minDistance = 100f;
 			Character result = null;
 			List<Character> all = Character.GetAll();
 			for (int i = 0; i < all.Count; i++)
 			{
-				Character character2 = all[i];
-				if (character2 == character || character.team == character2.team)
+				Character other = all[i];
+				if (other == character || character.team == other.team)
 				{
 					continue;
 				}
-				float num2 = Vector3.Distance(VectorEx.YZero(character2.position), VectorEx.YZero(character.position));
-				if (num2 < num)
+				float distance = Vector3.Distance(VectorEx.YZero(other.position), VectorEx.YZero(character.position));
+				if (distance < minDistance)
 				{
-					num = num2;
-					result = character2;
+					minDistance = distance;
+					result = other;
 				}
 			}
 			return result;
@@ -636,8 +636,8 @@ namespace FB
 		/// </summary>
 		public static bool CanCrossOver(Character character)
 		{
-			float num = Vector3.Distance(VectorEx.YZero(Singleton<Stage>.Instance.rim.position), VectorEx.YZero(character.position));
-			if (num < 2f)
+			float rimDistance = Vector3.Distance(VectorEx.YZero(Singleton<Stage>.Instance.rim.position), VectorEx.YZero(character.position));
+			if (rimDistance < 2f)
 			{
 				return false;
 			}
@@ -646,20 +646,20 @@ namespace FB
 			List<Character> all = Character.GetAll();
 			for (int i = 0; i < all.Count; i++)
 			{
-				Character character2 = all[i];
-				if (character2 == character || character.team == character2.team)
+				Character other = all[i];
+				if (other == character || character.team == other.team)
 				{
 					continue;
 				}
-				if (Vector3.Distance(VectorEx.YZero(Singleton<Stage>.Instance.rim.position), VectorEx.YZero(character2.position)) + character.radius + character2.radius > num)
+				if (Vector3.Distance(VectorEx.YZero(Singleton<Stage>.Instance.rim.position), VectorEx.YZero(other.position)) + character.radius + other.radius > rimDistance)
 				{
 					continue;
 				}
-				if (Vector3.Angle(VectorEx.YZero(character2.position) - VectorEx.YZero(character.position), vector) > 10f)
+				if (Vector3.Angle(VectorEx.YZero(other.position) - VectorEx.YZero(character.position), vector) > 10f)
 				{
 					continue;
 				}
-				if (Vector3.Distance(VectorEx.YZero(character.position) + vector * (character.radius + character2.radius), VectorEx.YZero(character2.position)) < 1.5f)
+				if (Vector3.Distance(VectorEx.YZero(character.position) + vector * (character.radius + other.radius), VectorEx.YZero(other.position)) < 1.5f)
 				{
 					return true;
 				}
@@ -677,27 +677,27 @@ namespace FB
 		{
 			Vector3 vector = target - character.position;
 			Vector3 vector2 = VectorEx.YZero(vector);
-			float num = Vector3.Distance(character.position, target);
+			float distance = Vector3.Distance(character.position, target);
 			vector.Normalize();
 			for (int i = 1; i < 20; i++)
 			{
 				Quaternion rotation = Quaternion.Euler(0f, i * 10, 0f);
 				Quaternion rotation2 = Quaternion.Euler(0f, i * -10, 0f);
-				Vector3 vector3 = new Vector3();
+				Vector3 offset = new Vector3();
 				Vector3 vector4 = new Vector3();
-				vector3 = rotation * vector;
-				vector3 *= num;
-				if (IsMovable(character, character.position + vector3))
+				offset = rotation * vector;
+				offset *= distance;
+				if (IsMovable(character, character.position + offset))
 				{
-					vector4 = character.position + vector3;
-					return character.position + vector3;
+					vector4 = character.position + offset;
+					return character.position + offset;
 				}
-				vector3 = rotation2 * vector;
-				vector3 *= num;
-				if (IsMovable(character, character.position + vector3))
+				offset = rotation2 * vector;
+				offset *= distance;
+				if (IsMovable(character, character.position + offset))
 				{
-					vector4 = character.position + vector3;
-					return character.position + vector3;
+					vector4 = character.position + offset;
+					return character.position + offset;
 				}
 			}
 			return Vector3.zero;
@@ -754,15 +754,15 @@ namespace FB
 				return Vector3.zero;
 			}
 			Vector3 result = Vector3.zero;
-			float num = 100f;
+			float minDistance = 100f;
 			for (int j = 0; j < list.Count; j++)
 			{
-				Vector3 vector2 = list[j];
-				float num2 = Vector3.Distance(VectorEx.YZero(character.position), vector2);
-				if (num2 < num)
+				Vector3 point = list[j];
+				float distance = Vector3.Distance(VectorEx.YZero(character.position), point);
+				if (distance < minDistance)
 				{
-					num = num2;
-					result = vector2;
+					minDistance = distance;
+					result = point;
 				}
 			}
 			return result;
@@ -782,16 +782,16 @@ namespace FB
 			{
 				for (int i = 0; i < allByAttackTeam.Count; i++)
 				{
-					Character character2 = allByAttackTeam[i];
-					if (character2.state.giveMeTheBall)
+					Character teammate = allByAttackTeam[i];
+					if (teammate.state.giveMeTheBall)
 					{
-						if (!character2.isAI)
+						if (!teammate.isAI)
 						{
-							control.ForcePass(character2);
+							control.ForcePass(teammate);
 							result = true;
 							break;
 						}
-						character2.state.giveMeTheBall = false;
+						teammate.state.giveMeTheBall = false;
 					}
 				}
 				// With no forced pass, a player holding the ball after a dribble passes to the
@@ -800,10 +800,10 @@ namespace FB
 				{
 					for (int j = 0; j < allByAttackTeam.Count; j++)
 					{
-						Character character3 = allByAttackTeam[j];
-						if (character3 != character)
+						Character teammate = allByAttackTeam[j];
+						if (teammate != character)
 						{
-							control.Pass(character3);
+							control.Pass(teammate);
 							result = true;
 							break;
 						}
@@ -838,9 +838,9 @@ namespace FB
 				return;
 			}
 			Vector3 vector = VectorEx.YZero(Singleton<Stage>.Instance.rim.position);
-			Vector3 vector2 = VectorEx.YZero(attacker.position) - vector;
-			vector2.Normalize();
-			Vector3 position = VectorEx.YZero(vector) + vector2 * (INGAME_CENTER_MAX_DEFENSE_DISTANCE - attacker.radius);
+			Vector3 toAttacker = VectorEx.YZero(attacker.position) - vector;
+			toAttacker.Normalize();
+			Vector3 position = VectorEx.YZero(vector) + toAttacker * (INGAME_CENTER_MAX_DEFENSE_DISTANCE - attacker.radius);
 			character.state.yaw = VectorEx.Yaw(attacker.position - vector);
 		}
 		
@@ -938,11 +938,11 @@ namespace FB
 			List<Character> allByDefenceTeam = Character.GetAllByDefenceTeam();
 			for (int i = 0; i < allByAttackTeam.Count; i++)
 			{
-				Character character2 = allByAttackTeam[i];
-				if (character.heightIndex == character2.heightIndex)
+				Character attacker = allByAttackTeam[i];
+				if (character.heightIndex == attacker.heightIndex)
 				{
-					character.state.markTarget = character2.charID;
-					return character2;
+					character.state.markTarget = attacker.charID;
+					return attacker;
 				}
 			}
 			return null;
@@ -962,13 +962,13 @@ namespace FB
 			List<Character> all = Character.GetAll();
 			for (int i = 0; i < all.Count; i++)
 			{
-				Character character2 = all[i];
-				if (character2 == character || character.team == character2.team)
+				Character other = all[i];
+				if (other == character || character.team == other.team)
 				{
 					continue;
 				}
-				float num = character.radius + character2.radius;
-				if (Vector3.Distance(VectorEx.YZero(character.position), VectorEx.YZero(character2.position)) < num + distance)
+				float radiusSum = character.radius + other.radius;
+				if (Vector3.Distance(VectorEx.YZero(character.position), VectorEx.YZero(other.position)) < radiusSum + distance)
 				{
 					return true;
 				}
@@ -982,17 +982,17 @@ namespace FB
 		public static float GetMinBallCharacterDistance()
 		{
 			List<Character> all = Character.GetAll();
-			float num = 100f;
+			float minDistance = 100f;
 			for (int i = 0; i < all.Count; i++)
 			{
 				Character character = all[i];
-				float num2 = Vector3.Distance(VectorEx.YZero(character.position), VectorEx.YZero(Ball.Instance.position));
-				if (num2 < num)
+				float distance = Vector3.Distance(VectorEx.YZero(character.position), VectorEx.YZero(Ball.Instance.position));
+				if (distance < minDistance)
 				{
-					num = num2;
+					minDistance = distance;
 				}
 			}
-			return num;
+			return minDistance;
 		}
 		
 		/// <summary>
@@ -1033,8 +1033,8 @@ namespace FB
 		public static bool IsCenterArea(Character character)
 		{
 		
-			float num = GetRimCharacterDistance(character);
-			if (num > 0f && num < 1f)
+			float distance = GetRimCharacterDistance(character);
+			if (distance > 0f && distance < 1f)
 			{
 				return true;
 			}
@@ -1043,8 +1043,8 @@ namespace FB
 		
 		public static bool IsThreePointArea(Character character)
 		{
-			float num = GetRimCharacterDistance(character);
-			if (num > 7f && num < 9f)
+			float distance = GetRimCharacterDistance(character);
+			if (distance > 7f && distance < 9f)
 			{
 				return true;
 			}
@@ -1061,10 +1061,10 @@ namespace FB
 			List<Character> all = Character.GetAll();
 			for (int i = 0; i < all.Count; i++)
 			{
-				Character character2 = all[i];
-				if (character2 != character && character.team == character2.team && Ball.Instance.owner == character2)
+				Character other = all[i];
+				if (other != character && character.team == other.team && Ball.Instance.owner == other)
 				{
-					if (!IsThreePointArea(character2))
+					if (!IsThreePointArea(other))
 					{
 						break;
 					}
@@ -1111,8 +1111,8 @@ namespace FB
 		
 		public static bool IsFaceupPlace(Character character)
 		{
-			float num = GetRimCharacterDistance(character);
-			if (num > AIConstant.FaceUpPlaceMin && num < AIConstant.FaceUpPlaceMax)
+			float distance = GetRimCharacterDistance(character);
+			if (distance > AIConstant.FaceUpPlaceMin && distance < AIConstant.FaceUpPlaceMax)
 			{
 				return true;
 			}
