@@ -106,8 +106,7 @@ namespace FB
                 }
                 // Elapsed time is measured from m_fStartAniTime. The change counts as done only
                 // once the full clip length has passed.
-                float num = GameTime.local - this.character.m_fStartAniTime;
-                if (num < animation.clip.length)
+                if (GameTime.local - this.character.m_fStartAniTime < animation.clip.length)
                 {
                     return false;
                 }
@@ -310,8 +309,7 @@ namespace FB
                 }
                 if (animation != null)
                 {
-                    float num = GameTime.local - this.character.m_fStartAniTime;
-                    if (num > animation.clip.length)
+                    if (GameTime.local - this.character.m_fStartAniTime > animation.clip.length)
                     {
                         CheckEndChangeHand();
                     }
@@ -567,8 +565,7 @@ namespace FB
                     // with ball-out 0.4 ignores cross input until 10.4.
                     if (base.character.m_fStartPassTime > 0f && base.character.m_fBallOutTime > 0f)
                     {
-                        float num2 = GameTime.local - base.character.m_fStartPassTime;
-                        if (num2 < base.character.m_fBallOutTime)
+                        if (GameTime.local - base.character.m_fStartPassTime < base.character.m_fBallOutTime)
                         {
                             return;
                         }
@@ -846,8 +843,7 @@ namespace FB
             rArmPos.y = 0f;
             Vector3 lArmPos = this.GetLArmPos();
             lArmPos.y = 0f;
-            float num = Vector3.Distance(rArmPos, lArmPos);
-            return num;
+            return Vector3.Distance(rArmPos, lArmPos);
         }
 
         static LuaFunction m_Fix_GetDribbleAnim;
@@ -1110,14 +1106,11 @@ namespace FB
             {
                 // Distances are horizontal only. Contact means closer than the sum of both radii
                 // while moving within 85° of the other character.
-                float num = Vector3.Distance(VectorEx.YZero(other.position), VectorEx.YZero(this.position));
-                float num2 = other.radius + base.character.radius;
-                if (num < num2)
+                if (Vector3.Distance(VectorEx.YZero(other.position), VectorEx.YZero(this.position)) < other.radius + base.character.radius)
                 {
                     Vector3 to = other.position - this.position;
                     to.y = 0f;
-                    float num3 = Vector3.Angle(moveInput, to);
-                    if (num3 < 85f)
+                    if (Vector3.Angle(moveInput, to) < 85f)
                     {
                         return true;
                     }
