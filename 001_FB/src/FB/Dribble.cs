@@ -213,23 +213,23 @@ namespace FB
             }
             else
             {
-                bool flag = false;
+                bool moving = false;
                 // Movement is detected differently per mode: single play looks at the state
                 // velocity, other modes at m_vDirection.
                 if (GameModeHelper.singlePlay)
                 {
                     if (base.character.state.velocity != Vector3.zero)
                     {
-                        flag = true;
+                        moving = true;
                     }
                 }
                 else if (base.character.m_vDirection != Vector3.zero)
                 {
-                    flag = true;
+                    moving = true;
                 }
                 // The hand is only re-evaluated when the velocity differs from m_vOldVelocity, so
                 // a steady run does not re-test every frame.
-                if (flag)
+                if (moving)
                 {
                     if (GameModeHelper.singlePlay)
                     {
@@ -244,10 +244,10 @@ namespace FB
                     }
                     Vector3 lArmPos = this.GetLArmPos();
                     lArmPos.y = 0f;
-                    float num = Vector3.Distance(VectorEx.YZero(base.rim.position), lArmPos);
+                    float lArmRimDist = Vector3.Distance(VectorEx.YZero(base.rim.position), lArmPos);
                     Vector3 rArmPos = this.GetRArmPos();
                     rArmPos.y = 0f;
-                    float num2 = Vector3.Distance(VectorEx.YZero(base.rim.position), rArmPos);
+                    float rArmRimDist = Vector3.Distance(VectorEx.YZero(base.rim.position), rArmPos);
                     float armDist = this.GetArmDist();
 
                     // The switch margin is 0.6 of the horizontal shoulder spread, so the hand only
@@ -257,7 +257,7 @@ namespace FB
                     // distances is about spread × cos(angle of the shoulder line to the rim), so
                     // the shoulders must point within about 53° of the rim. Inside the margin
                     // nothing changes, which keeps small turns from flipping hands back and forth.
-                    float num3 = armDist * 0.6f;
+                    float margin = armDist * 0.6f;
                     // With no animation set yet, a change is always started, whatever the
                     // distances are.
                     if (base.character.state.mecanim == null)
@@ -266,14 +266,14 @@ namespace FB
                         // names give the hand being left, not the hand being taken.
                         this.ChangeDribbleState("dribble_run_change_right");
                     }
-                    else if (num > num2 + num3)
+                    else if (lArmRimDist > rArmRimDist + margin)
                     {
                         if (base.character.state.mecanim == "dribble_relax_rhand")
                         {
                             this.ChangeDribbleState("dribble_run_change_right");
                         }
                     }
-                    else if (num2 > num + num3 && base.character.state.mecanim == "dribble_relax_lhand")
+                    else if (rArmRimDist > lArmRimDist + margin && base.character.state.mecanim == "dribble_relax_lhand")
                     {
                         this.ChangeDribbleState("dribble_run_change_left");
                     }
@@ -611,16 +611,16 @@ namespace FB
                     Vector3 lhs = rimPosition - character.position;
                     // This is the signed angle from the rim direction (flattened) to the move
                     // input. About 0 means moving toward the rim, which starts nothing here.
-                    float num = VectorEx.SignedAngle(VectorEx.YZero(lhs), character.input.move, Vector3.up);
+                    float angle = VectorEx.SignedAngle(VectorEx.YZero(lhs), character.input.move, Vector3.up);
                     // Moving sideways to the rim (45° to 135° either side) starts a drive-in.
-                    if ((num >= 45f && num < 135f) || (num > -135f && num < -45f))
+                    if ((angle >= 45f && angle < 135f) || (angle > -135f && angle < -45f))
                     {
                         if (character.skill.ProcessFBTransition(CharacterBehaviour.ID.Drivein, false))
                         {
                             return true;
                         }
                     }
-                    else if ((num >= 135f && num <= 180f) || (num < -135f && num > -180f))
+                    else if ((angle >= 135f && angle <= 180f) || (angle < -135f && angle > -180f))
                     {
                         if (character.skill.ProcessFBTransition(CharacterBehaviour.ID.CrossoverBack, false))
                         {
@@ -873,18 +873,18 @@ namespace FB
             }
             Vector3 lArmPos = this.GetLArmPos();
             lArmPos.y = 0f;
-            float num = Vector3.Distance(VectorEx.YZero(base.rim.position), lArmPos);
+            float lArmRimDist = Vector3.Distance(VectorEx.YZero(base.rim.position), lArmPos);
             Vector3 rArmPos = this.GetRArmPos();
             rArmPos.y = 0f;
-            float num2 = Vector3.Distance(VectorEx.YZero(base.rim.position), rArmPos);
+            float rArmRimDist = Vector3.Distance(VectorEx.YZero(base.rim.position), rArmPos);
             float armDist = this.GetArmDist();
-            float num3 = armDist * 0.6f;
-            if (num > num2 + num3)
+            float margin = armDist * 0.6f;
+            if (lArmRimDist > rArmRimDist + margin)
             {
                 result = "dribble_relax_lhand";
                 this.character.m_bRightHand = false;
             }
-            else if (num2 > num + num3)
+            else if (rArmRimDist > lArmRimDist + margin)
             {
                 result = "dribble_relax_rhand";
                 this.character.m_bRightHand = true;
@@ -1039,8 +1039,8 @@ namespace FB
                 {
                     animation = CharacterAnimation.Find(base.character.table.bodyShape, this.character.state.charanim);
                 }
-                float num = GameTime.local - this.character.m_fStartAniTime;
-                if (animation != null && num < animation.clip.length)
+                float elapsed = GameTime.local - this.character.m_fStartAniTime;
+                if (animation != null && elapsed < animation.clip.length)
                 {
                     return false;
                 }
@@ -1052,8 +1052,8 @@ namespace FB
                 // wait for the clip. Single play always allows it.
                 if (!GameModeHelper.singlePlay)
                 {
-                    float num = Vector3.Distance(base.transform.position, this.character.m_vDest);
-                    if (this.character.m_vDirection.x == 0f && this.character.m_vDirection.y == 0f && this.character.m_vDirection.z == 0f && num < 0.05f)
+                    float destDistance = Vector3.Distance(base.transform.position, this.character.m_vDest);
+                    if (this.character.m_vDirection.x == 0f && this.character.m_vDirection.y == 0f && this.character.m_vDirection.z == 0f && destDistance < 0.05f)
                     {
                         return true;
                     }
@@ -1062,8 +1062,8 @@ namespace FB
                     {
                         animation = CharacterAnimation.Find(base.character.table.bodyShape, this.character.state.charanim);
                     }
-                    float num2 = GameTime.local - this.character.m_fStartAniTime;
-                    if (animation != null && num2 < animation.clip.length)
+                    float elapsed = GameTime.local - this.character.m_fStartAniTime;
+                    if (animation != null && elapsed < animation.clip.length)
                     {
                         return false;
                     }
@@ -1133,20 +1133,20 @@ namespace FB
             }
             if (base.character.input.isMoving && other.team != base.character.team && other.state.behaviour == CharacterBehaviour.ID.Defstance)
             {
-                float num = Vector3.Distance(VectorEx.YZero(other.position), VectorEx.YZero(this.position));
+                float distance = Vector3.Distance(VectorEx.YZero(other.position), VectorEx.YZero(this.position));
                 // This compares squared distances to avoid a square root. The threshold is
                 // 4·r_other² + r_self² + 0.2 (CHANGE_ANI_OFFSET × 20). Example: both radii 0.5
                 // give 1 + 0.25 + 0.2 = 1.45, a reach of about 1.20.
-                float num2 = 4f * other.radius * other.radius + base.character.radius * base.character.radius + Dribble.CHANGE_ANI_OFFSET * 20f;
+                float threshold = 4f * other.radius * other.radius + base.character.radius * base.character.radius + Dribble.CHANGE_ANI_OFFSET * 20f;
 
-                if (num * num < num2)
+                if (distance * distance < threshold)
                 {
                     Vector3 to = other.position - this.position;
                     to.y = 0f;
-                    float num3 = Vector3.Angle(moveInput, to);
+                    float angle = Vector3.Angle(moveInput, to);
                     // Only moves between STUCK_ANGLE (45°) and 85° off the line to the defender
                     // count, and only when moving against the defender's facing (negative dot).
-                    if (num3 > Dribble.STUCK_ANGLE && num3 < 85f && Vector3.Dot(this.moveInput, other.transform.forward) < 0f)
+                    if (angle > Dribble.STUCK_ANGLE && angle < 85f && Vector3.Dot(this.moveInput, other.transform.forward) < 0f)
                     {
                         return true;
                     }
