@@ -429,8 +429,7 @@ public class UsersDataManager : IDataClear
 					JsonData jsonData6 = jsonData3[i]["ornament_list"];
 					for (int l = 0; l < jsonData6.Count; l++)
 					{
-						JsonData jsonData7 = jsonData6[l];
-						characterData.ornamentList.Add(CommonFunc.ParseIntFromString(jsonData7, "id"));
+						characterData.ornamentList.Add(CommonFunc.ParseIntFromString(jsonData6[l], "id"));
 					}
 				}
 				playerList.Add(characterData);
@@ -493,8 +492,7 @@ public class UsersDataManager : IDataClear
 
 	public void GetCharacterInfoByString(string jsonString)
 	{
-		JsonData jsonData = JsonMapper.ToObject(jsonString);
-		GetCharacterInfo(jsonData[0]["detail"]);
+		GetCharacterInfo(JsonMapper.ToObject(jsonString)[0]["detail"]);
 	}
 
 	/// <summary>
@@ -513,13 +511,11 @@ public class UsersDataManager : IDataClear
 		}
 		if (CommonFunc.CheckJsonDataHasKey(data, "player_list"))
 		{
-			JsonData data2 = data["player_list"];
-			ParsePlayersData(data2);
+			ParsePlayersData(data["player_list"]);
 		}
 		if (CommonFunc.CheckJsonDataHasKey(data, "skin_list"))
 		{
-			JsonData jsonData = data["skin_list"];
-			ParseSkinData(jsonData);
+			ParseSkinData(data["skin_list"]);
 		}
 		if (CommonFunc.CheckJsonDataHasKey(data, "mark_list"))
 		{
@@ -529,8 +525,7 @@ public class UsersDataManager : IDataClear
 
 	public void ParsePlayersDataByString(string jsonString)
 	{
-		JsonData jsonData = JsonMapper.ToObject(jsonString);
-		ParsePlayersData(jsonData);
+		ParsePlayersData(JsonMapper.ToObject(jsonString));
 	}
 
 	/// <summary>
@@ -577,8 +572,7 @@ public class UsersDataManager : IDataClear
 			}
 			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "train_list"))
 			{
-				JsonData jsonData3 = jsonData2["train_list"];
-				GetPlayerTrain(jsonData3, characterData.trainList);
+				GetPlayerTrain(jsonData2["train_list"], characterData.trainList);
 			}
 			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "end_time"))
 			{
@@ -588,8 +582,7 @@ public class UsersDataManager : IDataClear
 			// holds only the last hero's slots. Slot id 0 is an empty slot and is skipped.
 			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "skill_slots"))
 			{
-				JsonData data = jsonData2["skill_slots"];
-				ParseSkillSlots(data, myPlayerSkillSlotsList);
+				ParseSkillSlots(jsonData2["skill_slots"], myPlayerSkillSlotsList);
 				foreach (SkillSlotData mySkillSlotData in myPlayerSkillSlotsList)
 				{
 					if (mySkillSlotData.id == 0)
@@ -616,8 +609,7 @@ public class UsersDataManager : IDataClear
 			}
 			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "fancy_slots"))
 			{
-				JsonData data2 = jsonData2["fancy_slots"];
-				ParseSkillSlots(data2, myPlayerFancySkillSlotsList);
+				ParseSkillSlots(jsonData2["fancy_slots"], myPlayerFancySkillSlotsList);
 				foreach (SkillSlotData myPlayerFancySkillSlots in myPlayerFancySkillSlotsList)
 				{
 					if (myPlayerFancySkillSlots.id == 0)
@@ -713,8 +705,7 @@ public class UsersDataManager : IDataClear
 			}
 			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "train_list"))
 			{
-				JsonData jsonData3 = jsonData2["train_list"];
-				GetPlayerTrain(jsonData3, characterData.trainList);
+				GetPlayerTrain(jsonData2["train_list"], characterData.trainList);
 			}
 			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "end_time"))
 			{
@@ -722,8 +713,7 @@ public class UsersDataManager : IDataClear
 			}
 			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "skill_slots"))
 			{
-				JsonData data = jsonData2["skill_slots"];
-				ParseSkillSlots(data, myPlayerSkillSlotsList);
+				ParseSkillSlots(jsonData2["skill_slots"], myPlayerSkillSlotsList);
 				foreach (SkillSlotData mySkillSlotData in myPlayerSkillSlotsList)
 				{
 					if (mySkillSlotData.id == 0)
@@ -748,8 +738,7 @@ public class UsersDataManager : IDataClear
 			}
 			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "fancy_slots"))
 			{
-				JsonData data2 = jsonData2["fancy_slots"];
-				ParseSkillSlots(data2, myPlayerFancySkillSlotsList);
+				ParseSkillSlots(jsonData2["fancy_slots"], myPlayerFancySkillSlotsList);
 				foreach (SkillSlotData myPlayerFancySkillSlots in myPlayerFancySkillSlotsList)
 				{
 					if (myPlayerFancySkillSlots.id == 0)
@@ -965,8 +954,7 @@ public class UsersDataManager : IDataClear
 	public void ParseMarkPlayerInfo(string content, bool set)
 	{
 		JsonData jsonData = JsonMapper.ToObject(content);
-		JsonData jsonData2 = CommonFunc.ParseJsonData(jsonData[0], "detail");
-		int num = CommonFunc.ParseIntFromString(jsonData2, "playerid");
+		int num = CommonFunc.ParseIntFromString(CommonFunc.ParseJsonData(jsonData[0], "detail"), "playerid");
 		if (num >= 0)
 		{
 			if (!oftenUseList.Contains(num) && set)
@@ -1003,8 +991,7 @@ public class UsersDataManager : IDataClear
 	{
 		playerBattleInfoList.Clear();
 		JsonData jsonData = JsonMapper.ToObject(content);
-		JsonData jsonData2 = CommonFunc.ParseJsonData(jsonData[0], "detail");
-		JsonData jsonData3 = CommonFunc.ParseJsonData(jsonData2, "game_total_win");
+		JsonData jsonData3 = CommonFunc.ParseJsonData(CommonFunc.ParseJsonData(jsonData[0], "detail"), "game_total_win");
 		if (jsonData3 == null || jsonData3.Count <= 0)
 		{
 			return;
@@ -1041,8 +1028,7 @@ public class UsersDataManager : IDataClear
 		JsonData jsonData = JsonMapper.ToObject(content);
 		try
 		{
-			JsonData jsonData2 = jsonData[0]["detail"];
-			JsonData jsonData3 = jsonData2["all_list"];
+			JsonData jsonData3 = jsonData[0]["detail"]["all_list"];
 			LearnedSkillDic.Clear();
 			LearnedSkillData learnedSkillData = null;
 			for (int i = 0; i < jsonData3.Count; i++)
@@ -1539,8 +1525,7 @@ public class UsersDataManager : IDataClear
 
 	public int GetTrainDatByID(int charaID, int id)
 	{
-		int result = 0;
-		return result;
+		return 0;
 	}
 
 	/// <summary>
@@ -1578,8 +1563,7 @@ public class UsersDataManager : IDataClear
 		JsonData jsonData = JsonMapper.ToObject(content);
 		try
 		{
-			JsonData jsonData2 = jsonData[0]["detail"];
-			num = int.Parse(jsonData2["step"].ToString());
+			num = int.Parse(jsonData[0]["detail"]["step"].ToString());
 			if (GuideRewardDic.ContainsKey(num))
 			{
 				GuideRewardDic[num].status = 1;
