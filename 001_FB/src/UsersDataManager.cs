@@ -365,87 +365,87 @@ public class UsersDataManager : IDataClear
 		JsonData jsonData = JsonMapper.ToObject(content);
 		try
 		{
-			JsonData jsonData2 = jsonData[0]["detail"];
-			SkinNowDt = long.Parse(jsonData2["nowdt"].ToString());
-			JsonData jsonData3 = jsonData2["player_list"];
+			JsonData detail = jsonData[0]["detail"];
+			SkinNowDt = long.Parse(detail["nowdt"].ToString());
+			JsonData players = detail["player_list"];
 			playerList.Clear();
 			CharacterData characterData = null;
-			for (int i = 0; i < jsonData3.Count; i++)
+			for (int i = 0; i < players.Count; i++)
 			{
 				characterData = new CharacterData();
-				characterData.characterID = int.Parse(jsonData3[i]["id"].ToString());
-				characterData.level = int.Parse(jsonData3[i]["level"].ToString());
-				characterData.exp = int.Parse(jsonData3[i]["exp"].ToString());
+				characterData.characterID = int.Parse(players[i]["id"].ToString());
+				characterData.level = int.Parse(players[i]["level"].ToString());
+				characterData.exp = int.Parse(players[i]["exp"].ToString());
 				// A missing or unparsable end_time is logged and skipped. The hero keeps the
 				// CharacterData default and is still added.
 				try
 				{
-					characterData.end_time = long.Parse(jsonData3[i]["end_time"].ToString());
+					characterData.end_time = long.Parse(players[i]["end_time"].ToString());
 				}
 				catch (Exception ex)
 				{
 					Debug.Log(ex.Message);
 				}
-				characterData.skin = int.Parse(jsonData3[i]["skin"].ToString());
+				characterData.skin = int.Parse(players[i]["skin"].ToString());
 				characterData.equipSkills.Clear();
-				JsonData jsonData4 = jsonData3[i]["skill_slots"];
+				JsonData skillSlots = players[i]["skill_slots"];
 				myPlayerSkillSlotsList.Clear();
-				for (int j = 0; j < jsonData4.Count; j++)
+				for (int j = 0; j < skillSlots.Count; j++)
 				{
-					int skillID = CommonFunc.ParseIntFromString(jsonData4[j], "id");
+					int skillID = CommonFunc.ParseIntFromString(skillSlots[j], "id");
 					if (skillID != 0)
 					{
 						characterData.equipSkills.Add((uint)skillID);
 					}
 				}
 				characterData.equipFancySkills.Clear();
-				JsonData jsonData5 = jsonData3[i]["fancy_slots"];
+				JsonData fancySlots = players[i]["fancy_slots"];
 				myPlayerFancySkillSlotsList.Clear();
-				for (int k = 0; k < jsonData5.Count; k++)
+				for (int k = 0; k < fancySlots.Count; k++)
 				{
-					int skillID2 = CommonFunc.ParseIntFromString(jsonData5[k], "id");
-					if (skillID2 != 0)
+					int fancySkillID = CommonFunc.ParseIntFromString(fancySlots[k], "id");
+					if (fancySkillID != 0)
 					{
-						characterData.equipFancySkills.Add((uint)skillID2);
+						characterData.equipFancySkills.Add((uint)fancySkillID);
 					}
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData3[i], "montoid"))
+				if (CommonFunc.CheckJsonDataHasKey(players[i], "montoid"))
 				{
-					int num = int.Parse(jsonData3[i]["montoid"].ToString());
-					characterData.montoid = num;
+					int montoid = int.Parse(players[i]["montoid"].ToString());
+					characterData.montoid = montoid;
 					CharacterData characterDataByID = CharacterDataManager.instance.GetCharacterDataByID(characterData.characterID);
-					characterDataByID.montoid = num;
+					characterDataByID.montoid = montoid;
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData3[i], "rune_page"))
+				if (CommonFunc.CheckJsonDataHasKey(players[i], "rune_page"))
 				{
-					int num2 = int.Parse(jsonData3[i]["rune_page"].ToString());
-					characterData.rune_page = num2;
-					CharacterData characterDataByID2 = CharacterDataManager.instance.GetCharacterDataByID(characterData.characterID);
-					characterDataByID2.rune_page = num2;
+					int runePage = int.Parse(players[i]["rune_page"].ToString());
+					characterData.rune_page = runePage;
+					CharacterData characterDataByID = CharacterDataManager.instance.GetCharacterDataByID(characterData.characterID);
+					characterDataByID.rune_page = runePage;
 				}
 				characterData.ornamentList.Clear();
-				if (CommonFunc.CheckJsonDataHasKey(jsonData3[i], "ornament_list"))
+				if (CommonFunc.CheckJsonDataHasKey(players[i], "ornament_list"))
 				{
-					JsonData jsonData6 = jsonData3[i]["ornament_list"];
-					for (int l = 0; l < jsonData6.Count; l++)
+					JsonData ornaments = players[i]["ornament_list"];
+					for (int l = 0; l < ornaments.Count; l++)
 					{
-						characterData.ornamentList.Add(CommonFunc.ParseIntFromString(jsonData6[l], "id"));
+						characterData.ornamentList.Add(CommonFunc.ParseIntFromString(ornaments[l], "id"));
 					}
 				}
 				playerList.Add(characterData);
 			}
-			JsonData jsonData8 = jsonData2["skin_list"];
+			JsonData skins = detail["skin_list"];
 			skinList.Clear();
 			int id = -1;
-			long num3 = 0L;
-			int num4 = 0;
-			for (int m = 0; m < jsonData8.Count; m++)
+			long endDt = 0L;
+			int attribute = 0;
+			for (int m = 0; m < skins.Count; m++)
 			{
-				id = int.Parse(jsonData8[m]["id"].ToString());
-				num3 = long.Parse(jsonData8[m]["end_dt"].ToString());
-				if (CommonFunc.CheckJsonDataHasKey(jsonData8[m], "attribute"))
+				id = int.Parse(skins[m]["id"].ToString());
+				endDt = long.Parse(skins[m]["end_dt"].ToString());
+				if (CommonFunc.CheckJsonDataHasKey(skins[m], "attribute"))
 				{
-					num4 = int.Parse(jsonData8[m]["attribute"].ToString());
+					attribute = int.Parse(skins[m]["attribute"].ToString());
 				}
 				// Ids of 0 or below are kept out of skinList but are still recorded in the tip and
 				// date dictionaries.
@@ -459,11 +459,11 @@ public class UsersDataManager : IDataClear
 				{
 					IsShownSkinOutDateTipDic.Add(id, value: true);
 				}
-				DictionaryExtension.AddOrReplace(skinDateDictionary, id, num3);
+				DictionaryExtension.AddOrReplace(skinDateDictionary, id, endDt);
 				SkinData skinData = CharacterDataManager.skinList.Find((SkinData x) => x.id == id);
 				if (skinData != null)
 				{
-					skinData.attr = num4;
+					skinData.attr = attribute;
 				}
 			}
 			// Each owned hero's expiry is stored under the id of that hero's base skin (skinIndex
@@ -472,21 +472,21 @@ public class UsersDataManager : IDataClear
 			// hero never expires.
 			for (int i = 0; i < playerList.Count; i++)
 			{
-				SkinData skinData2 = CharacterDataManager.skinList.Find((SkinData x) => x.playerID == playerList[i].characterID && x.skinIndex == 1);
-				if (skinData2 != null)
+				SkinData baseSkinData = CharacterDataManager.skinList.Find((SkinData x) => x.playerID == playerList[i].characterID && x.skinIndex == 1);
+				if (baseSkinData != null)
 				{
-					if (!skinList.Contains(skinData2.id))
+					if (!skinList.Contains(baseSkinData.id))
 					{
-						skinList.Add(skinData2.id);
+						skinList.Add(baseSkinData.id);
 					}
-					DictionaryExtension.AddOrReplace(skinDateDictionary, skinData2.id, playerList[i].end_time);
+					DictionaryExtension.AddOrReplace(skinDateDictionary, baseSkinData.id, playerList[i].end_time);
 				}
 			}
-			ParseMarkPlayersData(jsonData2, "mark_list");
+			ParseMarkPlayersData(detail, "mark_list");
 		}
-		catch (Exception ex2)
+		catch (Exception ex)
 		{
-			Debug.Log("player data error content " + ex2.ToString());
+			Debug.Log("player data error content " + ex.ToString());
 		}
 	}
 
@@ -536,53 +536,53 @@ public class UsersDataManager : IDataClear
 	{
 		playerList.Clear();
 		CharacterData characterData = null;
-		long num = 0L;
+		long now = 0L;
 		if (jsonData == null)
 		{
 			return;
 		}
 		for (int i = 0; i < jsonData.Count; i++)
 		{
-			JsonData jsonData2 = jsonData[i];
+			JsonData entry = jsonData[i];
 			characterData = new CharacterData();
 			characterData.trainList = new Dictionary<int, PlayerTrainData>();
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "id"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "id"))
 			{
-				characterData.characterID = CommonFunc.ParseIntFromString(jsonData2, "id");
+				characterData.characterID = CommonFunc.ParseIntFromString(entry, "id");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "level"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "level"))
 			{
-				characterData.level = CommonFunc.ParseIntFromString(jsonData2, "level");
+				characterData.level = CommonFunc.ParseIntFromString(entry, "level");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "exp"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "exp"))
 			{
-				characterData.exp = CommonFunc.ParseIntFromString(jsonData2, "exp");
+				characterData.exp = CommonFunc.ParseIntFromString(entry, "exp");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "skin"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "skin"))
 			{
-				characterData.skin = CommonFunc.ParseIntFromString(jsonData2, "skin");
+				characterData.skin = CommonFunc.ParseIntFromString(entry, "skin");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "stay_train"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "stay_train"))
 			{
-				characterData.stayTrain = CommonFunc.ParseIntFromString(jsonData2, "stay_train");
+				characterData.stayTrain = CommonFunc.ParseIntFromString(entry, "stay_train");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "stay_train_num"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "stay_train_num"))
 			{
-				characterData.stayTrainNum = CommonFunc.ParseIntFromString(jsonData2, "stay_train_num");
+				characterData.stayTrainNum = CommonFunc.ParseIntFromString(entry, "stay_train_num");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "train_list"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "train_list"))
 			{
-				GetPlayerTrain(jsonData2["train_list"], characterData.trainList);
+				GetPlayerTrain(entry["train_list"], characterData.trainList);
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "end_time"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "end_time"))
 			{
-				characterData.end_time = CommonFunc.ParseLongFromString(jsonData2, "end_time");
+				characterData.end_time = CommonFunc.ParseLongFromString(entry, "end_time");
 			}
 			// myPlayerSkillSlotsList is reused as a scratch list for every hero. After the loop it
 			// holds only the last hero's slots. Slot id 0 is an empty slot and is skipped.
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "skill_slots"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "skill_slots"))
 			{
-				ParseSkillSlots(jsonData2["skill_slots"], myPlayerSkillSlotsList);
+				ParseSkillSlots(entry["skill_slots"], myPlayerSkillSlotsList);
 				foreach (SkillSlotData mySkillSlotData in myPlayerSkillSlotsList)
 				{
 					if (mySkillSlotData.id == 0)
@@ -607,19 +607,19 @@ public class UsersDataManager : IDataClear
 					}
 				}
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "fancy_slots"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "fancy_slots"))
 			{
-				ParseSkillSlots(jsonData2["fancy_slots"], myPlayerFancySkillSlotsList);
+				ParseSkillSlots(entry["fancy_slots"], myPlayerFancySkillSlotsList);
 				foreach (SkillSlotData myPlayerFancySkillSlots in myPlayerFancySkillSlotsList)
 				{
 					if (myPlayerFancySkillSlots.id == 0)
 					{
 						continue;
 					}
-					SkillData skillDataByID2 = SkillDataManager.instance.GetSkillDataByID(myPlayerFancySkillSlots.id);
-					if (skillDataByID2 != null)
+					SkillData skillDataByID = SkillDataManager.instance.GetSkillDataByID(myPlayerFancySkillSlots.id);
+					if (skillDataByID != null)
 					{
-						if (skillDataByID2.type == 1)
+						if (skillDataByID.type == 1)
 						{
 							characterData.equipSkills.Add((uint)myPlayerFancySkillSlots.id);
 						}
@@ -630,25 +630,25 @@ public class UsersDataManager : IDataClear
 					}
 				}
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "now"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "now"))
 			{
-				num = CommonFunc.ParseLongFromString(jsonData2, "now");
+				now = CommonFunc.ParseLongFromString(entry, "now");
 			}
 			// The value is also written to the shared CharacterDataManager entry so both copies
 			// agree.
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "montoid"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "montoid"))
 			{
-				int num2 = int.Parse(jsonData2["montoid"].ToString());
-				characterData.montoid = num2;
+				int montoid = int.Parse(entry["montoid"].ToString());
+				characterData.montoid = montoid;
 				CharacterData characterDataByID = CharacterDataManager.instance.GetCharacterDataByID(characterData.characterID);
-				characterDataByID.montoid = num2;
+				characterDataByID.montoid = montoid;
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "rune_page"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "rune_page"))
 			{
-				int num3 = int.Parse(jsonData2["rune_page"].ToString());
-				characterData.rune_page = num3;
-				CharacterData characterDataByID2 = CharacterDataManager.instance.GetCharacterDataByID(characterData.characterID);
-				characterDataByID2.rune_page = num3;
+				int runePage = int.Parse(entry["rune_page"].ToString());
+				characterData.rune_page = runePage;
+				CharacterData characterDataByID = CharacterDataManager.instance.GetCharacterDataByID(characterData.characterID);
+				characterDataByID.rune_page = runePage;
 			}
 			// Heroes unknown to CharacterDataManager are dropped, so playerList holds only ids
 			// that have config data.
@@ -669,51 +669,51 @@ public class UsersDataManager : IDataClear
 	{
 		playerList.Clear();
 		CharacterData characterData = null;
-		long num = 0L;
+		long now = 0L;
 		if (jsonData == null)
 		{
 			return;
 		}
 		for (int i = 0; i < jsonData.Count; i++)
 		{
-			JsonData jsonData2 = jsonData[i];
+			JsonData entry = jsonData[i];
 			characterData = new CharacterData();
 			characterData.trainList = new Dictionary<int, PlayerTrainData>();
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "id"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "id"))
 			{
-				characterData.characterID = CommonFunc.ParseIntFromString(jsonData2, "id");
+				characterData.characterID = CommonFunc.ParseIntFromString(entry, "id");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "level"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "level"))
 			{
-				characterData.level = CommonFunc.ParseIntFromString(jsonData2, "level");
+				characterData.level = CommonFunc.ParseIntFromString(entry, "level");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "exp"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "exp"))
 			{
-				characterData.exp = CommonFunc.ParseIntFromString(jsonData2, "exp");
+				characterData.exp = CommonFunc.ParseIntFromString(entry, "exp");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "skin"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "skin"))
 			{
-				characterData.skin = CommonFunc.ParseIntFromString(jsonData2, "skin");
+				characterData.skin = CommonFunc.ParseIntFromString(entry, "skin");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "stay_train"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "stay_train"))
 			{
-				characterData.stayTrain = CommonFunc.ParseIntFromString(jsonData2, "stay_train");
+				characterData.stayTrain = CommonFunc.ParseIntFromString(entry, "stay_train");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "stay_train_num"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "stay_train_num"))
 			{
-				characterData.stayTrainNum = CommonFunc.ParseIntFromString(jsonData2, "stay_train_num");
+				characterData.stayTrainNum = CommonFunc.ParseIntFromString(entry, "stay_train_num");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "train_list"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "train_list"))
 			{
-				GetPlayerTrain(jsonData2["train_list"], characterData.trainList);
+				GetPlayerTrain(entry["train_list"], characterData.trainList);
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "end_time"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "end_time"))
 			{
-				characterData.end_time = CommonFunc.ParseLongFromString(jsonData2, "end_time");
+				characterData.end_time = CommonFunc.ParseLongFromString(entry, "end_time");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "skill_slots"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "skill_slots"))
 			{
-				ParseSkillSlots(jsonData2["skill_slots"], myPlayerSkillSlotsList);
+				ParseSkillSlots(entry["skill_slots"], myPlayerSkillSlotsList);
 				foreach (SkillSlotData mySkillSlotData in myPlayerSkillSlotsList)
 				{
 					if (mySkillSlotData.id == 0)
@@ -736,19 +736,19 @@ public class UsersDataManager : IDataClear
 					}
 				}
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "fancy_slots"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "fancy_slots"))
 			{
-				ParseSkillSlots(jsonData2["fancy_slots"], myPlayerFancySkillSlotsList);
+				ParseSkillSlots(entry["fancy_slots"], myPlayerFancySkillSlotsList);
 				foreach (SkillSlotData myPlayerFancySkillSlots in myPlayerFancySkillSlotsList)
 				{
 					if (myPlayerFancySkillSlots.id == 0)
 					{
 						continue;
 					}
-					SkillData skillDataByID2 = SkillDataManager.instance.GetSkillDataByID(myPlayerFancySkillSlots.id);
-					if (skillDataByID2 != null)
+					SkillData skillDataByID = SkillDataManager.instance.GetSkillDataByID(myPlayerFancySkillSlots.id);
+					if (skillDataByID != null)
 					{
-						if (skillDataByID2.type == 1)
+						if (skillDataByID.type == 1)
 						{
 							characterData.equipSkills.Add((uint)myPlayerFancySkillSlots.id);
 						}
@@ -759,9 +759,9 @@ public class UsersDataManager : IDataClear
 					}
 				}
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "now"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "now"))
 			{
-				num = CommonFunc.ParseLongFromString(jsonData2, "now");
+				now = CommonFunc.ParseLongFromString(entry, "now");
 			}
 			if (CharacterDataManager.instance.GetCharacterDataByID(characterData.characterID) != null)
 			{
@@ -785,19 +785,19 @@ public class UsersDataManager : IDataClear
 		PlayerTrainData playerTrainData = null;
 		for (int i = 0; i < jsonData.Count; i++)
 		{
-			JsonData jsonData2 = jsonData[i];
+			JsonData entry = jsonData[i];
 			playerTrainData = new PlayerTrainData();
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "projectid"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "projectid"))
 			{
-				playerTrainData.projectID = CommonFunc.ParseIntFromString(jsonData2, "projectid");
+				playerTrainData.projectID = CommonFunc.ParseIntFromString(entry, "projectid");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "level"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "level"))
 			{
-				playerTrainData.level = CommonFunc.ParseIntFromString(jsonData2, "level");
+				playerTrainData.level = CommonFunc.ParseIntFromString(entry, "level");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "progress"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "progress"))
 			{
-				playerTrainData.progress = CommonFunc.ParseIntFromString(jsonData2, "progress");
+				playerTrainData.progress = CommonFunc.ParseIntFromString(entry, "progress");
 			}
 			list.Add(playerTrainData.projectID, playerTrainData);
 		}
@@ -881,8 +881,8 @@ public class UsersDataManager : IDataClear
 	{
 		skinList.Clear();
 		skinDateDictionary.Clear();
-		int num = -1;
-		long num2 = 0L;
+		int id = -1;
+		long endDt = 0L;
 		if (jsonData == null)
 		{
 			return;
@@ -892,27 +892,27 @@ public class UsersDataManager : IDataClear
 		// the last occurrence.
 		for (int i = 0; i < jsonData.Count; i++)
 		{
-			JsonData jsonData2 = jsonData[i];
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "id"))
+			JsonData entry = jsonData[i];
+			if (CommonFunc.CheckJsonDataHasKey(entry, "id"))
 			{
-				num = CommonFunc.ParseIntFromString(jsonData2, "id");
-				if (!IsShownSkinOutDateTipDic.ContainsKey(num))
+				id = CommonFunc.ParseIntFromString(entry, "id");
+				if (!IsShownSkinOutDateTipDic.ContainsKey(id))
 				{
-					IsShownSkinOutDateTipDic.Add(num, value: true);
+					IsShownSkinOutDateTipDic.Add(id, value: true);
 				}
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "end_dt"))
+			if (CommonFunc.CheckJsonDataHasKey(entry, "end_dt"))
 			{
-				num2 = CommonFunc.ParseLongFromString(jsonData2, "end_dt");
+				endDt = CommonFunc.ParseLongFromString(entry, "end_dt");
 			}
-			skinList.Add(num);
-			if (skinDateDictionary.ContainsKey(num))
+			skinList.Add(id);
+			if (skinDateDictionary.ContainsKey(id))
 			{
-				skinDateDictionary[num] = num2;
+				skinDateDictionary[id] = endDt;
 			}
 			else
 			{
-				skinDateDictionary.Add(num, num2);
+				skinDateDictionary.Add(id, endDt);
 			}
 		}
 	}
@@ -930,18 +930,18 @@ public class UsersDataManager : IDataClear
 			{
 				return;
 			}
-			int num = -1;
+			int playerId = -1;
 			oftenUseList.Clear();
 			for (int i = 0; i < jsonData.Count; i++)
 			{
-				JsonData jsonData2 = jsonData[i];
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "playerid"))
+				JsonData entry = jsonData[i];
+				if (CommonFunc.CheckJsonDataHasKey(entry, "playerid"))
 				{
-					num = CommonFunc.ParseIntFromString(jsonData2, "playerid");
+					playerId = CommonFunc.ParseIntFromString(entry, "playerid");
 				}
-				if (!oftenUseList.Contains(num) && num > 0)
+				if (!oftenUseList.Contains(playerId) && playerId > 0)
 				{
-					oftenUseList.Add(num);
+					oftenUseList.Add(playerId);
 				}
 			}
 		}
@@ -954,16 +954,16 @@ public class UsersDataManager : IDataClear
 	public void ParseMarkPlayerInfo(string content, bool set)
 	{
 		JsonData jsonData = JsonMapper.ToObject(content);
-		int num = CommonFunc.ParseIntFromString(CommonFunc.ParseJsonData(jsonData[0], "detail"), "playerid");
-		if (num >= 0)
+		int playerId = CommonFunc.ParseIntFromString(CommonFunc.ParseJsonData(jsonData[0], "detail"), "playerid");
+		if (playerId >= 0)
 		{
-			if (!oftenUseList.Contains(num) && set)
+			if (!oftenUseList.Contains(playerId) && set)
 			{
-				oftenUseList.Add(num);
+				oftenUseList.Add(playerId);
 			}
-			else if (oftenUseList.Contains(num) && !set)
+			else if (oftenUseList.Contains(playerId) && !set)
 			{
-				oftenUseList.Remove(num);
+				oftenUseList.Remove(playerId);
 			}
 		}
 	}
@@ -991,18 +991,18 @@ public class UsersDataManager : IDataClear
 	{
 		playerBattleInfoList.Clear();
 		JsonData jsonData = JsonMapper.ToObject(content);
-		JsonData jsonData3 = CommonFunc.ParseJsonData(CommonFunc.ParseJsonData(jsonData[0], "detail"), "game_total_win");
-		if (jsonData3 == null || jsonData3.Count <= 0)
+		JsonData winTotals = CommonFunc.ParseJsonData(CommonFunc.ParseJsonData(jsonData[0], "detail"), "game_total_win");
+		if (winTotals == null || winTotals.Count <= 0)
 		{
 			return;
 		}
 		LobbyPlayerData lobbyPlayerData = null;
-		for (int i = 0; i < jsonData3.Count; i++)
+		for (int i = 0; i < winTotals.Count; i++)
 		{
 			lobbyPlayerData = new LobbyPlayerData();
-			lobbyPlayerData.PlayerId = CommonFunc.ParseIntFromString(jsonData3[i], "playerid");
-			lobbyPlayerData.TotalNum = CommonFunc.ParseIntFromString(jsonData3[i], "total");
-			lobbyPlayerData.WinNum = CommonFunc.ParseIntFromString(jsonData3[i], "win");
+			lobbyPlayerData.PlayerId = CommonFunc.ParseIntFromString(winTotals[i], "playerid");
+			lobbyPlayerData.TotalNum = CommonFunc.ParseIntFromString(winTotals[i], "total");
+			lobbyPlayerData.WinNum = CommonFunc.ParseIntFromString(winTotals[i], "win");
 			// Example: total 10 and win 7 give LoseNum 3 and Rate 0.7. A total of 0 or below gives
 			// 0 for both, which avoids dividing by zero.
 			if (lobbyPlayerData.TotalNum <= 0)
@@ -1028,53 +1028,53 @@ public class UsersDataManager : IDataClear
 		JsonData jsonData = JsonMapper.ToObject(content);
 		try
 		{
-			JsonData jsonData3 = jsonData[0]["detail"]["all_list"];
+			JsonData allList = jsonData[0]["detail"]["all_list"];
 			LearnedSkillDic.Clear();
 			LearnedSkillData learnedSkillData = null;
-			for (int i = 0; i < jsonData3.Count; i++)
+			for (int i = 0; i < allList.Count; i++)
 			{
 				learnedSkillData = new LearnedSkillData();
 				learnedSkillData.skillLearnedList = new List<int>();
 				learnedSkillData.fancySkillLearnedList = new List<int>();
-				learnedSkillData.playerID = int.Parse(jsonData3[i]["playerid"].ToString());
-				int num = -1;
+				learnedSkillData.playerID = int.Parse(allList[i]["playerid"].ToString());
+				int skillID = -1;
 				try
 				{
-					JsonData jsonData4 = jsonData3[i]["skill_list"];
-					for (int j = 0; j < jsonData4.Count; j++)
+					JsonData skillList = allList[i]["skill_list"];
+					for (int j = 0; j < skillList.Count; j++)
 					{
 						try
 						{
-							num = int.Parse(jsonData4[j]["id"].ToString());
+							skillID = int.Parse(skillList[j]["id"].ToString());
 						}
 						catch
 						{
 						}
-						if (num > 0)
+						if (skillID > 0)
 						{
-							learnedSkillData.skillLearnedList.Add(num);
+							learnedSkillData.skillLearnedList.Add(skillID);
 						}
 					}
 				}
 				catch
 				{
 				}
-				int num2 = -1;
+				int fancySkillID = -1;
 				try
 				{
-					JsonData jsonData5 = jsonData3[i]["fancy_list"];
-					for (int k = 0; k < jsonData5.Count; k++)
+					JsonData fancyList = allList[i]["fancy_list"];
+					for (int k = 0; k < fancyList.Count; k++)
 					{
 						try
 						{
-							num2 = int.Parse(jsonData5[k]["id"].ToString());
+							fancySkillID = int.Parse(fancyList[k]["id"].ToString());
 						}
 						catch
 						{
 						}
-						if (num2 > 0)
+						if (fancySkillID > 0)
 						{
-							learnedSkillData.fancySkillLearnedList.Add(num2);
+							learnedSkillData.fancySkillLearnedList.Add(fancySkillID);
 						}
 					}
 				}
@@ -1196,20 +1196,20 @@ public class UsersDataManager : IDataClear
 		{
 			return false;
 		}
-		int num = 0;
+		int heroSkin = 0;
 		for (int i = 0; i < instance.playerList.Count; i++)
 		{
 			if (instance.playerList[i].characterID == skinDataByID.playerID)
 			{
-				num = instance.playerList[i].skin;
+				heroSkin = instance.playerList[i].skin;
 				break;
 			}
 		}
-		if (num == 0)
+		if (heroSkin == 0)
 		{
 			return skinDataByID.skinIndex == 1;
 		}
-		return num == id;
+		return heroSkin == id;
 	}
 
 	/// <summary>
@@ -1224,8 +1224,8 @@ public class UsersDataManager : IDataClear
 		}
 		for (int i = 0; i < oftenUseList.Count; i++)
 		{
-			int num = oftenUseList[i];
-			if (num > 0 && num == playerId)
+			int markedId = oftenUseList[i];
+			if (markedId > 0 && markedId == playerId)
 			{
 				return i;
 			}
@@ -1335,19 +1335,19 @@ public class UsersDataManager : IDataClear
 		}
 		// Friends to drop are collected first and removed in a second pass. Removing them while
 		// enumerating friendList in the foreach would throw.
-		List<FriendData> list2 = new List<FriendData>();
-		foreach (FriendData friend2 in friendList)
+		List<FriendData> toRemove = new List<FriendData>();
+		foreach (FriendData friend in friendList)
 		{
-			if (list.Find((FriendData x) => x.uid == friend2.uid) == null)
+			if (list.Find((FriendData x) => x.uid == friend.uid) == null)
 			{
-				list2.Add(friend2);
+				toRemove.Add(friend);
 			}
 		}
-		for (int i = 0; i < list2.Count; i++)
+		for (int i = 0; i < toRemove.Count; i++)
 		{
 			for (int j = 0; j < friendList.Count; j++)
 			{
-				if (friendList[j].uid == list2[i].uid)
+				if (friendList[j].uid == toRemove[i].uid)
 				{
 					friendList.RemoveAt(j);
 					break;
@@ -1428,14 +1428,14 @@ public class UsersDataManager : IDataClear
 	/// </summary>
 	public string GetColorByValue(float value)
 	{
-		float num = 30f;
-		float num2 = 55f;
+		float greyMax = 30f;
+		float greenMax = 55f;
 		string text = string.Empty;
-		if (value <= num)
+		if (value <= greyMax)
 		{
 			return I2.Loc.LocalizationManager.GetTranslation("GAMECOLOR_GREY");
 		}
-		if (value > num && value <= num2)
+		if (value > greyMax && value <= greenMax)
 		{
 			return I2.Loc.LocalizationManager.GetTranslation("GAMECOLOR_GREEN");
 		}
@@ -1559,14 +1559,14 @@ public class UsersDataManager : IDataClear
 	private void OnSuccessFinishGuide(string content)
 	{
 		LuaFramework.Util.CallMethod("FBLuaFuncUtil", "GetRewards", content);
-		int num = -1;
+		int step = -1;
 		JsonData jsonData = JsonMapper.ToObject(content);
 		try
 		{
-			num = int.Parse(jsonData[0]["detail"]["step"].ToString());
-			if (GuideRewardDic.ContainsKey(num))
+			step = int.Parse(jsonData[0]["detail"]["step"].ToString());
+			if (GuideRewardDic.ContainsKey(step))
 			{
-				GuideRewardDic[num].status = 1;
+				GuideRewardDic[step].status = 1;
 			}
 		}
 		catch (Exception ex)
@@ -1708,15 +1708,15 @@ public class UsersDataManager : IDataClear
 		JsonData jsonData = JsonMapper.ToObject(text);
 		for (int i = 0; i < jsonData.Count; i++)
 		{
-			JsonData jsonData2 = jsonData[i];
-			if (!CommonFunc.CheckJsonDataHasKey(jsonData2, "detail"))
+			JsonData entry = jsonData[i];
+			if (!CommonFunc.CheckJsonDataHasKey(entry, "detail"))
 			{
 				continue;
 			}
-			JsonData jsonData3 = jsonData2["detail"];
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "stage"))
+			JsonData detail = entry["detail"];
+			if (CommonFunc.CheckJsonDataHasKey(detail, "stage"))
 			{
-				rankUser.stage = CommonFunc.ParseIntFromString(jsonData3, "stage");
+				rankUser.stage = CommonFunc.ParseIntFromString(detail, "stage");
 				// laststage moves only when the stage actually changes. It therefore holds the
 				// value before the latest change, not the previous reply. Example: replies 3, 3, 4
 				// leave stage 4 and laststage 3.
@@ -1726,105 +1726,105 @@ public class UsersDataManager : IDataClear
 					stage = rankUser.stage;
 				}
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "stage_name"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "stage_name"))
 			{
-				rankUser.stage_name = CommonFunc.ParseStringFromJsonData(jsonData3, "stage_name");
+				rankUser.stage_name = CommonFunc.ParseStringFromJsonData(detail, "stage_name");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "score"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "score"))
 			{
-				rankUser.score = CommonFunc.ParseIntFromString(jsonData3, "score");
+				rankUser.score = CommonFunc.ParseIntFromString(detail, "score");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "star"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "star"))
 			{
-				rankUser.star = CommonFunc.ParseIntFromString(jsonData3, "star");
+				rankUser.star = CommonFunc.ParseIntFromString(detail, "star");
 				if (stageStar != rankUser.star)
 				{
 					lastStageStar = stageStar;
 					stageStar = rankUser.star;
 				}
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "upgrade_status"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "upgrade_status"))
 			{
-				rankUser.upgrade_status = CommonFunc.ParseIntFromString(jsonData3, "upgrade_status");
+				rankUser.upgrade_status = CommonFunc.ParseIntFromString(detail, "upgrade_status");
 				if (upgradeStatus != rankUser.upgrade_status)
 				{
 					lastUpgradeStatus = upgradeStatus;
 					upgradeStatus = rankUser.upgrade_status;
 				}
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "upgrade_win"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "upgrade_win"))
 			{
-				rankUser.upgrade_win = CommonFunc.ParseIntFromString(jsonData3, "upgrade_win");
+				rankUser.upgrade_win = CommonFunc.ParseIntFromString(detail, "upgrade_win");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "upgrade_lose"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "upgrade_lose"))
 			{
-				rankUser.upgrade_lose = CommonFunc.ParseIntFromString(jsonData3, "upgrade_lose");
+				rankUser.upgrade_lose = CommonFunc.ParseIntFromString(detail, "upgrade_lose");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "upgrade_total"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "upgrade_total"))
 			{
-				rankUser.upgrade_total = CommonFunc.ParseIntFromString(jsonData3, "upgrade_total");
+				rankUser.upgrade_total = CommonFunc.ParseIntFromString(detail, "upgrade_total");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "upgrade_list"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "upgrade_list"))
 			{
-				rankUser.upgrade_list = CommonFunc.ParseStringFromJsonData(jsonData3, "upgrade_list");
+				rankUser.upgrade_list = CommonFunc.ParseStringFromJsonData(detail, "upgrade_list");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "zero_lose"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "zero_lose"))
 			{
-				rankUser.zero_lose = CommonFunc.ParseIntFromString(jsonData3, "zero_lose");
+				rankUser.zero_lose = CommonFunc.ParseIntFromString(detail, "zero_lose");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "partid"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "partid"))
 			{
-				rankUser.partid = CommonFunc.ParseIntFromString(jsonData3, "partid");
+				rankUser.partid = CommonFunc.ParseIntFromString(detail, "partid");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "total"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "total"))
 			{
-				rankUser.total = CommonFunc.ParseIntFromString(jsonData3, "total");
+				rankUser.total = CommonFunc.ParseIntFromString(detail, "total");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "stay_win"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "stay_win"))
 			{
-				rankUser.stayWin = CommonFunc.ParseIntFromString(jsonData3, "stay_win");
+				rankUser.stayWin = CommonFunc.ParseIntFromString(detail, "stay_win");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "total_win"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "total_win"))
 			{
-				rankUser.totalWin = CommonFunc.ParseIntFromString(jsonData3, "total_win");
+				rankUser.totalWin = CommonFunc.ParseIntFromString(detail, "total_win");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "total_lose"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "total_lose"))
 			{
-				rankUser.totalLose = CommonFunc.ParseIntFromString(jsonData3, "total_lose");
+				rankUser.totalLose = CommonFunc.ParseIntFromString(detail, "total_lose");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "max_stay_win"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "max_stay_win"))
 			{
-				rankUser.maxStayWin = CommonFunc.ParseIntFromString(jsonData3, "max_stay_win");
+				rankUser.maxStayWin = CommonFunc.ParseIntFromString(detail, "max_stay_win");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "start_dt"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "start_dt"))
 			{
-				start = CommonFunc.ParseLongFromString(jsonData3, "start_dt");
+				start = CommonFunc.ParseLongFromString(detail, "start_dt");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "end_dt"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "end_dt"))
 			{
-				end = CommonFunc.ParseLongFromString(jsonData3, "end_dt");
+				end = CommonFunc.ParseLongFromString(detail, "end_dt");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "last_rank"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "last_rank"))
 			{
-				last_rank = CommonFunc.ParseIntFromString(jsonData3, "last_rank");
+				last_rank = CommonFunc.ParseIntFromString(detail, "last_rank");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "stay_win_add_score"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "stay_win_add_score"))
 			{
-				winAddition = CommonFunc.ParseIntFromString(jsonData3, "stay_win_add_score");
+				winAddition = CommonFunc.ParseIntFromString(detail, "stay_win_add_score");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "season_id"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "season_id"))
 			{
-				seasonID = CommonFunc.ParseIntFromString(jsonData3, "season_id");
+				seasonID = CommonFunc.ParseIntFromString(detail, "season_id");
 			}
-			if (CommonFunc.CheckJsonDataHasKey(jsonData3, "used_player_list"))
+			if (CommonFunc.CheckJsonDataHasKey(detail, "used_player_list"))
 			{
-				JsonData jsonData4 = jsonData3["used_player_list"];
+				JsonData usedPlayers = detail["used_player_list"];
 			}
 		}
-		string text2 = "Stage:" + rankUser.stage_name + " Points:" + rankUser.score;
+		string summary = "Stage:" + rankUser.stage_name + " Points:" + rankUser.score;
 		if (rankUser.upgrade_status == 1)
 		{
-			text2 = text2 + " 晋级win:" + rankUser.upgrade_win + " 晋级lose:" + rankUser.upgrade_lose;
+			summary = summary + " 晋级win:" + rankUser.upgrade_win + " 晋级lose:" + rankUser.upgrade_lose;
 		}
 	}
 
@@ -2006,29 +2006,29 @@ public class UsersDataManager : IDataClear
 			JsonData jsonData = JsonMapper.ToObject(content);
 			for (int num = 0; num < jsonData.Count; num++)
 			{
-				JsonData jsonData2 = jsonData[num];
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "detail"))
+				JsonData entry = jsonData[num];
+				if (CommonFunc.CheckJsonDataHasKey(entry, "detail"))
 				{
-					JsonData jsonData3 = jsonData2["detail"];
-					if (CommonFunc.CheckJsonDataHasKey(jsonData3, "friend_status"))
+					JsonData detail = entry["detail"];
+					if (CommonFunc.CheckJsonDataHasKey(detail, "friend_status"))
 					{
-						JsonData jsonData4 = jsonData3["friend_status"];
-						for (int i = 0; i < jsonData4.Count; i++)
+						JsonData friendStatus = detail["friend_status"];
+						for (int i = 0; i < friendStatus.Count; i++)
 						{
-							JsonData jsonData5 = jsonData4[i];
-							int num2 = 0;
-							int num3 = 0;
-							if (CommonFunc.CheckJsonDataHasKey(jsonData5, "uid"))
+							JsonData friend = friendStatus[i];
+							int uid = 0;
+							int status = 0;
+							if (CommonFunc.CheckJsonDataHasKey(friend, "uid"))
 							{
-								num2 = CommonFunc.ParseIntFromString(jsonData5, "uid");
+								uid = CommonFunc.ParseIntFromString(friend, "uid");
 							}
-							if (CommonFunc.CheckJsonDataHasKey(jsonData5, "status"))
+							if (CommonFunc.CheckJsonDataHasKey(friend, "status"))
 							{
-								num3 = CommonFunc.ParseIntFromString(jsonData5, "status");
+								status = CommonFunc.ParseIntFromString(friend, "status");
 							}
-							if (!friendStatusDic.ContainsKey(num2))
+							if (!friendStatusDic.ContainsKey(uid))
 							{
-								friendStatusDic.Add(num2, num3);
+								friendStatusDic.Add(uid, status);
 							}
 						}
 					}
@@ -2049,26 +2049,26 @@ public class UsersDataManager : IDataClear
 	{
 		CHFuncSocket.instance.AddMatchSocketMsg(CHFuncSocket.MatchStatusKey.FriendStatusChange, null, delegate(string content)
 		{
-			int num = 0;
-			int num2 = 0;
+			int uid = 0;
+			int status = 0;
 			JsonData jsonData = JsonMapper.ToObject(content);
 			for (int i = 0; i < jsonData.Count; i++)
 			{
-				JsonData jsonData2 = jsonData[i];
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "detail"))
+				JsonData entry = jsonData[i];
+				if (CommonFunc.CheckJsonDataHasKey(entry, "detail"))
 				{
-					JsonData jsonData3 = jsonData2["detail"];
-					if (CommonFunc.CheckJsonDataHasKey(jsonData3, "uid"))
+					JsonData detail = entry["detail"];
+					if (CommonFunc.CheckJsonDataHasKey(detail, "uid"))
 					{
-						num = CommonFunc.ParseIntFromString(jsonData3, "uid");
+						uid = CommonFunc.ParseIntFromString(detail, "uid");
 					}
-					if (CommonFunc.CheckJsonDataHasKey(jsonData3, "status"))
+					if (CommonFunc.CheckJsonDataHasKey(detail, "status"))
 					{
-						num2 = CommonFunc.ParseIntFromString(jsonData3, "status");
+						status = CommonFunc.ParseIntFromString(detail, "status");
 					}
 					if (callBack != null)
 					{
-						callBack(num, num2);
+						callBack(uid, status);
 					}
 				}
 			}
