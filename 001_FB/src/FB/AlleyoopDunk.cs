@@ -56,14 +56,11 @@ namespace FB
 		{
 			get
 			{
-				bool result;
 				if (this.dunkAlleyoopBallInEvent == null)
 				{
-					result = false;
-					return result;
+					return false;
 				}
-				result = this.CheckAlleyoopDunkDist(this.dunkAlleyoopBallInEvent.time);
-				return result;
+				return this.CheckAlleyoopDunkDist(this.dunkAlleyoopBallInEvent.time);
 			}
 		}
 		private static LuaInterface.LuaFunction m_Hook_Initialize;
@@ -140,31 +137,25 @@ namespace FB
             {
                 AlleyoopDunk.m_Fix_CanBehaviour.Call(this);
             }
-            bool result;
             if (TrainingManager.forceSkillAutoPlaySuccess)
 			{
-				result = true;
-				return result;
+				return true;
 			}
 			if (!base.character.IsAttackTeam())
 			{
-				result = false;
-				return result;
+				return false;
 			}
 			if (Singleton<GameManager>.Instance.state.behaviour == GameBehaviour.ID.BallClear)
 			{
-				result = false;
-				return result;
+				return false;
 			}
 			if (base.character.gamePosition != Character.GamePosition.SG && base.character.gamePosition != Character.GamePosition.PF)
 			{
-				result = false;
-				return result;
+				return false;
 			}
 			if (this.state.behaviour == CharacterBehaviour.ID.AlleyoopDunk)
 			{
-				result = false;
-				return result;
+				return false;
 			}
 			// The ball must be in flight as an alley-oop pass that has not scored. The catch
 			// window opens at the pass's "Alleyoop" event. If the pass has a "RimCollision" event,
@@ -175,8 +166,7 @@ namespace FB
 				BallAnimation ballAnimation = BallAnimation.Find(this.ball.state.animation);
 				if (ballAnimation == null)
 				{
-					result = false;
-					return result;
+					return false;
 				}
 				BallAnimation.Event @event = ballAnimation.FindEvent("Alleyoop");
 				if (@event != null)
@@ -190,8 +180,7 @@ namespace FB
 					{
 						if (local < this.ball.state.time + time)
 						{
-							result = false;
-							return result;
+							return false;
 						}
 					}
 					else if (event2 != null)
@@ -199,26 +188,22 @@ namespace FB
 						float time2 = event2.time;
 						if (local < this.ball.state.time + time)
 						{
-							result = false;
-							return result;
+							return false;
 						}
 						if (local > this.ball.state.time + time2)
 						{
-							result = false;
-							return result;
+							return false;
 						}
 					}
 				}
 				else
 				{
-					result = false;
-					return result;
+					return false;
 				}
 			}
 			else
 			{
-				result = false;
-				return result;
+				return false;
 			}
 			// The inventory is refreshed only when every check passes. The training override above
 			// returns before this line.
@@ -242,24 +227,19 @@ namespace FB
             {
                 AlleyoopDunk.m_Fix_CheckAlleyoopDunkDist.Call(this,ballInTime);
             }
-            bool result;
             if (TrainingManager.forceSkillAutoPlaySuccess)
 			{
-				result = true;
-				return result;
+				return true;
 			}
-			float num = Vector3.Distance(this.rim.position.YZero(), this.position.YZero());
-			if (num > Define.RANGE_ALLEYOOP_DUNK)
+			if (Vector3.Distance(this.rim.position.YZero(), this.position.YZero()) > Define.RANGE_ALLEYOOP_DUNK)
 			{
-				result = false;
-				return result;
+				return false;
 			}
 			Vector3 o = this.ball.PredictPosition(GameTime.local + ballInTime, false);
 			// The predicted ball must still be at least 2.5 high when it reaches the hands.
 			if (o.y < 2.5f)
 			{
-				result = false;
-				return result;
+				return false;
 			}
 			Vector3 position = this.character.transform.position;
 			float num2 = Vector3.Distance(o, position);
@@ -270,27 +250,21 @@ namespace FB
 			reboundDistance *= ((!this.skill.GetFBBehaviour<Rebound>().IsAffected(out num3)) ? 1f : 0.85f);
 			if (num2 > reboundDistance)
 			{
-				result = false;
-				return result;
+				return false;
 			}
-			float num4 = Vector3.Distance(this.position.YZero(), this.ball.position.YZero());
 			// The player must already be within 1 of the ball's current ground position, not only
 			// its predicted one.
-			if (num4 > 1f)
+			if (Vector3.Distance(this.position.YZero(), this.ball.position.YZero()) > 1f)
 			{
-				result = false;
-				return result;
+				return false;
 			}
-			float num5 = Vector3.Distance(o.YZero(), this.rim.position.YZero());
 			// The catch point must be within 2 of the rim on the ground plane, or there is nothing
 			// to dunk into.
-			if (num5 > 2f)
+			if (Vector3.Distance(o.YZero(), this.rim.position.YZero()) > 2f)
 			{
-				result = false;
-				return result;
+				return false;
 			}
-			result = this.IsWithinCorrectArea();
-			return result;
+			return this.IsWithinCorrectArea();
 		}
 		private static LuaInterface.LuaFunction m_Hook_GetShootPercent;
         private static LuaInterface.LuaFunction m_Fix_GetShootPercent;
@@ -305,16 +279,13 @@ namespace FB
             {
                 AlleyoopDunk.m_Fix_GetShootPercent.Call(this);
             }
-            float result;
             // Training outside skill play always reports 100, so scripted demonstrations do not
             // depend on player stats.
             if (GameModeHelper.isTraining && Singleton<GameManager>.Instance.trainingManager.trainingState != TrainingManager.State.SkillPlay)
 			{
-				result = 100f;
-				return result;
+				return 100f;
 			}
-			float shootPercent = this.stat.GetShootPercent(this.charBehavID, 0f, 0f);
-			return shootPercent;
+			return this.stat.GetShootPercent(this.charBehavID, 0f, 0f);
 		}
 		private static LuaInterface.LuaFunction m_Hook_IsInArcOfYaw;
         private static LuaInterface.LuaFunction m_Fix_IsInArcOfYaw;
@@ -377,9 +348,8 @@ namespace FB
 				DebugUI.Line("ReboundTo", this.character.position.YZero(), this.character.position.YZero() + this.character.transform.forward);
 				DebugUI.Text(this.character.transform, "ReboundAngle", num);
 			}
-			float num2 = Vector3.Distance(this.character.position.YZero(), to.YZero());
 			// Close balls use low only at height 2 or less. Otherwise they keep failenormal.
-			if (num2 <= 1f)
+			if (Vector3.Distance(this.character.position.YZero(), to.YZero()) <= 1f)
 			{
 				if (to.y <= 2f)
 				{
@@ -513,8 +483,7 @@ namespace FB
                 float time = @event.time;
                 // The check always uses the dunk_alleyoop ball_in time, even when the chosen
                 // inventory clip has a different one.
-                bool flag = this.CheckAlleyoopDunkDist(time);
-                if (!flag)
+                if (!this.CheckAlleyoopDunkDist(time))
                 {
                     this.StartFailSingleAlleyoopDunk();
                 }
@@ -522,8 +491,7 @@ namespace FB
                 {
                     Vector3 position = base.transform.position;
                     CharacterAnimation.Event event2 = base.AnimEvent(this.animationInventory.name, "ball_in");
-                    float time2 = GameTime.local + event2.time;
-                    Vector3 o = this.ball.PredictPosition(time2, false);
+                    Vector3 o = this.ball.PredictPosition(GameTime.local + event2.time, false);
                     MCU.Voice.Type type;
                     if (!this.animationInventory.name.ToLower().Contains("twohand"))
                     {
@@ -569,8 +537,7 @@ namespace FB
                         {
                             // This reports the goal time from now. Example: ballOutTime 0.9 plus a
                             // GoalIn event at 0.6 gives 1.5.
-                            float time3 = this.animationInventory.ballOutTime + event3.time;
-                            Singleton<GameManager>.Instance.trainingManager.FeverStyleSuccess(this.state.feverStyle, time3);
+                            Singleton<GameManager>.Instance.trainingManager.FeverStyleSuccess(this.state.feverStyle, this.animationInventory.ballOutTime + event3.time);
                         }
                     }
                     // Reset comes last because the state fields and the ball requests above read
@@ -601,8 +568,7 @@ namespace FB
                 }
                 CharacterAnimation.Event @event = base.AnimEvent("dunk_alleyoop", "ball_in");
                 float time = @event.time;
-                bool flag = this.CheckAlleyoopDunkDist(time);
-                if (!flag)
+                if (!this.CheckAlleyoopDunkDist(time))
                 {
                     this.StartFailMultiAlleyoopDunk();
                 }
@@ -783,17 +749,13 @@ namespace FB
 		/// </summary>
 		public bool CanAlleyoopDunkAI()
 		{
-			bool result;
 			if (!this.CanBehaviour())
 			{
-				result = false;
-				return result;
+				return false;
 			}
 			CharacterAnimation.Event @event = base.AnimEvent("dunk_alleyoop", "ball_in");
 			float time = @event.time;
-			bool flag = this.CheckAlleyoopDunkDist(time);
-			result = flag;
-			return result;
+			return this.CheckAlleyoopDunkDist(time);
 		}
 	}
 }
