@@ -173,24 +173,24 @@ namespace FB
 				{
 					float time = @event.time;
 					float local = GameTime.local;
-					BallAnimation.Event event2 = ballAnimation.FindEvent("RimCollision");
+					BallAnimation.Event rimEvent = ballAnimation.FindEvent("RimCollision");
 					// Without a rim event there is no upper bound, so any time after the Alleyoop
 					// event passes.
-					if (event2 == null)
+					if (rimEvent == null)
 					{
 						if (local < this.ball.state.time + time)
 						{
 							return false;
 						}
 					}
-					else if (event2 != null)
+					else if (rimEvent != null)
 					{
-						float time2 = event2.time;
+						float rimTime = rimEvent.time;
 						if (local < this.ball.state.time + time)
 						{
 							return false;
 						}
-						if (local > this.ball.state.time + time2)
+						if (local > this.ball.state.time + rimTime)
 						{
 							return false;
 						}
@@ -242,13 +242,13 @@ namespace FB
 				return false;
 			}
 			Vector3 position = this.character.transform.position;
-			float num2 = Vector3.Distance(o, position);
+			float ballDistance = Vector3.Distance(o, position);
 			float reboundDistance = this.stat.GetReboundDistance(CharacterBehaviour.ID.None, true);
-			bool num3;
+			bool isDoingBoxout;
 			// Reach shrinks to 85% while the Rebound skill is affected, for example 3.0 becomes
 			// 2.55. The out value is not used.
-			reboundDistance *= ((!this.skill.GetFBBehaviour<Rebound>().IsAffected(out num3)) ? 1f : 0.85f);
-			if (num2 > reboundDistance)
+			reboundDistance *= ((!this.skill.GetFBBehaviour<Rebound>().IsAffected(out isDoingBoxout)) ? 1f : 0.85f);
+			if (ballDistance > reboundDistance)
 			{
 				return false;
 			}
@@ -341,12 +341,12 @@ namespace FB
 				to = this.ball.position;
 			}
 			// This angle only feeds the debug display.
-			float num = VectorEx.SignedAngle((to.YZero() - this.character.position.YZero()).normalized, this.character.transform.forward);
+			float angle = VectorEx.SignedAngle((to.YZero() - this.character.position.YZero()).normalized, this.character.transform.forward);
 			if (DebugUI.isOn)
 			{
 				DebugUI.Line("ReboundFrom", this.character.position.YZero(), to.YZero());
 				DebugUI.Line("ReboundTo", this.character.position.YZero(), this.character.position.YZero() + this.character.transform.forward);
-				DebugUI.Text(this.character.transform, "ReboundAngle", num);
+				DebugUI.Text(this.character.transform, "ReboundAngle", angle);
 			}
 			// Close balls use low only at height 2 or less. Otherwise they keep failenormal.
 			if (Vector3.Distance(this.character.position.YZero(), to.YZero()) <= 1f)
@@ -421,11 +421,11 @@ namespace FB
 			this.state.rootAnimScale = this.GetRootAnimScale();
 			this.state.targetPosition = this.GetMoveStopPosition();
 			this.character.CharacterStop(this.character.transform.position);
-			float num = GameTime.local - Singleton<CharacterManager>.Instance.m_fLastShootReceiveTime;
-			float num2 = GameTime.local - Singleton<CharacterManager>.Instance.m_fLastShootingTime;
+			float receiveElapsed = GameTime.local - Singleton<CharacterManager>.Instance.m_fLastShootReceiveTime;
+			float shootingElapsed = GameTime.local - Singleton<CharacterManager>.Instance.m_fLastShootingTime;
 			// This records the time elapsed since the last shoot was received. The state is sent
 			// to the client channel before the local notification.
-			this.state.ServerLastestTime = num;
+			this.state.ServerLastestTime = receiveElapsed;
 			Messenger.Send<CharacterState>(Message.Channel.CHARACTER_CLIENT(this.charID), this.state);
 			this.NotifyStateChanged(false);
 		}
@@ -490,8 +490,8 @@ namespace FB
                 else
                 {
                     Vector3 position = base.transform.position;
-                    CharacterAnimation.Event event2 = base.AnimEvent(this.animationInventory.name, "ball_in");
-                    Vector3 o = this.ball.PredictPosition(GameTime.local + event2.time, false);
+                    CharacterAnimation.Event ballInEvent = base.AnimEvent(this.animationInventory.name, "ball_in");
+                    Vector3 o = this.ball.PredictPosition(GameTime.local + ballInEvent.time, false);
                     MCU.Voice.Type type;
                     if (!this.animationInventory.name.ToLower().Contains("twohand"))
                     {
@@ -520,24 +520,24 @@ namespace FB
                     this.state.feverStyle = this.animationInventory.feverStyle;
                     this.state.targetPosition = this.GetMoveStopPosition();
                     this.NotifyStateChanged(false);
-                    float num = this.GetShootPercent();
+                    float shootPercent = this.GetShootPercent();
                     // One roll decides the goal. The same result picks the ball animation and is
                     // sent with the shot, so both agree.
-                    bool flag2 = RandomEx.Percent(num);
+                    bool goalIn = RandomEx.Percent(shootPercent);
                     // The player takes the ball at ballInTime, and it leaves at ballOutTime, both
                     // measured from now.
                     this.ball.SendOwnBallRequest(this.charID, GameTime.local + this.animationInventory.ballInTime, this.charBehavID);
-                    BallAnimation ballAnimation = BallAnimation.Find(BallBehaviour.Type.DUNK, this.character.stat.level, this.rim.position, flag2, num);
+                    BallAnimation ballAnimation = BallAnimation.Find(BallBehaviour.Type.DUNK, this.character.stat.level, this.rim.position, goalIn, shootPercent);
                     float ballOutGameTime = GameTime.local + this.animationInventory.ballOutTime;
-                    this.ball.SendShootRequest(this.charBehavID, BallBehaviour.Type.DUNK, this.charID, ballOutGameTime, ballAnimation.name, flag2, ballOutGameTime, this.stat.shootMarked, false, this.rim.position, 0f);
-                    if (GameModeHelper.isTraining && Singleton<GameManager>.Instance.trainingManager.trainingState == TrainingManager.State.SkillPlay && this.state.feverStyle > 0u && flag2)
+                    this.ball.SendShootRequest(this.charBehavID, BallBehaviour.Type.DUNK, this.charID, ballOutGameTime, ballAnimation.name, goalIn, ballOutGameTime, this.stat.shootMarked, false, this.rim.position, 0f);
+                    if (GameModeHelper.isTraining && Singleton<GameManager>.Instance.trainingManager.trainingState == TrainingManager.State.SkillPlay && this.state.feverStyle > 0u && goalIn)
                     {
-                        BallAnimation.Event event3 = ballAnimation.FindEvent("GoalIn");
-                        if (event3 != null)
+                        BallAnimation.Event goalInEvent = ballAnimation.FindEvent("GoalIn");
+                        if (goalInEvent != null)
                         {
                             // This reports the goal time from now. Example: ballOutTime 0.9 plus a
                             // GoalIn event at 0.6 gives 1.5.
-                            Singleton<GameManager>.Instance.trainingManager.FeverStyleSuccess(this.state.feverStyle, this.animationInventory.ballOutTime + event3.time);
+                            Singleton<GameManager>.Instance.trainingManager.FeverStyleSuccess(this.state.feverStyle, this.animationInventory.ballOutTime + goalInEvent.time);
                         }
                     }
                     // Reset comes last because the state fields and the ball requests above read
@@ -648,9 +648,9 @@ namespace FB
 				Vector3 targetPosition = (Vector3)this.state.targetPosition;
 				// The failed dunk stretches only on the ground plane toward the target position,
 				// and its height stays 1.
-				Vector3 vector2 = this.animationInventory.CalcScaleValueWithOutEvent(targetPosition, Vector3.one * 2f, AnimationInventory.ScaleOption.XZ, false);
-				vector.x = vector2.x;
-				vector.z = vector2.z;
+				Vector3 xzScale = this.animationInventory.CalcScaleValueWithOutEvent(targetPosition, Vector3.one * 2f, AnimationInventory.ScaleOption.XZ, false);
+				vector.x = xzScale.x;
+				vector.z = xzScale.z;
 			}
 			else
 			{
