@@ -84,8 +84,7 @@ namespace FB
                 // StartAutoDefstance applies the same threshold.
                 if (!base.server && !this.character.m_bOnColMove && !this.character.m_bOnCollide)
                 {
-                    float num = Vector3.Distance(this.character.transform.position, this.character.m_vDest);
-                    if ((double)num < 0.05 && this.character.m_fBoundMoveSpeed <= -1000.0)
+                    if ((double)Vector3.Distance(this.character.transform.position, this.character.m_vDest) < 0.05 && this.character.m_fBoundMoveSpeed <= -1000.0)
                     {
                         this.character.m_fBoundMoveSpeed = 0.0f;
                     }
@@ -107,16 +106,14 @@ namespace FB
                 if (this.autoDefstanceMark != null && this.autoDefstanceMark.activeInHierarchy)
                 {
                     Vector3 position = this.autoDefstanceMark.transform.position;
-                    Vector3 vector3 = VectorEx.YZero(position);
-                    this.autoDefstanceMark.transform.position = vector3;
+                    this.autoDefstanceMark.transform.position = VectorEx.YZero(position);
                 }
                 // The target's mark is flattened from this side as well, because SetUIActive
                 // switches it on together with this character's own mark.
                 if (this.targetCharacter != null && this.targetCharacter.skill.GetFBBehaviour<AutoDefstance>() != null && this.targetCharacter.skill.GetFBBehaviour<AutoDefstance>().autoDefstanceMark.activeInHierarchy)
                 {
                     Vector3 position = this.targetCharacter.skill.GetFBBehaviour<AutoDefstance>().autoDefstanceMark.transform.position;
-                    Vector3 vector3 = VectorEx.YZero(position);
-                    this.targetCharacter.skill.GetFBBehaviour<AutoDefstance>().autoDefstanceMark.transform.position = vector3;
+                    this.targetCharacter.skill.GetFBBehaviour<AutoDefstance>().autoDefstanceMark.transform.position = VectorEx.YZero(position);
                 }
                 // Order matters: leave to CharacterMove when the behaviour no longer applies, then
                 // steal, then circle input. Chasing runs only if none of these transitions
@@ -335,10 +332,7 @@ namespace FB
                 // resolve. Only the direction is taken, scaled to movement speed.
                 if ((double)Vector3.Distance(VectorEx.YZero(byID.position) + rhs.normalized * d, VectorEx.YZero(this.position)) > 0.100000001490116)
                 {
-                    Vector3 vector3_1 = VectorEx.YZero(byID.position) + rhs.normalized * d;
-                    Vector3 vector3_2 = vector3_1 - this.position;
-
-                    return VectorEx.YZero(vector3_2).normalized * this.stat.GetMovementSpeed();
+                    return VectorEx.YZero(VectorEx.YZero(byID.position) + rhs.normalized * d - this.position).normalized * this.stat.GetMovementSpeed();
                 }
             }
             return Vector3.zero;
@@ -369,18 +363,14 @@ namespace FB
                     CharacterAnimation characterAnimation = CharacterAnimation.Find(this.table.bodyShape, this.state.mecanim);
                     if (characterAnimation != null)
                     {
-                        double num = (double)GameTime.local - this.character.m_fStartAniTime;
-
-                        if (num < (double)characterAnimation.clip.length)
+                        if ((double)GameTime.local - this.character.m_fStartAniTime < (double)characterAnimation.clip.length)
                         {
                             return;
                         }
                     }
                     if (this.character.state.behaviour == CharacterBehaviour.ID.Stepback)
                     {
-                        float num = Vector3.Distance(this.character.transform.position, this.character.m_vDest);
-
-                        if ((double)num > 0.00999999977648258)
+                        if ((double)Vector3.Distance(this.character.transform.position, this.character.m_vDest) > 0.00999999977648258)
                             return;
                     }
                 }
@@ -463,8 +453,7 @@ namespace FB
                     this.state.autoMove = true;
                     this.state.collision = true;
                     this.state.feverStyle = 0U;
-                    Vector3 position2 = VectorEx.YZero(byID.transform.position) + vector3_1 * 1.5f;
-                    this.state.targetPosition = (Vec3)this.character.positioner.ZMoveCollision(this.character.transform.position, position2, this.character.positioner.closedChars, true);
+                    this.state.targetPosition = (Vec3)this.character.positioner.ZMoveCollision(this.character.transform.position, VectorEx.YZero(byID.transform.position) + vector3_1 * 1.5f, this.character.positioner.closedChars, true);
                     this.state.packetindex = this.character.packetindex;
                     // If the destination equals the current position, Vector3.Normalize returns
                     // zero.
@@ -730,8 +719,7 @@ namespace FB
                     // Within 0.1 the character stops instead of jittering around the spot.
                     if ((double)num > 0.100000001490116)
                     {
-                        Vector3 vector3_1 = checkPosition - this.character.transform.position;
-                        this.state.targetVelocity = (Vec3)(VectorEx.YZero(vector3_1).normalized * this.stat.GetMovementSpeed());
+                        this.state.targetVelocity = (Vec3)(VectorEx.YZero(checkPosition - this.character.transform.position).normalized * this.stat.GetMovementSpeed());
                     }
                     else
                     {
@@ -751,8 +739,7 @@ namespace FB
 
                     if ((double)Vector3.Distance(vector3_2, VectorEx.YZero(this.position)) > 0.100000001490116)
                     {
-                        Vector3 vector3_3 = vector3_2 - this.position;
-                        this.state.targetVelocity = (Vec3)(VectorEx.YZero(vector3_3).normalized * this.stat.GetMovementSpeed());
+                        this.state.targetVelocity = (Vec3)(VectorEx.YZero(vector3_2 - this.position).normalized * this.stat.GetMovementSpeed());
                     }
                     else
                     {
