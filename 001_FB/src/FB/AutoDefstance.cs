@@ -256,11 +256,11 @@ namespace FB
             {
                 return AutoDefstance.Mode.Pushed;
             }
-            Vector3 vector3 = VectorEx.YZero(targetChar.position);
+            Vector3 targetPos = VectorEx.YZero(targetChar.position);
             // Tests whether this character lies in a 90° arc at the target that faces the rim.
-            bool flag = VectorEx.PointInArc(vector3, 0.0f, 90f, VectorEx.Yaw(Singleton<Stage>.Instance.rim.position - vector3), this.character.position);
-            Vector3 a = (Vector3)this.state.velocity;
-            if (flag && (double)a.magnitude <= 0.0 && targetChar == this.ball.owner)
+            bool inArc = VectorEx.PointInArc(targetPos, 0.0f, 90f, VectorEx.Yaw(Singleton<Stage>.Instance.rim.position - targetPos), this.character.position);
+            Vector3 velocity = (Vector3)this.state.velocity;
+            if (inArc && (double)velocity.magnitude <= 0.0 && targetChar == this.ball.owner)
             {
                 return AutoDefstance.Mode.Interfere;
             }
@@ -427,9 +427,9 @@ namespace FB
                     this.character.m_bZMoveCollide = false;
                     // Flattened, unit direction from the target to the rim. The destination is 1.5
                     // units from the target toward the rim, adjusted by ZMoveCollision.
-                    Vector3 vector3_1 = this.rim.position - byID.transform.position;
-                    vector3_1.y = 0.0f;
-                    vector3_1.Normalize();
+                    Vector3 toRim = this.rim.position - byID.transform.position;
+                    toRim.y = 0.0f;
+                    toRim.Normalize();
 
                     string autoname = "defense_chase";
                     // All state fields are filled before the send below, so the client receives
@@ -453,7 +453,7 @@ namespace FB
                     this.state.autoMove = true;
                     this.state.collision = true;
                     this.state.feverStyle = 0U;
-                    this.state.targetPosition = (Vec3)this.character.positioner.ZMoveCollision(this.character.transform.position, VectorEx.YZero(byID.transform.position) + vector3_1 * 1.5f, this.character.positioner.closedChars, true);
+                    this.state.targetPosition = (Vec3)this.character.positioner.ZMoveCollision(this.character.transform.position, VectorEx.YZero(byID.transform.position) + toRim * 1.5f, this.character.positioner.closedChars, true);
                     this.state.packetindex = this.character.packetindex;
                     // If the destination equals the current position, Vector3.Normalize returns
                     // zero.
@@ -489,10 +489,10 @@ namespace FB
                 }
                 // When no opponent is in range, FindTarget returns 0 and the previous
                 // targetCharacter is used again.
-                uint num = AutoDefstance.FindTarget(this.character);
-                if (num > 0U)
+                uint targetId = AutoDefstance.FindTarget(this.character);
+                if (targetId > 0U)
                 {
-                    this.targetCharacter = Character.GetByID(num);
+                    this.targetCharacter = Character.GetByID(targetId);
                 }
                 this.StartAutoDefstance(this.targetCharacter.charID);
             }
@@ -510,10 +510,10 @@ namespace FB
                     AutoDefstance.m_Fix_ProcessMultiBehaviour.Call(new object[] { this });
                 }
                 // Same retargeting as single play.
-                uint num = AutoDefstance.FindTarget(this.character);
-                if (num > 0U)
+                uint targetId = AutoDefstance.FindTarget(this.character);
+                if (targetId > 0U)
                 {
-                    this.targetCharacter = Character.GetByID(num);
+                    this.targetCharacter = Character.GetByID(targetId);
                 }
                 this.StartAutoDefstance(this.targetCharacter.charID);
             }
@@ -630,20 +630,20 @@ namespace FB
             }
 
             Character byID = null;
-            float num1 = 100f;
+            float minDistance = 100f;
             using (List<Character>.Enumerator enumerator = Character.GetAllByTeam(currentCharacter.opponentTeam).GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
                     Character current = enumerator.Current;
-                    float num2 = Vector3.Distance(VectorEx.YZero(currentCharacter.position), VectorEx.YZero(current.position));
+                    float distance = Vector3.Distance(VectorEx.YZero(currentCharacter.position), VectorEx.YZero(current.position));
                     // Both modes use the same 4-unit range.
                     if (GameModeHelper.singlePlay)
                     {
-                        if ((double)num2 > 4.0)
+                        if ((double)distance > 4.0)
                             continue;
                     }
-                    else if ((double)num2 > 4.0)
+                    else if ((double)distance > 4.0)
                     {
                         continue;
                     }
@@ -651,10 +651,10 @@ namespace FB
                     {
                         return current.charID;
                     }
-                    else if ((double)num2 < (double)num1)
+                    else if ((double)distance < (double)minDistance)
                     {
                         byID = current;
-                        num1 = num2;
+                        minDistance = distance;
                     }
                 }
             }
@@ -710,14 +710,14 @@ namespace FB
                         return;
                     Vector3 checkPosition = this.character.m_vDest;
 
-                    float num = Vector3.Distance(checkPosition, VectorEx.YZero(this.character.position));
+                    float distance = Vector3.Distance(checkPosition, VectorEx.YZero(this.character.position));
 
                     // Beyond 4 units it returns without touching targetVelocity, so the previous
                     // value stays.
-                    if ((double)num > 4.0)
+                    if ((double)distance > 4.0)
                         return;
                     // Within 0.1 the character stops instead of jittering around the spot.
-                    if ((double)num > 0.100000001490116)
+                    if ((double)distance > 0.100000001490116)
                     {
                         this.state.targetVelocity = (Vec3)(VectorEx.YZero(checkPosition - this.character.transform.position).normalized * this.stat.GetMovementSpeed());
                     }
@@ -732,14 +732,14 @@ namespace FB
                     if (byID == null)
                         return;
 
-                    Vector3 vector3_1 = this.rim.position - byID.position;
-                    vector3_1.y = 0.0f;
-                    float d = Mathf.Max(0.0f, Mathf.Min(vector3_1.magnitude - 1f, 1.6f));
-                    Vector3 vector3_2 = VectorEx.YZero(byID.position) + vector3_1.normalized * d;
+                    Vector3 toRim = this.rim.position - byID.position;
+                    toRim.y = 0.0f;
+                    float d = Mathf.Max(0.0f, Mathf.Min(toRim.magnitude - 1f, 1.6f));
+                    Vector3 spot = VectorEx.YZero(byID.position) + toRim.normalized * d;
 
-                    if ((double)Vector3.Distance(vector3_2, VectorEx.YZero(this.position)) > 0.100000001490116)
+                    if ((double)Vector3.Distance(spot, VectorEx.YZero(this.position)) > 0.100000001490116)
                     {
-                        this.state.targetVelocity = (Vec3)(VectorEx.YZero(vector3_2 - this.position).normalized * this.stat.GetMovementSpeed());
+                        this.state.targetVelocity = (Vec3)(VectorEx.YZero(spot - this.position).normalized * this.stat.GetMovementSpeed());
                     }
                     else
                     {
