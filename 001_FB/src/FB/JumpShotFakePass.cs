@@ -59,8 +59,7 @@ namespace FB
 			// At 0.5 or less from the rim on the ground plane, the direction to the rim is nearly
 			// zero-length. SelectAnimation and lookYaw both depend on that direction, so the skill
 			// is refused there.
-			float num = Vector3.Distance(VectorEx.YZero(this.character.position), VectorEx.YZero(this.rim.position));
-			if (num <= 0.5f)
+			if (Vector3.Distance(VectorEx.YZero(this.character.position), VectorEx.YZero(this.rim.position)) <= 0.5f)
 			{
 				return false;
 			}
@@ -378,8 +377,7 @@ namespace FB
                     this.InterCepterID = 0u;
                     this.state.intercepter = 0u;
                     this.state.ColideTarget = 0u;
-                    bool flag = this.CheckNicePass(this.receiver);
-                    if (flag)
+                    if (this.CheckNicePass(this.receiver))
                     {
                         // shootmarked is reused here to flag a nice pass in the sent state.
                         this.state.shootmarked = true;
@@ -440,8 +438,7 @@ namespace FB
                 // The level is the text between "G" and the next underscore. For "pass_G3_lob",
                 // "G" is at 5 and the underscores are at 4 and 7, so Substring(6, 1) gives "3".
                 int num2 = (passData.ballAnim.LastIndexOf("_") != passData.ballAnim.IndexOf("_")) ? (passData.ballAnim.LastIndexOf("_") - (num + 1)) : (passData.ballAnim.Length - (num + 1));
-                string s = passData.ballAnim.Substring(num + 1, num2);
-                passData.level = int.Parse(s);
+                passData.level = int.Parse(passData.ballAnim.Substring(num + 1, num2));
             }
             passData.isTurn = false;
             passData.charAnim = this.anim;
