@@ -146,11 +146,11 @@ namespace FB
             }
 			// The starting angle is 360, above any value Vector3.Angle can return (at most 180).
 			// The first eligible teammate is therefore always taken.
-			float num = 360f;
+			float minAngle = 360f;
 			// The move input counts as the aim direction only when its squared length exceeds 0.1.
 			// Otherwise the passer's facing is used.
 			Vector3 vector = passer.input.move.sqrMagnitude > 0.1f ? passer.input.move : passer.transform.forward;
-			float num2 = passer.state.yaw;
+			float receiverYaw = passer.state.yaw;
 			Character result = null;
 			List<Character> allByTeam = Character.GetAllByTeam(passer.team);
 			for (int i = 0; i < allByTeam.Count; i++)
@@ -167,15 +167,15 @@ namespace FB
 						if (Vector3.Distance(VectorEx.YZero(passer.position), VectorEx.YZero(character.position)) <= 6f)
 						{
 							Vector3 normalized = VectorEx.YZero(character.position - passer.position).normalized;
-							float num3 = Vector3.Angle(vector, normalized);
+							float angle = Vector3.Angle(vector, normalized);
 							// A smaller angle to the aim wins, except that a teammate asking for
 							// the ball replaces a pick who is not. For example, a teammate at 40°
 							// who asked beats a pick at 10° who did not.
-							if (num3 < num || (result != null && !result.state.giveMeTheBall && character.state.giveMeTheBall))
+							if (angle < minAngle || (result != null && !result.state.giveMeTheBall && character.state.giveMeTheBall))
 							{
 								result = character;
-								num = num3;
-								num2 = VectorEx.Yaw(normalized);
+								minAngle = angle;
+								receiverYaw = VectorEx.Yaw(normalized);
 							}
 						}
 					}
@@ -432,21 +432,21 @@ namespace FB
             // This must run first, because the level below is read from the ball animation name.
             // It also stores the ball duration used later by SetFackePassBallState.
             passData.ballAnim = this.FindBallAnimation(0f, passData.type);
-            int num = passData.ballAnim.IndexOf("G");
-            if (num != -1)
+            int gIndex = passData.ballAnim.IndexOf("G");
+            if (gIndex != -1)
             {
                 // The level is the text between "G" and the next underscore. For "pass_G3_lob",
                 // "G" is at 5 and the underscores are at 4 and 7, so Substring(6, 1) gives "3".
-                int num2 = (passData.ballAnim.LastIndexOf("_") != passData.ballAnim.IndexOf("_")) ? (passData.ballAnim.LastIndexOf("_") - (num + 1)) : (passData.ballAnim.Length - (num + 1));
-                passData.level = int.Parse(passData.ballAnim.Substring(num + 1, num2));
+                int levelLength = (passData.ballAnim.LastIndexOf("_") != passData.ballAnim.IndexOf("_")) ? (passData.ballAnim.LastIndexOf("_") - (gIndex + 1)) : (passData.ballAnim.Length - (gIndex + 1));
+                passData.level = int.Parse(passData.ballAnim.Substring(gIndex + 1, levelLength));
             }
             passData.isTurn = false;
             passData.charAnim = this.anim;
             passData.lookYaw = VectorEx.Yaw(Singleton<Stage>.Instance.ToRim(this.character.position));
-            CharacterAnimation.Event event2 = base.AnimEvent(passData.charAnim, "ball_out");
-            this.character.m_fBallOutTime = event2.time;
-            passData.startTime = GameTime.local + event2.time;
-            passData.startPos = VectorEx.LocalToWorldPoint(VectorEx.YZero(position), passData.lookYaw, event2.rootPosition + event2.ballPosition);
+            CharacterAnimation.Event ballOutEvent = base.AnimEvent(passData.charAnim, "ball_out");
+            this.character.m_fBallOutTime = ballOutEvent.time;
+            passData.startTime = GameTime.local + ballOutEvent.time;
+            passData.startPos = VectorEx.LocalToWorldPoint(VectorEx.YZero(position), passData.lookYaw, ballOutEvent.rootPosition + ballOutEvent.ballPosition);
             passData.isLongPass = false;
             return passData;
 		}
@@ -456,30 +456,30 @@ namespace FB
             // The animation bucket comes from the live distance to this.receiver, so the receiver
             // must already be set.
             float dis = Vector3.Distance(VectorEx.YZero(this.character.position), VectorEx.YZero(this.receiver.position));
-            string text2 = string.Empty;
+            string bucket = string.Empty;
             // Each bucket includes its upper bound. For example, 3.0 gives "1", 3.2 gives "2", 4.5
             // gives "4", and anything above 4.5 gives "5", as in "pass_G2_lob".
             if (dis <= 3f)
             {
-                text2 = "1";
+                bucket = "1";
             }
             else if (dis <= 3.5f)
             {
-                text2 = "2";
+                bucket = "2";
             }
             else if (dis <= 4f)
             {
-                text2 = "3";
+                bucket = "3";
             }
             else if (dis <= 4.5f)
             {
-                text2 = "4";
+                bucket = "4";
             }
             else
             {
-                text2 = "5";
+                bucket = "5";
             }
-            text = text + text2 + "_lob";
+            text = text + bucket + "_lob";
             BallAnimation ballAnimation = BallAnimation.Find(text);
             base.character.m_fBallDuration = ballAnimation.duration;
             return text;
