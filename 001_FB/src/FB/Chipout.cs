@@ -266,8 +266,7 @@ namespace FB
 			// targetPosition, passing 3 on every axis.
 			if (!GameModeHelper.singlePlay && !server)
 			{
-				Vector3 value2 = (Vector3)state.targetPosition;
-				Vector3 vector2 = animationInventory.CalcScaleValueWithOutEvent(value2, Vector3.one * 3, AnimationInventory.ScaleOption.XYZ, false);
+				Vector3 vector2 = animationInventory.CalcScaleValueWithOutEvent((Vector3)state.targetPosition, Vector3.one * 3, AnimationInventory.ScaleOption.XYZ, false);
 				value.x = vector2.x;
 				value.z = vector2.z;
 			}
@@ -378,10 +377,9 @@ namespace FB
 				}
 				num = @event.time;
 			}
-			float num2 = ball.state.time + num;
 			// Example: a ball state time of 10.0 with its peak at 0.6 passes from local time 10.6
 			// on.
-			return GameTime.local >= num2;
+			return GameTime.local >= ball.state.time + num;
 		}
 
 		//----------------------------------------------
