@@ -228,13 +228,13 @@ namespace FB
 			{
 				m_Fix_GetRootAnimScale.Call(this);
 			}
-			float num;
+			float ballInTime;
 			CharacterAnimation.Event event0;
 			float y;
 			Vector3 v;
 			Vector3 vPos;
 			// Only the scale is wanted here, and the out values are dropped.
-			return this.RootAnimScale(out num, out event0, out y, out v, out vPos);
+			return this.RootAnimScale(out ballInTime, out event0, out y, out v, out vPos);
 		}
 
 		//----------------------------------------------
@@ -266,9 +266,9 @@ namespace FB
 			// targetPosition, passing 3 on every axis.
 			if (!GameModeHelper.singlePlay && !server)
 			{
-				Vector3 vector2 = animationInventory.CalcScaleValueWithOutEvent((Vector3)state.targetPosition, Vector3.one * 3, AnimationInventory.ScaleOption.XYZ, false);
-				value.x = vector2.x;
-				value.z = vector2.z;
+				Vector3 xzScale = animationInventory.CalcScaleValueWithOutEvent((Vector3)state.targetPosition, Vector3.one * 3, AnimationInventory.ScaleOption.XYZ, false);
+				value.x = xzScale.x;
+				value.z = xzScale.z;
 			}
 			return (Vec3)value;
 		}
@@ -359,12 +359,12 @@ namespace FB
 			{
 				m_Fix_TimeCheck.Call(this);
 			}
-			float num = 0f;
+			float offset = 0f;
 			// Earliest tip time is the peak of the predicted path for a physics ball, or the
 			// rebound event of a shot animation. For any other ball state the offset stays 0.
 			if (ball.state.behaviour == BallBehaviour.ID.PHYSICS)
 			{
-				num = this.ball.predictPath.GetMaximumHeightTime();
+				offset = this.ball.predictPath.GetMaximumHeightTime();
 			}
 			else if (ball.state.behaviour == BallBehaviour.ID.SHOOT)
 			{
@@ -375,11 +375,11 @@ namespace FB
 					// A shot with no rebound event can never be tipped.
 					return false;
 				}
-				num = @event.time;
+				offset = @event.time;
 			}
 			// Example: a ball state time of 10.0 with its peak at 0.6 passes from local time 10.6
 			// on.
-			return GameTime.local >= ball.state.time + num;
+			return GameTime.local >= ball.state.time + offset;
 		}
 
 		//----------------------------------------------
@@ -396,13 +396,13 @@ namespace FB
 			{
 				m_Fix_StartChipout.Call(this);
 			}
-			float num;
+			float ballInTime;
 			CharacterAnimation.Event event0;
-			float num2;
+			float yaw;
 			Vector3 a;
 			Vector3 root;
 			// ルートアニメーションスケール取得
-			Vector3 vector = (Vector3)this.RootAnimScale(out num, out event0, out num2, out a, out root);
+			Vector3 vector = (Vector3)this.RootAnimScale(out ballInTime, out event0, out yaw, out a, out root);
 			// 発射するボールの位置取得
 			Vector3 ballPosition = root + event0.ballPosition;
 			ballPosition.x = 0;
@@ -441,7 +441,7 @@ namespace FB
 				state.turn = Singleton<GameManager>.Instance.state.turn;
 				state.time = GameTime.local;
 				state.position = (Vec3)VectorEx.YZero(position);
-				state.yaw = num2;
+				state.yaw = yaw;
 				state.velocity = (Vec3)Vector3.zero;
 				state.targetVelocity = (Vec3)Vector3.zero;
 				state.mecanim = anim;
@@ -483,8 +483,8 @@ namespace FB
 				}
 			}
 
-			Vector3 vector2 = Vector3.zero;
-			Vector3 vector3 = Vector3.zero;
+			Vector3 force = Vector3.zero;
+			Vector3 handPosition = Vector3.zero;
 			if (isInTiming)
 			{
 				// チップアウト成功 
@@ -493,16 +493,16 @@ namespace FB
 					Singleton<GameManager>.Instance.trainingManager.OnCharacterStateChanged(CharacterBehaviour.ID.Chipout);
 				}
 
-				float num3 = num2;
+				float tipYaw = yaw;
 				// Yaw defaults to facing the ball, and a moved stick aims the tip instead. This
 				// call sets type before GetForceToAdd picks the preset.
 				if (this.IsJoystickMoved())
 				{
-					num3 = VectorEx.Yaw(this.moveInput);
+					tipYaw = VectorEx.Yaw(this.moveInput);
 				}
 				BallAnimation ballAnimation;
-				vector2 = this.GetForceToAdd(out ballAnimation, num3);
-				vector3 = animationInventory.GetHandPositionInWorld();
+				force = this.GetForceToAdd(out ballAnimation, tipYaw);
+				handPosition = animationInventory.GetHandPositionInWorld();
 				if (ballAnimation != null)
 				{
 					// for physics pattern4
@@ -513,21 +513,21 @@ namespace FB
 					// flag goes out as autoMove below.
 					if (Singleton<PhysicsPreset>.Instance.physicsPreset[this.selectedPhysicsPresetIndex].canRebound)
 					{
-						ball.SendPhysicsBallRequest(this.charID, num, this.charBehavID, vector3, vector2, BallBehaviour.Type.SHOTBLOCK);
+						ball.SendPhysicsBallRequest(this.charID, ballInTime, this.charBehavID, handPosition, force, BallBehaviour.Type.SHOTBLOCK);
 					}
 					else
 					{
-						ball.SendPhysicsBallRequest(this.charID, num, this.charBehavID, vector3, vector2);
+						ball.SendPhysicsBallRequest(this.charID, ballInTime, this.charBehavID, handPosition, force);
 					}
 				}
-				a = ball.PredictPosition(num, this.ball.state.behaviour == BallBehaviour.ID.PHYSICS);
+				a = ball.PredictPosition(ballInTime, this.ball.state.behaviour == BallBehaviour.ID.PHYSICS);
 			}
 
 			state.behaviour = charBehavID;
 			state.turn = Singleton<GameManager>.Instance.state.turn;
 			state.time = GameTime.local;
 			state.position = (Vec3)VectorEx.YZero(position);
-			state.yaw = num2;
+			state.yaw = yaw;
 			state.velocity = (Vec3)Vector3.zero;
 			state.targetVelocity = (Vec3)Vector3.zero;
 			state.mecanim = anim;
@@ -545,8 +545,8 @@ namespace FB
 			if (!GameModeHelper.singlePlay)
 			{
 				state.shootmarked = false;		// このフラグを立てるとServer側だけで再度ロジック判定になり自動マーク発動してしまうので固定false送出
-				state.ballPos = (Vec3)vector3;
-				state.ballVelocity = (Vec3)vector2;
+				state.ballPos = (Vec3)handPosition;
+				state.ballVelocity = (Vec3)force;
 				state.autoMove = Singleton<PhysicsPreset>.Instance.physicsPreset[this.selectedPhysicsPresetIndex].canRebound;
 
 				// 動きを止める
