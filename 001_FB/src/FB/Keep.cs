@@ -246,8 +246,7 @@ namespace FB
 								// passed since the shot started.
 								if (this.character.m_fStartShootingTime > 0f && this.character.m_fBallOutTime > 0f)
 								{
-									float num = GameTime.local - this.character.m_fStartShootingTime;
-									if (num < this.character.m_fBallOutTime)
+									if (GameTime.local - this.character.m_fStartShootingTime < this.character.m_fBallOutTime)
 									{
 										return;
 									}
@@ -293,8 +292,7 @@ namespace FB
 							case Keep.Cheat.Shoot:
 								if (this.character.m_fStartShootingTime > 0f && this.character.m_fBallOutTime > 0f)
 								{
-									float num2 = GameTime.local - this.character.m_fStartShootingTime;
-									if (num2 < this.character.m_fBallOutTime)
+									if (GameTime.local - this.character.m_fStartShootingTime < this.character.m_fBallOutTime)
 									{
 										return;
 									}
@@ -323,8 +321,7 @@ namespace FB
 							default:
 								if (this.character.m_fStartShootingTime > 0f && this.character.m_fBallOutTime > 0f)
 								{
-									float num3 = GameTime.local - this.character.m_fStartShootingTime;
-									if (num3 < this.character.m_fBallOutTime)
+									if (GameTime.local - this.character.m_fStartShootingTime < this.character.m_fBallOutTime)
 									{
 										return;
 									}
@@ -356,8 +353,7 @@ namespace FB
 						{
 							if (this.character.m_fStartPassTime > 0f && this.character.m_fBallOutTime > 0f)
 							{
-								float num4 = GameTime.local - this.character.m_fStartPassTime;
-								if (num4 < this.character.m_fBallOutTime)
+								if (GameTime.local - this.character.m_fStartPassTime < this.character.m_fBallOutTime)
 								{
 									return;
 								}
