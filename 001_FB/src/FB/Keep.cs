@@ -566,15 +566,15 @@ namespace FB
 					// The sign of the angle from facing to the stick picks the direction: negative
 					// is clockwise and positive is counter-clockwise. An angle of exactly zero
 					// returns without changing mode or state.
-					float num = from.SignedAngle(this.moveInput, Vector3.up);
-					if (num < 0f)
+					float angle = from.SignedAngle(this.moveInput, Vector3.up);
+					if (angle < 0f)
 					{
 						animEvent = "pivot_clockwise";
 						charanim = "pivot_clockwise";
 					}
 					else
 					{
-						if (num <= 0f)
+						if (angle <= 0f)
 						{
 							return;
 						}
