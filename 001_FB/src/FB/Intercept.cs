@@ -314,42 +314,42 @@ namespace FB
 				// includes the vertical gap as well as the horizontal one.
 				a.y = @event.ballPosition.y;
 				float d = VectorEx.Yaw(this.ball.position - this.position);
-				Vector3 vector2 = VectorEx.WorldToLocalPoint(a, d, vector);
-				float num = VectorEx.SignedAngle(Vector3.forward, vector2.YZero());
+				Vector3 localTarget = VectorEx.WorldToLocalPoint(a, d, vector);
+				float angle = VectorEx.SignedAngle(Vector3.forward, localTarget.YZero());
 				// Yaw is turned only as far as needed to bring the target within 90° of facing.
 				// Example: -120° turns the yaw by -30°. Anything inside ±90° leaves the yaw
 				// unchanged.
-				if (num < -90f)
+				if (angle < -90f)
 				{
-					d += num + 90f;
+					d += angle + 90f;
 				}
-				else if (num > 90f)
+				else if (angle > 90f)
 				{
-					d += num - 90f;
+					d += angle - 90f;
 				}
-				float magnitude = vector2.magnitude;
-				bool flag = false;
+				float magnitude = localTarget.magnitude;
+				bool succeeded = false;
 				// Beyond interceptRadius the attempt always fails, whatever the stats or cheat
 				// say.
 				if (magnitude <= Intercept.interceptRadius)
 				{
 					// The chance is 100 minus the ball-specific ignore stat, floored at 0.
 					// Example: an ignore value of 35 gives 65, and 120 gives 0.
-					float num2 = Mathf.Max(0f, 100f - this.stat.GetIgnoreIntercept(this.ball));
+					float chance = Mathf.Max(0f, 100f - this.stat.GetIgnoreIntercept(this.ball));
 					switch (this.cheat)
 					{
 					case Intercept.Cheat.Fail:
-						num2 = 0f;
+						chance = 0f;
 						break;
 					case Intercept.Cheat.Success:
-						num2 = 100f;
+						chance = 100f;
 						break;
 					}
-					flag = RandomEx.Percent(num2);
+					succeeded = RandomEx.Percent(chance);
 				}
 				// On success the ball is claimed at the predicted point with zero velocity. The
 				// animation below plays whether or not the attempt succeeded.
-				if (flag)
+				if (succeeded)
 				{
 					this.ball.SendPhysicsBallRequest(this.charID, GameTime.local + @event.time, this.charBehavID, vector, Vector3.zero);
 				}
