@@ -88,8 +88,7 @@ namespace FB
 			float num = Mathf.Abs(this.rimThreeLineDistance - rimCharacterDistance);
 			if (num < 1f)
 			{
-				bool flag = AIControlUtil.CheckInRangeDepender(character, 1f);
-				if (flag)
+				if (AIControlUtil.CheckInRangeDepender(character, 1f))
 				{
 					return 10.0;
 				}
