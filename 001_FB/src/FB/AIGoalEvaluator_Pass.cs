@@ -85,8 +85,8 @@ namespace FB
 			float rimCharacterDistance = AIControlUtil.GetRimCharacterDistance(character);
 			// Distance from the three-point line, taking the line as 8 from the rim. A player 7.5
 			// from the rim gives 0.5.
-			float num = Mathf.Abs(this.rimThreeLineDistance - rimCharacterDistance);
-			if (num < 1f)
+			float distance = Mathf.Abs(this.rimThreeLineDistance - rimCharacterDistance);
+			if (distance < 1f)
 			{
 				if (AIControlUtil.CheckInRangeDepender(character, 1f))
 				{
@@ -96,8 +96,8 @@ namespace FB
 			}
 			else
 			{
-				Character character2 = null;
-				float num2 = 0f;
+				Character receiver = null;
+				float bestScore = 0f;
 				// Only a player within 2 of the rim looks for a teammate on the line. Within 0.5
 				// scores 100 and within 3.5 scores 50. The first teammate reaching the top score
 				// wins.
@@ -108,47 +108,47 @@ namespace FB
 						while (enumerator.MoveNext())
 						{
 							Character current = enumerator.Current;
-							float num3 = 0f;
+							float score = 0f;
 							if (!(current == character))
 							{
-								float rimCharacterDistance2 = AIControlUtil.GetRimCharacterDistance(current);
-								num = Mathf.Abs(this.rimThreeLineDistance - rimCharacterDistance2);
-								if (num < 0.5f)
+								float currentRimDistance = AIControlUtil.GetRimCharacterDistance(current);
+								distance = Mathf.Abs(this.rimThreeLineDistance - currentRimDistance);
+								if (distance < 0.5f)
 								{
-									num3 = 100f;
+									score = 100f;
 								}
-								else if (num < 3.5f)
+								else if (distance < 3.5f)
 								{
-									num3 = 50f;
+									score = 50f;
 								}
-								if (num3 > num2)
+								if (score > bestScore)
 								{
-									num2 = num3;
-									character2 = current;
+									bestScore = score;
+									receiver = current;
 								}
 							}
 						}
 					}
 				}
-				this.target = character2;
+				this.target = receiver;
 				// If no teammate was near the line, the first teammate more than 2 away becomes
 				// the receiver, scoring 30.
-				if (num2 == 0f && rimCharacterDistance < 2f)
+				if (bestScore == 0f && rimCharacterDistance < 2f)
 				{
-					foreach (Character current2 in allByTeam)
+					foreach (Character current in allByTeam)
 					{
-						if (!(current2 == character))
+						if (!(current == character))
 						{
-							num = AIControlUtil.GetDistance(character, current2);
-							if (num > 2f)
+							distance = AIControlUtil.GetDistance(character, current);
+							if (distance > 2f)
 							{
-								this.target = current2;
+								this.target = current;
 								return 30.0;
 							}
 						}
 					}
 				}
-				return (double)num2;
+				return (double)bestScore;
 			}
 		}
 		private float GetGuardPassProb(Character character)
@@ -162,8 +162,8 @@ namespace FB
 			// within 1.5, scoring 100.
 			if (AIControlUtil.CheckFrontDepender(character))
 			{
-				Character character2 = null;
-				float num = 0f;
+				Character receiver = null;
+				float maxDistance = 0f;
 				using (List<Character>.Enumerator enumerator = allByTeam.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
@@ -174,18 +174,18 @@ namespace FB
 							if (!AIControlUtil.CheckInRangeDepender(current, 1.5f))
 							{
 								float distance = AIControlUtil.GetDistance(character, current);
-								if (distance > num)
+								if (distance > maxDistance)
 								{
-									character2 = current;
-									num = distance;
+									receiver = current;
+									maxDistance = distance;
 								}
 							}
 						}
 					}
 				}
-				if (character2)
+				if (receiver)
 				{
-					this.target = character2;
+					this.target = receiver;
 					return 100f;
 				}
 			}
