@@ -383,9 +383,7 @@ namespace FB
                     }
                     float axisX = JoypadManager.AxisX;
                     float axisY = JoypadManager.AxisY;
-                    float num = axisX * 100f;
-                    float num2 = axisY * 100f;
-                    Vector2 vector7 = new Vector2(num, num2);
+                    Vector2 vector7 = new Vector2(axisX * 100f, axisY * 100f);
                     // A full diagonal of (1, 1) becomes (100, 100), about 141 long, and is clamped
                     // to about (70.7, 70.7).
                     vector7 = Vector2.ClampMagnitude(vector7, this.MovementRange);
@@ -413,10 +411,9 @@ namespace FB
                 {
                     vector = this.currentTouchPos;
                 }
-                Vector2 vector2 = vector - this.originPos;
                 // This is not clamped, so the value can pass 1. With MovementRange 100, a touch 50
                 // px right of the base gives 0.5 and a touch 150 px right gives 1.5.
-                return vector2 / this.MovementRange;
+                return (vector - this.originPos) / this.MovementRange;
             }
             // Gamepad axes are returned unscaled when there is no touch and no tracked drag.
             return new Vector2(JoypadManager.AxisX, JoypadManager.AxisY);
