@@ -317,9 +317,9 @@ namespace FB
                         vector = this.currentTouchPos;
                     }
                     this.distance = Vector2.Distance(vector, this.thumb.position);
-                    Vector2 vector2 = vector - this.originPos;
+                    Vector2 baseJump = vector - this.originPos;
                     // The first-touch base jump is limited to 150 px from the previous origin.
-                    vector2 = Vector2.ClampMagnitude(vector2, 150f);
+                    baseJump = Vector2.ClampMagnitude(baseJump, 150f);
                     if (!GameModeHelper.isTraining && Character.user.m_joystick)
                     {
                         this.offset_distance = 100f;
@@ -329,15 +329,15 @@ namespace FB
                         if (!this.fist_touch)
                         {
                             this.fist_touch = true;
-                            Vector2 vector3 = this.originPos + vector2;
+                            Vector2 basePos = this.originPos + baseJump;
                             Vector3[] array = new Vector3[4];
                             this.m_obj.GetComponent<RectTransform>().GetWorldCorners(array);
-                            Vector2 vector4 = array[2] - array[0];
+                            Vector2 objSize = array[2] - array[0];
                             // Keeps the base between 0.5 and 1.5 times the world size of m_obj.
                             // With a 200 by 200 m_obj the base x is clamped into 100 to 300.
-                            vector3.x = Mathf.Clamp(vector3.x, 0.5f * vector4.x, 1.5f * vector4.x);
-                            vector3.y = Mathf.Clamp(vector3.y, 0.5f * vector4.y, 1.5f * vector4.y);
-                            this.m_obj.position = vector3;
+                            basePos.x = Mathf.Clamp(basePos.x, 0.5f * objSize.x, 1.5f * objSize.x);
+                            basePos.y = Mathf.Clamp(basePos.y, 0.5f * objSize.y, 1.5f * objSize.y);
+                            this.m_obj.position = basePos;
                         }
                     }
                     else
@@ -347,19 +347,19 @@ namespace FB
                     // The offset is taken against the base position from the previous frame, and
                     // originPos is only refreshed afterwards. The thumb therefore lags by one
                     // frame when the base has just moved.
-                    Vector2 vector5 = vector - this.originPos;
-                    vector5 = Vector2.ClampMagnitude(vector5, this.offset_distance);
+                    Vector2 thumbOffset = vector - this.originPos;
+                    thumbOffset = Vector2.ClampMagnitude(thumbOffset, this.offset_distance);
                     this.originPos = new Vector2(this.m_obj.position.x, this.m_obj.position.y);
-                    this.thumb.position = this.originPos + vector5;
-                    Vector2 vector6 = vector - (Vector2)this.touchCollider.transform.position;
+                    this.thumb.position = this.originPos + thumbOffset;
+                    Vector2 touchOffset = vector - (Vector2)this.touchCollider.transform.position;
                     // The collider is re-centred on the touch so that it keeps following a finger
                     // that drifts.
-                    this.touchCollider.offset = new Vector2(vector6.x * this.ScreenRatio.x, vector6.y * this.ScreenRatio.y);
+                    this.touchCollider.offset = new Vector2(touchOffset.x * this.ScreenRatio.x, touchOffset.y * this.ScreenRatio.y);
                     // The collider shrinks as the touch moves right of its centre. With a width of
                     // 1920 a shift of 960 gives 125 and a shift of 1440 gives 62.5, which the
                     // floor below lifts to 100. A shift to the left makes the radius larger than
                     // 250.
-                    this.touchCollider.radius = 250f * (1f - vector6.x / Screen.width);
+                    this.touchCollider.radius = 250f * (1f - touchOffset.x / Screen.width);
                     if (this.touchCollider.radius < 100f)
                     {
                         this.touchCollider.radius = 100f;
@@ -383,12 +383,12 @@ namespace FB
                     }
                     float axisX = JoypadManager.AxisX;
                     float axisY = JoypadManager.AxisY;
-                    Vector2 vector7 = new Vector2(axisX * 100f, axisY * 100f);
+                    Vector2 thumbOffset = new Vector2(axisX * 100f, axisY * 100f);
                     // A full diagonal of (1, 1) becomes (100, 100), about 141 long, and is clamped
                     // to about (70.7, 70.7).
-                    vector7 = Vector2.ClampMagnitude(vector7, this.MovementRange);
+                    thumbOffset = Vector2.ClampMagnitude(thumbOffset, this.MovementRange);
                     this.originPos = new Vector2(this.m_obj.position.x, this.m_obj.position.y);
-                    this.thumb.position = this.originPos + vector7;
+                    this.thumb.position = this.originPos + thumbOffset;
                 }
             }
         }
@@ -450,36 +450,36 @@ namespace FB
             {
                 m_Fix_GetModifiedMoveFromInput.Call(this, value);
             }
-            float num = value.x;
-            float num2 = value.y;
+            float moveX = value.x;
+            float moveY = value.y;
             // Arrow keys override the passed value. Right wins over left and down wins over up
             // when both are held.
             if (Input.GetKey(KeyCode.LeftArrow))
             {
-                num = -1f;
+                moveX = -1f;
             }
             if (Input.GetKey(KeyCode.RightArrow))
             {
-                num = 1f;
+                moveX = 1f;
             }
             if (Input.GetKey(KeyCode.UpArrow))
             {
-                num2 = 1f;
+                moveY = 1f;
             }
             if (Input.GetKey(KeyCode.DownArrow))
             {
-                num2 = -1f;
+                moveY = -1f;
             }
             float axisX = JoypadManager.AxisX;
             float axisY = JoypadManager.AxisY;
             // Gamepad axes fill only a component that is still exactly zero.
-            if (num == 0f)
+            if (moveX == 0f)
             {
-                num = axisX;
+                moveX = axisX;
             }
-            if (num2 == 0f)
+            if (moveY == 0f)
             {
-                num2 = axisY;
+                moveY = axisY;
             }
             Vector3 zero = Vector3.zero;
             if (Camera.main != null)
@@ -488,12 +488,12 @@ namespace FB
                 // The camera forward vector is flattened onto the ground plane, so a tilted camera
                 // does not shorten forward movement.
                 Vector3 normalized = Vector3.Scale(transform.forward, new Vector3(1f, 0f, 1f)).normalized;
-                zero = num2 * normalized + num * transform.right;
+                zero = moveY * normalized + moveX * transform.right;
             }
             else
             {
                 // Without a main camera, movement uses the world axes.
-                zero = num2 * Vector3.forward + num * Vector3.right;
+                zero = moveY * Vector3.forward + moveX * Vector3.right;
             }
             return zero.To8Dir();
         }
