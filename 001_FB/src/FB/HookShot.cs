@@ -106,8 +106,7 @@ namespace FB
             }
             float a = this.character.GetApplySpecificStat(MentorBehaviour.ID.HookshotPrb, 0f);
             float b = this.character.GetApplySpecificStat(MentorBehaviour.ID.HookshotAbs, 0f);
-            float c = this.stat.GetShootPercent(this.charBehavID, a, b);
-            return c;
+            return this.stat.GetShootPercent(this.charBehavID, a, b);
         }
         public override void ProcessMultiBehaviour()
         {
