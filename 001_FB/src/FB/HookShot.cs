@@ -125,20 +125,20 @@ namespace FB
             // shot short.
             base.DisableInputForSeconds(base.GetAnimLength(text));
             Vector3 position = base.transform.position;
-            float num = VectorEx.Yaw(this.rim.position - position);
+            float yaw = VectorEx.Yaw(this.rim.position - position);
             CharacterAnimation.Event e = this.AnimEvent(text, "ball_out");
             // The root offset plus the ball offset are in animation space. They are rotated by the
             // rim-facing yaw and placed at the player's ground position to get the ball's world
             // start.
             Vector3 vector = e.rootPosition + e.ballPosition;
-            vector = VectorEx.LocalToWorldPoint(VectorEx.YZero(position), num, vector);
+            vector = VectorEx.LocalToWorldPoint(VectorEx.YZero(position), yaw, vector);
             // The long-pass flag carries the three-point status of the current spot.
             this.state.isLongPass = this.character.IsThreePoint();
             this.state.behaviour = this.charBehavID;
             this.state.turn = Singleton<GameManager>.Instance.state.turn;
             this.state.time = GameTime.local;
             this.state.position = VectorEx.YZero(base.transform.position);
-            this.state.yaw = num;
+            this.state.yaw = yaw;
             this.state.velocity = Vector3.zero;
             this.state.targetVelocity = Vector3.zero;
             this.state.rootAnimScale = new Vector3?();
@@ -149,7 +149,7 @@ namespace FB
             this.state.ballPos = vector;
             // This is where the root lands at the end of the animation, at unit scale, facing the
             // rim.
-            this.state.shootfutureposition = AnimationInventory.GetWorldPosWithScale(position, e.rootPosition, num, Vector3.one);
+            this.state.shootfutureposition = AnimationInventory.GetWorldPosWithScale(position, e.rootPosition, yaw, Vector3.one);
             this.state.mecanim = text;
             this.state.charanim = text;
             this.state.targetPosition = base.GetMoveStopPosition();
@@ -178,10 +178,10 @@ namespace FB
             }
             this.animationInventory.SetCategory(this.charBehavID.ToString());
             string text = this.animationInventory.name;
-            float num = VectorEx.Yaw(this.rim.position - this.position);
+            float yaw = VectorEx.Yaw(this.rim.position - this.position);
             CharacterAnimation.Event e = this.AnimEvent(text, "ball_out");
             Vector3 vector = e.rootPosition + e.ballPosition;
-            vector = VectorEx.LocalToWorldPoint(VectorEx.YZero(this.position), num, vector);
+            vector = VectorEx.LocalToWorldPoint(VectorEx.YZero(this.position), yaw, vector);
             // The shoot request goes out before the state is filled. It uses the ball_out event
             // time, a cancel time of 0, and the three-point flag when standing outside the line.
             this.SendShootRequest(true, new CharacterBehaviour.ShootRequest(BallBehaviour.Type.HIGH_SHOT, e.time, !Singleton<Stage>.Instance.IsInsideThreePointLine(VectorEx.YZero(this.position)), vector, 0f), new CharacterBehaviour.BallAnimationSearch(this.position));
@@ -189,7 +189,7 @@ namespace FB
             this.state.turn = Singleton<GameManager>.Instance.state.turn;
             this.state.time = GameTime.local;
             this.state.position = VectorEx.YZero(this.position);
-            this.state.yaw = num;
+            this.state.yaw = yaw;
             this.state.velocity = Vector3.zero;
             this.state.targetVelocity = Vector3.zero;
             this.state.mecanim = text;
