@@ -90,8 +90,7 @@ namespace FB
 
             // Passes from a sender within 3 units are never intercepted.
             this.sender = Character.GetByID(this.ball.state.charID);
-            float num2 = Vector3.Distance(VectorEx.YZero(this.sender.position), VectorEx.YZero(this.position));
-            if ((double)num2 <= 3.0)
+            if ((double)Vector3.Distance(VectorEx.YZero(this.sender.position), VectorEx.YZero(this.position)) <= 3.0)
                 return false;
 
             // The values cached here (ballPosWorld, yaw, sender) are what ProcessSingleBehaviour
