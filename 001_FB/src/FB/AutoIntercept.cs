@@ -116,24 +116,24 @@ namespace FB
             // chance is 5%, or 0% or 100% with the cheat setting.
             if ((double)magnitude <= 1.29999995231628)
             {
-                float num1 = 5f;
+                float chance = 5f;
                 switch (this.cheat)
                 {
                     case AutoIntercept.Cheat.None:
-                        num1 = 5f;
+                        chance = 5f;
                         break;
                     case AutoIntercept.Cheat.Fail:
-                        num1 = 0.0f;
+                        chance = 0.0f;
                         break;
                     case AutoIntercept.Cheat.Success:
-                        num1 = 100f;
+                        chance = 100f;
                         break;
                 }
-                bool flag = RandomEx.Percent(num1);
+                bool hit = RandomEx.Percent(chance);
                 // Any roll, hit or miss, disables rolling for 5 s, so a pass gets at most one
                 // roll.
                 this.StartCoroutine(this.ProbCheckReEnable(5f));
-                return flag;
+                return hit;
             }
             else
                 return false;
