@@ -97,8 +97,7 @@ namespace FB
             {
                 return false;
             }
-            float num = Vector3.Distance(base.character.position.YZero(), attacker.position.YZero());
-            if (num > ((base.character.radius + attacker.radius) + 0.5f))
+            if (Vector3.Distance(base.character.position.YZero(), attacker.position.YZero()) > ((base.character.radius + attacker.radius) + 0.5f))
             {
                 return false;
             }
