@@ -61,17 +61,17 @@ namespace FB
             }
             // Puts the root at hand height, so the capsule's end points are level.
             root.y = hand.y;
-            float num = 0f;
-            if (!Math3d.CapsulePointIntersectionWithCapsuleEndPoints(root, hand, 0.5f, ballPos, ref num))
+            float distance = 0f;
+            if (!Math3d.CapsulePointIntersectionWithCapsuleEndPoints(root, hand, 0.5f, ballPos, ref distance))
             {
                 return false;
             }
             // The push in local axes is (0, 0, 5) when moving forward and (-5, 0, 2) otherwise.
             Vector3 moveVec = this.movingForward ? new Vector3(0f, 0f, 5f) : new Vector3(-5f, 0f, 2f);
             moveVec = VectorEx.LocalToWorldVector(base.character.state.yaw, moveVec);
-            // Vector3.Lerp clamps the factor num / 0.5 to 0..1. For example, num 0.25 gives half
+            // Vector3.Lerp clamps the factor distance / 0.5 to 0..1. For example, distance 0.25 gives half
             // the push, (0, 0, 2.5) when moving forward.
-            ballVelocity = Vector3.Lerp(moveVec, Vector3.zero, (float)(num / 0.5f));
+            ballVelocity = Vector3.Lerp(moveVec, Vector3.zero, (float)(distance / 0.5f));
             return true;
         }
 
