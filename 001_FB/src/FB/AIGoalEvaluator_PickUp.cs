@@ -14,11 +14,11 @@ namespace FB
 		}
 		protected override double CalculateDesirability(Character character)
 		{
-			float num = Vector3.Distance(character.position, VectorEx.YZero(Singleton<Ball>.Instance.position));
-			Character character2 = null;
+			float ballDistance = Vector3.Distance(character.position, VectorEx.YZero(Singleton<Ball>.Instance.position));
+			Character nearest = null;
 			// Only teammates within 100 of the ball count. The team list includes this character,
 			// so it can be the nearest.
-			float num2 = 100f;
+			float minDistance = 100f;
 			using (System.Collections.Generic.List<Character>.Enumerator enumerator = Character.GetAll().GetEnumerator())
 			{
 				while (enumerator.MoveNext())
@@ -26,16 +26,16 @@ namespace FB
 					Character current = enumerator.Current;
 					if (character.team == current.team)
 					{
-						float num3 = Vector3.Distance(VectorEx.YZero(current.position), VectorEx.YZero(Singleton<Ball>.Instance.position));
-						if (num3 < num2)
+						float distance = Vector3.Distance(VectorEx.YZero(current.position), VectorEx.YZero(Singleton<Ball>.Instance.position));
+						if (distance < minDistance)
 						{
-							num2 = num3;
-							character2 = current;
+							minDistance = distance;
+							nearest = current;
 						}
 					}
 				}
 			}
-			if (character2 == character)
+			if (nearest == character)
 			{
 				return 88.0;
 			}
@@ -46,10 +46,10 @@ namespace FB
 			}
 			// Beyond 4 from the ball, the score is 32 when no one is within 4. Otherwise it is 2,
 			// leaving the ball to whoever is close.
-			if (num > 4f)
+			if (ballDistance > 4f)
 			{
-				num2 = AIControlUtil.GetMinBallCharacterDistance();
-				if (num2 > 4f)
+				minDistance = AIControlUtil.GetMinBallCharacterDistance();
+				if (minDistance > 4f)
 				{
 					return 32.0;
 				}
