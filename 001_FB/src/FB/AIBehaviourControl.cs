@@ -230,8 +230,7 @@ namespace FB
             base.StopAllCoroutines();
             // The direction to the rim is taken on the ground plane, so height differences do not
             // tilt the input.
-            Vector3 vector = Singleton<Stage>.Instance.rim.position.YZero() - this.character.position.YZero();
-            this.character.input.move = vector.normalized;
+            this.character.input.move = (Singleton<Stage>.Instance.rim.position.YZero() - this.character.position.YZero()).normalized;
             // Returns whether the transition was accepted.
             return this.character.skill.ProcessFBTransition(CharacterBehaviour.ID.Dunk, false);
         }
