@@ -481,19 +481,19 @@ namespace FB
                 return false;
             }
             Vector3 moveTarget = this.moveTarget;
-            Vector3 vector2 = this.moveTarget - this.character.position;
+            Vector3 offset = this.moveTarget - this.character.position;
             if (this.IsCollision(moveTarget))
             {
-                vector2 = Vector3.Cross(vector2, Vector3.up);
-                moveTarget = this.character.position + vector2;
+                offset = Vector3.Cross(offset, Vector3.up);
+                moveTarget = this.character.position + offset;
                 if (this.IsCollision(moveTarget))
                 {
-                    vector2 = -vector2;
-                    moveTarget = this.character.position + vector2;
+                    offset = -offset;
+                    moveTarget = this.character.position + offset;
                     if (this.IsCollision(moveTarget))
                     {
-                        vector2 = this.character.position - this.moveTarget;
-                        moveTarget = this.character.position + vector2;
+                        offset = this.character.position - this.moveTarget;
+                        moveTarget = this.character.position + offset;
                         if (this.IsCollision(moveTarget))
                         {
                             return false;
@@ -504,13 +504,13 @@ namespace FB
                 // blocked, and the first perpendicular is clear. The temporary target then sits 2
                 // units to the side, and the returned direction has length 2.
                 this.isMoveTempTarget = true;
-                Vector3 normalized = vector2;
+                Vector3 normalized = offset;
                 normalized.Normalize();
                 this.moveTempTarget = this.character.position + (normalized * 2f);
-                vector2 = this.moveTempTarget - this.character.position;
+                offset = this.moveTempTarget - this.character.position;
             }
             // Without a collision this is the full offset to the target, not normalized.
-            moveDirect = vector2;
+            moveDirect = offset;
             return true;
         }
 
