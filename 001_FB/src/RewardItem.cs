@@ -604,7 +604,7 @@ public class RewardItem : MonoBehaviour
 
                 if (backData != null)
                 {
-                    StringJoiner str1 = string.Empty;
+                    StringJoiner labelText = string.Empty;
 
                     if (backData.RewardType == REWARDTYPE.CHARACTER)
                     {
@@ -619,7 +619,7 @@ public class RewardItem : MonoBehaviour
                         // index-1 skin.
                         var skindata = CharacterDataManager.skinList.Find(one => one.playerID == backData.RewardKey && one.skinIndex == 1).id;
                         RewardCharacter.sprite = AssetBundleLoader.LoadSprite(string.Format("assets/fbshare/images/headicon/Player_{0}.png", skindata));
-                        str1 = LocalizationManager.GetTranslation("playername_" + backData.RewardKey);
+                        labelText = LocalizationManager.GetTranslation("playername_" + backData.RewardKey);
                     }
                     else if (backData.RewardType == REWARDTYPE.SKIN)
                     {
@@ -629,7 +629,7 @@ public class RewardItem : MonoBehaviour
                         }
 
                         RewardCharacter.sprite = AssetBundleLoader.LoadSprite(string.Format("assets/fbshare/images/headicon/Player_{0}.png", backData.RewardKey));
-                        str1 = LocalizationManager.GetTranslation("skinname_" + backData.RewardKey);
+                        labelText = LocalizationManager.GetTranslation("skinname_" + backData.RewardKey);
                     }
                     else
                     {
@@ -648,13 +648,13 @@ public class RewardItem : MonoBehaviour
 
                         // Generic items show their count, while players and skins above show a
                         // name instead.
-                        str1 = Data.RewardValue.ToString();
+                        labelText = Data.RewardValue.ToString();
                     }
 
 
                     if (RewardCountLabel != null)
                     {
-                        RewardCountLabel.text = str1;
+                        RewardCountLabel.text = labelText;
                     }
                 }
 
