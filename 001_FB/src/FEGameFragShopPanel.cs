@@ -76,8 +76,8 @@ public class FEGameFragShopPanel : MonoBehaviour {
 		for (int i = 0; i < fragtabs.Length; i++) {
 			// Only the checkmark whose index matches is active. With index 0 and two tabs, tab 0
 			// is on and tab 1 is off.
-			bool flag = index == i ? true : false;
-			fragtabs[i].CheckMark.SetActive( flag );
+			bool selected = index == i ? true : false;
+			fragtabs[i].CheckMark.SetActive( selected );
 		}
 		this.ShowData();
 	}

@@ -363,16 +363,16 @@ public class FE_GameCustomMode : FEUIBehaviour {
 
 	private void SetTab(int index) {
 		for (int i=0; i < tabDatas.Length; i++) {
-			bool flag = index == i ? true : false;
+			bool selected = index == i ? true : false;
 			if (tabDatas[i].CheckMark != null) {
-				tabDatas[i].CheckMark.SetActive(flag);
+				tabDatas[i].CheckMark.SetActive(selected);
 			}
 			if (tabDatas[i].BackGround != null) {
-				tabDatas[i].BackGround.SetActive(!flag);
+				tabDatas[i].BackGround.SetActive(!selected);
 			}
 			for (int j=0; j < tabDatas[i].Contents.Length; j++) {
 				if (tabDatas[i].Contents[j] != null) {
-					tabDatas[i].Contents[j].SetActive(flag);
+					tabDatas[i].Contents[j].SetActive(selected);
 				}
 			}
 		}

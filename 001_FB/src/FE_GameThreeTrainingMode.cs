@@ -1392,16 +1392,16 @@ public class FE_GameThreeTrainingMode : FEUIBehaviour
     {
         // Negative ids and an empty selection are never members.
         if (id < 0 || selectedHeroList.Count <= 0) return false;
-        bool flag = false;
+        bool found = false;
         for (int i = 0; i < selectedHeroList.Count; i++)
         {
             if (selectedHeroList[i] != null && selectedHeroList[i].characterID == id)
             {
-                flag = true;
+                found = true;
                 break;
             }
         }
-        return flag;
+        return found;
     }
 
     /**取消英雄

@@ -327,8 +327,8 @@ public class FE_UIServerSelect : MonoBehaviour
         {
             TabData td = tabList[i];
             // Exactly the tab whose object is go gets marked; all others are cleared.
-            bool flag = td.tab == go ? true : false;
-            StartCoroutine(ActiveTab(tabList[i], flag));
+            bool selected = td.tab == go ? true : false;
+            StartCoroutine(ActiveTab(tabList[i], selected));
         }
     }
 

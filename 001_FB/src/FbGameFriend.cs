@@ -241,20 +241,20 @@ public partial class FBGameFriend : FEUIBehaviour
     {
         for (int i = 0; i < tabDatas.Length; i++)
         {
-            bool flag = (index == i) ? true : false;
+            bool selected = (index == i) ? true : false;
             if (tabDatas[i].CheckMark != null)
             {
-                tabDatas[i].CheckMark.SetActive(flag);
+                tabDatas[i].CheckMark.SetActive(selected);
             }
             if (tabDatas[i].BackGround != null)
             {
-                tabDatas[i].BackGround.SetActive(!flag);
+                tabDatas[i].BackGround.SetActive(!selected);
             }
             for (int j = 0; j < tabDatas[i].Contents.Length; j++)
             {
                 if (tabDatas[i].Contents[j] != null)
                 {
-                    tabDatas[i].Contents[j].SetActive(flag);
+                    tabDatas[i].Contents[j].SetActive(selected);
                 }
             }
         }
@@ -914,20 +914,20 @@ public partial class FBGameFriend : FEUIBehaviour
     {
         for (int i = 0; i < tabDatas2.Length; i++)
         {
-            bool flag = (index == i) ? true : false;
+            bool selected = (index == i) ? true : false;
             if (tabDatas2[i].CheckMark != null)
             {
-                tabDatas2[i].CheckMark.SetActive(flag);
+                tabDatas2[i].CheckMark.SetActive(selected);
             }
             if (tabDatas2[i].BackGround != null)
             {
-                tabDatas2[i].BackGround.SetActive(!flag);
+                tabDatas2[i].BackGround.SetActive(!selected);
             }
             for (int j = 0; j < tabDatas2[i].Contents.Length; j++)
             {
                 if (tabDatas2[i].Contents[j] != null)
                 {
-                    tabDatas2[i].Contents[j].SetActive(flag);
+                    tabDatas2[i].Contents[j].SetActive(selected);
                 }
             }
         }

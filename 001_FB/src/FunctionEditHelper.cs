@@ -94,19 +94,19 @@ public class FunctionEditHelper : View
 
 	private void FuncSwitch()
 	{
-		// The two modes read flag in opposite ways. Hide mode shows MaskObj when flag is false,
-		// while mask mode applies the mask and lock when flag is true.
-		bool flag = CommonData.FindFunTag(this.FuncSwitchTag);
+		// The two modes read switchedOff in opposite ways. Hide mode shows MaskObj when it is false,
+		// while mask mode applies the mask and lock when it is true.
+		bool switchedOff = CommonData.FindFunTag(this.FuncSwitchTag);
 		if (this.IsHide)
 		{
 			if (null != this.MaskObj)
 			{
-				this.MaskObj.SetActive(!flag);
+				this.MaskObj.SetActive(!switchedOff);
 			}
 		}
 		else if (this.IsMask)
 		{
-			if (flag)
+			if (switchedOff)
 			{
 				CommonFunc.SetMask(this.MaskObj, 0.5f);
 			}
@@ -116,7 +116,7 @@ public class FunctionEditHelper : View
 			}
 			if (null != this.LockObj)
 			{
-				this.LockObj.SetActive(flag);
+				this.LockObj.SetActive(switchedOff);
 			}
 		}
 	}
