@@ -481,10 +481,10 @@ namespace FB
             {
                 m_Fix_StartBackstepJumpShot.Call(new object[] { this });
             }
-            // flag is true more than 4 s after the pass request (3 s receive plus 1 s grace). For
+            // timedOut is true more than 4 s after the pass request (3 s receive plus 1 s grace). For
             // example, a request at t = 100 s allows the shot until t = 104 s.
-            bool flag = Time.realtimeSinceStartup > ((this.passReqStartTime + 3f) + 1f);
-            if (this.mode == BackstepJumpShot.ActionMode.ReceiveWait && !flag)
+            bool timedOut = Time.realtimeSinceStartup > ((this.passReqStartTime + 3f) + 1f);
+            if (this.mode == BackstepJumpShot.ActionMode.ReceiveWait && !timedOut)
             {
                 this.Shoot();
                 // This runs after Shoot, so mode ends at None rather than the Shoot value set

@@ -1436,7 +1436,7 @@ public class Stage : Singleton<Stage> {
 		// Effects with no FXTable row are always on. IN_GAME_EFFECT 1 shows all, 2 shows only rows
 		// marked alwaysOn, 3 shows none, and any other value shows all. "(Clone)" is stripped
 		// because Unity appends it to instantiated names.
-		bool flag = true;
+		bool alwaysOn = true;
 		FXTable.Row row = FXTable.Find_fileName(particleSystem.transform.parent.name.Replace("(Clone)", string.Empty));
 		if (row != null)
 		{
@@ -1447,23 +1447,23 @@ public class Stage : Singleton<Stage> {
 				{
 					if (iN_GAME_EFFECT == 3)
 					{
-						flag = false;
+						alwaysOn = false;
 					}
 				}
 				else
 				{
 					if (!row.alwaysOn)
 					{
-						flag = false;
+						alwaysOn = false;
 					}
 				}
 			}
 			else
 			{
-				flag = true;
+				alwaysOn = true;
 			}
 		}
-		return flag;
+		return alwaysOn;
 	}
 
 	private IEnumerator StrechingNet() {

@@ -151,13 +151,13 @@ namespace FB.RLActionHandler
         /// </summary>
         public void UpdateAction(int index)
         {
-            bool flag = false;
+            bool directionChanged = false;
             if (ENERGY_LR.ContainsKey(ActionMeta[index].name))
             {
                 int thislrdir = ENERGY_LR[ActionMeta[index].name];
                 if (lastLRDirection != -1 && lastLRDirection != thislrdir)
                 {
-                    flag = true;
+                    directionChanged = true;
                 }
                 lastLRDirection = thislrdir;
             }
@@ -170,7 +170,7 @@ namespace FB.RLActionHandler
                 int thisfbdir = ENERGY_FB[ActionMeta[index].name];
                 if (lastFBDirection != -1 && lastFBDirection != thisfbdir)
                 {
-                    flag = true;
+                    directionChanged = true;
                 }
                 lastFBDirection = thisfbdir;
             }
@@ -178,7 +178,7 @@ namespace FB.RLActionHandler
             {
                 lastFBDirection = -1;
             }
-            if (flag)
+            if (directionChanged)
             {
                 energy *= 0.9f;
             }
