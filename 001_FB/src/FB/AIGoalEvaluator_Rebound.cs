@@ -38,8 +38,7 @@ namespace FB
 				return 0.0;
 			}
 			// The character's fsm must carry a Rebound component.
-			Rebound component = character.fsm.GetComponent<Rebound>();
-			if (component == null)
+			if (character.fsm.GetComponent<Rebound>() == null)
 			{
 				return 0.0;
 			}
@@ -78,10 +77,9 @@ namespace FB
 			{
 				return false;
 			}
-			float num2 = Vector3.Distance(VectorEx.YZero(Singleton<Stage>.Instance.rim.position), VectorEx.YZero(character.position));
 			// In reach when the ground distance to the rim is within the character's
 			// reboundHandRange.
-			return num2 <= character.table.legacyStat.reboundHandRange;
+			return Vector3.Distance(VectorEx.YZero(Singleton<Stage>.Instance.rim.position), VectorEx.YZero(character.position)) <= character.table.legacyStat.reboundHandRange;
 		}
 		private float CalculateDesirability_LoseBall(Character character)
 		{

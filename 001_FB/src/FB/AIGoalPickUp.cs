@@ -57,15 +57,13 @@ namespace FB
         /// </summary>
         private bool DetermineDivingCatch()
         {
-            Divingcatch component = base.character.GetComponent<Divingcatch>();
-            if (component == null)
+            if (base.character.GetComponent<Divingcatch>() == null)
             {
                 return false;
             }
             // The character's height is kept while the ball is flattened, so a raised character
             // measures farther away.
-            float num = Vector3.Distance(base.character.position, Singleton<Ball>.Instance.position.YZero());
-            return ((num < 2f) && (Singleton<Ball>.Instance.position.y < 1f)) && (Singleton<Ball>.Instance.transform.forward.y < 0f);
+            return ((Vector3.Distance(base.character.position, Singleton<Ball>.Instance.position.YZero()) < 2f) && (Singleton<Ball>.Instance.position.y < 1f)) && (Singleton<Ball>.Instance.transform.forward.y < 0f);
         }
 
         /// <summary>

@@ -48,8 +48,7 @@ namespace FB
 		{
             float num = Vector3.Distance(this.receiver.position, this.character.position);
 			float applySpecificStat = this.character.GetApplySpecificStat(MentorBehaviour.ID.BaseballPassRange, 0f);
-			float num2 = 9f + applySpecificStat;
-            return num >= 7f && num <= num2;
+            return num >= 7f && num <= 9f + applySpecificStat;
 		}
 		public override bool Initialize()
 		{
