@@ -449,8 +449,8 @@ public class FE_GameCustomMode : FEUIBehaviour {
 	/// </summary>
 	private void UpdateGridPosition() {
 		uiGrid.transform.localPosition = Vector3.zero;
-		int num = uiGrid.transform.childCount;
-		uiGrid.GetComponent<RectTransform>().sizeDelta = new Vector2(0,num * uiGrid.cellSize.y + (num - 1)*uiGrid.spacing.y);
+		int childCount = uiGrid.transform.childCount;
+		uiGrid.GetComponent<RectTransform>().sizeDelta = new Vector2(0,childCount * uiGrid.cellSize.y + (childCount - 1)*uiGrid.spacing.y);
 	}
 
 	private void UpdateClubFriendList() {

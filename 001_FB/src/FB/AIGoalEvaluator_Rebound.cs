@@ -72,8 +72,8 @@ namespace FB
 			}
 			// Rim hit time is the state time plus the last RimCollision offset. With 10 and 0.6
 			// the window is 10.6 minus REBOUND_KNIFE_REBOUND_BIOS up to 10.6.
-			float num = state.time + ballAnimation.FindEventLast("RimCollision").time;
-			if (GameTime.local < num - AIConstant.REBOUND_KNIFE_REBOUND_BIOS || GameTime.local > num)
+			float rimTime = state.time + ballAnimation.FindEventLast("RimCollision").time;
+			if (GameTime.local < rimTime - AIConstant.REBOUND_KNIFE_REBOUND_BIOS || GameTime.local > rimTime)
 			{
 				return false;
 			}

@@ -151,8 +151,8 @@ namespace FB
 			// Root is lifted to hand height so the segment is level. The test then checks whether
 			// the predicted ball lies within CharacterCapsuleRadius of the root-to-hand segment.
 			root.y = hand.y;
-			float num = 0f;
-			return Math3d.CapsulePointIntersectionWithCapsuleEndPoints(root, hand, AIConstant.CharacterCapsuleRadius, ballPos, ref num);
+			float distance = 0f;
+			return Math3d.CapsulePointIntersectionWithCapsuleEndPoints(root, hand, AIConstant.CharacterCapsuleRadius, ballPos, ref distance);
 		}
 	}
 }

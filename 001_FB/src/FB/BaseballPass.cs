@@ -46,9 +46,9 @@ namespace FB
         /// </summary>
         public bool IsRangeAvailable()
 		{
-            float num = Vector3.Distance(this.receiver.position, this.character.position);
+            float distance = Vector3.Distance(this.receiver.position, this.character.position);
 			float applySpecificStat = this.character.GetApplySpecificStat(MentorBehaviour.ID.BaseballPassRange, 0f);
-            return num >= 7f && num <= 9f + applySpecificStat;
+            return distance >= 7f && distance <= 9f + applySpecificStat;
 		}
 		public override bool Initialize()
 		{
