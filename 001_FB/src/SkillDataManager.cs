@@ -66,59 +66,49 @@ public class SkillDataManager
 				LitJson.JsonData jsonData3 = jsonData2["detail"];
 				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "skill_slots"))
 				{
-					LitJson.JsonData jsonData4 = jsonData3["skill_slots"];
-					this.ParseSkillSlotData(jsonData4, this.skillSlotOpenList);
+					this.ParseSkillSlotData(jsonData3["skill_slots"], this.skillSlotOpenList);
 				}
 				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "skill"))
 				{
-					LitJson.JsonData jsonData5 = jsonData3["skill"];
-					this.ParseSkillData(jsonData5, this.skillList);
+					this.ParseSkillData(jsonData3["skill"], this.skillList);
 				}
 				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "fancy_skill"))
 				{
-					LitJson.JsonData jsonData6 = jsonData3["fancy_skill"];
-					this.ParseSkillData(jsonData6, this.fancySkillList);
+					this.ParseSkillData(jsonData3["fancy_skill"], this.fancySkillList);
 				}
 				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "player_skill"))
 				{
-					LitJson.JsonData jsonData7 = jsonData3["player_skill"];
-					this.ParsePlayerStudySkillData(jsonData7);
+					this.ParsePlayerStudySkillData(jsonData3["player_skill"]);
 				}
 				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "skill_slot_rent_list"))
 				{
-					LitJson.JsonData jsonData8 = jsonData3["skill_slot_rent_list"];
-					this.ParseSkillSlotRentData(jsonData8, this.skillSlotRentList);
+					this.ParseSkillSlotRentData(jsonData3["skill_slot_rent_list"], this.skillSlotRentList);
 				}
 				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "fancy_slot_rent_list"))
 				{
-					LitJson.JsonData jsonData9 = jsonData3["fancy_slot_rent_list"];
-					this.ParseSkillSlotRentData(jsonData9, this.fancySkillSlotRentList);
+					this.ParseSkillSlotRentData(jsonData3["fancy_slot_rent_list"], this.fancySkillSlotRentList);
 				}
 				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "fever_skill"))
 				{
-					LitJson.JsonData jsonData10 = jsonData3["fever_skill"];
-					this.ParseFeverSkill(jsonData10, this.feverSkillDataList);
+					this.ParseFeverSkill(jsonData3["fever_skill"], this.feverSkillDataList);
 				}
 			}
 		}
 		// The three bundled tables are read after the JSON on every call. Their parsers clear
 		// first, so calling this again replaces the data rather than duplicating it.
-		TextAsset textAsset = AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "skilltable.csv");
-		MemoryStream stream = new MemoryStream(textAsset.bytes);
+		MemoryStream stream = new MemoryStream(AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "skilltable.csv").bytes);
 		stream.Seek(0L, SeekOrigin.Begin);
 		using (CsvFile.CsvFileReader csvFileReader = new CsvFile.CsvFileReader(stream, CsvFile.EmptyLineBehavior.NoColumns))
 		{
 			this.ParseSkillDataEx(csvFileReader);
 		}
-		TextAsset textAsset2 = AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_SkillSetting.csv");
-		MemoryStream stream2 = new MemoryStream(textAsset2.bytes);
+		MemoryStream stream2 = new MemoryStream(AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_SkillSetting.csv").bytes);
 		stream2.Seek(0L, SeekOrigin.Begin);
 		using (CsvFile.CsvFileReader csvFileReader2 = new CsvFile.CsvFileReader(stream2, CsvFile.EmptyLineBehavior.NoColumns))
 		{
 			this.ParseTempEquippedSkills(csvFileReader2);
 		}
-		TextAsset textAsset3 = AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_FaverStyleSetting.csv");
-		MemoryStream stream3 = new MemoryStream(textAsset3.bytes);
+		MemoryStream stream3 = new MemoryStream(AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_FaverStyleSetting.csv").bytes);
 		stream3.Seek(0L, SeekOrigin.Begin);
 		using (CsvFile.CsvFileReader csvFileReader3 = new CsvFile.CsvFileReader(stream3, CsvFile.EmptyLineBehavior.NoColumns))
 		{
@@ -132,15 +122,13 @@ public class SkillDataManager
 	/// </summary>
 	private void LoadAISkillData()
 	{
-		TextAsset textAsset = AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_SkillSetting.csv");
-		MemoryStream stream = new MemoryStream(textAsset.bytes);
+		MemoryStream stream = new MemoryStream(AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_SkillSetting.csv").bytes);
 		stream.Seek(0L, SeekOrigin.Begin);
 		using (CsvFile.CsvFileReader csvFileReader = new CsvFile.CsvFileReader(stream, CsvFile.EmptyLineBehavior.NoColumns))
 		{
 			this.ParseTempEquippedSkills(csvFileReader);
 		}
-		TextAsset textAsset2 = AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_FaverStyleSetting.csv");
-		MemoryStream stream2 = new MemoryStream(textAsset2.bytes);
+		MemoryStream stream2 = new MemoryStream(AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_FaverStyleSetting.csv").bytes);
 		stream2.Seek(0L, SeekOrigin.Begin);
 		using (CsvFile.CsvFileReader csvFileReader2 = new CsvFile.CsvFileReader(stream2, CsvFile.EmptyLineBehavior.NoColumns))
 		{
@@ -487,15 +475,13 @@ public class SkillDataManager
 			{
 				if (list[i] != null && list[i] != string.Empty && list[i] != "0")
 				{
-					List<int> list2 = null;
 					// A position gets a key only once it has at least one non-empty id, so absent
 					// positions have no entry at all.
 					if (!this.tempEquippedSkillDatas.ContainsKey(array[i - 1]))
 					{
 						this.tempEquippedSkillDatas.Add(array[i - 1], new List<int>());
 					}
-					list2 = this.tempEquippedSkillDatas[array[i - 1]];
-					list2.Add(SkillReviewDatas.string2int(list[i]));
+					this.tempEquippedSkillDatas[array[i - 1]].Add(SkillReviewDatas.string2int(list[i]));
 				}
 			}
 		}
@@ -523,14 +509,12 @@ public class SkillDataManager
 			{
 				if (list[i] != null && list[i] != string.Empty && list[i] != "0")
 				{
-					List<int> list2 = null;
 					if (!this.tempEquippedFeverStyleDatas.ContainsKey(array[i - 1]))
 					{
 						this.tempEquippedFeverStyleDatas.Add(array[i - 1], new List<int>());
 					}
-					list2 = this.tempEquippedFeverStyleDatas[array[i - 1]];
 					// Convert.ToInt32 throws FormatException on non-numeric text.
-					list2.Add(Convert.ToInt32(list[i]));
+					this.tempEquippedFeverStyleDatas[array[i - 1]].Add(Convert.ToInt32(list[i]));
 				}
 			}
 		}
@@ -696,15 +680,13 @@ public class SkillDataManager
 			return -1;
 		}
 		int result = -1;
-		SkillData skillData = this.skillList.Find((SkillData one) => one.id == skill);
-		if (skillData != null)
+		if (this.skillList.Find((SkillData one) => one.id == skill) != null)
 		{
 			result = 0;
 		}
 		else
 		{
-			SkillData skillData2 = this.fancySkillList.Find((SkillData one) => one.id == skill);
-			if (skillData2 != null)
+			if (this.fancySkillList.Find((SkillData one) => one.id == skill) != null)
 			{
 				result = 1;
 			}
