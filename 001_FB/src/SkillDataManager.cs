@@ -51,68 +51,68 @@ public class SkillDataManager
 	public void LoadSkillData(string skillText)
 	{
 		int length = skillText.Length;
-		string text = skillText.Substring(0, length / 2);
-		string text2 = skillText.Substring(length / 2);
-		UnityEngine.Debug.Log(text);
-		UnityEngine.Debug.Log(text2);
+		string firstHalf = skillText.Substring(0, length / 2);
+		string secondHalf = skillText.Substring(length / 2);
+		UnityEngine.Debug.Log(firstHalf);
+		UnityEngine.Debug.Log(secondHalf);
 		LitJson.JsonData jsonData = LitJson.JsonMapper.ToObject(skillText);
 		for (int i = 0; i < jsonData.Count; i++)
 		{
 			// Elements without "detail" are skipped, and so are keys missing from a detail. Lists
 			// for missing keys keep their previous contents.
-			LitJson.JsonData jsonData2 = jsonData[i];
-			if (CommonFunc.CheckJsonDataHasKey(jsonData2, "detail"))
+			LitJson.JsonData entry = jsonData[i];
+			if (CommonFunc.CheckJsonDataHasKey(entry, "detail"))
 			{
-				LitJson.JsonData jsonData3 = jsonData2["detail"];
-				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "skill_slots"))
+				LitJson.JsonData detail = entry["detail"];
+				if (CommonFunc.CheckJsonDataHasKey(detail, "skill_slots"))
 				{
-					this.ParseSkillSlotData(jsonData3["skill_slots"], this.skillSlotOpenList);
+					this.ParseSkillSlotData(detail["skill_slots"], this.skillSlotOpenList);
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "skill"))
+				if (CommonFunc.CheckJsonDataHasKey(detail, "skill"))
 				{
-					this.ParseSkillData(jsonData3["skill"], this.skillList);
+					this.ParseSkillData(detail["skill"], this.skillList);
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "fancy_skill"))
+				if (CommonFunc.CheckJsonDataHasKey(detail, "fancy_skill"))
 				{
-					this.ParseSkillData(jsonData3["fancy_skill"], this.fancySkillList);
+					this.ParseSkillData(detail["fancy_skill"], this.fancySkillList);
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "player_skill"))
+				if (CommonFunc.CheckJsonDataHasKey(detail, "player_skill"))
 				{
-					this.ParsePlayerStudySkillData(jsonData3["player_skill"]);
+					this.ParsePlayerStudySkillData(detail["player_skill"]);
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "skill_slot_rent_list"))
+				if (CommonFunc.CheckJsonDataHasKey(detail, "skill_slot_rent_list"))
 				{
-					this.ParseSkillSlotRentData(jsonData3["skill_slot_rent_list"], this.skillSlotRentList);
+					this.ParseSkillSlotRentData(detail["skill_slot_rent_list"], this.skillSlotRentList);
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "fancy_slot_rent_list"))
+				if (CommonFunc.CheckJsonDataHasKey(detail, "fancy_slot_rent_list"))
 				{
-					this.ParseSkillSlotRentData(jsonData3["fancy_slot_rent_list"], this.fancySkillSlotRentList);
+					this.ParseSkillSlotRentData(detail["fancy_slot_rent_list"], this.fancySkillSlotRentList);
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData3, "fever_skill"))
+				if (CommonFunc.CheckJsonDataHasKey(detail, "fever_skill"))
 				{
-					this.ParseFeverSkill(jsonData3["fever_skill"], this.feverSkillDataList);
+					this.ParseFeverSkill(detail["fever_skill"], this.feverSkillDataList);
 				}
 			}
 		}
 		// The three bundled tables are read after the JSON on every call. Their parsers clear
 		// first, so calling this again replaces the data rather than duplicating it.
-		MemoryStream stream = new MemoryStream(AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "skilltable.csv").bytes);
-		stream.Seek(0L, SeekOrigin.Begin);
-		using (CsvFile.CsvFileReader csvFileReader = new CsvFile.CsvFileReader(stream, CsvFile.EmptyLineBehavior.NoColumns))
+		MemoryStream skillTableStream = new MemoryStream(AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "skilltable.csv").bytes);
+		skillTableStream.Seek(0L, SeekOrigin.Begin);
+		using (CsvFile.CsvFileReader csvFileReader = new CsvFile.CsvFileReader(skillTableStream, CsvFile.EmptyLineBehavior.NoColumns))
 		{
 			this.ParseSkillDataEx(csvFileReader);
 		}
-		MemoryStream stream2 = new MemoryStream(AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_SkillSetting.csv").bytes);
-		stream2.Seek(0L, SeekOrigin.Begin);
-		using (CsvFile.CsvFileReader csvFileReader2 = new CsvFile.CsvFileReader(stream2, CsvFile.EmptyLineBehavior.NoColumns))
+		MemoryStream skillSettingStream = new MemoryStream(AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_SkillSetting.csv").bytes);
+		skillSettingStream.Seek(0L, SeekOrigin.Begin);
+		using (CsvFile.CsvFileReader csvFileReader = new CsvFile.CsvFileReader(skillSettingStream, CsvFile.EmptyLineBehavior.NoColumns))
 		{
-			this.ParseTempEquippedSkills(csvFileReader2);
+			this.ParseTempEquippedSkills(csvFileReader);
 		}
-		MemoryStream stream3 = new MemoryStream(AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_FaverStyleSetting.csv").bytes);
-		stream3.Seek(0L, SeekOrigin.Begin);
-		using (CsvFile.CsvFileReader csvFileReader3 = new CsvFile.CsvFileReader(stream3, CsvFile.EmptyLineBehavior.NoColumns))
+		MemoryStream feverStyleStream = new MemoryStream(AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_FaverStyleSetting.csv").bytes);
+		feverStyleStream.Seek(0L, SeekOrigin.Begin);
+		using (CsvFile.CsvFileReader csvFileReader = new CsvFile.CsvFileReader(feverStyleStream, CsvFile.EmptyLineBehavior.NoColumns))
 		{
-			this.ParseTempEquippedFeverStyles(csvFileReader3);
+			this.ParseTempEquippedFeverStyles(csvFileReader);
 		}
 	}
 
@@ -122,17 +122,17 @@ public class SkillDataManager
 	/// </summary>
 	private void LoadAISkillData()
 	{
-		MemoryStream stream = new MemoryStream(AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_SkillSetting.csv").bytes);
-		stream.Seek(0L, SeekOrigin.Begin);
-		using (CsvFile.CsvFileReader csvFileReader = new CsvFile.CsvFileReader(stream, CsvFile.EmptyLineBehavior.NoColumns))
+		MemoryStream skillSettingStream = new MemoryStream(AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_SkillSetting.csv").bytes);
+		skillSettingStream.Seek(0L, SeekOrigin.Begin);
+		using (CsvFile.CsvFileReader csvFileReader = new CsvFile.CsvFileReader(skillSettingStream, CsvFile.EmptyLineBehavior.NoColumns))
 		{
 			this.ParseTempEquippedSkills(csvFileReader);
 		}
-		MemoryStream stream2 = new MemoryStream(AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_FaverStyleSetting.csv").bytes);
-		stream2.Seek(0L, SeekOrigin.Begin);
-		using (CsvFile.CsvFileReader csvFileReader2 = new CsvFile.CsvFileReader(stream2, CsvFile.EmptyLineBehavior.NoColumns))
+		MemoryStream feverStyleStream = new MemoryStream(AssetBundleLoader.LoadTextAsset("assets/fbshare/res/tables/", "Temp_FaverStyleSetting.csv").bytes);
+		feverStyleStream.Seek(0L, SeekOrigin.Begin);
+		using (CsvFile.CsvFileReader csvFileReader = new CsvFile.CsvFileReader(feverStyleStream, CsvFile.EmptyLineBehavior.NoColumns))
 		{
-			this.ParseTempEquippedFeverStyles(csvFileReader2);
+			this.ParseTempEquippedFeverStyles(csvFileReader);
 		}
 	}
 
@@ -147,39 +147,39 @@ public class SkillDataManager
 		{
 			for (int i = 0; i < jsonData.Count; i++)
 			{
-				LitJson.JsonData jsonData2 = jsonData[i];
+				LitJson.JsonData entry = jsonData[i];
 				SlotLevelData slotLevelData = new SlotLevelData();
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "pos"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "pos"))
 				{
-					slotLevelData.pos = CommonFunc.ParseIntFromString(jsonData2, "pos");
+					slotLevelData.pos = CommonFunc.ParseIntFromString(entry, "pos");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "open_level"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "open_level"))
 				{
-					slotLevelData.openLevel = CommonFunc.ParseIntFromString(jsonData2, "open_level");
+					slotLevelData.openLevel = CommonFunc.ParseIntFromString(entry, "open_level");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "skill_slot_rent_list"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "skill_slot_rent_list"))
 				{
-					LitJson.JsonData jsonData3 = jsonData2["skill_slot_rent_list"];
+					LitJson.JsonData rentList = entry["skill_slot_rent_list"];
 					slotLevelData.rendList.Clear();
-					for (int j = 0; j < jsonData3.Count; j++)
+					for (int j = 0; j < rentList.Count; j++)
 					{
 						SkillSlotRentData skillSlotRentData = new SkillSlotRentData();
-						if (CommonFunc.CheckJsonDataHasKey(jsonData3[j], "day"))
+						if (CommonFunc.CheckJsonDataHasKey(rentList[j], "day"))
 						{
-							skillSlotRentData.day = CommonFunc.ParseIntFromString(jsonData3[j], "day");
+							skillSlotRentData.day = CommonFunc.ParseIntFromString(rentList[j], "day");
 						}
-						if (CommonFunc.CheckJsonDataHasKey(jsonData3[j], "cash"))
+						if (CommonFunc.CheckJsonDataHasKey(rentList[j], "cash"))
 						{
-							skillSlotRentData.cash = CommonFunc.ParseIntFromString(jsonData3[j], "cash");
+							skillSlotRentData.cash = CommonFunc.ParseIntFromString(rentList[j], "cash");
 						}
-						if (CommonFunc.CheckJsonDataHasKey(jsonData3[j], "coin"))
+						if (CommonFunc.CheckJsonDataHasKey(rentList[j], "coin"))
 						{
-							skillSlotRentData.coin = CommonFunc.ParseIntFromString(jsonData3[j], "coin");
+							skillSlotRentData.coin = CommonFunc.ParseIntFromString(rentList[j], "coin");
 						}
-						if (CommonFunc.CheckJsonDataHasKey(jsonData3[j], "diamond"))
+						if (CommonFunc.CheckJsonDataHasKey(rentList[j], "diamond"))
 						{
 							// The JSON "diamond" value is stored in gamecoin.
-							skillSlotRentData.gamecoin = CommonFunc.ParseIntFromString(jsonData3[j], "diamond");
+							skillSlotRentData.gamecoin = CommonFunc.ParseIntFromString(rentList[j], "diamond");
 						}
 						slotLevelData.rendList.Add(skillSlotRentData);
 					}
@@ -199,35 +199,35 @@ public class SkillDataManager
 		{
 			for (int i = 0; i < jsonData.Count; i++)
 			{
-				LitJson.JsonData jsonData2 = jsonData[i];
+				LitJson.JsonData entry = jsonData[i];
 				FeverSkillData feverSkillData = new FeverSkillData();
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "id"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "id"))
 				{
-					feverSkillData.id = CommonFunc.ParseIntFromString(jsonData2, "id");
+					feverSkillData.id = CommonFunc.ParseIntFromString(entry, "id");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "name"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "name"))
 				{
-					feverSkillData.name = CommonFunc.ParseStringFromJsonData(jsonData2, "name");
+					feverSkillData.name = CommonFunc.ParseStringFromJsonData(entry, "name");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "desc"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "desc"))
 				{
-					feverSkillData.des = CommonFunc.ParseStringFromJsonData(jsonData2, "desc");
+					feverSkillData.des = CommonFunc.ParseStringFromJsonData(entry, "desc");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "icon"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "icon"))
 				{
-					feverSkillData.icon = CommonFunc.ParseStringFromJsonData(jsonData2, "icon");
+					feverSkillData.icon = CommonFunc.ParseStringFromJsonData(entry, "icon");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "skilltype"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "skilltype"))
 				{
-					feverSkillData.skillType = CommonFunc.ParseIntFromString(jsonData2, "skilltype");
+					feverSkillData.skillType = CommonFunc.ParseIntFromString(entry, "skilltype");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "ifopen"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "ifopen"))
 				{
-					feverSkillData.isOpen = CommonFunc.ParseIntFromString(jsonData2, "ifopen");
+					feverSkillData.isOpen = CommonFunc.ParseIntFromString(entry, "ifopen");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "postype"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "postype"))
 				{
-					feverSkillData.postype = CommonFunc.ParseIntFromString(jsonData2, "postype");
+					feverSkillData.postype = CommonFunc.ParseIntFromString(entry, "postype");
 				}
 				list.Add(feverSkillData);
 			}
@@ -245,60 +245,60 @@ public class SkillDataManager
 		{
 			for (int i = 0; i < jsonData.Count; i++)
 			{
-				LitJson.JsonData jsonData2 = jsonData[i];
+				LitJson.JsonData entry = jsonData[i];
 				SkillData skillData = new SkillData();
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "id"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "id"))
 				{
-					skillData.id = CommonFunc.ParseIntFromString(jsonData2, "id");
+					skillData.id = CommonFunc.ParseIntFromString(entry, "id");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "name"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "name"))
 				{
-					skillData.name = CommonFunc.ParseStringFromJsonData(jsonData2, "name");
+					skillData.name = CommonFunc.ParseStringFromJsonData(entry, "name");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "name_ch"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "name_ch"))
 				{
-					skillData.name_ch = CommonFunc.ParseStringFromJsonData(jsonData2, "name_ch");
+					skillData.name_ch = CommonFunc.ParseStringFromJsonData(entry, "name_ch");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "name_ko"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "name_ko"))
 				{
-					skillData.name_ko = CommonFunc.ParseStringFromJsonData(jsonData2, "name_ko");
+					skillData.name_ko = CommonFunc.ParseStringFromJsonData(entry, "name_ko");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "desc"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "desc"))
 				{
-					skillData.desc = CommonFunc.ParseStringFromJsonData(jsonData2, "desc");
+					skillData.desc = CommonFunc.ParseStringFromJsonData(entry, "desc");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "desc_ch"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "desc_ch"))
 				{
-					skillData.desc_ch = CommonFunc.ParseStringFromJsonData(jsonData2, "desc_ch");
+					skillData.desc_ch = CommonFunc.ParseStringFromJsonData(entry, "desc_ch");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "desc_ko"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "desc_ko"))
 				{
-					skillData.desc_ko = CommonFunc.ParseStringFromJsonData(jsonData2, "desc_ko");
+					skillData.desc_ko = CommonFunc.ParseStringFromJsonData(entry, "desc_ko");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "icon"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "icon"))
 				{
-					skillData.icon = CommonFunc.ParseIntFromString(jsonData2, "icon");
+					skillData.icon = CommonFunc.ParseIntFromString(entry, "icon");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "skilltype"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "skilltype"))
 				{
-					skillData.skillType = CommonFunc.ParseIntFromString(jsonData2, "skilltype");
+					skillData.skillType = CommonFunc.ParseIntFromString(entry, "skilltype");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "postype"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "postype"))
 				{
-					skillData.postype = CommonFunc.ParseIntFromString(jsonData2, "postype");
+					skillData.postype = CommonFunc.ParseIntFromString(entry, "postype");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "ifopen"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "ifopen"))
 				{
-					skillData.ifopen = CommonFunc.ParseIntFromString(jsonData2, "ifopen");
+					skillData.ifopen = CommonFunc.ParseIntFromString(entry, "ifopen");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "type"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "type"))
 				{
-					skillData.TYPE = CommonFunc.ParseIntFromString(jsonData2, "type");
+					skillData.TYPE = CommonFunc.ParseIntFromString(entry, "type");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "pre_skillID"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "pre_skillID"))
 				{
 					// pre_skillID is kept as the raw string and is not split here.
-					skillData.preSkillIDs = CommonFunc.ParseStringFromJsonData(jsonData2, "pre_skillID");
+					skillData.preSkillIDs = CommonFunc.ParseStringFromJsonData(entry, "pre_skillID");
 				}
 				list.Add(skillData);
 			}
@@ -316,80 +316,80 @@ public class SkillDataManager
 		{
 			for (int i = 0; i < jsonData.Count; i++)
 			{
-				LitJson.JsonData jsonData2 = jsonData[i];
+				LitJson.JsonData entry = jsonData[i];
 				PlayerSkillData playerSkillData = new PlayerSkillData();
 				playerSkillData.studySkillList = new List<StudySkillData>();
 				playerSkillData.fancyStudySkillList = new List<StudySkillData>();
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "player_id"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "player_id"))
 				{
-					playerSkillData.playerID = CommonFunc.ParseIntFromString(jsonData2, "player_id");
+					playerSkillData.playerID = CommonFunc.ParseIntFromString(entry, "player_id");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "skills"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "skills"))
 				{
-					LitJson.JsonData jsonData3 = jsonData2["skills"];
-					for (int j = 0; j < jsonData3.Count; j++)
+					LitJson.JsonData skills = entry["skills"];
+					for (int j = 0; j < skills.Count; j++)
 					{
-						LitJson.JsonData jsonData4 = jsonData3[j];
+						LitJson.JsonData skill = skills[j];
 						StudySkillData studySkillData = new StudySkillData();
-						if (CommonFunc.CheckJsonDataHasKey(jsonData4, "id"))
+						if (CommonFunc.CheckJsonDataHasKey(skill, "id"))
 						{
-							studySkillData.id = CommonFunc.ParseIntFromString(jsonData4, "id");
+							studySkillData.id = CommonFunc.ParseIntFromString(skill, "id");
 						}
-						if (CommonFunc.CheckJsonDataHasKey(jsonData4, "need_player_level"))
+						if (CommonFunc.CheckJsonDataHasKey(skill, "need_player_level"))
 						{
-							studySkillData.needPlayerLevel = CommonFunc.ParseIntFromString(jsonData4, "need_player_level");
+							studySkillData.needPlayerLevel = CommonFunc.ParseIntFromString(skill, "need_player_level");
 						}
-						if (CommonFunc.CheckJsonDataHasKey(jsonData4, "needcoin"))
+						if (CommonFunc.CheckJsonDataHasKey(skill, "needcoin"))
 						{
-							studySkillData.needCoin = CommonFunc.ParseIntFromString(jsonData4, "needcoin");
+							studySkillData.needCoin = CommonFunc.ParseIntFromString(skill, "needcoin");
 						}
-						if (CommonFunc.CheckJsonDataHasKey(jsonData4, "needcash"))
+						if (CommonFunc.CheckJsonDataHasKey(skill, "needcash"))
 						{
-							studySkillData.needCash = CommonFunc.ParseIntFromString(jsonData4, "needcash");
+							studySkillData.needCash = CommonFunc.ParseIntFromString(skill, "needcash");
 						}
-						if (CommonFunc.CheckJsonDataHasKey(jsonData4, "needdiamond"))
+						if (CommonFunc.CheckJsonDataHasKey(skill, "needdiamond"))
 						{
-							studySkillData.needGamecoin = CommonFunc.ParseIntFromString(jsonData4, "needdiamond");
+							studySkillData.needGamecoin = CommonFunc.ParseIntFromString(skill, "needdiamond");
 						}
-						if (CommonFunc.CheckJsonDataHasKey(jsonData4, "need_skill_point"))
+						if (CommonFunc.CheckJsonDataHasKey(skill, "need_skill_point"))
 						{
-							studySkillData.needskillpoint = CommonFunc.ParseIntFromString(jsonData4, "need_skill_point");
+							studySkillData.needskillpoint = CommonFunc.ParseIntFromString(skill, "need_skill_point");
 						}
 						playerSkillData.studySkillList.Add(studySkillData);
 					}
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "fancy_skills"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "fancy_skills"))
 				{
-					LitJson.JsonData jsonData5 = jsonData2["fancy_skills"];
-					for (int k = 0; k < jsonData5.Count; k++)
+					LitJson.JsonData fancySkills = entry["fancy_skills"];
+					for (int k = 0; k < fancySkills.Count; k++)
 					{
-						LitJson.JsonData jsonData6 = jsonData5[k];
-						StudySkillData studySkillData2 = new StudySkillData();
-						if (CommonFunc.CheckJsonDataHasKey(jsonData6, "id"))
+						LitJson.JsonData fancySkill = fancySkills[k];
+						StudySkillData studySkillData = new StudySkillData();
+						if (CommonFunc.CheckJsonDataHasKey(fancySkill, "id"))
 						{
-							studySkillData2.id = CommonFunc.ParseIntFromString(jsonData6, "id");
+							studySkillData.id = CommonFunc.ParseIntFromString(fancySkill, "id");
 						}
-						if (CommonFunc.CheckJsonDataHasKey(jsonData6, "need_player_level"))
+						if (CommonFunc.CheckJsonDataHasKey(fancySkill, "need_player_level"))
 						{
-							studySkillData2.needPlayerLevel = CommonFunc.ParseIntFromString(jsonData6, "need_player_level");
+							studySkillData.needPlayerLevel = CommonFunc.ParseIntFromString(fancySkill, "need_player_level");
 						}
-						if (CommonFunc.CheckJsonDataHasKey(jsonData6, "needcoin"))
+						if (CommonFunc.CheckJsonDataHasKey(fancySkill, "needcoin"))
 						{
-							studySkillData2.needCoin = CommonFunc.ParseIntFromString(jsonData6, "needcoin");
+							studySkillData.needCoin = CommonFunc.ParseIntFromString(fancySkill, "needcoin");
 						}
-						if (CommonFunc.CheckJsonDataHasKey(jsonData6, "needcash"))
+						if (CommonFunc.CheckJsonDataHasKey(fancySkill, "needcash"))
 						{
-							studySkillData2.needCash = CommonFunc.ParseIntFromString(jsonData6, "needcash");
+							studySkillData.needCash = CommonFunc.ParseIntFromString(fancySkill, "needcash");
 						}
-						if (CommonFunc.CheckJsonDataHasKey(jsonData6, "needdiamond"))
+						if (CommonFunc.CheckJsonDataHasKey(fancySkill, "needdiamond"))
 						{
-							studySkillData2.needGamecoin = CommonFunc.ParseIntFromString(jsonData6, "needdiamond");
+							studySkillData.needGamecoin = CommonFunc.ParseIntFromString(fancySkill, "needdiamond");
 						}
-						if (CommonFunc.CheckJsonDataHasKey(jsonData6, "need_skill_point"))
+						if (CommonFunc.CheckJsonDataHasKey(fancySkill, "need_skill_point"))
 						{
-							studySkillData2.needskillpoint = CommonFunc.ParseIntFromString(jsonData6, "need_skill_point");
+							studySkillData.needskillpoint = CommonFunc.ParseIntFromString(fancySkill, "need_skill_point");
 						}
-						playerSkillData.fancyStudySkillList.Add(studySkillData2);
+						playerSkillData.fancyStudySkillList.Add(studySkillData);
 					}
 				}
 				this.playerSkillList.Add(playerSkillData);
@@ -407,15 +407,15 @@ public class SkillDataManager
 		{
 			for (int i = 0; i < jsonData.Count; i++)
 			{
-				LitJson.JsonData jsonData2 = jsonData[i];
+				LitJson.JsonData entry = jsonData[i];
 				SkillSlotRentData skillSlotRentData = new SkillSlotRentData();
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "day"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "day"))
 				{
-					skillSlotRentData.day = CommonFunc.ParseIntFromString(jsonData2, "day");
+					skillSlotRentData.day = CommonFunc.ParseIntFromString(entry, "day");
 				}
-				if (CommonFunc.CheckJsonDataHasKey(jsonData2, "cash"))
+				if (CommonFunc.CheckJsonDataHasKey(entry, "cash"))
 				{
-					skillSlotRentData.cash = CommonFunc.ParseIntFromString(jsonData2, "cash");
+					skillSlotRentData.cash = CommonFunc.ParseIntFromString(entry, "cash");
 				}
 				list.Add(skillSlotRentData);
 			}
@@ -434,13 +434,13 @@ public class SkillDataManager
 		reader.ReadRow(list);
 		while (reader.ReadRow(list))
 		{
-			int num = SkillReviewDatas.string2int(list[0]);
+			int id = SkillReviewDatas.string2int(list[0]);
 			// Linear search per row keeps the first occurrence of each id.
-			SkillDataEx skillDataEx = this.skillDataExList.Find((SkillDataEx x) => x.id == num);
+			SkillDataEx skillDataEx = this.skillDataExList.Find((SkillDataEx x) => x.id == id);
 			if (skillDataEx == null)
 			{
 				skillDataEx = new SkillDataEx();
-				skillDataEx.id = num;
+				skillDataEx.id = id;
 				skillDataEx.icondId = SkillReviewDatas.string2int(list[1]);
 				skillDataEx.name_cn = list[2];
 				skillDataEx.name_en = list[3];
@@ -595,13 +595,13 @@ public class SkillDataManager
 	public void GetHeroStudyData(int heroID, int skillID, ref StudySkillData data)
 	{
 		List<StudySkillData> list = new List<StudySkillData>();
-		List<StudySkillData> list2 = new List<StudySkillData>();
+		List<StudySkillData> fancyList = new List<StudySkillData>();
 		for (int i = 0; i < this.playerSkillList.Count; i++)
 		{
 			if (heroID == this.playerSkillList[i].playerID)
 			{
 				list = this.playerSkillList[i].studySkillList;
-				list2 = this.playerSkillList[i].fancyStudySkillList;
+				fancyList = this.playerSkillList[i].fancyStudySkillList;
 				break;
 			}
 		}
@@ -613,11 +613,11 @@ public class SkillDataManager
 				break;
 			}
 		}
-		for (int k = 0; k < list2.Count; k++)
+		for (int k = 0; k < fancyList.Count; k++)
 		{
-			if (list2[k].id == skillID)
+			if (fancyList[k].id == skillID)
 			{
-				data = list2[k];
+				data = fancyList[k];
 				break;
 			}
 		}
