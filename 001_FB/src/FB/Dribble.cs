@@ -801,9 +801,7 @@ namespace FB
             }
             // The model must contain this bone path; FindChild returns null otherwise and reading
             // the position then throws.
-            Transform transform = base.character.model.transform.FindChild("Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Spine2/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm");
-            Vector3 position = transform.position;
-            return position;
+            return base.character.model.transform.FindChild("Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Spine2/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm").position;
         }
 
         static LuaFunction m_Fix_GetLArmPos;
@@ -818,9 +816,7 @@ namespace FB
             {
                 m_Fix_GetLArmPos.Call(this);
             }
-            Transform transform = base.character.model.transform.FindChild("Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Spine2/Bip01 Neck/Bip01 L Clavicle/Bip01 L UpperArm");
-            Vector3 position = transform.position;
-            return position;
+            return base.character.model.transform.FindChild("Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Spine2/Bip01 Neck/Bip01 L Clavicle/Bip01 L UpperArm").position;
         }
 
         static LuaFunction m_Fix_GetArmDist;
