@@ -265,8 +265,7 @@ namespace FB
 				{
 					return false;
 				}
-				BallAnimation.Event animationEvent2 = ballAnimation.FindEvent("GroundCollision");
-				float groundTime = ball.state.time + animationEvent2.time;
+				float groundTime = ball.state.time + ballAnimation.FindEvent("GroundCollision").time;
 				if (GameTime.local > groundTime - 0.8f)
 				{
 					return false;
