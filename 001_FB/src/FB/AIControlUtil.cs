@@ -130,8 +130,8 @@ namespace FB
 			Algorithms.PathFinderNode pathFinderNode2 = paths[1];
 			for (int i = 0; i < paths.Count; i++)
 			{
-				Algorithms.PathFinderNode pathFinderNode3 = paths[i];
-				Vector3 item = new Vector3(pathFinderNode3.X - 7.5f, 0f, 14f - pathFinderNode3.Y);
+				Algorithms.PathFinderNode node = paths[i];
+				Vector3 item = new Vector3(node.X - 7.5f, 0f, 14f - node.Y);
 				list.Insert(0, item);
 			}
 			return list;
