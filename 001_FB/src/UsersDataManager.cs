@@ -1430,7 +1430,6 @@ public class UsersDataManager : IDataClear
 	{
 		float greyMax = 30f;
 		float greenMax = 55f;
-		string text = string.Empty;
 		if (value <= greyMax)
 		{
 			return I2.Loc.LocalizationManager.GetTranslation("GAMECOLOR_GREY");

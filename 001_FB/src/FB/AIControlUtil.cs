@@ -206,7 +206,6 @@ namespace FB
 		{
 			Vector3 vector = VectorEx.YZero(Singleton<Stage>.Instance.rim.position) - VectorEx.YZero(attacker.position);
 			vector.Normalize();
-			Vector3 vector2 = VectorEx.YZero(depender.position) - VectorEx.YZero(attacker.position);
 			return VectorEx.YZero(attacker.position) + vector * depender.GetComponent<AIControl>().aiCoreData.aiParameter.markDistance;
 		}
 		
@@ -675,7 +674,6 @@ namespace FB
 		public static Vector3 GetAlternativePoint(Character character, Vector3 target)
 		{
 			Vector3 vector = target - character.position;
-			Vector3 vector2 = VectorEx.YZero(vector);
 			float distance = Vector3.Distance(character.position, target);
 			vector.Normalize();
 			for (int i = 1; i < 20; i++)
@@ -683,19 +681,16 @@ namespace FB
 				Quaternion rotation = Quaternion.Euler(0f, i * 10, 0f);
 				Quaternion rotation2 = Quaternion.Euler(0f, i * -10, 0f);
 				Vector3 offset = new Vector3();
-				Vector3 vector4 = new Vector3();
 				offset = rotation * vector;
 				offset *= distance;
 				if (IsMovable(character, character.position + offset))
 				{
-					vector4 = character.position + offset;
 					return character.position + offset;
 				}
 				offset = rotation2 * vector;
 				offset *= distance;
 				if (IsMovable(character, character.position + offset))
 				{
-					vector4 = character.position + offset;
 					return character.position + offset;
 				}
 			}
