@@ -282,7 +282,7 @@ namespace FB
 			//activate area
 			Stage.Instance.SetActiveStageObjects(table.sArea);
 			//main player position
-			if ((int)recorder.mode == (int)Recorder.Mode.None)
+			if (recorder.mode == Recorder.Mode.None)
 			{
 				// Only the first pair is used. For example "{1.5,-3}" gives (1.5, 0.12, -3). While
 				// the recorder is in any other mode, the user's position is left untouched.
