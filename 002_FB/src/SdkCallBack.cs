@@ -47,8 +47,8 @@ public class SdkCallBack : MonoBehaviour
 	
     private static long ConvertToTimestamp(DateTime value)
     {
-        // Both sides are local time, so the difference is seconds since the Unix epoch.
-        TimeSpan span = (value - new DateTime(1970, 1, 1, 0, 0, 0, 0).ToLocalTime());
+        // Both sides are UTC, so the difference is seconds since the Unix epoch.
+        TimeSpan span = (value.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, 0));
         return (long)span.TotalSeconds;
     }
 }

@@ -97,4 +97,31 @@ public class LauncherTests
         RunUntil(() => GameObject.Find("OkButton") != null);
         Assert.Equal("The current client version is too old, please re-download the new version.", GameObject.Find("MessageText").GetComponent<Text>().text);
     }
+
+    // The launcher's download event, tracked in zones that keep summer time (Sydney October to April, Berlin March to
+    // October, so one of them is in it on any date), carries the Unix seconds of now.
+    [Theory]
+    [InlineData("Australia/Sydney")]
+    [InlineData("Europe/Berlin")]
+    public void DownloadEventTimeIsUnixSeconds(string zone)
+    {
+        string tracked = null;
+        Application.LogCallback keep = (condition, stackTrace, type) => { if (condition.Contains("\"download\"")) tracked = condition; };
+        string localZone = Environment.GetEnvironmentVariable("TZ");
+        Application.logMessageReceived += keep;
+        Environment.SetEnvironmentVariable("TZ", zone);
+        TimeZoneInfo.ClearCachedData();
+        try
+        {
+            SdkCallBack.DownLoad_ForTrack(1);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", localZone);
+            TimeZoneInfo.ClearCachedData();
+            Application.logMessageReceived -= keep;
+        }
+        long eventTime = long.Parse(System.Text.RegularExpressions.Regex.Match(tracked, "\"event_time\":(\\d+)").Groups[1].Value);
+        Assert.InRange(eventTime, DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 60, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+    }
 }
