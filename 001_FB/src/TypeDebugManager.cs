@@ -365,11 +365,11 @@ public class TypeDebugManager : MonoBehaviour
     
     void OnGUI()
     {
-        if(!(FB.Define.IN_TYPE_DEBUG && FB.Define.OUT_TYPE_DEBUG || Debug.logger.logEnabled))
+        if(!(FB.Define.IN_TYPE_DEBUG && (FB.Define.OUT_TYPE_DEBUG || Debug.logger.logEnabled)))
             return;
                 
-        // Uses the same gate as HandleException, so the overlay is visible exactly when errors are
-        // being collected.
+        // Needs IN_TYPE_DEBUG, under which OnEnable attaches HandleException, and then HandleException's
+        // gate, so the overlay is visible exactly when errors are being collected.
         GUI.Label(debugModeArea, "DebugMode", debugModFont);
 
 
