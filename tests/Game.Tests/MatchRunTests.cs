@@ -203,6 +203,10 @@ public class MatchRunTests
         Assert.Equal(new[] { 0, 1 }, made.ConvertAll(c => c.team));
         Assert.Equal(made[0].charID, Character.userCharID);
 
+        // With the stick left alone the user's input points nowhere, so not backward from the rim.
+        Character.user.input.move = Vector3.zero;
+        Assert.False(Character.user.input.isMoveInputBackwardToRim);
+
         GameTime.matchDuration = 180f;
     }
 }

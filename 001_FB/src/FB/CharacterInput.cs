@@ -864,12 +864,15 @@ public class CharacterInput : MonoBehaviour
 	{
 		get
 		{
+			if(move.sqrMagnitude < 0.1f)
+			{
+				return false;
+			}
+
 			// This vector points from the rim toward the character on the ground plane. The
 			// property is true when move points away from the rim within the limit.
 			Vector3 dirToRim = character.position.YZero() - Singleton<Stage>.Instance.rim.position.YZero();
 
-			// There is no dead-zone check here, and Vector3.Angle returns 0 for a zero vector, so
-			// no input yields true.
 			float angle = Vector3.Angle(move, dirToRim);
 			if (angle > BACK_ANGLE_LIMIT)
 			{
