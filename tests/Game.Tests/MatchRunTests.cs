@@ -206,6 +206,24 @@ public class MatchRunTests
         // With the stick left alone the user's input points nowhere, so not backward from the rim.
         Character.user.input.move = Vector3.zero;
         Assert.False(Character.user.input.isMoveInputBackwardToRim);
+        // The user's steal, given its move and its row, finds no layup flight (the ball animations are not here):
+        // it does not start.
+        CharacterAnimation spinLayup = (CharacterAnimation)ScriptableObject.CreateInstance(typeof(CharacterAnimation));
+        spinLayup.name = "spin_layup";
+        Game.animationContainer.charAnims[Character.user.table.bodyShape] = new Dictionary<string, CharacterAnimation> { { "spin_layup", spinLayup } };
+        string skillProb = File.ReadAllText(SkillProbTable.PATH);
+        SkillProbTable.Load(skillProb + "504,DefenseSteal,0,0,0,False,,0\n");
+        try
+        {
+            CharacterBehaviour steal = Character.user.skill.GetFBBehaviour(CharacterBehaviour.ID.DefenseSteal);
+            steal.Initialize();
+            steal.ProcessBehaviour();
+            Assert.Equal(CharacterBehaviour.ID.CharacterMove, Character.user.state.behaviour);
+        }
+        finally
+        {
+            SkillProbTable.Load(skillProb);
+        }
 
         GameTime.matchDuration = 180f;
     }

@@ -193,6 +193,14 @@ namespace FB
 			// status info setting
 			UIStatisticInfo.Text (animationInventory.name + "   ", shootPercent + ", ToRim : " + UIStatisticInfo.GetDistanceToRim (this.character));
 
+			BallAnimation  animSpinLayup = BallAnimation.Find(BallBehaviour.Type.LAYUP, character.stat.level, rim.position, make, shootPercent);
+
+			if (animSpinLayup == null)
+			{
+				TypeDebug.err(TypeDebug.LogType.Skill, string.Format("ballAnim is not exist, Name : {0}", animationInventory.name));
+				return;
+			}
+
 			Voice.Type voiceType = Voice.Type.OneHanded;
 			if (!animationInventory.name.ToLower().Contains("twohand"))
 				voiceType = Voice.Type.OneHanded;
@@ -216,9 +224,6 @@ namespace FB
 			state.collision = false;
 
 			NotifyStateChanged();
-
-
-			BallAnimation  animSpinLayup = BallAnimation.Find(BallBehaviour.Type.LAYUP, character.stat.level, rim.position, make, shootPercent);
 
 			// Times are on the absolute game clock. Example: clock 10.0 and ballOutTime 0.5 give a
 			// release at 10.5, and the loose-ball time is counted on from 10.5.
