@@ -885,6 +885,7 @@ namespace FB
         protected void StartShotBlock(float shootTime, ShotBlock.Mode mode = ShotBlock.Mode.Middle)
         {
             this.success = false;
+            this.hasTenacity = false;
             this.ballAnimation = null;
             this.animationInventory.SetYawConstrain(this.ball.owner, MAX_YAW);
             Vector3 shooterPosition = Vector3.zero;
