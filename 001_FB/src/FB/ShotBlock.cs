@@ -1093,7 +1093,6 @@ namespace FB
             this.state.yaw = this.yaw;
             this.state.velocity = Vector3.zero;
             this.state.targetVelocity = Vector3.zero;
-            this.state.autoMove = Singleton<PhysicsPreset>.Instance.physicsPreset[this.selectedPhysicsPresetIndex].canRebound;
             if (this.success)
             {
                 this.state.rootAnimScale = rootAnimScale;
@@ -1127,6 +1126,7 @@ namespace FB
                 // in.
                 this.state.cancel = this.success;
             }
+            this.state.autoMove = Singleton<PhysicsPreset>.Instance.physicsPreset[this.selectedPhysicsPresetIndex].canRebound;
             // The state must be complete before NotifyStateChanged. The inventory is reset only
             // afterwards, because mecanim and charanim are read from it above.
             this.state.targetPosition = this.GetMoveStopPosition();
