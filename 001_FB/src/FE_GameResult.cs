@@ -272,7 +272,10 @@ public class FE_GameResult : FEUIBehaviour {
         if (PublicGameData.IsStrongestMode) {
             // Each side's score is points × 2 plus threepoints × 3, so 5 and 2 give 16. Entries 0
             // and 1 of characters and playerResults are read, so both need two entries. The
-            // selected position is sent as its enum value plus one.
+            // selected position is sent as its enum value plus one. The names are those of the
+            // loader's first two hero rows (a local result builds them from the same characters).
+            strongestData1 = resultDataLoader.Herolist[0];
+            strongestData2 = resultDataLoader.Herolist[1];
             HttpModule.instance.SetStrongestBattleResult((FBLobby2Game.Instance.characters[0].uid.ToString()), (FBLobby2Game.Instance.characters[1].uid.ToString()), ((int)FBLobby2Game.Instance.playerResults[0].points * 2 + (int)FBLobby2Game.Instance.playerResults[0].threepoints * 3), ((int)FBLobby2Game.Instance.playerResults[1].points * 2 + (int)FBLobby2Game.Instance.playerResults[1].threepoints * 3), ((int)CommonData.gameSelectPro + 1), PublicMatchData.Match_Index_1v1, strongestData1.playerName, strongestData2.playerName, (FBLobby2Game.Instance.characters[0].model.ToString()), ((FBLobby2Game.Instance.characters[1].model.ToString())), null, GetStrongestGameResult, null, null);
         }
     }

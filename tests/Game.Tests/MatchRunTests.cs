@@ -132,6 +132,10 @@ public class MatchRunTests
         Assert.Equal(200, loader.addCoin);
         Assert.Equal(60, loader.userAddExp);
         Assert.Equal(REWARDTYPE.COIN, loader.resultRewardList[0].RewardType);
+        // In the strongest mode the result sends both sides with their names.
+        PublicGameData.IsStrongestMode = true;
+        FE_GameResult.instance.GetStrongestGameEnd();
+        PublicGameData.IsStrongestMode = false;
 
         // The result's save button lists the replay; back in the lobby (its first-win box now ready to take, the
         // win counted), the replay library's detail rebuilds the result from the saved entry.
