@@ -147,20 +147,20 @@ public class UIPopWindow : MonoBehaviour {
     }
 	
 	/// <summary>
-	/// The out-tweens start before the callback. The callbacks are not cleared here and stay set
-	/// until the next HideAll.
+	/// The out-tweens start and the window hides before the callback, so the callback can show the
+	/// next dialog. The callbacks are not cleared here and stay set until the next HideAll.
 	/// </summary>
 	public void OnClickOK()
 	{
         CommonFunc.HOTweenRestartById("UIPopWinOut", null);
         CommonFunc.HOTweenRestartById("ColPopWinOut", null);
-			if (okAction != null)
-			{
-				okAction();
-			}
 			if (null != rootCamera && rootCamera.activeSelf)
 			{
 				rootCamera.SetActive(false);
+			}
+			if (okAction != null)
+			{
+				okAction();
 			}
 	}
 	public void OnClickCancel()
@@ -168,13 +168,13 @@ public class UIPopWindow : MonoBehaviour {
         CommonFunc.HOTweenRestartById("UIPopWinOut", null);
         CommonFunc.HOTweenRestartById("ColPopWinOut", null);
 
-			if (cancelAction != null)
-			{
-				cancelAction();
-			}
 			if (null != rootCamera && rootCamera.activeSelf)
 			{
 				rootCamera.SetActive(false);
+			}
+			if (cancelAction != null)
+			{
+				cancelAction();
 			}
 	}
     /// <summary>

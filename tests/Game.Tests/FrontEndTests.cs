@@ -126,6 +126,20 @@ public class FrontEndTests
         Assert.Equal("Lobby_BG" + (int.Parse(track.Substring(8)) % 3 + 1), music.clip.name);
     }
 
+    // A pop-up's OK or cancel that opens the next pop-up leaves that one on screen.
+    [Fact]
+    public void PopUpButtonsCanOpenTheNextPopUp()
+    {
+        UIPopWindow pop = UIPopWindow.Instance;
+        pop.ShowOK("first", _okAction: () => UIPopWindow.Instance.ShowOKCancel("second", _cancelAction: () => UIPopWindow.Instance.ShowOK("third")));
+        pop.OnClickOK();
+        Assert.True(pop.rootCamera.activeSelf);
+        Assert.Equal("second", pop.descLabel.text);
+        pop.OnClickCancel();
+        Assert.True(pop.rootCamera.activeSelf);
+        Assert.Equal("third", pop.descLabel.text);
+    }
+
     // The ladder reply sends numbers as strings; the rank user gets them as numbers, absent keys keep defaults.
     [Fact]
     public void RankReplyIsParsedFromStringNumbers()
