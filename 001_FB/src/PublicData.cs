@@ -613,9 +613,9 @@ public class Story
 	{
 		get
 		{
-			// Map and part are compared separately. With map 2 part 3 opened, map 1 part 5 still
-			// counts as limited because 5 > 3.
-			if(map <= PublicGameData.CurrentOpenedStory.map && part <= PublicGameData.CurrentOpenedStory.part)
+			// Map first, then part within the same map. With map 2 part 3 opened, map 1 part 5 is
+			// not limited.
+			if(map < PublicGameData.CurrentOpenedStory.map || (map == PublicGameData.CurrentOpenedStory.map && part <= PublicGameData.CurrentOpenedStory.part))
 				return false;
 			return true;
 		}

@@ -119,6 +119,12 @@ public partial class LobbyScreensTests : IDisposable
         Run(() => FBGameStoryMap.instance != null, "--call", "FBGame_Main.OnSingleOneGame", "--wait", "30", "--call", "FE_GameThreeTrainingMode.OnStartGame",
             "--call", "FE_GameThreeTrainingMode.OnClickFilterC", "--call", "FE_GameThreeTrainingMode.OnReturnMain", "--wait", "30", "--call", "FBGame_Main.OnOpenStory");
         Assert.Equal("ChooseTeamMemeber", Shown("template(Clone)"));
+        // With map 2's part 3 open, map 1's part 5 is open too; map 2's part 4 is not yet.
+        Story opened = PublicGameData.CurrentOpenedStory;
+        PublicGameData.CurrentOpenedStory = new Story { map = 2, part = 3 };
+        Assert.False(new Story { map = 1, part = 5 }.IsChapterLimited);
+        Assert.True(new Story { map = 2, part = 4 }.IsChapterLimited);
+        PublicGameData.CurrentOpenedStory = opened;
     }
 
     // The quests button loads the quests' scene, which opens the quests: the daily and weekly quests with the
