@@ -182,6 +182,51 @@ public class MatchRunTests
         UIContextMgr.Clear();
     }
 
+    // A clip of the user's body shape with its ball_in (and ball_out) times: the character animations are assets too.
+    static void SupplyCharacterAnimation(string name, float ballIn)
+    {
+        CharacterAnimation clip = (CharacterAnimation)ScriptableObject.CreateInstance(typeof(CharacterAnimation));
+        clip.name = name;
+        clip.rootPosition.AddKey(0f, Vector3.zero);
+        clip.rootPosition.AddKey(1f, new Vector3(0.5f, 1f, 1.5f));
+        clip.ballPosition.AddKey(0f, new Vector3(0.3f, 2f, 0.3f));
+        clip.AddEvent("ball_in", ballIn);
+        clip.AddEvent("ball_out", ballIn + 0.3f);
+        Game.animationContainer.charAnims[Character.user.table.bodyShape][name] = clip;
+    }
+
+    // In the jump ball's flight the user's Victor takes the rebound with the second of his two clips (a fever style's):
+    // the state sent holds the clip that the ball's timing was taken from.
+    [Fact]
+    public void SinglePlayReboundSendsItsOwnClip()
+    {
+        StartFromDebugLobby(90);
+        RunUntil(GameBehaviour.ID.Opening, 600);
+        SupplyJumpballAnimation();
+        RunUntil(GameBehaviour.ID.Playing, 3000);
+        // The character's model field holds the stand-in's placeholder, so the model is never applied to it: its
+        // animator is started here as applying the model would.
+        Character user = Character.user;
+        user.animator.Initialize(user.model);
+        SupplyCharacterAnimation("rebound", 0.3f);
+        SupplyCharacterAnimation("rebound_fever", 0.4f);
+        user.transform.position = new Vector3(0.3f, 0f, 8f);
+        // The shipped stat rows give a reach of a few centimetres; the ball is 4 m up.
+        float reach = StatSetTable.rebound.char_height_add;
+        StatSetTable.rebound.char_height_add = 5f;
+
+        Rebound rebound = (Rebound)user.GetFBBehaviour(CharacterBehaviour.ID.Rebound);
+        rebound.SetAnimationInventory(true);
+        rebound.animationInventory.AddItemToInventory("normal", "rebound_fever", 7);
+        rebound.ProcessSingleBehaviour();
+        StatSetTable.rebound.char_height_add = reach;
+        Assert.True(user.state.success);
+        Assert.Equal("rebound_fever", user.state.charanim);
+        Assert.Equal(7u, user.state.feverStyle);
+
+        GameTime.matchDuration = 180f;
+    }
+
     [Fact]
     public void DebugLobbyStartsALocalMatchWithItsCharacters()
     {

@@ -1008,7 +1008,6 @@ namespace FB
                     // Ownership is requested for the absolute moment the hand meets the ball, the
                     // start time plus the ball-in offset.
                     ball.SendOwnBallRequest(charID, animStartTime + animationInventory.ballInTime, charBehavID);
-                    animationInventory.Reset();
                 }
             }
 
@@ -1048,6 +1047,7 @@ namespace FB
                         gameManager.trainingManager.FeverStyleSuccess(state.feverStyle, ballInTime);
                     }
                 }
+                animationInventory.Reset();
                 return;
             }
 
