@@ -195,10 +195,11 @@ public class MatchRunTests
         Game.animationContainer.charAnims[Character.user.table.bodyShape][name] = clip;
     }
 
-    // In the jump ball's flight the user's Victor takes the rebound with the second of his two clips (a fever style's):
-    // the state sent holds the clip that the ball's timing was taken from.
+    // In the jump ball's flight the user's Victor takes the rebound with the second of his two clips (a fever style's),
+    // then tips it in: each state sent holds the clip that the ball's timing was taken from, and the dunk's scale is
+    // the one for the yaw it is sent with.
     [Fact]
-    public void SinglePlayReboundSendsItsOwnClip()
+    public void SinglePlayReboundAndTabDunkSendTheirOwnClip()
     {
         StartFromDebugLobby(90);
         RunUntil(GameBehaviour.ID.Opening, 600);
@@ -210,6 +211,7 @@ public class MatchRunTests
         user.animator.Initialize(user.model);
         SupplyCharacterAnimation("rebound", 0.3f);
         SupplyCharacterAnimation("rebound_fever", 0.4f);
+        SupplyCharacterAnimation("dunk_tabdunk", 0.3f);
         user.transform.position = new Vector3(0.3f, 0f, 8f);
         // The shipped stat rows give a reach of a few centimetres; the ball is 4 m up.
         float reach = StatSetTable.rebound.char_height_add;
@@ -223,6 +225,14 @@ public class MatchRunTests
         Assert.True(user.state.success);
         Assert.Equal("rebound_fever", user.state.charanim);
         Assert.Equal(7u, user.state.feverStyle);
+
+        TabDunk tabDunk = (TabDunk)user.GetFBBehaviour(CharacterBehaviour.ID.TabDunk);
+        tabDunk.SetAnimationInventory(true);
+        Game.animationContainer.DisableBallAnimFind("jumpball");
+        user.state.yaw = 0f; // facing away from where the ball will meet his hand
+        tabDunk.ProcessSingleBehaviour();
+        Assert.NotEqual(0f, user.state.yaw);
+        Assert.Equal((Vector3)tabDunk.GetRootAnimScale(), (Vector3)user.state.rootAnimScale);
 
         GameTime.matchDuration = 180f;
     }

@@ -300,7 +300,6 @@ namespace FB
             {
                 m_Fix_ProcessSingleBehaviour.Call(this);
             }
-            Vector3 animScale = GetRootAnimScale();
             // The chosen clip must have a ball_in event, because it is used without a null check.
             CharacterAnimation.Event ballInEvent = AnimEvent(animationInventory.name, "ball_in");
             float ballInTime = GameTime.local + ballInEvent.time;
@@ -323,6 +322,7 @@ namespace FB
             state.turn = GameManager.Instance.state.turn;
             state.time = GameTime.local;
             state.yaw = (ballInPosition - position).Yaw();
+            Vector3 animScale = GetRootAnimScale();
             state.position = (Vec3)position;
             state.velocity = (Vec3)Vector3.zero;
             state.targetVelocity = (Vec3)Vector3.zero;
