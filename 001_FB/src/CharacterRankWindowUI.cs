@@ -98,6 +98,7 @@ public class CharacterRankWindowUI : MonoBehaviour
                 ParseRankData(reader, coinRankList);
             }
         }
+        UpdateLevelRankList(coinRankList);
     }
 
     /// <summary>
@@ -153,7 +154,7 @@ public class CharacterRankWindowUI : MonoBehaviour
     /// Destroy takes effect at frame end, so removing children by index inside the loop still
     /// visits every child.
     /// </summary>
-    private void UpdateLevelRankList(List<GameRankUser> list)
+    private void UpdateLevelRankList(List<RankHeroData> list)
     {
         for (int i = 0; i < uiGrid.transform.childCount; i++)
         {

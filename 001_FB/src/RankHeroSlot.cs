@@ -15,12 +15,12 @@ public class RankHeroSlot : MonoBehaviour {
 
     public Text rank;
 
-    private GameRankUser data;
+    private RankHeroData data;
 
     /// <summary>
     /// Refreshes immediately, so the serialized fields must be assigned before SetData is called.
     /// </summary>
-    public void SetData(GameRankUser data_)
+    public void SetData(RankHeroData data_)
     {
         data = data_;
         UpdateUI();

@@ -6,7 +6,7 @@ using Xunit;
 public partial class LobbyScreensTests
 {
     // The win-rank button opens the level and coin ranking window: the player's name and level, and the coin
-    // leaderboard (the named accounts by coins) as the server sends it.
+    // leaderboard (the named accounts by coins) as the server sends it, one row each.
     [Fact]
     public void WinRankWindowShowsThePlayerAndTheCoinLeaderboard()
     {
@@ -16,6 +16,7 @@ public partial class LobbyScreensTests
         Assert.Equal("Bobby", Shown("myName"));
         Assert.Equal("Lv.12", Shown("myLevel"));
         Assert.Equal(new[] { "Bobby:5000", "Seven:5000", "Danny:5000" }, window.coinRankList.Select(r => r.name + ":" + r.coin));
+        Assert.Equal(new[] { "Bobby", "Seven", "Danny" }, window.uiGrid.GetComponentsInChildren<RankHeroSlot>().Select(s => s.userName.text));
     }
 
     // The login bonus pop-up takes today's day (its coins on the top bar, the lobby's login-bonus red dot cleared);
