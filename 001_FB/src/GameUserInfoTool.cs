@@ -225,6 +225,10 @@ public class GameUserInfoTool
             {
                 userData.mostMvpPlayer = CommonFunc.ParseIntFromString(data, "most_mvp_player");
             }
+            if (CommonFunc.CheckJsonDataHasKey(data, "gtitle"))
+            {
+                userData.gTitle = CommonFunc.ParseIntFromString(data, "gtitle");
+            }
             if (CommonFunc.CheckJsonDataHasKey(data, "recent_match_games"))
             {
                 JsonData recent_match_games = data["recent_match_games"];

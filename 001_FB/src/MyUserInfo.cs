@@ -267,7 +267,7 @@ public class MyUserInfo : FEWINUIBehaviour
 
     public void SetUserGTitle()
     {
-        CommonFunc.SetUserGTitle(UsersDataManager.instance.playUserData.gTitle, gtitleIcon, (show)=>
+        CommonFunc.SetUserGTitle(teamUserData.gTitle, gtitleIcon, (show)=>
         {
             if (gtitleTipLabel != null)
             {

@@ -147,6 +147,18 @@ public partial class LobbyScreensTests
             "--type", "titleInput=Hello", "--type", "contentInput=Good game", "--call", "SendPaper.OnSendPaper");
         Assert.Equal("(ID:10002)", Shown("userId"));
         Assert.Equal(new[] { "Hello" }, Account("Seven").papers.ConvertAll(p => p.title));
+        // The card's title is Seven's (none), not the user's own.
+        MyUserInfo card = UnityEngine.Object.FindObjectsOfType<MyUserInfo>().Last();
+        UsersDataManager.instance.playUserData.gTitle = 2;
+        try
+        {
+            card.SetUserGTitle();
+            Assert.False(card.gtitleIcon.gameObject.activeSelf);
+        }
+        finally
+        {
+            UsersDataManager.instance.playUserData.gTitle = 0;
+        }
     }
 
     // The lobby's chat line opens the chat window; a line goes round the chat server
