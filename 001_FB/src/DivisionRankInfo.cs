@@ -164,6 +164,9 @@ public class DivisionRankInfo : MonoBehaviour
         }
 
         UpdateDivisionListByStage(stage);
+        // The player's own row takes its index in the list shown, as the rows do; -1 when absent.
+        rank = (stage == 0 ? myRanklist : strongestRankList).FindIndex(user => user.uid == UsersDataManager.instance.playUserData.uid);
+        UpdateUI();
     }
 
     /// <summary>

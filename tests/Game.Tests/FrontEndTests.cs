@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The front end as the program reaches it: the title, the lobby and its screen stack, a ranking reply, the hand-over into a match.
+// The front end as the program reaches it: the title, the lobby and its screen stack, a ranking reply, a standings reply, the hand-over into a match.
 [Collection("Unity")]
 public class FrontEndTests
 {
@@ -150,5 +150,25 @@ public class FrontEndTests
         Assert.Equal(1200, UsersDataManager.rankUser.score);
         Assert.Equal(3, UsersDataManager.rankUser.upgrade_win);
         Assert.Equal(0, UsersDataManager.rankUser.upgrade_lose);
+    }
+
+    // The standings reply places the player's own row at the player's place in the list.
+    [Fact]
+    public void StandingsReplyPlacesThePlayersOwnRow()
+    {
+        DivisionRankInfo info = new GameObject("DivisionRankInfo").AddComponent<DivisionRankInfo>();
+        typeof(DivisionRankInfo).GetField("myData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(info, new GameRankUser());
+        int uid = UsersDataManager.instance.playUserData.uid;
+        UsersDataManager.instance.playUserData.uid = 10001;
+        try
+        {
+            info.OnSuceessRankGameStageInfo("[{\"detail\":{\"part_list\":[{\"uid\":10002,\"name\":\"Seven\"},{\"uid\":10001,\"name\":\"Bobby\"}]}}]");
+            Assert.Equal("2", info.myRankSlot.txt_rank.text);
+        }
+        finally
+        {
+            UsersDataManager.instance.playUserData.uid = uid;
+            UnityEngine.Object.DestroyImmediate(info.gameObject);
+        }
     }
 }
