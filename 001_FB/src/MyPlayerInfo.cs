@@ -85,11 +85,10 @@ public class MyPlayerInfo : FEWINUIBehaviour
         // selected there.
         CharacterData cd = CharacterDataManager.instance.GetCharacterDataByID(FE_GameMyCharacters.charID);
 
-        // The height is read before the story text is set, so the label keeps the height of the
-        // text it held before this call.
-        float height = backgroundLabel.preferredHeight;
         // The localization key is "HeroStory" plus the id, for example HeroStory12.
         backgroundLabel.text = CommonFunc.AddTextIntent(CommonFunc.ReadNonBreakingSpaceHandle(CommonFunc.ReadStringHandle(LocalizationManager.GetTranslation("HeroStory" + cd.characterID))));
+        // The height is read after the story text is set, so the label fits the new text.
+        float height = backgroundLabel.preferredHeight;
         backgroundLabel.GetComponent<RectTransform>().sizeDelta = new Vector2(backgroundLabel.GetComponent<RectTransform>().sizeDelta.x, height);
 
         // Every refresh starts the story at the top.
