@@ -286,4 +286,20 @@ public class MatchRunTests
 
         GameTime.matchDuration = 180f;
     }
+
+    // The match's cinematic stage packed again, its saved figure list already filled: each figure is listed once, so
+    // reversing the teams flips it once.
+    [Fact]
+    public void CinematicSceneListsEachFigureOnceWhenPackedAgain()
+    {
+        CinematicScene scene = new GameObject("CinematicScene").AddComponent<CinematicScene>();
+        GameObject figure = new GameObject("Figure");
+        figure.transform.SetParent(scene.transform);
+        figure.AddComponent<CinematicCharacter>().cinematicType = CinematicScene.Type.Opening1on1;
+        scene.PackCinematics("Stage003");
+        scene.PackCinematics("Stage003");
+        scene.ReverseTeam(CinematicScene.Type.Opening1on1);
+        Assert.Equal(CinematicCharacter.Team.Away, figure.GetComponent<CinematicCharacter>().team);
+        Object.DestroyImmediate(scene.gameObject);
+    }
 }

@@ -62,8 +62,8 @@ namespace FB
             if (cCharacters == null)
             {
                 cCharacters = new List<CinematicCharacter>();
-                cCharacters.Clear();
             }
+            cCharacters.Clear();
 
             // This also returns CinematicCheerLeader components, hence the type test below.
             var AllCinematicCharacter = GetComponentsInChildren<CinematicCharacter>(true).ToList();
