@@ -17,10 +17,10 @@ public class TrajectoryPoint
 	}
 	
 	/// <summary>
-	/// True only while ReachTime is later than the current Time.time.
+	/// True once the current Time.time is later than ReachTime.
 	/// </summary>
 	public bool IsPast
 	{
-		get { return Time.time - ReachTime < 0; }
+		get { return Time.time - ReachTime > 0; }
 	}
 }

@@ -71,4 +71,12 @@ public class MatchTests
         GameState last = (GameState)pool.FindLast(p => p.message is GameState).message;
         Assert.Equal(3, last.scores[0]);
     }
+
+    // A point of the ball's predicted path is past once its reach time has gone by, and not before.
+    [Fact]
+    public void TrajectoryPointIsPastOnceItsReachTimeHasGone()
+    {
+        Assert.True(new TrajectoryPoint(Vector3.zero, Vector3.zero, Time.time - 1f, false).IsPast);
+        Assert.False(new TrajectoryPoint(Vector3.zero, Vector3.zero, Time.time + 1f, false).IsPast);
+    }
 }
