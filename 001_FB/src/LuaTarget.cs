@@ -131,7 +131,7 @@ public class LuaTarget : MonoBehaviour
     }
 
     /// <summary>
-    /// 表中有 Start/OnDestroy 时随物体启动、销毁调用（只有Lua的界面由此开始；销毁时表注销它的监听）
+    /// 表中有 Start/OnDestroy 时随物体启动时调用，销毁后由 LuaTargetReleaseQueue 在框架的下一次 Update 调用（只有Lua的界面由此开始；销毁时表注销它的监听）
     /// </summary>
     void Start()
     {
@@ -259,10 +259,6 @@ public class LuaTarget : MonoBehaviour
 
     void OnDestroy()
     {
-        if (luaSuccess && LuaScriptMgr.Instance != null)
-        {
-            InvokeLuaMethod(methodNames[(int)MethodType.OnDestroy]);
-        }
         if (luaSuccess)
         {
             LuaTargetReleaseQueue.PushTable(luaTable);

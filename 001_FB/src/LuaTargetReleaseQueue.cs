@@ -12,7 +12,7 @@ public class LuaTargetReleaseQueue
     public static readonly string OnDestroyName = LuaTarget.MethodType.OnDestroy.ToString();
     public static readonly string UpdateName = LuaTarget.MethodType.Update.ToString();
 
-    private static void Update()
+    public static void Update()
     {
         lock (pushList)
         {

@@ -89,6 +89,28 @@ public class FrontEndTests
         Assert.Null(shown.luaTarget.luaTable);
     }
 
+    // A destroyed panel's Lua table goes to the release queue, which the framework runs each frame: the table's
+    // OnDestroy is called once, as is that of a table queued by itself.
+    [Fact]
+    public void ReleasedLuaTablesGetTheirOnDestroyOnce()
+    {
+        Directory.CreateDirectory(LuaFramework.Util.LuaPath(""));
+        File.WriteAllText(LuaFramework.Util.LuaPath("TestPanel.lua"),
+            "local t = {}\nfunction t.OnDestroy(self) self.destroyed = (self.destroyed or 0) + 1 end\nreturn t");
+        Assert.NotNull(LuaFramework.GameManager.Instance);
+        LuaTarget target = new GameObject("Panel").AddComponent<LuaTarget>();
+        target.luaFileName = "TestPanel";
+        target.ManualInitLua();
+        LuaInterface.LuaTable table = target.luaTable, queued = (LuaInterface.LuaTable)LuaScriptMgr.Instance.lua.DoString(
+            "local t = {}\nfunction t.OnDestroy(self) self.destroyed = 1 end\nreturn t")[0];
+        UnityEngine.Object.DestroyImmediate(target.gameObject);
+        LuaTargetReleaseQueue.PushTable(queued);
+        PlayerLoop.Tick();
+        PlayerLoop.Tick();
+        Assert.Equal(1.0, Convert.ToDouble(table["destroyed"]));
+        Assert.Equal(1.0, Convert.ToDouble(queued["destroyed"]));
+    }
+
     // After login the screen stack is cleared and the lobby scene starts the lobby's services and opens the
     // main panel; full screens open on top of it and Pop returns to the one below.
     [Fact]

@@ -659,6 +659,7 @@ namespace LuaFramework {
         {
             if (LuaManager != null && initialize)
                 LuaManager.Update();
+            LuaTargetReleaseQueue.Update();
         }
         void LateUpdate()
         {
