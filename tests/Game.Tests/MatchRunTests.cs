@@ -267,9 +267,7 @@ public class MatchRunTests
         Assert.False(Character.user.input.isMoveInputBackwardToRim);
         // The user's steal, given its move and its row, finds no layup flight (the ball animations are not here):
         // it does not start.
-        CharacterAnimation spinLayup = (CharacterAnimation)ScriptableObject.CreateInstance(typeof(CharacterAnimation));
-        spinLayup.name = "spin_layup";
-        Game.animationContainer.charAnims[Character.user.table.bodyShape] = new Dictionary<string, CharacterAnimation> { { "spin_layup", spinLayup } };
+        SupplyCharacterAnimation("spin_layup", 0.3f);
         string skillProb = File.ReadAllText(SkillProbTable.PATH);
         SkillProbTable.Load(skillProb + "504,DefenseSteal,0,0,0,False,,0\n");
         try
